@@ -1,0 +1,447 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Windows;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+using Rallemex_dao_machine_UI.Interface;
+using System.Windows.Controls;
+using Lierda.WPFHelper;
+using System.Web;
+using System.Net.NetworkInformation;
+using System.Management;
+
+public partial class ClientSynRequest:BaseService
+{
+    public static void UpLoadToGoAddressInfo()
+    {
+        List<togoaddressInfo> flags = DbService.GetRemark(GlobalInfo.SID, true);
+        if (flags.Count <= 0)
+        {
+            return;
+        }
+        try
+        {
+            string url = "togoaddress/update.do";
+            string flagStr = JsonConvert.SerializeObject(flags);
+            string data = TableUpdate(url, flagStr, 0);
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo ["rows"] != null && !string.IsNullOrWhiteSpace (responseinfo ["rows"].ToString ())) {
+                    JArray objarr = (JArray)responseinfo ["rows"];
+                    int i = 0;
+                    foreach (JObject temp in objarr) {
+                        if (isSuccess (temp)) {
+                            flags [i].AppUpdateFlag = 0;
+                            DbService.UpdateRemark (flags [i]);
+                        }
+                        i++;
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("高速同步场地异常" + ex.Message);
+        }
+	}
+
+	public static void UpdateToGoAddressInfo(togoaddressInfo info)
+	{
+        info.UpdateTime = GetNow();
+        if (!GlobalInfo.main.IsOnLine)
+        {
+            if (info.ID == 0) 
+            {
+                DbService.InsertRemark(info);
+            }else
+            {
+                DbService.UpdateRemark(info);
+            }
+        }
+        else
+        {
+            List<togoaddressInfo> flags = new List<togoaddressInfo>();
+            flags.Add(info);
+
+            try
+            {
+                string url = "togoaddress/save.do";
+                string flagStr = JsonConvert.SerializeObject(flags);
+                string data = TableUpdate(url, flagStr, 0);
+
+                if (!string.IsNullOrWhiteSpace(data))
+                {
+                    JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                    if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                    {
+                        JArray objarr = (JArray)responseinfo["rows"];
+                        int i = 0;
+                        foreach (JObject temp in objarr)
+                        {
+                            if (isSuccess(temp))
+                            {
+                                flags[i].ID = int.Parse(temp["ID"].ToString());
+                                flags[i].AppUpdateFlag = 0;
+                                DbService.UpdateRemark(flags[i]);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+
+    public static void UploadHandOverInfo()
+    {
+        List<handoverMasterInfo> flags = DbService.GetHandOverMasterInfo(GlobalInfo.SID, 0);
+        if (flags.Count <= 0)
+        {
+            return;
+        }
+        foreach (handoverMasterInfo temp in flags){
+            temp.AppUpdateFlag = 1;
+        }
+
+        try
+        {
+            List<string> upflags = new List<string>();
+            List<string> delflags = new List<string>();
+
+            string url = "handover/save.do";
+            string flagStr = JsonConvert.SerializeObject(flags);
+            string data = TableUpdate(url, flagStr, 0);
+
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        if (isSuccess(temp))
+                        {
+                            upflags.Add(temp["ID"].ToString());
+                        }else
+                        {
+                            delflags.Add(temp["ID"].ToString());
+                        }
+                    }
+
+                    if(upflags.Count>0)
+                    {
+                        DbService.UpdateHandOverMasterUpFlag(upflags);
+                    }
+                }
+            }
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    public static List<Sysparms> CheckSysParms(bool increment)
+    {
+        List<Sysparms> responseinfos = new List<Sysparms>();
+        try
+        {
+            string url = "sysparms/search.do";
+            string time = "";
+            if (increment) { 
+                time = GetSysparmsExchgTime(GlobalInfo.SID);
+            }
+            string data = TableDown(url, time);
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        Sysparms s = new Sysparms(temp);
+                        s.isServer = 1;
+                        responseinfos.Add(s);
+                    }
+                }
+            }
+        }
+        catch (Exception ex) {
+            OperateIniFile.NotesToFile("下载系统参数表异常：" + ex.Message);
+        }
+        return responseinfos;
+    }
+
+    public static void UpdateParameterInfo()
+    {
+        List<parameterInfo> flags = new List<parameterInfo>();
+        DbService.GetServerParameter(GlobalInfo.SID,flags);
+        if (flags.Count <= 0)
+        {
+            return;
+        }
+        foreach (parameterInfo temp in flags) {
+            temp.AppUpdateFlag = 3;
+            temp.UpdateTime = GetNow();
+        }
+
+        try
+        {
+            string url = "parameter/save.do";
+            string flagStr = JsonConvert.SerializeObject(flags);
+            string insertpara = Constants.INSERTPARA;
+            string data = TableUpdate(url, flagStr, "", insertpara);
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("上传参数表异常" + ex.Message);
+        }
+    }
+
+    public static string UpdatePayWay(paywayInfo pay)
+    {
+        string remsg = "";
+        pay.UpdateTime = GetNow();
+        List<paywayInfo> flags = new List<paywayInfo>();
+        flags.Add(pay);
+
+        try
+        {
+            string url = "cypayment/save.do";
+            string flagStr = JsonConvert.SerializeObject(flags);
+            string data = TableUpdate(url, flagStr, 0);
+
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    int i = 0;
+                    foreach (JObject temp in objarr)
+                    {
+                        if (isSuccess(temp))
+                        {
+                            flags [i].ID = int.Parse (temp ["ID"].ToString ());
+                            flags [i].AppUpdateFlag = 0;
+                            DbService.UpdatePayWayInfo (flags [i]);
+                        }else
+                        {
+                            remsg += temp["msg"].ToString() + "|";
+                        }
+                        i++;
+                    }
+                }
+            }else
+            {
+                remsg = "支付方式维护失败";
+            }
+        }
+        catch (Exception ex)
+        {
+            remsg = ex.Message;
+            OperateIniFile.NotesToFile("上传支付方式异常" + ex.Message);
+        }
+        return remsg;
+    }
+
+    public static string UpdateUserPassword(updatePwdInfo info)
+    {
+        string reStr = "";
+        try
+        {
+            Dictionary<string,string> param = new Dictionary<string,string>();
+            param.Add("empnoint", GetLoginUserCode());
+            param.Add("oldpass", info.oldpass);
+            param.Add("password", info.password);
+            string url = Constants.SERVER_URL + "employee/updatePass.do";
+            string data = CyHttpRequest(url, param,0);
+
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (isSuccess(responseinfo))
+                {
+                    List<Sysparms> ls = new List<Sysparms>();
+                    Sysparms s = new Sysparms(0,Constants.LAST_LOGIN_PW,info.password.ToString());
+                    ls.Add(s);
+                    CompareSynVersion.UpdateSysParams(ls);
+                    PassWord = info.password;
+                    DbService.UpdateUserPassword(GetLoginUserCode(),info.password);
+                }else
+                {
+                    reStr = responseinfo["msg"].ToString();
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("上传员工密码异常" + ex.Message);
+        }
+        return reStr;
+    }
+
+    public static string UpdateMachClearUp(machInfo mach)
+    {
+        string remsg = "";
+
+        mach.CleanUp = 0;
+        mach.CleanUp_ALL = 0;
+        mach.CleanUp_YW = 0;
+       
+        mach.AppUpdateFlag = 3;
+        mach.UpdateTime = GetNow();
+
+        List<machInfo> lmach = new List<machInfo>();
+        lmach.Add(mach);
+
+        try
+        {
+            string url = "mach/clearUpMach.do";
+            string flagStr = JsonConvert.SerializeObject(lmach);
+            string data = TableUpdate(url, flagStr, 0);
+
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        if (!isSuccess(temp))
+                        {
+                            remsg += temp["SymbolCode"].ToString() + "|";
+                        }
+                    }
+                }
+            }
+            else
+            {
+                remsg = "机器清客失败";
+            }
+        }
+        catch(Exception ex)
+        {
+            remsg = ex.Message;
+            OperateIniFile.NotesToFile("上传机器清客机异常" + ex.Message);
+        }
+        return remsg;
+    }
+
+    public static List<tableTypeInfo> CheckTableTypeInfo(bool increment)
+    {
+        List<tableTypeInfo> responseinfos = new List<tableTypeInfo>();
+        try
+        {
+            string url = "tabletype/search.do";
+            string time = "";
+            if (increment)
+            {
+                time = DbService.GetMaxUpdateTime(url);
+            }
+            string data = TableDown(url, time);
+            OperateIniFile.NotesToFile("下载台类数据，状态：" + GlobalInfo.CurrentState.ToString() + "，返回：" + data);
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        tableTypeInfo s = new tableTypeInfo(temp);
+                        responseinfos.Add(s);
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("下载台类数据异常" + ex.Message);
+        }
+        return responseinfos;
+    }
+
+    public static List<tableInfo> CheckTableInfo(bool increment)
+    {
+        List<tableInfo> responseinfos = new List<tableInfo>();
+        try
+        {
+            string url = "table/search.do";
+            string time = "";
+            if (increment)
+            {
+                time = DbService.GetMaxUpdateTime(url);
+            }
+            string data = TableDown(url, time);
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
+                {
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        tableInfo s = new tableInfo(temp);
+                        responseinfos.Add(s);
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("下载台汇总表数据异常" + ex.Message);
+        }
+        return responseinfos;
+    }
+
+    public static List<originalProductInfo> CheckOriginalProductInfo(bool increment)
+    {
+        List<originalProductInfo> responseinfos = new List<originalProductInfo>();
+        try
+        {
+            string url = "original/search.do";
+            string time = "";
+            String data = TableDown(url, time);
+            if (!string.IsNullOrWhiteSpace(data))
+            {
+                JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
+                if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString())) { 
+                    JArray objarr = (JArray)responseinfo["rows"];
+                    foreach (JObject temp in objarr)
+                    {
+                        originalProductInfo info = new originalProductInfo(temp);
+                        responseinfos.Add(info);
+                    }
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            OperateIniFile.NotesToFile("下载原货商品资料异常" + ex.Message);
+        }
+        return responseinfos;
+    }
+
+    public static void SetServer()
+    {
+        Dictionary<string, string> param = new Dictionary<string, string>();
+        param.Add("licensePath", GetLocalDBIP(GlobalInfo.SID));
+        param.Add("synPort", GetLocalDBPort(GlobalInfo.SID));
+
+        string url = Constants.SERVER_URL + "employee/setSyn.do";
+        string data = CyHttpRequest(url, param, 0);
+        if (!string.IsNullOrWhiteSpace(data))
+        {
+        }
+    }
+}

@@ -1,0 +1,392 @@
+using ZalroDex.Controls;
+using ZalroDex.Service;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+
+public partial class ClientSynRequest : BaseService
+{
+	private static bool clearAllDataHandled;
+
+	public static JsonSerializerSettings JsonSeriSetting;
+
+	public static JsonSerializerSettings JsonSeriSettingNULL;
+
+	private static string GetSignKey()
+	{
+		return "SIGN_KEY_PLACEHOLDER";
+	}
+
+	private static string BuildSignString(Dictionary<string, string> dicParam)
+	{
+		IOrderedEnumerable<KeyValuePair<string, string>> orderedEnumerable = from q in dicParam
+		orderby q.Key
+		select q;
+		StringBuilder stringBuilder = new StringBuilder();
+		using (IEnumerator<KeyValuePair<string, string>> enumerator = orderedEnumerable.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				KeyValuePair<string, string> current = enumerator.Current;
+				stringBuilder.Append(current.Key + "=" + current.Value);
+			}
+		}
+		return stringBuilder.ToString();
+	}
+
+	private static void MaskLogValue(Dictionary<string, string> dic, string name)
+	{
+		if (dic.ContainsKey(name) && !string.IsNullOrEmpty(dic[name]))
+		{
+			dic[name] = "******";
+		}
+	}
+
+	private static string HmacMd5Hex(string Key, string Value)
+	{
+		HMACMD5 hMACMD = new HMACMD5(Encoding.UTF8.GetBytes(Key));
+		byte[] array = hMACMD.ComputeHash(Encoding.UTF8.GetBytes(Value));
+		StringBuilder stringBuilder = new StringBuilder();
+		for (int i = 0; i < array.Length; i++)
+		{
+			stringBuilder.Append(array[i].ToString("X2"));
+		}
+		hMACMD.Clear();
+		return stringBuilder.ToString();
+	}
+
+	public static string CyHttpRequest(string url, Dictionary<string, string> dicParam, int timeout = 0)
+	{
+		string text = GetSignKey();
+		// sid, storeid and clerkid are overwritten with the session values, so any caller-supplied
+		// values for these keys are replaced before signing.
+		dicParam["sid"] = PosGlobal.SID.ToString();
+		dicParam["storeid"] = PosGlobal.StoreID.ToString();
+		dicParam["clerkid"] = BaseService.GetLoginUserId();
+		// Add (not indexer) throws if the caller already put an "hwid" key, so callers must never
+		// pass one; the same holds for "sign" below.
+		dicParam.Add("hwid", BaseService.GetHWUniqueID());
+		if (!dicParam.ContainsKey("mid"))
+		{
+			dicParam.Add("mid", Constants.POSPAYMachineSid);
+		}
+		// The log copy is taken before "sign" is added and then masked, so logs never show pwd or
+		// authcode but the real dictionary still carries them for signing and sending.
+		Dictionary<string, string> dictionary = new Dictionary<string, string>(dicParam);
+		MaskLogValue(dictionary, "pwd");
+		MaskLogValue(dictionary, "authcode");
+		// The sign string is built from every parameter except "sign" itself, sorted by key and
+		// joined with no separator, e.g. {b:"2", a:"1"} gives "a=1b=2".
+		string key = BuildSignString(dicParam);
+		string value = HmacMd5Hex(text, key);
+		dicParam.Add("sign", value);
+		// Keys and values are read from the same unchanged dictionary, so the two arrays stay
+		// aligned index by index.
+		string[] keys = dicParam.Keys.ToArray();
+		string[] values = dicParam.Values.ToArray();
+		string text2 = "";
+		try
+		{
+			// For a URL without '/', LastIndexOf gives -1 and the whole URL is used as the log
+			// name.
+			text2 = url.Substring(url.LastIndexOf('/') + 1);
+		}
+		catch
+		{
+		}
+		bool success = false;
+		// Listed endpoints, including the frequent ping, are kept out of the request and response
+		// logs.
+		if (!url.Contains("NO_LOG_URL_1") && !url.Contains("NO_LOG_URL_2") && !url.Contains("NO_LOG_URL_3") && !url.Contains("/ping.aspx") && !url.Contains("NO_LOG_URL_4"))
+		{
+			success = true;
+			LogService.NotesToFile("Request:" + text2 + Environment.NewLine + JsonConvert.SerializeObject(dictionary));
+		}
+		InitJsonSettings();
+		// Here 0 means 100; CyHttpRequestLoading passes Constants.HttpTimeOut instead, so the two
+		// entry points differ in default.
+		timeout = ((timeout == 0) ? 100 : timeout);
+		string text3 = ServiceRequest.HttpPostRequest(url, keys, values, timeout);
+		if (success)
+		{
+			LogService.NotesToFile("Response:" + text2 + Environment.NewLine + text3);
+		}
+		if (string.IsNullOrWhiteSpace(text3))
+		{
+			LogService.NotesToFile(url + "返回值为空！");
+		}
+		return text3;
+	}
+
+	public static string CyHttpRequestLoading(string url, Dictionary<string, string> dicParam, string loadingtext = "", int timeout = 0)
+	{
+		string httpResult = null;
+		if (string.IsNullOrWhiteSpace(loadingtext))
+		{
+			loadingtext = "Loading";
+		}
+		timeout = ((timeout == 0) ? Constants.HttpTimeOut : timeout);
+		LoadingWait loadingWait = new LoadingWait(loadingtext, false, false, 0, false);
+		loadingWait.BWAsyn.DoWork += delegate
+		{
+			httpResult = CyHttpRequest(url, dicParam, timeout);
+		};
+		loadingWait.RunBWAsyn();
+		TimeOutService timeOutService = new TimeOutService(1);
+		// Busy-waits up to the TimeOutService limit so fast replies return without ever showing
+		// the loading dialog.
+		while (!timeOutService.isTimeOut() && httpResult == null)
+		{
+		}
+		// The dialog is shown only if the request is still pending; a false dialog result gives
+		// "", otherwise the value the worker stored.
+		if (httpResult == null && loadingWait.ShowDialog() == false)
+		{
+			return "";
+		}
+		return httpResult;
+	}
+
+	/// <summary>
+	/// Success is only the literal "00" in F_Success; a missing field counts as failure.
+	/// </summary>
+	public static bool isSuccess(JObject obj)
+	{
+		JToken jToken = obj["F_Success"];
+		if (jToken != null && "00".Equals(jToken.ToString()))
+		{
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Each setting is created once and then reused; DefaultValueHandling.Ignore drops
+	/// default-valued members, and the NULL variant also drops nulls.
+	/// </summary>
+	private static void InitJsonSettings()
+	{
+		if (JsonSeriSetting == null)
+		{
+			JsonSeriSetting = new JsonSerializerSettings();
+			JsonSeriSetting.DefaultValueHandling = DefaultValueHandling.Ignore;
+		}
+		if (JsonSeriSettingNULL == null)
+		{
+			JsonSeriSettingNULL = new JsonSerializerSettings();
+			JsonSeriSettingNULL.DefaultValueHandling = DefaultValueHandling.Ignore;
+			JsonSeriSettingNULL.NullValueHandling = NullValueHandling.Ignore;
+		}
+	}
+
+	public static void RequestError(string url, string msg, bool showmsg)
+	{
+		if (showmsg && !string.IsNullOrWhiteSpace(msg))
+		{
+			CMessageBox.Show(msg);
+		}
+		LogService.NotesToFile(url + "请求出错：" + msg);
+	}
+
+	public static void CheckMD5Sign()
+	{
+		try
+		{
+			Dictionary<string, string> dictionary = new Dictionary<string, string>();
+			dictionary.Add("storeid", "0");
+			dictionary.Add("sid", "0");
+			dictionary.Add("clerkid", "0");
+			string url = Constants.SERVER_URL + "/does-download-sign-exist.aspx";
+			string str = CyHttpRequest(url, dictionary, 0);
+			CMessageBox.Show(str);
+		}
+		catch
+		{
+		}
+	}
+
+	public static bool JustCheckIsOnLine()
+	{
+		bool result = false;
+		try
+		{
+			Dictionary<string, string> dictionary = new Dictionary<string, string>();
+			string url = Constants.SERVER_URL + "/ping.aspx";
+			string text = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(text))
+			{
+				// Reads F_ServerTime only to set BaseService.ServerDateTime; unlike CheckIsOnLine
+				// it acts on no server commands.
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				if (isSuccess(jObject))
+				{
+					result = true;
+					DateTime dateTime = Convert.ToDateTime(jObject["F_ServerTime"].ToString());
+					LogService.NotesToFile("ServerTime:" + dateTime.ToString("yyyyMMddHHmmssfff"));
+					BaseService.ServerDateTime = dateTime.ToString("yyyyMMddHHmmssfff");
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			LogService.NotesToFile("获得服务器时间出错：" + ex.Message);
+		}
+		return result;
+	}
+
+	public static bool CheckIsOnLine()
+	{
+		bool result = false;
+		try
+		{
+			Dictionary<string, string> dictionary = new Dictionary<string, string>();
+			string url = Constants.SERVER_URL + "/ping.aspx";
+			string text = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(text))
+			{
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				if (isSuccess(jObject))
+				{
+					result = true;
+					BaseService.ServerDateTime = Convert.ToDateTime(jObject["F_ServerTime"].ToString()).ToString("yyyyMMddHHmmssfff");
+					JObject jObject2 = (JObject)jObject["IP"];
+					int num = 0;
+					if (jObject2["NewPrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["NewPrintCmd"].ToString()))
+					{
+						int num2 = int.Parse(jObject2["NewPrintCmd"].ToString());
+						// Barcode dish generation starts only on the main machine, when no
+						// generation or data exchange is already running.
+						if (num2 > 0 && !TableService.GenBarCodeDishWorking && BaseService.GetMainMachine(PosGlobal.SID) == "true" && !BaseService.IsDataExChangeing)
+						{
+							Thread genThread = new Thread((ThreadStart)delegate
+							{
+								TableService.GenBarCodeDish();
+							});
+							// Each worker thread is STA, which WPF objects created on it require;
+							// background so it does not keep the process alive.
+							genThread.SetApartmentState(ApartmentState.STA);
+							genThread.IsBackground = true;
+							genThread.Start();
+						}
+					}
+					num = 0;
+					if (jObject2["NewPMPrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["NewPMPrintCmd"].ToString()))
+					{
+						num = int.Parse(jObject2["NewPMPrintCmd"].ToString());
+					}
+					List<int> tablePrintCmds = new List<int>();
+					if (jObject2["TablePrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["TablePrintCmd"].ToString()))
+					{
+						JArray jArray = (JArray)jObject2["TablePrintCmd"];
+						foreach (JToken current in jArray)
+						{
+							tablePrintCmds.Add(Convert.ToInt32(current));
+						}
+					}
+					// Printing runs only when ShowTableMode is "0"; a positive NewPMPrintCmd
+					// starts the thread even with no table ids, and then nothing is printed.
+					if ((num > 0 || tablePrintCmds.Count > 0) && BaseService.GetShowTableMode(PosGlobal.SID) == "0")
+					{
+						Thread printThread = new Thread((ThreadStart)delegate
+						{
+							try
+							{
+								foreach (int tableId in tablePrintCmds)
+								{
+									TablePrintServices.DoTablePrint(tableId);
+								}
+							}
+							catch (Exception message)
+							{
+								LogService.NotesToFile(message.Message);
+							}
+						});
+						printThread.SetApartmentState(ApartmentState.STA);
+						printThread.IsBackground = true;
+						printThread.Start();
+					}
+					if (jObject2["BarCodeTableCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["BarCodeTableCmd"].ToString()))
+					{
+						int num3 = int.Parse(jObject2["BarCodeTableCmd"].ToString());
+						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "true" && BaseService.GetShowTableMode(PosGlobal.SID) == "0" && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
+						{
+							PosGlobal.MainPage.RunBarcodeTablePayBWorker();
+						}
+					}
+					if (jObject2["ClearAllData"] != null && !string.IsNullOrWhiteSpace(jObject2["ClearAllData"].ToString()))
+					{
+						int num4 = int.Parse(jObject2["ClearAllData"].ToString());
+						// The static flag makes the clear-all-data restart happen at most once per
+						// process even if later pings still report 1.
+						if (num4 == 1 && !clearAllDataHandled)
+						{
+							clearAllDataHandled = true;
+							CMessageBox.Show(Constants.DeleteAllDataReStartWarning);
+							LogService.NotesToFile(Constants.DeleteAllDataReStartWarning);
+							PosGlobal.Exit();
+							// The app exits first and then starts a fresh copy of its own
+							// executable.
+							Process.Start(Assembly.GetExecutingAssembly().Location);
+						}
+					}
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			LogService.NotesToFile("与服务器连接出错：" + ex.Message);
+			BaseService.DeleteBigLogFile();
+		}
+		return result;
+	}
+
+	public static int CheckCashierAuth(string user, string pwd, string discount, string authcode, string code)
+	{
+		// Returns 1 when authorised, 0 when the server refuses (its Message is shown), -1 on an
+		// empty reply or any exception.
+		int result = -1;
+		try
+		{
+			Dictionary<string, string> dictionary = new Dictionary<string, string>();
+			// clerkid and storeid here are overwritten inside CyHttpRequest with the same session
+			// values.
+			dictionary.Add("clerkid", BaseService.GetLoginUserId());
+			dictionary.Add("storeid", PosGlobal.StoreID.ToString());
+			dictionary.Add("user", user);
+			dictionary.Add("pwd", pwd);
+			dictionary.Add("discount", discount);
+			dictionary.Add("authcode", authcode);
+			dictionary.Add("@code", code);
+			string url = Constants.SERVER_URL + "/checkcashierauth.aspx";
+			string text = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(text))
+			{
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				if (!isSuccess(jObject))
+				{
+					CMessageBox.Show(jObject["Message"].ToString());
+					result = 0;
+				}
+				else
+				{
+					result = 1;
+				}
+			}
+			else
+			{
+				result = -1;
+			}
+		}
+		catch
+		{
+		}
+		return result;
+	}
+}

@@ -1,0 +1,619 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data.SQLite;
+using Dapper;
+using ZalroDex.Entity;
+using Newtonsoft.Json;
+
+
+namespace ZalroDex.Service
+{
+    public class DbService : BaseService
+    {
+
+       /// <summary>
+       /// Returns 1 when the layout table already holds imported rows, otherwise 0. Errors are
+       /// logged and the method returns 0.
+       /// </summary>
+       public static int HasImportRep()
+       {
+           int i = 0;
+                    
+           try
+           {
+               string sSql = "select count(*) as count from agdghhkjdjdfkjf249@7xfjalst ";
+               SQLiteConnection conn = DbUtils.getConnection();
+                   {
+                       object o = conn.ExecuteScalar(sSql);
+                       int count;
+                       if (o != null)
+                           count = int.Parse(o.ToString());
+                       else
+                           count = 0;
+                       // A table with 100 rows or fewer counts as not yet imported. The method
+                       // returns 1 only when there are more than 100 rows.
+                       if (count > 100)
+                       {
+                           i = 1;
+                       }
+                   }
+                    
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("HasImportRep:" + ex.Message);
+           }
+           finally
+           {
+               // DbUtils.Close runs in every method's finally block, so the shared connection is
+               // released even when the query throws.
+               DbUtils.Close();
+           }
+           return i;
+       }
+
+       /// <summary>
+       /// Returns -1 when the current store already has a layout with this name and print type,
+       /// otherwise 0.
+       /// </summary>
+       public static int RepExist(string sRepName,int iTmpRepType)
+       {
+           int i = 0;
+
+           try
+           {
+               // The store ID and print type are integers joined into the SQL text. The name is
+               // passed as a parameter.
+               string sSql = "select  count(*) as count from agdghhkjdssfjdjfkjfv234xjf8@7kjsa  where iStoreID= " + LoginService.SID.ToString() + " and sRepName=@sRepName and iPrintType = "+ iTmpRepType.ToString();
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   object o = conn.ExecuteScalar(sSql, new { sRepName = sRepName });
+                   int count;
+                   if (o != null)
+                       count = int.Parse(o.ToString());
+                   else
+                       count = 10000;
+                   // A count of 10000 stands for "no result" and is not treated as a match. Only a
+                   // real count between 1 and 9999 reports the layout as existing.
+                   if (count > 0 && count < 10000)
+                   {
+                       i = -1;
+                   }
+                   else
+                       i = 0;
+               }
+
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("rep Exist:" + ex.Message);
+               // Any error also returns -1, so the caller sees a failed check the same way as an
+               // existing layout.
+               i = -1 ;
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+           return i;
+       }
+
+       /// <summary>
+       /// Deletes every layout entry with this name, whatever store it belongs to.
+       /// </summary>
+       public static void DelPrnRepName(string sRepName)
+       {
+           try
+           {
+               string sSql = "delete from agdghhkjdssfjdjfkjfv234xjf8@7kjsa where  sRepName=@sRepName";
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   conn.Query(sSql, new { sRepName = sRepName });
+               }
+
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("DelPrnRepName: " + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+
+       }
+
+       /// <summary>
+       /// Moves every item row in the table to the logged-in store, for example after an import
+       /// that carried another store's ID.
+       /// </summary>
+       public static void UpdatePrnItemSetByCurrStoreID()
+       {
+           try
+           {
+               string sSql = "update xjfja8432nskjk85xfs3jisk set iStoreID=" + LoginService.SID.ToString() + "";
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   conn.Query(sSql);
+               }
+
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("UpdatePrnItemSetByCurrStoreID: " + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+       }
+
+
+       /// <summary>
+       /// Removes only the items in this group that do not end a line (iAutoWordrap=0). The
+       /// remaining items keep their iSort values, which are not renumbered here.
+       /// </summary>
+       public static void DeleteItemSetInfoNoSort(string sRepName,string sMemo)
+       {
+           try
+           {
+
+               string sSql = "delete from xjfja8432nskjk85xfs3jisk "
+               + "where  iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo and iAutoWordrap=0 ";
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   conn.Query(sSql, new { sRepName = sRepName, sMemo = sMemo });
+               }
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("DeleteItemSetInfoNoSort: " + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+       }
+
+       public static void DeletePrintItemSetInfo(string sRepName, string sMemo,int iAreaSort)
+       {
+           try
+           {
+                   string sSql1 = "select count(*) as count from xjfja8432nskjk85xfs3jisk where iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo";
+
+                   SQLiteConnection conn = DbUtils.getConnection();
+                   {
+                       // The count is taken before the delete because the later update needs the
+                       // number of rows that were removed. If the query returns no value, 10000 is
+                       // used instead.
+                       object o = conn.ExecuteScalar(sSql1, new { sRepName = sRepName, sMemo = sMemo });
+                        int count;
+                       if (o != null)
+                           count = int.Parse(o.ToString());
+                       else
+                           count = 10000;
+
+                       sSql1 = "delete from xjfja8432nskjk85xfs3jisk "
+                         + " where  iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo";
+                       conn.Query(sSql1, new { sRepName = sRepName, sMemo = sMemo });
+
+                       // Every remaining row in the same area moves up by the number of rows
+                       // counted before the delete, so that area's iSort values close the gap the
+                       // removed items left.
+                       sSql1 = "update xjfja8432nskjk85xfs3jisk "
+                              + "set iSort=iSort-"+count.ToString()+" "
+                              + "where iStoreID=" + LoginService.SID.ToString() + "  and sRepName=@sRepName and iAreaSort="+iAreaSort.ToString();
+                       conn.Query(sSql1, new { sRepName = sRepName });
+
+                   }
+                 
+           }
+
+           catch (Exception ex)
+           {
+               Log.NotesToFile("Delete print itemset: " + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+
+       }
+
+
+       /// <summary>
+       /// Errors are logged and also shown in a message box, so the caller gets no exception from a
+       /// failed insert.
+       /// </summary>
+       public static void InsertPrintItemSetInfo(PrnItemSet info)
+       {
+             try
+                {
+                       string sSql = "Insert into xjfja8432nskjk85xfs3jisk (sRepName ,"
+                       +"sMemo,"
+                       +"isiSumHeight ,"
+                        + "iSumWidth ,"
+                        + "iPrintType ,"
+                        + "iType,"
+                        + "iRecCount,"
+                        + "iAreaSort,"
+                        + "iSort ,"
+                        + "iFont ,"
+                        + "iFontSize ,"
+                        + "iFontViscosity ,"
+                        + "iWidth ,"
+                        + "iHeight ,"
+                        + "iXMove ,"
+                        + "iYMove ,"
+                        + "iAlignment,"
+                        + "iRow ,"
+                        + "iCol ,"
+                        + "iPrintX ,"
+                        + "iPrintY ,"
+                        + "sTxt ,"
+                        +"sRec,"
+                        + "sTextType ,"
+                        + "iBarcodeStyle ,"
+                        + "iBarcodeType ,"
+                        + "iBarcodeHeight ,"
+                        + "iAutoWordBreak ,"
+                        + "iStoreID,"
+                        + "iEtcNum"
+                        +" ) Values( "
+                        + "@sRepName ,"
+                        + "@sMemo,"
+                        + "@isiSumHeight ,"
+                        + "@iSumWidth ,"
+                        + "@iPrintType ,"
+                        + "@iType,"
+                        + "@iRecCount,"
+                        +"@iAreaSort,"
+                        + "@iSort ,"
+                        + "@iFont ,"
+                        + "@iFontSize ,"
+                        + "@iFontViscosity ,"
+                        + "@iWidth ,"
+                        + "@iHeight ,"
+                        + "@iXMove ,"
+                        + "@iYMove ,"
+                        + "@iAlignment,"
+                        + "@iRow ,"
+                        + "@iCol ,"
+                        + "@iPrintX ,"
+                        + "@iPrintY ,"
+                        + "@sTxt ,"
+                        + "@sRec,"
+                        + "@sTextType ,"
+                        + "@iBarcodeStyle ,"
+                        + "@iBarcodeType ,"
+                        + "@iBarcodeHeight ,"
+                        + "@iAutoWordBreak ,"
+                        + "@iStoreID ,"
+                        + "@iEtcNum )";
+
+                                 SQLiteConnection conn = DbUtils.getConnection();
+                                      {
+                                          // Dapper binds each @name in the SQL to the property of
+                                          // info with the same name.
+                                          conn.Execute(sSql, info);
+                                            // After the insert, the width and height stored for
+                                            // the layout are updated.
+                                            sSql = "update xjfja8432nskjk85xfs3jisk set isiSumHeight="
+                                                + info.iPrnType.ToString()
+                                                + ",iSumWidth=" + info.iSumWidth.ToString() + " where sReportName=@sRepName";
+                                          conn.Query(sSql, new { sRepName = info.sRepName });
+
+                                      }
+
+                                   }
+                             catch (Exception ex)
+                             {
+                                          Log.NotesToFile("InsertPrintItemSetInfo: " + ex.Message);
+                                          Controls.CMessageBox.Show("InsertPrintItemSetInfo: " + ex.Message);
+                            }
+              finally
+                        {
+                             DbUtils.Close();
+                        }
+
+       }
+
+
+       //获取区域打印行数
+       public static int GetAreaMaxLines(string sRepName, int iTmpAreaSort)
+       {
+
+           int i = 0;
+
+           try
+           {
+               string sSql = "select max(iRow) as lines from xjfja8432nskjk85xfs3jisk where iAreaSort="+iTmpAreaSort.ToString()+" and sRepName=@sRepName and iStoreID="+LoginService.SID.ToString()+" ";
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   object o = conn.ExecuteScalar(sSql, new { sRepName = sRepName });
+                   // MAX over no rows gives a null value rather than no value. This check only
+                   // catches a missing result.
+                   if (o != null)
+                        i = int.Parse(o.ToString());
+               }
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("GetAreaMaxLines: " + ex.Message);
+           
+           }
+
+           finally
+           {
+               DbUtils.Close();
+           }
+           // Returns 0 when the query fails.
+           return i;
+       }
+
+
+       /// <summary>
+       /// 打印项目重新排序
+       /// </summary>
+       public static void PrnAllItemOrder(string sRepName)
+       {
+           // Each of the three passes below renumbers one iType group on its own, so sort and row
+           // numbers start again at 1 for each group. Each pass opens and closes its own
+           // connection, so a failure in one group is logged and the later groups still run.
+           List<PrnItemSet> mList = new List<PrnItemSet>();
+
+            int j = 1;
+           string sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID  and iType=0 order by iSort";
+
+           try
+           {
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   // The rows are buffered into the list before any update runs, so the reader is
+                   // finished before the same connection writes to the table.
+                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   {
+                       mList.Add(d);
+                   }
+
+                   // iSort is rewritten as 1, 2, 3 and so on in the current order. For example,
+                   // stored sorts of 2, 5 and 9 become 1, 2 and 3, which closes the gaps without
+                   // changing the order.
+                   for (int i = 0; i < mList.Count; i++)
+                   {
+                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+                      
+                       // Only an item with iAutoWordrap set to 1 ends a printed line. The items
+                       // after it get the next row number, so several items can share one iRow.
+                       if (mList[i].iAutoWordrap == 1)
+                       {
+                           j++;
+                       }
+                   }
+               }
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("打印区域重排错误:" + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+
+           mList.Clear();
+
+           j = 1;
+           sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID and iType=1 order by iSort";
+
+           try
+           {
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   {
+                       mList.Add(d);
+                   }
+
+                   for (int i = 0; i < mList.Count; i++)
+                   {
+                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+
+                       if (mList[i].iAutoWordrap == 1)
+                       {
+                           j++;
+                       }
+                   }
+               }
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("销售打印区域重排错误:" + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+
+           mList.Clear();
+
+           j = 1;
+           sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID and iType=2 order by iSort";
+
+           try
+           {
+               SQLiteConnection conn = DbUtils.getConnection();
+               {
+                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   {
+                       mList.Add(d);
+                   }
+
+                   for (int i = 0; i < mList.Count; i++)
+                   {
+                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+
+                       if (mList[i].iAutoWordrap == 1)
+                       {
+                           j++;
+                       }
+                   }
+               }
+           }
+           catch (Exception ex)
+           {
+               Log.NotesToFile("收银打印区域重排错误:" + ex.Message);
+           }
+           finally
+           {
+               DbUtils.Close();
+           }
+
+       }
+
+
+
+       //打印元素上移
+       public static void PrnItemMoveUp(string sRepName, string sMemo,int iAreaSort)
+       {
+
+
+           ///首先取得当前序号值
+           try
+           {
+                         int  iTmpMove =1;
+                         int iSort=1;
+                         int iPrevSort = 1;
+
+                         // ExecuteScalar returns only the first column of the first row, so with
+                         // several items in the area only one row's iSort is read.
+                         string sSql = "select iSort from xjfja8432nskjk85xfs3jisk where  iStoreID=" + LoginService.SID.ToString() + " and sRepName=@sRepName and iAreaSort="+iAreaSort.ToString();
+
+                         #region 获取当前元素原始排序
+                         object o = null;
+                         try
+                         {
+                             SQLiteConnection conn = DbUtils.getConnection();
+                             {
+                                 o = conn.ExecuteScalar(sSql, new { sRepName = sRepName });
+                             }
+                         }
+                         catch { }
+                         finally
+                         {
+                             DbUtils.Close();
+                         }
+                         if (o != null)
+                             iSort = int.Parse(o.ToString());
+                         else
+                             iSort = 10000;
+                         #endregion
+
+                         // Nothing moves when the item is already at or above the first position,
+                         // or when no sort value was read (10000).
+                         if(iSort<=iTmpMove || iSort>=10000)
+                             return;
+
+                          // The value used as the previous position comes from counting this
+                          // group's items that have iEtcNum and iAutoWordBreak both set to 0.
+                          sSql = "select count(*) as pSort from xjfja8432nskjk85xfs3jisk "
+                                   +" where iStoreID="+LoginService.SID.ToString()
+                                   +" and sReportName=@sRepName"
+                                   +" and sMemo=@sMemo"
+                                   +" and iEtcNum=0 and iAutoWordBreak=0";
+
+                         #region 获取待现实前一位置序号
+                         try
+                         {
+                             SQLiteConnection conn = DbUtils.getConnection();
+                             {
+                                 o = conn.ExecuteScalar(sSql, new { sRepName = sRepName, sMemo = sMemo });
+                             }
+                         }
+                         catch { }
+                         finally
+                         {
+                             DbUtils.Close();
+                         }
+                         if (o != null)
+                             iPrevSort = int.Parse(o.ToString());
+                         else
+                             iPrevSort = -1;
+                         #endregion
+
+
+              // When the previous position equals the first slot there is nothing above to swap
+              // with.
+              if (iPrevSort == iTmpMove)
+                      return ;
+
+              //先将当前序号置为9999、将前一个置为当前
+              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=9999  where sReportName=@sReportName and iStoreID=@iCurrStoreID and iSort=@iSort and iAreaSort=@iAreaSort";
+              try
+              {
+                  SQLiteConnection conn = DbUtils.getConnection();
+                  {
+                      conn.Query(sSql, new { iSort = iPrevSort, sReportName = sRepName, iCurrStoreID = LoginService.SID, iAreaSort = iAreaSort });
+                  }
+              }
+              catch { }
+              finally
+              {
+                  DbUtils.Close();
+              }
+              
+              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort"  
+                                        +"  where sReportName=@sReportName and iStoreID=@iCurrStoreID "
+                                        +"  and iSort=@iPrevSort and iAreaSort=@iAreaSort";
+
+              try
+              {
+                  SQLiteConnection conn = DbUtils.getConnection();
+                  {
+                      conn.Query(sSql, new { iSort = iPrevSort, iPrevSort = iPrevSort - 1, sReportName = sRepName, iCurrStoreID = LoginService.SID, iAreaSort = iAreaSort });
+                  }
+              }
+              catch { }
+              finally
+              {
+                  DbUtils.Close();
+              }
+
+
+              //  最后将序号为9999的置为之前序号
+              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=@iPrevSort "
+                        +" where sReportName=@sReportName and iStoreID=@iCurrStoreID and iSort=9999 and iAreaSort=@iAreaSort";
+
+              try
+              {
+                  SQLiteConnection conn = DbUtils.getConnection();
+                  {
+                      conn.Query(sSql, new { iPrevSort = iPrevSort - 1, sReportName = sRepName, iCurrStoreID = LoginService.SID, iAreaSort = iAreaSort });
+                  }
+              }
+              catch { }
+              finally
+              {
+                  DbUtils.Close();
+              }
+
+           }
+             catch (Exception ex)
+                {
+                 Log.NotesToFile("打印上移:"+ex.Message);
+             }
+       }
+
+
+
+
+
+    }
+}

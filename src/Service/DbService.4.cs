@@ -1,0 +1,713 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using ZalroDex.Entity;
+using ZalroDex.Utils;
+using ZalroDex.Dao;
+using System.Data;
+using System.Data.SQLite;
+using System.Windows;
+using Dapper;
+using ZalroDex.Controls;
+
+
+namespace ZalroDex.Service
+{
+    public partial class DbService : BaseService
+    {
+
+        public static void InsertToGoFlow(togoflowInfo info)
+        {
+            try
+            {
+                // Each method takes the shared connection from DbUtils and closes it in finally,
+                // so no connection is held between calls.
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                // Every column is bound by name from info, so each @NAME must match a readable
+                // member of togoflowInfo. Errors are only logged, so a failed insert leaves no row
+                // and the caller is not told.
+                conn.Execute("INSERT INTO TOGOFLOW(TRUID,MASTERID,SERIALNO,ACCOUNT,PHONE,SEAT,CARDNO,DISCOUNTCARDNO,CLIENTID,STARTTIME,ENDTIME,PRICE,PRDNUMS,DISAMT,VIPDIS,VIPDISTYPE,DISTYPE,DISRATE,PROMORATE,COSTAMT,SALEAMT,SALERID,SNO,TAX,ADDTIME,STARTACTTIME,ACTAMT,PROMOAMT,VIPAMT,TOMONEY,MEMO,AUTOID,SELLSTATUS,SELLTYPE,SUITGROUPID,COMMISSIONFACTOR,COUPONAMT,ISBACK,CREATETYPE,SOURCE) VALUES(@TRUID,@MASTERID,@SERIALNO,@ACCOUNT,@PHONE,@SEAT,@CARDNO,@DISCOUNTCARDNO,@CLIENTID,@STARTTIME,@ENDTIME,@PRICE,@PRDNUMS,@DISAMT,@VIPDIS,@VIPDISTYPE,@DISTYPE,@DISRATE,@PROMORATE,@COSTAMT,@SALEAMT,@SALERID,@SNO,@TAX,@ADDTIME,@STARTACTTIME,@ACTAMT,@PROMOAMT,@VIPAMT,@TOMONEY,@MEMO,@AUTOID,@SELLSTATUS,@SELLTYPE,@SUITGROUPID,@COMMISSIONFACTOR,@COUPONAMT,@ISBACK,@CREATETYPE,@SOURCE)", info);
+
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("InsertToGoFlow" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdateToGoFlow(togoflowInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                // TRUID is the key and is never changed here. If no row has that TRUID, nothing is
+                // updated and no error is raised.
+                conn.Execute("UPDATE TOGOFLOW SET MASTERID=@MASTERID,SERIALNO=@SERIALNO,ACCOUNT=@ACCOUNT,PHONE=@PHONE,SEAT=@SEAT,CARDNO=@CARDNO,DISCOUNTCARDNO=@DISCOUNTCARDNO,CLIENTID=@CLIENTID,STARTTIME=@STARTTIME,ENDTIME=@ENDTIME,PRICE=@PRICE,PRDNUMS=@PRDNUMS,DISAMT=@DISAMT,VIPDIS=@VIPDIS,VIPDISTYPE=@VIPDISTYPE,DISTYPE=@DISTYPE,DISRATE=@DISRATE,PROMORATE=@PROMORATE,COSTAMT=@COSTAMT,SALEAMT=@SALEAMT,SALERID=@SALERID,SNO=@SNO,TAX=@TAX,ADDTIME=@ADDTIME,STARTACTTIME=@STARTACTTIME,ACTAMT=@ACTAMT,PROMOAMT=@PROMOAMT,VIPAMT=@VIPAMT,TOMONEY=@TOMONEY,MEMO=@MEMO,AUTOID=@AUTOID,SELLSTATUS=@SELLSTATUS,SELLTYPE=@SELLTYPE,SUITGROUPID=@SUITGROUPID,COMMISSIONFACTOR=@COMMISSIONFACTOR,COUPONAMT=@COUPONAMT, ISBACK=@ISBACK, CREATETYPE=@CREATETYPE, SOURCE=@SOURCE WHERE TRUID=@TRUID", info);
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateToGoFlow" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        /// <summary>
+        /// Sets the pay time on all rows of one bill. Failure is logged and shown to the user.
+        /// </summary>
+        public static void UpdatePayTime(long masterid)
+        {
+            try
+            {
+                // datetime() is SQLite's current time in UTC, not local time. Every row with this
+                // MASTERID gets the same stamp.
+                string sql = "UPDATE togoflow SET PAYTIME=datetime() WHERE MASTERID = @MASTERID";
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute(sql, new { MASTERID = masterid });
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdatePayTime" + ex.Message);
+                CMessageBox.Show("更新支付时间失败！");
+
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdatePayMoneyInfo(long masterid, decimal mnopay,decimal mrealmoney)
+        {
+            try
+            {
+                // ZFPOS takes the amount payable and SFPOS the amount actually received, for every
+                // row of the bill.
+                string sql = "UPDATE togoflow SET ZFPOS=@ZFPOS,SFPOS=@SFPOS WHERE MASTERID = @MASTERID";
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute(sql, new { ZFPOS = mnopay, SFPOS = mrealmoney, MASTERID = masterid });
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdatePayMoneyInfo" + ex.Message);
+                // The message text is the same as in UpdatePayTime even though this method writes
+                // amounts.
+                CMessageBox.Show("更新支付时间失败！");
+
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdateStatus(long masterid, int status)
+        {
+            try
+            {
+                // A status change also moves ADDTIME to the current UTC time, so ADDTIME records
+                // the last status change, not when the row was created.
+                string sql = "UPDATE TOGOFLOW SET SELLSTATUS=@SELLSTATUS,ADDTIME=datetime() WHERE MASTERID = @MASTERID";
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute(sql, new { SELLSTATUS = status, MASTERID = masterid });
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateStatus" + ex.Message);
+
+                CMessageBox.Show("更新账单状态失败！");
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdateBillPrnNums(long masterid)
+        {
+            try
+            {
+                // The increment happens inside SQLite, so two calls never lose a count. If PRNNUMS
+                // is NULL, NULL+1 stays NULL and the count never starts.
+                string sql = "UPDATE togoflow SET  PRNNUMS=PRNNUMS+1 WHERE MASTERID=@MASTERID";
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute(sql, new { MASTERID = masterid });
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateBillPrnNums" + ex.Message);
+                CMessageBox.Show("更新账单打印次数失败！");
+
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static int GetBillPrnNums(long masterid)
+        {
+            int result = 0;
+            try
+            {
+                string sql = "SELECT PRNNUMS FROM togoflow WHERE MASTERID=@MASTERID";
+                SQLiteConnection conn = DbUtils.getConnection();
+                // If several rows share the MASTERID, ExecuteScalar returns the first row's value.
+                object obj = conn.ExecuteScalar(sql, new { MASTERID = masterid });
+
+                // No row gives null, so the result stays 0. A NULL column comes back as DBNull,
+                // whose text is empty, so int.Parse throws and 0 is returned after logging.
+                if (obj != null)
+                    result = int.Parse(obj.ToString());
+
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetBillPrnNums" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return result;
+        }
+
+
+        /// <summary>
+        /// 取套餐商品
+        /// </summary>
+
+        public static void GetSuitInfo(long productid, List<suitInfo> suitList)
+        {
+            // The list is cleared before the query, so on failure the caller gets an empty list,
+            // not stale rows.
+            suitList.Clear();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE suitid=@suitid", new { suitid = productid }))
+                {
+                    suitList.Add(o);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetSuitInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+
+        }
+
+        public static void GetAllSuitInfo(List<suitInfo> suitList)
+        {
+            suitList.Clear();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                // The anonymous parameter is not referenced in the SQL. Only the literal -1000
+                // filters rows.
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE TRUID!=-1000;", new { suitid = -1000 }))
+                {
+                    suitList.Add(o);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetAllSuitInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void GetSuitInfo(long productid, ObservableCollection<suitInfo> suitList)
+        {
+            suitList.Clear();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                int i = 1;
+                // iSort is renumbered 1, 2, 3… in sortIndex order, so gaps or duplicates in
+                // sortIndex do not show up in iSort.
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE suitid=@suitid ORDER BY sortIndex", new { suitid = productid }))
+                {
+                    o.iSort = i;
+                    suitList.Add(o);
+                    i++;
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetSuitInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void GetSuitProductInfo(long productid, List<suitProductInfo> suitProdList)
+        {
+            suitProdList.Clear();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE suitid=@suitid", new { suitid = productid }))
+                {
+                    suitProdList.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetSuitProductInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+
+        }
+
+
+        /// <summary>
+        /// 取指定组的商品
+        /// </summary>
+        public static List<suitProductInfo> GetSuitProdctInfo(int groupID)
+        {
+            List<suitProductInfo> suitProdcutList = new List<suitProductInfo>();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID=@groupID", new { groupID = groupID }))
+                {
+
+                    suitProdcutList.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetSuitProdctInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return suitProdcutList;
+        }
+
+
+        /// <summary>
+        /// 取所有套餐商品
+        /// </summary>
+        public static List<suitProductInfo> GetAllSuitProdctInfo()
+        {
+            List<suitProductInfo> suitProdcutList = new List<suitProductInfo>();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Every group except -1000 is returned, so rows with that group id are left out of
+                // the full list.
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID!=@groupID", new { groupID = -1000 }))
+                {
+                    suitProdcutList.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetAllSuitProdctInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return suitProdcutList;
+        }
+        /// <summary>
+        /// 查询组商品网格集成
+        /// </summary>
+        public static List<productInfo> QuerySuitProducts(int suitID,long spid)
+        {
+            List<productInfo> lst = new List<productInfo>();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Matches on both product id and suit id, so the result is normally zero or one
+                // row.
+                foreach (var o in conn.Query<productInfo>("SELECT * FROM productInfo WHERE productid=@productid and suitid=@suitid", new { productid = spid, suitid = suitID }))
+                {
+
+                    lst.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("QuerySuitProducts" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return lst;
+        }
+
+        public static void GetSuitProdctInfo(int groupID, ObservableCollection<suitProductInfo> prodcutList)
+        {
+            prodcutList.Clear();
+            try
+            {
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID=@groupID", new { groupID = groupID }))
+                {
+                    prodcutList.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetSuitProdctInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void InsertMemoInfo(memoInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                // AUTOID is supplied by the caller. GetTableLastID("MEMO") gives the current
+                // maximum to build the next id from.
+                conn.Execute("INSERT INTO MEMO(AUTOID,MEMODATA,ADDTIME,SID,EMPID) VALUES(@AUTOID,@MEMODATA,@ADDTIME,@SID,@EMPID);", info);
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("InsertMemoInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdateMemoInfo(memoInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                // AUTOID is both set and matched, so it is written back with the same value and
+                // never changes here.
+                conn.Execute("UPDATE MEMO SET AUTOID=@AUTOID, MEMODATA=@MEMODATA, ADDTIME=@ADDTIME, SID=@SID, EMPID=@EMPID WHERE AUTOID=@AUTOID;", info);
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateMemoInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        /// <summary>
+        /// Returns 1 unless an exception occurs, even when no row matched. So 1 means "no error",
+        /// not "a memo was deleted".
+        /// </summary>
+        public static int DeleteMemoInfo(long spid, long memoid)
+        {
+            int result = 1;
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                conn.Query("DELETE FROM MEMO WHERE SID=@SID AND AUTOID=@AUTOID;", new { SID = spid, AUTOID = memoid });
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("DeleteMemoInfo" + ex.Message);
+                result = 0;
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return result;
+        }
+
+        public static void GetToGoUserList(long sid, Dictionary<int, string> list)
+        {
+            list.Clear();
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
+                {
+                    // Keyid must parse as an int and be unique. A bad or duplicate key throws,
+                    // stops the loop and keeps only the entries added so far.
+                    list.Add(int.Parse(o.Keyid), o.Keyvalue);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetToGoUserList" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+
+            // Also runs after a failed query. With no rows, staff 1 to 9 are filled in as "1号" to
+            // "9号", so the list is never empty.
+            if (!(list.Count > 0))
+            {
+                for (int i = 1; i <= 9; i++)
+                {
+                    list.Add(i, i.ToString() + "号");
+                }
+            }
+
+        }
+
+        public static void GetToGoUserList(long sid, ObservableCollection<Sysparms> list)
+        {
+            list.Clear();
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var o in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
+                {
+                    list.Add(o);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetToGoUserList" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+
+            // The defaults copy the shape of stored rows (store, type, isServer = 1) so they can
+            // be saved back as real settings.
+            if (!(list.Count > 0))
+            {
+                for (int i = 1; i <= 9; i++)
+                {
+                    Sysparms si = new Sysparms();
+                    si.Storeid = sid;
+                    si.Keyid = i.ToString();
+
+                    si.Keyvalue = i.ToString() + "号";
+
+                    si.Type = Constants.ToGoUser_SET;
+                    si.isServer = 1;
+                    list.Add(si);
+                }
+            }
+
+        }
+
+        public static int GetTableLastID(string tablename)
+        {
+            int result = 0;
+            try
+            {
+                // The table name is quoted as an identifier, and embedded quotes are doubled, so
+                // the name cannot end the quoted identifier.
+                string sql = "SELECT MAX(AUTOID) FROM \"" + tablename.Replace("\"", "\"\"") + "\"";
+
+                SQLiteConnection conn = DbUtils.getConnection();
+                object obj = conn.ExecuteScalar(sql);
+
+                // MAX over an empty table is NULL, which comes back as DBNull. int.Parse then
+                // fails on its empty text, so 0 is returned after logging. Ids above int range
+                // also fail this way.
+                if (obj != null)
+                    result = int.Parse(obj.ToString());
+
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("GetTableLastID" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return result;
+        }
+
+
+        public static void InsertSuitInfo(suitInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                // The insert and last_insert_rowid() run on the same connection, so the rowid
+                // returned is this insert's. It is copied into info.ID for later UpdateSuitInfo
+                // calls.
+                object obj = conn.ExecuteScalar("INSERT INTO suitInfo(TRUID,suitid,suitName,memo,num,pcts,pro,suitType,sortIndex) VALUES(@TRUID,@suitid,@suitName,@memo,@num,@pcts,@pro,@suitType,@sortIndex); SELECT last_insert_rowid()", info);
+                if (obj != null)
+                {
+                    info.ID = int.Parse(obj.ToString());
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("InsertSuitInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void UpdateSuitInfo(List<suitInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                foreach (var p in list)
+                {
+                    // Rows are matched by ID from InsertSuitInfo. There is no transaction, so an
+                    // error partway leaves the earlier rows updated and skips the rest.
+                    conn.Execute("UPDATE suitInfo SET TRUID=@TRUID,SUITID=@SUITID,suitName=@suitName,memo=@memo,num=@num,pro=@pro,pcts=@pcts,suitType=@suitType,sortIndex=@sortIndex WHERE ID=@ID", p);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateSuitInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void InsertSuitProductInfo(List<suitProductInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                foreach (var p in list)
+                {
+                    // Each row is a separate statement with no transaction, so a failure keeps the
+                    // rows already inserted.
+                    conn.Execute("INSERT INTO suitProductInfo(TRUID,productid,name,price,discount,memberPrice,suitid,status,isSuitGroup,num,disrate,groupid) VALUES(@TRUID,@PRODUCTID,@name,@price,@discount,@memberPrice,@suitid,@status,@isSuitGroup,@num,@disrate,@groupid);", p);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("InsertSuitProductInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+
+        public static void UpdateSuitProductInfo(List<suitProductInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                foreach (var p in list)
+                {
+                    // Keyed on ID, while DeleteSuitProductInfo matches rows on product, group and
+                    // suit instead.
+                    conn.Execute("UPDATE suitProductInfo SET TRUID=@TRUID,productid=@PRODUCTID,groupid=@GROUPID,price=@price,discount=@discount,memberPrice=@memberPrice,suitid=@suitid,status=@status,isSuitGroup=@isSuitGroup,num=@num,disrate=@disrate WHERE ID=@ID", p);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("UpdateSuitProductInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+
+        public static void DeleteSuitProductInfo(List<suitProductInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+
+                foreach (var p in list)
+                {
+                    // Deletes every row with the same product, group and suit, so duplicates are
+                    // removed together.
+                    conn.Execute("DELETE FROM suitProductInfo WHERE productid=@PRODUCTID AND groupid=@GROUPID AND suitid=@SUITID", p);
+                }
+            }
+            catch (Exception ex)
+            {
+                Common.NotesToFile("DeleteSuitProductInfo" + ex.Message);
+
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+    }
+}

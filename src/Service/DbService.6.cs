@@ -1,0 +1,709 @@
+#pragma warning disable CS0105,CS0108,CS0465,CS1591,CS1573,CS1574,CS8019,CS1584,CS8981
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Dynamic;
+using System.Linq;
+using System.Collections.ObjectModel;
+using Dapper;
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using dsSale;
+
+namespace ZalroDex.Service
+{
+    public partial class DbService : BaseService
+    {
+        /// <summary>
+        /// 获取会员信息列表
+        /// </summary>
+        /// <param name="rfid"></param>
+        /// <param name="memberList"></param>
+        public static void GetMemberList(string rfid,ObservableCollection<memberInfo> memberList)
+        {
+            memberList.Clear();
+            long spid = StaticMessageUtils.Splitid;
+            try
+            {
+                // Only the card number is matched here, for the shop in Splitid. codeid is passed
+                // as a string to match how it is stored.
+                string sql = "select * from memberInfo where ((codeid = @codeid and (cardno = @cardno)))";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (memberInfo info in conn.Query<memberInfo>(sql, new { codeid = spid.ToString(), cardno = rfid }))
+                {
+                    memberList.Add(info);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("语音接口[会员列表]报错:" + ex.Message);
+            }
+            finally
+            {
+                // Every method closes the shared connection in finally, so a caller must not hold
+                // a connection from DbUtils across these calls.
+                DbUtils.Close();
+            }
+        }
+        public static void GetMemberList(List<memberInfo> memberList)
+        {
+            memberList.Clear();
+            try
+            {
+                string sql = "select * from memberInfo";
+                SQLiteConnection conn = DbUtils.getConnection();
+                // This overload reads the whole table. The spid parameter is not referenced in the
+                // SQL, so every row is returned.
+                foreach (memberInfo info in conn.Query<memberInfo>(sql, new { spid = StaticMessageUtils.Splitid }))
+                {
+                    memberList.Add(info);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("查询会员信息:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 更新会员信息
+        /// </summary>
+        /// <param name="info"></param>
+        /// <returns></returns>
+        public static int UpdateMemberInfo(memberInfo info)
+        {
+            int state = 1;
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Returns 1 even when no row has this id, since the affected-row count is not
+                // checked.
+                conn.Execute("update memberInfo set dyeardate = @dyeardate,smobile=@smobile,susername=@susername,scardno=@scardno where id = @id", info);
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("更新会员信息报错:" + ex.Message);
+                state = -1;
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return state;
+        }
+        public static int UpdateMemberInfo(List<memberInfo> list)
+        {
+            int state = 1;
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Each member is updated in its own statement with no transaction. If one fails,
+                // the earlier updates stay, the rest are skipped, and -1 is returned.
+                foreach (var info in list)
+                {
+                    conn.Execute("update memberInfo set dyeardate = @dyeardate,smobile=@smobile where id = @id", info);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("同步会员接口报错:" + ex.Message);
+                state = -1;
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return state;
+        }
+        /// <summary>
+        /// 获取产品备注信息
+        /// </summary>
+        /// <param name="productID"></param>
+        /// <param name="list"></param>
+        public static void GetProductMemoList(long productID, List<productMemoInfo> list)
+        {
+            list.Clear();
+            try
+            {
+                // Only valid remarks (isvalid = 1) for the current Splitid are listed.
+                string sql = "select * from productMemoInfo where (productid = @productid and isvalid = 1) and (splitid = @splitid)";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (var info in conn.Query<productMemoInfo>(sql, new { productid = productID, splitid = StaticMessageUtils.Splitid.ToString() }))
+                {
+                    list.Add(info);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("查询产品备注信息:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 更新备注信息
+        /// </summary>
+        /// <param name="spid"></param>
+        /// <param name="productid"></param>
+        /// <param name="list"></param>
+        public static void UpdateProductMemoInfo(long spid, long productid, List<productMemoInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                // The old remarks for this product are deleted before the list is reinserted, so
+                // the list replaces them completely. There is no transaction, so a failure partway
+                // through leaves only part of the remarks in place, and nothing reports it to the
+                // caller.
+                conn.Query("delete from productMemoInfo where spid = @spid and productid = @productid", new { spid = spid, productid = productid });
+                foreach (productMemoInfo module in list)
+                {
+                    // The inserted rows take spid and productid from each item, not from the
+                    // parameters used for the delete, so the items must carry the same values.
+                    conn.Execute("insert into productMemoInfo(id,memo,isvalid,spid,productid) "
+                        + "values (@id,@memo,@isvalid,@spid,@productid)", module);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("更新产品备注信息报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 获取会员积分礼品信息
+        /// </summary>
+        /// <param name="spid"></param>
+        /// <param name="parm"></param>
+        /// <param name="memberGiftList"></param>
+        public static void GetMemberGiftList(long spid, string parm, ObservableCollection<memberGiftInfo> memberGiftList)
+        {
+            memberGiftList.Clear();
+            try
+            {
+                string sql = "select * from memberGiftInfo where (spid = @spid)";
+                // A blank parm lists every gift row for this spid. Otherwise a single value is
+                // matched against xid, card number or mobile.
+                if (!string.IsNullOrWhiteSpace(parm))
+                {
+                    sql += " and (xid = @xid or scardno = @scardno or smobile = @smobile)";
+                }
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (memberGiftInfo module in conn.Query<memberGiftInfo>(sql, new { spid = spid, xid = parm, scardno = parm, smobile = parm }))
+                {
+                    memberGiftList.Add(module);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("指定积分选择数据源报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 更新会员礼品信息
+        /// </summary>
+        /// <param name="giftList"></param>
+        public static void UpdateMemberGift(List<memberGiftInfo> giftList)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Only isvalid and isgiftasset change. Errors are logged and not reported to the
+                // caller, and rows already updated stay updated.
+                foreach (memberGiftInfo module in giftList)
+                {
+                    conn.Execute("update memberGiftInfo set isvalid = @isvalid,isgiftasset = @isgiftasset where id = @id",module);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("修改指定积分现报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 获取会员充值范围
+        /// </summary>
+        public static void GetMemberReChargeScope(long spid,long typeid,ObservableCollection<memberReChargeScopeInfo> scopeList)
+        {
+            scopeList.Clear();
+            try
+            {
+                string sql = "select * from memberReChargeScopeInfo where spid = @spid and typeid = @typeid";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (memberReChargeScopeInfo module in conn.Query<memberReChargeScopeInfo>(sql, new { spid = spid,typeid = typeid }))
+                {
+                    scopeList.Add(module);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("获取会员充值范围报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 更新会员充值范围
+        /// </summary>
+        /// <param name="list"></param>
+        public static void UpdateMemberReChargeScope(List<memberReChargeScopeInfo> list)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach(memberReChargeScopeInfo module in list)
+                {
+                    // Each tier is updated by id; spid and typeid are left unchanged.
+                    conn.Execute("update memberReChargeScopeInfo set scopemoney = @scopemoney,scopemoneytype = @scopemoneytype,giftmoney = @giftmoney,giftscoretimes = @giftscoretimes,memo = @memo where id = @id", module);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("更新会员充值范围报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 获取会员信息
+        /// </summary>
+        /// <param name="code"></param>
+        /// <returns></returns>
+        public static memberInfo GetMemberInfo(long spid, string code)
+        {
+            memberInfo info = null;
+            try
+            {
+                // SelectType is set to '1' on every row this lookup returns, so callers can tell
+                // which lookup produced the member.
+                string sql = "select *,'1' as SelectType from memberInfo where (codeid = @codeid and (mobile = @mobile or cardno = @cardno or barcode = @barcode))";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (memberInfo module in conn.Query<memberInfo>(sql, new { codeid = spid, mobile = code, cardno = code, barcode = code }))
+                {
+                    // Every matching row overwrites info, so when several members match the same
+                    // mobile, card number or barcode, the last row returned wins. No match, or any
+                    // error, returns null without logging.
+                    info = module;
+                }
+            }
+            catch
+            {
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return info;
+        }
+        /// <summary>
+        /// 获取会员信息
+        /// </summary>
+        /// <param name="spid"></param>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public static memberInfo GetMemberInfo(long spid, long id)
+        {
+            memberInfo info = null;
+            try
+            {
+                // Same as the lookup above: the last matching row wins, and errors are swallowed,
+                // giving null.
+                string sql = "select * from memberinfo where (codeid = @codeid and id = @id)";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (memberInfo module in conn.Query<memberInfo>(sql, new { codeid = spid, id = id }))
+                {
+                    info = module;
+                }
+            }
+            catch
+            {
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return info;
+        }
+        /// <summary>
+        /// 按口味查
+        /// </summary>
+        /// <param name="sid"></param>
+        /// <param name="togouser"></param>
+        /// <param name="settle"></param>
+        /// <param name="masterInfo"></param>
+        public static void GetToGoMaster(long sid, string togouser, int settle, ObservableCollection<togoflowInfo> masterInfo)
+        {
+            masterInfo.Clear();
+            try
+            {
+                // saleTotal is the net amount due. For example, saletotal 100, changemone 5,
+                // discount 10, discount_2 0, zerolostmoney 0.5 and wipemoney 0 give 94.5. Only
+                // rows with happentimes = 0 are listed.
+                string sql = "select t1.id as saleID,t1.daycode as daycode,t1.paper as paper,t2.statusdesc as status,t1.settleway as settleway ,"
+                           + "(t1.saletotal+t1.changemone-t1.discount-t1.discount_2-t1.zerolostmoney-t1.wipemoney) as saleTotal,t1.discount,t1.discount_2,t1.zerolostmoney,t1.wipemoney,t1.chgmonememo,t1.changemone,"
+                           + "t1.payamount as payAmount,t1.givechange as giveChange,t1.handaccount as handAccount,t1.createtime as createTime,t3.contents as memo,round(t1.pointmoney+t1.giftmoney,2) as ReChange ,t6.shopid as bankShopid,"
+                           + "t4.businessname as businessName,t5.positionname as posName,t6.sqno as posSqno,t6.refno as payRefno,t6.ticket as payTicket,t6.safeid as qrpaySafeid "
+                           + "from saleMasterInfo as t1 "
+                           + "left join saleStatusInfo as t2 on t1.status = t2.Id "
+                           + "left join saleMemoInfo as t3 on t1.id = t3.masterid "
+                           + "left join businessInfo as t4 on t1.businessid = t4.id "
+                           + "left join positionInfo as t5 on t1.posno = t5.ticket "
+                           + "left join salePayInfo as t6 on t1.paper = t6.paper where t1.codeid = " + sid.ToString() + " and t1.happentimes = 0 ";
+                if (!string.IsNullOrWhiteSpace(togouser))
+                {
+                    // togouser is wrapped in % on both sides, so any handaccount that contains the
+                    // text matches. The parameter is always bound, even when this clause is not
+                    // added.
+                    sql = sql + " and (t1.handaccount like @togouser) ";
+                }
+                // A settle value of 0 or below means every settle way is included.
+                if (settle > 0)
+                {
+                    sql = sql + " and t1.settleway = " + settle.ToString();
+                }
+                sql = sql + " order by t1.createtime desc";
+                SQLiteConnection conn = DbUtils.getConnection();
+                int i = 1;
+                // Each call rebuilds the list, which is cleared first. On a failed query the list
+                // stays empty and the error is only written to the log file.
+                foreach (togoflowInfo module in conn.Query<togoflowInfo>(sql, new { togouser = "%" + togouser + "%" }))
+                {
+                    // Seq numbers rows from 1 in newest-first order, for display only.
+                    module.Seq = i;
+                    masterInfo.Add(module);
+                    i++;
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("按口味查报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 插入交接表主资料
+        /// </summary>
+        /// <param name="info"></param>
+        public static void InsertHandOverMasterInfo(handoverMasterInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute("insert into handoverMasterInfo(guid,starttime,endtime,startid,endid,codeid,operid,opername,cashmoney,shopid,posno,isupload,remark) "
+                        + "values (@guid,@starttime,@endtime,@startid,@endid,@codeid,@operid,@opername,@cashmoney,@shopid,@posno,@isupload,@remark)", info);
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("插入交接表资料准备" + ex.Message);
+                // Besides logging, the user sees a failure box, so this method is meant to be
+                // called from the UI thread.
+                CMessageBox.Show("操作失败!");
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 上一次交接时间
+        /// </summary>
+        /// <param name="sid"></param>
+        /// <param name="operid"></param>
+        /// <returns></returns>
+        public static DateTime GetHandOverTime(long sid, long operid)
+        {
+            DateTime ntime = new DateTime();
+            try
+            {
+                string sql = "select * from handoverMasterInfo where codeid = @codeid and operid = @operid order by id desc";
+                handoverMasterInfo info = null;
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, operid = operid }))
+                {
+                    // The rows are ordered by id descending, so the first row is the most recent
+                    // handover; its end time becomes the next shift's start.
+                    info = module;
+                    break;
+                }
+                if (info != null)
+                {
+                    // A stored handover always takes priority, and the sale and log fallbacks are
+                    // skipped entirely.
+                    ntime = info.EndTime;
+                }
+                else
+                {
+                    sql = "select * from saleMasterInfo where codeid = @codeid and status = 9 and happentimes = 0 and handoverappid = @operid order by id desc";
+                    saleMasterInfo minfo = null;
+                    foreach (saleMasterInfo module in conn.Query<saleMasterInfo>(sql, new { codeid = sid, operid = operid }))
+                    {
+                        minfo = module;
+                        break;
+                    }
+                    systemLogInfo logInfo = null;
+                    sql = "select * from systemLogInfo where codeid = @codeid and modeid = @modeid and operid = @operid order by id desc";
+                    foreach (systemLogInfo logModule in conn.Query<systemLogInfo>(sql, new { codeid = sid, modeid = 11, operid = operid }))
+                    {
+                        logInfo = logModule;
+                        break;
+                    }
+                    if (minfo != null)
+                    {
+                        ntime = minfo.CreateTime;
+                    }
+                    if (logInfo != null)
+                    {
+                        // With no handover row, the earlier of the last settled sale (status 9)
+                        // and the last log entry for mode 11 wins. A value still at
+                        // default(DateTime) means nothing has been found yet.
+                        if (ntime == default(DateTime) ||ntime > logInfo.CreateTime)
+                        {
+                            ntime = logInfo.CreateTime;
+                        }
+                    }
+                    // If neither source has a row, the start of the current day is used, so the
+                    // caller never gets default(DateTime) from this path. After a caught
+                    // exception, though, ntime can still be default.
+                    if (ntime == default(DateTime))
+                    {
+                        DateTime nowtime = DateTime.Now;
+                        ntime = Convert.ToDateTime(nowtime.ToString("yyyy-MM-dd 00:00:00"));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("上一次交接时间接口报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return ntime;
+        }
+        /// <summary>
+        /// 交接表主资料
+        /// </summary>
+        /// <param name="sid"></param>
+        /// <param name="operid"></param>
+        public static void GetHandOverMasterInfo(long sid, int operid, ObservableCollection<handoverMasterInfo> list)
+        {
+            list.Clear();
+            try
+            {
+                // sid and operid are numeric, so building them into the SQL text cannot break the
+                // quoting. An operid of 0 or below lists every operator.
+                string sql = "select * from handoverMasterInfo where codeid = " + sid.ToString();
+                if (operid > 0)
+                {
+                    sql = sql + " and operid = " + operid.ToString();
+                }
+                sql = sql + " order by Id desc";
+                SQLiteConnection conn = DbUtils.getConnection();
+                int i = 1;
+                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql))
+                {
+                    module.Seq = i;
+                    list.Add(module);
+                    i++;
+                }
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("交接表查询(主)报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 交接表主资料
+        /// </summary>
+        /// <param name="sid"></param>
+        /// <param name="upflag"></param>
+        /// <returns></returns>
+        public static List<handoverMasterInfo> GetHandOverMasterInfo(long sid, int upflag)
+        {
+            List<handoverMasterInfo> list = new List<handoverMasterInfo>();
+            try
+            {
+                // Errors are swallowed, so an empty list can mean either no rows or a failed
+                // query.
+                string sql = "select * from handoverMasterInfo where codeid = @codeid and isupload = @isupload";
+                SQLiteConnection conn = DbUtils.getConnection();
+                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, isupload = upflag }))
+                {
+                    list.Add(module);
+                }
+            }
+            catch { }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return list;
+        }
+        /// <summary>
+        /// 获取指定时间内的最大桌号
+        /// </summary>
+        /// <param name="sid"></param>
+        /// <returns></returns>
+        public static int GetMaxTableNo(long sid, DateTime today)
+        {
+            int result = 0;
+            try
+            {
+                //-----------当天最大桌号
+                string sql = "select max(HandAccount) from saleMasterInfo where codeid = " + sid.ToString() + " and happenTimes = 0 and createtime like '" 
+                    + today.ToString("yyyy-MM-dd") + "%'";
+                SQLiteConnection conn = DbUtils.getConnection();
+                object obj = conn.ExecuteScalar(sql);
+                // When no row matches, SQLite returns a NULL max, which comes back as DBNull
+                // rather than null. int.Parse then throws, the exception is logged, and result
+                // stays 0.
+                if (obj != null)
+                    result = int.Parse(obj.ToString());
+            }
+            catch(Exception ex)
+            {
+                Utils.NotesToFile("取得第一个为空闲的桌子接口报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            // The next table number is one past today's highest, so an empty day or a failed query
+            // starts from 1 before the filter and range checks below.
+            result = result + 1;
+            //--------------过滤不要的桌号
+            if (!string.IsNullOrWhiteSpace(StaticMessageUtils.SysParainfo.TableNoFilterString.Trim()))
+            {
+                string[] list = StaticMessageUtils.SysParainfo.TableNoFilterString.Trim().Split(',');
+                for (int i = 0; i < list.Length; i++)
+                {
+                    string tableno = list[i].Trim();
+                    if (!string.IsNullOrWhiteSpace(tableno))
+                    {
+                        // Each filter entry is matched as a substring of the whole number, not as
+                        // an equal value: with filter "4", 13 steps to 15, and 39 steps past 40 to
+                        // 50. A later entry can push the number back into an earlier entry,
+                        // because entries are applied one after another and never rechecked.
+                        while (result.ToString().IndexOf(tableno) >= 0)
+                        {
+                            result++;
+                        }
+                    }
+                }
+            }
+            // TableNoStart and TableNoEnd must parse as integers, or int.Parse throws out of this
+            // method; that code is outside the try block.
+            int tableStart = int.Parse(StaticMessageUtils.SysParainfo.TableNoStart);
+            int tableEnd = int.Parse(StaticMessageUtils.SysParainfo.TableNoEnd);
+            // Past the configured end, numbering wraps back to the start value rather than
+            // failing. The start value returned here is not run through the filter.
+            if (result > tableEnd)
+            {
+                return int.Parse(StaticMessageUtils.SysParainfo.TableNoStart);
+            }
+            if (result < tableStart)
+            {
+                return tableStart;
+            }
+            return result;
+        }
+        /// <summary>
+        /// 插入打印机设备数据
+        /// </summary>
+        public static void InsertPrintInfo(printInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                conn.Execute("insert into printInfo(guid,name,categoryid,hardwaretype,comctype,comname,comvalue,netcdidtype,netcdid,ipaddress,uploadserver,filepath,uploadflag,remark,paramod,extendid,shopid) "
+                        + "values (@guid,@name,@categoryid,@hardwaretype,@comctype,@comname,@comvalue,@netcdidtype,@netcdid,@ipaddress,@uploadserver,@filepath,@uploadflag,@remark,@paramod,@extendid,@shopid)", info);
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("插入打印机设备表报错:" + ex.Message);
+                CMessageBox.Show("操作失败!");
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 更新打印机设备数据
+        /// </summary>
+        public static void UpdatePrintInfo(printInfo info)
+        {
+            try
+            {
+                SQLiteConnection conn = DbUtils.getConnection();
+                // shopid, categoryid, netcdid and guid are not changed by an update; they are
+                // fixed when the row is inserted.
+                conn.Execute("update printInfo set name=@name,hardwaretype=@hardwaretype,comctype=@comctype,comname=@comname,comvalue=@comvalue,ipaddress=@ipaddress,uploadserver=@uploadserver,filepath=@filepath,uploadflag=@uploadflag,remark=@remark,paramod=@paramod,extendid=@extendid "
+                    + "where id =@id", info);
+            }
+            catch (Exception ex)
+            {
+                Utils.NotesToFile("更新打印机设备表报错:" + ex.Message);
+                CMessageBox.Show("操作失败!");
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+        }
+        /// <summary>
+        /// 查询打印机数量
+        /// </summary>
+        /// <returns></returns>
+        public static int GetPrnInfoCount()
+        {
+            int result = 0;
+            try
+            {
+                string sql = "select count(*) from printInfo where codeid = @codeid";
+                SQLiteConnection conn = DbUtils.getConnection();
+                // Counts only printers for the current SID, and returns 0 when the query fails.
+                object obj = conn.ExecuteScalar(sql, new { codeid = StaticMessageUtils.SID});
+                if (obj != null)
+                    result = int.Parse(obj.ToString());
+            }
+            catch(Exception ex)
+            {
+                Utils.NotesToFile("查询打印机数量报错:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.IO.Ports;
+using System.Text;
+using System.Windows.Forms;
+using Lierda.WPFHelper;
+using System.Management;
+using static ZalroDex.Log4Net.Log;
+using Newtonsoft.Json;
+using ZalroDex.Model;
+using Dapper;
+using ZalroDex.API;
+
+namespace ZalroDex.Service
+{
+    public partial class LptControl
+    {
+        /// <summary>
+        /// Returns one or more lines of `width` bytes; alignment 0 and any unknown value use
+        /// SubStringByCharRight, 1 uses SubStringByCharLeft, 2 uses SubStringByCharCenter.
+        /// </summary>
+        private static List<string> SplitByWidth(string source, int width, int alignment)
+        {
+            string text = source;
+            string text2 = "";
+            string text3 = "";
+            // Width is measured in bytes of the system default encoding, not in characters, so a
+            // double-byte character counts twice.
+            int length = Encoding.Default.GetBytes(text).Length;
+            // A width below 1 is raised to 1, which also keeps the modulo and division below from
+            // dividing by zero.
+            if (width < 1)
+            {
+                width = 1;
+            }
+            int num = 1;
+            // Ceiling division: 25 bytes at width 10 gives 3 lines, 20 bytes gives 2.
+            if (length % width == 0)
+            {
+                num = length / width;
+            }
+            else
+            {
+                num = length / width + 1;
+            }
+            List<string> list = new List<string>();
+            // Text that fits in one line returns a single entry without entering the loop.
+            if (length <= width)
+            {
+                switch (alignment)
+                {
+                    case 0:
+                        text3 = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 967840098));
+                        // Appends filler when the result is still shorter than `width` bytes.
+                        if (Encoding.Default.GetBytes(text3).Length < width)
+                        {
+                            text3 += B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1005210203 - -1317596438) ^ -1972140973);
+                        }
+                        list.Add(text3);
+                        break;
+                    case 1:
+                        list.Add(text.SubStringByCharLeft(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(853602643 ^ 853557873)));
+                        break;
+                    case 2:
+                        list.Add(text.SubStringByCharCenter(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1052746822 ^ 1052710756), 1));
+                        break;
+                    default:
+                        list.Add(text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-595522639 ^ -595478381)));
+                        break;
+                }
+                return list;
+            }
+            // Runs `num` times even when fewer lines remain, so later entries can come from text
+            // that is already empty.
+            for (int i = 0; i < num; i++)
+            {
+                text2 = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~152060431 ^ -152105262));
+                text2 = text2.TrimEnd();
+                switch (alignment)
+                {
+                    case 0:
+                        list.Add(text2.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
+                        break;
+                    case 1:
+                        list.Add(text2.SubStringByCharLeft(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
+                        break;
+                    case 2:
+                        list.Add(text2.SubStringByCharCenter(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2034076696), 1));
+                        break;
+                    default:
+                        list.Add(text2.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362247011)));
+                        break;
+                }
+                // Skipping an empty piece avoids string.Replace with an empty old value, which
+                // throws.
+                if (text2.Length > 0)
+                {
+                    // Removes every occurrence of the piece, not only the leading one, so repeated
+                    // words further on are removed as well.
+                    text = text.Replace(text2, "");
+                }
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,598 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Drawing;
+using System.Drawing.Printing;
+using ZalroDex.Entity;
+using ZalroDex.CClass;
+using ZalroDex.Controls;
+
+namespace ZalroDex.Service
+{
+    public partial class LptControl
+    {
+        #region 标签打印
+        /// <summary>
+        /// Label fields are kept in static members because LabelPrintPage reads them during
+        /// p.Print(). They must be set before each PrintLabel call, and concurrent calls would
+        /// overwrite each other.
+        /// </summary>
+        public static void BuildLabelInfoStr(saleMasterInfo SaleMasterInfo , List<saleDetailInfo> SaleDetailList , bool IsRePrint , bool PrinterCheck, bool IsPrePrint)
+        {
+            decimal iQty = 1;
+
+            J0HAQVHCD4 = g_stru_SysPara.LabelParainfo.RepUserDef;
+
+            hZgAJ2GFsh = g_stru_SysPara.LabelParainfo.EndTitleUserDef;
+
+            aVOAj62DVE = "餐    台：" + SaleMasterInfo.TableNo;
+
+            // BillNo must be at least 4 characters long, or Substring throws. For "20240117" this
+            // prints the last four, "0117".
+            LL8ApNC0lw = "单    号：" + SaleMasterInfo.BillNo.Substring(SaleMasterInfo.BillNo.Length - 4, 4);
+
+            hh2Ax0SmkX = "日    期：" + BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss");
+
+            // This is the label count across the order, counting only unpacked items (PackNo 0)
+            // flagged for labels. Convert.ToInt16 rounds a fractional sum and throws above 32767.
+            int total = Convert.ToInt16(SaleDetailList.Where(cs => cs.PackNo == 0 && cs.LabelFlag == 1).Sum(cs => cs.Qty));
+
+            foreach (saleDetailInfo info in SaleDetailList)
+            {
+                int I = 0;
+                // A status of -1 skips the wait entirely; the label is then printed without
+                // checking whether the printer is busy.
+                if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) != -1)
+                {
+                    // The wait is bounded at 30 polls of 100 ms, about 3 seconds, so a busy
+                    // printer cannot block the till indefinitely.
+                    while (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) != 0)
+                    {
+                        if (I == 30) break;
+                        System.Threading.Thread.Sleep(100);
+                        I += 1;
+                    }
+                }
+
+                oWWAVdQwrA = info.ProductName;
+
+                z8gA6anJpe = string.Empty;
+
+
+                // Memos with IType 2 are joined with a comma and all others with three spaces. A
+                // trailing separator is left on the last memo.
+                foreach (saleMemoInfo info1 in info.SaleMemoList)
+                {
+                    if (info1.IType == 2)
+                    {
+                        z8gA6anJpe += info1.MemoNameWithQty + ",";
+                    }
+                    else
+                    {
+                        z8gA6anJpe += info1.MemoNameWithQty + "   ";
+                    }
+                }
+
+                // Items with EditNumFlag 1 show the line amount and the quantity once, e.g. RRAmt
+                // 30, Qty 3 gives "30.0  x3份". They also get a single label rather than one per
+                // unit.
+                if (info.EditNumFlag == 1)
+                {
+                    TWlAH1qciw = info.RRAmt.ToString("0.0") + " ";
+
+                    TWlAH1qciw += " x" + info.Qty.ToString() + "份";
+                }
+                else
+                {
+                    // Other items show the unit price, e.g. RRAmt 30 and Qty 3 gives "10.0 ". A
+                    // Qty of 0 throws DivideByZeroException.
+                    TWlAH1qciw = (info.RRAmt / info.Qty).ToString("0.0") + " ";
+                }
+
+                // The decimal quantity is truncated when passed as the copy count, so a Qty of 2.5
+                // prints 2 labels.
+                iQty = info.Qty;
+
+                LogManager.NotesToFile(oWWAVdQwrA + "   " + info.LabelFlag.ToString());
+                if (info.LabelFlag == 1){
+                    // When the status is -1 (unknown), the label prints without a busy check; only
+                    // status 0 counts as free.
+                    if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) == -1)
+                    {
+                        if (info.EditNumFlag == 1)
+                        {
+                            PrintLabel(false, false, 1, total);
+                        }
+                        else
+                        {
+                            PrintLabel(false, false, (int)iQty, total);
+                        }
+                    }
+                    else
+                    {
+                        if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) == 0)
+                        {
+                            if (info.EditNumFlag == 1)
+                            {
+                                PrintLabel(false, false, 1, total);
+                            }
+                            else
+                            {
+                                PrintLabel(false, false, (int)iQty, total);
+                            }
+                        }
+                        else
+                        {
+                            LogManager.NotesToFile(oWWAVdQwrA + ".打印机占线无法打印标签");
+                            // The warning appears only when the wait ran to the limit, so a
+                            // printer that was merely busy for a moment is only logged.
+                            if (I >= 29)
+                            {
+                                CMessageBox.Show("菜品" + oWWAVdQwrA + "标签机被占用，请安装标签打印机！");
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void PrintLabel(bool isPreview, bool isRePrint, int copies, int maxCount = 10000)
+        {
+            PrintDocument p = new PrintDocument();
+
+
+            float Height = 40;//当前高度
+            float wight = 30;//浮点数 每次添加要增加的高度
+            // Both paper dimensions come from the label settings scaled by 10, e.g. RepWidth 40
+            // gives 400. The form is registered under the name "LabelForm" before it is read back.
+            Height = Convert.ToSingle(g_stru_SysPara.LabelParainfo.RepWidth) * 10;
+
+            wight = Convert.ToSingle(g_stru_SysPara.LabelParainfo.RepHeight) * 10;
+
+
+            MyPageSize iiiPageSize = new MyPageSize();
+
+            string formname = "LabelForm";
+            iiiPageSize.SetPrintForm(g_stru_SysPara.SysParainfo.LabelPrnName, formname, Height, wight);
+            System.Drawing.Printing.PaperSize setPaperSize = iiiPageSize.GetPrintForm(g_stru_SysPara.SysParainfo.LabelPrnName, formname);
+
+            p.DefaultPageSettings.PaperSize = setPaperSize;
+            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.LabelPrnName;
+
+            foreach (PaperSize ps in p.PrinterSettings.PaperSizes)
+            {
+                if (ps.PaperName == "LabelForm" && ps.Height == Height && ps.Height == wight)
+                {
+                    p.DefaultPageSettings.PaperSize = ps;
+                    break;
+                }
+            }
+            // StandardPrintController suppresses the progress dialog so printing does not
+            // interrupt the cashier.
+            p.PrintController = new StandardPrintController();//不显示打印状态
+            p.BeginPrint += new PrintEventHandler(p_BeginPrint);
+            p.PrintPage += new PrintPageEventHandler(LabelPrintPage);
+            p.EndPrint += new PrintEventHandler(p_EndPrint);
+
+
+            int Copy = copies;
+            // A copy count below 1 is raised to 1, and reprints and previews always print a single
+            // label.
+            if (Copy < 1) Copy = 1;
+            if (isRePrint || isPreview) Copy = 1;
+            // If the running total exceeds maxCount, it is clamped to maxCount and the serial
+            // counter E9yAv976FL restarts at 1.
+            if (nxMA4654pt > maxCount)
+            {
+                nxMA4654pt = maxCount;
+                E9yAv976FL = 1;
+            }
+            if (nxMA4654pt > 0)
+            {
+                for (int i = 0; i < Copy; i++)
+                {
+                    // The money text is saved and restored around each copy so the " n/total"
+                    // suffix does not accumulate across copies.
+                    string savedMoney = TWlAH1qciw;
+                    // Only multi-copy jobs get the serial suffix, e.g. the second of 5 reads "10.0
+                    // 2/5" and the serial line reads "第2/5".
+                    if (Copy > 1)
+                    {
+                        TWlAH1qciw = TWlAH1qciw + " " + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
+                        zQAAXNlvlX = "第" + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
+                    }
+                    // The serial counter advances for every printed copy, including single copies,
+                    // so numbering continues across dishes.
+                    E9yAv976FL += 1;
+                    p.Print();
+                    TWlAH1qciw = savedMoney;
+                }
+            }
+            else
+            {
+                // When the total is 0 or less, no serial is advanced. A multi-copy suffix still
+                // shows the current counter and total unchanged on every copy.
+                for (int i = 0; i < Copy; i++)
+                {
+                    string savedMoney = TWlAH1qciw;
+                    if (Copy > 1)
+                    {
+                        TWlAH1qciw = TWlAH1qciw + " " + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
+                    }
+                    p.Print();
+                    TWlAH1qciw = savedMoney;
+                }
+            }
+
+
+        }
+
+        private static void LabelPrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
+        {
+            Font myfont = new Font("宋体", 12f, System.Drawing.FontStyle.Bold);
+            Font myfont1 = new Font("宋体", 9f, System.Drawing.FontStyle.Regular);
+            Brush myBrush = new SolidBrush(Color.Black);
+            Pen myPen = new Pen(Color.Black);
+            Point getPoit = new Point(10, 10);
+            StringFormat _StrFormat = new StringFormat();
+            _StrFormat.LineAlignment = StringAlignment.Near;
+            _StrFormat.Alignment = StringAlignment.Near;
+            StringFormat _StrFormatCenter = new StringFormat();
+            _StrFormatCenter.LineAlignment = StringAlignment.Center;
+            _StrFormatCenter.Alignment = StringAlignment.Center;
+            StringFormat _StrFormatRight = new StringFormat();
+            _StrFormatRight.LineAlignment = StringAlignment.Far;
+            _StrFormatRight.Alignment = StringAlignment.Far;
+
+
+            float iTop = 0;
+
+            float iLeft = 5;
+
+            // The printable width is RepWidth times 6.25, e.g. 40 gives 250. int.Parse throws if
+            // RepWidth is not a whole number.
+            float divideHeight = 6.25f;
+
+
+            int y = 0;
+
+            double ysJse = 12;
+
+            // Every row below uses this width with a fixed left margin of 5.
+            int W = (int)(int.Parse(g_stru_SysPara.LabelParainfo.RepWidth) * divideHeight);
+
+            //标签抬头
+            if (g_stru_SysPara.LabelParainfo.RepTitlePrn == "Y")
+            {
+                // Rows are 12 high in the regular 9pt font and 20 high when the bold 12pt font is
+                // chosen. iTop moves down by each printed row's height.
+                ysJse = 12;
+                //标签大小设置
+                if (g_stru_SysPara.LabelParainfo.RepTitleSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepTitleSolid == "Y")
+                {
+                    e.Graphics.DrawString(J0HAQVHCD4, myfont, myBrush, rectOemName, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(J0HAQVHCD4, myfont1, myBrush, rectOemName, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+            //桌台号
+            if (g_stru_SysPara.LabelParainfo.RepTableNoPrn == "Y" && aVOAj62DVE != "餐    台：")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepTableNoSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectTableNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepTableNoSolid == "Y")
+                {
+                    e.Graphics.DrawString(aVOAj62DVE, myfont, myBrush, rectTableNo, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(aVOAj62DVE, myfont1, myBrush, rectTableNo, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+
+
+            //标签打印菜名
+
+            if (g_stru_SysPara.LabelParainfo.RepDishNamePrn == "Y")
+            {
+                ysJse = 12;
+                //标签大小设置
+                if (g_stru_SysPara.LabelParainfo.RepDishNameSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepDishNameSolid == "Y")
+                {
+                    e.Graphics.DrawString(oWWAVdQwrA, myfont, myBrush, rectOemName, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(oWWAVdQwrA, myfont1, myBrush, rectOemName, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+
+            //菜品做法
+
+            if (g_stru_SysPara.LabelParainfo.RepDishMemoPrn == "Y")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepDishMemoSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectmemo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepDishMemoSolid == "Y")
+                {
+                    e.Graphics.DrawString(z8gA6anJpe, myfont, myBrush, rectmemo, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(z8gA6anJpe, myfont1, myBrush, rectmemo, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+            //菜品金额
+            if (g_stru_SysPara.LabelParainfo.RepMoneyPrn == "Y")
+            {
+                // The price text always contains a space, because both builders append one, so
+                // this row normally gets the doubled height of 24 or 40.
+                if (TWlAH1qciw.Contains(" "))
+                {
+                    ysJse = 24;
+                }
+                else
+                {
+                    ysJse = 12;
+                }
+                if (g_stru_SysPara.LabelParainfo.RepMoneySolid == "Y")
+                {
+                    if (TWlAH1qciw.Contains(" "))
+                    {
+                        ysJse = 40;
+                    }
+                    else
+                    {
+                        ysJse = 20;
+                    }
+                }
+                RectangleF rectMoney = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepMoneySolid == "Y")
+                {
+                    e.Graphics.DrawString(TWlAH1qciw, myfont, myBrush, rectMoney, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(TWlAH1qciw, myfont1, myBrush, rectMoney, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+            //单号
+            if (g_stru_SysPara.LabelParainfo.RepBillNoPrn == "Y")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepBillNoSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepBillNoSolid == "Y")
+                {
+                    e.Graphics.DrawString(LL8ApNC0lw, myfont, myBrush, rectBillNo, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(LL8ApNC0lw, myfont1, myBrush, rectBillNo, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+            //日期
+            if (g_stru_SysPara.LabelParainfo.RepOperDatePrn == "Y")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepOperDateSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectDate = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepOperDateSolid == "Y")
+                {
+                    e.Graphics.DrawString(hh2Ax0SmkX, myfont, myBrush, rectDate, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(hh2Ax0SmkX, myfont1, myBrush, rectDate, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+
+            //结束语
+            List<string> listTc = new List<string>();
+            // The footer is wrapped into lines of at most 24 units. If wrapping yields no lines,
+            // the unwrapped footer is drawn as one row.
+            listTc = AdjustRowLength(hZgAJ2GFsh, 24, 0);
+            if (g_stru_SysPara.LabelParainfo.RepEndTitlePrn == "Y")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                if (listTc.Count > 0)
+                {
+                    foreach (string content1 in listTc)
+                    {
+                        RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                        if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                        {
+                            e.Graphics.DrawString(content1, myfont, myBrush, rectBillNo, _StrFormat);
+                        }
+                        else
+                        {
+                            e.Graphics.DrawString(content1, myfont1, myBrush, rectBillNo, _StrFormat);
+                        }
+                        y += (int)ysJse;
+                        iTop += (int)ysJse;
+                    }
+                }
+                else
+                {
+                    RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                    if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                    {
+                        e.Graphics.DrawString(hZgAJ2GFsh, myfont, myBrush, rectBillNo, _StrFormat);
+                    }
+                    else
+                    {
+                        e.Graphics.DrawString(hZgAJ2GFsh, myfont1, myBrush, rectBillNo, _StrFormat);
+                    }
+                    y += (int)ysJse;
+                    iTop += (int)ysJse;
+                }
+            }
+
+            //打印总标签数
+            if (g_stru_SysPara.LabelParainfo.RepSerialNoPrn == "Y")
+            {
+                ysJse = 12;
+                if (g_stru_SysPara.LabelParainfo.RepSerialNoSolid == "Y")
+                {
+                    ysJse = 20;
+                }
+                RectangleF rectSec = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
+                if (g_stru_SysPara.LabelParainfo.RepSerialNoSolid == "Y")
+                {
+                    // zQAAXNlvlX is only updated for multi-copy jobs, so single-copy labels show
+                    // whatever serial text was last set.
+                    e.Graphics.DrawString(zQAAXNlvlX, myfont, myBrush, rectSec, _StrFormat);
+                }
+                else
+                {
+                    e.Graphics.DrawString(zQAAXNlvlX, myfont1, myBrush, rectSec, _StrFormat);
+                }
+                y += (int)ysJse;
+                iTop += (int)ysJse;
+            }
+        }
+
+
+        #endregion
+
+        #region 小票打印
+        private static void PrintReceipt(bool isPreview, bool isRePrint, int printMode = 0, bool singleCopy = false)
+        {
+
+            PrintDocument p = new PrintDocument();
+
+            // printstring must be filled before the call. The line count is stored before the
+            // empty check, so it is updated even when nothing prints.
+            bvQABmfnCn = printstring.ToString();
+            string[] sArray = bvQABmfnCn.Split('\n');
+            SM5AAymru4 = sArray.Count();
+
+            if (string.IsNullOrEmpty(bvQABmfnCn))
+            {
+                CMessageBox.Show("小票打印内容为空");
+                return;
+            }
+            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.ReceiptPrinterName;
+
+            p.PrintController = new StandardPrintController();//不显示打印状态
+
+            p.BeginPrint += new PrintEventHandler(p_BeginPrint);
+            p.PrintPage += new PrintPageEventHandler(ReceiptPrintPage);
+            p.EndPrint += new PrintEventHandler(p_EndPrint);
+            int Copy = 1;
+            if (!string.IsNullOrEmpty(g_stru_SysPara.SysParainfo.ReceiptCopys))
+            {
+                // A non-numeric ReceiptCopys setting throws FormatException; an empty setting
+                // falls back to one copy.
+                Copy = Int32.Parse(g_stru_SysPara.SysParainfo.ReceiptCopys);
+            }
+            if (isRePrint || isPreview || singleCopy) Copy = 1;
+            // printMode 1 prints exactly once, regardless of the configured copy count.
+            if (printMode == 1)
+            {
+                p.Print();
+            }
+            else
+            {
+                for (int i = 0; i < Copy; i++)
+                {
+                    p.Print();
+                }
+            }
+        }
+
+        #endregion
+
+        #region 厨打
+        /// <summary>
+        /// Kitchen tickets go to the receipt printer, use the receipt page handler, and print
+        /// exactly once.
+        /// </summary>
+        private static void PrintKitchen(bool isPreview, bool isRePrint, int printMode = 0, bool singleCopy = false)
+        {
+
+
+            PrintDocument p = new PrintDocument();
+
+            bvQABmfnCn = printstring.ToString();
+            string[] sArray = bvQABmfnCn.Split('\n');
+            SM5AAymru4 = sArray.Count();
+
+            if (string.IsNullOrEmpty(bvQABmfnCn))
+            {
+                CMessageBox.Show("出品厨打内容为空");
+                return;
+            }
+            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.ReceiptPrinterName;
+
+            p.PrintController = new StandardPrintController();//不显示打印状态
+
+            p.BeginPrint += new PrintEventHandler(p_BeginPrint);
+            p.PrintPage += new PrintPageEventHandler(ReceiptPrintPage);
+            p.EndPrint += new PrintEventHandler(p_EndPrint);
+            int Copy = 1;
+            p.Print();
+        }
+
+        #endregion
+
+        #region 打印事件
+        private static void p_BeginPrint(object sender, PrintEventArgs e)
+        {
+
+        }
+        private static void p_EndPrint(object sender, PrintEventArgs e)
+        {
+
+        }
+
+        #endregion
+
+
+
+    }
+}

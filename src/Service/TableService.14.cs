@@ -1,0 +1,608 @@
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using Dapper;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+
+namespace ZalroDex.Service
+{
+    /// <summary>
+    /// 桌台服务
+    /// </summary>
+    public partial class TableService
+    {
+        /// <summary>
+        /// 是否需要修改编号
+        /// </summary>
+        /// <param name="Productid"></param>
+        /// <returns></returns>
+        public static bool IsEditNumFlag(long Productid)
+        {
+            bool EditNum = false;
+            // The table name is the string saleset followed directly by the product id, so every
+            // product reads its own table.
+            string sql = "select EditNumFlag from saleset" + Productid;
+            object obj = null;
+            try
+            {
+                var conn = DbUtils.getConnection();
+                obj = conn.ExecuteScalar(sql);
+            }
+            catch { }
+            finally
+            {
+                // The shared connection is closed even when the query fails, which leaves EditNum
+                // false.
+                DbUtils.Close();
+            }
+            if (obj != null)
+            {
+                //修改一次过后，就是False，反之就是True
+                if (obj.ToString().Equals("False"))
+                {
+                    EditNum = true;
+                }
+            }
+            return EditNum;
+        }
+        public static decimal GetTableServiceAmt(int tableid, saleMasterInfo masterInfo, tableInfo currentTable)
+        {
+            if (tableid == 0)
+            {
+                return 0;
+            }
+            // While the pay form is open for this same table, the fee already stored on the master
+            // is returned, so the amount does not change as the clock runs during payment.
+            if (BaseService.IsPayFormOpen && Global.main.SaleMaster.TableID == currentTable.ID)
+            {
+                return masterInfo.ServiceAmt ?? 0;
+            }
+            tableInfo table = DbService.QueryTableInfoByID(tableid);
+            if (table != null)
+            {
+                switch (table.ServiceFlag)
+                {
+                    case TableServiceFlag.Amt:
+                        {
+                            //消费金额
+                            decimal tableSaledAmt = (decimal)(masterInfo.Amt + masterInfo.AddAmt);
+                            if (table.ServiceAmt > 0 && table.ServiceAmt <= 100)
+                            {
+                                // Percentage of the amount plus the added amount, to 2 decimals.
+                                // Example: bill 250 at 10 gives 25.00. A rate at or below 0, or
+                                // above 100, charges nothing.
+                                return Math.Round(tableSaledAmt * table.ServiceAmt / 100, 2);
+                            }
+                        }
+                        break;
+                    case TableServiceFlag.Table:
+                        //开房服务费
+                        return table.ServiceAmt;
+                    case TableServiceFlag.Hour1:
+                        // A table with no open time charges no hourly fee and falls through to 0.
+                        if (currentTable.OpenTime != null && currentTable.OpenTime != DateTime.MinValue)
+                        {
+                            DateTime nowTime = DateTime.Now;
+                            TimeSpan t = nowTime - (DateTime)currentTable.OpenTime;
+                            int hour = (int)t.TotalHours;
+                            // Part hours are charged as a full hour only once they pass
+                            // overminute. Example: 2h40m with overminute 30 charges 3 hours; 2h20m
+                            // charges 2. The product is rounded to whole currency units.
+                            if ((t.TotalHours - hour) * 60 > table.overminute)
+                            {
+                                hour += 1;
+                            }
+                            return Math.Round(table.ServiceAmt * hour);
+                        }
+                        break;
+                    case TableServiceFlag.HourAddAmt:
+                        if (currentTable.OpenTime != null && currentTable.OpenTime != DateTime.MinValue)
+                        {
+                            return GetBaseAndExceedServiceAmt(table, (DateTime)currentTable.OpenTime, masterInfo);
+                        }
+                        break;
+
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Composite fee: base amount, plus overtime steps past the base minutes, plus a surcharge
+        /// window rounded up per block, plus a flat night fee for each day the night window is
+        /// touched. Night minutes are taken out of the overtime count. The breakdown is written
+        /// onto a saleServiceAmtInfo for display.
+        /// </summary>
+        public static decimal GetBaseAndExceedServiceAmt(tableInfo table, DateTime openTime, saleMasterInfo masterInfo)
+        {
+            // Reuses the cached breakdown for this table. A new one is added to the list only when
+            // the table has master records, so otherwise the figures below go to a throwaway
+            // object.
+            saleServiceAmtInfo saleServiceAmt = SaleServiceAmtList.FirstOrDefault(m => m.tableid == table.ID);
+            if (saleServiceAmt == null)
+            {
+                saleServiceAmt = new saleServiceAmtInfo();
+                saleServiceAmt.spid = Global.SPID;
+                saleServiceAmt.sid = Global.SID;
+                saleServiceAmt.tableid = table.ID;
+                var list = GetMasterInfoByTable(table.ID);
+                if (list != null && list.Count > 0)
+                {
+                    SaleServiceAmtList.Add(saleServiceAmt);
+                }
+            }
+            int exceedminutes = 0;
+            DateTime endTime = DateTime.Now;
+            TimeSpan t = endTime - openTime;
+            // Rounds up, so 61 seconds count as 2 minutes. A start time in the future or equal to
+            // now charges nothing.
+            int minutes = (int)Math.Ceiling(t.TotalMinutes);
+            if (minutes <= 0)
+            {
+                return 0;
+            }
+            saleServiceAmt.starttime = openTime;
+            saleServiceAmt.endtime = endTime;
+            //跨天数
+            DateTime starttime = Convert.ToDateTime(openTime.ToShortDateString());
+            DateTime endtime = Convert.ToDateTime(endTime.ToShortDateString());
+            // Whole calendar days between the open date and today. Opened 23:00 and checked at
+            // 01:00 the next day gives 1, so the loops below look at both days.
+            int days = endtime.Subtract(starttime).Days;
+
+            decimal nightamt = 0;
+            // A night window counts as set if either end differs from DateTime.MinValue. Only the
+            // time of day of these fields is used.
+            if ((table.nightstarttime != DateTime.MinValue || table.nightendtime != DateTime.MinValue)
+                && table.nightbaseamt > 0)
+            {
+                int nightexceedminutes = 0;
+                for (int i = 0; i <= days; i++)
+                {
+                    DateTime usetime;
+                    DateTime usetime1;
+                    DateTime dstimenow = openTime.AddDays(i);
+                    // Builds the night window on day i from the time of day only. The window never
+                    // crosses midnight here: if the end is earlier than the start, usetime is
+                    // later than usetime1 and that day is skipped.
+                    DateTime nowtime0 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                        table.nightstarttime.Hour, table.nightstarttime.Minute, table.nightstarttime.Second);
+                    if (openTime < nowtime0)
+                    {
+                        usetime = nowtime0;
+                    }
+                    else
+                    {
+                        usetime = openTime;
+                    }
+                    DateTime nowtime1 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                        table.nightendtime.Hour, table.nightendtime.Minute, table.nightendtime.Second);
+                    if (nowtime1 < endTime)
+                    {
+                        usetime1 = nowtime1;
+                    }
+                    else
+                    {
+                        usetime1 = endTime;
+                    }
+
+                    // Each day whose window overlaps the stay adds one full nightbaseamt, however
+                    // short the overlap. An overlap of zero length still counts once.
+                    if (usetime <= usetime1)
+                    {
+                        TimeSpan t2 = usetime1 - usetime;
+                        nightexceedminutes += (int)t2.TotalMinutes;
+                        nightamt += table.nightbaseamt;
+                    }
+                }
+                if (nightexceedminutes > 0)
+                {
+                    //需要从总时间里减掉在优惠时段内的分钟数
+                    minutes -= nightexceedminutes;
+                }
+                saleServiceAmt.nightminutes = nightexceedminutes;
+                saleServiceAmt.nightamt = nightamt;
+            }
+            decimal baseamt = table.baseamt;
+            // Minutes up to basemin are covered by baseamt. Only the rest counts as overtime.
+            if (minutes > table.basemin)
+            {
+                exceedminutes = minutes - table.basemin;
+            }
+
+            saleServiceAmt.baseminutes = table.basemin;
+            saleServiceAmt.baseamt = baseamt;
+
+            decimal exceedamt = 0;
+            //超出部分的金额
+            if (table.exceedbasemin > 0 && table.exceedbaseamt > 0 && exceedminutes > 0)
+            {
+                // Whole overtime blocks are charged at full price. The leftover j is charged as
+                // part of a block only when it passes a threshold. Example: block 60 min at 30,
+                // 130 overtime minutes gives i=2, so 60; j=10. If exceedmin1=5 and
+                // exceedminok1=30, then 30/60*30=15 more, 75 in total.
+                int i = exceedminutes / table.exceedbasemin;
+                exceedamt = i * table.exceedbaseamt;
+                int? j = exceedminutes - i * table.exceedbasemin;
+                // Tier 2 is checked before tier 1, so it should hold the larger threshold. A
+                // leftover under both thresholds is free.
+                if (table.exceedmin2 > 0 && table.exceedminok2 > 0 && j > table.exceedmin2)
+                {
+                    exceedamt += Math.Round((decimal)table.exceedminok2 / table.exceedbasemin * table.exceedbaseamt, 2);
+                }
+                else if (table.exceedmin1 > 0 && table.exceedminok1 > 0 && j > table.exceedmin1)
+                {
+                    exceedamt += Math.Round((decimal)table.exceedminok1 / table.exceedbasemin * table.exceedbaseamt, 2);
+                }
+                saleServiceAmt.exceedminutes = exceedminutes;
+                saleServiceAmt.exceedamt = exceedamt;
+            }
+
+            decimal addamt = 0;
+            // The surcharge runs over the full elapsed time, not the minutes left after the night
+            // cut. Its minutes may overlap the night and overtime minutes.
+            if ((table.addstarttime != DateTime.MinValue || table.addendtime != DateTime.MinValue)
+                && (table.addbasemin > 0 && table.addbaseamt > 0))
+            {
+                int addexceedminutes = 0;
+                //跨天
+                for (int i = 0; i <= days; i++)
+                {
+                    DateTime usetime;
+                    DateTime usetime1;
+                    DateTime dstimenow = openTime.AddDays(i);
+                    DateTime nowtime0 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                        table.addstarttime.Hour, table.addstarttime.Minute, table.addstarttime.Second);
+                    if (openTime < nowtime0)
+                    {
+                        usetime = nowtime0;
+                    }
+                    else
+                    {
+                        usetime = openTime;
+                    }
+                    DateTime nowtime1 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                        table.addendtime.Hour, table.addendtime.Minute, table.addendtime.Second);
+                    if (nowtime1 < endTime)
+                    {
+                        usetime1 = nowtime1;
+                    }
+                    else
+                    {
+                        usetime1 = endTime;
+                    }
+                    if (usetime <= usetime1)
+                    {
+                        TimeSpan t2 = usetime1 - usetime;
+                        addexceedminutes += (int)t2.TotalMinutes;
+                    }
+                }
+                if (addexceedminutes > 0)
+                {
+                    // Rounds up to whole blocks. Example: 70 minutes with 30-minute blocks gives 3
+                    // blocks; 3 * addbaseamt.
+                    addamt = (addexceedminutes / table.addbasemin + ((addexceedminutes % table.addbasemin > 0 ? 1 : 0))) * table.addbaseamt;
+                }
+
+                saleServiceAmt.addminutes = addexceedminutes;
+                saleServiceAmt.addamt = addamt;
+            }
+            decimal serviceAmt = Math.Round(baseamt + exceedamt + addamt + nightamt, 2);
+            // totalminutes keeps the count after night minutes were taken out, not the raw elapsed
+            // time.
+            saleServiceAmt.totalminutes = minutes;
+            saleServiceAmt.serviceamt = serviceAmt;
+            return serviceAmt;
+        }
+        # region 玩家叫餐菜品提示方法
+        /// <summary>
+        /// 玩家叫餐菜品提示
+        /// </summary>
+        public static void PlayerNotify()
+        {
+            if (Global.main.BWWeXinDishNotify != null
+                && !Global.main.BWWeXinDishNotify.IsBusy)
+            {
+                Global.main.BWWeXinDishNotify.RunWorkerAsync();
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// 获取云端的大厅数据
+        /// </summary>
+        /// <returns></returns>
+        public static List<tableInfo> GetDaTaiTableList()
+        {
+            // The hall sub-tables exist only in layout mode TableLayoutB. Other modes get null,
+            // not an empty list.
+            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            {
+                return null;
+            }
+            else
+            {
+                List<tableInfo> TmpSQLTable = new List<tableInfo>();
+                string SQL = "Select * From tableinfo Where LEN(Code)>0 And sid =" + Global.SID.ToString() + " order by Code";
+                return SqlDbUtils.ExecuteList<tableInfo>(SQL);
+            }
+        }
+
+        public static int GetDaTaiTableCount(string TmpTableCode)
+        {
+            int iCount = 0;
+            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            {
+                return iCount;
+            }
+            try
+            {
+                // Counts base tables in the hall (OrgTableID null or 0) whose code has the same
+                // length and starts with the given code. Quotes are doubled because the code is
+                // put straight into the SQL text.
+                string SQL = string.Format("Select COUNT(ID) From tableinfo Where ISNULL(OrgTableID,0)=0 And LEN(Code) = {0} And Code like '{1}%'", TmpTableCode.Length, TmpTableCode.Replace("'", "''"));
+                try
+                {
+                    iCount = SqlDbUtils.execSqlInt(SQL);
+                }
+                catch (Exception ex)
+                {
+                    CIniTool.NotesToFile("GetTableCount.Err01: " + ex.Message);
+                }
+            }
+            catch (Exception ex)
+            {
+                CIniTool.NotesToFile("上传时：" + ex.Message);
+                // Returns -1 only if building the query throws. A failed query is logged and
+                // returns 0.
+                iCount = -1;
+            }
+
+            return iCount;
+        }
+
+        /// <summary>
+        /// 更新桌台状态
+        /// </summary>
+        /// <param name="TmpTable">桌台信息</param>
+        /// <param name="iCount">第几桌台的参数</param>
+        public static void UpdateDaTaiTableInfo(tableInfo TmpTable, int iCount)
+        {
+            //等于后台大厅的，就更新
+            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            {
+                return;
+            }
+            try
+            {
+                //无论下面是否更新成功，都要清空。
+                TmpTable.SaleID = 0;
+
+                // Suffixes run from -1 to -6 for iCount 0 to 5. Every larger or negative value
+                // gets -7. The suffix is added to the current Name and Code, so calling this twice
+                // on one object stacks suffixes.
+                switch (iCount)
+                {
+                    case 0:
+                        TmpTable.Name = TmpTable.Name + "-1";
+                        TmpTable.Code = TmpTable.Code + "-1"; break;
+                    case 1:
+                        TmpTable.Name = TmpTable.Name + "-2";
+                        TmpTable.Code = TmpTable.Code + "-2"; break;
+                    case 2:
+                        TmpTable.Name = TmpTable.Name + "-3";
+                        TmpTable.Code = TmpTable.Code + "-3"; break;
+                    case 3:
+                        TmpTable.Name = TmpTable.Name + "-4";
+                        TmpTable.Code = TmpTable.Code + "-4"; break;
+                    case 4:
+                        TmpTable.Name = TmpTable.Name + "-5";
+                        TmpTable.Code = TmpTable.Code + "-5"; break;
+                    case 5:
+                        TmpTable.Name = TmpTable.Name + "-6";
+                        TmpTable.Code = TmpTable.Code + "-6"; break;
+                    default:
+                        TmpTable.Name = TmpTable.Name + "-7";
+                        TmpTable.Code = TmpTable.Code + "-7"; break;
+                }
+                SqlParameter[] TmpParmsB = new SqlParameter[]
+                        {
+                            new SqlParameter("@ID", TmpTable.ID),
+                            new SqlParameter("@SID", Global.SID),
+                            new SqlParameter("@SPID", Global.SPID),
+                            new SqlParameter("@Code", TmpTable.Code),
+                            new SqlParameter("@Name", TmpTable.Name),
+                            new SqlParameter("@TypeID", TmpTable.TypeID),
+                            new SqlParameter("@Person", TmpTable.Person),
+                            new SqlParameter("@StopFlag", TmpTable.StopFlag),
+                            new SqlParameter("@OperID", TmpTable.OperID),
+                            new SqlParameter("@UpdateTime", TmpTable.UpdateTime),
+                            new SqlParameter("@SaleID", TmpTable.SaleID),
+                            new SqlParameter("@Status", TmpTable.Status),//修复桌台状态
+                            new SqlParameter("@OrgTableID", TmpTable.OrgTableID)//后台桌台ID
+                        };
+                try
+                {
+                    SqlDbUtils.ExecuteSql(TableService.TmpUpdateCloudTable, TmpParmsB);
+                }
+                catch (Exception ex)
+                {
+                    CIniTool.NotesToFile("更新Tab时： " + ex.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                CIniTool.NotesToFile("UpdateDaTaiTableInfo:" + ex.Message);
+            }
+        }
+        /// <summary>
+        /// 删除大厅桌位
+        /// </summary>
+        /// <param name="TmpTableID"></param>
+        public static void DeleteDaTaiTableInfo(int TmpTableID)
+        {
+            //等于后台大厅的，就更新
+            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            {
+                return;
+            }
+            try
+            {
+                string TmpSQL = TableService.TmpDeleteTableInfo;
+                SqlParameter[] TmpParmsA = new SqlParameter[]{
+                    new SqlParameter("@TmpTableID", TmpTableID.ToString())
+                };
+                SqlDbUtils.ExecuteSql(TmpSQL, TmpParmsA);
+            }
+            catch (Exception ex)
+            {
+                CIniTool.NotesToFile("DeleteDaTaiTableInfo: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 桌台是否被锁住
+        /// </summary>
+        /// <returns></returns>
+        public static bool isLockTable(tableInfo table)
+        {
+            string lockMachNo = table.lockmachno;
+            // The device code held on the table is checked first. The server is asked only when it
+            // is blank.
+            if (string.IsNullOrWhiteSpace(lockMachNo))
+            {
+                //从服务器取下最新操作这个主单的机器号，是否为空
+                string sql = "select lockmachno from saleMaster" + table.SID + " where TableID =" + table.ID;
+                object obj = SqlDbUtils.ExecuteObject(sql);
+                if (obj != null)
+                {
+                    lockMachNo = obj.ToString();
+                }
+            }
+            if (!string.IsNullOrWhiteSpace(lockMachNo))
+            {
+                CMessageBox.Show("此桌台已被【" + lockMachNo + "】操作，暂时无法打开，请稍后重试。");
+                return true;
+            }
+            return false;
+        }
+        public static void lockTable(long masterid)
+        {
+            // Lock, unlock, remark and cleared-flag writes swallow every error, so callers cannot
+            // tell whether the row changed.
+            string sql = "update saleMaster set lockmachno=@lockmachno where id=@id ";
+            SqlParameter[] parms = new SqlParameter[]{
+                     new SqlParameter("@lockmachno",Global.main.devicecode),
+                      new SqlParameter("@id",masterid)};
+            try
+            {
+                SqlDbUtils.ExecuteSql(sql, parms);
+            }
+            catch { }
+        }
+        public static void unLockTable(long masterid)
+        {
+            string sql = "update saleMaster set lockmachno=null where id=@id ";
+            SqlParameter[] parms = new SqlParameter[]{
+                      new SqlParameter("@id",masterid)};
+            try
+            {
+                int i = SqlDbUtils.ExecuteSql(sql, parms);
+                // Zero rows means no master with that id exists. This is logged rather than
+                // raised.
+                if (i == 0)
+                {
+                    CIniTool.NotesToFile("saleMaster not exist to Unlock,id=" + masterid.ToString());
+                }
+            }
+            catch { }
+        }
+        /// <summary>
+        /// 更新备注
+        /// </summary>
+        /// <param name="masterid"></param>
+        /// <param name="remark"></param>
+        public static void UpdateTableRemark(long masterid, string remark)
+        {
+            string sql = "update saleMaster set remark=@remark where id=@id";
+            SqlParameter[] parms = new SqlParameter[]{
+                      new SqlParameter("@id",masterid),
+                      new SqlParameter("@remark",remark)};
+            try
+            {
+                SqlDbUtils.ExecuteSql(sql, parms);
+            }
+            catch { }
+
+        }
+        /// <summary>
+        /// 返回大厅分区下的台位数
+        /// </summary>
+        /// <param name="TmpSqlTableList"></param>
+        /// <returns></returns>
+        public static int GetDaTaiTableCountNew(List<tableInfo> TmpSqlTableList)
+        {
+            int TmpCodeType = 1;
+            // Takes the table with the largest ID. The part above one million is the hall number,
+            // 1 to 7.
+            var Tmptable = TmpSqlTableList.OrderBy(m => m.ID).LastOrDefault();
+            if (Tmptable != null)
+            {
+                //这个值表示这个大厅的编号 001 002 003
+                TmpCodeType = Tmptable.ID / 1000000;
+                int taleCount = 1;
+                //此大厅下，有的桌台数
+                do
+                {
+                    taleCount = taleCount + 1;
+                    // Walks the hall numbers after the last one, wrapping from 7 to 1, and stops
+                    // at the first id (OrgTableID plus number times one million) that is not in
+                    // the list. Runs at most 7 times.
+                    TmpCodeType = TmpCodeType + 1;
+                    if (TmpCodeType > 7)
+                    {
+                        TmpCodeType = 1;
+                    }
+                    int TmpID = Tmptable.OrgTableID + TmpCodeType * 1000000;
+                    int iTmp = TmpSqlTableList.Where(m => m.ID == TmpID).Count();
+                    if (iTmp <= 0)
+                    {
+                        break;
+                    }
+                }
+                while (taleCount <= 7);
+            }
+            // Returns the number before the first free one. If the list is empty the start value 1
+            // gives 0.
+            return TmpCodeType - 1;
+        }
+
+        public static void UpdateToBeCleared(long id)
+        {
+            string sql = "update tableinfo set IsToBeCleared=1 where id=@id ";
+            SqlParameter[] parms = new SqlParameter[]{
+                      new SqlParameter("@id",id)};
+            try
+            {
+                SqlDbUtils.ExecuteSql(sql, parms);
+            }
+            catch { }
+        }
+        public static void UpdateUnionToBeCleared(int unionTableID)
+        {
+            // Flags every table merged under the given parent as waiting to be cleaned. The parent
+            // row itself is not flagged here.
+            string sql = "update tableinfo set IsToBeCleared=1 where ParentTableID=@ParentTableID ";
+            SqlParameter[] parms = new SqlParameter[]{
+                      new SqlParameter("@ParentTableID",unionTableID)};
+            try
+            {
+                SqlDbUtils.ExecuteSql(sql, parms);
+            }
+            catch { }
+        }
+
+    }
+}

@@ -1,0 +1,531 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Data.SQLite;
+using Dapper;
+using System.Windows;
+using Lierda.WPFHelper;
+using LogHelper;
+using System.Threading;
+using FormCommonData;
+using ZalroDex.Entity;
+using Newtonsoft.Json.Linq;
+using QRCodeHelper;
+using FilterData;
+namespace ZalroDex.Service
+{
+    public partial class TableService
+    {
+        /// <summary>
+        /// Copies each bill line onto a new order line for the given master. Any exception yields
+        /// null rather than a partial list, and every caller treats null as failure. An empty bill
+        /// gives an empty list.
+        /// </summary>
+        public static List<saleDetailInfo> BuildTableDetail(saleMasterInfo master, List<billItemInfo> billItemList)
+        {
+            try
+            {
+                List<saleDetailInfo> list = new List<saleDetailInfo>();
+                foreach (billItemInfo item in billItemList)
+                {
+                    var detail = new saleDetailInfo();
+                    detail.ID = item.DetailID;
+                    detail.SID = SysCommonData.SID;
+                    detail.SPID = SysCommonData.SPID;
+                    detail.MasterID = master.ID;
+                    detail.ProductID = item.ID;
+                    detail.ProductName = item.GoodsName;
+                    detail.Unit = item.GoodsUnitName;
+                    detail.SpecID = item.SpecID;
+                    detail.Qty = item.GoodsNum;
+                    detail.SubQty = item.SubQty;
+                    detail.PriceOrg = item.GoodsPriceOrg;
+                    detail.Price = item.GoodsPrice;
+                    detail.MPrice = item.GoodsMPrice;
+                    detail.Discount = item.Discount;
+                    detail.DisOperID = item.DisOperID;
+                    detail.Amt = item.GoodsAmountOrg;
+                    detail.DscAmt = item.DscAmt;
+                    detail.OtherAmt = item.OtherAmt;
+                    detail.RRAmt = item.GoodsAmount;
+                    detail.SuitFlag = item.SuitFlag;
+                    detail.SuitID = item.SuitID;
+                    detail.SuitGroupID = item.SuitGroupID;
+                    detail.PresentOperID = item.PresentOperID;
+                    detail.PresentTime = item.PresentTime;
+                    detail.PresentFlag = item.PresentFlag;
+                    detail.MachNo = master.MachNo;
+                    detail.OperID = master.OperID;
+                    detail.SaleDuctAmt = 0;
+                    detail.ToGoDuctAmt = 0;
+                    detail.CancelID = item.CancelID;
+                    detail.CancelTime = item.CancelTime;
+                    detail.CurFlag = item.CurFlag;
+                    detail.EditNumFlag = item.EditNumFlag;
+                    detail.FavourID = item.FavourID;
+                    detail.FavourFlag = item.FavourFlag;
+                    detail.SpecpriceFlag = item.SpecpriceFlag;
+                    detail.PackFlag = item.PackFlag;
+                    detail.PresentAmt = item.PresentAmt;
+                    detail.AddAmt = item.AddAmt;
+                    detail.PrintFlag = item.PrintFlag;
+                    detail.LabelFlag = item.LabelFlag;
+                    detail.TypeID = item.TypeID;
+                    detail.TableTypeID = item.TableTypeID;
+                    // A line with SqlFlag 1 keeps its original dish time. Any other line is
+                    // stamped with the current time, which Order later uses to group the lines
+                    // added together.
+                    if (item.SqlFlag == 1)
+                    {
+                        detail.CreateTime = item.DishCreateTime;
+                    }
+                    else
+                    {
+                        detail.CreateTime = DateTime.Now;
+                    }
+                    detail.SqlFlag = item.SqlFlag;
+                    detail.DscFlag = item.DscFlag;
+                    detail.OriginalFlag = item.OriginalFlag;
+                    detail.PromProductID = item.PromProductID;
+                    detail.PromSpecID = item.PromSpecID;
+                    detail.PromFlag = item.PromFlag;
+                    detail.PromBatchNo = item.PromBatchNo;
+                    detail.PromUsedQty = item.PromUsedQty;
+                    detail.OrgTableID = item.OrgTableID;
+                    detail.HurryFlag = item.HurryFlag;
+                    detail.TPDishFlag = item.TPDishFlag;
+                    detail.FDID = item.FDID;
+                    detail.ZDID = item.ZDID;
+                    detail.HangDishFlag = item.HangDishFlag;
+                    detail.CallDishFlag = item.CallDishFlag;
+                    detail.CallPrnFlag = item.CallPrnFlag;
+                    detail.HangPrnFlag = item.HangPrnFlag;
+                    detail.MemoDesc = item.MemoDesc;
+                    detail.HurryPrnFlag = item.HurryPrnFlag;
+                    detail.PointFlag = item.PointFlag;
+                    // Discount, present and retire reasons are copied only when the matching
+                    // system switch is 1; otherwise the new line keeps its default reason.
+                    if (SysCommonData.SysParainfo.discountflag == 1)
+                    {
+                        detail.discountreason = item.discountreason;
+                    }
+                    if (SysCommonData.SysParainfo.presentflag == 1)
+                    {
+                        detail.presentreason = item.presentreason;
+                    }
+                    if (SysCommonData.SysParainfo.retireflag == 1)
+                    {
+                        detail.retirereason = item.retirereason;
+                    }
+                    // Memos are added by reference, so the memo objects are shared with the bill
+                    // line, and Order later writes the master and detail IDs onto them.
+                    foreach (saleMemoInfo memo in item.SaleMemoList)
+                    {
+                        detail.SaleMemoList.Add(memo);
+                    }
+                    list.Add(detail);
+                }
+                return list;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// 添加或修改餐桌下单信息
+        /// </summary>
+        /// <param name="tableInfo">餐桌信息</param>
+        /// <param name="saleMaster">订单主表</param>
+        /// <param name="billItemList">餐桌菜式明细</param>
+        public static int TableCallDish(tableInfo tableInfo, saleMasterInfo saleMaster, List<billItemInfo> billItemList)
+        {
+            saleMasterInfo master = BuildTableMaster(tableInfo, saleMaster);
+            List<saleDetailInfo> details = BuildTableDetail(master, billItemList);
+            if (master == null || details == null || details.Count <= 0)
+            {
+                return -1;
+            }
+            // The master is saved with its held flag cleared before any line is touched, so a
+            // failed master update leaves the lines unchanged.
+            master.HangDishFlag = 0;
+            if (UpdateMaster(master) < 0)
+            {
+                return -1;
+            }
+            List<saleDetailInfo> list = new List<saleDetailInfo>();
+            // Held lines are saved first with print flag 0; call-dish lines are then marked
+            // CallPrnFlag 1 and saved with the CallDish print flag.
+            list.AddRange(details.FindAll(item => item.HangDishFlag == 1));
+            foreach (var item in list)
+            {
+                UpdateDetail(item, 0);
+            }
+            List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
+            details_Print.AddRange(details.FindAll(item => item.CallDishFlag == 1));
+            foreach (var item in details_Print)
+            {
+                if (item.CallDishFlag == 1)
+                {
+                    item.CallPrnFlag = 1;
+                    UpdateDetail(item, ((int)BillPrintFlagEnum.CallDish));
+                }
+            }
+            if (SysCommonData.SysParainfo.CPrintTableOrderPrint == ((int)BYEnums.YesOrNoFlag.YES))
+            {
+                // Only the amount not yet handed out goes to the kitchen slip. For example, Qty 3
+                // with SubQty 1 prints 2, and a line at 0 or below is left out. The clone keeps
+                // the saved line's quantity unchanged.
+                List<saleDetailInfo> printDetails = new List<saleDetailInfo>();
+                foreach (saleDetailInfo item in details_Print)
+                {
+                    saleDetailInfo printDetail = item.DeepClone();
+                    printDetail.Qty = printDetail.Qty - printDetail.SubQty;
+                    if (printDetail.Qty > 0)
+                    {
+                        printDetails.Add(printDetail);
+                    }
+                }
+                if (printDetails.Count > 0)
+                {
+                    saleMasterInfo printMaster = master.DeepClone();
+                    // ProdChgFlag 5 marks the print job as a call-dish slip, the same value Order
+                    // uses for its call-dish slip.
+                    printMaster.ProdChgFlag = 5;
+                    PrintService printService = new PrintService();
+                    printService.SavePrintLog(printMaster, printDetails);
+                }
+            }
+            return 1;
+        }
+        /// <summary>
+        /// 添加联台餐桌下单
+        /// </summary>
+        /// <param name="tableInfo">餐桌信息</param>
+        /// <param name="saleMaster">订单主表</param>
+        /// <param name="billItemList">餐桌菜式明细</param>
+        public static int UnionTableCallDish(tableInfo tableInfo, saleMasterInfo saleMaster, List<billItemInfo> billItemList)
+        {
+            var unionTableID = tableInfo.UnionTableID;
+            if (unionTableID == 0)
+            {
+                return -1;
+            }
+            List<saleDetailInfo> details = BuildTableDetail(saleMaster, billItemList);
+            List<saleDetailInfo> listTemp = new List<saleDetailInfo>();
+            listTemp.AddRange(details.FindAll(item => item.CallDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            // The total of the called lines is worked out once and added to each order in the
+            // group. For example, two orders in the group and called lines worth 30 raise each
+            // order's RRAmt by 30.
+            decimal tempAmount = listTemp.Sum(item => item.RRAmt);
+            List<saleMasterInfo> masterList = GetMasterInfoByUnionTable(unionTableID);
+            if (masterList.Count <= 0)
+            {
+                return -1;
+            }
+            foreach (var item in masterList)
+            {
+                if (item.RRAmt == null)
+                {
+                    item.RRAmt = 0;
+                }
+                item.RRAmt = item.RRAmt + tempAmount;
+                List<saleDetailInfo> detailList = new List<saleDetailInfo>();
+                if (listTemp.Count > 0)
+                {
+                    //方便函数修改，给变量重新申请内存空间
+                    detailList.AddRange(listTemp);
+                }
+                List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
+                List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
+                // The held lines must be read before ResetHandDishFlag clears them; in the other
+                // order, nothing would be found to print.
+                if (item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt())
+                {
+                    details_Print2 = GetCallDishDetailInfo(item.ID);
+                    ResetHandDishFlag(item.ID);
+                    item.HangDishFlag = 0;
+                }
+                // Returning here stops the loop, so orders earlier in the group stay saved while
+                // later ones are not.
+                if (UpdateMaster(item) < 0)
+                {
+                    return -1;
+                }
+                foreach (var entity in details_Print2)
+                {
+                    entity.CallPrnFlag = 1;
+                    UpdateDetail(entity, ((int)BillPrintFlagEnum.CallDish));
+                }
+                // The master's amounts are refreshed only after its lines have been updated, so
+                // the totals include the called dishes.
+                RefreshMasterAmount(item.ID);
+                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == (int)BYEnums.YesOrNoFlag.YES)
+                {
+                    if (details_Print2.Count > 0)
+                    {
+                        saleMasterInfo newMaster = item.DeepClone();
+                        newMaster.ProdChgFlag = 5;
+                        PrintService printService = new PrintService();
+                        printService.SavePrintLog(newMaster, details_Print2);
+                    }
+                }
+            }
+            return 1;
+        }
+        /// <summary>
+        /// Saves a table order: master, lines and memos. It then queues label, kitchen, held,
+        /// call-dish, joined-table and packed-dish print jobs and finally sets the master's held
+        /// flag. Returns -1 on the first failed save.
+        /// </summary>
+        public static int Order(tableInfo tableInfo, saleMasterInfo saleMaster, List<billItemInfo> billItemList)
+        {
+            saleMasterInfo master = BuildTableMaster(tableInfo, saleMaster);
+            List<saleDetailInfo> details = BuildTableDetail(master, billItemList);
+            if (master == null || details == null || details.Count <= 0)
+            {
+                return -1;
+            }
+            // The master is written before the lines so they can refer to its ID.
+            if (UpdateMaster(master) < 0)//主表数据
+            {
+                DebugHelper.NotesToFile("下单 Function: UpdateMaster -> UpdateMaster");
+                return -1;
+            }
+            //如果有已经存在的菜式,删除原菜式信息。
+            if (details[0].ID > 0)
+            {
+                UpdateDetail(details[0], 0);
+            }
+            List<saleDetailInfo> list = new List<saleDetailInfo>();
+            // Held lines are left out of the insert and of memo saving; they are handled only by
+            // the held print step below.
+            list.AddRange(details.FindAll(item => item.HangDishFlag != BYEnums.YesOrNoFlag.YES.ToInt()));
+            List<saleDetailInfo> list3 = new List<saleDetailInfo>();
+            // Lines for the joined-table print job come from one of two rules. If no line has
+            // detailstize 1, they are the lines whose CreateTime equals the first line's.
+            // Otherwise they are the lines carrying both FDID and ZDID.
+            DateTime firsttime = details[0].CreateTime;
+            saleDetailInfo first = details.FirstOrDefault(item => item.detailstize == 1);
+            if (first == null)
+            {
+                list3.AddRange(details.FindAll(d => d.CreateTime == firsttime));
+                DebugHelper.NotesToFile("下单 Function:  d.CreateTime == firsttime");
+            }
+            else
+            {
+                list3.AddRange(details.FindAll(item => item.FDID != null && item.ZDID != null));
+            }
+            if (InsertDetail(list) < 0)
+            {
+                DebugHelper.NotesToFile("下单 Function: InsertDetail -> InsertDetail");
+                return -1;
+            }
+
+            // Memos are collected only after InsertDetail so that detail.ID holds the ID of the
+            // saved line.
+            List<saleMemoInfo> memoList = new List<saleMemoInfo>();
+            foreach (var detail in list)
+            {
+                foreach (var memo in detail.SaleMemoList)
+                {
+                    memo.MasterID = detail.MasterID;
+                    memo.DetailID = detail.ID;
+                    memoList.Add(memo);
+                }
+            }
+            if (InsertMemo(memoList) < 0)
+            {
+                DebugHelper.NotesToFile("下单 Function: InsertMemo -> InsertMemo");
+                return -1;
+            }
+            // The held flag is cleared on the master's lines as soon as any incoming bill line is
+            // held.
+            billItemInfo hangItem = billItemList.FirstOrDefault(item => item.HangDishFlag == 1);
+            if (hangItem != null)
+            {
+                ResetHandDishFlag(master.ID);
+            }
+            List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
+            details_Print.AddRange(list.FindAll(item => item.LabelFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            if (details_Print.Count > 0)
+            {
+                LptControl.PrintLabelInfo(master, details_Print, false, false, true, false);//标签打印
+            }
+            List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
+            // Kitchen lines are taken from all details, held ones included, and are queued with
+            // ProdChgFlag 7.
+            details_Print2.AddRange(details.FindAll(item => item.PrintFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            if (details_Print2.Count > 0)
+            {
+                foreach (var linshi in details_Print2)
+                {
+                    UpdateDetail(linshi, 0);
+                }
+                saleMasterInfo newMaster = master.DeepClone();
+                newMaster.ProdChgFlag = 7;
+                PrintService printService = new PrintService();
+                printService.SavePrintLog(newMaster, details_Print2);
+            }
+            // Held lines are printed with ProdChgFlag 4 only when held printing is switched on,
+            // matching Hang.
+            if (SysCommonData.SysParainfo.CPrintTableHangPrint == (int)BYEnums.YesOrNoFlag.YES)
+            {
+                List<saleDetailInfo> details_Print3 = new List<saleDetailInfo>();
+                details_Print3.AddRange(details.FindAll(item => item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+                if (details_Print3.Count > 0)
+                {
+                    foreach (var linshi in details_Print3)
+                    {
+                        UpdateDetail(linshi, ((int)BillPrintFlagEnum.HangDish));
+                    }
+                    saleMasterInfo newMaster = master.DeepClone();
+                    newMaster.ProdChgFlag = 4;
+                    PrintService printService = new PrintService();
+                    printService.SavePrintLog(newMaster, details_Print3);
+                }
+            }
+            List<saleDetailInfo> callpair = new List<saleDetailInfo>();
+            callpair.AddRange(details.FindAll(item => item.CallDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            if (callpair.Count > 0)
+            {
+                foreach (var linshi in callpair)
+                {
+                    UpdateDetail(linshi, ((int)BillPrintFlagEnum.CallDish));
+                }
+                // Call-dish lines are always saved with the CallDish print flag, but their slip is
+                // queued only when table order printing is on.
+                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == (int)BYEnums.YesOrNoFlag.YES)
+                {
+                    saleMasterInfo newMaster = master.DeepClone();
+                    newMaster.ProdChgFlag = 5;
+                    PrintService printService = new PrintService();
+                    printService.SavePrintLog(newMaster, callpair);
+                }
+            }
+            List<saleDetailInfo> cooperetails = new List<saleDetailInfo>();
+            // Only the grouped lines marked CDPrintFlag are printed. ProdChgFlag 6 is set when any
+            // line is new (CurFlag yes), so a fresh order is told apart in joined-table printing.
+            cooperetails.AddRange(list3.FindAll(item => item.CDPrintFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            if (cooperetails.Count > 0)
+            {
+                saleMasterInfo newMaster = master.DeepClone();
+                //判断是否新下单，如是新下单区分联台打印逻辑
+                saleDetailInfo curDetail = details.FirstOrDefault(item => item.CurFlag == BYEnums.YesOrNoFlag.YES.ToInt());
+                if (curDetail != null)
+                {
+                    newMaster.ProdChgFlag = 6;
+                }
+                PrintService printService = new PrintService();
+                printService.SavePrintLog(newMaster, cooperetails);
+            }
+            List<saleDetailInfo> givedetails = new List<saleDetailInfo>();
+            // Packed lines are queued with ProdChgFlag 2. Then every bill line that is already
+            // stored and has a handed-out quantity has that SubQty written back.
+            givedetails.AddRange(list.FindAll(item => item.PackFlag == 1));
+            if (givedetails.Count > 0)
+            {
+                PrintService printService = new PrintService();
+                saleMasterInfo newMaster = master.DeepClone();
+                newMaster.ProdChgFlag = 2;
+                printService.SavePrintLog(newMaster, givedetails);
+                //将打包赠送菜式的已出品做更改
+                foreach (var gaveItem in billItemList)
+                {
+                    if (gaveItem.SubQty > 0 && gaveItem.DetailID > 0)
+                    {
+                        UpdateDetailSubQty(gaveItem.SubQty, gaveItem.DetailID);
+                    }
+                }
+            }
+            // The master's held flag is worked out again from the stored lines after every step
+            // above, so it matches what is actually still held.
+            int count = JudgeHangDishFlag(master.ID);
+            if (count > 0)
+            {
+                master.HangDishFlag = 1;
+            }
+            else
+            {
+                master.HangDishFlag = 0;
+            }
+            if (UpdateMaster(master) < 0)
+            {
+                return -1;
+            }
+            //清台后  就算是生成二维码
+            if (SysCommonData.SysParainfo.QRCodeClearTable == BYEnums.YesOrNoFlag.YES.ToInt() &&
+                SysCommonData.SysParainfo.ScanCodeType == 3)
+            {
+                List<int> listTableID = new List<int>();
+                listTableID.Add(master.TableID.Value);
+                Thread thread = new Thread(delegate() { QRCode.CreateTableQRCode(listTableID); });
+                thread.SetApartmentState(ApartmentState.STA);//串行
+                thread.IsBackground = true;
+                thread.Start();
+            }
+            return 1;
+        }
+        /// <summary>
+        /// Saves dishes held back for later calling. The master is marked held and only the held
+        /// lines are inserted. Returns 1 even when no line is held.
+        /// </summary>
+        public static int Hang(tableInfo tableInfo, saleMasterInfo saleMaster, List<billItemInfo> billItemList)
+        {
+            saleMasterInfo master = BuildTableMaster(tableInfo, saleMaster);
+            List<saleDetailInfo> details = BuildTableDetail(master, billItemList);
+            if (master == null || details == null || details.Count <= 0)
+            {
+                return -1;
+            }
+            master.HangDishFlag = ((int)BYEnums.YesOrNoFlag.YES);
+            if (UpdateMaster(master) < 0)
+            {
+                return -1;
+            }
+            List<saleDetailInfo> list = new List<saleDetailInfo>();
+            list.AddRange(details.FindAll(item => item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            foreach (var item in list)
+            {
+                item.HangDishFlag = ((int)BYEnums.YesOrNoFlag.YES);
+            }
+            // Lines are inserted before their memos so that detail.ID can be written onto each
+            // memo. The lines are then saved with the HangDish print flag and HangPrnFlag set to
+            // 1.
+            if (list.Count > 0)
+            {
+                if (InsertDetail(list) < 0)
+                {
+                    return -1;
+                }
+                foreach (var item in list)
+                {
+                    item.HangPrnFlag = 1;
+                    UpdateDetail(item, ((int)BillPrintFlagEnum.HangDish));
+                }
+                List<saleMemoInfo> memoList = new List<saleMemoInfo>();
+                foreach (var detail in list)
+                {
+                    foreach (var memo in detail.SaleMemoList)
+                    {
+                        memo.MasterID = detail.MasterID;
+                        memo.DetailID = detail.ID;
+                        memoList.Add(memo);
+                    }
+                }
+                if (InsertMemo(memoList) < 0)
+                {
+                    return -1;
+                }
+                if (SysCommonData.SysParainfo.CPrintTableHangPrint == (int)BYEnums.YesOrNoFlag.YES)
+                {
+                    saleMasterInfo newMaster = master.DeepClone();
+                    newMaster.ProdChgFlag = 4;
+                    PrintService printService = new PrintService();
+                    printService.SavePrintLog(newMaster, list);
+                }
+            }
+            return 1;
+        }
+    }
+}

@@ -1,0 +1,420 @@
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace ZalroDex.Ui.Main
+{
+    /// <summary>
+    /// GuQing.xaml 的交互逻辑
+    /// </summary>
+    public partial class GuQing : NewWindow
+    {
+        /// <summary>
+        /// 列表选中项改变事件
+        /// </summary>
+        private void listPanel_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // dPN6CNFfZq stays false for the whole handler and turns true only at the end, so
+            // anything triggered by the property changes below sees false.
+            dPN6CNFfZq = false;
+            if (Nv36JtY5FO)
+            {
+                // SGG6xqThow is held false only while AllCheck is unticked, then restored to true.
+                // Keep this pair wrapped tightly around the assignment.
+                SGG6xqThow = false;
+                AllCheck.IsChecked = false;
+                SGG6xqThow = true;
+
+                ((ProductWarnInfo)((ListBox)sender).SelectedItem).Selected = true;
+                if (AllCheck.IsChecked == false)
+                    dPN6CNFfZq = false;
+            }
+            dPN6CNFfZq = true;
+
+            // Cancel-all is shown whenever at least one entry is selected; otherwise select-all is
+            // shown.
+            if (ListSource.Where(p => p.Selected).Count() > 0)
+            {
+                BtnAllChoose.Visibility = Visibility.Hidden;
+                BtnAllCancel.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                BtnAllChoose.Visibility = Visibility.Visible;
+                BtnAllCancel.Visibility = Visibility.Hidden;
+            }
+        }
+
+        /// <summary>
+        /// 选项选中Click事件
+        /// </summary>
+        private void Check_Click(object sender, RoutedEventArgs e)
+        {
+            dPN6CNFfZq = false;
+            if (Nv36JtY5FO)
+            {
+                if (!O4Y6bT4yCT)
+                {
+                    SGG6xqThow = false;
+                    AllCheck.IsChecked = false;
+                    SGG6xqThow = true;
+                }
+
+                bool selected;
+                if (((CheckBox)sender).IsChecked == true)
+                {
+                    P8f6q3WixG = false;
+                    // The Tag must parse as a long, or long.Parse throws.
+                    selected = Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
+                    if (selected == true)
+                        Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = true;
+
+                    // A null Content means the Tag holds a product code; otherwise it holds a spec
+                    // id. First throws if no entry in ListSource matches.
+                    if (((CheckBox)sender).Content == null)
+                        ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = true;
+                    else
+                        ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsWarnChange = true;
+                    P8f6q3WixG = true;
+
+                    if (AllCheck.IsChecked == false)
+                        dPN6CNFfZq = false;
+                }
+            }
+            // Focus returns to the code box with the caret at the end, so the next typed code
+            // continues there.
+            TxtGuqingCode.Focus();
+            TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
+            dPN6CNFfZq = true;
+
+            if (ListSource.Where(p => p.Selected).Count() > 0)
+            {
+                BtnAllChoose.Visibility = Visibility.Hidden;
+                BtnAllCancel.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                BtnAllChoose.Visibility = Visibility.Visible;
+                BtnAllCancel.Visibility = Visibility.Hidden;
+            }
+        }
+
+        /// <summary>
+        /// 【选项删除按钮】被单击
+        /// </summary>
+        private void BtnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            dPN6CNFfZq = false;
+            //全选取消
+            if (!O4Y6bT4yCT)
+            {
+                SGG6xqThow = false;
+                AllCheck.IsChecked = false;
+                SGG6xqThow = true;
+            }
+
+            bool selected;
+            // Only an untick changes data; a tick only resets AllCheck and the search box.
+            if (((CheckBox)sender).IsChecked == false)
+            {
+                P8f6q3WixG = false;
+                selected = Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
+                if (selected == true)
+                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = false;
+
+                if (((CheckBox)sender).Content == null)
+                {
+                    // Entries flagged IsNew are dropped from the list outright. Existing ones stay
+                    // and only lose IsWarnChange, so they can still be cleared when the list is
+                    // saved.
+                    if (ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsNew == true)
+                        ListSource.Remove(ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First());
+                    else
+                        ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = false;
+                }
+                else
+                {
+                    if (ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsNew == true)
+                        ListSource.Remove(ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First());
+                    else
+                        ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsWarnChange = false;
+                }
+            }
+            // The typed code is cleared after every click, ticked or not.
+            TxtGuqingCode.Text = null;
+            dPN6CNFfZq = true;
+
+            if (ListSource.Where(p => p.Selected).Count() > 0)
+            {
+                BtnAllChoose.Visibility = Visibility.Hidden;
+                BtnAllCancel.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                BtnAllChoose.Visibility = Visibility.Visible;
+                BtnAllCancel.Visibility = Visibility.Hidden;
+            }
+        }
+
+        /// <summary>
+        /// 删除固清中的数据
+        /// </summary>
+        public bool DelGQData(ObservableCollection<ProductWarnInfo> Data)
+        {
+            bool flag = false;
+            // While offline this returns false before touching any data, so neither the local nor
+            // the online path runs.
+            if (!StartMethod.main.IsOnLine)
+                return false;
+
+            // An empty collection writes nothing and the method returns false.
+            if (Data.Count() > 0)
+            {
+                // In Sqlite mode the entries are replaced in the local database first and then
+                // uploaded. Every other mode goes straight through CompareSynVersion.
+                if (BaseService.GetShowTableMode(StartMethod.SID) == ShowTableMode.Sqlite)
+                {
+                    if (TableService.TReplaceGQData(Data, StartMethod.ls9))
+                    {
+                        // The upload starts only after a successful local replace. If ls9RW is
+                        // null, the local write still counts as success.
+                        if (StartMethod.ls9RW != null)
+                            StartMethod.ls9RW.RunUpLoadGQDatasBWorker();
+                        flag = true;
+                    }
+                }
+                else
+                {
+                    if (CompareSynVersion.ReplaceGQData(Data, StartMethod.ls9))
+                        flag = true;
+                }
+            }
+            return flag;
+        }
+
+        /// <summary>
+        /// 【全选按钮】被单击
+        /// </summary>
+        private void BtnAllCheck_Click(object sender, RoutedEventArgs e)
+        {
+            dPN6CNFfZq = false;
+            P8f6q3WixG = false;
+            if (Nv36JtY5FO)
+            {
+                if (!O4Y6bT4yCT)
+                {
+                    SGG6xqThow = false;
+                    AllCheck.IsChecked = false;
+                    SGG6xqThow = true;
+                }
+
+                foreach (ProductWarnInfo info in ListSource)
+                {
+                    // Entries that are already selected are left untouched, so their IsWarnChange
+                    // is not set again.
+                    if (info.Selected == false)
+                    {
+                        if (Wgb6n4JVaH.Where(p => p.productcode == info.productcode).Count() > 0)
+                            Wgb6n4JVaH.Where(p => p.productcode == info.productcode).First().IsSelected = true;
+                        info.IsWarnChange = true;
+
+                        info.Selected = true;
+                    }
+                }
+                foreach (ProductWarnInfo info in ListSource)
+                {
+                    // WGridX is copied onto every entry, including ones that were selected
+                    // earlier.
+                    info.WGridX = WGridX;
+                }
+                listPanel.ItemsSource = ListSource;
+            }
+            TxtGuqingCode.Focus();
+            TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
+            P8f6q3WixG = true;
+            dPN6CNFfZq = true;
+
+            // The buttons switch only when the list has entries; an empty list leaves both buttons
+            // as they were.
+            if (ListSource.Count() > 0)
+            {
+                BtnAllChoose.Visibility = Visibility.Hidden;
+                BtnAllCancel.Visibility = Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// 【取消全选按钮】被单击
+        /// </summary>
+        private void BtnAllCancel_Click(object sender, RoutedEventArgs e)
+        {
+            dPN6CNFfZq = false;
+            P8f6q3WixG = false;
+            if (Nv36JtY5FO)
+            {
+                if (!O4Y6bT4yCT)
+                {
+                    SGG6xqThow = false;
+                    AllCheck.IsChecked = false;
+                    SGG6xqThow = true;
+                }
+
+                // The loop walks a copy because IsNew entries are removed from ListSource inside
+                // it, and removing from the collection being enumerated would throw.
+                ObservableCollection<ProductWarnInfo> listTemp = ListSource.ToObservableCollection();
+                foreach (ProductWarnInfo info in listTemp)
+                {
+                    if (info.Selected == true)
+                    {
+                        if (Wgb6n4JVaH.Where(p => p.productcode == info.productcode).Count() > 0)
+                            Wgb6n4JVaH.Where(p => p.productcode == info.productcode).First().IsSelected = false;
+                        if (info.IsNew == true)
+                            ListSource.Remove(info);
+                        else
+                        {
+                            // A null or zero specid falls back to matching by productcode.
+                            if ((info.specid != null) ? info.specid != 0 : false)
+                            {
+                                if (ListSource.Where(p => p.specid == info.specid).Count() > 0)
+                                {
+                                    ListSource.Where(p => p.specid == info.specid).First().IsWarnChange = false;
+                                    ListSource.Where(p => p.specid == info.specid).First().Selected = false;
+                                }
+                            }
+                            else
+                            {
+                                if (ListSource.Where(p => p.productcode == info.productcode).Count() > 0)
+                                {
+                                    ListSource.Where(p => p.productcode == info.productcode).First().IsWarnChange = false;
+                                    ListSource.Where(p => p.productcode == info.productcode).First().Selected = false;
+                                }
+                            }
+                        }
+                    }
+                }
+                foreach (ProductWarnInfo info in ListSource)
+                {
+                    info.WGridX = WGridX;
+                }
+                listPanel.ItemsSource = ListSource;
+            }
+            TxtGuqingCode.Focus();
+            TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
+            P8f6q3WixG = true;
+            dPN6CNFfZq = true;
+
+            // Select-all is always shown afterwards, since every selected entry has been either
+            // unticked or removed.
+            BtnAllChoose.Visibility = Visibility.Visible;
+            BtnAllCancel.Visibility = Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// 【选项容器】被单击
+        /// </summary>
+        private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            dPN6CNFfZq = false;
+            // A Grid with a ToolTip takes the tick path; without one it takes the untick path.
+            if ((((Grid)sender).ToolTip != null))
+            {
+                bool selected;
+                if (Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
+                {
+                    selected = true;
+                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = true;
+                }
+                else
+                {
+                    selected = false;
+                }
+
+                // A non-empty Uid means the Tag holds a spec id; a null or empty Uid means it
+                // holds a product code.
+                if ((((Grid)sender).Uid != null) && ((Grid)sender).Uid != "")
+                {
+                    ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First().Selected = true;
+                    ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First().IsWarnChange = true;
+                }
+                else
+                {
+                    ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().Selected = true;
+                    ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsWarnChange = true;
+                }
+            }
+            else
+            {
+                bool selected;
+                if (Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
+                {
+                    selected = true;
+                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = false;
+                }
+                else
+                {
+                    selected = false;
+                }
+
+                if ((((Grid)sender).Uid != null) && ((Grid)sender).Uid != "")
+                {
+                    if (ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First().IsNew == true)
+                    {
+                        // New entries are removed; existing ones are only unticked and keep their
+                        // place.
+                        ListSource.Remove(ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First());
+                    }
+                    else
+                    {
+                        ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First().Selected = false;
+                        ListSource.Where(p => p.specid == long.Parse(((Grid)sender).Tag.ToString())).First().IsWarnChange = false;
+                    }
+                }
+                else
+                {
+                    if (ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsNew == true)
+                    {
+                        ListSource.Remove(ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First());
+                    }
+                    else
+                    {
+                        ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().Selected = false;
+                        ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsWarnChange = false;
+                    }
+                }
+                TxtGuqingCode.Text = null;
+            }
+            dPN6CNFfZq = true;
+        }
+
+        /// <summary>
+        /// 输入货号添加
+        /// </summary>
+        private void TxtBarCode_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return || e.Key == Key.Return)
+            {
+                try
+                {
+                    // Products are queried by InputProductCode into Wgb6n4JVaH before the controls
+                    // are rebuilt from it.
+                    DbService.QueryProducts(Wgb6n4JVaH, StartMethod.dsw, InputProductCode, false);
+                    hideAllColor();
+
+                    InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                    ShowProduct();
+                }
+                catch { }
+                // Enter is marked handled even when the query fails, so the key does not travel
+                // further.
+                e.Handled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,580 @@
+using System; 
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using ZalroDex.BLL;
+using ZalroDex.Entity;
+using ZalroDex.Global;
+using ZalroDex.Printer;
+using ZalroDex.Service;
+using ZalroDex.Ui.Print;
+using ZalroDex.Utility;
+using ZalroDex.Controls;
+using ZalroDex.Ui.OutSales;
+
+namespace ZalroDex.Ui.Main
+{
+    /// <summary>
+    /// GuQing.xaml 的交互逻辑
+    /// </summary> 
+    public partial class GuQing : NewWindow
+    {
+        /// <summary>
+        /// 商品列表添加数据
+        /// </summary>
+        public void addlistPanel(productInfo product)
+        {
+            if (INi6hcWsp1.Count() > 0)
+            {
+                List<productSpecInfo> psList_ = new List<productSpecInfo>();//根所有商品信息
+                string productNamewithSpec =string.Empty;
+
+              
+                ZalroDex.Service.DbService.GetProductSpecList(product.ID, psList_); 
+                DbService.GetProductSpecListWithName(product.ID, psList_);
+
+                // More than one shortage record, or a single record tied to a spec, means the
+                // product is tracked per spec; otherwise it is a single-spec item.
+                if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() > 1 || INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First().specid != 0)
+                {
+
+                    if (psList_.Count > 0 && product.SuitFlag != 1)//如果是多规格的组合商品
+                    {
+                        // Spec rows are added only when none of this product's spec rows is in the
+                        // list yet, so calling this again adds no duplicates.
+                        if (ListSource.Where(Pi => (Pi.productid == product.ID && Pi.specid != 0)).Count() == 0)
+                        {
+                            List<ProductWarnInfo> pwList = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).ToList();
+                            foreach (var pw in pwList)
+                            {
+                                // A record whose spec is no longer in the spec list keeps its own
+                                // name and price but is still added.
+                                if (psList_.Where(Pi => Pi.ID == pw.specid).Count() > 0)
+                                {
+                                    pw.productName = product.Name + "/" + psList_.Where(Pi => Pi.ID == pw.specid).First().Name;
+                                    pw.Price = psList_.Where(Pi => Pi.ID == pw.specid).First().Price1.ToString();
+                                }
+                                ListSource.Add(pw);
+                            }
+                        }
+                    }
+                }
+                else if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() == 1)
+                {
+                    // A single-spec product is added only once; an existing entry with the same
+                    // product id blocks it.
+                    if (ListSource.Where(Pi => (Pi.productid == product.ID)).Count() == 0)
+                    {
+                        ProductWarnInfo pw = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First();
+                        pw .productName = product.Name;
+                        pw.Price = product.Price1.ToString();
+                        ListSource.Add(pw);
+                    }
+                } 
+                // Every entry, old and new, gets the current grid width so rows line up after the
+                // list is rebound.
+                foreach (var item in ListSource)
+                {
+                    item.WGridX = WGridX;
+                }
+                listPanel.ItemsSource = ListSource;
+
+                double lastoffset = OrderScroller.VerticalOffset;//  获取上一次的滚动位置
+                double extheight = OrderScroller.ExtentHeight;//获取上一次滚条的高
+                // Scrolling to the extent height moves the list to its end so the newest entry is
+                // visible; the two locals above are not used.
+                OrderScroller.ScrollToVerticalOffset(extheight);//设置滚条位置
+            }
+        }
+ 
+
+        /// <summary>
+        /// 点击商品控件
+        /// </summary>
+        private void ProductControl_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            productInfo product = (productInfo)((UserControl)sender).Content;
+            List<productSpecInfo> prosList = new List<productSpecInfo>();
+            productInfo newproduct = new productInfo();
+            string CName = string.Empty;
+            int specid_GQ = 0;
+            specid_GQ = 0;
+            // Mode "0" reads shortage data from the local table store, any other mode asks the
+            // server, so this click always works on fresh shortage data.
+            if (BaseService.GetShowTableMode(Global.CStatic.SID) == "0")
+            {
+                INi6hcWsp1 = TableService.TGetProductWarnData();//在本地获取缺货信息
+            }
+            else
+            {
+                INi6hcWsp1 = ClientSynRequest.GetProductWarnData(); //网络获取缺货信息
+            }
+            //获取商品规格 
+            ZalroDex.Service.DbService.GetProductSpecListWithName(product.ID, prosList);
+            // 如果已经添加过了 则不再添加
+            foreach (productSpecInfo pc in prosList)
+            {
+                // The spec flags are copied only when the product is already in the list; the
+                // selected state comes from the first entry with this product id, not from each
+                // spec's own entry.
+                if (ListSource.Where(i => i.productid == product.ID).Count() > 0)
+                {
+                    if (ListSource.Where(i => i.productid == product.ID).First().Selected)
+                    {
+                        pc.IsSelected = true;
+                    }
+                    else
+                    {
+                        pc.IsSelected = false;
+                    }
+
+                    if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() > 0)
+                    {
+                        pc.IsGQ = true;
+                        pc.leftOqty = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First().leftOqty;
+                        pc.PWInfo = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First();
+                    }
+                }
+            }
+            //Pc和产品规格关联
+            if (CStatic.SysParainfo.MoreSpecRateGuQing != "2")
+            {
+                if (prosList.Count > 0 && product.SuitFlag != 1)//如果是多规格的组合商品
+                {
+                    SpecSelect ss = new SpecSelect("~2漏~计~~%格");
+                    ss.ISGQprodSpecList = prosList;
+                    ss.newproduct = product;
+                    if (ss.ShowDialog() == true)
+                    {
+                        CName = ss.CName;
+                        specid_GQ = ss.SpecID;
+                        newproduct = ss.newproduct;
+                        prosList = ss.ISGQprodSpecList;
+                    }
+                    else
+                    {
+                        // Cancelling the spec dialog leaves the list and the product's state
+                        // unchanged.
+                        return;
+                    }
+
+                }
+            }
+            if (ListSource.Where(i => (i.productid == product.ID )).Count() == 0) //产品列表里面没有这个商品
+            {
+                if (specid_GQ == 0)//单规格商品
+                { 
+                    if (product.IsGQ) //缺货商品
+                    {
+                         // A sold-out product reuses its existing shortage record, so edits apply
+                         // to that record rather than to a new one.
+                         product.PWInfo.Selected = true;
+                        product.PWInfo.productName = product.Name;
+                        product.PWInfo.Price = product.Price1.ToString();
+                        ListSource.Add(product.PWInfo);
+                        product.IsSelected = true;
+                    }
+                    else //非缺货商品
+                    {
+                        // A product not yet short gets a new record flagged IsNew and
+                        // IsWarnChange, with zero quantities, as a placeholder for the shortage to
+                        // be set.
+                        ListSource.Add(new ProductWarnInfo()
+                        {
+                            IsWarnChange = true,
+                            Selected = true,
+                            id = product.ID,
+                            productid = product.ID,
+                            sid = SID,
+                            spid = Ajq6p8vsxr,
+                            IsNew = true,
+                            productName = product.Name,
+                            specid = product.SpecID,
+                            warnqty = 0,
+                            saleqty = 0,
+                            Price = product.Price1.ToString()
+                        });
+                        product.IsSelected = true;
+                    }
+
+                }
+                else //多规格商品
+                {
+                    // First() expects the chosen spec id to be in prosList, which holds when it
+                    // came from the dialog fed with this list.
+                    if (prosList.Where(i => i.ID == specid_GQ).First().IsGQ)
+                    {
+                        newproduct.PWInfo.Selected = true;
+                        newproduct.PWInfo.productName = CName;
+                        newproduct.PWInfo.Price = newproduct.GoodsPrice.ToString();
+                        ListSource.Add(newproduct.PWInfo);
+                        product.IsSelected = true;
+                    } 
+                    else
+                    {
+                        ListSource.Add(new ProductWarnInfo()
+                        {
+                            Selected = true,
+                            IsWarnChange = true,
+
+                            id = newproduct.ID,
+                            productid = newproduct.ID,
+                            sid = SID,
+                            spid = Ajq6p8vsxr,
+                            IsNew = true,
+                            
+                            productName = CName,
+                            specid = specid_GQ,
+                            warnqty = 0,
+                            saleqty = 0,
+                            Price = newproduct.Price1.ToString()
+                        });
+                        product.IsSelected = true;
+                    }
+                } 
+                double lastoffset = OrderScroller.VerticalOffset;
+                double extheight = OrderScroller.ExtentHeight;
+                OrderScroller.ScrollToVerticalOffset(extheight);
+            }
+            else  //产品列表里面有这个商品1
+            {
+                if (specid_GQ == 0) //单规格商品
+                {
+                    if (product.IsSelected == false)
+                    {
+                        // The assignment inside the conditional is the real work: it marks the
+                        // existing list entry selected, and IsC itself is never read.
+                        bool IsC = (ListSource.Where(Pi => Pi.productid == product.ID).Count() > 0) ? ListSource.Where(Pi => Pi.productid == product.ID).First().Selected = true : false;
+                        product.IsSelected = true;
+                    }
+                    else if (product.IsSelected == true)
+                    {
+                        if (product.IsGQ)
+                        {
+                            // Same pattern as above, clearing Selected instead; a sold-out entry
+                            // stays in the list so its record is kept, only unselected.
+                            bool IsC = (ListSource.Where(Pi => Pi.productid == product.ID).Count() > 0) ? ListSource.Where(Pi => Pi.productid == product.ID).First().Selected = false : false;
+                        }
+                        else
+                        {
+                            // An item that is not sold out was added by this screen, so
+                            // deselecting it removes the entry rather than just clearing its flag.
+                            if (ListSource.Where(Pi => Pi.productid == product.ID).Count() == 1)
+                            {
+                                ListSource.Remove(ListSource.Where(Pi => Pi.productid == product.ID).First());
+                            }
+                        }
+                        product.IsSelected = false;
+                    } 
+                }
+                else //多规格商品
+                {
+                    foreach (productSpecInfo ps in prosList)
+                    {
+                        if (ps.IsSelected== false)
+                        {
+                            if (ps.IsGQ)
+                            {
+                                // First() throws if no list entry has this spec id; this branch
+                                // assumes every sold-out spec already has an entry.
+                                ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = false;
+                                ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = false;
+                            } 
+                            else
+                            {
+                                if (ListSource.Where(Pi => Pi.specid == ps.ID).Count() == 1)
+                                {
+                                    ListSource.Remove(ListSource.Where(Pi => Pi.specid == ps.ID).First());
+                                }
+                            }
+                            // Nv36JtY5FO is set false and then true with nothing in between, so
+                            // the list ends with it true either way.
+                            Nv36JtY5FO = false;
+
+                            Nv36JtY5FO = true;
+                        }
+                        else
+                        {
+                            // Reselecting a spec relies on its entry already being in the list;
+                            // First() throws otherwise.
+                            ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = true;
+                            Nv36JtY5FO = false;
+                            ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = true;
+                            Nv36JtY5FO = true;
+
+                        }
+                    }
+                    
+                    // The product counts as selected while any of its specs is selected.
+                    if (prosList.Where(i => i.IsSelected == true).Count() > 0)
+                    {
+                        product.IsSelected = true;
+                    }
+                    else
+                    {
+                        product.IsSelected = false; 
+                    }
+
+                }
+            }
+  
+            foreach (var item in ListSource)
+            {
+                item.WGridX = WGridX;
+            }       
+            listPanel.ItemsSource = ListSource;
+            // If any entry is unselected, "cancel all" is shown instead of "choose all".
+            if (ListSource.Where(i => i.Selected == false).Count() > 0)
+            {
+                BtnAllChoose.Visibility = Visibility.Hidden;
+                BtnAllCancel.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                BtnAllChoose.Visibility = Visibility.Visible;
+                BtnAllCancel.Visibility = Visibility.Hidden;
+            }
+            // Clearing the code and focusing the barcode box leaves the screen ready for the next
+            // scan.
+            InputProductCode = "";
+            TxtBarCode.Focus();
+        }
+        /// <summary>
+        /// 上
+        /// </summary>
+        private void pageUp_MouseLeftButtonUp(object sender, RoutedEventArgs e)
+        {
+            //向上滚动
+            Nv36JtY5FO = false;
+            // SGG6xqThow is cleared while AllCheck is reset, likely so the checkbox handler
+            // ignores this change; it is set again straight after.
+            SGG6xqThow = false;
+            AllCheck.IsChecked = false;
+            SGG6xqThow = true;
+            double lastoffset = OrderScroller.VerticalOffset;
+            double viewheight = OrderScroller.ViewportHeight;
+            // Scrolls by one visible height; ScrollViewer clamps offsets outside the content.
+            OrderScroller.ScrollToVerticalOffset(lastoffset - viewheight);
+
+            Nv36JtY5FO = true;
+        }
+
+        /// <summary>
+        /// 下
+        /// </summary>
+        private void pagedowm_MouseLeftButtonUp(object sender, RoutedEventArgs e)
+        {
+            //向下滚动
+            Nv36JtY5FO = false;
+            SGG6xqThow = false;
+            AllCheck.IsChecked = false;
+            SGG6xqThow = true;
+            double lastoffset = OrderScroller.VerticalOffset;
+            double viewheight = OrderScroller.ViewportHeight;
+            OrderScroller.ScrollToVerticalOffset(lastoffset + viewheight);
+
+            Nv36JtY5FO = true;
+        }
+
+        /// <summary>
+        /// 商品中类上
+        /// </summary>
+        public void PageUp_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            X4v6LA79Sc--;
+            // Page numbers start at 1; stepping below 1 snaps back to 1 without reloading.
+            if (X4v6LA79Sc > 0)
+            {
+                // The page index passed in is i7b6t1bmGD, not X4v6LA79Sc, so which page is shown
+                // depends on how InitProductControls uses these fields.
+                InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                ShowProduct();
+            }
+            else
+            {
+                X4v6LA79Sc = 1;
+            }
+        }
+
+        /// <summary>
+        /// 商品中类下
+        /// </summary>
+        public void PageDown_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            X4v6LA79Sc++;
+            // Going past the last page, SF36wt94EC, snaps back to it without reloading.
+            if (X4v6LA79Sc <= SF36wt94EC)
+            {
+                InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                ShowProduct();
+            }
+            else
+            {
+                X4v6LA79Sc = SF36wt94EC;
+            }
+        }
+
+        /// <summary>
+        /// 初始化 商品大分类列表
+        /// </summary>
+        public void InitProductTypeControls()
+        {
+            #region 初始化点击列表数据
+
+            ISd6H25ccv = new List<UserControl>();
+            nZY6X0nTP5 = new List<UserControl>();
+
+            UserControl guqtype = new UserControl();
+            typeInfo guqtinfo = new typeInfo();
+            guqtinfo.Name = "全部缺货";
+            guqtinfo.ID = 0;
+            guqtinfo.SPID = CStatic.dswmX2G3e6;
+            guqtype.Content = guqtinfo;
+            guqtype.ContentTemplate = (DataTemplate)this.FindResource("MainDataTempalteType");
+            guqtype.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(UserControl_MouseLeftButtonUp);
+            //如果不是第一次添加
+            if (sp1.Children.Count >1)
+            {
+                // The first child is kept and all later ones are removed, so building the list
+                // again does not stack duplicate buttons.
+                sp1.Children.RemoveRange(1, sp1.Children.Count-1);
+            }
+            sp1.Children.Add(guqtype);
+            // Each type button is taken as 90 units wide, so this is how many fit in one row of
+            // width qmN6jhKXdF.
+            int iConut2Row = (int)(qmN6jhKXdF / 90);//计算两行情况下，一行显示不下的按钮个数
+            int i = 1;
+            // i starts at 1 for the "全部缺货" entry, so it counts that button too when compared with
+            // one row's capacity.
+            foreach (var p in rn4646RcFv)
+            {
+                i++;
+                UserControl pload = new UserControl();
+                pload.Content = p;
+                pload.ContentTemplate = (DataTemplate)this.FindResource("MainDataTempalte");
+                pload.PreviewMouseLeftButtonUp += UserControl_MouseLeftButtonUp;
+                //两行显示，用于计算一行显示不下的按钮
+                if (CStatic.SysParainfo.PosMainShow2RowsType == "1" && i > iConut2Row)
+                {
+                    nZY6X0nTP5.Add(pload);
+                }
+                else
+                {
+                    ISd6H25ccv.Add(pload);
+                }
+            }
+            // The "全部缺货" entry with ID 0 is put first in the type list; ShowAllProduct relies on
+            // index 0 being there.
+            rn4646RcFv.Insert(0,guqtinfo);
+            #endregion
+        }
+
+        /// <summary>
+        /// 点击商品分类
+        /// </summary>
+        void UserControl_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            typeInfo currentT = (typeInfo)((UserControl)sender).Content;
+            if (bGm6VNtYm3 != null)
+            {
+                bGm6VNtYm3.IsSelected = false;
+            }
+            currentT.IsSelected = true;
+            bGm6VNtYm3 = currentT;
+            // ID 0 loads all products and 999999 loads combo products; any other ID filters by
+            // type and parent.
+            if (currentT.ID == 0)//全部商品
+            {
+
+                Wgb6n4JVaH = DbService.QueryProducts(currentT.SPID, false);
+            }
+            else if (currentT.ID == 999999)//组合商品
+            {
+
+                Wgb6n4JVaH = DbService.QuerySuitProducts(currentT.SPID, false);
+            }
+            else
+            {
+
+                Wgb6n4JVaH = DbService.QueryProducts(currentT.SPID, currentT.ID, currentT.PID,false);
+            }
+            //商品分成多页，当前第几页
+            i7b6t1bmGD = 0;
+            ProductPageinit();
+            InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+            ShowProduct();
+        }
+
+        /// <summary>
+        /// 显示商品
+        /// </summary>
+        public void ShowProduct()
+        {
+            ShowPanel.Children.Clear();
+            foreach (UserControl p in xqe667vwMO)
+            {
+                ShowPanel.Children.Add(p);
+            }
+        }
+        /// <summary>
+        /// 清除显示
+        /// </summary>
+        public void ClearProduct()
+        {
+            ShowPanel.Children.Clear();
+        }
+
+        /// <summary>
+        /// 显示所有商品
+        /// </summary>
+        public void ShowAllProduct()
+        {
+            // Index 0 is the "全部缺货" entry that InitProductTypeControls inserts, so that method
+            // must run first.
+            bGm6VNtYm3 = rn4646RcFv[0];
+            bGm6VNtYm3.IsSelected = true;
+            Wgb6n4JVaH = DbService.QueryProducts(bGm6VNtYm3.SPID, false);
+            // GoodsName is filled from Name only on the first load; the flag is then cleared.
+            if (iES6gcWXq5)
+            {
+                foreach (var p in Wgb6n4JVaH)
+                {
+                    p.GoodsName = p.Name;
+                }
+                iES6gcWXq5 = false;
+            }
+            i7b6t1bmGD = 0;
+            ProductPageinit();
+            InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+            ShowProduct();
+            // tbU6vEy72l is refilled with the full product list each time all products are shown.
+            tbU6vEy72l.Clear();
+            tbU6vEy72l.AddRange(Wgb6n4JVaH);
+        }
+        void ProductPageinit()
+        {
+            //商品分成多页，每页显示个数:行列数
+            KNI60AnIJF = int.Parse(CStatic.SysParainfo.ShowGoodsCount) * int.Parse(CStatic.SysParainfo.ShowGoodsRowCount);
+
+            X4v6LA79Sc = 1;
+            //商品分页数
+            if (Wgb6n4JVaH.Count < KNI60AnIJF)
+            {
+                SF36wt94EC = 1;
+            }
+            else
+            {
+                // Reached only when the product count is at least the page size, so this value is
+                // at least 1.
+                double iProductCountPage = Wgb6n4JVaH.Count - KNI60AnIJF + 1;   //小于第一页显示的个数就显示一页
+                // Example: 30 products with 12 per page gives (30 - 12 + 1) = 19, then ceil(19 /
+                // 10) + 1 = 3 pages; every page after the first is counted as holding two fewer
+                // items than the page size, and the divisor is zero when the page size is 2.
+                SF36wt94EC = (int)Math.Ceiling(iProductCountPage / (KNI60AnIJF - 2)) + 1;
+            }
+        }
+    }
+}

@@ -1,0 +1,752 @@
+using ZalroDex.BLL;
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+using ZalroDex.Ui;
+using ZalroDex.Ui.Main;
+using Dapper;
+using Lierda.WPFHelper;
+using log4net;
+using Microsoft.Win32;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using System;
+using System.Collections.ObjectModel;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Media;
+using System.Speech.Synthesis;
+using System.Speech;
+using System.Timers;
+using System.Web;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using System.Windows;
+using System.Windows.Markup;
+
+namespace ZalroDex.Ui.Main
+{
+    public partial class PosMain : NewWindow, IComponentConnector
+    {
+        /// <summary>
+        /// Puts stock back on the product tiles and the warning list after dishes are returned.
+        /// With t == 0 one unit goes back: 1, or tmpspec.StockQty when a spec is given. Otherwise
+        /// the amount is |bm.GoodsNum|, or ZDSL when ZDSL is nonzero, times tmpspec.StockQty when a
+        /// spec is given. Example: StockQty 6 and GoodsNum -2 gives leftOqty +12 and saleqty -12.
+        /// </summary>
+        public void MoreSpecleftOqtyAdd(billItemInfo bm, decimal t = 0m, decimal ZDSL = 0m, productSpecInfo tmpspec = null)
+        {
+            // IsUpdateGQ stays false for the whole adjustment and is set back to true only at the
+            // end.
+            this.IsUpdateGQ = false;
+            // With no warning entries nothing is adjusted, not even the tiles.
+            if (this.GetProductWarnData.Count > 0)
+            {
+                foreach (UserControl userControl in this.ShowPanel.Children)
+                {
+                    bool flag6;
+                    // The tag is checked first because only tiles tagged "商品" hold a productInfo
+                    // in Content. The cast below would throw on any other tile.
+                    if (userControl.Tag.ToString() == "商品")
+                    {
+                        List<ProductWarnInfo> getProductWarnData = this.GetProductWarnData;
+                        flag6 = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).Count<ProductWarnInfo>() > 0);
+                    }
+                    else
+                    {
+                        flag6 = false;
+                    }
+                    bool flag7 = flag6;
+                    if (flag7)
+                    {
+                        List<ProductWarnInfo> getProductWarnData2 = this.GetProductWarnData;
+                        // The first warning entry for this dish always has productid ==
+                        // bm.GoodsID. So this test matches the tile whose product ID equals the
+                        // dish's GoodsID.
+                        bool flag8 = getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID;
+                        if (flag8)
+                        {
+                            bool flag9 = t == 0m;
+                            if (flag9)
+                            {
+                                bool flag10 = tmpspec != null;
+                                if (flag10)
+                                {
+                                    ((productInfo)userControl.Content).leftOqty += tmpspec.StockQty;
+                                }
+                                else
+                                {
+                                    ((productInfo)userControl.Content).leftOqty += 1;
+                                }
+                            }
+                            else
+                            {
+                                bool flag11 = ZDSL == 0m;
+                                if (flag11)
+                                {
+                                    bool flag12 = tmpspec != null;
+                                    if (flag12)
+                                    {
+                                        ((productInfo)userControl.Content).leftOqty += Math.Abs(bm.GoodsNum * tmpspec.StockQty);
+                                    }
+                                    else
+                                    {
+                                        ((productInfo)userControl.Content).leftOqty += Math.Abs(bm.GoodsNum);
+                                    }
+                                }
+                                else
+                                {
+                                    bool flag13 = tmpspec != null;
+                                    if (flag13)
+                                    {
+                                        ((productInfo)userControl.Content).leftOqty += ZDSL * tmpspec.StockQty;
+                                    }
+                                    else
+                                    {
+                                        ((productInfo)userControl.Content).leftOqty += ZDSL;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                // saleqty is lowered once per call, however many tiles matched above. If several
+                // warning entries share the product ID, only the first one changes.
+                bool flag14 = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).Count<ProductWarnInfo>() > 0;
+                if (flag14)
+                {
+                    bool flag15 = t == 0m;
+                    if (flag15)
+                    {
+                        bool flag16 = tmpspec != null;
+                        if (flag16)
+                        {
+                            // The subtraction mirrors the tile update above, so leftOqty and
+                            // saleqty move by the same amount.
+                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty -= tmpspec.StockQty;
+                        }
+                        else
+                        {
+                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty--;
+                        }
+                    }
+                    else
+                    {
+                        bool flag17 = tmpspec != null;
+                        if (flag17)
+                        {
+                            bool flag18 = ZDSL == 0m;
+                            if (flag18)
+                            {
+                                // ZDSL is not passed through Math.Abs here, unlike GoodsNum, so a
+                                // negative ZDSL would raise saleqty.
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum * tmpspec.StockQty);
+                            }
+                            else
+                            {
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - ZDSL * tmpspec.StockQty;
+                            }
+                        }
+                        else
+                        {
+                            bool flag19 = ZDSL == 0m;
+                            if (flag19)
+                            {
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum);
+                            }
+                            else
+                            {
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - ZDSL;
+                            }
+                        }
+                    }
+                }
+            }
+            this.IsUpdateGQ = true;
+        }
+
+        public void ShortCutDel()
+        {
+            this.hI5np77g9A = true;
+            bool flag = this.CurrentBillItem != null && this.MBillItemsList != null;
+            if (flag)
+            {
+                // A line with zero quantity is left alone, and no message is shown.
+                bool flag2 = this.CurrentBillItem.GoodsNum == 0m;
+                if (!flag2)
+                {
+                    // A negative SubProductDataCalc() stops the delete before any permission
+                    // prompt.
+                    bool flag3 = this.SubProductDataCalc() < 0;
+                    if (flag3)
+                    {
+                        return;
+                    }
+                    // This is the return path: AddProductDataCalc() is negative and CallDishFlag
+                    // is 0, or the dish is hung, called and printed (all three flags 1). That path
+                    // needs ReturnProduct permission, a remaining quantity and a reason. Every
+                    // other dish only needs DeleteProduct permission.
+                    bool flag4 = !(this.AddProductDataCalc() >= 0 || this.CurrentBillItem.CallDishFlag != 0) || (this.CurrentBillItem.HangDishFlag == 1 && this.CurrentBillItem.CallDishFlag == 1 && this.CurrentBillItem.CallPrnFlag == 1);
+                    if (flag4)
+                    {
+                        // A line that is already negative cannot be returned again.
+                        bool flag5 = this.CurrentBillItem.GoodsNum < 0m;
+                        if (flag5)
+                        {
+                            return;
+                        }
+                        bool flag6 = !BaseService.CheckPermission(EnumPermission.ReturnProduct);
+                        if (flag6)
+                        {
+                            CMessageBox.Show(Constants.ModulePermitWarning);
+                            // When the current user lacks the right, another user may authorize. A
+                            // null result means no one did, so the delete is abandoned.
+                            bool flag7 = BaseService.UserAuth(EnumPermission.ReturnProduct) == null;
+                            if (flag7)
+                            {
+                                return;
+                            }
+                        }
+                        // SubQty counts units already handled as returns. Example: GoodsNum 3 and
+                        // SubQty 3 leaves 0, so the return is refused.
+                        bool flag8 = this.CurrentBillItem.GoodsNum - this.CurrentBillItem.SubQty <= 0m;
+                        if (flag8)
+                        {
+                            CMessageBox.Show("已处理退菜数量大于或等于菜品数量,暂不支持再此退菜!");
+                            return;
+                        }
+                        // While UnionTableOperFlag is 1, deleting is blocked until that operation
+                        // ends.
+                        bool flag9 = this.UnionTableOperFlag == 1;
+                        if (flag9)
+                        {
+                            CMessageBox.Show("客户账户汇总退菜中,暂不能删菜!");
+                            return;
+                        }
+                        // A confirmation is asked only when the quantity is exactly 1. Other
+                        // quantities go straight on.
+                        bool flag10 = this.CurrentBillItem.GoodsNum == 1m;
+                        if (flag10)
+                        {
+                            string text = "@您确定要删除菜品 " + this.CurrentBillItem.GoodsName + " 吗?";
+                            CMessageBoxResult cmessageBoxResult = CMessageBox.Show(text, "提示", CMessageBoxButton.YesNO);
+                            bool flag11 = cmessageBoxResult != CMessageBoxResult.Yes;
+                            if (flag11)
+                            {
+                                return;
+                            }
+                        }
+                        // The reason is cleared first so an earlier return's reason is not reused
+                        // when no reason dialog appears.
+                        this.TableRefundReason = "";
+                        bool flag12 = App.KSPOS.SysParainfo.retireflag == "Y";
+                        if (flag12)
+                        {
+                            // The reason dialog shows only when retireflag is "Y" and at least one
+                            // reason of type 1 exists. Otherwise the return goes ahead with an
+                            // empty reason.
+                            ObservableCollection<SOReasonInfo> soreasonList = DbService.GetSOReasonList(1);
+                            bool flag13 = soreasonList.Count<SOReasonInfo>() > 0;
+                            if (flag13)
+                            {
+                                SelectSOReason selectSOReason = new SelectSOReason(soreasonList, "退菜");
+                                bool? flag14 = selectSOReason.ShowDialog();
+                                bool flag15 = true;
+                                // Only an explicit true from ShowDialog counts. Both false and
+                                // null cancel the whole delete.
+                                bool flag16 = flag14.GetValueOrDefault() == flag15 & flag14 != null;
+                                if (flag16)
+                                {
+                                    this.CurrentBillItem.retirereason = selectSOReason.SelectReason;
+                                    this.TableRefundReason = selectSOReason.SelectReason;
+                                }
+                                else
+                                {
+                                    return;
+                                }
+                            }
+                        }
+                        LogHelper.NotesToFile(this.CurrentBillItem.GoodsName + " @鼠标隐藏 -操作删菜$");
+                    }
+                    else
+                    {
+                        bool flag17 = !BaseService.CheckPermission(EnumPermission.DeleteProduct);
+                        if (flag17)
+                        {
+                            CMessageBox.Show(Constants.ModulePermitWarning);
+                            bool flag18 = BaseService.UserAuth(EnumPermission.DeleteProduct) == null;
+                            if (flag18)
+                            {
+                                return;
+                            }
+                        }
+                    }
+                    this.MBT = 0;
+                    this.DZXq4eBkbY++;
+                    this.dbhnxYIxQQ = 0m;
+                    bool flag19 = this.CurrentBillItem.SuitFlag == 1;
+                    if (flag19)
+                    {
+                        // SuitID and TempID are copied before the main row is removed, because the
+                        // detail rows are found by these values afterwards.
+                        long num = this.CurrentBillItem.SuitID;
+                        long num2 = this.CurrentBillItem.TempID;
+                        this.MBT = 0;
+                        this.dbhnxYIxQQ = this.CurrentBillItem.GoodsNum;
+                        // The suit's main row is removed first. Its detail rows are the ones with
+                        // SuitGroupID > 0.
+                        this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
+                        bool flag20 = this.MBillItemsList.Count<billItemInfo>() > 0;
+                        if (flag20)
+                        {
+                            int num3 = this.MBillItemsList.Count<billItemInfo>();
+                            // The loop runs backwards, so removing row i does not shift the
+                            // indexes still to be visited.
+                            for (int i = num3 - 1; i >= 0; i--)
+                            {
+                                bool flag21 = this.MBillItemsList[i].SuitID == num && this.MBillItemsList[i].TempID == num2 && this.MBillItemsList[i].SuitGroupID > 0;
+                                if (flag21)
+                                {
+                                    this.RemoveBillItems(i, this.MBT, 0m, true);
+                                }
+                            }
+                        }
+                        // When MBT and dbhnxYIxQQ differ after the removals, the detail quantities
+                        // of the first remaining suit main item are recalculated.
+                        bool flag22 = (decimal)this.MBT != this.dbhnxYIxQQ;
+                        if (flag22)
+                        {
+                            billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsSuitMainItem));
+                            bool flag23 = billItemInfo != null;
+                            if (flag23)
+                            {
+                                this.CalcSuitDetailGoodsNums(billItemInfo, 0, 0);
+                            }
+                        }
+                        // Both values are reset so the next delete starts from zero.
+                        this.MBT = 0;
+                        this.dbhnxYIxQQ = 0m;
+                    }
+                    else
+                    {
+                        this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
+                    }
+                    // Totals are recalculated after every removal path, before the selection is
+                    // cleared.
+                    this.CalculateTotalAmount();
+                    this.LoadX2X(this.CurrentBillItem, 0);
+                    bool flag24 = App.KSPOS.SysParainfo.StartLianXinZhiPan == "Y";
+                    if (flag24)
+                    {
+                        bool flag25 = this.l8yqhG4WyN != null && this.CurrentBillItem != null;
+                        if (flag25)
+                        {
+                            string goodsCode = this.CurrentBillItem.GoodsCode;
+                            string str = "";
+                            string text2 = "";
+                            foreach (string text3 in this.l8yqhG4WyN)
+                            {
+                                // Each stored string must be at least 22 characters long, or
+                                // Substring throws. Characters 16 to 21, trimmed, are compared
+                                // with the dish's GoodsCode.
+                                str = text3.Substring(16, 6).Trim();
+                                bool flag26 = str == goodsCode;
+                                if (flag26)
+                                {
+                                    text2 = text3;
+                                    // Only the first matching entry is removed, once per delete.
+                                    break;
+                                }
+                            }
+                            this.l8yqhG4WyN.Remove(text2);
+                        }
+                    }
+                    bool flag28 = this.CurrentBillItem != null;
+                    if (flag28)
+                    {
+                        this.CurrentBillItem.IsSelected = false;
+                    }
+                    // The selection is cleared and then moved to the last top-level row, so the
+                    // next shortcut acts on a visible row.
+                    this.CurrentBillItem = null;
+                    this.SelectSuitBillItem = null;
+                    this.SelectLastBillItem();
+                }
+            }
+            else
+            {
+                CMessageBox.Show(Constants.NoGoodsSelected);
+            }
+            // hI5np77g9A is set back only on paths that reach this line. The early returns above
+            // leave it true.
+            this.hI5np77g9A = false;
+        }
+
+        /// <summary>
+        /// The selected row must be shown on screen. OrderPanel child 0 is not a bill row, so the
+        /// row for MBillItemsList[i] is child i + 1. This relies on both lists staying in the same
+        /// order.
+        /// </summary>
+        private void SelectLastBillItem()
+        {
+            bool flag29 = this.OrderPanel.Children.Count > 1;
+            if (flag29)
+            {
+                int num4 = 0;
+                int num5 = this.MBillItemsList.Count - 1;
+                // Suit detail rows (SuitGroupID > 0) are skipped, so focus lands on a dish or a
+                // suit main row. If none is found, index 0 is used.
+                while (num5 >= 0)
+                {
+                    bool flag30 = this.MBillItemsList[num5].SuitGroupID == 0;
+                    if (flag30)
+                    {
+                        num4 = num5;
+                        break;
+                    }
+                    num5--;
+                }
+                this.OrderPanel.Children[num4 + 1].Focus();
+                UserControl userControl = this.OrderPanel.Children[num4 + 1] as UserControl;
+                billItemInfo billItemInfo2 = (billItemInfo)userControl.Content;
+                this.CurrentBillItem = billItemInfo2;
+                this.CurrentBillItem.IsSelected = true;
+            }
+            else
+            {
+                // When only the non-row child remains, the panel is marked as having no bill
+                // items.
+                this.HasBillItem = false;
+            }
+        }
+
+        public void ShortCutCancelAll()
+        {
+            LogHelper.NotesToFile("@鼠标隐藏 -操作重单$");
+            bool flag = this.MBillItemsList.Count > 0;
+            if (flag)
+            {
+                CMessageBoxResult cmessageBoxResult = CMessageBox.Show(Constants.CancelAllComfirmation, "提示", CMessageBoxButton.YesNO);
+                bool flag2 = cmessageBoxResult == CMessageBoxResult.Yes;
+                if (flag2)
+                {
+                    // The count is checked again after the dialog, and the panel is reset only if
+                    // items remain.
+                    bool flag3 = this.MBillItemsList.Count > 0;
+                    if (flag3)
+                    {
+                        this.InitialPanel();
+                        this.ShowWelcomeTags(true, 0);
+                    }
+                }
+            }
+            // The GQ refresh runs even when the user declines or the bill is empty. Table mode
+            // always refreshes; other modes refresh only when online.
+            bool flag4 = BaseService.GetShowTableMode(App.KSPOS.SID) == "1";
+            if (flag4)
+            {
+                this.TableUpdateGQ();
+            }
+            else
+            {
+                bool isOnLine = this.IsOnLine;
+                if (isOnLine)
+                {
+                    this.OnlineUpdateGQ();
+                }
+            }
+            // The string list is emptied on every cancel, whether or not the bill was cleared.
+            bool flag6 = this.l8yqhG4WyN != null;
+            if (flag6)
+            {
+                this.l8yqhG4WyN.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Same as ShortCutCancelAll without the confirmation, the log line and the string-list
+        /// clearing.
+        /// </summary>
+        public void ClearAll()
+        {
+            bool flag = this.MBillItemsList.Count > 0;
+            if (flag)
+            {
+                this.InitialPanel();
+                this.ShowWelcomeTags(true, 0);
+            }
+            bool flag2 = BaseService.GetShowTableMode(App.KSPOS.SID) == "1";
+            if (flag2)
+            {
+                this.TableUpdateGQ();
+            }
+            else
+            {
+                bool isOnLine = this.IsOnLine;
+                if (isOnLine)
+                {
+                    this.OnlineUpdateGQ();
+                }
+            }
+        }
+
+        public void ShortCutSuspend()
+        {
+            // A bill in refund mode cannot be suspended.
+            bool flag = this.type == tradetype.retreat;
+            if (flag)
+            {
+                CMessageBox.Show(Constants.RefundingNotSuspend);
+            }
+            else
+            {
+                bool flag2 = this.MBillItemsList.Count > 0;
+                if (flag2)
+                {
+                    // In table mode only the log line is written, and the bill is not suspended
+                    // here.
+                    bool flag3 = this.enumPosMainModeType == EnumPosMainModeType.Table;
+                    if (flag3)
+                    {
+                        LogHelper.NotesToFile("@鼠标隐藏 -操作挂单$");
+                    }
+                    else
+                    {
+                        LogHelper.NotesToFile("@鼠标隐藏 -操作挂单$");
+                        // SuspendFlag must be 1 and the suspend bill number must be set before
+                        // UpdatePaymentDB writes the sale. The Payment window is created only for
+                        // that write and is dropped right after.
+                        this.SaleMaster.SuspendFlag = 1;
+                        this.BillNo = DbService.GetSuspendBillBillNo();
+                        App.KSPOS.PaymentWindow = new Payment();
+                        App.KSPOS.PaymentWindow.UpdatePaymentDB();
+                        App.KSPOS.PaymentWindow = null;
+                        // The suspended count is reloaded before InitData resets the screen, so
+                        // the recall button shows the new total.
+                        this.ReloadSuspendBill();
+                        this.InitData();
+                        this.ShowWelcomeTags(true, 0);
+                    }
+                }
+                else
+                {
+                    // With an empty bill the same key recalls a suspended bill, but only if one
+                    // exists.
+                    bool flag4 = this.SuspendCount > 0;
+                    if (flag4)
+                    {
+                        LogHelper.NotesToFile("@鼠标隐藏 -操作取单$");
+                        SuspendBill suspendBill = new SuspendBill();
+                        suspendBill.ShowDialog();
+                    }
+                    else
+                    {
+                        CMessageBox.Show(Constants.SuspendCountZero);
+                    }
+                }
+            }
+        }
+
+        public void ReloadSuspendBill()
+        {
+            this.SuspendCount = DbService.GetSuspendBillCount(App.KSPOS.SID);
+        }
+
+        public void ShortCutMenu()
+        {
+            LogHelper.NotesToFile("@鼠标隐藏 -菜单$");
+            App.KSPOS.PosMenuWindow = new PosMenu();
+            App.KSPOS.PosMenuWindow.ShowDialog();
+            // The F5 refresh is queued on the dispatcher, so it runs after the menu dialog has
+            // closed.
+            base.Dispatcher.BeginInvoke(new Action(this.ShortCutF5), new object[0]);
+        }
+
+        public void ShortCutProduct()
+        {
+            // Module 100 must be permitted. Otherwise the method does nothing and shows no
+            // message.
+            bool flag = !BaseService.CheckModulePermission(100);
+            if (!flag)
+            {
+                LogHelper.NotesToFile("@鼠标隐藏 -商品资料$");
+                App.KSPOS.BaseDataWindow = new BaseData();
+                App.KSPOS.BaseDataWindow.ShowDialog();
+                // Product types and tiles are rebuilt after the base-data dialog, because products
+                // may have changed there.
+                this.InitProductType();
+                this.InitProductTypeControls();
+                this.ShowProductType();
+                this.ShowAllProduct();
+                bool isOnLine = this.IsOnLine;
+                if (isOnLine)
+                {
+                    this.UpdateGQ();
+                }
+            }
+        }
+
+        public void ShortCutDrawer()
+        {
+            // Opening the drawer needs PushDrawer permission, or authorization by another user.
+            bool flag = !BaseService.CheckPermission(EnumPermission.PushDrawer);
+            if (flag)
+            {
+                CMessageBox.Show(Constants.ModulePermitWarning);
+                bool flag2 = BaseService.UserAuth(EnumPermission.PushDrawer) == null;
+                if (flag2)
+                {
+                    return;
+                }
+            }
+            LogHelper.NotesToFile("@鼠标隐藏 -弹开钱箱$");
+            LptControl.PushDrawer();
+        }
+
+        public void ShortCutVIP()
+        {
+            bool flag = !BaseService.CheckPermission(EnumPermission.MemberMgmt);
+            if (flag)
+            {
+                CMessageBox.Show(Constants.ModulePermitWarning);
+                bool flag2 = BaseService.UserAuth(EnumPermission.MemberMgmt) == null;
+                if (flag2)
+                {
+                    return;
+                }
+            }
+            LogHelper.NotesToFile("@鼠标隐藏 -会员管理$");
+            App.KSPOS.MemberMgmtWindow = new MemberMgmt();
+            App.KSPOS.MemberMgmtWindow.ShowDialog();
+        }
+
+        public void ShortCutProductOut()
+        {
+        }
+
+        public void ShortCutChangeShifts()
+        {
+            // No other user can authorize here. Without HandOverMgmt permission only the warning
+            // is shown.
+            bool flag = !BaseService.CheckPermission(EnumPermission.HandOverMgmt);
+            if (flag)
+            {
+                CMessageBox.Show(Constants.ModulePermitWarning);
+            }
+            else
+            {
+                LogHelper.NotesToFile("@鼠标隐藏 -交接班$");
+                App.KSPOS.HandOverWindow = new HandOver(1);
+                App.KSPOS.HandOverWindow.ShowDialog();
+            }
+        }
+
+        public void ShortCutReport()
+        {
+            bool flag = !BaseService.CheckPermission(EnumPermission.ReportCenter);
+            if (flag)
+            {
+                CMessageBox.Show(Constants.ModulePermitWarning);
+                bool flag2 = BaseService.UserAuth(EnumPermission.ReportCenter) == null;
+                if (flag2)
+                {
+                    return;
+                }
+            }
+            LogHelper.NotesToFile("@鼠标隐藏 -报表中心$");
+            App.KSPOS.ReportWindow = new Report();
+            App.KSPOS.ReportWindow.ShowDialog();
+        }
+
+        public void ShortCutToGoMgmt()
+        {
+            LogHelper.NotesToFile("@鼠标隐藏 -外卖订单管理$");
+            App.KSPOS.ToGoMgmtWindow = new ToGoMgmt();
+            App.KSPOS.ToGoMgmtWindow.ShowDialog();
+        }
+
+        public void ShortCutParameter()
+        {
+            // No other user can authorize here. Without the Setting permission only the warning is
+            // shown.
+            bool flag = !BaseService.CheckPermission(EnumPermission.Setting);
+            if (flag)
+            {
+                CMessageBox.Show(Constants.ModulePermitWarning);
+            }
+            else
+            {
+                LogHelper.NotesToFile("@键盘隐藏 -参数设置$");
+                App.KSPOS.SettingWindow = new Setting();
+                App.KSPOS.SettingWindow.ShowDialog();
+            }
+        }
+
+        public void ShortCutStockMgmt()
+        {
+            // The online check comes before the permission check, so offline terminals never ask
+            // about permission.
+            bool flag = !this.IsOnLine;
+            if (flag)
+            {
+                CMessageBox.Show(Constants.OfflineExecutionWaning);
+            }
+            else
+            {
+                bool flag2 = !BaseService.CheckPermission(EnumPermission.StockMgmt);
+                if (flag2)
+                {
+                    CMessageBox.Show(Constants.ModulePermitWarning);
+                }
+                else
+                {
+                    LogHelper.NotesToFile("@鼠标隐藏 -库存管理$");
+                    App.KSPOS.StockMgmtWindow = new StockMgmt();
+                    App.KSPOS.StockMgmtWindow.ShowDialog();
+                }
+            }
+        }
+
+        public void ShortCutPromotionMgmt()
+        {
+            bool flag = !this.IsOnLine;
+            if (flag)
+            {
+                CMessageBox.Show(Constants.OfflineExecutionWaning);
+            }
+            else
+            {
+                bool flag2 = !BaseService.CheckPermission(EnumPermission.PromotionMgmt);
+                if (flag2)
+                {
+                    CMessageBox.Show(Constants.ModulePermitWarning);
+                }
+                else
+                {
+                    LogHelper.NotesToFile("@键盘隐藏 -营销中心$");
+                    App.KSPOS.PromotionMgmtWindow = new PromotionMgmt();
+                    App.KSPOS.PromotionMgmtWindow.ShowDialog();
+                }
+            }
+        }
+
+        public void ShortCutMinWindow()
+        {
+            LogHelper.NotesToFile("@鼠标隐藏 -最小化$");
+            this.WindowState = WindowState.Minimized;
+            this.WindowMinimizedFlag = true;
+        }
+
+        public void ShortCutClose()
+        {
+            this.CloseWindow();
+        }
+    }
+}

@@ -1,0 +1,432 @@
+using ZalroDex.Common;
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+using Lierda.WPFHelper;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Configuration;
+using System.Data;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Management;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+
+namespace ZalroDex.Ui.Main
+{
+	public partial class Setting : NewWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	{
+		/// <summary>
+		/// Validates and persists the terminal settings, reloads them into the global parameters,
+		/// and, when simple meal ordering is on in table mode, rewrites the menu tables and
+		/// fixed-width export files. Returns -1 when validation stops the save and 0 otherwise,
+		/// including when the menu export throws, since that exception is only logged.
+		/// </summary>
+		private int SaveSetting()
+		{
+			// The comparison is against "", so a null value does not count as empty here.
+			if (this.info.JZDUserRepName == "" && this.info.PrinterPort == "")
+			{
+				CMessageBox.Show("打印端口和接待报表不能都为空！");
+				return -1;
+			}
+			if (this.info.BQDUserRepName == "" && this.info.LabelPrintMode == "")
+			{
+				CMessageBox.Show("标签端口和报表不能都为空！");
+				return -1;
+			}
+			if (BaseService.GetShowTableMode(AppGlobal.SID) != "1")
+			{
+				// Simple meal ordering is only allowed when the show-table mode is "1". The flag
+				// is reset to "0" before returning, so the form shows it switched off.
+				if (this.info.StartBoLiMealOrder == "1")
+				{
+					CMessageBox.Show("开台模式不能开启简易模式");
+					this.info.StartBoLiMealOrder = "0";
+					return -1;
+				}
+			}
+			string printerName = this.info.PrinterName;
+			// For any port other than winspool, the printer's start, end and cut commands come
+			// from the matching hardware entry, compared case-insensitively. If nothing matches,
+			// the earlier commands are kept.
+			if (this.info.PrinterPort.ToLower() != "winspool")
+			{
+				hardWareInfo printerHardWare = this.HWinfoPRT.FirstOrDefault((hardWareInfo a) => a.COM.ToLower() == printerName.ToLower());
+				if (printerHardWare != null)
+				{
+					this.info.PrinterStartCmd = printerHardWare.StartCmd;
+					this.info.PrinterEndCmd = printerHardWare.EndCmd;
+					this.info.PrinterAutoCutCmd = printerHardWare.CutpageCmd;
+				}
+			}
+			string scaleType = this.info.DigitalScaleType;
+			// The scale command is copied from the matching scale type unless the port is
+			// "pagedown". If nothing matches, the previous command stays.
+			if (this.info.DigitalScalePort.ToLower() != "pagedown")
+			{
+				hardWareInfo scaleHardWare = this.DigitalScaleTypes.FirstOrDefault((hardWareInfo a) => a.COM.ToLower() == scaleType.ToLower());
+				if (scaleHardWare != null)
+				{
+					this.info.DigitalScaleCmd = scaleHardWare.ElcCmd;
+				}
+			}
+			// Normalises both times to 24-hour "HH:mm", so "9:05 PM" is stored as "21:05".
+			// DateTime.Parse throws on text it cannot read, and nothing here catches that.
+			this.info.PosStartTime = DateTime.Parse(this.info.PosStartTime).ToString("HH:mm");
+			this.info.PosEndTime = DateTime.Parse(this.info.PosEndTime).ToString("HH:mm");
+			if (string.IsNullOrWhiteSpace(this.info.ReceiptPrinterName))
+			{
+				// A new PrintDocument starts with the system default printer, so an empty receipt
+				// printer falls back to that one.
+				PrintDocument printDocument = new PrintDocument();
+				this.info.ReceiptPrinterName = printDocument.PrinterSettings.PrinterName;
+			}
+			if (this.isShowTypeChanged)
+			{
+				// All show-type rows are removed first. They are written back only when "show all
+				// types" is off, so with it on the table stays empty.
+				DbService.DelAllShowType();
+				if (this.info.ShowProductAllType != "1")
+				{
+					DbService.SaveAllShowTypeSet(this.ShowTypeList.ToList<typeInfo>());
+				}
+			}
+			// The save comes before the reload so that AppGlobal.SysParainfo picks up the values
+			// just written. The label report is reloaded only when a file name is set.
+			ParaSetService.SaveParaSet(this.info);
+			PrnRepService.SaveRepByXML(this.LabelPrnInfo, AppDomain.CurrentDomain.BaseDirectory + "Config\\" + this.info.LabelRepName);
+			ParaSetService.GetParaSet(AppGlobal.SysParainfo);
+			if (this.info.LabelRepName != "")
+			{
+				PrnRepService.LoadRepByXML(AppGlobal.LabelPrnInfo, AppDomain.CurrentDomain.BaseDirectory + "config\\" + this.info.LabelRepName);
+			}
+			// The product and combo queries run on background STA threads and their results are
+			// thrown away, so the save does not wait for the online server. Errors are swallowed,
+			// and IsBackground keeps these threads from holding the process open.
+			if (AppGlobal.main.IsOnLine)
+			{
+				try
+				{
+					Thread thread = new Thread(delegate()
+					{
+						try
+						{
+							DataTable dTProduct = MySqlService.GetDTProduct();
+						}
+						catch
+						{
+						}
+					});
+					thread.SetApartmentState(ApartmentState.STA);
+					thread.IsBackground = true;
+					thread.Start();
+				}
+				catch
+				{
+				}
+				try
+				{
+					Thread thread2 = new Thread(delegate()
+					{
+						try
+						{
+							DataTable dtComTypeAndName = MySqlService.GetDtComTypeAndName();
+						}
+						catch
+						{
+						}
+					});
+					thread2.SetApartmentState(ApartmentState.STA);
+					thread2.IsBackground = true;
+					thread2.Start();
+				}
+				catch
+				{
+				}
+			}
+			LeshuaService.InitServeType();
+			BaseService.GlobalAllPrnItemList = PrnRepService.GetAllPrnItemSetList();
+			// This reads the reloaded global flag, not this.info, so the value saved above is the
+			// one that counts.
+			if (AppGlobal.SysParainfo.StartBoLiMealOrder == "1" && BaseService.GetShowTableMode(AppGlobal.SID) == "1")
+			{
+				try
+				{
+					// If grouping by a key gives fewer groups than there are rows, some key is
+					// duplicated. Both checks run before any delete, so a rejected save leaves the
+					// stored meal data as it was.
+					if (this.MealBaseInfoList.GroupBy((MealBaseInfo m) => m.mealbaseno).Count<IGrouping<string, MealBaseInfo>>() != this.MealBaseInfoList.Count<MealBaseInfo>())
+					{
+						CMessageBox.Show("菜单编码有重复，不能保存！");
+						return -1;
+					}
+					if (this.MealBaseInfoList.GroupBy((MealBaseInfo m) => m.comno).Count<IGrouping<string, MealBaseInfo>>() != this.MealBaseInfoList.Count<MealBaseInfo>())
+					{
+						CMessageBox.Show("菜单名称有重复，不能保存！");
+						return -1;
+					}
+					// Delete-then-insert replaces all meal data for this SID and store. If an
+					// insert throws, the catch only logs, so the data can be left partly written.
+					DbService.DeleteAllMealInfo(AppGlobal.SID, AppGlobal.StoreID);
+					DbService.InsertMealBaseInfo(this.MealBaseInfoList.ToList<MealBaseInfo>());
+					DbService.InsertMealOrderInfo(this.MealOrderInfoList.ToList<MealOrderInfo>());
+					DbService.InsertRecommendedProductInfo(this.RecommendedProductInfoList.ToList<RecommendedProductInfo>());
+					DbService.InsertShortMessage(this.ShortMessageList.ToList<ShortMessage>());
+					string text = "";
+					BaseService.MealOrderSaveFile("MealBaseNo.txt", BaseService.GetLoginStoreName());
+					foreach (MealBaseInfo mealBaseInfo in this.MealBaseInfoList)
+					{
+						// Each MealOrder.txt line is base number (1), blank (1), comno (4), then
+						// CRLF, padded on the right with spaces.
+						text = string.Concat(new string[]
+						{
+							text,
+							StringExtensions.SubStringByCharRight(mealBaseInfo.mealbaseno, 1, " "),
+							StringExtensions.SubStringByCharRight("", 1, " "),
+							StringExtensions.SubStringByCharRight(mealBaseInfo.comno, 4, " "),
+							"\r\n"
+						});
+					}
+					BaseService.MealOrderSaveFile("MealOrder.txt", text);
+					text = "";
+					foreach (MealOrderInfo mealOrderInfo in this.MealOrderInfoList)
+					{
+						// Each AmountOfPeople.txt line is order number (3), blank (1), base number
+						// (1).
+						text = text + StringExtensions.SubStringByCharRight(mealOrderInfo.mealorderno, 3, " ") + StringExtensions.SubStringByCharRight("", 1, " ") + StringExtensions.SubStringByCharRight(mealOrderInfo.mealbaseno, 1, " ") + "\r\n";
+					}
+					BaseService.MealOrderSaveFile("AmountOfPeople.txt", text);
+					string text2 = "";
+					List<productMemoInfo> list = new List<productMemoInfo>();
+					List<memoInfo> memolist = DbService.QueryMemoInfo(AppGlobal.StoreID);
+					List<productInfo> list2 = new List<productInfo>();
+					list2 = DbService.QueryProducts(AppGlobal.StoreID, false);
+					Dictionary<string, string> dictionary = new Dictionary<string, string>();
+					if (list2 != null)
+					{
+						foreach (productInfo productInfo in list2)
+						{
+							// Dictionary.Add throws on a duplicate product ID, which aborts the
+							// rest of the export into the catch.
+							dictionary.Add(productInfo.ID.ToString(), productInfo.Name);
+						}
+						Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
+						if (dictionary.Count((KeyValuePair<string, string> w) => true) > 0)
+						{
+							dictionary2 = BaseService.GetChineseSpell(dictionary);
+						}
+						if (AppGlobal.SysParainfo.StartNewBoLiMealOrder == "1")
+						{
+							foreach (productInfo productInfo2 in list2)
+							{
+								// The memo list is handed to GetProductMemoList for every product,
+								// which supplies that product's memo codes.
+								DbService.GetProductMemoList(productInfo2.ID, list);
+								string text3 = "";
+								if (list != null)
+								{
+									using (List<productMemoInfo>.Enumerator enumerator4 = list.GetEnumerator())
+									{
+										while (enumerator4.MoveNext())
+										{
+											productMemoInfo productMemo = enumerator4.Current;
+											// Each memo code that resolves and is not blank adds
+											// three characters, left-padded with "0" (code 7 gives
+											// "007"). The 45-wide field therefore holds up to 15
+											// codes.
+											if (memolist.FirstOrDefault((memoInfo a) => a.mealmemoid == productMemo.meno) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo b) => b.mealmemoid == productMemo.meno).mealmemocode))
+											{
+												text3 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo.meno).mealmemocode, 3, "0");
+											}
+										}
+									}
+								}
+								string text4 = " ";
+								// Without a spelling map the spell field becomes a single blank.
+								// With one, a product missing from the map throws
+								// KeyNotFoundException.
+								if (dictionary2 != null && dictionary2.Count((KeyValuePair<string, string> w) => true) > 0)
+								{
+									text4 = dictionary2[productInfo2.ID.ToString()];
+								}
+								// Product line layout: code (5, zero-left), type (2), name (20),
+								// price (9, "0.00" right-aligned, so 12.5 gives "    12.50"), unit
+								// twice (4 each), literal "0", memo codes (45), spell (10).
+								text2 = string.Concat(new string[]
+								{
+									text2,
+									StringExtensions.SubStringByCharLeft(productInfo2.Code, 5, "0"),
+									StringExtensions.SubStringByCharRight(productInfo2.TypeID.ToString(), 2, " "),
+									StringExtensions.SubStringByCharRight(productInfo2.Name, 20, " "),
+									StringExtensions.SubStringByCharLeft(productInfo2.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(productInfo2.UnitName, 4, " "),
+									StringExtensions.SubStringByCharRight(productInfo2.UnitName, 4, " "),
+									"0",
+									StringExtensions.SubStringByCharRight(text3, 45, " "),
+									StringExtensions.SubStringByCharRight(text4.ToUpper(), 10, " "),
+									"\r\n"
+								});
+							}
+						}
+						else
+						{
+							foreach (productInfo productInfo3 in list2)
+							{
+								DbService.GetProductMemoList(productInfo3.ID, list);
+								string text5 = "";
+								if (list != null)
+								{
+									using (List<productMemoInfo>.Enumerator enumerator6 = list.GetEnumerator())
+									{
+										while (enumerator6.MoveNext())
+										{
+											productMemoInfo productMemo2 = enumerator6.Current;
+											if (memolist.FirstOrDefault((memoInfo a) => a.mealmemoid == productMemo2.meno) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo2.meno).mealmemocode))
+											{
+												text5 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo2.meno).mealmemocode, 3, "0");
+											}
+										}
+									}
+								}
+								string text6 = " ";
+								if (dictionary2 != null && dictionary2.Count((KeyValuePair<string, string> w) => true) > 0)
+								{
+									text6 = dictionary2[productInfo3.ID.ToString()];
+								}
+								// This branch matches the one above except that the spell field is
+								// padded on the left rather than the right.
+								text2 = string.Concat(new string[]
+								{
+									text2,
+									StringExtensions.SubStringByCharLeft(productInfo3.Code, 5, "0"),
+									StringExtensions.SubStringByCharRight(productInfo3.TypeID.ToString(), 2, " "),
+									StringExtensions.SubStringByCharRight(productInfo3.Name, 20, " "),
+									StringExtensions.SubStringByCharLeft(productInfo3.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(productInfo3.UnitName, 4, " "),
+									StringExtensions.SubStringByCharRight(productInfo3.UnitName, 4, " "),
+									"0",
+									StringExtensions.SubStringByCharRight(text5, 45, " "),
+									StringExtensions.SubStringByCharLeft(text6.ToUpper(), 10, " "),
+									"\r\n"
+								});
+							}
+						}
+						BaseService.MealOrderSaveFile("ProductNo.txt", text2);
+					}
+					text2 = "";
+					if (this.ProductTypeList != null)
+					{
+						foreach (typeInfo typeInfo in this.ProductTypeList)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(typeInfo.Code, 2, "0") + StringExtensions.SubStringByCharRight(typeInfo.Name, 10, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("ProductType.txt", text2);
+					}
+					text2 = "";
+					List<suitInfo> list3 = new List<suitInfo>();
+					DbService.GetAllSuitInfo(list3);
+					if (list3 != null)
+					{
+						foreach (suitInfo suitInfo in list3)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(suitInfo.suitcode, 2, "0") + StringExtensions.SubStringByCharRight(suitInfo.Name, 20, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("SuitInfo.txt", text2);
+					}
+					text2 = "";
+					List<suitProductInfo> list4 = new List<suitProductInfo>();
+					list4 = DbService.GetAllSuitProdctInfo();
+					if (list4 != null)
+					{
+						foreach (suitProductInfo suitProductInfo in list4)
+						{
+							// Combo items whose product cannot be found are left out of
+							// SuitProductInfo.txt.
+							productInfo productInfo4 = DbService.QueryProducts(suitProductInfo.ProductID);
+							if (productInfo4 != null)
+							{
+								text2 = string.Concat(new string[]
+								{
+									text2,
+									StringExtensions.SubStringByCharLeft(suitProductInfo.SuitID.ToString(), 2, " "),
+									StringExtensions.SubStringByCharLeft(productInfo4.Code, 5, "0"),
+									StringExtensions.SubStringByCharLeft(suitProductInfo.Qty.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(suitProductInfo.Name, 20, " "),
+									StringExtensions.SubStringByCharLeft(productInfo4.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(productInfo4.UnitName, 4, " "),
+									"0",
+									StringExtensions.SubStringByCharLeft(suitProductInfo.suitgroupno, 2, " "),
+									"\r\n"
+								});
+							}
+						}
+						BaseService.MealOrderSaveFile("SuitProductInfo.txt", text2);
+					}
+					text2 = "";
+					if (this.RecommendedProductInfoList != null)
+					{
+						foreach (RecommendedProductInfo recommendedProductInfo in this.RecommendedProductInfoList)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(recommendedProductInfo.recommproductcode.ToString(), 2, " ") + StringExtensions.SubStringByCharRight(recommendedProductInfo.recommproductname, 20, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("RecommendedProductInfo.txt", text2);
+					}
+					text2 = "";
+					if (memolist != null)
+					{
+						foreach (memoInfo memoInfo in memolist)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(memoInfo.mealmemocode.ToString(), 3, "0") + StringExtensions.SubStringByCharRight(memoInfo.Name, 16, " ") + StringExtensions.SubStringByCharRight(memoInfo.mealhelpcode, 4, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("MemoInfo.txt", text2);
+					}
+					text2 = "";
+					ObservableCollection<SOReasonInfo> sOReasonList = DbService.GetSOReasonList(1);
+					if (sOReasonList != null)
+					{
+						foreach (SOReasonInfo soreasonInfo in sOReasonList)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(soreasonInfo.reasoncode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(soreasonInfo.Name, 20, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("TuiReason.txt", text2);
+					}
+					text2 = "";
+					if (this.ShortMessageList != null)
+					{
+						foreach (ShortMessage shortMessage in this.ShortMessageList)
+						{
+							text2 = text2 + StringExtensions.SubStringByCharLeft(shortMessage.messagecode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(shortMessage.messagecontent, 20, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("SHORTMSG.txt", text2);
+					}
+					text2 = "";
+					List<tableInfo> list5 = DbService.QueryAllTableInfo();
+					if (list5 != null)
+					{
+						foreach (tableInfo tableInfo in list5)
+						{
+							// Table codes are written as 4 digits left-padded with "0", followed
+							// by a name of 10 characters.
+							text2 = text2 + StringExtensions.SubStringByCharLeft(tableInfo.Code.ToString(), 4, "0") + StringExtensions.SubStringByCharRight(tableInfo.Name, 10, " ") + "\r\n";
+						}
+						BaseService.MealOrderSaveFile("TabInfo.txt", text2);
+					}
+					// The product display is refreshed only after every file has been written. An
+					// exception anywhere above skips this refresh.
+					AppGlobal.main.MealShowAllProduct();
+				}
+				catch (Exception ex)
+				{
+					LogHelper.NotesToFile("保存菜单信息异常：" + ex.Message);
+				}
+			}
+			return 0;
+		}
+	}
+}

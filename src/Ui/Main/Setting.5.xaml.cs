@@ -1,0 +1,558 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+
+namespace ZalroDex.Ui.Main
+{
+	/// <summary>
+	/// Setting.xaml 的交互逻辑
+	/// </summary>
+	public partial class Setting : NewWindow
+	{
+		/// <summary>
+		/// Runs a sample receipt through the printer settings on the form without saving them. The
+		/// saved global printer settings are copied aside, replaced by the form's values for the
+		/// print, and restored afterwards.
+		/// </summary>
+		private void BtnPrintTest(object sender, RoutedEventArgs e)
+		{
+			const int amt = 10;
+			const int rate = 1;
+
+			// A printer on the "lpt" port gets no test print, and the global settings are left
+			// untouched.
+			if (info.PrinterPort.ToLower() == "lpt")
+				return;
+
+			string delPortName = TpwSysParas.Instence.SysParainfo.PrinterName;
+			string delPortType = TpwSysParas.Instence.SysParainfo.PrinterPort;
+			string delStartCmd = TpwSysParas.Instence.SysParainfo.PrinterStartCmd;
+			string delEndCmd = TpwSysParas.Instence.SysParainfo.PrinterEndCmd;
+			string delAutoCut = TpwSysParas.Instence.SysParainfo.PrinterAutoCut;
+			string delLength = TpwSysParas.Instence.SysParainfo.ReceiptLength;
+
+			TpwSysParas.Instence.SysParainfo.PrinterName = info.PrinterName;
+			TpwSysParas.Instence.SysParainfo.PrinterPort = info.PrinterPort;
+			// The start, end, cut and length commands come from the hardware preset whose Name
+			// matches the receipt type chosen on the form.
+			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.ReceiptType);
+			TpwSysParas.Instence.SysParainfo.PrinterStartCmd = pre.StartCmd;
+			TpwSysParas.Instence.SysParainfo.PrinterEndCmd = pre.EndCmd;
+			TpwSysParas.Instence.SysParainfo.PrinterAutoCut = pre.CutpageCmd;
+			TpwSysParas.Instence.SysParainfo.ReceiptLength = pre.ReceiptLength;
+			// The sample sale is 10 paid in cash at rate 1, for one item priced 10 with quantity
+			// 1. Total, payment and line amount all equal 10, so the printed receipt balances.
+			var reps = new saleMasterInfo()
+			{
+				Amt = amt,
+				SID = 56,
+				OperID = 78
+			};
+			var payments = new List<salePayWayInfo>();
+			payments.Add(new salePayWayInfo()
+			{
+				RRAmt = amt,
+				Rate = rate,
+				PayID = 0,
+				PayName = "现金"
+			});
+			var details = new List<saleDetailInfo>();
+			details.Add(new saleDetailInfo()
+			{
+				Qty = 1,
+				ProductName = "经典菜品",
+				PriceOrg = 10,
+				Price = 10,
+				ProductID = 1,
+				RRAmt = 10
+			});
+
+			try
+			{
+				// A user receipt layout name that is blank or "[停用]" means the standard payment
+				// receipt is used. Any other name selects the user layout.
+				if (TpwSysParas.Instence.SysParainfo.JZDUserRepName == "[停用]" || string.IsNullOrWhiteSpace(TpwSysParas.Instence.SysParainfo.JZDUserRepName))
+				{
+					LptControl.PrintPaymentInfoHandle(reps, details, payments, allowReprint: false, skipGiftDetail: true, reprinting: false);
+				}
+				else
+				{
+					LptControl.PrintUserJZDHandle(reps, details, payments, allowReprint: false, skipGiftDetail: true, reprinting: false);
+				}
+			}
+			catch
+			{
+
+			}
+
+			// The restore sits after the try/catch, so the saved settings come back even when
+			// printing throws. Moving it inside the try would leave the test values active.
+			TpwSysParas.Instence.SysParainfo.PrinterName = delPortName;
+			TpwSysParas.Instence.SysParainfo.PrinterPort = delPortType;
+			TpwSysParas.Instence.SysParainfo.PrinterStartCmd = delStartCmd;
+			TpwSysParas.Instence.SysParainfo.PrinterEndCmd = delEndCmd;
+			TpwSysParas.Instence.SysParainfo.PrinterAutoCut = delAutoCut;
+			TpwSysParas.Instence.SysParainfo.ReceiptLength = delLength;
+		}
+
+		/// <summary>
+		/// Opens the cash drawer using the port and command on the form, then restores the saved
+		/// drawer settings the same way the print test does.
+		/// </summary>
+		private void BtnDrawerPush(object sender, RoutedEventArgs e)
+		{
+			if (info.DrawerPort.ToLower() == "lpt")
+				return;
+
+			// The saved values are read before the permission check. A refused authorization
+			// returns before anything global is changed.
+			string delPortName = TpwSysParas.Instence.SysParainfo.DrawerPort;
+			string delDrawerCommand = TpwSysParas.Instence.SysParainfo.DrawerCommand;
+
+			// If the current user lacks the PushDrawer permission, a warning is shown and another
+			// user's authorization is requested. A null result means none was given, and the
+			// drawer stays shut.
+			if (!BaseService.CheckPermission(EnumPermission.PushDrawer))
+			{
+				CMessageBox.Show(Constants.ModulePermitWarning);
+				if (BaseService.UserAuth(EnumPermission.PushDrawer) == null)
+				{
+					return;
+				}
+			}
+
+			TpwSysParas.Instence.SysParainfo.DrawerPort = info.DrawerPort;
+			TpwSysParas.Instence.SysParainfo.DrawerCommand = info.DrawerCommand;
+			try
+			{
+				LptControl.PushDrawerHandle();
+			}
+			catch
+			{
+
+			}
+
+			TpwSysParas.Instence.SysParainfo.DrawerPort = delPortName;
+			TpwSysParas.Instence.SysParainfo.DrawerCommand = delDrawerCommand;
+		}
+
+		/// <summary>
+		/// Shows a welcome text on the customer display using the form's type, port, baud rate and
+		/// amount mode, then restores the saved display settings.
+		/// </summary>
+		private void BtnDisplayTest(object sender, RoutedEventArgs e)
+		{
+			if (info.DisplayPort.ToLower() == "lpt")
+				return;
+
+			string delPortType = TpwSysParas.Instence.SysParainfo.DisplayType;
+			string delPortName = TpwSysParas.Instence.SysParainfo.DisplayPort;
+			string baudRate = TpwSysParas.Instence.SysParainfo.DisplayBaudRate;
+			string typeDesc = TpwSysParas.Instence.SysParainfo.DisplayShowAmtType;
+
+			TpwSysParas.Instence.SysParainfo.DisplayType = info.DisplayType;
+			TpwSysParas.Instence.SysParainfo.DisplayPort = info.DisplayPort;
+			TpwSysParas.Instence.SysParainfo.DisplayBaudRate = info.DisplayBaudRate;
+			TpwSysParas.Instence.SysParainfo.DisplayShowAmtType = info.DisplayShowAmtType;
+			try
+			{
+				PoleDisplayer.DisplayHandle("欢迎使用示例收银系统", PoleDisplayType.Payment);
+			}
+			catch
+			{
+
+			}
+			// The restore runs after the try/catch, so it also happens when the display call
+			// throws.
+			TpwSysParas.Instence.SysParainfo.DisplayType = delPortType;
+			TpwSysParas.Instence.SysParainfo.DisplayPort = delPortName;
+			TpwSysParas.Instence.SysParainfo.DisplayBaudRate = baudRate;
+			TpwSysParas.Instence.SysParainfo.DisplayShowAmtType = typeDesc;
+		}
+
+		private void BtnPrintProduct_Click(object sender, RoutedEventArgs e)
+		{
+			e7os47imAI = true;
+			// This value decides which branch ShortCutAdd, ShortCutEdit and ShortCutDel take, so
+			// it must match the strings compared there.
+			vvSsXvQN6q = "PrintProduct";
+			PanelPrinterSetting.Visibility = Visibility.Visible;
+			PanelPrintProduct.Visibility = Visibility.Collapsed;
+			PanelPrintPara.Visibility = Visibility.Collapsed;
+			PanelPrintDish.Visibility = Visibility.Collapsed;
+			PanelPrintTableType.Visibility = Visibility.Collapsed;
+
+			LoadPrinterList();
+			BtnShortCutAdd.Visibility = Visibility.Visible;
+			Tips = Constants.WelcomePrint;
+			BtnPrinterSetting.Visibility = Visibility.Collapsed;
+		}
+
+		private void BtnPrintProductCDD_Click(object sender, RoutedEventArgs e)
+		{
+			e7os47imAI = true;
+			vvSsXvQN6q = "PrintProductCDD";
+			PanelPrinterSetting.Visibility = Visibility.Collapsed;
+			PanelPrintProduct.Visibility = Visibility.Visible;
+			PanelPrintPara.Visibility = Visibility.Collapsed;
+			PanelPrintDish.Visibility = Visibility.Collapsed;
+			PanelPrintTableType.Visibility = Visibility.Collapsed;
+
+			LoadPrintProductInfo();
+			BtnShortCutAdd.Visibility = Visibility.Collapsed;
+			Tips = Constants.WelcomePrintProduct;
+			SetDispalyNameDG();
+			L2UsTQ4hQ1.ItemsSource = PrinterCDDList.ToList();
+			BtnPrinterSetting.Visibility = Visibility.Visible;
+		}
+
+		private void BtnPrintTableType_Click(object sender, RoutedEventArgs e)
+		{
+			e7os47imAI = true;
+			vvSsXvQN6q = "PrintTableType";
+			PanelPrinterSetting.Visibility = Visibility.Collapsed;
+			PanelPrintProduct.Visibility = Visibility.Collapsed;
+			PanelPrintTableType.Visibility = Visibility.Visible;
+			PanelPrintPara.Visibility = Visibility.Collapsed;
+			PanelPrintDish.Visibility = Visibility.Collapsed;
+
+			LoadPrintTableTypeInfo();
+			BtnShortCutAdd.Visibility = Visibility.Collapsed;
+			Tips = Constants.WelcomePrintTableType;
+			SetDispalyName();
+			L2UsTQ4hQ1.ItemsSource = PrinterCDDList.ToList();
+			BtnPrinterSetting.Visibility = Visibility.Visible;
+		}
+
+		private void BtnPara_Click(object sender, RoutedEventArgs e)
+		{
+			e7os47imAI = true;
+			PanelPrinterSetting.Visibility = Visibility.Collapsed;
+			PanelPrintProduct.Visibility = Visibility.Collapsed;
+			PanelPrintTableType.Visibility = Visibility.Collapsed;
+			PanelPrintPara.Visibility = Visibility.Visible;
+			PanelPrintDish.Visibility = Visibility.Collapsed;
+
+			BtnOK.Visibility = Visibility.Visible;
+		}
+
+		/// <summary>
+		/// Splits the loaded printers by FunType. Type 2 goes to the KTD list and every other type
+		/// to the CDD list, so each printer is in exactly one of them.
+		/// </summary>
+		private void LoadPrinterList()
+		{
+			DbService.GetPrintInfoList(TpwSysParas.Instence.SID, PrinterList);
+			PrinterKTDList = PrinterList.ToList().FindAll(p => p.FunType == 2).ToObservableCollection();
+			PrinterCDDList = PrinterList.ToList().FindAll(p => p.FunType != 2).ToObservableCollection();
+		}
+
+		private void LoadPrintProductInfo()
+		{
+			// Argument 1 loads the category bindings and argument 2 loads the detail bindings,
+			// into separate lists.
+			DbService.GetPrintProductList(TpwSysParas.Instence.SID, PrintProductList, 1);
+			DbService.GetPrintProductList(TpwSysParas.Instence.SID, PrintProductDetailList, 2);
+		}
+
+		private void LoadPrintTableTypeInfo()
+		{
+			DbService.GetPrintTableTypeList(TpwSysParas.Instence.SID, PrintTableTypeList);
+		}
+		private void SetDispalyNamePrinter()
+		{
+
+		}
+
+		/// <summary>
+		/// Any view other than "PrintProduct" or "PrintTableType" falls through to ShortcutDetail.
+		/// </summary>
+		public void ShortCutAdd()
+		{
+			if (vvSsXvQN6q == "PrintProduct")
+			{
+				ShortcutPrinter();
+			}
+			else if (vvSsXvQN6q == "PrintTableType")
+			{
+				ShortcutTableType();
+			}
+			else
+			{
+				ShortcutDetail();
+			}
+		}
+
+		private void ShortcutPrinter()
+		{
+			// Focus on the KTD add button decides whether the printer dialog opens for the KTD
+			// kind (true) or the other kind (false).
+			if (BtnKTDShortCutAdd.IsFocused)
+			{
+				TpwSysParas.Instence.Printer = new Printer(true);
+				if (TpwSysParas.Instence.Printer.ShowDialog() == true)
+				{
+					LoadPrinterList();
+				}
+			}
+			else
+			{
+				TpwSysParas.Instence.Printer = new Printer(false);
+				if (TpwSysParas.Instence.Printer.ShowDialog() == true)
+				{
+					LoadPrinterList();
+				}
+			}
+		}
+
+		private void ShortcutDetail()
+		{
+			if (this.ExVToFpOna == null)
+			{
+				CMessageBox.Show(Constants.InputPrintFirst);
+				return;
+			}
+			if (this.gkdTz8IEyV == null)
+			{
+				CMessageBox.Show(Constants.InputTypeFirst);
+				return;
+			}
+			// A binding is added only when none exists for the selected category. A duplicate is
+			// skipped without a message.
+			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductTypeID == gkdTz8IEyV.ID);
+			if (pInfo == null)
+			{
+				pInfo = new printProductInfo();
+				pInfo.IType = 1;
+				pInfo.SID = TpwSysParas.Instence.SID;
+				pInfo.PrinterID = ExVToFpOna.ID;
+				pInfo.ProductID = gkdTz8IEyV.ID;
+				DbService.InsertPrintProductInfo(pInfo);
+				LoadPrintProductInfo();
+			}
+		}
+
+		private void ShortcutTableType()
+		{
+			if (this.QWRsEd4DLC == null)
+			{
+				CMessageBox.Show(Constants.InputPrintFirst);
+				return;
+			}
+			if (this.DBfsDbDXAY == null)
+			{
+				CMessageBox.Show(Constants.InputTypeFirst);
+				return;
+			}
+			// A binding is added only when none exists for the selected table type. A duplicate is
+			// skipped without a message.
+			var pInfo = PrintTableTypeList.ToList().FirstOrDefault(q => q.TableTypeID == DBfsDbDXAY.ID);
+			if (pInfo == null)
+			{
+				pInfo = new printTableTypeInfo();
+				pInfo.IType = 1;
+				pInfo.SID = TpwSysParas.Instence.SID;
+				pInfo.PrinterID = QWRsEd4DLC.ID;
+				pInfo.TableTypeID = DBfsDbDXAY.ID;
+				DbService.InsertPrinttTableTypeInfo(pInfo);
+				LoadPrintTableTypeInfo();
+			}
+		}
+
+		public void ShortCutEdit()
+		{
+			if (vvSsXvQN6q == "PrintProduct")
+			{
+				EditPrinter();
+			}
+		}
+
+		private void EditPrinter()
+		{
+			e7os47imAI = true;
+			printInfo printer = null;
+			// CurrRepType 2 picks the KTD grid, and such printers can be edited on any machine.
+			// Other printers can be edited only when this PC is the store's main machine.
+			if (CurrRepType == 2)
+			{
+				printer = DataGridKTD.SelectedItem as printInfo;
+			}
+			else
+			{
+				printer = DataGridPrint.SelectedItem as printInfo;
+			}
+			if (printer == null)
+			{
+				CMessageBox.Show(Constants.SelectItemFirst);
+				return;
+			}
+			if (CurrRepType == 2)
+			{
+				TpwSysParas.Instence.Printer = new Printer(printer, true);
+			}
+			else
+			{
+				if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+				{
+					CMessageBox.Show(Constants.EditMainMachCPrintWarning);
+				}
+				else
+				{
+					TpwSysParas.Instence.Printer = new Printer(printer, false);
+				}
+			}
+			// The dialog opens only when a Printer instance is set, and the list reloads only when
+			// the dialog returns true.
+			if (TpwSysParas.Instence.Printer != null && TpwSysParas.Instence.Printer.ShowDialog() == true)
+			{
+				LoadPrinterList();
+			}
+		}
+
+		public void ShortCutDel()
+		{
+			if (vvSsXvQN6q == "PrintProduct")
+			{
+				DeletePrinter();
+			}
+			else if (vvSsXvQN6q == "PrintTableType")
+			{
+				DeletePrintTableType();
+			}
+			else if (vvSsXvQN6q == "PrintDish")
+			{
+				DeletePrintDetailTable();
+			}
+			else
+			{
+				DeletePrintProduct();
+			}
+		}
+
+		private void DeletePrinter()
+		{
+			// KTD printers (CurrRepType 2) can be deleted from any machine. All other printers
+			// require the main machine.
+			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode() && CurrRepType != 2)
+			{
+				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
+				return;
+			}
+
+			printInfo printer = null;
+			if (CurrRepType == 2)
+			{
+				printer = DataGridKTD.SelectedItem as printInfo;
+			}
+			else
+			{
+				printer = DataGridPrint.SelectedItem as printInfo;
+			}
+
+			if (printer == null)
+			{
+				CMessageBox.Show(Constants.SelectItemFirst);
+				return;
+			}
+
+			string tip = "确定删除打印标签\"" + printer.Name + "\"么？";
+			var result = CMessageBox.Show(tip, "删除标签提醒", CMessageBoxButton.YesNO);
+
+			if (result == CMessageBoxResult.No)
+			{
+				return;
+			}
+
+			// The delete is soft: Status 0 and the deleting user's ID are written. GetLoginUserId
+			// must return a numeric string, or int.Parse throws before anything is saved.
+			printer.UpdateID = int.Parse(BaseService.GetLoginUserId());
+			printer.Status = 0;
+			DbService.UpdatePrintInfo(printer);
+			// The true flag with the printer ID removes every product binding that points at this
+			// printer, so no binding is left referring to a deleted printer.
+			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, 0, printer.ID, true);
+			CMessageBox.Show(Constants.DeleteSuccess);
+			LoadPrinterList();
+		}
+
+		private void DeletePrintProduct()
+		{
+			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+			{
+				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
+				return;
+			}
+
+			printProductInfo printProduct = DataGridPrintProduct.SelectedItem as printProductInfo;
+			if (printProduct == null)
+			{
+				CMessageBox.Show(Constants.SelectItemFirst);
+				return;
+			}
+			string tip = "确定删除该类型绑定的标签配置么？";
+			var result = CMessageBox.Show(tip, "删除品类提醒", CMessageBoxButton.YesNO);
+
+			if (result == CMessageBoxResult.No)
+			{
+				return;
+			}
+
+			// The false flag removes only the single binding row with this ID.
+			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, printProduct.ID, 0, false);
+			LoadPrintProductInfo();
+		}
+
+		private void DeletePrintDetailTable()
+		{
+			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+			{
+				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
+				return;
+			}
+
+			printProductInfo printProductDish = null; ;
+			printProductDish = DataGridProduct.SelectedItem as printProductInfo;
+
+			if (printProductDish == null)
+			{
+				CMessageBox.Show(Constants.SelectItemFirst);
+				return;
+			}
+			string tip = "确定删除该类型绑定的标签配置么？";
+			var result = CMessageBox.Show(tip, "删除品类提醒", CMessageBoxButton.YesNO);
+
+			if (result == CMessageBoxResult.No)
+			{
+				return;
+			}
+
+			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, printProductDish.ID, 0, false);
+			LoadPrintProductInfo();
+		}
+
+		private void DeletePrintTableType()
+		{
+			printTableTypeInfo printTableType = DataGridPrintTableType.SelectedItem as printTableTypeInfo;
+			if (printTableType == null)
+			{
+				CMessageBox.Show(Constants.SelectItemFirst);
+				return;
+			}
+			string tip = "确定删除该类型绑定的标签配置么？";
+			var result = CMessageBox.Show(tip, "删除品类提醒", CMessageBoxButton.YesNO);
+
+			if (result == CMessageBoxResult.No)
+			{
+				return;
+			}
+
+			DbService.DeletePrintTableTypeInfo(TpwSysParas.Instence.SID, printTableType.ID, 0, false);
+			LoadPrintTableTypeInfo();
+		}
+	}
+}

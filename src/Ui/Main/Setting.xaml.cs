@@ -1,0 +1,1020 @@
+using ZalroDex.Controls;
+using ZalroDex.Entity;
+using ZalroDex.Global;
+using ZalroDex.Helper;
+using ZalroDex.Helper.classHelper;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using B6YFPfRtS1hAsCAfxAkk;
+
+namespace ZalroDex.Ui.Main
+{
+	/// <summary>
+	/// Setting.xaml 的交互逻辑
+	/// </summary>
+	public partial class Setting : NewWindow
+	{
+		/// <summary>
+		/// This holds the parameter record the settings screen edits. Assigning a new instance
+		/// re-points every binding that reads through this property; changing fields inside the
+		/// existing instance does not raise a notification here.
+		/// </summary>
+		public virtual parainfo info
+		{
+			get
+			{
+				return paraInfo;
+			}
+			set
+			{
+				paraInfo = value;
+				// The setter raises the change notification even when the new value equals the old
+				// one, so every assignment refreshes the bound controls. The name passed must
+				// match this property's name exactly; otherwise WPF bindings to it will not
+				// update.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1759092418 << 4 ^ 1918905162));
+			}
+		}
+
+		/// <summary>
+		/// This holds the label printer item. A null value is stored and announced like any other,
+		/// so the bound controls must tolerate null.
+		/// </summary>
+		public virtual PrnItemInfo LabelPrnInfo
+		{
+			get
+			{
+				return labelPrnInfo;
+			}
+			set
+			{
+				labelPrnInfo = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(32247355 ^ 32153685));
+			}
+		}
+
+		/// <summary>
+		/// The four layout holders below share this property pattern: whole-object replacement
+		/// notifies, but edits inside the object do not.
+		/// </summary>
+		public virtual PrnBQDItem PrnBQDAllItem
+		{
+			get
+			{
+				return prnBQDAllItem;
+			}
+			set
+			{
+				prnBQDAllItem = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-638688398 ^ 639054343));
+			}
+		}
+
+		public virtual PrnJZDItem PrnJZDAllItem
+		{
+			get
+			{
+				return prnJZDAllItem;
+			}
+			set
+			{
+				prnJZDAllItem = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(778854616 ^ 778751600));
+			}
+		}
+
+		public virtual string InputProductCode
+		{
+			get
+			{
+				return rwI72Bn0ko;
+			}
+			set
+			{
+				rwI72Bn0ko = value;
+				// Assigning here notifies the screen. Writing the backing field directly bypasses
+				// the notification, and a bound text box keeps showing the old code.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863022304));
+			}
+		}
+
+		public virtual PrnCDDItem PrnCDDAllItem
+		{
+			get
+			{
+				return prnCDDAllItem;
+			}
+			set
+			{
+				prnCDDAllItem = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-231619338 - -573989263) ^ 342788163));
+			}
+		}
+
+		public virtual PrnKTDItem PrnKTDAllItem
+		{
+			get
+			{
+				return prnKTDAllItem;
+			}
+			set
+			{
+				prnKTDAllItem = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1547282068 + -739177282) ^ 808197558));
+			}
+		}
+
+		public virtual PrnItemSet PrnRepCurrItemInfo
+		{
+			get
+			{
+				return prnRepCurrItemInfo;
+			}
+			set
+			{
+				prnRepCurrItemInfo = value;
+				// This holds whichever ticket-layout item is currently selected for editing.
+				// Replacing it notifies the binding, but changes made inside the item are only
+				// shown if that item type raises its own notifications.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1788918407 ^ -1239425108 ^ -591803863));
+			}
+		}
+
+		/// <summary>
+		/// This is a status text shown to the user. Setting it to the same string still triggers a
+		/// refresh.
+		/// </summary>
+		public virtual string Tips
+		{
+			get
+			{
+				return dUA7T909Z3;
+			}
+			set
+			{
+				dUA7T909Z3 = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863020150));
+			}
+		}
+
+		public ObservableCollection<string> CardReaderPorts
+		{
+			get
+			{
+				return cardReaderPorts;
+			}
+			set
+			{
+				cardReaderPorts = value;
+				// Replacing the whole collection only raises the notification for this property.
+				// Adding or removing ports on the existing collection updates the list through the
+				// collection's own change events, not through this setter.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(677100924 ^ -908260886 ^ -511703880));
+			}
+		}
+
+		public virtual int CurrRepType
+		{
+			get
+			{
+				return fiC7sk9CHw;
+			}
+			set
+			{
+				fiC7sk9CHw = value;
+				// This is a plain integer with no range check, so the setter accepts any value,
+				// including ones no layout type uses. Callers must keep it within the values the
+				// bound controls expect.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(919037772 ^ 918669414));
+			}
+		}
+
+		public ObservableCollection<string> PrinterPorts
+		{
+			get
+			{
+				return printerPorts;
+			}
+			set
+			{
+				printerPorts = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1357550151 ^ -1357652503));
+			}
+		}
+
+		/// <summary>
+		/// This is page information text for paged product lists. It is recomputed by the caller,
+		/// and the setter does no formatting.
+		/// </summary>
+		public virtual string PageShowInfo
+		{
+			get
+			{
+				return SBL75mkMLc;
+			}
+			set
+			{
+				SBL75mkMLc = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2033946750));
+			}
+		}
+
+		public virtual string SelProductInfo
+		{
+			get
+			{
+				return Cdl7kDMlJN;
+			}
+			set
+			{
+				Cdl7kDMlJN = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 437951662));
+			}
+		}
+
+		public virtual int CurrJZDType
+		{
+			get
+			{
+				return jDR7dklbXV;
+			}
+			set
+			{
+				jDR7dklbXV = value;
+				// This is the same unchecked integer pattern as the other type selectors. The
+				// value is stored and announced as given.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1730708764 ^ -2123649635 ^ -431651071));
+			}
+		}
+
+		public virtual int CurrBQDType
+		{
+			get
+			{
+				return Dv77FG0Mx1;
+			}
+			set
+			{
+				Dv77FG0Mx1 = value;
+				// This is the same unchecked integer pattern as the other type selectors. The
+				// value is stored and announced as given.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1223423606 ^ -1223514605));
+			}
+		}
+
+		public virtual int CurrPortType
+		{
+			get
+			{
+				return XGE7WyBS1i;
+			}
+			set
+			{
+				XGE7WyBS1i = value;
+				// This is the port type for the shared printer settings. It is kept separate from
+				// the label and receipt port types below, so changing one does not change the
+				// others.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1476663072 ^ 929248564 ^ -1868664224));
+			}
+		}
+
+		public virtual int CurrBQDPortType
+		{
+			get
+			{
+				return e3x7IIB5hd;
+			}
+			set
+			{
+				e3x7IIB5hd = value;
+				// This is the port type for the label printer, kept independent of the other port
+				// types.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(48625501 ^ 48453773));
+			}
+		}
+
+		public virtual int CurrJZDPortType
+		{
+			get
+			{
+				return YS87MjCumv;
+			}
+			set
+			{
+				YS87MjCumv = value;
+				// This is the port type for the receipt printer, kept independent of the other
+				// port types.
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1755544455 ^ 1755698293));
+			}
+		}
+
+		public ObservableCollection<string> DrawerPorts
+		{
+			get
+			{
+				return drawerPorts;
+			}
+			set
+			{
+				drawerPorts = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-503318854 ^ -503757098));
+			}
+		}
+
+		/// <summary>
+		/// This exposes the baudRates field under the singular name BaudRate, and XAML bindings
+		/// must use this property name.
+		/// </summary>
+		public ObservableCollection<string> BaudRate
+		{
+			get
+			{
+				return baudRates;
+			}
+			set
+			{
+				baudRates = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1995282544 ^ -1995122922));
+			}
+		}
+
+		/// <summary>
+		/// This holds the cash drawer open command choices. The same replace-versus-mutate rule as
+		/// for the port lists applies.
+		/// </summary>
+		public ObservableCollection<string> OpenCashierBoxCmds
+		{
+			get
+			{
+				return openCashierBoxCmds;
+			}
+			set
+			{
+				openCashierBoxCmds = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(720064197 ^ 720240223));
+			}
+		}
+
+		/// <summary>
+		/// This is the local database status text. It has the same notify-on-every-assignment
+		/// behaviour as Tips.
+		/// </summary>
+		public virtual string LocalDBTips
+		{
+			get
+			{
+				return nFF7YXfmRW;
+			}
+			set
+			{
+				nFF7YXfmRW = value;
+				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 968233556));
+			}
+		}
+
+		/// <summary>
+		/// The fields below are the backing stores for the notifying properties. Writing them
+		/// directly skips the change notification.
+		/// </summary>
+		private parainfo paraInfo;
+
+		private PrnItemInfo labelPrnInfo;
+
+		private PrnBQDItem prnBQDAllItem;
+
+		private PrnJZDItem prnJZDAllItem;
+
+		private PrnCDDItem prnCDDAllItem;
+
+		private PrnKTDItem prnKTDAllItem;
+
+		private PrnItemSet prnRepCurrItemInfo;
+
+		private ObservableCollection<string> cardReaderPorts;
+
+		private ObservableCollection<string> printerPorts;
+
+		private ObservableCollection<string> drawerPorts;
+
+		private ObservableCollection<string> baudRates;
+
+		private ObservableCollection<string> openCashierBoxCmds;
+
+		private ObservableCollection<string> stringOptions1;
+
+		private ObservableCollection<string> stringOptions2;
+
+		private ObservableCollection<string> stringOptions3;
+
+		private ObservableCollection<string> stringOptions4;
+
+		private ObservableCollection<hardWareInfo> hardWareList1;
+
+		private ObservableCollection<printInfo> printList1;
+
+		private ObservableCollection<printInfo> printList2;
+
+		private ObservableCollection<printInfo> printList3;
+
+		private ObservableCollection<hardWareInfo> hardWareList2;
+
+		private ObservableCollection<printProductInfo> printProductList1;
+
+		private ObservableCollection<printProductInfo> printProductList2;
+
+		private ObservableCollection<printTableTypeInfo> printTableTypeList;
+
+		private ObservableCollection<printProductDetail> printProductDetailList;
+
+		private List<string> stringList1;
+
+		private List<string> stringList2;
+
+		private ObservableCollection<string> stringOptions5;
+
+		private ObservableCollection<hardWareInfo> hardWareList3;
+
+		private ObservableCollection<string> stringOptions6;
+
+		private ObservableCollection<string> stringOptions7;
+
+		private ObservableCollection<string> stringOptions8;
+
+		private ObservableCollection<string> stringOptions9;
+
+		private ObservableCollection<string> stringOptions10;
+
+		private ObservableCollection<string> stringOptions11;
+
+		private ObservableCollection<string> stringOptions12;
+
+		private ObservableCollection<string> stringOptions13;
+
+		private ObservableCollection<string> stringOptions14;
+
+		private ObservableCollection<string> stringOptions15;
+
+		private ObservableCollection<string> stringOptions16;
+
+		private ObservableCollection<string> stringOptions17;
+
+		private ObservableCollection<string> stringOptions18;
+
+		private ObservableCollection<printInfo> printList4;
+
+		private ObservableCollection<printInfo> printList5;
+
+		private ObservableCollection<datagridStatusInfo> statusOptions1;
+
+		private ObservableCollection<datagridStatusInfo> statusOptions2;
+
+		private ObservableCollection<MealBaseInfo> mealBaseList;
+
+		private MealBaseInfo currMealBase;
+
+		private ObservableCollection<MealOrderInfo> mealOrderList;
+
+		private MealOrderInfo currMealOrder;
+
+		private ObservableCollection<RecommendedProductInfo> recommendedList;
+
+		private RecommendedProductInfo currRecommended;
+
+		private ObservableCollection<memoInfo> memoList;
+
+		private ObservableCollection<ShortMessage> shortMessageList;
+
+		private ShortMessage currShortMessage;
+
+		private versioninfo versionInfo1;
+
+		private versioninfo versionInfo2;
+
+		/// <summary>
+		/// This worker runs the long tasks of this window off the UI thread. Results must be
+		/// marshalled back before they touch controls or bound collections.
+		/// </summary>
+		private BackgroundWorker backgroundWorker;
+
+		/// <summary>
+		/// These public fields are not properties, so WPF bindings cannot observe their
+		/// reassignment. Fill them before the bindings read them, or mutate them in place.
+		/// </summary>
+		public ObservableCollection<datagridStatusInfo> StatusList;
+
+		public ObservableCollection<datagridStatusInfo> PrintTypeList;
+
+		public ObservableCollection<datagridStatusInfo> PrintWayList;
+
+		/// <summary>
+		/// This field and the two that follow are hidden from the debugger's variable view.
+		/// </summary>
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private IList<typeInfo> typeList;
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private IList<productInfo> productList;
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		private IList<tableTypeInfo> tableTypeList;
+
+		private printInfo currPrint1;
+
+		private typeInfo currType1;
+
+		private tableTypeInfo currTableType;
+
+		private printInfo currPrint2;
+
+		/// <summary>
+		/// This stores a scroll position so that a panel can be restored after its contents are
+		/// rebuilt.
+		/// </summary>
+		private double scrollOffset1;
+
+		private List<typeInfo> typeItems;
+
+		private List<UserControl> controls1;
+
+		private List<UserControl> controls2;
+
+		private List<productInfo> productItems;
+
+		private typeInfo currType2;
+
+		private List<UserControl> controls3;
+
+		private double scrollOffset2;
+
+		/// <summary>
+		/// This is a general state flag. Its meaning depends on the methods that set it.
+		/// </summary>
+		private bool stateFlag;
+
+		/// <summary>
+		/// The fields from here on are named elements of the window's markup and are assigned when
+		/// the markup loads. They are null before that point.
+		/// </summary>
+		internal KeyBinding keyBinding;
+
+		internal StackPanel TopPanel;
+
+		internal Image logImage;
+
+		internal Grid main;
+
+		internal Button BtnUpLoadLog;
+
+		internal Button General;
+
+		internal Button MoneyBox;
+
+		internal Button OtherScreen;
+
+		internal Button Electronic;
+
+		internal Button Receipt;
+
+		internal Button CPrint;
+
+		internal Button CKTD;
+
+		internal Button CLabelPrn;
+
+		internal Button CMealOrder;
+
+		internal Button ShowType;
+
+		internal Button UpdateVersion;
+
+		internal Button CPrnUserDef;
+
+		internal StackPanel GeneralPanel;
+
+		internal Button btnSetTypeDiscount;
+
+		internal Button btnUploadBgImage;
+
+		internal TextBlock txtPrePrintQRCode;
+
+		internal ComboBox comboxPrePrintQRCode;
+
+		internal StackPanel ReceiptPanel;
+
+		internal Grid gridReceipt;
+
+		internal Button receiptGeneral;
+
+		internal Button receiptTitile;
+
+		internal Button BtnJZDUserDef;
+
+		internal StackPanel receiptPanel1;
+
+		internal TextBlock txtJZDRepName;
+
+		internal ComboBox cbJZDRepName;
+
+		internal ComboBox comboprtport;
+
+		internal ComboBox comboprtname;
+
+		internal TextBlock txtPrnTestIP;
+
+		internal TAlex.WPF.Controls.NumericUpDown up2;
+
+		internal TextBox txtMaster;
+
+		internal TextBox txtDetail;
+
+		internal TAlex.WPF.Controls.NumericUpDown up1;
+
+		internal Button BtnPrinterCheck;
+
+		internal Button BtnRestoreReceipt;
+
+		internal StackPanel receiptPanel2;
+
+		internal Button btnHeadLogo;
+
+		internal Button btnEndLogo;
+
+		internal StackPanel MoneyBoxPanel;
+
+		internal Button DrawerCheck;
+
+		internal Button DispalyCheck;
+
+		internal StackPanel CPrintPanel;
+
+		internal Button BtnShortCutAdd;
+
+		internal Button BtnPrinterSetting;
+
+		internal Button BtnPrintProduct;
+
+		internal Button BtnPrintDish;
+
+		internal Button BtnPrintTableType;
+
+		internal Button BtnPrintPara;
+
+		internal Button BtnCDDUserDef;
+
+		internal TextBlock txtCPrint;
+
+		internal Grid PanelPrinterSetting;
+
+		internal DataGrid DataGridPrint;
+
+		internal DataGridComboBoxColumn printColumn1;
+
+		internal DataGridComboBoxColumn printColumn2;
+
+		internal DataGridComboBoxColumn printColumn3;
+
+		internal DataGridComboBoxColumn printColumn4;
+
+		internal DataGridComboBoxColumn printColumn5;
+
+		internal StackPanel PanelPrintTableType;
+
+		internal Grid printGridTableType;
+
+		internal DataGrid DataGridPrintTableType;
+
+		internal DataGridComboBoxColumn tableTypeColumn1;
+
+		internal DataGridComboBoxColumn tableTypeColumn2;
+
+		internal ScrollViewer SelectPrintTableTypeScroller;
+
+		internal WrapPanel SelectPrintTableTypePanel;
+
+		internal WrapPanel SelectTableTypePanel;
+
+		internal Button BtnShortCutAddPrintTableType;
+
+		internal Button BtnShortCutAddALLPrintTableType;
+
+		internal StackPanel PanelPrintProduct;
+
+		internal Grid printProdGrid;
+
+		internal DataGrid DataGridPrintProduct;
+
+		internal DataGridComboBoxColumn printProductColumn1;
+
+		internal DataGridComboBoxColumn printProductColumn2;
+
+		internal ScrollViewer SelectPrintScroller;
+
+		internal WrapPanel SelectPrintPanel;
+
+		internal WrapPanel SelectProdTypePanel;
+
+		internal Button BtnShortCutAddPrintProduct;
+
+		internal Button BtnShortCutAddALLPrintProduct;
+
+		internal StackPanel PanelPrintDish;
+
+		internal Grid printDishGrid;
+
+		internal DataGrid DataGridProduct;
+
+		internal DataGridComboBoxColumn productColumn1;
+
+		internal DataGridComboBoxColumn productColumn2;
+
+		internal DataGridComboBoxColumn productColumn3;
+
+		internal ScrollViewer SelectPrintDishScroller;
+
+		internal WrapPanel SelectPrintDishPanel;
+
+		internal DockPanel DockCategories;
+
+		internal Grid gridCategories1;
+
+		internal StackPanel sp1;
+
+		internal ScrollViewer CategoriesScroller;
+
+		internal StackPanel CategoriesPanel;
+
+		internal StackPanel panelTypeNext;
+
+		internal Grid gridCategories2;
+
+		internal ScrollViewer CategoriesScroller2;
+
+		internal StackPanel CategoriesPanel2;
+
+		internal StackPanel panelTypeNext2;
+
+		internal ScrollViewer GoodsScroller;
+
+		internal WrapPanel ShowPanel;
+
+		internal NewBox TxtBarCode;
+
+		internal Button showKeyboard;
+
+		internal BulletCheckBox chkAllProduct;
+
+		internal Button BtnAddProduct;
+
+		internal Button BtnAddAllProduct;
+
+		internal Button BtnDelAllProduct;
+
+		internal StackPanel PanelPrintPara;
+
+		internal ComboBox FD;
+
+		internal ComboBox ZD;
+
+		internal ComboBox FDSuit;
+
+		internal ComboBox ZDSuit;
+
+		internal StackPanel CMealOrderPanel;
+
+		internal TabControl tabMealOrderSet;
+
+		internal Grid PanelMealBaseSetting;
+
+		internal DataGrid DataGridMealBase;
+
+		internal Grid PanelMealOrderSetting;
+
+		internal DataGrid DataGridMealOrder;
+
+		internal DataGrid DataGridRecommended;
+
+		internal DataGrid DataGridCustomerRequest;
+
+		internal DataGrid DataGridShortMessage;
+
+		internal StackPanel CKTDPanel;
+
+		internal Button BtnKTDShortCutAdd;
+
+		internal Button BtnKTDPrinterSetting;
+
+		internal Button BtnKTDPrintPara;
+
+		internal Button BtnKTDUserDef;
+
+		internal TextBlock txtCKTD;
+
+		internal Grid PanelKTDPrinterSetting;
+
+		internal DataGrid DataGridKTD;
+
+		internal DataGridComboBoxColumn ktdColumn1;
+
+		internal DataGridComboBoxColumn ktdColumn2;
+
+		internal DataGridComboBoxColumn ktdColumn3;
+
+		internal DataGridComboBoxColumn ktdColumn4;
+
+		internal DataGridComboBoxColumn ktdColumn5;
+
+		internal StackPanel KTDPanelPrintPara;
+
+		internal StackPanel OtherScreenPanel;
+
+		internal Grid gridOtherScreen;
+
+		internal NewBox picPath;
+
+		internal Button btnPicPath;
+
+		internal NewBox mediaPath;
+
+		internal Button btnMediaPath;
+
+		internal StackPanel ElectronicPanel;
+
+		internal Grid gridElectronic;
+
+		internal StackPanel CLabelPrnPanel;
+
+		internal Grid gridBQD;
+
+		internal Button BQDGeneral;
+
+		internal Button BtnBQDUserDef;
+
+		internal StackPanel BQDPanel1;
+
+		internal StackPanel sPnlBQDRepName;
+
+		internal ComboBox cbBQDRepName;
+
+		internal ComboBox comboPrnType;
+
+		internal ComboBox comboPrnName;
+
+		internal ComboBox comboRepName;
+
+		internal Button BtnPrnTest;
+
+		internal Button BtnSaveRep;
+
+		internal StackPanel CPrnUserDefPanel;
+
+		internal Button BtnCDDSet;
+
+		internal Button BtnKTDSet;
+
+		internal Button BtnJZDSet;
+
+		internal Button BtnBQDSet;
+
+		internal Button BtnBackSet;
+
+		internal StackPanel PnlRepSet;
+
+		internal Grid GridRepPrnALL;
+
+		internal ComboBox ComboCDDRepName;
+
+		internal ComboBox ComboKTDRepName;
+
+		internal ComboBox ComboJZDRepName;
+
+		internal ComboBox ComboBQDRepName;
+
+		internal Grid GridRepLeft;
+
+		internal ComboBox ComboCDDWidth;
+
+		internal ComboBox comboCDDPrnPortType;
+
+		internal ComboBox ComboKTDWidth;
+
+		internal ComboBox comboKTDPrnPortType;
+
+		internal ComboBox ComboJZDWidth;
+
+		internal ComboBox comboJZDPrnPortType;
+
+		internal ComboBox ComboBQDWidth;
+
+		internal ComboBox comboBQDPrnPortType;
+
+		internal StackPanel PnlDrvInfo;
+
+		internal ComboBox comboDrvTestName;
+
+		internal StackPanel PnlNetInfo;
+
+		internal NewBox boxTestIP;
+
+		internal Button BtnRepDefault;
+
+		internal Button BtnDelRep;
+
+		internal Button BtnRepExport;
+
+		internal Button BtnRepImport;
+
+		internal Button BtnRepPrnTest;
+
+		internal StackPanel PnlHeadArea;
+
+		internal ScrollViewer SelectRepHeaderScroller;
+
+		internal WrapPanel SelectRepHeaderPanel;
+
+		internal StackPanel PnlCenterArea;
+
+		internal ScrollViewer SelectRepCenterScroller;
+
+		internal WrapPanel SelectRepCenterPanel;
+
+		internal StackPanel PnlEndArea;
+
+		internal ScrollViewer SelectRepEndScroller;
+
+		internal WrapPanel SelectRepEndPanel;
+
+		internal StackPanel PnlBottomArea;
+
+		internal TextBlock TxtRepCurrItem;
+
+		internal Canvas RepCanvasPreview;
+
+		internal Grid GridRepRight;
+
+		internal Button BtnRepUpOrder;
+
+		internal Button BtnRepDownOrder;
+
+		internal BulletCheckBox chkRepAutoWrap;
+
+		internal ComboBox comboRepAlignment;
+
+		internal ComboBox comboRepOverLine;
+
+		internal StackPanel RepSetA1;
+
+		internal TextBlock RepUseDefShowTxt;
+
+		internal StackPanel RepDriverFontSetPnl;
+
+		internal StackPanel RepNetFontSetPnl;
+
+		internal TextBlock TxtRepFontNo;
+
+		internal TAlex.WPF.Controls.NumericUpDown NumRepFontNo;
+
+		internal TextBlock TxtRepFontTimes;
+
+		internal ComboBox NumRepFontTimes;
+
+		internal StackPanel RepNumDigitsSet;
+
+		internal Button BtnRepSave;
+
+		internal StackPanel ShowTypePanel;
+
+		internal Grid gridShowType;
+
+		internal DataGrid DataGrid;
+
+		internal StackPanel UpdateVersionPanel;
+
+		internal Grid gridUpdateVersion;
+
+		internal TextBox txtTestMessage;
+
+		internal TextBox txtFormalMessage;
+
+		internal Button btnDownTestVer;
+
+		internal Button btnDownFormalVer;
+
+		internal Button btnMoreLog;
+
+		internal Button BtnUpLoadCPrint;
+
+		internal Button BtnDownLoadCPrint;
+
+		internal Button BtnHttpTest;
+
+		internal Button BtnOK;
+
+		internal Button BtnShortCutReturn;
+	}
+}

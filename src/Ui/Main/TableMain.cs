@@ -1,0 +1,656 @@
+using ZalroDex.Entity;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using ZalroDex.Controls;
+using VZDR6eBR5B2DH5cJ9Q8;
+using fFs7ZyEPbrxjxKIO2fN;
+using ZalroDex.Core;
+using ZalroDex.Entity.bll;
+using ZalroDex.Entity.dal;
+using ZalroDex.Service;
+using Printer;
+using ZalroDex.Utility;
+using ZalroDex.Function.business;
+using ZalroDex.Ui.order;
+using ZalroDex.MWndView;
+
+namespace ZalroDex.Ui.Main
+{
+    /// <summary>
+    /// Description of TableMain.xaml
+    /// </summary>
+    public partial class TableMain : NewWindow
+    {
+        private void resetTableInfo(tableInfo t)
+        {
+            t.TableStatus = 0;
+            t.ActPerson = 0;
+            t.OpenTime = default(DateTime);
+            t.OperCode = "";
+            t.BillNo = "";
+            t.Amt = 0;
+            t.SaleID = 0;
+            t.UnionTableID = 0;
+            t.UnionTableNo = "";
+            t.ThirdOrderID = "";
+            t.RefundBillNo = "";
+            t.SaleServiceAmt = 0;
+            t.lockmachno = "";
+            t.tobeclearedflag = 0;
+            t.MemberID = 0;
+            t.reverseCustName = "";
+            t.reverseMobile = "";
+            t.temppaymentflag = 0;
+            t.servicename = "";
+            t.reverseCometime = default(DateTime);
+            t.TableDepositAmount = 0;  
+        }
+
+
+        /// <summary>
+        /// 快捷菜单键：同步
+        /// </summary>
+        public void ShortCutChangeData()
+        {
+            // Sync needs a connection, so it stops with a message when offline.
+            if (!GlobalVar.main.IsOnLine)
+            {
+                CMessageBox.Show(Constants.OfflineExecutionWaning);
+                return;
+            }
+
+            LogFiler.NotesToFile(Constants.ShortCutChangeDataClick);
+            this.Cursor = Cursors.Wait;
+            //弹出同步框
+
+            GlobalVar.logForm = new LogLoading();
+            GlobalVar.logForm.ShowDialog();
+
+            // The data exchange flag is cleared after the sync dialog closes. Then the tables,
+            // categories and product list are reloaded from the local database.
+            BaseService.IsDataExChangeing = false;
+            //获取本地数据库数据
+            this.AllTableList = DbService.QueryTableInfo(GlobalVar.SID);
+            this.InitTableType();
+            this.InitTableTypeControls();
+            this.ShowTableType();
+            this.ShowAllTable();
+
+            //刷新菜品
+
+            GlobalVar.main.RefreshProduct();
+
+            this.Cursor = Cursors.Arrow;
+
+        }
+
+        /// <summary>
+        /// 快捷键：最小化
+        /// </summary>
+        public void ShortCutMinWindow()
+        {
+            this.WindowState = System.Windows.WindowState.Minimized;
+        }
+
+        /// <summary>
+        /// 快捷键：菜单
+        /// </summary>
+        public void ShortCutMenu()
+        {
+            GlobalVar.posmenu = new PosMenu();
+            GlobalVar.posmenu.ShowDialog();
+            // The menu dialog may change parameters, so discount state and the total display are
+            // refreshed after it closes.
+            this.IsDisCount();
+            if (GlobalVar.SysParainfo.ShowCountAmt == "1")
+            {
+                isshowCountAmtVisibility = Visibility.Visible;
+            }
+            else
+            {
+                isshowCountAmtVisibility = Visibility.Collapsed;
+            }
+        }
+
+        /// <summary>
+        /// 桌台搜索
+        /// </summary>
+        private void TxtBarCode_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            int typeID = 0;
+            if (this.kwjIYAaJD1 != null)
+            {
+                typeID = this.kwjIYAaJD1.ID;
+            }
+
+            string code = this.InputProductCode;
+            if (code.Length > 0)
+            {
+                // The search is limited to the selected category, where 0 means all. Table number
+                // and name use a case-sensitive prefix match, while the quick code match ignores
+                // case. FastCode and Name must not be null.
+                this.F67IrBvGY1 = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.TableNo.StartsWith(code) ||
+                                                                        (p.SPID == typeID || typeID == 0) && p.Name.StartsWith(code) ||
+                                                                        (p.SPID == typeID || typeID == 0) && p.FastCode.ToLower().StartsWith(code.ToLower())));
+            }
+            else
+            {
+                // An empty search box shows every table in the selected category.
+                this.F67IrBvGY1 = this.AllTableList.FindAll(p => (p.SPID == typeID || typeID == 0));
+            }
+
+            // A new search always returns to the first page.
+            X2aIsJ0gMP = 0;
+            CalculatePageCount();
+            this.InitProductControls(X2aIsJ0gMP, RS7I51qbPY);
+            this.ShowProduct();
+
+        }
+
+        //桌台列表类型按钮向左滚动
+        private void sp1_leftClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            double tmp = CategoriesScroller.HorizontalOffset;
+            double tmp1 = CategoriesScroller.ContentHorizontalOffset;
+            CategoriesScroller.ScrollToHorizontalOffset(tmp - 100);
+        }
+
+        //桌台列表类型按钮向右滚动
+        private void sp1_rightClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            double tmp = CategoriesScroller.HorizontalOffset;
+            double tmp1 = CategoriesScroller.ContentHorizontalOffset;
+            CategoriesScroller.ScrollToHorizontalOffset(tmp + 100);
+        }
+
+        /// <summary>
+        /// 初始化基础参数
+        /// </summary>
+        public void InitialBasePara()
+        {
+
+            ParaSetService.GetParaSet(GlobalVar.SysParainfo);
+
+            //默认参数保存
+            if (GlobalVar.SysParainfo.ShowTableCount == "0" || GlobalVar.SysParainfo.ShowTableRowCount == "0")
+            {
+                int widgetWidth = 148;
+                int widgetHeight = 128;
+
+                // Sizes the grid from the window when a dimension is unset. It uses 148x128 tiles
+                // and leaves 200 px of height and 400 px of width for the other panels. Example: a
+                // 1024x768 window gives 4 columns and 4 rows.
+                int i = (int)((this.ActualHeight - 200) / (widgetHeight * 1.0));
+                int j = (int)((this.ActualWidth - 400) / (double)widgetWidth);
+
+                GlobalVar.SysParainfo.ShowTableCount = j.ToString();
+                GlobalVar.SysParainfo.ShowTableRowCount = i.ToString();
+
+
+                // The derived counts are saved so later starts skip this calculation.
+                Sysparms sysParams1 = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_COUNT, GlobalVar.SysParainfo.ShowTableCount, "int");
+                DbService.InsertSysParams(sysParams1);
+
+                Sysparms sysParams2 = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_ROW_COUNT, GlobalVar.SysParainfo.ShowTableRowCount, "int");
+                DbService.InsertSysParams(sysParams2);
+            }
+
+            // CalculatePageCount recomputes RS7I51qbPY from columns times rows, so this value is
+            // overwritten before it is used for paging.
+            this.RS7I51qbPY = int.Parse(GlobalVar.SysParainfo.ShowTableCount) * 8;
+
+        }
+
+        /// <summary>
+        /// 初始化桌
+        /// </summary>
+        public void InitTableType()
+        {
+            this.et2I8HnZTj = DbService.QueryTableType(GlobalVar.SID).ToList();
+        }
+
+        /// <summary>
+        ///初始化桌类型菜单控件 
+        /// </summary>
+        public void InitTableTypeControls()
+        {
+            this.mdYI3jWOgl = new List<UserControl>();
+
+            UserControl allType = new UserControl();
+            var tmpTypeInfo = new tableTypeInfo()
+            {
+                Name = "All",
+                ID = 0,
+                SPID = GlobalVar.dswmX2G3e6,
+                SID = GlobalVar.SID,
+            };
+            allType.Content = tmpTypeInfo;
+            allType.ContentTemplate = (DataTemplate)this.FindResource("TableTypeCategoryTemplate");
+            allType.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(TableType_MouseLeftButtonUp);
+            // The first child of sp1 is kept and all earlier category buttons after it are removed
+            // before rebuilding, so repeated syncs do not stack duplicates.
+            if (this.sp1.Children.Count > 1)
+            {
+                this.sp1.Children.RemoveRange(1, this.sp1.Children.Count - 1);
+            }
+            // The "All" button goes into sp1 directly and is not added to mdYI3jWOgl, so
+            // ShowTableType never moves it into CategoriesPanel.
+            this.sp1.Children.Add(allType);
+
+            foreach (tableTypeInfo t in this.et2I8HnZTj)
+            {
+                UserControl ucType = new UserControl();
+                ucType.Content = t;
+                ucType.ContentTemplate = (DataTemplate)this.FindResource("TableTypeCategoryTemplate");
+                ucType.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(TableType_MouseLeftButtonUp);
+
+                this.mdYI3jWOgl.Add(ucType);
+            }
+
+            // ID 0 stands for "All". It is inserted at the front only after the real types have
+            // had their buttons built, so it never gets a second button.
+            this.et2I8HnZTj.Insert(0, tmpTypeInfo);
+        }
+
+
+        /// <summary>
+        /// 桌类型按钮事件
+        /// </summary>
+        void TableType_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            tableTypeInfo tmp = (tableTypeInfo)((UserControl)sender).Content;
+
+            // Only one category stays selected. The previous one is cleared before the new one is
+            // marked.
+            if (this.kwjIYAaJD1 != null)
+            {
+                this.kwjIYAaJD1.IsSelected = false;
+            }
+            tmp.IsSelected = true;
+
+            this.kwjIYAaJD1 = tmp;
+
+            // ID 0 shows every table. The category equal to GlobalVar.dswmX2G3e6 matches only its
+            // own tables, and every other category leaves those tables out.
+            if (tmp.ID == 0)
+            {
+                this.F67IrBvGY1 = this.AllTableList.FindAll(
+                    p => p.SPID == p.SPID || p.SPID == 0);
+            }
+            else
+            {
+                this.F67IrBvGY1 = this.AllTableList.FindAll(
+                    p => (p.SPID == tmp.ID && p.SPID != GlobalVar.dswmX2G3e6) || (tmp.ID == GlobalVar.dswmX2G3e6 && p.SPID == tmp.ID));
+            }
+
+            this.X2aIsJ0gMP = 0;
+            this.CalculatePageCount();
+            this.InitProductControls(this.X2aIsJ0gMP, RS7I51qbPY);
+            this.ShowProduct();
+        }
+
+
+        /// <summary>
+        /// 显示桌类型菜单控件
+        /// </summary>
+        public void ShowTableType()
+        {
+            this.CategoriesPanel.Children.Clear();
+
+            foreach (UserControl ucType in this.mdYI3jWOgl)
+            {
+                this.CategoriesPanel.Children.Add(ucType);
+            }
+        }
+
+        /// <summary>
+        /// 计算分页
+        /// </summary>
+        private void CalculatePageCount()
+        {
+            this.RS7I51qbPY = int.Parse(GlobalVar.SysParainfo.ShowTableCount)
+                      * int.Parse(GlobalVar.SysParainfo.ShowTableRowCount);
+
+            // Any new filter or category always restarts at the first page.
+            this.RQ9Ikm6XCL = 1;
+
+            // When there are fewer tables than slots, everything fits on one page. If the count
+            // equals RS7I51qbPY, the else branch gives 2 pages, because page 1 holds only
+            // RS7I51qbPY - 1 tables.
+            if (this.F67IrBvGY1.Count < this.RS7I51qbPY)
+            {
+                this.MHRIdPBcF0 = 1;
+            }
+            else
+            {
+                // Page 1 shows up to RS7I51qbPY - 1 tables (one slot is kept for page-down) and
+                // every later page shows RS7I51qbPY - 2 (page-up and page-down). The count
+                // therefore takes the tables left after page 1 and divides them into pages of size
+                // RS7I51qbPY - 2. Example: 8 slots and 20 tables gives ceil(13 / 6) + 1 = 4 pages.
+                MHRIdPBcF0 = (int)Math.Ceiling((this.F67IrBvGY1.Count - this.RS7I51qbPY + 1) * 1.0 / (this.RS7I51qbPY - 2)) + 1;
+            }
+        }
+
+        /// <summary>
+        /// 初始化桌控件
+        /// </summary>
+        /// <param name="startIndex">开始</param>
+        /// <param name="goodscount">显示的Table数量</param>
+        public void InitProductControls(int startIndex, int goodscount)
+        {
+            this.Tips = "";
+            this.yyIIPVP4Yj = new List<UserControl>();
+
+            // WrapPanel 宽度
+            var parentWidth = this.ShowPanel.ActualWidth;
+            // ShowTableCount is the number of columns and ShowTableRowCount is the number of rows.
+            // A value of "0" or a non-numeric value here throws, so InitialBasePara must have run
+            // first.
+            var itemCount = int.Parse(GlobalVar.SysParainfo.ShowTableCount);
+            //每页几列
+            var itemWidth = (parentWidth - 0) / itemCount;
+            ShowPanel.ItemWidth = parentWidth / itemCount;
+            this.v5cIFN49Ys = itemWidth;
+
+            var parentHeight = this.ShowPanel.ActualHeight;
+            var rowCount = int.Parse(GlobalVar.SysParainfo.ShowTableRowCount);
+            var itemHeight = (parentHeight - 0) / rowCount;
+            this.ShowPanel.ItemHeight = parentHeight / rowCount;
+            this.QdtIW9NJxJ = itemHeight;
+
+            // These values replace the goodscount and startIndex arguments, so callers' values are
+            // ignored. They must stay in step with the page formula in CalculatePageCount.
+            if (this.RQ9Ikm6XCL == 1)
+            {
+                // One slot is kept free for the page-down control on the first page.
+                goodscount = (this.RS7I51qbPY - 1);
+            }
+            else
+            {
+                goodscount = (this.RS7I51qbPY - 2);
+            }
+
+            if (RQ9Ikm6XCL == 1)
+            {
+                startIndex = 0;
+            }
+            else
+            {
+                // Page 1 holds goodscount + 1 tables, and every later page holds goodscount
+                // tables. The start is offset by 1 to match. Example: with 8 slots, page 1 covers
+                // indices 0..6, page 2 covers 7..12 and page 3 covers 13..18.
+                startIndex = (RQ9Ikm6XCL - 1) * goodscount + 1;
+            }
+
+            bool isShowFoundTimes = false;
+
+            if (GlobalVar.SysParainfo.ShowTableFoundTimes == Constants.CMD_TRUE)
+            {
+                isShowFoundTimes = true;
+            }
+
+            //填充当前页面的桌列表
+            for (int i = startIndex; i < startIndex + goodscount && i < this.F67IrBvGY1.Count; i++)
+            {
+                this.F67IrBvGY1[i].ShowTableFontSize = int.Parse(GlobalVar.SysParainfo.ShowTableFontSize);
+                this.F67IrBvGY1[i].showfoundtimes = isShowFoundTimes;
+                UserControl tmpUserControl = new UserControl();
+                tmpUserControl.Content = this.F67IrBvGY1[i];
+                tmpUserControl.ToolTip = this.F67IrBvGY1[i].Name;
+                tmpUserControl.ContentTemplate = (DataTemplate)this.FindResource("TableSelectTemplate");
+                tmpUserControl.Width = itemWidth;
+                tmpUserControl.Height = itemHeight;
+                tmpUserControl.MouseLeftButtonUp += new MouseButtonEventHandler(Table_MouseLeftButtonUp);
+
+                this.yyIIPVP4Yj.Add(tmpUserControl);
+            }
+
+            // The paging controls are added after the tables, so they fill the last slots of the
+            // page.
+            if (this.RQ9Ikm6XCL > 1)
+            {
+                //前翻页
+                UserControl ucPageUp = new UserControl();
+                ucPageUp.ToolTip = "PageUpTip";
+                ucPageUp.ContentTemplate = (DataTemplate)this.FindResource("TableSelectTemplatePageUp");
+                ucPageUp.Width = itemWidth;
+                ucPageUp.Height = itemHeight;
+                ucPageUp.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
+
+                this.yyIIPVP4Yj.Add(ucPageUp);
+            }
+
+            if (this.RQ9Ikm6XCL < this.MHRIdPBcF0)
+            {
+                //后翻页
+                UserControl ucPageDown = new UserControl();
+                ucPageDown.ToolTip = "PageDownTip";
+                ucPageDown.ContentTemplate = (DataTemplate)this.FindResource("TableSelectTemplatePageDown");
+                ucPageDown.Width = itemWidth;
+                ucPageDown.Height = itemHeight;
+                ucPageDown.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
+
+                this.yyIIPVP4Yj.Add(ucPageDown);
+            }
+
+        }
+
+        /// <summary>
+        /// 显示桌列表
+        /// </summary>
+        public void ShowProduct()
+        {
+            this.ShowPanel.Children.Clear();
+
+            foreach (UserControl userControl in this.yyIIPVP4Yj)
+            {
+                this.ShowPanel.Children.Add(userControl);
+            }
+        }
+
+        /// <summary>
+        /// 按钮页面上翻页
+        /// </summary>
+        public void PageUp_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            try
+            {
+                this.RQ9Ikm6XCL--;
+                this.InitProductControls(this.X2aIsJ0gMP, this.RS7I51qbPY);
+                this.ShowProduct();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// 按钮页面下翻页
+        /// </summary>
+        public void PageDown_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            try
+            {
+
+                this.RQ9Ikm6XCL++;
+                this.InitProductControls(this.X2aIsJ0gMP, this.RS7I51qbPY);
+                this.ShowProduct();
+            }
+            catch
+            {
+            }
+        }
+        
+        private void clearCkxInfo()
+        {
+        }
+
+
+        /// <summary>
+        /// 鼠标点击桌台
+        /// </summary>
+        public void Table_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ILUMure38t = false;
+
+            // A null event argument means the caller passed the tableInfo itself as sender rather
+            // than the control that was clicked.
+            tableInfo clickTable = e != null ? (tableInfo)((UserControl)sender).Content : (tableInfo)sender;
+
+            List<saleDetailInfo> details = new List<saleDetailInfo>();
+
+            if (clickTable == null)
+                return;
+
+            //如果是退菜执行完成的桌台，点击后直接清台
+            if (clickTable.TableStatus == (int)Constants.TableStatus.refund_not_print && clickTable.SaleID > 0)
+            {
+                var masterInfos = TableService.GetMasterInfo(clickTable.SaleID);
+
+                if (masterInfos != null && masterInfos.Count > 0)
+                {
+                    if (CMessageBox.Show("Table:" + clickTable.Name + "refund order is confirmed. If you want to clear this table, click yes.", CMessageBoxButton.YesNO)
+                        == CMessageBoxResult.Yes)
+                    {
+                        LogFiler.NotesToFile("table:" + clickTable.Name + "refund order confirmed and clear this table.");
+
+                        //修改本地桌台状态
+                        TableService.ClearTables(masterInfos[0]);
+                        // The table object in memory is reset to match the cleared row in the
+                        // database, because AllTableList is reloaded but clickTable still points
+                        // to the old instance.
+                        this.resetTableInfo(clickTable);
+
+                        //查询数据库桌台信息
+                        this.AllTableList = DbService.QueryTableInfo(GlobalVar.SID);
+
+                        //显示桌台
+                        this.ShowAllTable();
+                    }
+                }
+            }
+
+            // A double click is detected by hand. The table code and time of each click are
+            // stored, and a second click on the same code within the threshold opens the table.
+            // The stored values are updated before the check, so a third quick click counts
+            // against the second one.
+            DateTime nowTime = DateTime.Now;
+            TimeSpan speed = nowTime - this.BMXMUiMw3g;
+            bool isSameCode = (clickTable.Code==this.VPFMSpnhtw)?true:false;
+            this.BMXMUiMw3g = nowTime;
+			this.VPFMSpnhtw = clickTable.Code;
+            //双击开台
+
+                int value = 0;
+                // A missing, non-numeric or zero setting falls back to 500 ms.
+                int.TryParse(GlobalVar.SysParainfo.TableDoubleClickms, out value);
+                if (value == 0)
+                {
+                    value = 500;
+                }
+                if (speed.TotalMilliseconds <= value && isSameCode == true)
+                {
+                    this.lKvW7s7SnQ(clickTable);
+                }
+                else
+                {
+
+                    if (clickTable.SaleID > 0)
+                    {
+                        //获取Sale master withoutTempPayment
+                        if (GlobalVar.SysParainfo.TableTempPayment == Constants.CMD_TRUE &&
+                            clickTable.temppaymentflag == 1)
+                        {
+                            details = TableService.GetDetailInfoWithOutTempPayment(clickTable.SaleID);
+                        }
+                        else//获取Sale master
+                        {
+                            details = TableService.GetDetailInfo(clickTable.SaleID);
+                        }
+                    }
+
+                    // Only one table stays highlighted at a time.
+                    if (this.xypIMt5epw != null)
+                    {                       
+                        this.xypIMt5epw.IsSelected = false;
+                    }
+                    clickTable.IsSelected = true;                          
+                    this.xypIMt5epw = clickTable;
+
+                    this.CurrentTable = this.xypIMt5epw;
+                    this.Tips = "";
+                    isshowchange = Visibility.Collapsed;
+
+                    this.TotalNum = 0;
+                    this.TotalOrgAmt = 0;
+                    this.TotalDiscountAmt = 0;
+                    // The service amount is kept even when there are no details, so the discount
+                    // stays 0 only in that case.
+                    this.TotalServiceAmt = this.CurrentTable.SaleServiceAmt;
+
+                    if (details != null && details.Count > 0)
+                    {
+                        // The quantity counts only items that are not deleted, while the original
+                        // amount sums every detail row.
+                        TotalNum = details.Where(p => p.IsDeleted == false).Sum(p => p.Qty);
+                        TotalOrgAmt = details.Sum(p => p.OrgAmt);
+
+                        // The discount is the amount not charged: original plus service minus the
+                        // table amount. Example: 100 + 10 - 95 = 15.
+                        TotalDiscountAmt = TotalOrgAmt + TotalServiceAmt - Convert.ToDecimal(this.CurrentTable.Amt);
+                    }
+
+                    // Merged tables show the list of member names instead of the item list.
+                    if (!string.IsNullOrWhiteSpace(clickTable.UnionTableNo) && isshowchange != Visibility.Visible)
+                    {                       
+                        CBtableInfo.Visibility = Visibility.Visible;
+                        CBDishMxInfo.Visibility = Visibility.Collapsed;
+                        CBPageUpDown.Visibility = Visibility.Collapsed;
+
+                        //合并桌台名称
+                        List<tableInfo> unionTables = this.AllTableList.Where(p => p.UnionTableNo == clickTable.UnionTableNo).ToList();
+                        string names = "";
+                        foreach (tableInfo t in unionTables)
+                        {
+                            if (names.Length + t.UnionTableNo.Length < 368)
+                            {
+                                names = names + "" + t.Name + "";
+                            }
+                            else
+                            {
+                                names = names + "" + t.Name + "";
+                            }
+                        }
+                        PstText.Text = names;
+                        PstTextCount.Text = "数量：" + unionTables.Count().ToString() + "张桌台";
+                    }
+                    else
+                    {
+                        this.RefreshDishList();
+
+                        CBtableInfo.Visibility = Visibility.Collapsed;
+                    } 
+
+                    //会员信息清空
+                    showMemberInfo = "";
+                                       
+                    // Member details are shown only if the card lookup returns a record. Otherwise
+                    // the member text stays empty.
+                    if (clickTable.MemberID > 0)
+                    {
+                        var card = DbService.GetMemberInfo(clickTable.MemberID);
+                        if (card != null)
+                        {
+                            showMemberInfo = card.CardNo + " - " + card.CardName;
+                        }
+                    }
+            }
+
+        }
+    }
+}

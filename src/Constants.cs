@@ -136,7 +136,8 @@ public static class Constants {
     public static string PAY_FAVOURABLE = "KY";
     public static string PAY_DEC = "KC";
     public static string PAY_MEMBER_OVER = "ZBYE";
-    public static string DorreliaIconPath = "D:\\Program Files (x86)\\Admin\\NorsaNor\\iconZALRATRA.png";
+    public static string DorreliaIconPath = "pack://application:,,,/ZalroDex;component/Images/iconZALRATRA.png";
+    public static string NAME_MAIN_BAR_DOCK_PANEL = "MainBarDockPanel";
     public static string SPEC_PRICE_JOIN_FLAG = "Y";
     public static string PROM_JOIN_FLAG = "";
     /// <summary>

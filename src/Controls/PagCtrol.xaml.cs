@@ -11,7 +11,6 @@ using System.Windows.Documents;
 
 using System.Timers;
 using System.Windows.Controls.Primitives;
-using ZalroDex.util;
 
 #endregion
 

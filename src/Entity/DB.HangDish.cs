@@ -1,6 +1,5 @@
 using System;
 using Dapper;
-using ZalroDex.Common;
 
 namespace ZalroDex.Entity
 {

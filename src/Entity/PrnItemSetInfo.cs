@@ -1,8 +1,6 @@
 #pragma warning disable CS0652
 #pragma warning disable CS0108
 using System;
-using ZalroDex.Utility;
-using ZalroDex.BLL;
 namespace ZalroDex.Entity
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZalroDex.Service;
-using ZalroDex.Utility;
 
 namespace ZalroDex.Entity
 {

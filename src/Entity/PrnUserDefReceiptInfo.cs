@@ -4,7 +4,6 @@
 ***********************************/
 
 using ZalroDex.Service;
-using ZalroDex.SmartCashCore.Public;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

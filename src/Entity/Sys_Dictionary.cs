@@ -6,7 +6,7 @@ namespace ZalroDex.Entity
     /// 系统字典
     /// </summary>
     [Serializable()]
-    public class Sys_Dictionary : Kernel.NewClass
+    public class Sys_Dictionary : NewClass
     {
 
         public Sys_Dictionary()

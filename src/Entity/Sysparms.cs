@@ -1,4 +1,3 @@
-using ZalroDex.Kernel;
 using System;
 
 namespace ZalroDex.Entity

@@ -1,5 +1,4 @@
 using Dapper;
-using Lierda.WPFHelper.OnlineSale.Service;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using EntityCY.BY03Y005W41Y105;
-using EntityCY.BY04Y005W07Y983;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -1,6 +1,5 @@
 namespace ZalroDex.Entity
 {
-    using ZalroDex.Common;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
     using System;

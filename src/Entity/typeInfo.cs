@@ -1,6 +1,5 @@
 namespace ZalroDex.Entity
 {
-    using ZalroDex.Manager;
     using Newtonsoft.Json.Linq;
     using System;
 

@@ -68,4 +68,13 @@ namespace ZalroDex.Service
         Type = 0,
         ProductByPrint = 1,
     }
+
+    /// <summary>
+    /// 打印机状态
+    /// </summary>
+    public enum EnumPrinterStatus
+    {
+        Normal,
+        Exception,
+    }
 }

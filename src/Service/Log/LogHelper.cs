@@ -1,7 +1,7 @@
 using System;
 using System.Configuration;
 
-namespace ZalroDex.Service.Log
+namespace ZalroDex
 {
     /// <summary>
     /// Each method resolves its log4net logger by name from appSettings on every call.

@@ -3,7 +3,7 @@
 /// time, and readers see whatever was last assigned. Static initializers run in textual order, so a
 /// field that reads another field must stay below it.
 /// </summary>
-public static class Constants {
+public static partial class Constants {
     /// <summary>
     /// This is the starting value for LastDomainName further down. Reassigning SERVER_URL later
     /// does not change LastDomainName, which keeps the value copied at type initialization.

@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 
 namespace ZalroDex.Service
 {
-    public class DbService : BaseService
+    public partial class DbService : BaseService
     {
 
        /// <summary>

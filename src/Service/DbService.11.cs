@@ -1,9 +1,7 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Request;
 using ZalroDex.Utils;
 using Dapper;
-using Lierda.WPFHelper.Utils;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,8 +1,6 @@
-using ZalroDex.Common;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using Dapper;
-using Lierda.WPFHelper.Common;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

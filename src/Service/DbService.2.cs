@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SQLite;
 
-using ZalroDex.DataService.Model;
 
 using System.Collections.ObjectModel;
-using ZalroDex.DataService;
 using Newtonsoft.Json;
 using Dapper;
 using ZalroDex.Entity;

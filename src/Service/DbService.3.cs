@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using ZalroDex.Entity;
 using Dapper;
 using Newtonsoft.Json;
-using ZalroDex.Common;
 using System.Windows;
 
 namespace ZalroDex.Service

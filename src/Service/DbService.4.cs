@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ZalroDex.Entity;
 using ZalroDex.Utils;
-using ZalroDex.Dao;
 using System.Data;
 using System.Data.SQLite;
 using System.Windows;

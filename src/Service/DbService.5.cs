@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.Collections.ObjectModel;
 using Dapper;
 using ZalroDex.Entity;
-using ZalroDex.Common;
 
 namespace ZalroDex.Service
 {

@@ -8,7 +8,6 @@ using System.Collections.ObjectModel;
 using Dapper;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using dsSale;
 
 namespace ZalroDex.Service
 {

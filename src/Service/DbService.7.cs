@@ -4,7 +4,6 @@ using ZalroDex.Entity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ZalroDex.Entity.Model;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;

@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 
 namespace ZalroDex.Service
 {
-    public class DbService : BaseService
+    public partial class DbService : BaseService
     {
         /// <summary>
         /// 更新子单退款金额

@@ -1,3 +1,4 @@
+using ZalroDex;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using Newtonsoft.Json;
@@ -6,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZalroDex
-{
     public partial class ClientSynRequest:BaseService
     {
         /// <summary>
@@ -494,10 +493,10 @@ namespace ZalroDex
             try
             {
                 // A null result skips the filter below, so every server template is kept.
-                dellist = DbService.GetDelRepList(FrmMain.User.SID);
+                dellist = DbService.GetDelRepList(GlobalData.SID);
 
                 Dictionary<string, string> dicrequest = new Dictionary<string, string>();
-                dicrequest.Add("sid", FrmMain.User.SID.ToString());
+                dicrequest.Add("sid", GlobalData.SID.ToString());
                 string sUrl = Constants.SERVER_URL + "/CySyn/pos_reports";
 
                 LogHelper.NotesToFile("下载打印项请求:" + JsonConvert.SerializeObject(dicrequest));
@@ -526,7 +525,7 @@ namespace ZalroDex
                             // type. They need not be the same entry. Otherwise the template is
                             // kept and its name is queued for local removal.
                             if (dellist.Where(x => x.sRepName == info.sRepName).Count() > 0 && dellist.Where(x => x.sRepName == null).Count() > 0
-                            && dellist.Where(x => x.sType == info.sType).Count() > 0)
+                            && dellist.Where(x => x.iRepType == info.iRepType).Count() > 0)
                             {
                             }
                             else
@@ -616,4 +615,3 @@ namespace ZalroDex
             return sResult;
         }
     }
-}

@@ -11,7 +11,7 @@ using ZalroDex;
 /// <summary>
 /// 连锁服务器接口：
 /// </summary>
-public class ClientSynRequest : BaseService
+public partial class ClientSynRequest : BaseService
 {
     /// <summary>
     /// Returns null when the server reports no higher version, and also on any failure, because the
@@ -118,7 +118,7 @@ public class ClientSynRequest : BaseService
         {
             // Errors, including an error reply that has no "Msg", are only logged, so callers see
             // an empty string.
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
         }
         return retResult;
 
@@ -159,7 +159,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
         }
         return retResult;
 
@@ -205,7 +205,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
         }
         return retResult;
 
@@ -247,7 +247,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
         }
         return retResult;
 
@@ -287,7 +287,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
 
         }
 
@@ -325,7 +325,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
 
         }
 
@@ -351,10 +351,10 @@ public class ClientSynRequest : BaseService
             }
             catch
             { }
-            CYLog.Instance.NotesToFile("服务器地址：" + urlPath + "  请求下载:" + tablename);
+            LogHelper.NotesToFile("服务器地址：" + urlPath + "  请求下载:" + tablename);
             string result1 = CyHttpRequest(url, dic);
             // The log lines before and after the request show how long the download took.
-            CYLog.Instance.NotesToFile("服务器地址：" + urlPath + " " + tablename + "请求数据返回完成");
+            LogHelper.NotesToFile("服务器地址：" + urlPath + " " + tablename + "请求数据返回完成");
             if (!string.IsNullOrWhiteSpace(result1))
             {
                 JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
@@ -370,7 +370,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
 
         }
 
@@ -416,7 +416,7 @@ public class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            CYLog.Instance.NotesToFile(tablename + "--" + ex.Message);
+            LogHelper.NotesToFile(tablename + "--" + ex.Message);
         }
         return result;
     }
@@ -475,7 +475,7 @@ public class ClientSynRequest : BaseService
         catch (Exception ex)
         {
             msg = ex.Message;
-            CYLog.Instance.NotesToFile("UpdateMemberGift" + ex.Message);
+            LogHelper.NotesToFile("UpdateMemberGift" + ex.Message);
         }
         return msg;
     }
@@ -527,7 +527,7 @@ public class ClientSynRequest : BaseService
         catch (Exception ex)
         {
             msg = ex.Message;
-            CYLog.Instance.NotesToFile("UpdateMemberType" + ex.Message);
+            LogHelper.NotesToFile("UpdateMemberType" + ex.Message);
         }
         return msg;
     }
@@ -578,7 +578,7 @@ public class ClientSynRequest : BaseService
         catch (Exception ex)
         {
             msg = ex.Message;
-            CYLog.Instance.NotesToFile("UpdateMemberReChargeScope" + ex.Message);
+            LogHelper.NotesToFile("UpdateMemberReChargeScope" + ex.Message);
         }
         return msg;
     }

@@ -1,3 +1,4 @@
+using ZalroDex;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,8 +9,6 @@ using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using ZalroDex.Controls;
 
-namespace ZalroDex
-{
     public partial class ClientSynRequest:BaseService
     {
         public static string UpdateTypeDiscount(List<typeDscInfo> list)
@@ -75,8 +74,7 @@ namespace ZalroDex
                 // Any parse or network failure is reported through the return value as well as
                 // being logged, so the caller always receives a message string.
                 exp = ex.Message;
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception UpdateTypeDiscount:" + ex.Message);
+                LogHelper.NotesToFile("Exception UpdateTypeDiscount:" + ex.Message);
             }
 
             return exp;
@@ -101,8 +99,7 @@ namespace ZalroDex
             }
             catch (System.Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception getRegistByInfo:" + ex.Message);
+                LogHelper.NotesToFile("Exception getRegistByInfo:" + ex.Message);
             }
         }
 
@@ -140,8 +137,7 @@ namespace ZalroDex
             }
             catch (System.Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception GetMemberRechargeScopeInfo:" + ex.Message);
+                LogHelper.NotesToFile("Exception GetMemberRechargeScopeInfo:" + ex.Message);
             }
             return newRechargeInfo;
         }
@@ -268,8 +264,7 @@ namespace ZalroDex
             }
             catch (Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("更新时间源失败:" + ex.Message);
+                LogHelper.NotesToFile("更新时间源失败:" + ex.Message);
             }
             
         }
@@ -289,8 +284,7 @@ namespace ZalroDex
             }
             catch (Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception DeleteSaleTemp:" + ex.Message);
+                LogHelper.NotesToFile("Exception DeleteSaleTemp:" + ex.Message);
             }
         }
 
@@ -328,8 +322,7 @@ namespace ZalroDex
             catch (System.Exception ex)
             {
                 requestjson = "";
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception GetServerPYM:" + ex.Message);
+                LogHelper.NotesToFile("Exception GetServerPYM:" + ex.Message);
             }
             return result;
         }
@@ -362,8 +355,7 @@ namespace ZalroDex
             catch (System.Exception ex)
             {
                 requestjson = "";
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception GetServerPYM:" + ex.Message);
+                LogHelper.NotesToFile("Exception GetServerPYM:" + ex.Message);
             }
             return requestjson;
         }
@@ -384,8 +376,7 @@ namespace ZalroDex
             }
             catch (Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception UpdateSaleTempPayCount:" + ex.Message);
+                LogHelper.NotesToFile("Exception UpdateSaleTempPayCount:" + ex.Message);
             }
         }
 
@@ -420,8 +411,7 @@ namespace ZalroDex
             catch (System.Exception ex)
             {
                 requestjson = "";
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception QueryServerDupProductByCode:" + ex.Message);
+                LogHelper.NotesToFile("Exception QueryServerDupProductByCode:" + ex.Message);
             }
             return false;
         }
@@ -438,7 +428,7 @@ namespace ZalroDex
             LoadingWait ld = new LoadingWait(loadingtext, false, false, 0, false);
             ld.BWAsyn.DoWork+= delegate
             {
-                result = BaseService.CyHttpRequest(url, parameters, 0);
+                result = CyHttpRequest(url, new Dictionary<string, string>(parameters), 0);
             };
 
             ld.RunBWAsyn();
@@ -483,7 +473,7 @@ namespace ZalroDex
             LoadingWait ld = new LoadingWait(loadingtext, false, false, 0, false);
             ld.BWAsyn.DoWork += delegate
             {
-                result = BaseService.CyHttpRequest(url, jsonBody, sn, sign, 0);
+                result = HttpPost(url, jsonBody, sn, sign, 0);
             };
 
             ld.RunBWAsyn();
@@ -546,10 +536,8 @@ namespace ZalroDex
             }
             catch (Exception ex)
             {
-                ILog.LogName log = new ILog.LogName("ClientSynLog");
-                log.writeInfo("Exception QueryMasterByBillno:" + ex.Message);
+                LogHelper.NotesToFile("Exception QueryMasterByBillno:" + ex.Message);
             }
             return result;
         }
     }
-}

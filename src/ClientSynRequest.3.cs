@@ -8,6 +8,7 @@ using ZalroDex.Service;
 using Newtonsoft.Json;
 using Dapper;
 using Newtonsoft.Json.Linq;
+using ZalroDex;
 
 
 
@@ -293,12 +294,12 @@ public partial class ClientSynRequest : BaseService
           // Products are kept only when their type already exists locally. Types must therefore be
           // downloaded and stored before products, or every product in a fresh download is
           // dropped.
-          var types = DbService.QueryProductType(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.dswmX2G3e6).ToList();
+          var types = DbService.QueryProductType(GlobalData.SPID).ToList();
            foreach (JObject jsonObj in jarr)
            {
             productInfo info = new productInfo(jsonObj);
             var typeObject = (from p in types
-                             where p.ID == info.typeObject.ID
+                             where p.ID == info.TypeID
                              select p).FirstOrDefault();
              if (typeObject != null)
              {

@@ -1,3 +1,4 @@
+using ZalroDex;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using log4net;
@@ -7,8 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace ZalroDex
-{
     public partial class ClientSynRequest : BaseService
     {
         /// <summary>
@@ -131,7 +130,7 @@ namespace ZalroDex
             }
             // The device code is appended so that server log lines can be traced back to the
             // terminal that sent them.
-            msg += StaticRes.SID + BaseService.GetDeviceCode(global.SID);
+            msg += StaticRes.SID + BaseService.GetDeviceCode(GlobalData.SID);
             Dictionary<string, string> paramData = new Dictionary<string, string>();
             paramData.Add(StaticRes.LogInfo, msg);
             string url = Constants.SERVER_URL + StaticRes.InsertAppLog;
@@ -352,4 +351,3 @@ namespace ZalroDex
             return new BusinessResult(isOk, msg);
         }
     }
-}

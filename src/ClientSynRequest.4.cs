@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System.Windows;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using Rallemex_dao_machine_UI.Interface;
 using System.Windows.Controls;
 using Lierda.WPFHelper;
 using System.Web;

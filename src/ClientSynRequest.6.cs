@@ -1,10 +1,7 @@
+using ZalroDex;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.GlobalTools;
-using ZalroDex.Logging;
-using ZalroDex.Properties;
 using ZalroDex.Service;
-using ZalroDex.Template;
 using Lierda.WPFHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -56,7 +53,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            MyCommonMethods.NotesToFile(@"CheckPromMasterInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"CheckPromMasterInfo--Exception:" + ex.Message);
         }
         return ls;
     }
@@ -93,7 +90,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            MyCommonMethods.NotesToFile(@"CheckPromDetailInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"CheckPromDetailInfo--Exception:" + ex.Message);
         }
         return ls;
     }
@@ -166,7 +163,7 @@ public partial class ClientSynRequest : BaseService
             // failure were not yet saved locally, because the save only runs after the loop
             // finishes.
             returnValue = ex.Message;
-            MyCommonMethods.NotesToFile(@"UpdateKeepEquityInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"UpdateKeepEquityInfo--Exception:" + ex.Message);
         }
         return returnValue;
     }
@@ -209,7 +206,7 @@ public partial class ClientSynRequest : BaseService
         catch (Exception ex)
         {
 
-            MyCommonMethods.NotesToFile(@"CheckFullCutInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"CheckFullCutInfo--Exception:" + ex.Message);
         }
         return tmpInfoList;
     }
@@ -268,20 +265,20 @@ public partial class ClientSynRequest : BaseService
                 }
                 if (has_error)
                 {
-                    MyCommonMethods.NotesToFile(@"UpdateProductWarnData--Response:" + returnValue);
+                    LogHelper.NotesToFile(@"UpdateProductWarnData--Response:" + returnValue);
                 }
             }
             else
             {
                 returnValue = Constants.NetworkErrorCh;
-                MyCommonMethods.NotesToFile(@"UpdateProductWarnData--Response:" + returnValue);
+                LogHelper.NotesToFile(@"UpdateProductWarnData--Response:" + returnValue);
             }
 
         }
         catch (Exception ex)
         {
             returnValue = ex.Message;
-            MyCommonMethods.NotesToFile(@"UpdateProductWarnData--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"UpdateProductWarnData--Exception:" + ex.Message);
         }
         return;
     }
@@ -337,7 +334,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            MyCommonMethods.NotesToFile(@"GetProductWarnData--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"GetProductWarnData--Exception:" + ex.Message);
         }
         return tmpInfoList;
     }
@@ -371,7 +368,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            MyCommonMethods.NotesToFile(@"CheckMachineListInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"CheckMachineListInfo--Exception:" + ex.Message);
         }
         return ls;
     }
@@ -501,7 +498,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch (Exception ex)
         {
-            MyCommonMethods.NotesToFile(@"GetSaleMasterInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"GetSaleMasterInfo--Exception:" + ex.Message);
             return -1;
         }
         return 1;
@@ -539,7 +536,7 @@ public partial class ClientSynRequest : BaseService
         catch (Exception ex)
         {
 
-            MyCommonMethods.NotesToFile(@"GetTypeDescInfo--Exception:" + ex.Message);
+            LogHelper.NotesToFile(@"GetTypeDescInfo--Exception:" + ex.Message);
         }
         return infoList;
     }

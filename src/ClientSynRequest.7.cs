@@ -1,3 +1,4 @@
+using ZalroDex;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using Newtonsoft.Json;
@@ -6,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ZalroDex
-{
     public partial class ClientSynRequest:BaseService
     {
         /// <summary>
@@ -53,7 +52,7 @@ namespace ZalroDex
             {
                 // Items parsed before an exception stay in the returned list, so the caller may
                 // get a partial set.
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
             return suitProducts;
         }
@@ -92,7 +91,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
             return users;
         }
@@ -130,7 +129,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
             return memberTypes;
         }
@@ -165,7 +164,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
 
             return members;
@@ -204,7 +203,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
             return payways;
         }
@@ -242,7 +241,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
+                LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
             return paystyle;
         }
@@ -272,9 +271,9 @@ namespace ZalroDex
                     info.master = new List<saleMasterInfo>();
                     // The current serveid replaces the order's own value only when it is non-zero,
                     // so a zero setting keeps whatever the order already holds.
-                    if (BaseService.ftbasic.Current.serveid != 0)
+                    if (GlobalData.serveid != 0)
                     {
-                        item.serveid = BaseService.ftbasic.Current.serveid;
+                        item.serveid = GlobalData.serveid;
                     }
                     info.master.Add(item);
                     //从数据表查找详单
@@ -305,7 +304,7 @@ namespace ZalroDex
                         {
                             if (uplList[i].togo[0].Status == 1)
                             { uplList.Remove(uplList[i]); }
-                            Helper.LogHelper.NotesToFile("Error uplList[i].togo.Count == 0");
+                            LogHelper.NotesToFile("Error uplList[i].togo.Count == 0");
                         }
                         else
                         {
@@ -332,10 +331,10 @@ namespace ZalroDex
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict.Add("TableData", json);
                 //填充第接口URL
-                string url = Helper.Constants.SERVER_URL + "ServePaymentUpdate.bx";
-                Helper.LogHelper.NotesToFile("PostStringTosevrer: " + json);
+                string url = Constants.SERVER_URL + "ServePaymentUpdate.bx";
+                LogHelper.NotesToFile("PostStringTosevrer: " + json);
                 string result = CyHttpRequest(url, dict, 0);
-                Helper.LogHelper.NotesToFile("Get the data: " + result);
+                LogHelper.NotesToFile("Get the data: " + result);
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject syncResultJson = (JObject)JsonConvert.DeserializeObject(result);
@@ -385,7 +384,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("UploadPatmentModel fail," + e.Message);
+                LogHelper.NotesToFile("UploadPatmentModel fail," + e.Message);
             }
             return fupis;
         }
@@ -435,7 +434,7 @@ namespace ZalroDex
                         {
                             if (uplList[i].togo[0].Status == 1)
                             { uplList.Remove(uplList[i]); }
-                            Helper.LogHelper.NotesToFile("Error uplList[i].togo.Count == 0");
+                            LogHelper.NotesToFile("Error uplList[i].togo.Count == 0");
                         }
                         else
                         {
@@ -458,13 +457,13 @@ namespace ZalroDex
                 //参数的填充要按照接口文档中的参数要求。先实例化一个参数集合
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 // This variant also sends SID, which the model-only version above leaves out.
-                dict.Add("SID", GetShowTableMode(BaseService.ftbasic.Current.SID));
+                dict.Add("SID", GetShowTableMode(GlobalData.SID));
                 dict.Add("TableData", json);
                 //填充第接口URL
-                string url = Helper.Constants.SERVER_URL + "ServePaymentUpdate.bx";
-                Helper.LogHelper.NotesToFile("PostStringTosevrer: " + json);
+                string url = Constants.SERVER_URL + "ServePaymentUpdate.bx";
+                LogHelper.NotesToFile("PostStringTosevrer: " + json);
                 string result = CyHttpRequest(url, dict, 0);
-                Helper.LogHelper.NotesToFile("Get the data: " + result);
+                LogHelper.NotesToFile("Get the data: " + result);
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject syncResultJson = (JObject)JsonConvert.DeserializeObject(result);
@@ -509,7 +508,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("UploadPatmentModel fail," + e.Message);
+                LogHelper.NotesToFile("UploadPatmentModel fail," + e.Message);
             }
         }
 
@@ -533,7 +532,7 @@ namespace ZalroDex
             // client are sent before any order that uses them.
             UploadProductInfo();
             // Unlike UploadPaymentInfoALL, this uses fixed arguments to GetPaymentInfo.
-            List<saleMasterInfo> saleMasters = DbService.GetPaymentInfo(5, 5, true);
+            List<saleMasterInfo> saleMasters = DbService.GetPaymentInfo("0", 5, true);
             UploadPatmentALL(saleMasters);
             // After the upload, to-go addresses are refreshed incrementally, and deposits are
             // uploaded last.
@@ -548,7 +547,7 @@ namespace ZalroDex
         public static void UploadProductInfo()
         {
             // An empty result returns before any request is made.
-            List<productInfo> saleMasters = DbService.GetSynProductInfo(BaseService.ftbasic.Current.ShopID);
+            List<productInfo> saleMasters = DbService.GetSynProductInfo(GlobalData.SPID);
             if (!(saleMasters.Count > 0))
                 return;
             try
@@ -579,7 +578,7 @@ namespace ZalroDex
                             // ID the product had before upload together with the new one.
                             if (saleMasters[i].AppUpdateFlag == 1)
                             {
-                                DbService.UpdateProductID(BaseService.ftbasic.Current.SID, BaseService.ftbasic.Current.ShopID, serverid, localid);
+                                DbService.UpdateProductID(GlobalData.SID, GlobalData.SPID, serverid, localid);
                             }
                             // The product keeps the "newid" from the server, and its flag is reset
                             // to 0 so it is not selected for upload again.
@@ -595,8 +594,7 @@ namespace ZalroDex
             }
             catch (Exception e)
             {
-                Helper.LogHelper.NotesToFile("UploadProductInfo fail," + e.Message);
+                LogHelper.NotesToFile("UploadProductInfo fail," + e.Message);
             }
         }
     }
-}

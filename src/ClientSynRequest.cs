@@ -1,3 +1,4 @@
+using ZalroDex;
 using ZalroDex.Controls;
 using ZalroDex.Service;
 using Newtonsoft.Json;
@@ -5,7 +6,9 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -18,6 +21,10 @@ public partial class ClientSynRequest : BaseService
 	public static JsonSerializerSettings JsonSeriSetting;
 
 	public static JsonSerializerSettings JsonSeriSettingNULL;
+
+	private static readonly string CRSEOL = "\n";
+
+	private static readonly string CRSZero = Constants.Exception_Return_Empty;
 
 	private static string GetSignKey()
 	{
@@ -113,7 +120,7 @@ public partial class ClientSynRequest : BaseService
 		// Here 0 means 100; CyHttpRequestLoading passes Constants.HttpTimeOut instead, so the two
 		// entry points differ in default.
 		timeout = ((timeout == 0) ? 100 : timeout);
-		string text3 = ServiceRequest.HttpPostRequest(url, keys, values, timeout);
+		string text3 = Web.Client.HttpHelper.PostForm(url, keys, values, timeout);
 		if (success)
 		{
 			LogService.NotesToFile("Response:" + text2 + Environment.NewLine + text3);
@@ -123,6 +130,37 @@ public partial class ClientSynRequest : BaseService
 			LogService.NotesToFile(url + "返回值为空！");
 		}
 		return text3;
+	}
+
+	/// <summary>
+	/// 支付网关：JSON 正文 POST，请求头 Authorization 为 "sn sign"；出错时返回空串。
+	/// </summary>
+	public static string HttpPost(string url, string body, string sn, string sign, int timeout = 0)
+	{
+		string result = "";
+		try
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+			request.Method = "POST";
+			request.ContentType = "application/json";
+			request.Headers.Add("Authorization", sn + " " + sign);
+			request.Timeout = ((timeout == 0) ? 100 : timeout) * 1000;
+			byte[] data = Encoding.UTF8.GetBytes(body);
+			using (Stream stream = request.GetRequestStream())
+			{
+				stream.Write(data, 0, data.Length);
+			}
+			using (WebResponse response = request.GetResponse())
+			using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+			{
+				result = reader.ReadToEnd();
+			}
+		}
+		catch (Exception ex)
+		{
+			LogService.NotesToFile(url + "请求出错：" + ex.Message);
+		}
+		return result;
 	}
 
 	public static string CyHttpRequestLoading(string url, Dictionary<string, string> dicParam, string loadingtext = "", int timeout = 0)
@@ -186,7 +224,7 @@ public partial class ClientSynRequest : BaseService
 		}
 	}
 
-	public static void RequestError(string url, string msg, bool showmsg)
+	public static void RequestError(string url, string msg, bool showmsg = true)
 	{
 		if (showmsg && !string.IsNullOrWhiteSpace(msg))
 		{
@@ -267,7 +305,7 @@ public partial class ClientSynRequest : BaseService
 						{
 							Thread genThread = new Thread((ThreadStart)delegate
 							{
-								TableService.GenBarCodeDish();
+								TableService.GenTableByBarCodeDish();
 							});
 							// Each worker thread is STA, which WPF objects created on it require;
 							// background so it does not keep the process alive.

@@ -17,51 +17,45 @@ public static partial class Constants {
     public static string PosSSOURI = "http://192.168.1.200:8020/";
     public static string PosSSOURI_ZX = "http://192.168.1.200:8020/";
     /// <summary>
-    /// The LAST_LOGIN_* fields start empty. Code that reads them before a login has filled them
-    /// gets an empty string, not null.
+    /// Fields used as Sysparms keys hold their own name, so each setting has its own row.
     /// </summary>
     public static string LAST_LOGIN_ID = "";
-    public static string LAST_LOGIN_USER_ID = "";
-    public static string LAST_LOGIN_USER_CODE = "";
-    public static string LAST_LOGIN_USER_NAME = "";
-    public static string LAST_LOGIN_STORE_ID = "";
-    public static string LAST_LOGIN_STORE_NAME = "";
-    public static string LAST_LOGIN_STORE_CODE = "";
-    public static string LAST_LOGIN_PARENT_STORE_ID = "";
-    public static string LAST_ORDER_NO = "";
-    public static string LAST_ORDER_DATE = "";
+    public static string LAST_LOGIN_USER_ID = "LAST_LOGIN_USER_ID";
+    public static string LAST_LOGIN_USER_CODE = "LAST_LOGIN_USER_CODE";
+    public static string LAST_LOGIN_USER_NAME = "LAST_LOGIN_USER_NAME";
+    public static string LAST_LOGIN_STORE_ID = "LAST_LOGIN_STORE_ID";
+    public static string LAST_LOGIN_STORE_NAME = "LAST_LOGIN_STORE_NAME";
+    public static string LAST_LOGIN_STORE_CODE = "LAST_LOGIN_STORE_CODE";
+    public static string LAST_LOGIN_PARENT_STORE_ID = "LAST_LOGIN_PARENT_STORE_ID";
+    public static string LAST_ORDER_NO = "LAST_ORDER_NO";
+    public static string LAST_ORDER_DATE = "LAST_ORDER_DATE";
     public static string LAST_LOGIN_CODE = "";
-    public static string LAST_LOGIN_PW = "";
-    public static string LAST_LOGIN_SHORT = "";
-    public static string LAST_LOGIN_ACCOUNT = "";
-    public static string LAST_TABLE_NO = "";
-    /// <summary>
-    /// Flags in this class are strings, not booleans. This one and LAST_LOGIN_SUPERADMIN use
-    /// "Y"/"N", while most others use "0"/"1". Comparisons must match the exact text each field
-    /// uses.
-    /// </summary>
-    public static string LAST_LOGIN_ADMINFLAG = "N";
-    public static string LAST_LOGIN_PERMISSION = "";
-    public static string LAST_LOGIN_SUPERADMIN = "N";
-    public static string CASHIER_AUTHORITY = "";
+    public static string LAST_LOGIN_PW = "LAST_LOGIN_PW";
+    public static string LAST_LOGIN_SHORT = "LAST_LOGIN_SHORT";
+    public static string LAST_LOGIN_ACCOUNT = "LAST_LOGIN_ACCOUNT";
+    public static string LAST_TABLE_NO = "LAST_TABLE_NO";
+    public static string LAST_LOGIN_ADMINFLAG = "LAST_LOGIN_ADMINFLAG";
+    public static string LAST_LOGIN_PERMISSION = "LAST_LOGIN_PERMISSION";
+    public static string LAST_LOGIN_SUPERADMIN = "LAST_LOGIN_SUPERADMIN";
+    public static string CASHIER_AUTHORITY = "CASHIER_AUTHORITY";
     public static string SHORT_CUT_KEY = "";
-    public static string Para_Set = "";
-    public static string DEVICE_CODE = "";
-    public static string DEVICE_ID = "";
-    public static string ToGoUser_SET = "";
-    public static string Discount_SET = "";
-    public static string ICCARD_AUTH_CODE = "";
-    public static string SHOW_GOODS_COUNT = "";
+    public static string Para_Set = "Para_Set";
+    public static string DEVICE_CODE = "DEVICE_CODE";
+    public static string DEVICE_ID = "DEVICE_ID";
+    public static string ToGoUser_SET = "ToGoUser_SET";
+    public static string Discount_SET = "Discount_SET";
+    public static string ICCARD_AUTH_CODE = "ICCARD_AUTH_CODE";
+    public static string SHOW_GOODS_COUNT = "SHOW_GOODS_COUNT";
     /// <summary>
     /// These counts are stored as text. Callers have to parse them before doing arithmetic, so a
     /// non-numeric value assigned here would fail at the point it is parsed.
     /// </summary>
     public static string SHOW_GOODS_ROW_COUNT = "4";
-    public static string SHOW_TABLE_COUNT = "";
+    public static string SHOW_TABLE_COUNT = "SHOW_TABLE_COUNT";
     public static string SHOW_TABLE_ROW_COUNT = "20";
     public static string DB_VERSION = "2.00";
-    public static string VipPayAuthFlag = "0";
-    public static string DeliverGetSmsFlag = "0";
+    public static string VipPayAuthFlag = "VipPayAuthFlag";
+    public static string DeliverGetSmsFlag = "DeliverGetSmsFlag";
     public static string LastDBVACUUMDate = "2014-01-01";
     public static string AlternateDomainName = "192.168.1.200:8039/";
     /// <summary>
@@ -72,53 +66,45 @@ public static partial class Constants {
     public static string LastDomainName = SERVER_URL;
     public static string WMURL = "http://wm.example/WManage/";
     public static string ShouQianBa_URI = "https://openapi.wosai.cn";
-    public static string WOSAI_TERMINAL_SN = "";
-    public static string WOSAI_TERMINAL_KEY = "";
-    /// <summary>
-    /// The flags from here on use "0" as their starting value. Any other text is treated according
-    /// to whatever comparison the reading code makes.
-    /// </summary>
-    public static string T0_MODE = "0";
+    public static string WOSAI_TERMINAL_SN = "WOSAI_TERMINAL_SN";
+    public static string WOSAI_TERMINAL_KEY = "WOSAI_TERMINAL_KEY";
+    public static string T0_MODE = "T0_MODE";
     public static string vendorcode = "";
     public static string TAKEOUT_ID = "";
     public static string TAKEOUT_PWD = "";
-    public static string SplitHour = "0";
-    public static string PAYMENT_PLAT_FORM = "";
-    public static string SHOW_TABLE_MODE = "";
+    public static string SplitHour = "SplitHour";
+    public static string PAYMENT_PLAT_FORM = "PAYMENT_PLAT_FORM";
+    public static string SHOW_TABLE_MODE = "SHOW_TABLE_MODE";
     public static string STORE_IP = "192.168.1.200";
     public static string STORE_PORT = "9001";
-    public static string SAME_PRINT_FlAG = "0";
+    public static string SAME_PRINT_FlAG = "SAME_PRINT_FlAG";
     public static string TAKEOUT_FLAG = "0";
-    public static string RECHARGE_FLAG = "0";
-    public static string PAY_FLAG = "0";
-    public static string HasTerminalType = "0";
+    public static string RECHARGE_FLAG = "RECHARGE_FLAG";
+    public static string PAY_FLAG = "PAY_FLAG";
+    public static string HasTerminalType = "HasTerminalType";
     public static string NORVANO_SHOPID = "";
-    public static string MIN_DISCOUNT = "0";
-    public static string SYSPARMS_EXCHG_TIME = "";
-    public static string MEMBER_RECHARGE_PRINT = "0";
-    public static string MEMBER_RECHARGE_PRINTCOUNT = "0";
-    public static string MemberSelectStatusFlag = "0";
+    public static string MIN_DISCOUNT = "MIN_DISCOUNT";
+    public static string SYSPARMS_EXCHG_TIME = "SYSPARMS_EXCHG_TIME";
+    public static string MEMBER_RECHARGE_PRINT = "MEMBER_RECHARGE_PRINT";
+    public static string MEMBER_RECHARGE_PRINTCOUNT = "MEMBER_RECHARGE_PRINTCOUNT";
+    public static string MemberSelectStatusFlag = "MemberSelectStatusFlag";
     public static string PRODUCT_SORTBY = "2";
-    public static string PRODUCT_CHANGE_PRINT = "0";
-    public static string PRODUCT_COPY_PRINT = "0";
-    public static string TOGO_PRINT = "0";
-    public static string MEMBER_ZF_PRINT = "0";
-    public static string HANDOVER_SUMMARY_PRINT = "1";
-    public static string HandOverPrintALLType = "1";
-    public static string HandOverPrintALLProduct = "1";
-    public static string HANDOVER_TYPE_PRINT = "1";
-    public static string HANDOVER_RETIRE_PRINT = "1";
-    public static string HANDOVER_PRODUCT_SORT = "0";
-    /// <summary>
-    /// Unlike the neighbouring "0"/"1" print flags, this one holds a word. Code that checks it must
-    /// compare against that word rather than a digit.
-    /// </summary>
+    public static string PRODUCT_CHANGE_PRINT = "PRODUCT_CHANGE_PRINT";
+    public static string PRODUCT_COPY_PRINT = "PRODUCT_COPY_PRINT";
+    public static string TOGO_PRINT = "TOGO_PRINT";
+    public static string MEMBER_ZF_PRINT = "MEMBER_ZF_PRINT";
+    public static string HANDOVER_SUMMARY_PRINT = "HANDOVER_SUMMARY_PRINT";
+    public static string HandOverPrintALLType = "HandOverPrintALLType";
+    public static string HandOverPrintALLProduct = "HandOverPrintALLProduct";
+    public static string HANDOVER_TYPE_PRINT = "HANDOVER_TYPE_PRINT";
+    public static string HANDOVER_RETIRE_PRINT = "HANDOVER_RETIRE_PRINT";
+    public static string HANDOVER_PRODUCT_SORT = "HANDOVER_PRODUCT_SORT";
     public static string RECEIPT_PRINT_FLAG = "shutdown";
-    public static string DEPOSITINPUT_PRINT_FLAG = "1";
-    public static string PRINT_SUITDETAIL_FLAG = "0";
-    public static string MAIN_MACHINE = "1";
-    public static string LAST_REQUEST_TIME = "0";
-    public static string MASTER_MACH_NO = "";
+    public static string DEPOSITINPUT_PRINT_FLAG = "DEPOSITINPUT_PRINT_FLAG";
+    public static string PRINT_SUITDETAIL_FLAG = "PRINT_SUITDETAIL_FLAG";
+    public static string MAIN_MACHINE = "MAIN_MACHINE";
+    public static string LAST_REQUEST_TIME = "LAST_REQUEST_TIME";
+    public static string MASTER_MACH_NO = "MASTER_MACH_NO";
     /// <summary>
     /// These are the payment-type codes. Each value is a short code string, and PAY_MEMBER_OVER is
     /// four characters instead of two. Changing a code here changes the value every caller compares
@@ -138,8 +124,8 @@ public static partial class Constants {
     public static string PAY_MEMBER_OVER = "ZBYE";
     public static string DorreliaIconPath = "pack://application:,,,/ZalroDex;component/Images/iconZALRATRA.png";
     public static string NAME_MAIN_BAR_DOCK_PANEL = "MainBarDockPanel";
-    public static string SPEC_PRICE_JOIN_FLAG = "Y";
-    public static string PROM_JOIN_FLAG = "";
+    public static string SPEC_PRICE_JOIN_FLAG = "SPEC_PRICE_JOIN_FLAG";
+    public static string PROM_JOIN_FLAG = "PROM_JOIN_FLAG";
     /// <summary>
     /// These single-letter pay-type markers are separate from the PAY_* codes above. Both sets are
     /// plain strings, so nothing stops a value from colliding with one of the codes above.
@@ -157,20 +143,20 @@ public static partial class Constants {
     /// with no fractional part.
     /// </summary>
     public static decimal MaxPriceNumber = new decimal(9999999);
-    public static string ExternalIPAddress = "";
+    public static string ExternalIPAddress = "ExternalIPAddress";
     /// <summary>
     /// This is an int, unlike most settings here, which are strings. Callers use it directly as a
     /// number.
     /// </summary>
     public static int HttpTimeOut = 10;
-    public static string LePosPayURL1 = "";
-    public static string LePosPayURL2 = "";
-    public static string LePosPayURL3 = "";
-    public static string PayPlugIn_Setup = "";
-    public static string PreventComgetdata = "0";
-    public static string StopWXPayRegFlag = "0";
+    public static string LePosPayURL1 = "LePosPayURL1";
+    public static string LePosPayURL2 = "LePosPayURL2";
+    public static string LePosPayURL3 = "LePosPayURL3";
+    public static string PayPlugIn_Setup = "PayPlugIn_Setup";
+    public static string PreventComgetdata = "PreventComgetdata";
+    public static string StopWXPayRegFlag = "StopWXPayRegFlag";
     public static string PackageProduct = "";
-    public static string DisableWPFTabletSupport = "Y";
+    public static string DisableWPFTabletSupport = "DisableWPFTabletSupport";
     /// <summary>
     /// Messages that start out empty must be assigned before they are shown. Until then a prompt
     /// would display blank text.

@@ -48,7 +48,7 @@ namespace ZalroDex
 				{
 					// Caption set only in the two guest or table fast-food modes; otherwise it
 					// stays empty, yet the shortcut is still set and may show alone.
-					bool flag = ZalroDex.Service.configHelp.main != null && (ZalroDex.Service.configHelp.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.QuickFoodByGuests || ZalroDex.Service.configHelp.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.TableFastFood);
+					bool flag = GlobalData.main != null && (GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.QuickFoodByGuests || GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.TableFastFood);
 					if (flag)
 					{
 						text = "点菜";
@@ -78,7 +78,7 @@ namespace ZalroDex
 				{
 					// Exact string match: any value other than "true", including "True", selects
 					// the Alipay caption.
-					bool flag = ZalroDex.Service.configHelp.SysParainfo.StartWXFacePay == "true";
+					bool flag = GlobalData.SysParainfo.StartWXFacePay == "true";
 					if (flag)
 					{
 						text = "微信扫码支付";
@@ -127,7 +127,7 @@ namespace ZalroDex
 			}
 			// Shortcut appended only when the setting is exactly the string "true" and the key
 			// matched a case. Unknown or null keys give an empty caption.
-			bool flag3 = ZalroDex.Service.configHelp.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(value2);
+			bool flag3 = GlobalData.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(value2);
 			if (flag3)
 			{
 				// Appended with no separator, e.g. "设置" becomes "设置Ctrl+2".

@@ -124,9 +124,9 @@ namespace ZalroDex.Controls
                 {
                     string key = objkey.Name;
                     string contant = objkey.Content.ToString();
-                    // Keys are told apart by x:Name, not by caption. Here the button named key7
-                    // deletes the last character, key8 clears, and key9 closes.
-                    if (key == "key7")
+                    // Keys are told apart by x:Name, not by caption: keyBackspace deletes the last
+                    // character, keyclear clears, and keyOk closes.
+                    if (key == "keyBackspace")
                     {//重键
                         if (!string.IsNullOrEmpty(input.Text))
                         {
@@ -142,11 +142,11 @@ namespace ZalroDex.Controls
                             }
                         }
                     }
-                    else if (key == "key8")
+                    else if (key == "keyclear")
                     {//轻键
                         input.Clear();
                     }
-                    else if (key == "key9")
+                    else if (key == "keyOk")
                     {//退出
                         this.NumKeyBoard_Deactivated(null, null);
                     }
@@ -164,7 +164,7 @@ namespace ZalroDex.Controls
                 {
                     string key = objkey.Name;
                     string contant = objkey.Content.ToString();
-                    if (key == "key7")
+                    if (key == "keyBackspace")
                     {//重键
                         if (!string.IsNullOrEmpty(combo.Text))
                         {
@@ -178,11 +178,11 @@ namespace ZalroDex.Controls
                             }
                         }
                     }
-                    else if (key == "key8")
+                    else if (key == "keyclear")
                     {//轻键
                         combo.Text = "";
                     }
-                    else if (key == "key9")
+                    else if (key == "keyOk")
                     {//退出
                         this.NumKeyBoard_Deactivated(null, null);
                     }

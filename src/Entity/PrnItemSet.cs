@@ -291,6 +291,14 @@ namespace ZalroDex.Entity
             get { return _smemo; }
             set { _smemo = value;  NotifyPropertyChanged("sMemo");}
         }
+        /// <summary>
+        /// 设置值（旧版 PrnItemSet 表：sMemo 为项目名，sValue 为值）
+        /// </summary>
+		public virtual string sValue
+        {
+            get { return _svalue; }
+            set { _svalue = value;  NotifyPropertyChanged("sValue");}
+        }
         #endregion
         #region Field
         /// <summary>
@@ -337,6 +345,7 @@ namespace ZalroDex.Entity
         private System.Nullable<int> _iareasort=1;
         private System.Nullable<int> _iautowordrap=0;
         private string _smemo=null;
+        private string _svalue=null;
         #endregion
         #region Method
         /// <summary>

@@ -327,7 +327,7 @@ namespace ZalroDex.Entity
                     saleDetailInfo detailInfo = details.Find(c => c.ID == detaillist[0].DetailID);
                     if (detailInfo != null)
                     {
-                        userInfo userinfo = SystemInfo.s_UserInfoList.ToList().Find(c =>
+                        userInfo userinfo = DbService.GetCashUserList(GlobalData.SID).Find(c =>
                             c.ID == detailInfo.OperID);
                         if (userinfo != null)
                         {
@@ -353,11 +353,11 @@ namespace ZalroDex.Entity
                 {
                     serverId = TableService.FoundServeIdByNo(detaillist[0].BillNo);
                 }
-                if (SystemInfo.s_UserInfoList.ToList().Find(c => c.ID == serverId) != null)
+                if (DbService.GetCashUserList(GlobalData.SID).Find(c => c.ID == serverId) != null)
                 {
                     // The waiter line is the server's name, three spaces, and the first queued
                     // line's time, for example "Name   05日14:30".
-                    this.PrnWaitorName = SystemInfo.s_UserInfoList.ToList().Find(c => c.ID == serverId).Name + "   " + detaillist[0].CreateTime.ToString("dd日HH:mm");
+                    this.PrnWaitorName = DbService.GetCashUserList(GlobalData.SID).Find(c => c.ID == serverId).Name + "   " + detaillist[0].CreateTime.ToString("dd日HH:mm");
                 }
 
                 // The sort number advances only for lines that match a detail row, so unmatched

@@ -781,14 +781,14 @@ namespace ZalroDex.Entity
                 // The negative-quantity label applies only when the shop's table display mode
                 // equals the decoded value. A line with negative Qty in any other mode keeps
                 // whatever label it already had.
-                if (BaseService.GetShowTableMode(AppGlobal.Current.SID) == StringDecoder.Instance.Decode(-595522639 ^ -595521367) && info.Qty < 0)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == StringDecoder.Instance.Decode(-595522639 ^ -595521367) && info.Qty < 0)
                 {
                     productType = StringDecoder.Instance.Decode(-1657744694 ^ -1657479144);
                 }
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.NotesToFile(StringDecoder.Instance.Decode(897941220 ^ 897611100) + ex.Message);
+                LogHelper.NotesToFile(StringDecoder.Instance.Decode(897941220 ^ 897611100) + ex.Message);
             }
             return productType;
         }
@@ -969,7 +969,7 @@ namespace ZalroDex.Entity
             // TableName stays "".
             if (this.saleMasterInfo.TableID > 0)
             {
-                tableList = DbService.QueryTableInfo(AppGlobal.Current.SID);
+                tableList = DbService.QueryTableInfo(GlobalData.SID);
 
                 tableInfo tableInfoa = tableList.FirstOrDefault(a => a.ID == this.saleMasterInfo.TableID);
                 if (tableInfoa != null)
@@ -979,7 +979,7 @@ namespace ZalroDex.Entity
             }
             this.PersonNum = masterInfo.PersonNum;
             this.OperID = masterInfo.OperID;
-            List<userInfo> userList = DbService.GetCashUserList(AppGlobal.Current.SID);
+            List<userInfo> userList = DbService.GetCashUserList(GlobalData.SID);
             // If the operator is not found, OperCode and OperName stay null.
             if (userList != null)
             {
@@ -1095,17 +1095,17 @@ namespace ZalroDex.Entity
             // MemberInfo is never null after this point.
             if (this.MemberInfo == null)
             {
-                this.MemberInfo = AppGlobal.Current.modelInfo.DeepClone<memberInfo>();
+                this.MemberInfo = GlobalData.modelInfo.DeepClone<memberInfo>();
             }
 
             if (detailList == null)
             {
-                LogHelper.Instance.NotesToFile(StringDecoder.Instance.Decode(-1631943242 ^ -1631729062));
+                LogHelper.NotesToFile(StringDecoder.Instance.Decode(-1631943242 ^ -1631729062));
             }
             this.SaleDetailList = new List<saleDetailInfo>();
             // Merging of lines happens only when this parameter matches the decoded value.
             // Otherwise each line is copied unchanged.
-            if (AppGlobal.Current.SysParainfo.ReceiptNoPrnRet == StringDecoder.Instance.Decode(-1759092418 << 4 ^ 1919289592))
+            if (GlobalData.SysParainfo.ReceiptNoPrnRet == StringDecoder.Instance.Decode(-1759092418 << 4 ^ 1919289592))
             {
                 // Lines are grouped by product, spec, present flag, memo and name. The first line
                 // of each group is cloned and its totals are then replaced by the group sums.
@@ -1214,7 +1214,7 @@ namespace ZalroDex.Entity
             bool vipPriceUse = false;
             if (masterInfo.MemberID > 0 && memberInfo != null)
             {
-                memberTypeInfo memberTypeInfo = DbService.GetMemberTypeInfo(AppGlobal.Current.ShopID, memberInfo.TypeID);
+                memberTypeInfo memberTypeInfo = DbService.GetMemberTypeInfo(GlobalData.StoreID, memberInfo.TypeID);
                 if (memberTypeInfo != null && memberTypeInfo.PrefeType == 1)
                 {
                     vipPriceUse = true;

@@ -403,6 +403,11 @@ namespace ZalroDex.Entity
         }
 
         /// <summary>
+        ///  重打次数
+        /// </summary>
+        public virtual int ReTimes { get; set; }
+
+        /// <summary>
         ///  创建时间
         /// </summary>
         private DateTime _CreateTime = new DateTime();

@@ -196,6 +196,18 @@ namespace ZalroDex.Entity
             }
         }
 
+        int _rid = 0;
+
+        public virtual int RID
+        {
+            get { return _rid; }
+            set
+            {
+                _rid = value;
+                NotifyPropertyChanged("RID");
+            }
+        }
+
         /// <summary>
         /// A new record has all ids at zero, a null bill number and zero amounts, with no table
         /// left unset.

@@ -476,9 +476,7 @@ namespace ZalroDex.Entity
                 }
                 catch (Exception ex)
                 {
-                    // The log line joins the log path and the exception message into a single
-                    // string.
-                    Logger.NotesToFile(FileLogPath.ServerMessageCYSaleWebSocketPath + ex.Message);
+                    Logger.NotesToFile(ex.Message);
                 }
             }
             //餐桌支付明细
@@ -521,6 +519,14 @@ namespace ZalroDex.Entity
                 // "BillIsSel" as an array, this line will not yield a string.
                 ordernumber = item["BillIsSel"].ToObject<string>();
             }
+        }
+
+        /// <summary>
+        /// 快餐扫码单生成后逐单调用：此功能的代码不在本源码中，只记日志
+        /// </summary>
+        public void OpenCSwithTime()
+        {
+            LogHelper.NotesToFile("OpenCSwithTime：此功能不在本源码中，" + ID);
         }
 
     }

@@ -739,5 +739,20 @@ namespace ZalroDex.Entity
             }
         }
         #endregion
+
+        /// <summary>
+        /// 会员资料更新（UpdateMemberInfo）所用的名称：有效期、手机、姓名、卡号
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual DateTime? dyeardate { get { return validdate; } set { validdate = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual string smobile { get { return Mobile; } set { Mobile = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual string susername { get { return CardName; } set { CardName = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public virtual string scardno { get { return CardNo; } set { CardNo = value; } }
     }
 }

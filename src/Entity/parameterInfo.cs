@@ -144,7 +144,7 @@ namespace ZalroDex.Entity
       // SPID is taken from the current global configuration, not from parm, so the record belongs
       // to whichever SPID is active when it is built.
       this.SID = parm.Storeid;
-      this.SPID = DataDictionary.SysConfig.SPID;
+      this.SPID = GlobalData.SPID;
       this.TypeCode = parm.Type;
       this.Code = parm.Keyid;
       this.Name = parm.Keyvalue;

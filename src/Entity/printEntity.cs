@@ -23,6 +23,14 @@ namespace ZalroDex.Entity
             set { _Printer = value; NotifyPropertyChanged("Printer"); }
         }
 
+        /// <summary>
+        /// 目标打印机的 ID（没有打印机时为 0）
+        /// </summary>
+        public int PrinterID
+        {
+            get { return Printer == null ? 0 : Printer.ID; }
+        }
+
         public List<printLogInfo> PrintLogList
         {
             get { return _PrintLogList; }
@@ -118,7 +126,7 @@ namespace ZalroDex.Entity
             }
             catch (Exception ex)
             {
-                BLL.CommonBLL.NotesToFile("进入CDDDriverPrintHandle异常:" + ex.Message);
+                LogHelper.NotesToFile("进入CDDDriverPrintHandle异常:" + ex.Message);
             }
         }
 
@@ -151,7 +159,7 @@ namespace ZalroDex.Entity
             }
             catch (Exception ex)
             {
-                BLL.CommonBLL.NotesToFile("进入KTDDriverPrintHandle异常:" + ex.Message);
+                LogHelper.NotesToFile("进入KTDDriverPrintHandle异常:" + ex.Message);
             }
         }
 
@@ -300,7 +308,7 @@ namespace ZalroDex.Entity
             }
             catch (Exception ex)
             {
-                BLL.CommonBLL.NotesToFile("进入JZDDriverPrintHandle异常:" + ex.Message);
+                LogHelper.NotesToFile("进入JZDDriverPrintHandle异常:" + ex.Message);
             }
         }
 
@@ -378,6 +386,15 @@ namespace ZalroDex.Entity
         {
             get { return _TableTypeID; }
             set { _TableTypeID = value; NotifyPropertyChanged("TableTypeID"); }
+        }
+
+        /// <summary>
+        /// 餐区编号在表 printTableTypeInfo 中的列名（同 TableTypeID）
+        /// </summary>
+        public virtual long tablegroupid
+        {
+            get { return TableTypeID; }
+            set { TableTypeID = value; }
         }
 
         public virtual int AppUpdateFlag
@@ -627,5 +644,16 @@ namespace ZalroDex.Entity
             set { _SaoMaBillNo = value; NotifyPropertyChanged("SaoMaBillNo"); }
         }
 
+    }
+
+    /// <summary>
+    /// 打印机设置的取值
+    /// </summary>
+    public static class PrinterEnum
+    {
+        /// <summary>
+        /// 结账单纸宽（SysParainfo.JZDPageWidth）为 48 时 logo 缩小
+        /// </summary>
+        public const string JZDPageWidth48 = "48";
     }
 }

@@ -597,6 +597,23 @@ namespace ZalroDex.Entity
             }
         }
 
+        /// <summary>
+        /// 打印机用途：0 小票（桌台模式 2 时为 -1），1 厨打，2 厨打分区
+        /// </summary>
+        public virtual int ZDID
+        {
+            get
+            {
+                return _zdid;
+            }
+            set
+            {
+                this._zdid = value;
+                this.NotifyPropertyChanged("ZDID");
+            }
+        }
+        private int _zdid = 0;
+
         public printInfo()
         {
 

@@ -315,6 +315,16 @@ namespace ZalroDex.Entity
             set { this._typeid = value; this.NotifyPropertyChanged("TypeID"); }
         }
 
+        private int _type;
+        /// <summary>
+        /// 商品类别（sale_detail.TYPE）
+        /// </summary>
+        public virtual int Type
+        {
+            get { return this._type; }
+            set { this._type = value; this.NotifyPropertyChanged("Type"); }
+        }
+
         public virtual int TableTypeID
         {
             get { return this._tabletypeid; }
@@ -546,6 +556,19 @@ namespace ZalroDex.Entity
             set { this._sort = value; this.NotifyPropertyChanged("Sort"); }
         }
 
+        /// <summary>
+        /// 菜品状态：0未下单，1已下单，9已完成
+        /// </summary>
+        public virtual int Status { get; set; }
+
+        public virtual int PrintStatus { get; set; }
+
+        public virtual int ProductKitNo { get; set; }
+
+        public virtual int detailstize { get; set; }
+
+        public virtual int CDPrintFlag { get; set; }
+
         private bool _isselected = false;
         private bool _iscurrentselected = false;
         private long _id = 0;
@@ -662,8 +685,8 @@ namespace ZalroDex.Entity
             if (info != null)
             {
                 SaleMemoList = new List<saleMemoInfo>();
-                SID = HD.Current.SID;
-                SPID = HD.Current.SPID;
+                SID = GlobalData.SID;
+                SPID = GlobalData.SPID;
                 ProductID = info.ID;
                 ProductName = info.GoodsName;
                 Unit = info.GoodsUnitName;
@@ -687,8 +710,8 @@ namespace ZalroDex.Entity
                 PresentFlag = info.PresentFlag;
                 // Device code and operator always come from the current session, never from the
                 // bill item, so they reflect the terminal building this line.
-                MachNo = HD.Current.main.devicecode;
-                OperID = HD.Current.main.loginUserID;
+                MachNo = GlobalData.main.devicecode;
+                OperID = GlobalData.main.loginUserID;
                 SaleDuctAmt = 0;
                 ToGoDuctAmt = 0;
                 CancelID = info.CancelID;
@@ -727,7 +750,7 @@ namespace ZalroDex.Entity
                 MemoDesc = info.MemoDesc;
                 // The gift reason is copied only when the system parameter equals "1"; otherwise
                 // presentreason stays an empty string.
-                if (HD.Current.SysParainfo.presentflag == "1")
+                if (GlobalData.SysParainfo.presentflag == "1")
                 {
                     presentreason = info.presentreason;
                 }
@@ -752,8 +775,8 @@ namespace ZalroDex.Entity
             {
                 SaleMemoList = new List<saleMemoInfo>();
                 OriginalFlag = 1;
-                SID = HD.Current.SID;
-                SPID = HD.Current.SPID;
+                SID = GlobalData.SID;
+                SPID = GlobalData.SPID;
 
                 ProductID = product.ID;
                 ProductName = product.Name;
@@ -764,8 +787,8 @@ namespace ZalroDex.Entity
                 LabelFlag = product.LabelFlag;
                 TypeID = product.TypeID;
                 TableTypeID = table.TypeID;
-                MachNo = HD.Current.main.devicecode;
-                OperID = HD.Current.main.loginUserID;
+                MachNo = GlobalData.main.devicecode;
+                OperID = GlobalData.main.loginUserID;
                 DscFlag = product.DscFlag;
 
                 SpecID = original.SpecID;
@@ -822,7 +845,7 @@ namespace ZalroDex.Entity
                 {
                     PresentFlag = 1;
                     PresentAmt = Amt;
-                    PresentOperID = HD.Current.main.loginUserID;
+                    PresentOperID = GlobalData.main.loginUserID;
                     RRAmt = 0;
                 }
                 // Neither PresentTime nor CancelTime is set earlier in this constructor, so both

@@ -14,6 +14,8 @@ namespace ZalroDex.Entity
         public virtual long ID { get { return _ID; } set { _ID = value; NotifyPropertyChanged("ID"); } }
         private long _ID = 0;
         public virtual long MasterID { get { return _MasterID; } set { _MasterID = value; NotifyPropertyChanged("MasterID"); } }
+        public virtual long ProductID { get { return _ProductID; } set { _ProductID = value; NotifyPropertyChanged("ProductID"); } }
+        private long _ProductID = 0;
         private long _MasterID = 0;
         public virtual long DetailID { get { return _DetailID; } set { _DetailID = value; NotifyPropertyChanged("DetailID"); } }
         private long _DetailID = 0;

@@ -66,6 +66,8 @@ namespace ZalroDex.Entity
         private int _PointFlag = 1;
         public virtual int DepositPayFlag { get { return _DepositPayFlag; } set { _DepositPayFlag = value; NotifyPropertyChanged("DepositPayFlag"); } }
         private int _DepositPayFlag = 0;
+        public virtual string WXPartnerID { get { return _WXPartnerID; } set { _WXPartnerID = value; NotifyPropertyChanged("WXPartnerID"); } }
+        private string _WXPartnerID = null;
 
         public salePayWayInfo()
 		{

@@ -15,9 +15,9 @@ namespace ZalroDex.Entity
         /// </summary>
         public systemLogInfo(ZalroDex.Service.EnumSystemLogType logtype, string msg)
         {
-            SID = AppContextInfo.Current.SID;
+            SID = GlobalData.SID;
             //出品人ID
-            SPID = AppContextInfo.Current.SPID;
+            SPID = GlobalData.SPID;
             // int.Parse throws if the login user id is null or not a whole number, so no entry is
             // made without a numeric login.
             OperID = int.Parse(ZalroDex.Service.BaseService.GetLoginUserId());

@@ -140,7 +140,7 @@ namespace ZalroDex.Entity
                 if (ActPerson > 0)
                 {
                     string str = ActPerson.ToString() + "人";
-                    if (!string.IsNullOrWhiteSpace(servicename) && app.NewSystemMgr.SysParainfo != null && app.NewSystemMgr.SysParainfo.TableShowWaiter == "1")
+                    if (!string.IsNullOrWhiteSpace(servicename) && GlobalData.SysParainfo != null && GlobalData.SysParainfo.TableShowWaiter == "1")
                        str += "(" + servicename + ")";
 
                     return str;
@@ -293,6 +293,20 @@ namespace ZalroDex.Entity
             {
                 _Status = value;
                 NotifyPropertyChanged("Status");
+            }
+        }
+
+        private string _tmp_table_code;
+        /// <summary>
+        /// 带台所属的餐台编号
+        /// </summary>
+        public virtual string tmp_table_code
+        {
+            get { return _tmp_table_code; }
+            set
+            {
+                _tmp_table_code = value;
+                NotifyPropertyChanged("tmp_table_code");
             }
         }
 

@@ -196,6 +196,10 @@ namespace ZalroDex.Entity
             get { return _TakeOut; }
             set { _TakeOut = value; NotifyPropertyChanged("TakeOut"); }
         }
+        /// <summary>
+        /// 平台的订单状态（WAIT_SELLER_ACCEPT、AUTO ...）
+        /// </summary>
+        public virtual string STATUS { get; set; } = "";
         private DateTime _OrderCreateTime;
         public virtual DateTime OrderCreateTime
         {

@@ -190,6 +190,19 @@ namespace ZalroDex.Entity
             }
             get { return _spell; }
         }
+        private string _fid;
+        /// <summary>
+        /// 地址编号
+        /// </summary>
+        public virtual string FID
+        {
+            set
+            {
+                _fid = value;
+                NotifyPropertyChanged("FID");
+            }
+            get { return _fid; }
+        }
         #endregion Model
 
         /// <summary>

@@ -1,3 +1,4 @@
+using ZalroDex;
 using ZalroDex.Entity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -48,7 +49,7 @@ namespace FavourableClient
                         if (rb["member"] != null && !string.IsNullOrWhiteSpace(rb["member"].ToString()))
                         {
                             favourable.MemberInfo = new memberInfo();
-                            EntityMapping.MemberMapper.initToMember((JObject)rb["member"], favourable.MemberInfo); 
+                            ZalroDex.Service.MemberService.GetMember((JObject)rb["member"], favourable.MemberInfo); 
                         }
                     }
                     else
@@ -60,7 +61,7 @@ namespace FavourableClient
             }
             catch (Exception ex)
             {
-                Diagnostics2.FileLogger.NotesToFile("查询优惠券发生错误:" + ex.Message);
+                LogHelper.NotesToFile("查询优惠券发生错误:" + ex.Message);
             }
 
 
@@ -100,7 +101,7 @@ namespace FavourableClient
 
                 // Logged before sending, so the attempt is recorded even if the request then
                 // fails.
-                Diagnostics2.FileLogger.NotesToFile("优惠单[" + number + "]提交数据：核销金额＝" + paySum.ToString() + "&销售单号＝" + orderID + "。");
+                LogHelper.NotesToFile("优惠单[" + number + "]提交数据：核销金额＝" + paySum.ToString() + "&销售单号＝" + orderID + "。");
 
                 String resultData = ClientSynRequest.CyHttpRequestLoading(url, param, "优惠券核销中,请稍后……", 0);
                 if (!string.IsNullOrWhiteSpace(resultData))
@@ -109,19 +110,19 @@ namespace FavourableClient
                     if (ClientSynRequest.isSuccess(jb))
                     {
                         result = 1;
-                        Diagnostics2.FileLogger.NotesToFile("优惠单[" + number + "]提交成功");
+                        LogHelper.NotesToFile("优惠单[" + number + "]提交成功");
                     }
                     else
                     {
                         String message = jb["message"].ToString();
                         ClientSynRequest.RequestError(url, message, true);
-                        Diagnostics2.FileLogger.NotesToFile("优惠单[" + number + "]提交失败，原因：" + message);
+                        LogHelper.NotesToFile("优惠单[" + number + "]提交失败，原因：" + message);
                     }
                 }
             }
             catch(Exception ex)
             {
-                Diagnostics2.FileLogger.NotesToFile("优惠单[" + number + "]提交失败，原因：" + ex.Message);
+                LogHelper.NotesToFile("优惠单[" + number + "]提交失败，原因：" + ex.Message);
             }
             return result;
         }

@@ -62,7 +62,7 @@ namespace ZalroDex.Online
                     // price stays.
                     if (item.GoodsMPrice != 0)
                     {
-                        if (GlobalData.SysParainfo.GetMemberPriceDirect == 1)
+                        if (GlobalData.SysParainfo.GetMemberPriceDirect == "1")
                         {
                             disgoodsretailprice = item.GoodsMPrice;
                             // Setting Discount to 100 stops the member price from also being

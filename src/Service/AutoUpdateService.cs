@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using ZalroDex.Dapper;
 using ZalroDex.Entity;
 using ZalroDex.Utils;
 using System.IO.Compression;

@@ -340,6 +340,25 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
+        /// 本机计算机名，与主机设置（MAIN_MACHINE）比较
+        /// </summary>
+        public static string GetPCCode()
+        {
+            return Environment.MachineName;
+        }
+
+        /// <summary>
+        /// 取字符串中的数字，例如 "A12" 为 12；没有数字时为 0
+        /// </summary>
+        public static int StrGetNumber(string str)
+        {
+            string digits = new string((str ?? "").Where(char.IsDigit).ToArray());
+            int number;
+            int.TryParse(digits, out number);
+            return number;
+        }
+
+        /// <summary>
         /// An empty string is rejected before matching. Other input is trimmed first.
         /// </summary>
         public static bool ValidateIPAddress(string ipAddress)
@@ -2184,7 +2203,7 @@ namespace ZalroDex.Service
             string processName = StringPool.Get(-899077481 ^ -899127477);
             if (openflag)
             {
-                if (AppGlobal.SysParainfo.StartNewOblaRelMealOrder == StringPool.Get(797571752 ^ 797565360))
+                if (AppGlobal.SysParainfo.StartNewBoLiMealOrder == StringPool.Get(797571752 ^ 797565360))
                 {
                     processName = StringPool.Get(unchecked(-(1899834594)) ^ -1899782406);
                     string exeFile = AppDomain.CurrentDomain.BaseDirectory + StringPool.Get(~-2059977829 ^ 2060028298);
@@ -2234,7 +2253,7 @@ namespace ZalroDex.Service
             }
             else
             {
-                if (AppGlobal.SysParainfo.StartNewOblaRelMealOrder == StringPool.Get(-1257003718 ^ -1095951098 ^ 197042980))
+                if (AppGlobal.SysParainfo.StartNewBoLiMealOrder == StringPool.Get(-1257003718 ^ -1095951098 ^ 197042980))
                 {
                     processName = StringPool.Get(-1657744694 ^ -1657692370);
                 }
@@ -2533,6 +2552,20 @@ namespace ZalroDex.Service
                 flag = param.Keyvalue;
             }
             return flag;
+        }
+
+        /// <summary>
+        /// 上次交班打印到的账单 ID；未记录时为 0
+        /// </summary>
+        public static long GetHandOverPrintMasterID()
+        {
+            long id = 0;
+            Sysparms param = DbService.GetParams(AppGlobal.SID, Constants.HandOverPrintMasterID);
+            if (param != null)
+            {
+                long.TryParse(param.Keyvalue, out id);
+            }
+            return id;
         }
 
         public static string GetHandOverPrintALLProductFlag()

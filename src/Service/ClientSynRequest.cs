@@ -1,6 +1,6 @@
+using ZalroDex;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Extensions;
 using ZalroDex.Service;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -9,8 +9,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace ZalroDex.Service
-{
     public partial class ClientSynRequest : BaseService
     {
 
@@ -593,4 +591,3 @@ namespace ZalroDex.Service
         }
 
     }
-}

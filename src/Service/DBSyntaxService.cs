@@ -917,8 +917,8 @@ namespace ZalroDex.Service {
 
             newVersion = StringResource.Get(~170015733 ^ -169978386);
             if (isUpdate(version, newVersion)) {
-                // This check goes through DbUtils.TableExist instead of DbService.TableExist.
-                if (!DbUtils.TableExist(StringResource.Get(unchecked(152882073 - 827726992) ^ -674939147))) {
+                // This check goes through DbService.TableExist instead of DbService.TableExist.
+                if (!DbService.TableExist(StringResource.Get(unchecked(152882073 - 827726992) ^ -674939147))) {
                     sql = StringResource.Get(-2082827164 ^ 1635740240 ^ -492409794);
                     ExecSyntax(sql);
                 }
@@ -926,7 +926,7 @@ namespace ZalroDex.Service {
 
             newVersion = StringResource.Get(1245345175 << 5 ^ 1196238714);
             if (isUpdate(version, newVersion)) {
-                if (!DbUtils.TableExist(StringResource.Get(1893371979 ^ 1893271033))) {
+                if (!DbService.TableExist(StringResource.Get(1893371979 ^ 1893271033))) {
                     sql = StringResource.Get(~-638688398 ^ 638716251);
                     ExecSyntax(sql);
                 }
@@ -934,11 +934,11 @@ namespace ZalroDex.Service {
 
             newVersion = StringResource.Get(unchecked(152882073 - 827726992) ^ -674941067);
             if (isUpdate(version, newVersion)) {
-                if (!DbUtils.TableExist(StringResource.Get(~-979574087 ^ 979404242))) {
+                if (!DbService.TableExist(StringResource.Get(~-979574087 ^ 979404242))) {
                     sql = StringResource.Get(-1393908339 ^ -342608648 ^ 1199376823);
                     ExecSyntax(sql);
                 }
-                if (!DbUtils.TableExist(StringResource.Get(260099690 ^ 260275620))) {
+                if (!DbService.TableExist(StringResource.Get(260099690 ^ 260275620))) {
                     sql = StringResource.Get(~-967139017 ^ 967241012);
                     ExecSyntax(sql);
                 }
@@ -949,7 +949,7 @@ namespace ZalroDex.Service {
 
             newVersion = StringResource.Get(194991111 ^ 194806177);
             if (isUpdate(version, newVersion)) {
-                if (!DbUtils.TableExist(StringResource.Get(-1465673322 ^ -1465889752))) {
+                if (!DbService.TableExist(StringResource.Get(-1465673322 ^ -1465889752))) {
                     sql = StringResource.Get(-1465673322 ^ -1465889666);
                     ExecSyntax(sql);
                 }

@@ -22,7 +22,7 @@ namespace ZalroDex.Service
             {
                 int iOrder = 1;
                 int iOrderNext = 1;
-                string sql = "SELECT PItemSort FROM cysboprnitem WHERE orgid=" + GlobalData.Cookies.SID.ToString() + " AND PRCode=@PRCode AND Areasort=" + iAreaSort.ToString();
+                string sql = "SELECT PItemSort FROM cysboprnitem WHERE orgid=" + GlobalData.SID.ToString() + " AND PRCode=@PRCode AND Areasort=" + iAreaSort.ToString();
                 object result = null;
                 try
                 {
@@ -52,7 +52,7 @@ namespace ZalroDex.Service
                 #region //判断下移后的行的Memo为空不动
                 // This counts rows matching PRCode and MEMO in every area, not only iAreaSort. The
                 // count is then compared with iOrder below.
-                sql = "SELECT COUNT(*) FROM cysboprnitem WHERE orgid=" + GlobalData.Cookies.SID.ToString() + " AND PRCode=@PRCode AND  MEMO =@MEMO";
+                sql = "SELECT COUNT(*) FROM cysboprnitem WHERE orgid=" + GlobalData.SID.ToString() + " AND PRCode=@PRCode AND  MEMO =@MEMO";
                 try
                 {
                     result = DbUtils.getConnection().ExecuteScalar(sql, new { PRCode = sRepName, MEMO = sMemo });
@@ -84,7 +84,7 @@ namespace ZalroDex.Service
                 sql = "UPDATE cysboprnitem SET PItemSort=9999 WHERE orgid=@orgid AND PItemSort=@PItemSort AND PRCode=@PRCode AND Areasort=@Areasort";
                 try
                 {
-                    DbUtils.getConnection().Query(sql, new { newsort = 9999, PItemSort = iOrder, orgid = GlobalData.Cookies.SID, PRCode = sRepName, Areasort = iAreaSort });
+                    DbUtils.getConnection().Query(sql, new { newsort = 9999, PItemSort = iOrder, orgid = GlobalData.SID, PRCode = sRepName, Areasort = iAreaSort });
                 }
                 catch (Exception ex) { }
                 finally
@@ -97,7 +97,7 @@ namespace ZalroDex.Service
                 sql = "UPDATE cysboprnitem SET PItemSort=@newsort WHERE orgid=@orgid AND PItemSort=@PItemSort AND PRCode=@PRCode AND Areasort=@Areasort";
                 try
                 {
-                    DbUtils.getConnection().Query(sql, new { newsort = iOrder, PItemSort = (iOrder + 1), orgid = GlobalData.Cookies.SID, PRCode = sRepName, Areasort = iAreaSort });
+                    DbUtils.getConnection().Query(sql, new { newsort = iOrder, PItemSort = (iOrder + 1), orgid = GlobalData.SID, PRCode = sRepName, Areasort = iAreaSort });
                 }
                 catch (Exception ex) { }
                 finally
@@ -109,7 +109,7 @@ namespace ZalroDex.Service
                 sql = "UPDATE cysboprnitem SET PItemSort=@newsort WHERE orgid=@orgid AND PItemSort=9999 AND PRCode=@PRCode AND Areasort=@Areasort";
                 try
                 {
-                    DbUtils.getConnection().Query(sql, new { newsort = (iOrder + 1), PItemSort = 9999, orgid = GlobalData.Cookies.SID, PRCode = sRepName, Areasort = iAreaSort });
+                    DbUtils.getConnection().Query(sql, new { newsort = (iOrder + 1), PItemSort = 9999, orgid = GlobalData.SID, PRCode = sRepName, Areasort = iAreaSort });
                 }
                 catch (Exception ex) { }
                 finally
@@ -347,7 +347,7 @@ namespace ZalroDex.Service
             {
                 foreach (var builder in DbUtils.getConnection().Query<SOReasonInfo>(sql, new
                 {
-                    SID = GlobalData.Cookies.SID,
+                    SID = GlobalData.SID,
                     rtype = rtype
                 }))
                 {
@@ -398,7 +398,7 @@ namespace ZalroDex.Service
                 string sql = @"UPDATE cysboUser SET upassword=@upassword WHERE ISid = @SID AND ucode=@ucode";
                 DbUtils.getConnection().Query(sql, new
                 {
-                    SID = GlobalData.Cookies.SID,
+                    SID = GlobalData.SID,
                     ucode = usercode,
                     upassword = password
                 });
@@ -424,12 +424,12 @@ namespace ZalroDex.Service
             int discount = 0;//默认10折
             try
             {
-                string sql = @"SELECT discount FROM cysboPosType WHERE STYPE = " + GlobalData.Cookies.StoreType.ToString() + @" AND isid = @SID AND Id = @id";
+                string sql = @"SELECT discount FROM cysboPosType WHERE STYPE = " + GlobalData.StoreType.ToString() + @" AND isid = @SID AND Id = @id";
 
                 object result = null;
                 result = DbUtils.getConnection().ExecuteScalar(sql, new
                 {
-                    SID = GlobalData.Cookies.SID,
+                    SID = GlobalData.SID,
                     id = typeid
                 });
                 if (result != null)
@@ -453,7 +453,7 @@ namespace ZalroDex.Service
         public static List<typeDscInfo> GetTypeDiscountALL()
         {
             List<typeDscInfo> giftList = new List<typeDscInfo>();
-            string sql = @"SELECT ID, name ,discount,0 AS AppUpdateFlag,devid FROM cysboPostype WHERE ISID= " + GlobalData.Cookies.SID.ToString() + @" AND stype=" + GlobalData.Cookies.StoreType.ToString();
+            string sql = @"SELECT ID, name ,discount,0 AS AppUpdateFlag,devid FROM cysboPostype WHERE ISID= " + GlobalData.SID.ToString() + @" AND stype=" + GlobalData.StoreType.ToString();
             try
             {
                 foreach (var item in DbUtils.getConnection().Query<typeDscInfo>(sql, null))
@@ -542,7 +542,7 @@ namespace ZalroDex.Service
             try
             {
                 // Counts sale master rows for this store whose SPID equals the given order number.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.Cookies.SID.ToString() + @"  AND SPID = @SPID";
+                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.SID.ToString() + @"  AND SPID = @SPID";
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { SPID = ordernumber });
                 if (ob != null) { i = Int32.Parse(ob.ToString()); }
@@ -568,8 +568,8 @@ namespace ZalroDex.Service
                 string sql = @"SELECT COUNT(*) FROM cysboMemberCZ WHERE SID = @SID AND mkey = @mkey AND FLAG = @FLAG";
                 object ob = DbUtils.getConnection().ExecuteScalar(sql, new
                 {
-                    mkey = GlobalData.Cookies.StoreType,
-                    SID = GlobalData.Cookies.SID,
+                    mkey = GlobalData.StoreType,
+                    SID = GlobalData.SID,
                     FLAG = typeid
                 });
                 if (ob != null)
@@ -653,7 +653,7 @@ namespace ZalroDex.Service
             {
                 // orderid is a long, so joining it into the SQL text cannot inject anything. A
                 // result of 0 means the order does not belong to this store.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID =" + GlobalData.Cookies.SID.ToString() + @"  AND ID = " + orderid.ToString();
+                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID =" + GlobalData.SID.ToString() + @"  AND ID = " + orderid.ToString();
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql);
                 if (ob != null)
@@ -677,7 +677,7 @@ namespace ZalroDex.Service
             try
             {
                 // Returns true when at least one sale in this store has this BillNo.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.Cookies.SID.ToString() + @"  AND BillNo = @BillNo";
+                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.SID.ToString() + @"  AND BillNo = @BillNo";
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { BillNo = billno });
                 if (ob != null)

@@ -23,7 +23,7 @@ namespace ZalroDex.Service
 
                 //二维码打印小票判断
                 if (masterInfo.BillType == (int)EnumBillType.Normal &&
-                   Global.Instance.SysParainfo.QRCodePrintReceipt != Constants.YesOrNo.Yes)
+                   GlobalData.SysParainfo.QRCodePrintReceipt != Constants.YesOrNo.Yes)
                 {
                     // Normal bills always get the Yes flag unless the QR-code receipt setting is
                     // Yes. With that setting on, a normal bill falls through to the else branch
@@ -37,7 +37,7 @@ namespace ZalroDex.Service
                     // test. int.Parse throws if the stored store-level flag is empty or not a
                     // number, and this method does not catch that.
                     if (masterInfo.BillType != (int)EnumBillType.Normal &&
-                    !(int.Parse(GetReceiptPrintFlag(Global.Instance.SID)) == (int)EnumPrintReceiptFlag.Yes))
+                    !(int.Parse(GetReceiptPrintFlag(GlobalData.SID)) == (int)EnumPrintReceiptFlag.Yes))
                     {
                         //退货&&反结账自动收款时默认打印小票
                         UpdateMasterPrnReceiptFlag(masterInfo.ID, (int)EnumPrintReceiptFlag.Yes);
@@ -257,22 +257,22 @@ namespace ZalroDex.Service
                 string sql_master = @"delete from t_sale_master where CreateTime< @save_time and SID = @sid";
                 // Rows are removed only for this SID. Each statement runs in its own step, so an
                 // error partway through leaves the earlier deletes in place.
-                conn.Query(sql_master, new { spid = Global.Instance.SPID, sid = Global.Instance.SID, save_time = delayTime });
+                conn.Query(sql_master, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
                 LogHelper.NotesToFile("t_sale_master --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除日销售明细-----
                 string sql_detail = @"delete from t_sale_detail where  DetailID in ( select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_detail, new { spid = Global.Instance.SPID, sid = Global.Instance.SID, save_time = delayTime });
+                conn.Query(sql_detail, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
                 LogHelper.NotesToFile("t_sale_detail --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除日子账单明细-----
                 string sql_pay = @"delete from t_pay_detail where  DetailID in ( select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_pay, new { spid = Global.Instance.SPID, sid = Global.Instance.SID, save_time = delayTime });
+                conn.Query(sql_pay, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
                 LogHelper.NotesToFile("t_pay_detail --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除子账单-----
                 string sql_detailnum = @"delete from t_pay_detail_num where  DetailID IN (select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_detailnum, new { spid = Global.Instance.SPID, sid = Global.Instance.SID, save_time = delayTime });
+                conn.Query(sql_detailnum, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
                 LogHelper.NotesToFile("t_pay_detail_num --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //--清除设置参数中保留天数内删除操作
@@ -289,7 +289,7 @@ namespace ZalroDex.Service
                     // other writers are blocked while it runs.
                     RunCmd(@"./initdb", @"BEGIN EXCLUSIVE TRANSACTION;VACUUM;COMMIT;");
                     //--保存执行时间
-                    InsertSysParams(new Sysparms(Global.Instance.SID, Constants.LastDBVACUUMDate, BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss")));
+                    InsertSysParams(new Sysparms(GlobalData.SID, Constants.LastDBVACUUMDate, BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss")));
 
                     LogHelper.NotesToFile("clearOldSQLiteData-vacuum-OK");
                 }
@@ -407,7 +407,7 @@ namespace ZalroDex.Service
                 string str_sql = "delete from t_type_handover_prn where SID = @sid and Type= @type";
 
                 var conn = DbUtils.getConnection();
-                conn.Query(str_sql, new { sid = Global.Instance.SPID, type = type });
+                conn.Query(str_sql, new { sid = GlobalData.SPID, type = type });
 
                 // Each row is inserted by position. A null list throws here, and the error is
                 // caught and logged below.
@@ -465,7 +465,7 @@ namespace ZalroDex.Service
                                                                 ifnull(Birthday,'') as Birthday,Points,ReservePrice,isHalfDisc from member where DelFlag = 0 and ID= @memberid";
 
                 var conn = DbUtils.getConnection();
-                foreach (var item in conn.Query<memberInfo>(sql, new { sid = Global.Instance.SPID, memberid = memberid }))
+                foreach (var item in conn.Query<memberInfo>(sql, new { sid = GlobalData.SPID, memberid = memberid }))
                 {
                     info = item;
                     break;
@@ -494,7 +494,7 @@ namespace ZalroDex.Service
                 string sql = "select * from paywayInfo where Flag=0 and SID=@sid and PayFlag=1 and PayType>4 and PayType<14 order by OrderBy";
 
                 var conn = DbUtils.getConnection();
-                foreach (var item in conn.Query<paywayInfo>(sql, new { sid = Global.Instance.SPID.ToString() }))
+                foreach (var item in conn.Query<paywayInfo>(sql, new { sid = GlobalData.SPID.ToString() }))
                 {
                     items.Add(item);
                 }
@@ -523,7 +523,7 @@ namespace ZalroDex.Service
                 string sql = "select * from paywayInfo where Flag=0 and SID=@sid and MarkFlag=1 and PayFlag=1 order by OrderBy";
 
                 var conn = DbUtils.getConnection();
-                foreach (var item in conn.Query<paywayInfo>(sql, new { sid = Global.Instance.SPID.ToString() }))
+                foreach (var item in conn.Query<paywayInfo>(sql, new { sid = GlobalData.SPID.ToString() }))
                 {
                     items.Add(item);
                 }

@@ -30,7 +30,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleMasterInfo:" + error.Message);
+                LogHelper.NotesToFile("GetSaleMasterInfo:" + error.Message);
             }
             finally
             {
@@ -62,7 +62,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleMasterInfo:" + error.Message);
+                LogHelper.NotesToFile("GetSaleMasterInfo:" + error.Message);
             }
             finally
             {
@@ -127,7 +127,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleMasterInfo:" + error.Message);
+                LogHelper.NotesToFile("GetSaleMasterInfo:" + error.Message);
             }
             finally
             {
@@ -250,7 +250,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleMasterInfoNorvaNoTime:" + error.Message);
+                LogHelper.NotesToFile("GetSaleMasterInfoNorvaNoTime:" + error.Message);
             }
             finally
             {
@@ -317,7 +317,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleMasterInfoNorvaNoTime:" + error.Message);
+                LogHelper.NotesToFile("GetSaleMasterInfoNorvaNoTime:" + error.Message);
             }
             finally
             {
@@ -376,7 +376,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleDetailInfo:" + error.Message);
+                LogHelper.NotesToFile("GetSaleDetailInfo:" + error.Message);
             }
             finally
             {
@@ -408,7 +408,7 @@ namespace ZalroDex.Service
             }
             catch (Exception error)
             {
-                Utils.Helper.NotesToFile("GetSaleDetailInfo:" + error.Message);
+                LogHelper.NotesToFile("GetSaleDetailInfo:" + error.Message);
             }
             finally
             {

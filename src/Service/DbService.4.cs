@@ -31,7 +31,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("InsertToGoFlow" + ex.Message);
+                LogHelper.NotesToFile("InsertToGoFlow" + ex.Message);
 
             }
             finally
@@ -52,7 +52,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateToGoFlow" + ex.Message);
+                LogHelper.NotesToFile("UpdateToGoFlow" + ex.Message);
 
             }
             finally
@@ -76,7 +76,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdatePayTime" + ex.Message);
+                LogHelper.NotesToFile("UpdatePayTime" + ex.Message);
                 CMessageBox.Show("更新支付时间失败！");
 
 
@@ -99,7 +99,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdatePayMoneyInfo" + ex.Message);
+                LogHelper.NotesToFile("UpdatePayMoneyInfo" + ex.Message);
                 // The message text is the same as in UpdatePayTime even though this method writes
                 // amounts.
                 CMessageBox.Show("更新支付时间失败！");
@@ -125,7 +125,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateStatus" + ex.Message);
+                LogHelper.NotesToFile("UpdateStatus" + ex.Message);
 
                 CMessageBox.Show("更新账单状态失败！");
             }
@@ -147,7 +147,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateBillPrnNums" + ex.Message);
+                LogHelper.NotesToFile("UpdateBillPrnNums" + ex.Message);
                 CMessageBox.Show("更新账单打印次数失败！");
 
 
@@ -176,7 +176,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetBillPrnNums" + ex.Message);
+                LogHelper.NotesToFile("GetBillPrnNums" + ex.Message);
 
             }
             finally
@@ -208,7 +208,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetSuitInfo" + ex.Message);
+                LogHelper.NotesToFile("GetSuitInfo" + ex.Message);
 
             }
             finally
@@ -235,7 +235,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetAllSuitInfo" + ex.Message);
+                LogHelper.NotesToFile("GetAllSuitInfo" + ex.Message);
 
             }
             finally
@@ -264,7 +264,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetSuitInfo" + ex.Message);
+                LogHelper.NotesToFile("GetSuitInfo" + ex.Message);
 
             }
             finally
@@ -287,7 +287,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetSuitProductInfo" + ex.Message);
+                LogHelper.NotesToFile("GetSuitProductInfo" + ex.Message);
 
             }
             finally
@@ -316,7 +316,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetSuitProdctInfo" + ex.Message);
+                LogHelper.NotesToFile("GetSuitProdctInfo" + ex.Message);
 
             }
             finally
@@ -346,7 +346,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetAllSuitProdctInfo" + ex.Message);
+                LogHelper.NotesToFile("GetAllSuitProdctInfo" + ex.Message);
 
             }
             finally
@@ -375,7 +375,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("QuerySuitProducts" + ex.Message);
+                LogHelper.NotesToFile("QuerySuitProducts" + ex.Message);
 
             }
             finally
@@ -399,7 +399,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetSuitProdctInfo" + ex.Message);
+                LogHelper.NotesToFile("GetSuitProdctInfo" + ex.Message);
 
             }
             finally
@@ -420,7 +420,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("InsertMemoInfo" + ex.Message);
+                LogHelper.NotesToFile("InsertMemoInfo" + ex.Message);
 
             }
             finally
@@ -441,7 +441,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateMemoInfo" + ex.Message);
+                LogHelper.NotesToFile("UpdateMemoInfo" + ex.Message);
 
             }
             finally
@@ -465,7 +465,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("DeleteMemoInfo" + ex.Message);
+                LogHelper.NotesToFile("DeleteMemoInfo" + ex.Message);
                 result = 0;
 
             }
@@ -492,7 +492,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetToGoUserList" + ex.Message);
+                LogHelper.NotesToFile("GetToGoUserList" + ex.Message);
 
             }
             finally
@@ -525,7 +525,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetToGoUserList" + ex.Message);
+                LogHelper.NotesToFile("GetToGoUserList" + ex.Message);
 
             }
             finally
@@ -574,7 +574,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("GetTableLastID" + ex.Message);
+                LogHelper.NotesToFile("GetTableLastID" + ex.Message);
 
             }
             finally
@@ -603,7 +603,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("InsertSuitInfo" + ex.Message);
+                LogHelper.NotesToFile("InsertSuitInfo" + ex.Message);
 
             }
             finally
@@ -627,7 +627,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateSuitInfo" + ex.Message);
+                LogHelper.NotesToFile("UpdateSuitInfo" + ex.Message);
 
             }
             finally
@@ -651,7 +651,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("InsertSuitProductInfo" + ex.Message);
+                LogHelper.NotesToFile("InsertSuitProductInfo" + ex.Message);
 
             }
             finally
@@ -676,7 +676,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("UpdateSuitProductInfo" + ex.Message);
+                LogHelper.NotesToFile("UpdateSuitProductInfo" + ex.Message);
 
             }
             finally
@@ -700,7 +700,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Common.NotesToFile("DeleteSuitProductInfo" + ex.Message);
+                LogHelper.NotesToFile("DeleteSuitProductInfo" + ex.Message);
 
             }
             finally

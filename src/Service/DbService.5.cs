@@ -429,7 +429,7 @@ namespace ZalroDex.Service
                 }
                 SQLiteConnection connection = DbUtils.getConnection();
 
-                var query = connection.Query<userInfo>(sql, null, null, true);
+                var query = connection.Query<userInfo>(sql, (object)null, null, true);
                 foreach (var item in query)
                 {
                     userList.Add(item);
@@ -456,7 +456,7 @@ namespace ZalroDex.Service
                 String sql = StringUtils.getString(-1657119831, 326800889 ^ -1350408554) + sid.ToString();
                 SQLiteConnection connection = DbUtils.getConnection();
 
-                var query = connection.Query<userInfo>(sql, null, null, true);
+                var query = connection.Query<userInfo>(sql, (object)null, null, true);
                 foreach (var item in query)
                 {
                     list.Add(item);
@@ -485,7 +485,7 @@ namespace ZalroDex.Service
                 String sql = StringUtils.getString(1661784550, -579313740 ^ -2006447619) + sid.ToString() + StringUtils.getString(-1748687852, -152030485 ^ 535858267) + id.ToString();
                 SQLiteConnection connection = DbUtils.getConnection();
 
-                var query = connection.Query<userInfo>(sql, null, null, true);
+                var query = connection.Query<userInfo>(sql, (object)null, null, true);
                 foreach (var item in query)
                 {
                     info = item;
@@ -539,7 +539,7 @@ namespace ZalroDex.Service
                 string sql = StringUtils.getString(-1153924101, 840007451) + spid.ToString() + StringUtils.getString(-347597549, -1402601422 ^ -1055313553) + EscapeSql(parm) + StringUtils.getString(-446223525, 524689939);
 
                 SQLiteConnection connection = DbUtils.getConnection();
-                var query = connection.Query<memberTypeInfo>(sql, null, null, true);
+                var query = connection.Query<memberTypeInfo>(sql, (object)null, null, true);
                 foreach (var item in query)
                 {
                     memberTypeList.Add(item);
@@ -653,7 +653,7 @@ namespace ZalroDex.Service
                 // members get 1, 2 and 3. The numbering restarts on every call because the list is
                 // cleared first.
                 int seq = 1;
-                var query = connection.Query<memberInfo>(sql, null, null, true);
+                var query = connection.Query<memberInfo>(sql, (object)null, null, true);
                 foreach (var item in query)
                 {
                     item.Seq = seq;

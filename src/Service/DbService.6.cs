@@ -35,7 +35,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("语音接口[会员列表]报错:" + ex.Message);
+                LogHelper.NotesToFile("语音接口[会员列表]报错:" + ex.Message);
             }
             finally
             {
@@ -60,7 +60,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("查询会员信息:" + ex.Message);
+                LogHelper.NotesToFile("查询会员信息:" + ex.Message);
             }
             finally
             {
@@ -84,7 +84,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("更新会员信息报错:" + ex.Message);
+                LogHelper.NotesToFile("更新会员信息报错:" + ex.Message);
                 state = -1;
             }
             finally
@@ -108,7 +108,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("同步会员接口报错:" + ex.Message);
+                LogHelper.NotesToFile("同步会员接口报错:" + ex.Message);
                 state = -1;
             }
             finally
@@ -137,7 +137,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("查询产品备注信息:" + ex.Message);
+                LogHelper.NotesToFile("查询产品备注信息:" + ex.Message);
             }
             finally
             {
@@ -170,7 +170,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("更新产品备注信息报错:" + ex.Message);
+                LogHelper.NotesToFile("更新产品备注信息报错:" + ex.Message);
             }
             finally
             {
@@ -203,7 +203,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("指定积分选择数据源报错:" + ex.Message);
+                LogHelper.NotesToFile("指定积分选择数据源报错:" + ex.Message);
             }
             finally
             {
@@ -228,7 +228,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("修改指定积分现报错:" + ex.Message);
+                LogHelper.NotesToFile("修改指定积分现报错:" + ex.Message);
             }
             finally
             {
@@ -252,7 +252,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("获取会员充值范围报错:" + ex.Message);
+                LogHelper.NotesToFile("获取会员充值范围报错:" + ex.Message);
             }
             finally
             {
@@ -276,7 +276,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("更新会员充值范围报错:" + ex.Message);
+                LogHelper.NotesToFile("更新会员充值范围报错:" + ex.Message);
             }
             finally
             {
@@ -395,7 +395,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("按口味查报错:" + ex.Message);
+                LogHelper.NotesToFile("按口味查报错:" + ex.Message);
             }
             finally
             {
@@ -416,7 +416,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("插入交接表资料准备" + ex.Message);
+                LogHelper.NotesToFile("插入交接表资料准备" + ex.Message);
                 // Besides logging, the user sees a failure box, so this method is meant to be
                 // called from the UI thread.
                 CMessageBox.Show("操作失败!");
@@ -495,7 +495,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("上一次交接时间接口报错:" + ex.Message);
+                LogHelper.NotesToFile("上一次交接时间接口报错:" + ex.Message);
             }
             finally
             {
@@ -532,7 +532,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("交接表查询(主)报错:" + ex.Message);
+                LogHelper.NotesToFile("交接表查询(主)报错:" + ex.Message);
             }
             finally
             {
@@ -589,7 +589,7 @@ namespace ZalroDex.Service
             }
             catch(Exception ex)
             {
-                Utils.NotesToFile("取得第一个为空闲的桌子接口报错:" + ex.Message);
+                LogHelper.NotesToFile("取得第一个为空闲的桌子接口报错:" + ex.Message);
             }
             finally
             {
@@ -647,7 +647,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("插入打印机设备表报错:" + ex.Message);
+                LogHelper.NotesToFile("插入打印机设备表报错:" + ex.Message);
                 CMessageBox.Show("操作失败!");
             }
             finally
@@ -670,7 +670,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Utils.NotesToFile("更新打印机设备表报错:" + ex.Message);
+                LogHelper.NotesToFile("更新打印机设备表报错:" + ex.Message);
                 CMessageBox.Show("操作失败!");
             }
             finally
@@ -696,7 +696,7 @@ namespace ZalroDex.Service
             }
             catch(Exception ex)
             {
-                Utils.NotesToFile("查询打印机数量报错:" + ex.Message);
+                LogHelper.NotesToFile("查询打印机数量报错:" + ex.Message);
             }
             finally
             {

@@ -468,7 +468,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             // All callers of this method share one lock object, so two deletions of print jobs
             // never run at the same time. The lock only covers this method; other methods here
             // that touch printlog do not take it.
-            lock (y4IeoHkyGc)
+            lock (lockObj)
             {
                 try
                 {

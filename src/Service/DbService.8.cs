@@ -25,16 +25,14 @@ namespace ZalroDex.Service
             list.Clear();
             try
             {
-                String strSql = Constants.BASE_QUERY_SQL + " FROM togoaddress";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM togoaddress where 1=1";
                 if (!string.IsNullOrWhiteSpace(parm))
                 {
                     // The search term is wrapped in % on both sides through SQL string joining, so
                     // a match anywhere in FID or Name counts. The value stays a parameter.
                     strSql += Constants.BASE_QUERY_WHERE + " (FID like '%' || @parm || '%' or Name like '%' || @parm || '%')";
                 }
-                // Without a search term no WHERE has been added yet, so this " and" fragment
-                // follows the table name directly. Only the filtered form ends up as a complete
-                // WHERE clause.
+                // The address type always filters; the search term adds its own " and" clause.
                 strSql += " and addrtype=@addrtype order by ACode";
 
                 SQLiteConnection conn = DbUtils.getConnection();
@@ -270,7 +268,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -289,7 +287,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             {
                 // Seq is cast to INT so that "10" sorts above "9". The store id is joined into the
                 // SQL text, not passed as a parameter.
-                String strSql = Constants.BASE_QUERY_SQL + " max(CAST(Seq as INT)) FROM product where storeid=" + AppGlobal.CurrentStore.StoreId.ToString();
+                String strSql = "SELECT max(CAST(Seq as INT)) FROM product where storeid=" + GlobalData.SID.ToString();
 
                 object resultObj = null;
                 SQLiteConnection conn = DbUtils.getConnection();
@@ -304,7 +302,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch(Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -342,13 +340,13 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                     parameterInfo info = new parameterInfo(item);
                     // The stored StoreId is swapped for the current store's id, even when sid
                     // names another store.
-                    info.SPID = AppGlobal.CurrentStore.StoreId;
+                    info.SPID = GlobalData.SID;
                     paraList.Add(info);
                 }
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -375,7 +373,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -418,7 +416,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
                 result = -1;
             }
             finally
@@ -436,7 +434,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             string result = "";
             try
             {
-                string strSql = Constants.BASE_QUERY_SQL + " max(code) FROM paywayInfo where storeid=" + AppGlobal.CurrentStore.StoreId.ToString();
+                string strSql = "SELECT max(code) FROM paywayInfo where storeid=" + GlobalData.SID.ToString();
                 object resultObj = null;
                 SQLiteConnection conn = DbUtils.getConnection();
                 resultObj = conn.ExecuteScalar(strSql);
@@ -498,7 +496,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + "QueryProductUnit__" + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + "QueryProductUnit__" + ex.Message);
             }
             finally
             {
@@ -533,7 +531,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -574,7 +572,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
                 // On error null is returned, not an empty list, so callers must check for null.
                 result = null;
             }
@@ -613,7 +611,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
                 // On error null is returned, not an empty list.
                 result = null;
             }
@@ -640,7 +638,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -669,7 +667,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -730,7 +728,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -766,7 +764,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -803,7 +801,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -837,7 +835,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {
@@ -859,11 +857,11 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 // DateTime.Now.ToShortDateString(), while new numbers are built with "yyyyMMdd";
                 // the two agree only when the short date format of the current culture yields the
                 // same 8 characters.
-                String strSql = Constants.BASE_QUERY_SQL + " max(BillNo) FROM saleMaster where storeid=@id and BillStatus = 3 and substr(BillNo,1,8)=@today";
+                String strSql = "SELECT max(BillNo) FROM saleMaster where storeid=@id and BillStatus = 3 and substr(BillNo,1,8)=@today";
                 SQLiteConnection conn = DbUtils.getConnection();
                 object resultObj = conn.ExecuteScalar(strSql, new
                 {
-                    id = AppGlobal.CurrentStore.SID,
+                    id = GlobalData.SID,
                     today = DateTime.Now.ToShortDateString()
                 });
                 if (resultObj != null)
@@ -877,7 +875,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             catch (Exception ex)
             {
-                Tools.LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
+                LogHelper.NotesToFile(Constants.NOTESNAME + ex.Message);
             }
             finally
             {

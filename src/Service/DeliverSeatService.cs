@@ -36,14 +36,14 @@ namespace ZalroDex.Service
                 JObject jsonObject = (JObject)JsonConvert.DeserializeObject(result);
                 // Results are matched to the list by index, so the server must answer in the same
                 // order as the records were sent.
-                JArray df_result = (JArray)jsonObject[Constants.df_result];  
+                JArray df_result = (JArray)jsonObject[Constants.APP_DATASET_RESULTKEY];  
                 int i = 0;
                 foreach (JToken item in df_result)
                 {
                     JObject jsonObject2 = (JObject)(item);
                     if (ClientSynRequest.isSuccess(jsonObject2))
                     {
-                        list[i].id = int.Parse(jsonObject2[Constants.DFid].ToString());
+                        list[i].id = int.Parse(jsonObject2[Constants.APP_DATASET_NEMASTERID].ToString());
                         // The whole list is written again for every successful item, so records
                         // not yet given an ID are stored with their current id until a later pass.
                         bool b = UpdateLocalDeliverSeat(list);
@@ -56,7 +56,7 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        backMessage = backMessage + jsonObject2[Constants.df_msg].ToString() + ";";
+                        backMessage = backMessage + jsonObject2[Constants.APP_DATASET_MSG].ToString() + ";";
                     }
                     i++;
                 } 

@@ -33,8 +33,8 @@ namespace ZalroDex.Service
                 info.createtime = DateTime.Now;
             }
             SqlParameter[] parameters = {
-					                        new SqlParameter("@sid", GlobalVariable.CurrentStore.SID),
-                                            new SqlParameter("@storeid", GlobalVariable.CurrentStore.StoreID),
+					                        new SqlParameter("@sid", GlobalData.SID),
+                                            new SqlParameter("@storeid", GlobalData.SPID),
 					                        new SqlParameter("@masterid", info.masterid),
 					                        new SqlParameter("@tableid", info.tableid),
 					                        new SqlParameter("@tablename", info.tablename),
@@ -66,12 +66,12 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    Log4netHelper.Log4NetHelper.NotesToFile("");
+                    LogHelper.NotesToFile("");
                 }
             }
             catch(Exception ex)
             {
-                Log4netHelper.Log4NetHelper.NotesToFile(""+ex.Message);
+                LogHelper.NotesToFile(""+ex.Message);
             }
 
             return Result;
@@ -85,7 +85,7 @@ namespace ZalroDex.Service
         {
             // Sums only rows with status 1, the deposits received. Refund rows, saved with status
             // 2, are left out.
-            string sql = string.Format("select sum(payamt) from depositdetail where storeid={0} and sid={1} and masterid={2} and status=1", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID, masterid);
+            string sql = string.Format("select sum(payamt) from depositdetail where storeid={0} and sid={1} and masterid={2} and status=1", GlobalData.SPID, GlobalData.SID, masterid);
             try
             {
                 object obDepositTotalAmt = SqlDbUtils.ExecuteObject(sql);
@@ -99,7 +99,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Log4netHelper.Log4NetHelper.NotesToFile("获得定金总额出错：" + ex.Message);
+                LogHelper.NotesToFile("获得定金总额出错：" + ex.Message);
                 return Decimal.Zero;
             }
         }
@@ -114,7 +114,7 @@ namespace ZalroDex.Service
             // Unlike GetDepositTotalAmt, this also counts status 0 and 2 rows. Refund rows carry a
             // negative payamt, so they offset the amounts they refunded. Example: 100 received and
             // 70 refunded sums to 30.
-            string sql = string.Format("select sum(payamt) from depositdetail where storeid={0} and sid={1} and masterid={2} and status<3", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID, masterid);
+            string sql = string.Format("select sum(payamt) from depositdetail where storeid={0} and sid={1} and masterid={2} and status<3", GlobalData.SPID, GlobalData.SID, masterid);
             try
             {
                 object obDepositTotalAmt = SqlDbUtils.ExecuteObject(sql);
@@ -126,7 +126,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Log4netHelper.Log4NetHelper.NotesToFile("获得原始定金总额出错：" + ex.Message);
+                LogHelper.NotesToFile("获得原始定金总额出错：" + ex.Message);
                 return Decimal.Zero;
             }
         }
@@ -141,7 +141,7 @@ namespace ZalroDex.Service
             List<depositDetailInfo> depositlist = new List<depositDetailInfo>();
             // Returns every row for the order, refund rows included, in insert order. Callers
             // filter by status.
-            string sql = string.Format("select * from depositdetail where storeid={0} and sid={1} and masterid={2} order by id", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID, masterid);
+            string sql = string.Format("select * from depositdetail where storeid={0} and sid={1} and masterid={2} order by id", GlobalData.SPID, GlobalData.SID, masterid);
             return SqlDbUtils.ExecuteList<depositDetailInfo>(sql);
         }
 
@@ -174,8 +174,8 @@ namespace ZalroDex.Service
             // without a provider refund number.
             string wxrefund = "";
 
-            string terminalsn = BaseService.GetWoSaiTerminalSN(GlobalVariable.CurrentStore.SID);
-            string terminalkey = BaseService.GetWoSaiTerminalKey(GlobalVariable.CurrentStore.SID);
+            string terminalsn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
+            string terminalkey = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
             // When the store's terminal serial number or key is blank, no provider is called and
             // the method still returns success.
             if (!string.IsNullOrWhiteSpace(terminalsn) && !string.IsNullOrWhiteSpace(terminalkey))
@@ -366,7 +366,7 @@ namespace ZalroDex.Service
                 origInfo.wx_refund = refund;
                 // 修改原始的微信退款
                 UpdateReturnedDeposit(origInfo);
-                Log4netHelper.Log4NetHelper.NotesToFile(string.Format("定金退款成功: 单据号：{0} 生产订单：{1} 支付方式： {2} 金额 {3} 抵扣金额 {4} 本次操作退款金额{5}", origInfo.localbillno, origInfo.tablename, origInfo.payname, origInfo.payamt, origInfo.deductedamt, returnAmt));
+                LogHelper.NotesToFile(string.Format("定金退款成功: 单据号：{0} 生产订单：{1} 支付方式： {2} 金额 {3} 抵扣金额 {4} 本次操作退款金额{5}", origInfo.localbillno, origInfo.tablename, origInfo.payname, origInfo.payamt, origInfo.deductedamt, returnAmt));
                 return 1;
             }
             else
@@ -448,7 +448,7 @@ namespace ZalroDex.Service
         public static List<salePayWayInfo> GetDepositAmtListByHandOver(queryInfo info)
         {
             List<salePayWayInfo> list = new List<salePayWayInfo>();
-            string sqlsalelist = string.Format("select * from depositdetail where storeid={0} and sid={1}", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID);
+            string sqlsalelist = string.Format("select * from depositdetail where storeid={0} and sid={1}", GlobalData.SPID, GlobalData.SID);
 
             if (info.UserID > 0)
             {
@@ -465,7 +465,7 @@ namespace ZalroDex.Service
             {
                 sqlsalelist += " and createtime<'" + info.MaxDate.Replace("'", "''") + "' ";
             }
-            string deviceCode = BaseService.GetDeviceCode(GlobalVariable.CurrentStore.SID);
+            string deviceCode = BaseService.GetDeviceCode(GlobalData.SID);
             // Only rows taken on this device are included. A null device code gives an empty
             // literal.
             sqlsalelist += " and machno='" + (deviceCode == null ? null : deviceCode.Replace("'", "''")) + "' ";//机器号
@@ -498,7 +498,7 @@ namespace ZalroDex.Service
         {
             List<depositDetailInfo> list = new List<depositDetailInfo>();
             // Rows with upflag 0 have not yet been accepted by the server.
-            string sql = string.Format("select * from depositdetail where storeid='{0}' and sid={1} and upflag=0 ", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID);
+            string sql = string.Format("select * from depositdetail where storeid='{0}' and sid={1} and upflag=0 ", GlobalData.SPID, GlobalData.SID);
             return SqlDbUtils.ExecuteList<depositDetailInfo>(sql);
         }
         /// <summary>
@@ -524,7 +524,7 @@ namespace ZalroDex.Service
         {
 
             // Uploading runs only in table mode "2". In any other mode it returns at once.
-            if (BaseService.GetShowTableMode(GlobalVariable.CurrentStore.SID) != "2")
+            if (BaseService.GetShowTableMode(GlobalData.SID) != "2")
             {
                 return;
             }
@@ -537,7 +537,7 @@ namespace ZalroDex.Service
             {
                 string uploadcmd = "UploadDepositList";
                 string jsonstr = Newtonsoft.Json.JsonConvert.SerializeObject(list);
-                string result = ZalroDex.Service.ClientSynRequest.TableUpdate(uploadcmd, jsonstr, 0);
+                string result = ClientSynRequest.TableUpdate(uploadcmd, jsonstr, 0);
                 if (!String.IsNullOrWhiteSpace(result))
                 {
                     //解析结果
@@ -550,7 +550,7 @@ namespace ZalroDex.Service
                     {
                         Newtonsoft.Json.Linq.JObject jobject = (Newtonsoft.Json.Linq.JObject)item;
                         //请求结果正常
-                        if (ZalroDex.Service.ClientSynRequest.isSuccess(jobject))
+                        if (ClientSynRequest.isSuccess(jobject))
                         {
                             //更新上传标志
                             UpdateUpFlag(Convert.ToInt32(jobject["id"]));
@@ -560,7 +560,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Log4netHelper.Log4NetHelper.NotesToFile("上传定金出错：" + ex.Message);
+                LogHelper.NotesToFile("上传定金出错：" + ex.Message);
             }
         }
 
@@ -571,14 +571,14 @@ namespace ZalroDex.Service
         public static void DeleteDepositByDays(int days = 30)
         {
 
-            if (BaseService.GetShowTableMode(GlobalVariable.CurrentStore.SID) != "2")
+            if (BaseService.GetShowTableMode(GlobalData.SID) != "2")
             {
                 return;
             }
 
             // upflag=1 keeps unsent deposits from being deleted. getdate()-days counts whole days
             // back from the server time.
-            string sql = string.Format("delete from depositdetail where storeid='{0}' and sid={1} and upflag=1 and createtime<getdate()-{2}", GlobalVariable.CurrentStore.StoreID, GlobalVariable.CurrentStore.SID, days);
+            string sql = string.Format("delete from depositdetail where storeid='{0}' and sid={1} and upflag=1 and createtime<getdate()-{2}", GlobalData.SPID, GlobalData.SID, days);
             SqlParameter[] parameters = { };
 
             try

@@ -1,10 +1,7 @@
 using Lierda.WPFHelper;
 using System.Windows;
 using System.Windows.Controls;
-using FormDesot.Module;
 
-using ZalroDex.Model.Service;
-using ZalroDex.Model.Common;
 using ZalroDex.Common;
 
 

@@ -9,11 +9,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ZalroDex.Controls;
-using ZalroDex.Model;
-using ZalroDex.Windows;
 using Lierda.WPFHelper;
 using Newtonsoft.Json;
-using ZalroDex.Models;
 
 namespace ZalroDex.Service
 {
@@ -120,7 +117,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static void GetWeight()
         {
-            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "XD电子秤" || MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "赞衡W01" || MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "ZQ-W01")
+            if (GlobalData.SysParainfo.DigitalScaleType == "XD电子秤" || GlobalData.SysParainfo.DigitalScaleType == "赞衡W01" || GlobalData.SysParainfo.DigitalScaleType == "ZQ-W01")
             {
                 LogHelper.NotesToFile2("称重任务触发");
                 // The handler is added on every call, so each call to GetWeight adds one more Tick
@@ -143,13 +140,13 @@ namespace ZalroDex.Service
         {
             // The type is checked again here because the timer keeps running after a configuration
             // change. Only the three driver types do any work on a tick.
-            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "XD电子秤" || MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "RM5800" || MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType == "ZQ-W01")
+            if (GlobalData.SysParainfo.DigitalScaleType == "XD电子秤" || GlobalData.SysParainfo.DigitalScaleType == "RM5800" || GlobalData.SysParainfo.DigitalScaleType == "ZQ-W01")
             {
-                DeviceType = MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType;
-                DeviceCOM = MainWindow.pos_business_config_Cache.SysParainfo.DigitalScalePort;
+                DeviceType = GlobalData.SysParainfo.DigitalScaleType;
+                DeviceCOM = GlobalData.SysParainfo.DigitalScalePort;
                 // Int32.Parse throws if the configured baud rate is empty or not a number. The
                 // exception is not caught inside the tick.
-                BaudRate = Int32.Parse(MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleBaudRate);
+                BaudRate = Int32.Parse(GlobalData.SysParainfo.DigitalScaleBaudRate);
                 if (DeviceType == "XD电子秤")
                 {
                     GetWeightHandle_PS1XD();
@@ -173,9 +170,9 @@ namespace ZalroDex.Service
         {
             try
             {
-                DeviceType = MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleType;
-                DeviceCOM = MainWindow.pos_business_config_Cache.SysParainfo.DigitalScalePort;
-                BaudRate = Int32.Parse(MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleBaudRate);
+                DeviceType = GlobalData.SysParainfo.DigitalScaleType;
+                DeviceCOM = GlobalData.SysParainfo.DigitalScalePort;
+                BaudRate = Int32.Parse(GlobalData.SysParainfo.DigitalScaleBaudRate);
                 outbuf = "";
                 // The port name "none", in any letter case, turns reading off.
                 if ("none".Equals(DeviceCOM.ToLower()))
@@ -221,7 +218,7 @@ namespace ZalroDex.Service
                 if (Serial232.IsOpen)
                 {
                     LogHelper.NotesToFile2("串口已经开启，开始读秤");
-                    string t_pstrCMD = MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleCmd;
+                    string t_pstrCMD = GlobalData.SysParainfo.DigitalScaleCmd;
                     // The command may hold several parts split by '|'. Every part except the last
                     // is sent as it stands, and the last goes through GetBalCMD. For example,
                     // "A|B|C" writes "A", then "B", then GetBalCMD("C"). Because the loop needs
@@ -333,7 +330,7 @@ namespace ZalroDex.Service
                 // display as it was.
                 if (itemp > 0)
                 {
-                    MainWindow.pos_business_config_Cache.main.Weight = strWeight;
+                    GlobalData.main.Weight = strWeight;
                     // 20190911 新增设定
                     //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回
                     SetWeightRetioValue(strWeight);
@@ -380,23 +377,23 @@ namespace ZalroDex.Service
         {
             //kg  g  斤
             //本质上统一使用kg，通过比例进行计算
-            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
             {
-                MainWindow.pos_business_config_Cache.main.Weight = strWeight * 1000;
+                GlobalData.main.Weight = strWeight * 1000;
             }
-            else if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "t")
+            else if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "t")
             {
-                MainWindow.pos_business_config_Cache.main.Weight = strWeight * 2;
+                GlobalData.main.Weight = strWeight * 2;
             }
             else
             {
-                MainWindow.pos_business_config_Cache.main.Weight = strWeight;
+                GlobalData.main.Weight = strWeight;
             }
 
-            if (MainWindow.pos_business_config_Cache.wfcRT != null)
+            if (GlobalData.wfcRT != null)
             {
                 //更新公斤数值
-                MainWindow.pos_business_config_Cache.wfcRT.SetWeight(strWeight);
+                GlobalData.wfcRT.SetWeight(strWeight);
             }
         }
         #endregion
@@ -413,16 +410,16 @@ namespace ZalroDex.Service
             {
                 //稳定的
                 case 1:
-                    if (MainWindow.pos_business_config_Cache.wfcRT != null)
+                    if (GlobalData.wfcRT != null)
                     {
-                        MainWindow.pos_business_config_Cache.wfcRT.ElcStatus = "稳定";
+                        GlobalData.wfcRT.ElcStatus = "稳定";
                     }
                     break;
                 //不稳定的
                 case 0:
-                    if (MainWindow.pos_business_config_Cache.wfcRT != null)
+                    if (GlobalData.wfcRT != null)
                     {
-                        MainWindow.pos_business_config_Cache.wfcRT.ElcStatus = "不稳定";
+                        GlobalData.wfcRT.ElcStatus = "不稳定";
                     }
                     break;
                 default:
@@ -566,7 +563,7 @@ namespace ZalroDex.Service
                     LogHelper.NotesToFile2("截取的重量：" + strbuf);
                     if (decimal.TryParse(strbuf, out weightTemp))
                     {
-                        if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                        if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                         {
                             weight = weightTemp;
                         }
@@ -762,7 +759,7 @@ namespace ZalroDex.Service
                         LogHelper.NotesToFile2("截取的重量：" + strbuf);
                         if (decimal.TryParse(strbuf, out weightTemp))
                         {
-                            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                             {
                                 weightTemp = Math.Round(weightTemp / 1000, 3);
                             }
@@ -786,7 +783,7 @@ namespace ZalroDex.Service
                         LogHelper.NotesToFile2("截取的重量：" + strbuf);
                         if (decimal.TryParse(strbuf, out weightTemp))
                         {
-                            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                             {
                                 weightTemp = Math.Round(weightTemp / 1000, 3);
                             }
@@ -995,17 +992,17 @@ namespace ZalroDex.Service
                                 // 20190911 新增设定
 
                                 //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回
-                                if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                                if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                                 {
-                                    MainWindow.pos_business_config_Cache.main.Weight = temp * 1000;
+                                    GlobalData.main.Weight = temp * 1000;
                                 }
-                                else if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "t")
+                                else if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "t")
                                 {
-                                    MainWindow.pos_business_config_Cache.main.Weight = temp * 2;
+                                    GlobalData.main.Weight = temp * 2;
                                 }
                                 else
                                 {
-                                    MainWindow.pos_business_config_Cache.main.Weight = temp;
+                                    GlobalData.main.Weight = temp;
                                 }
                                 //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回
                                 SetWeightRetioValue(temp);
@@ -1063,17 +1060,17 @@ namespace ZalroDex.Service
                         {
 
                             decimal temp = Math.Round(decWeight, 3);
-                            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = temp * 1000;
+                                GlobalData.main.Weight = temp * 1000;
                             }
-                            else if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "t")
+                            else if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "t")
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = temp * 2;
+                                GlobalData.main.Weight = temp * 2;
                             }
                             else
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = temp;
+                                GlobalData.main.Weight = temp;
                             }
 
                             //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回
@@ -1171,7 +1168,7 @@ namespace ZalroDex.Service
                             // A failed parse leaves the weight at 0, and 0 is still shown.
                             decimal.TryParse(m_str, out decWeight);
                             decWeight = Math.Round(decWeight, 3);
-                            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                             {
                                 // With unit "g" the raw figure is taken as grams and turned into
                                 // kilograms here. The display code then multiplies it back by
@@ -1181,17 +1178,17 @@ namespace ZalroDex.Service
                             // 20190911 新增设定
 
                             //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回
-                            if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "g")
+                            if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "g")
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = decWeight * 1000;
+                                GlobalData.main.Weight = decWeight * 1000;
                             }
-                            else if (MainWindow.pos_business_config_Cache.SysParainfo.DigitalScaleWeightUnit == "t")
+                            else if (GlobalData.SysParainfo.DigitalScaleWeightUnit == "t")
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = decWeight * 2;
+                                GlobalData.main.Weight = decWeight * 2;
                             }
                             else
                             {
-                                MainWindow.pos_business_config_Cache.main.Weight = decWeight;
+                                GlobalData.main.Weight = decWeight;
                             }
 
                             //主称采重比例的设置，在重量数据显示及返回重量值时一起显示及返回

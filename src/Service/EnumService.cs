@@ -1,5 +1,4 @@
 using ZalroDex.Utils;
-using ZalroDex.WebSocket.Model;
 
 namespace ZalroDex.Service
 {

@@ -32,7 +32,7 @@ namespace ZalroDex.Service
                         sql += @" order  by id asc ";
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Only rows for the current SID and comid are returned.
-                foreach (var m in conn.Query<t_product_hot_Model>(sql, new { sid = Define.SYSTEM_INFO.SID, comid = Define.SYSTEM_INFO.comid }))
+                foreach (var m in conn.Query<t_product_hot_Model>(sql, new { sid = GlobalData.SID, comid = GlobalData.CompanyID }))
                 {
                     hot.Add(m);
                 }
@@ -131,7 +131,7 @@ namespace ZalroDex.Service
                 // Output follows the hot-sale table's id order, not the product order.
                 sql += @" order by main.id asc ";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var m in conn.Query<productInfo>(sql, new { sid = Define.SYSTEM_INFO.SID, comid = Define.SYSTEM_INFO.comid }))
+                foreach (var m in conn.Query<productInfo>(sql, new { sid = GlobalData.SID, comid = GlobalData.CompanyID }))
                 {
                     hot.Add(m);
                 }
@@ -157,7 +157,7 @@ namespace ZalroDex.Service
                 // against the server's reply.
                 string sql = @"select * from produg_gradehot_jhs where appupdateflag <> 0 and comid = @comid and sid = @sid order by createtime ASC";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (t_product_hot_Model m in conn.Query<t_product_hot_Model>(sql, new { sid = Define.SYSTEM_INFO.SID, comid = Define.SYSTEM_INFO.comid }))
+                foreach (t_product_hot_Model m in conn.Query<t_product_hot_Model>(sql, new { sid = GlobalData.SID, comid = GlobalData.CompanyID }))
                 {
                     list.Add(m);
                 }
@@ -231,7 +231,7 @@ namespace ZalroDex.Service
                 // This clears every hot-sale row for this SID and comid, pending uploads included.
                 string sql = @"DELETE FROM produg_gradehot_jhs where comid = @comid and sid = @sid;";
                 SQLiteConnection conn = DbUtils.getConnection();
-                conn.Query(sql, new { sid = Define.SYSTEM_INFO.SID, comid = Define.SYSTEM_INFO.comid });
+                conn.Query(sql, new { sid = GlobalData.SID, comid = GlobalData.CompanyID });
             }
             catch (Exception ex)
             {
@@ -262,9 +262,9 @@ namespace ZalroDex.Service
                 if (!string.IsNullOrWhiteSpace(urlReturn))
                 {
                     JObject resObj = (JObject)JsonConvert.DeserializeObject(urlReturn);
-                    if (resObj[Constants.RESULT_DATA] != null && !string.IsNullOrWhiteSpace((resObj[Constants.RESULT_DATA]).ToString()))
+                    if (resObj[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace((resObj[Constants.APP_DATASET_RESULTKEY]).ToString()))
                     {
-                        JArray resJsonArray = (JArray)resObj[Constants.RESULT_DATA];
+                        JArray resJsonArray = (JArray)resObj[Constants.APP_DATASET_RESULTKEY];
                         // The i-th reply entry belongs to the i-th uploaded row, so i advances on
                         // failures too. A failed row keeps its flag and is sent again next time.
                         int i = 0;
@@ -278,7 +278,7 @@ namespace ZalroDex.Service
                                 if (hotlist[i].appupdateflag != 2)
                                 {
                                     String orgId = hotlist[i].id.ToString();
-                                    string newId = obj[Constants.UPDATE_NEW_ID] == null || string.IsNullOrWhiteSpace(obj[Constants.UPDATE_NEW_ID].ToString()) ? Constants.RESULT_SUCCESS : (obj[Constants.UPDATE_NEW_ID]).ToString();
+                                    string newId = obj[Constants.APP_DATASET_NEMASTERID] == null || string.IsNullOrWhiteSpace(obj[Constants.APP_DATASET_NEMASTERID].ToString()) ? Constants.RESULT_SUCCESS : (obj[Constants.APP_DATASET_NEMASTERID]).ToString();
                                     // A flag of 3 keeps the local id. Only the flag is cleared.
                                     if (hotlist[i].appupdateflag == 3)
                                     {
@@ -304,7 +304,7 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        FileHelper.NotesToFile("热销商品添加修改" + resObj[Constants.RESULT_DATA]);
+                        FileHelper.NotesToFile("热销商品添加修改" + resObj[Constants.APP_DATASET_RESULTKEY]);
                     }
                 }
             }
@@ -332,9 +332,9 @@ namespace ZalroDex.Service
                 if (!string.IsNullOrWhiteSpace(urlReturn))
                 {
                     JObject resObj = (JObject)JsonConvert.DeserializeObject(urlReturn, ClientSynRequest.JsonSeriSetting);
-                    if (resObj[Constants.RESULT_DATA] != null && !string.IsNullOrWhiteSpace((resObj[Constants.RESULT_DATA]).ToString()))
+                    if (resObj[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace((resObj[Constants.APP_DATASET_RESULTKEY]).ToString()))
                     {
-                        mp = JsonConvert.DeserializeObject<List<t_product_hot_Model>>((resObj[Constants.RESULT_DATA]).ToString());
+                        mp = JsonConvert.DeserializeObject<List<t_product_hot_Model>>((resObj[Constants.APP_DATASET_RESULTKEY]).ToString());
 
                     }
 
@@ -375,18 +375,18 @@ namespace ZalroDex.Service
                         // Success is reported even when the server returns no rows, in which case
                         // the list stays empty.
                         bl = true;
-                        if (resObj[Constants.RESULT_DATA] != null && !string.IsNullOrWhiteSpace((resObj[Constants.RESULT_DATA]).ToString()))
+                        if (resObj[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace((resObj[Constants.APP_DATASET_RESULTKEY]).ToString()))
                         {
-                            mp = JsonConvert.DeserializeObject<List<t_product_hot_Model>>((resObj[Constants.RESULT_DATA]).ToString());
+                            mp = JsonConvert.DeserializeObject<List<t_product_hot_Model>>((resObj[Constants.APP_DATASET_RESULTKEY]).ToString());
                         }
                     }
                     else
                     {
                         // On failure the server's data field becomes the message returned to the
                         // caller.
-                        if (resObj[Constants.RESULT_DATA] != null)
+                        if (resObj[Constants.APP_DATASET_RESULTKEY] != null)
                         {
-                            msg = (resObj[Constants.RESULT_DATA]).ToString();
+                            msg = (resObj[Constants.APP_DATASET_RESULTKEY]).ToString();
                         }
                     }
                 }

@@ -5,11 +5,8 @@ using System.Text;
 using System.Windows.Forms;
 using Lierda.WPFHelper;
 using System.Management;
-using static ZalroDex.Log4Net.Log;
 using Newtonsoft.Json;
-using ZalroDex.Model;
 using Dapper;
-using ZalroDex.API;
 
 namespace ZalroDex.Service
 {

@@ -10,11 +10,9 @@ using ZalroDex.Entity;
 using System.IO;
 using System.Windows.Threading;
 using Lierda.WPFHelper;
-using Lierda.WPFHelper.DictionaryTable;
 using System.Windows;
 using log4net;
 using Newtonsoft.Json;
-using ZalroDex.Hardware;
 
 namespace ZalroDex.Service
 {
@@ -24,6 +22,21 @@ namespace ZalroDex.Service
     public partial class LptControl
     {
         #region Methods
+
+        // 结账单的取餐号、会员余额文件和打印选项，由 BuildSaleReceipt 填写
+        private static string TakeOutStr = string.Empty;
+        private static string print_memberemoney_filename = string.Empty;
+        private static bool UsePaopao;
+        private static bool ShowPaopao;
+        private static bool ShowEmoney;
+
+        /// <summary>
+        /// 直接向已打开的端口写一段文字（按系统 ANSI 代码页编码，不带结尾 logo）
+        /// </summary>
+        private static bool WriteBaseString(string text)
+        {
+            return SendLptCom(Encoding.Default.GetBytes(text));
+        }
 
         /// <summary>
         /// Builds one sales receipt into the class's shared static state. The top part (blank rows,
@@ -44,12 +57,12 @@ namespace ZalroDex.Service
             printstring.Clear();
             title = "";
             tableno = "";
-            BillNo = "";
+            billNo = "";
             print_memberemoney_filename = "";
-            QrCodeTogoInfo = "";
+            noteText1 = "";
             sbNoteHeader.Clear();
             noteHeaderCount = 0;
-            QrCodePath = "";
+            extraText3 = "";
             TakeOutStr = "";
 
             //打印换行设定
@@ -70,17 +83,17 @@ namespace ZalroDex.Service
             {
                 Image img = Image.FromFile(GlobalVariables.SysParainfo.HeadLogo);
                 Bitmap bit = new Bitmap(img);
-                Draw2Bitmap(PrinterCmdUtils.bmpToByte(bit));
+                SendLptCom(PrinterCmdUtils.bmpToByte(bit));
             }
 
             //單號
-            QrCodePath = p.QrCodePath;
+            extraText3 = p.QrCodePath;
             // These flags are stored on the class, so the later print step sees the same options
             // this receipt was built with.
             UsePaopao = isPrintDetail;
             ShowPaopao = hasToGo;
             ShowEmoney = isTakeOut;
-            BillNo = p.BillNo;
+            billNo = p.BillNo;
 
             //需要打印二维码
             if (!string.IsNullOrWhiteSpace(p.QrCodePath) && isPrintDetail)
@@ -105,7 +118,7 @@ namespace ZalroDex.Service
                         WriteBaseString("請掃描下方的二維碼，提前下單\r\n");
                     }
                     Bitmap bitewm = new Bitmap(imgtmp);
-                    Draw2Bitmap(PrinterCmdUtils.bmpToByte(bitewm));
+                    SendLptCom(PrinterCmdUtils.bmpToByte(bitewm));
                 }
             }
 
@@ -205,7 +218,7 @@ namespace ZalroDex.Service
                 var tables = DbService.QueryTableInfo(GlobalVariables.SID);
                 // The configured table name replaces the raw table number only when a matching
                 // table exists and the bill has a TableID above zero.
-                var curTable = tables.FirstOrDefault(m => m.TableNo == p.TableNo);
+                var curTable = tables.FirstOrDefault(m => m.Code == p.TableNo);
                 if (curTable != null)
                 {
                     if (p.TableID > 0)
@@ -278,7 +291,7 @@ namespace ZalroDex.Service
                 {
                     WriteBaseString(p.ToGoInfo + "\r\n");
                 }
-                QrCodeTogoInfo = p.ToGoInfo;
+                noteText1 = p.ToGoInfo;
             }
 
             //聯合桌號
@@ -354,7 +367,7 @@ namespace ZalroDex.Service
             if (!string.IsNullOrWhiteSpace(address))
             {
                 // Long addresses are wrapped to the receipt width.
-                printstring.Append(Add_LineFeed_By_length("地址:" + address, Int32.Parse(GlobalVariables.SysParainfo.ReceiptLength)));
+                printstring.Append(AddLinesForString("地址:" + address, Int32.Parse(GlobalVariables.SysParainfo.ReceiptLength)));
             }
             if (!string.IsNullOrWhiteSpace(tel) || !string.IsNullOrWhiteSpace(customername))
             {
@@ -394,20 +407,20 @@ namespace ZalroDex.Service
                 // one line. Fields that are not summed are taken from the first line of each
                 // group.
                 var details2 = details
-                                .GroupBy(m => new { m.SaleMasterID, m.GoodsID, m.SuitGroupID, m.ProductName, m.MemoInfo })
+                                .GroupBy(m => new { m.MasterID, m.ProductID, m.SuitGroupID, m.ProductName, m.MemoDesc })
                                 .Select(m => new saleDetailInfo()
                                 {
                                     ID = m.FirstOrDefault().ID,
-                                    SaleMasterID = m.Key.SaleMasterID,
-                                    BillNo = m.FirstOrDefault().BillNo,
+                                    MasterID = m.Key.MasterID,
+                                    LocalBillNo = m.FirstOrDefault().LocalBillNo,
                                     DetailID = m.FirstOrDefault().DetailID,
                                     SuitGroupID = m.Key.SuitGroupID,
-                                    GoodsID = m.Key.GoodsID,
+                                    ProductID = m.Key.ProductID,
                                     BarCode = m.FirstOrDefault().BarCode,
                                     ProdNo = m.FirstOrDefault().ProdNo,
                                     ProductName = m.Key.ProductName,
                                     PriceOrg = m.FirstOrDefault().PriceOrg,
-                                    MemoInfo = m.Key.MemoInfo,
+                                    MemoDesc = m.Key.MemoDesc,
                                     EditNumFlag=m.FirstOrDefault().EditNumFlag,
                                     EditPriceFlag = m.FirstOrDefault().EditPriceFlag,
                                     PresentFlag=m.FirstOrDefault().PresentFlag,
@@ -429,7 +442,7 @@ namespace ZalroDex.Service
                 // A second grouping on the same key sums the money fields and records the highest
                 // and lowest unit price in each group.
                 var details3 = details
-                                     .GroupBy(m => new { m.SaleMasterID, m.GoodsID, m.SuitGroupID, m.ProductName, m.MemoInfo })
+                                     .GroupBy(m => new { m.MasterID, m.ProductID, m.SuitGroupID, m.ProductName, m.MemoDesc })
                                      .Select(m => new
                                      {
                                          m.Key,
@@ -449,9 +462,9 @@ namespace ZalroDex.Service
                 {
                     foreach (var item in printDetails)
                     {
-                        var group = details3.FirstOrDefault(m => m.Key.SaleMasterID == item.SaleMasterID && m.Key.GoodsID == item.GoodsID 
+                        var group = details3.FirstOrDefault(m => m.Key.MasterID == item.MasterID && m.Key.ProductID == item.ProductID 
                                                                     && m.Key.SuitGroupID == item.SuitGroupID && m.Key.ProductName == item.ProductName 
-                                                                    && m.Key.MemoInfo == item.MemoInfo);
+                                                                    && m.Key.MemoDesc == item.MemoDesc);
                         if (group != null)
                         {
                             item.Qty = group.Qty;
@@ -489,10 +502,9 @@ namespace ZalroDex.Service
 
             decimal dscTotalAmt = default(decimal);
             decimal decTotalAmt = decimal.Zero;
-            var productsInfo = new ObservableCollection<productInfo>();
             // Products are loaded once here and looked up per line to split discountable from
             // non-discountable amounts.
-            DbService.QueryProducts(GlobalVariables.StoreId, productsInfo);
+            var productsInfo = DbService.QueryProducts(GlobalData.StoreID, false);
 
             if (GlobalVariables.SysParainfo.ReceiptPrintTypeInfo == 1)
             {
@@ -500,7 +512,7 @@ namespace ZalroDex.Service
                 // merged list. The printed subtotal therefore includes lines that are skipped
                 // below, such as zero-quantity ones.
                 var cats = details
-                            .GroupBy(m => new { m.MainType })
+                            .GroupBy(m => new { m.TypeID })
                             .Select(m => new
                             {
                                 m.Key,
@@ -510,17 +522,17 @@ namespace ZalroDex.Service
                             .ToList();
                 if (cats != null)
                 {
-                    var productTypes = DbService.QueryProductType(GlobalVariables.StoreId).ToList();
+                    var productTypes = DbService.QueryProductType(GlobalData.StoreID).ToList();
                     //大于0时,将卖送赠品类扔进去
                     if (details.Where(m => m.SuitGroupID > 0).Count() > 0)
                     {
                         // Type 0 is added only when suit items exist. The item filter below needs
-                        // MainType > 0, so this category prints only its subtotal line.
+                        // TypeID > 0, so this category prints only its subtotal line.
                         productTypes.Add(new typeInfo { ID = 0, Name = "卖送赠品类" });
                     }
                     foreach (var item in cats)
                     {
-                        var productType = productTypes.FirstOrDefault(m => m.ID == item.Key.MainType);
+                        var productType = productTypes.FirstOrDefault(m => m.ID == item.Key.TypeID);
                         // A category with no matching product type is skipped entirely. Its items
                         // are neither printed nor added to the quantity or discount totals.
                         if (productType == null)
@@ -528,7 +540,7 @@ namespace ZalroDex.Service
                             continue;
                         }
 
-                        var subDetails = printDetails.Where(n => n.MainType == item.Key.MainType && n.MainType > 0).ToList();
+                        var subDetails = printDetails.Where(n => n.TypeID == item.Key.TypeID && n.TypeID > 0).ToList();
                         foreach (var detail in subDetails)
                         {
                             // Zero-quantity lines are skipped. They also add nothing to the total
@@ -575,7 +587,7 @@ namespace ZalroDex.Service
                             //  商品名称
                             if (System.Text.Encoding.Default.GetBytes(detail.ProductName).Length > Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength))
                             {
-                                printstring.Append(CutOutProductName(detail.ProductName, Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength)));
+                                printstring.Append(cutLeftSubstring(detail.ProductName, Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength)));
                             }
                             else
                             {
@@ -697,7 +709,7 @@ namespace ZalroDex.Service
                                 qtyCount += detail.Qty;
                             }
 
-                            var product = productsInfo.FirstOrDefault(m => m.ID == detail.GoodsID);
+                            var product = productsInfo.FirstOrDefault(m => m.ID == detail.ProductID);
                             if (product != null)
                             {
                                 // Products with DscFlag 1 add to the discounted-goods sum and all
@@ -754,7 +766,7 @@ namespace ZalroDex.Service
                     //  商品名称
                     if (System.Text.Encoding.Default.GetBytes(detail.ProductName).Length > Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength))
                     {
-                        printstring.Append(CutOutProductName(detail.ProductName, Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength)));
+                        printstring.Append(cutLeftSubstring(detail.ProductName, Int32.Parse(GlobalVariables.SysParainfo.ReceiptGoodsNameLength)));
                     }
                     else
                     {
@@ -858,7 +870,7 @@ namespace ZalroDex.Service
                         qtyCount += detail.Qty;
                     }
 
-                    var product = productsInfo.FirstOrDefault(m => m.ID == detail.GoodsID);
+                    var product = productsInfo.FirstOrDefault(m => m.ID == detail.ProductID);
                     if (product != null)
                     {
                         dscTotalAmt += product.DscFlag == 1 ? detail.RRAmt : decimal.Zero;
@@ -995,14 +1007,14 @@ namespace ZalroDex.Service
             }
 
             //会员打印
-            if (p.MemberID > 0 || GlobalVariables.MemberChangeInfo != null)
+            if (p.MemberID > 0 || GlobalData.memberPayInfo != null)
             {
                 // A pending member change takes precedence over the member stored on the bill. It
                 // is cleared after printing either way.
-                var memberInfo = DbService.GetMemberInfo(GlobalVariables.StoreId, (long)p.MemberID);
-                if (GlobalVariables.MemberChangeInfo != null)
+                var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)p.MemberID);
+                if (GlobalData.memberPayInfo != null)
                 {
-                    memberInfo = GlobalVariables.MemberChangeInfo.DeepClone();
+                    memberInfo = GlobalData.memberPayInfo.DeepClone();
                 }
                 if (memberInfo != null)
                 {
@@ -1027,7 +1039,7 @@ namespace ZalroDex.Service
                             if (payitem.PayID == paywayInfo1.ID)
                             {
                                 //会员信息
-                                var tmpMember = DbService.GetMemberInfo(GlobalVariables.StoreId, (long)payitem.MemberID);
+                                var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);
                                 if (tmpMember != null)
                                 {
                                     // With privacy on, card numbers and names pass through the
@@ -1128,7 +1140,7 @@ namespace ZalroDex.Service
                             if (payitem.PayID == paywayInfo1.ID)
                             {
                                 //会员信息
-                                var tmpMember = DbService.GetMemberInfo(GlobalVariables.StoreId, (long)payitem.MemberID);
+                                var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);
                                 if (tmpMember != null)
                                 {
                                     //原来会员金额
@@ -1182,7 +1194,7 @@ namespace ZalroDex.Service
                             // Example: 40 - 0.5 = 39.5. With no such lines the amount stays zero.
                             calcDscMoney = details.Where(m => m.FIFOFlag == 1).Sum(m => m.Amt) - p.DecAmt.Value;
                         }
-                        tmpDscWay = MemberService.print_server_change(p.MemberID, calcDscMoney, exchangeRate);
+                        tmpDscWay = MemberPointHelper.Instance.CalcSalePoint(p.MemberID, calcDscMoney, exchangeRate);
 
                         if (tmpDscWay != decimal.Zero)
                         {
@@ -1215,7 +1227,7 @@ namespace ZalroDex.Service
                             if (payitem.PayID == paywayInfo1.ID)
                             {
                                 //会员信息
-                                var tmpMember = DbService.GetMemberInfo(GlobalVariables.StoreId, (long)payitem.MemberID);
+                                var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);
                                 if (tmpMember != null)
                                 {
                                     //会员在线金额
@@ -1251,7 +1263,7 @@ namespace ZalroDex.Service
                 }
             }
             // Cleared in every case so the next receipt does not reuse this member.
-            GlobalVariables.MemberChangeInfo = null;
+            GlobalData.memberPayInfo = null;
             //-------------------------
             printstring.Append(StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalVariables.SysParainfo.ReceiptLength), "-") + "\r\n");
             if (!string.IsNullOrWhiteSpace(GlobalVariables.SysParainfo.NoteEnd1))

@@ -1,15 +1,11 @@
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.UserControls;
-using ZalroDex.Utility;
 using fFs7ZyEPbrxjxKIO2fN;
 using log4net;
 using Lierda.WPFHelper;
-using Lierda.WPFHelper.IC;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using OSSService;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -20,7 +16,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 using VZDR6eBR5B2DH5cJ9Q8;
-using zxing.common;
 
 namespace ZalroDex.Service
 {
@@ -59,6 +54,16 @@ namespace ZalroDex.Service
 
 
         /// <summary>
+        /// 标签打印线程：PrintReceipt 为真时按 PrintLabelInfoHandle 打印
+        /// </summary>
+        public static void ConvertLabelInfoHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList,
+  bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
+        {
+            LabelPrintState state = new LabelPrintState { printLabelFlag = PrintReceipt, SaleMaster = SaleMasterInfo, SaleDetailList = SaleDetailList, isCombULabel = IsRePrint, microFlag = PrinterCheck, labelFlag = IsPrePrint };
+            state.PrintLabelProc();
+        }
+
+        /// <summary>
         /// This is the scan-code version. PrintReceipt is accepted but not passed to the handler.
         /// </summary>
         public static void ScanCodePrintLabelInfo(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList,
@@ -91,7 +96,7 @@ namespace ZalroDex.Service
             try
             {
                 // This is set before any branch, so every print path below starts from 1.
-                E9yAv976FL = 1;
+                countValue2 = 1;
                 // "0" in either the template or the printer setting means it is not set. Nothing
                 // prints, and only the settings are logged.
                 if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelRepName != "0" && KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
@@ -179,7 +184,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
             try
             {
 
-                E9yAv976FL = 1;
+                countValue2 = 1;
                 // Only the printer name is checked here. The template choice is made one level in,
                 // so both the custom and built-in paths need a printer.
                 if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
@@ -188,7 +193,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                     {
                         // MemberID is turned into a long before the lookup. A missing or
                         // non-numeric ID throws and is caught below.
-                        memberInfo memberInfo = DbService.GetMemberInfo(KNBqdAE8uHiumqAgtED.dswmX2G3e6, Convert.ToInt64(SaleMasterInfo.MemberID));
+                        memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, Convert.ToInt64(SaleMasterInfo.MemberID));
                         List<salePayWayInfo> salePayWayInfo = new List<salePayWayInfo>();
                         // The list is replaced by null at once, so the receipt info is built
                         // without payment lines.
@@ -220,7 +225,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                             {
                                 // If any row has price type 15, this value is zero. Otherwise it
                                 // is the summed count set in the else branch.
-                                nxMA4654pt = 0;
+                                printCount = 0;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -232,7 +237,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                             // When the count was edited by hand, the total and the
                                             // count are printed as they are, not divided. For
                                             // example, RRAmt 12 and Qty 3 give "12.00/3份".
-                                            TWlAH1qciw = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
+                                            noteText3 = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
                                                 prnInfo.SaleDetailList[i].Qty.ToString() + "份";
                                         }
                                         else
@@ -240,7 +245,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                             // The per-unit text is the line total divided by the
                                             // count, to two places. For example, RRAmt 12 and Qty
                                             // 3 give "4.00元/个".
-                                            TWlAH1qciw = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         }
 
 
@@ -260,8 +265,8 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                 // For example, rows of Qty 2 (type 0), 3 (type 0) and 1 (type 30)
                                 // sum to 5. Convert.ToInt16 throws if the sum is past 32767, and
                                 // the catch below only logs it.
-                                nxMA4654pt = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15 && s.SalePriceType != 30).Sum(s => s.Qty));
-                                E9yAv976FL = 1;
+                                printCount = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15 && s.SalePriceType != 30).Sum(s => s.Qty));
+                                countValue2 = 1;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -269,7 +274,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        TWlAH1qciw = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         
                                         PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
@@ -290,10 +295,10 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                             // neither type 15 nor type 30.
                             if (SaleDetailList.FindAll(s => s.SalePriceType == 15).Count > 0)
                             {
-                                nxMA4654pt = 0;
+                                printCount = 0;
                             }
                             else { 
-                            nxMA4654pt = Convert.ToInt16(SaleDetailList.Where(s => s.SalePriceType !=15 && s.SalePriceType !=30).Sum(s => s.Qty));
+                            printCount = Convert.ToInt16(SaleDetailList.Where(s => s.SalePriceType !=15 && s.SalePriceType !=30).Sum(s => s.Qty));
                             }
                             BuildLabelInfoStr(SaleMasterInfo, SaleDetailList,
                       IsRePrint, PrinterCheck, IsPrePrint);
@@ -321,12 +326,12 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
 
             try
             {
-                E9yAv976FL = 1;
+                countValue2 = 1;
                 if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
                 {
                     if (KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName))
                     {
-                        memberInfo memberInfo = DbService.GetMemberInfo(KNBqdAE8uHiumqAgtED.dswmX2G3e6, Convert.ToInt64(SaleMasterInfo.MemberID));
+                        memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, Convert.ToInt64(SaleMasterInfo.MemberID));
                         List<salePayWayInfo> salePayWayInfo = new List<salePayWayInfo>();
                         salePayWayInfo = null;
                         togoflowInfo toflow = DbService.GetTakeoutOrderMasterInfo(SaleMasterInfo.ID);
@@ -352,7 +357,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                             // edited-count rows get total-per-count text.
                             if (prnInfo.SaleDetailList.FindAll(s => s.SalePriceType == 15).Count > 0)
                             {
-                                nxMA4654pt = 0;
+                                printCount = 0;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -361,12 +366,12 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         if (prnInfo.SaleDetailList[i].EditNumFlag == 1)
                                         {
-                                            TWlAH1qciw = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
+                                            noteText3 = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
                                                 prnInfo.SaleDetailList[i].Qty.ToString() + "份";
                                         }
                                         else
                                         {
-                                            TWlAH1qciw = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         }
 
 
@@ -380,8 +385,8 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                             {
                                 // Unlike the scan-code path, only type 15 is left out here, so
                                 // rows of type 30 count toward this total.
-                                nxMA4654pt = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15).Sum(s => s.Qty));
-                                E9yAv976FL = 1;
+                                printCount = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15).Sum(s => s.Qty));
+                                countValue2 = 1;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -389,7 +394,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        TWlAH1qciw = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
 
                                         PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
@@ -405,10 +410,10 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                         {
                             if (SaleDetailList.FindAll(s => s.SalePriceType == 15).Count > 0)
                             {
-                                nxMA4654pt = 0;
+                                printCount = 0;
                             }
                             else { 
-                            nxMA4654pt = Convert.ToInt16(SaleDetailList.Where(s => s.SalePriceType !=15 && s.SalePriceType !=30).Sum(s => s.Qty));
+                            printCount = Convert.ToInt16(SaleDetailList.Where(s => s.SalePriceType !=15 && s.SalePriceType !=30).Sum(s => s.Qty));
                             }
                             BuildLabelInfoStr(SaleMasterInfo, SaleDetailList,
                       IsRePrint, PrinterCheck, IsPrePrint);

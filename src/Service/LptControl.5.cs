@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using System.Drawing.Printing;
 using ZalroDex.Entity;
-using ZalroDex.CClass;
 using ZalroDex.Controls;
 
 namespace ZalroDex.Service
@@ -21,17 +20,17 @@ namespace ZalroDex.Service
         {
             decimal iQty = 1;
 
-            J0HAQVHCD4 = g_stru_SysPara.LabelParainfo.RepUserDef;
+            noteText8 = GlobalData.LabelPrnInfo.RepUserDef;
 
-            hZgAJ2GFsh = g_stru_SysPara.LabelParainfo.EndTitleUserDef;
+            noteText7 = GlobalData.LabelPrnInfo.EndTitleUserDef;
 
-            aVOAj62DVE = "餐    台：" + SaleMasterInfo.TableNo;
+            noteText6 = "餐    台：" + SaleMasterInfo.TableNo;
 
             // BillNo must be at least 4 characters long, or Substring throws. For "20240117" this
             // prints the last four, "0117".
-            LL8ApNC0lw = "单    号：" + SaleMasterInfo.BillNo.Substring(SaleMasterInfo.BillNo.Length - 4, 4);
+            extraText1 = "单    号：" + SaleMasterInfo.BillNo.Substring(SaleMasterInfo.BillNo.Length - 4, 4);
 
-            hh2Ax0SmkX = "日    期：" + BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss");
+            extraText2 = "日    期：" + BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss");
 
             // This is the label count across the order, counting only unpacked items (PackNo 0)
             // flagged for labels. Convert.ToInt16 rounds a fractional sum and throws above 32767.
@@ -42,11 +41,11 @@ namespace ZalroDex.Service
                 int I = 0;
                 // A status of -1 skips the wait entirely; the label is then printed without
                 // checking whether the printer is busy.
-                if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) != -1)
+                if (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) != -1)
                 {
                     // The wait is bounded at 30 polls of 100 ms, about 3 seconds, so a busy
                     // printer cannot block the till indefinitely.
-                    while (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) != 0)
+                    while (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) != 0)
                     {
                         if (I == 30) break;
                         System.Threading.Thread.Sleep(100);
@@ -54,9 +53,9 @@ namespace ZalroDex.Service
                     }
                 }
 
-                oWWAVdQwrA = info.ProductName;
+                noteText4 = info.ProductName;
 
-                z8gA6anJpe = string.Empty;
+                noteText5 = string.Empty;
 
 
                 // Memos with IType 2 are joined with a comma and all others with three spaces. A
@@ -65,11 +64,11 @@ namespace ZalroDex.Service
                 {
                     if (info1.IType == 2)
                     {
-                        z8gA6anJpe += info1.MemoNameWithQty + ",";
+                        noteText5 += info1.MemoNameWithQty + ",";
                     }
                     else
                     {
-                        z8gA6anJpe += info1.MemoNameWithQty + "   ";
+                        noteText5 += info1.MemoNameWithQty + "   ";
                     }
                 }
 
@@ -78,26 +77,26 @@ namespace ZalroDex.Service
                 // unit.
                 if (info.EditNumFlag == 1)
                 {
-                    TWlAH1qciw = info.RRAmt.ToString("0.0") + " ";
+                    noteText3 = info.RRAmt.ToString("0.0") + " ";
 
-                    TWlAH1qciw += " x" + info.Qty.ToString() + "份";
+                    noteText3 += " x" + info.Qty.ToString() + "份";
                 }
                 else
                 {
                     // Other items show the unit price, e.g. RRAmt 30 and Qty 3 gives "10.0 ". A
                     // Qty of 0 throws DivideByZeroException.
-                    TWlAH1qciw = (info.RRAmt / info.Qty).ToString("0.0") + " ";
+                    noteText3 = (info.RRAmt / info.Qty).ToString("0.0") + " ";
                 }
 
                 // The decimal quantity is truncated when passed as the copy count, so a Qty of 2.5
                 // prints 2 labels.
                 iQty = info.Qty;
 
-                LogManager.NotesToFile(oWWAVdQwrA + "   " + info.LabelFlag.ToString());
+                LogHelper.NotesToFile(noteText4 + "   " + info.LabelFlag.ToString());
                 if (info.LabelFlag == 1){
                     // When the status is -1 (unknown), the label prints without a busy check; only
                     // status 0 counts as free.
-                    if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) == -1)
+                    if (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) == -1)
                     {
                         if (info.EditNumFlag == 1)
                         {
@@ -110,7 +109,7 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        if (PrintIsFree(g_stru_SysPara.SysParainfo.LabelPrnName) == 0)
+                        if (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) == 0)
                         {
                             if (info.EditNumFlag == 1)
                             {
@@ -123,12 +122,12 @@ namespace ZalroDex.Service
                         }
                         else
                         {
-                            LogManager.NotesToFile(oWWAVdQwrA + ".打印机占线无法打印标签");
+                            LogHelper.NotesToFile(noteText4 + ".打印机占线无法打印标签");
                             // The warning appears only when the wait ran to the limit, so a
                             // printer that was merely busy for a moment is only logged.
                             if (I >= 29)
                             {
-                                CMessageBox.Show("菜品" + oWWAVdQwrA + "标签机被占用，请安装标签打印机！");
+                                CMessageBox.Show("菜品" + noteText4 + "标签机被占用，请安装标签打印机！");
                             }
                         }
                     }
@@ -145,19 +144,19 @@ namespace ZalroDex.Service
             float wight = 30;//浮点数 每次添加要增加的高度
             // Both paper dimensions come from the label settings scaled by 10, e.g. RepWidth 40
             // gives 400. The form is registered under the name "LabelForm" before it is read back.
-            Height = Convert.ToSingle(g_stru_SysPara.LabelParainfo.RepWidth) * 10;
+            Height = Convert.ToSingle(GlobalData.LabelPrnInfo.RepWidth) * 10;
 
-            wight = Convert.ToSingle(g_stru_SysPara.LabelParainfo.RepHeight) * 10;
+            wight = Convert.ToSingle(GlobalData.LabelPrnInfo.RepHeight) * 10;
 
 
             MyPageSize iiiPageSize = new MyPageSize();
 
             string formname = "LabelForm";
-            iiiPageSize.SetPrintForm(g_stru_SysPara.SysParainfo.LabelPrnName, formname, Height, wight);
-            System.Drawing.Printing.PaperSize setPaperSize = iiiPageSize.GetPrintForm(g_stru_SysPara.SysParainfo.LabelPrnName, formname);
+            iiiPageSize.SetPrintForm(GlobalData.SysParainfo.LabelPrnName, formname, Height, wight);
+            System.Drawing.Printing.PaperSize setPaperSize = iiiPageSize.GetPrintForm(GlobalData.SysParainfo.LabelPrnName, formname);
 
             p.DefaultPageSettings.PaperSize = setPaperSize;
-            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.LabelPrnName;
+            p.PrinterSettings.PrinterName = GlobalData.SysParainfo.LabelPrnName;
 
             foreach (PaperSize ps in p.PrinterSettings.PaperSizes)
             {
@@ -181,31 +180,31 @@ namespace ZalroDex.Service
             if (Copy < 1) Copy = 1;
             if (isRePrint || isPreview) Copy = 1;
             // If the running total exceeds maxCount, it is clamped to maxCount and the serial
-            // counter E9yAv976FL restarts at 1.
-            if (nxMA4654pt > maxCount)
+            // counter countValue2 restarts at 1.
+            if (printCount > maxCount)
             {
-                nxMA4654pt = maxCount;
-                E9yAv976FL = 1;
+                printCount = maxCount;
+                countValue2 = 1;
             }
-            if (nxMA4654pt > 0)
+            if (printCount > 0)
             {
                 for (int i = 0; i < Copy; i++)
                 {
                     // The money text is saved and restored around each copy so the " n/total"
                     // suffix does not accumulate across copies.
-                    string savedMoney = TWlAH1qciw;
+                    string savedMoney = noteText3;
                     // Only multi-copy jobs get the serial suffix, e.g. the second of 5 reads "10.0
                     // 2/5" and the serial line reads "第2/5".
                     if (Copy > 1)
                     {
-                        TWlAH1qciw = TWlAH1qciw + " " + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
-                        zQAAXNlvlX = "第" + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
+                        noteText3 = noteText3 + " " + countValue2.ToString() + "/" + printCount.ToString();
+                        extraText4 = "第" + countValue2.ToString() + "/" + printCount.ToString();
                     }
                     // The serial counter advances for every printed copy, including single copies,
                     // so numbering continues across dishes.
-                    E9yAv976FL += 1;
+                    countValue2 += 1;
                     p.Print();
-                    TWlAH1qciw = savedMoney;
+                    noteText3 = savedMoney;
                 }
             }
             else
@@ -214,13 +213,13 @@ namespace ZalroDex.Service
                 // shows the current counter and total unchanged on every copy.
                 for (int i = 0; i < Copy; i++)
                 {
-                    string savedMoney = TWlAH1qciw;
+                    string savedMoney = noteText3;
                     if (Copy > 1)
                     {
-                        TWlAH1qciw = TWlAH1qciw + " " + E9yAv976FL.ToString() + "/" + nxMA4654pt.ToString();
+                        noteText3 = noteText3 + " " + countValue2.ToString() + "/" + printCount.ToString();
                     }
                     p.Print();
-                    TWlAH1qciw = savedMoney;
+                    noteText3 = savedMoney;
                 }
             }
 
@@ -259,47 +258,47 @@ namespace ZalroDex.Service
             double ysJse = 12;
 
             // Every row below uses this width with a fixed left margin of 5.
-            int W = (int)(int.Parse(g_stru_SysPara.LabelParainfo.RepWidth) * divideHeight);
+            int W = (int)(int.Parse(GlobalData.LabelPrnInfo.RepWidth) * divideHeight);
 
             //标签抬头
-            if (g_stru_SysPara.LabelParainfo.RepTitlePrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepTitlePrn == "Y")
             {
                 // Rows are 12 high in the regular 9pt font and 20 high when the bold 12pt font is
                 // chosen. iTop moves down by each printed row's height.
                 ysJse = 12;
                 //标签大小设置
-                if (g_stru_SysPara.LabelParainfo.RepTitleSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepTitleSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepTitleSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepTitleSolid == "Y")
                 {
-                    e.Graphics.DrawString(J0HAQVHCD4, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(noteText8, myfont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(J0HAQVHCD4, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(noteText8, myfont1, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
             }
             //桌台号
-            if (g_stru_SysPara.LabelParainfo.RepTableNoPrn == "Y" && aVOAj62DVE != "餐    台：")
+            if (GlobalData.LabelPrnInfo.RepTableNoPrn == "Y" && noteText6 != "餐    台：")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepTableNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepTableNoSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectTableNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepTableNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepTableNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(aVOAj62DVE, myfont, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(noteText6, myfont, myBrush, rectTableNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(aVOAj62DVE, myfont1, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(noteText6, myfont1, myBrush, rectTableNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -308,22 +307,22 @@ namespace ZalroDex.Service
 
             //标签打印菜名
 
-            if (g_stru_SysPara.LabelParainfo.RepDishNamePrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepDishNamePrn == "Y")
             {
                 ysJse = 12;
                 //标签大小设置
-                if (g_stru_SysPara.LabelParainfo.RepDishNameSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepDishNameSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepDishNameSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepDishNameSolid == "Y")
                 {
-                    e.Graphics.DrawString(oWWAVdQwrA, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(noteText4, myfont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(oWWAVdQwrA, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(noteText4, myfont1, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -331,31 +330,31 @@ namespace ZalroDex.Service
 
             //菜品做法
 
-            if (g_stru_SysPara.LabelParainfo.RepDishMemoPrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepDishMemoPrn == "Y")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepDishMemoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepDishMemoSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectmemo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepDishMemoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepDishMemoSolid == "Y")
                 {
-                    e.Graphics.DrawString(z8gA6anJpe, myfont, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(noteText5, myfont, myBrush, rectmemo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(z8gA6anJpe, myfont1, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(noteText5, myfont1, myBrush, rectmemo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
             }
             //菜品金额
-            if (g_stru_SysPara.LabelParainfo.RepMoneyPrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepMoneyPrn == "Y")
             {
                 // The price text always contains a space, because both builders append one, so
                 // this row normally gets the doubled height of 24 or 40.
-                if (TWlAH1qciw.Contains(" "))
+                if (noteText3.Contains(" "))
                 {
                     ysJse = 24;
                 }
@@ -363,9 +362,9 @@ namespace ZalroDex.Service
                 {
                     ysJse = 12;
                 }
-                if (g_stru_SysPara.LabelParainfo.RepMoneySolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepMoneySolid == "Y")
                 {
-                    if (TWlAH1qciw.Contains(" "))
+                    if (noteText3.Contains(" "))
                     {
                         ysJse = 40;
                     }
@@ -375,53 +374,53 @@ namespace ZalroDex.Service
                     }
                 }
                 RectangleF rectMoney = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepMoneySolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepMoneySolid == "Y")
                 {
-                    e.Graphics.DrawString(TWlAH1qciw, myfont, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(noteText3, myfont, myBrush, rectMoney, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(TWlAH1qciw, myfont1, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(noteText3, myfont1, myBrush, rectMoney, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
             }
             //单号
-            if (g_stru_SysPara.LabelParainfo.RepBillNoPrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepBillNoPrn == "Y")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepBillNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepBillNoSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepBillNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepBillNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(LL8ApNC0lw, myfont, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(extraText1, myfont, myBrush, rectBillNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(LL8ApNC0lw, myfont1, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(extraText1, myfont1, myBrush, rectBillNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
             }
             //日期
-            if (g_stru_SysPara.LabelParainfo.RepOperDatePrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepOperDatePrn == "Y")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepOperDateSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepOperDateSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectDate = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepOperDateSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepOperDateSolid == "Y")
                 {
-                    e.Graphics.DrawString(hh2Ax0SmkX, myfont, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(extraText2, myfont, myBrush, rectDate, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(hh2Ax0SmkX, myfont1, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(extraText2, myfont1, myBrush, rectDate, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -431,11 +430,11 @@ namespace ZalroDex.Service
             List<string> listTc = new List<string>();
             // The footer is wrapped into lines of at most 24 units. If wrapping yields no lines,
             // the unwrapped footer is drawn as one row.
-            listTc = AdjustRowLength(hZgAJ2GFsh, 24, 0);
-            if (g_stru_SysPara.LabelParainfo.RepEndTitlePrn == "Y")
+            listTc = PrnRepService.SplitStrByLen(noteText7, 24, 0);
+            if (GlobalData.LabelPrnInfo.RepEndTitlePrn == "Y")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                 {
                     ysJse = 20;
                 }
@@ -444,7 +443,7 @@ namespace ZalroDex.Service
                     foreach (string content1 in listTc)
                     {
                         RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                        if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                        if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                         {
                             e.Graphics.DrawString(content1, myfont, myBrush, rectBillNo, _StrFormat);
                         }
@@ -459,13 +458,13 @@ namespace ZalroDex.Service
                 else
                 {
                     RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                    if (g_stru_SysPara.LabelParainfo.RepEndTitleSolid == "Y")
+                    if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                     {
-                        e.Graphics.DrawString(hZgAJ2GFsh, myfont, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(noteText7, myfont, myBrush, rectBillNo, _StrFormat);
                     }
                     else
                     {
-                        e.Graphics.DrawString(hZgAJ2GFsh, myfont1, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(noteText7, myfont1, myBrush, rectBillNo, _StrFormat);
                     }
                     y += (int)ysJse;
                     iTop += (int)ysJse;
@@ -473,23 +472,23 @@ namespace ZalroDex.Service
             }
 
             //打印总标签数
-            if (g_stru_SysPara.LabelParainfo.RepSerialNoPrn == "Y")
+            if (GlobalData.LabelPrnInfo.RepSerialNoPrn == "Y")
             {
                 ysJse = 12;
-                if (g_stru_SysPara.LabelParainfo.RepSerialNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepSerialNoSolid == "Y")
                 {
                     ysJse = 20;
                 }
                 RectangleF rectSec = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
-                if (g_stru_SysPara.LabelParainfo.RepSerialNoSolid == "Y")
+                if (GlobalData.LabelPrnInfo.RepSerialNoSolid == "Y")
                 {
-                    // zQAAXNlvlX is only updated for multi-copy jobs, so single-copy labels show
+                    // extraText4 is only updated for multi-copy jobs, so single-copy labels show
                     // whatever serial text was last set.
-                    e.Graphics.DrawString(zQAAXNlvlX, myfont, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(extraText4, myfont, myBrush, rectSec, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(zQAAXNlvlX, myfont1, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(extraText4, myfont1, myBrush, rectSec, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -507,28 +506,28 @@ namespace ZalroDex.Service
 
             // printstring must be filled before the call. The line count is stored before the
             // empty check, so it is updated even when nothing prints.
-            bvQABmfnCn = printstring.ToString();
-            string[] sArray = bvQABmfnCn.Split('\n');
-            SM5AAymru4 = sArray.Count();
+            printerText = printstring.ToString();
+            string[] sArray = printerText.Split('\n');
+            countValue1 = sArray.Count();
 
-            if (string.IsNullOrEmpty(bvQABmfnCn))
+            if (string.IsNullOrEmpty(printerText))
             {
                 CMessageBox.Show("小票打印内容为空");
                 return;
             }
-            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.ReceiptPrinterName;
+            p.PrinterSettings.PrinterName = GlobalData.SysParainfo.ReceiptPrinterName;
 
             p.PrintController = new StandardPrintController();//不显示打印状态
 
             p.BeginPrint += new PrintEventHandler(p_BeginPrint);
-            p.PrintPage += new PrintPageEventHandler(ReceiptPrintPage);
+            p.PrintPage += new PrintPageEventHandler(LPT_PrintPage);
             p.EndPrint += new PrintEventHandler(p_EndPrint);
             int Copy = 1;
-            if (!string.IsNullOrEmpty(g_stru_SysPara.SysParainfo.ReceiptCopys))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
             {
                 // A non-numeric ReceiptCopys setting throws FormatException; an empty setting
                 // falls back to one copy.
-                Copy = Int32.Parse(g_stru_SysPara.SysParainfo.ReceiptCopys);
+                Copy = Int32.Parse(GlobalData.SysParainfo.ReceiptCopys);
             }
             if (isRePrint || isPreview || singleCopy) Copy = 1;
             // printMode 1 prints exactly once, regardless of the configured copy count.
@@ -558,21 +557,21 @@ namespace ZalroDex.Service
 
             PrintDocument p = new PrintDocument();
 
-            bvQABmfnCn = printstring.ToString();
-            string[] sArray = bvQABmfnCn.Split('\n');
-            SM5AAymru4 = sArray.Count();
+            printerText = printstring.ToString();
+            string[] sArray = printerText.Split('\n');
+            countValue1 = sArray.Count();
 
-            if (string.IsNullOrEmpty(bvQABmfnCn))
+            if (string.IsNullOrEmpty(printerText))
             {
                 CMessageBox.Show("出品厨打内容为空");
                 return;
             }
-            p.PrinterSettings.PrinterName = g_stru_SysPara.SysParainfo.ReceiptPrinterName;
+            p.PrinterSettings.PrinterName = GlobalData.SysParainfo.ReceiptPrinterName;
 
             p.PrintController = new StandardPrintController();//不显示打印状态
 
             p.BeginPrint += new PrintEventHandler(p_BeginPrint);
-            p.PrintPage += new PrintPageEventHandler(ReceiptPrintPage);
+            p.PrintPage += new PrintPageEventHandler(LPT_PrintPage);
             p.EndPrint += new PrintEventHandler(p_EndPrint);
             int Copy = 1;
             p.Print();

@@ -23,14 +23,14 @@ namespace ZalroDex.Service
         /// <param name="text">打印文字</param>
         public static void BigPrintText(string text)
         {
-            // Non-USB path. Here PrinterPort holds the network target passed to SendSocketMsg. The
+            // Non-USB path. Here PrinterPort is the port passed to ForSendLptCom. The
             // start and end commands are comma-separated decimal codes, each turned into one char,
             // so "27,33,48" becomes 3 chars. A blank or non-numeric entry makes int.Parse throw.
-            if (!MainWindow.configSysInfo.SysParainfo.PrinterPort.ToLower().Contains("usb"))
+            if (!GlobalData.SysParainfo.PrinterPort.ToLower().Contains("usb"))
             {
                 //发送打印
-                String[] sCmd = MainWindow.configSysInfo.SysParainfo.PrinterStartCmd.Split(',');
-                String[] eCmd = MainWindow.configSysInfo.SysParainfo.PrinterEndCmd.Split(',');
+                String[] sCmd = GlobalData.SysParainfo.PrinterStartCmd.Split(',');
+                String[] eCmd = GlobalData.SysParainfo.PrinterEndCmd.Split(',');
                 if (sCmd.Length > 0)
                 {
                     string bytestr = string.Empty;
@@ -39,12 +39,11 @@ namespace ZalroDex.Service
                     {
                         bytestr += Convert.ToChar(int.Parse(item));
                     }
-                    SendSocketMsg(bytestr, MainWindow.configSysInfo.SysParainfo.PrinterPort);
+                    ForSendLptCom(bytestr, GlobalData.SysParainfo.PrinterPort);
 
-                    // The text goes through PrintLogInf between the start and end command strings,
-                    // so the start command is in effect for it.
-                    PrintLogInf(text + "\r\n");
-                    PrintLogInf("BigPrintText");
+                    // Between the start and end command strings the text is only written to the log.
+                    LogHelper.NotesToFile(text + "\r\n");
+                    LogHelper.NotesToFile("BigPrintText");
 
                     bytestr = string.Empty;
 
@@ -52,7 +51,7 @@ namespace ZalroDex.Service
                     {
                         bytestr += Convert.ToChar(int.Parse(item));
                     }
-                    SendSocketMsg(bytestr, MainWindow.configSysInfo.SysParainfo.PrinterPort);
+                    ForSendLptCom(bytestr, GlobalData.SysParainfo.PrinterPort);
                 }
             }
             else
@@ -61,7 +60,7 @@ namespace ZalroDex.Service
                 // gets the separate SetFontSizeBigByEN command.
                 string szCommands = USBControl.SetFontSizeBig(2);
                 RawPrinterHelper.SendStringToPrinter(printerName, szCommands);
-                if (MainWindow.configSysInfo.SysParainfo.PrinterName == "115")
+                if (GlobalData.SysParainfo.PrinterName == "115")
                 {
                     szCommands = USBControl.SetFontSizeBigByEN(2);
                     RawPrinterHelper.SendStringToPrinter(printerName, szCommands);
@@ -78,12 +77,12 @@ namespace ZalroDex.Service
         public static void CancelBigPrintText()
         {
             // Only the USB path sets a size that needs resetting here.
-            if (MainWindow.configSysInfo.SysParainfo.PrinterPort.ToLower().Contains("usb"))
+            if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("usb"))
             {
                 String szCommands = USBControl.SetFontSizeBig(0);
                 RawPrinterHelper.SendStringToPrinter(printerName, szCommands);
 
-                if (MainWindow.configSysInfo.SysParainfo.PrinterName == "115")
+                if (GlobalData.SysParainfo.PrinterName == "115")
                 {
                     szCommands = USBControl.SetFontSizeBigByEN(0);
                     RawPrinterHelper.SendStringToPrinter(printerName, szCommands);
@@ -110,7 +109,7 @@ namespace ZalroDex.Service
                 bCommand[i] = (byte)command[i];
             }
             //设置打印机进入打印图片状态
-            SendS2P(bCommand);
+            SendLptCom(bCommand);
             //初始化为无符号整形
             bCommand[0] = 0x00;
             bCommand[1] = 0x00;
@@ -128,7 +127,7 @@ namespace ZalroDex.Service
             for (int i = 0; i < (data.Height / 24) + 1; i++)
             {
                 //发送打印指令
-                SendS2P(command1);
+                SendLptCom(command1);
                 for (int x = 0; x < data.Width; x++)
                 {
                     for (int k = 0; k < 24; k++)
@@ -148,7 +147,7 @@ namespace ZalroDex.Service
                         }
                     }
                     //打印当前字节.
-                    SendS2P(bCommand);
+                    SendLptCom(bCommand);
                     // The column bytes are built with +=, so they must be zeroed after each column
                     // is sent, or dots would carry into the next column.
                     bCommand[0] = 0x00;
@@ -157,10 +156,10 @@ namespace ZalroDex.Service
                 }
                 // A line feed after each band moves the paper on to the next 24-dot band.
                 byte[] Enter = new byte[] { 0x0A };
-                SendS2P(Enter);
+                SendLptCom(Enter);
             }
             //打印完成
-            PrintLogInf("打印完成");
+            LogHelper.NotesToFile("打印完成");
         }
 
         /// <summary>
@@ -169,19 +168,19 @@ namespace ZalroDex.Service
         public static void DrawPrintImage()
         {
             // Nothing is printed unless an image path is set.
-            if (string.IsNullOrWhiteSpace(DaBBofQjC0)) return;
+            if (string.IsNullOrWhiteSpace(extraText3)) return;
 
             PrintDocument printDoc = new PrintDocument();
             //定义打印事件  
-            printDoc.BeginPrint += new PrintEventHandler(printDoc_BeginPrint);
+            printDoc.BeginPrint += new PrintEventHandler(printDoc_BeginPrint2);
             printDoc.PrintPage += new PrintPageEventHandler(printDoc_PrintPage);
-            printDoc.EndPrint += new PrintEventHandler(printDoc_EndPrint);
+            printDoc.EndPrint += new PrintEventHandler(printDoc_EndPrint2);
 
             printDoc.Print();
 
             // The path is cleared after printing so the next call does not print the same image
             // again.
-            DaBBofQjC0 = "";
+            extraText3 = "";
         }
 
         /// <summary>
@@ -192,22 +191,22 @@ namespace ZalroDex.Service
         /// 
         private static void printDoc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            if (!string.IsNullOrWhiteSpace(DaBBofQjC0))
+            if (!string.IsNullOrWhiteSpace(extraText3))
             {
                 // This only chooses which log line is written. The drawing below is the same
                 // either way.
-                if (MainWindow.configSysInfo.SysParainfo.PrePrintGenQRCode == "2")
+                if (GlobalData.SysParainfo.PrePrintGenQRCode == "2")
                 {
-                    PrintLogInf("Start PrintPJD");
+                    LogHelper.NotesToFile("Start PrintPJD");
                 }
                 else
                 {
-                    PrintLogInf("Start PrintJZD");
+                    LogHelper.NotesToFile("Start PrintJZD");
                 }
 
                 // The file at the stored path is drawn scaled into a fixed 100×100 rectangle
                 // whatever its size.
-                Image img = Image.FromFile(DaBBofQjC0);
+                Image img = Image.FromFile(extraText3);
                 Rectangle rect = new Rectangle(0, 0, 100, 100);
                 e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
             }
@@ -364,18 +363,18 @@ namespace ZalroDex.Service
                 lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 2);
                 bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 3);
 
-                C29BW6Ja7U = itemSetList;             //模板标题
-                eyWBIJJ3Xj = lstItemSetList;           //模板表头
-                J3ABMeB9Jt = bottomItemSetList;      //模板页脚
+                itemSetList4 = itemSetList;             //模板标题
+                itemSetList5 = lstItemSetList;           //模板表头
+                itemSetList6 = bottomItemSetList;      //模板页脚
 
                 if (tmpPrnInfo != null)
                 {
                     // A deep copy is kept so later changes by the caller do not alter the stored
                     // print data.
-                    OydAeeXeGk = tmpPrnInfo.DeepClone();
+                    prnReceiptInfo1 = tmpPrnInfo.DeepClone();
                 }
                 else
-                    OydAeeXeGk = null;
+                    prnReceiptInfo1 = null;
 
                 printSendInfo sendInfo = new printSendInfo();
 
@@ -383,16 +382,16 @@ namespace ZalroDex.Service
                 sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
                 sendInfo.PrnBillNo = tmpPrnInfo.BillNo;
 
-                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(C29BW6Ja7U, eyWBIJJ3Xj, J3ABMeB9Jt, tmpPrnInfo, null, 3, 0, uaHBfy5RCk);
+                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList4, itemSetList5, itemSetList6, tmpPrnInfo, null, 3, 0, ticketPreFlag);
 
                 //通道 USB or 网口
                 try
                 {
                     // A port name containing "usb" in any case selects raw USB printing. Anything
                     // else goes through the driver document path.
-                    if (MainWindow.configSysInfo.SysParainfo.PrinterPort.ToLower().Contains("usb"))
+                    if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("usb"))
                     {
-                        PrnRepService.PrintByUSB(sendInfo.PrnTicketInfoList, MainWindow.configSysInfo.SysParainfo.ReceiptPrinterName);
+                        PrnRepService.PrintByUSB(sendInfo.PrnTicketInfoList, GlobalData.SysParainfo.ReceiptPrinterName);
                     }
                     else
                     {
@@ -414,7 +413,7 @@ namespace ZalroDex.Service
             //定义报表格式
             PrintDocument printDoc = new PrintDocument();
             //页面设置
-            if (MainWindow.configSysInfo.SysParainfo.JZDPageWidth == "57")
+            if (GlobalData.SysParainfo.JZDPageWidth == "57")
             {
                 printDoc.DefaultPageSettings.PaperSize = new PaperSize("Custum-Paper", 314, 12874);
             }
@@ -422,9 +421,9 @@ namespace ZalroDex.Service
             {
                 // Converts the width setting by ×100×80/1066.8, truncated. A setting of 80 gives
                 // 599. The 57 case above uses fixed sizes instead.
-                printDoc.DefaultPageSettings.PaperSize = new PaperSize("Custum-Paper", (int)(double.Parse(MainWindow.configSysInfo.SysParainfo.JZDPageWidth) * 100 * 80 / 1066.8), 12897);
+                printDoc.DefaultPageSettings.PaperSize = new PaperSize("Custum-Paper", (int)(double.Parse(GlobalData.SysParainfo.JZDPageWidth) * 100 * 80 / 1066.8), 12897);
             }
-            printDoc.PrinterSettings.PrinterName = MainWindow.configSysInfo.SysParainfo.ReceiptPrinterName;
+            printDoc.PrinterSettings.PrinterName = GlobalData.SysParainfo.ReceiptPrinterName;
             // StandardPrintController prints without showing the progress dialog.
             printDoc.PrintController = new StandardPrintController();
             //定义打印事件
@@ -458,16 +457,16 @@ namespace ZalroDex.Service
                 lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 2);
                 bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 3);
 
-                C9VBkTio36 = itemSetList;         //标签模板标题
-                WLJBd5KSvL = lstItemSetList;       //标签模板表格
-                gGwBF8Ys9s = bottomItemSetList;  //标签模板页脚
+                itemSetList7 = itemSetList;         //标签模板标题
+                itemSetList8 = lstItemSetList;       //标签模板表格
+                itemSetList9 = bottomItemSetList;  //标签模板页脚
 
                 if (tmpPrnInfo != null)
                 {
-                    nEYA1CJgLV = tmpPrnInfo.DeepClone();
+                    prnReceiptInfo2 = tmpPrnInfo.DeepClone();
                 }
                 else
-                    nEYA1CJgLV = null;
+                    prnReceiptInfo2 = null;
 
                 int iList = 0;
                 int iPrnNum = iPrnNums;                                                 //打印份数
@@ -506,8 +505,8 @@ namespace ZalroDex.Service
                         // The base text is saved and restored after each copy, so the suffix does
                         // not pile up from one copy to the next.
                         sBQDOrigAmount = sBQDBillAmount;
-                        sBQDBillAmount = sBQDBillAmount + "--" + E9yAv976FL.ToString() + "/" + iList.ToString();
-                        sBQDNumAndBillNumAmount = "--" + E9yAv976FL.ToString() + "/" + iList.ToString();
+                        sBQDBillAmount = sBQDBillAmount + "--" + countValue2.ToString() + "/" + iList.ToString();
+                        sBQDNumAndBillNumAmount = "--" + countValue2.ToString() + "/" + iList.ToString();
 
                         tmpPrnInfo.BQDAmount = sBQDBillAmount;
                         tmpPrnInfo.BQDSerialNo = sBQDNumAndBillNumAmount;
@@ -515,13 +514,13 @@ namespace ZalroDex.Service
                         sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
                         sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
 
-                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, lstItemSetList, bottomItemSetList, tmpPrnInfo, null, 4, iCurrRecNo, uaHBfy5RCk);
+                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, lstItemSetList, bottomItemSetList, tmpPrnInfo, null, 4, iCurrRecNo, ticketPreFlag);
 
                         PrintBQDBySocket(sendInfo);
 
                         sBQDBillAmount = sBQDOrigAmount;
                         iRow = iRow + 1;
-                        E9yAv976FL++;
+                        countValue2++;
                     }
                 }
                 else
@@ -538,13 +537,13 @@ namespace ZalroDex.Service
                         }
 
                         tmpPrnInfo.BQDAmount = sBQDBillAmount;
-                        tmpPrnInfo.BQDSerialNo = zQAAXNlvlX;
+                        tmpPrnInfo.BQDSerialNo = extraText4;
 
                         printSendInfo sendInfo = new printSendInfo();
                         sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
                         sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
 
-                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, WLJBd5KSvL, gGwBF8Ys9s, tmpPrnInfo, null, 4, iCurrRecNo, uaHBfy5RCk);
+                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, itemSetList8, itemSetList9, tmpPrnInfo, null, 4, iCurrRecNo, ticketPreFlag);
 
                         PrintBQDBySocket(sendInfo);
 
@@ -569,15 +568,15 @@ namespace ZalroDex.Service
                 float width = 40;
                 float height = 30;
                 //从标签打印的纸张高，宽中取
-                width = Convert.ToSingle(MainWindow.configSysInfo.SysParainfo.RepWidth) * 10;
-                height = Convert.ToSingle(MainWindow.configSysInfo.SysParainfo.RepHeight) * 10;
+                width = Convert.ToSingle(GlobalData.SysParainfo.RepWidth) * 10;
+                height = Convert.ToSingle(GlobalData.SysParainfo.RepHeight) * 10;
 
                 MyPageSize mysize = new MyPageSize();
                 string FormName = "LabelMode";
                 // The form must be registered on the label printer before it can be read back as a
                 // PaperSize.
-                mysize.SetPrintForm(MainWindow.configSysInfo.SysParainfo.LabelPrnName, FormName, width, height);
-                PaperSize newsize = mysize.GetPrintForm(MainWindow.configSysInfo.SysParainfo.LabelPrnName, FormName);
+                mysize.SetPrintForm(GlobalData.SysParainfo.LabelPrnName, FormName, width, height);
+                PaperSize newsize = mysize.GetPrintForm(GlobalData.SysParainfo.LabelPrnName, FormName);
                 printDoc.DefaultPageSettings.PaperSize = newsize;
                 //定制纸张重要！否则会出现页边距
                 foreach (PaperSize cus in printDoc.PrinterSettings.PaperSizes)
@@ -589,7 +588,7 @@ namespace ZalroDex.Service
                     }
                 }
 
-                printDoc.PrinterSettings.PrinterName = MainWindow.configSysInfo.SysParainfo.LabelPrnName;
+                printDoc.PrinterSettings.PrinterName = GlobalData.SysParainfo.LabelPrnName;
                 printDoc.PrintController = new StandardPrintController();
                 //定义打印事件
                 printDoc.BeginPrint += new PrintEventHandler(printDoc_BeginPrint1);
@@ -638,7 +637,7 @@ namespace ZalroDex.Service
 
         //-------------socket
 
-        private static int UserSendSocketCmd(string ip, int port, byte[] data)
+        internal static int UserSendSocketCmd(string ip, int port, byte[] data)
         {
             int i = 0;
             try
@@ -668,7 +667,7 @@ namespace ZalroDex.Service
                 catch
                 {
                     i = -1;
-                    LogHelper.Instance.NotesToFile(ip + "  " + port + "  异常");
+                    LogHelper.NotesToFile(ip + "  " + port + "  异常");
                 }
                 finally
                 {
@@ -679,7 +678,7 @@ namespace ZalroDex.Service
             }
             catch (Exception exx)
             {
-                LogHelper.Instance.NotesToFile("异常传入错误ip信息：" + exx.Message);
+                LogHelper.NotesToFile("异常传入错误ip信息：" + exx.Message);
             }
             return i;
         }
@@ -705,7 +704,7 @@ namespace ZalroDex.Service
                 catch (Exception exp)
                 {
                     // Failures are logged and not rethrown, so callers get no error signal.
-                    LogHelper.Instance.NotesToFile(ip + "  " + port + "异常:" + exp.Message);
+                    LogHelper.NotesToFile(ip + "  " + port + "异常:" + exp.Message);
                 }
                 finally
                 {
@@ -715,7 +714,7 @@ namespace ZalroDex.Service
             }
             catch (Exception exx)
             {
-                LogHelper.Instance.NotesToFile("异常传入错误ip信息：" + exx.Message);
+                LogHelper.NotesToFile("异常传入错误ip信息：" + exx.Message);
             }
         }
 
@@ -761,7 +760,7 @@ namespace ZalroDex.Service
                 }
                 catch (Exception exp)
                 {
-                    LogHelper.Instance.NotesToFile(ip + "  " + port + "异常:" + exp.Message);
+                    LogHelper.NotesToFile(ip + "  " + port + "异常:" + exp.Message);
                 }
                 finally
                 {
@@ -771,7 +770,7 @@ namespace ZalroDex.Service
             }
             catch (Exception exx)
             {
-                LogHelper.Instance.NotesToFile("异常传入错误ip信息：" + exx.Message);
+                LogHelper.NotesToFile("异常传入错误ip信息：" + exx.Message);
             }
         }
     }

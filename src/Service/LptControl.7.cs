@@ -5,10 +5,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text;
-using WindowsFormsApplication1;
 using ZalroDex.Entity;
-using ZalroDex.UserControl;
-using ZalroDex.SqlDAL;
 using ZalroDex.Utils;
 
 namespace ZalroDex.Service
@@ -31,11 +28,11 @@ namespace ZalroDex.Service
             // so even a rejected call replaces it.
             if (tmpPrinterInfo != null)
             {
-                n2XADit8us = tmpPrinterInfo.DeepClone();
+                printerInfo1 = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                n2XADit8us = null;
+                printerInfo1 = null;
             }
 
             // An empty or whitespace-only report name returns null without loading a template.
@@ -50,19 +47,19 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.End);
 
-                n7ZBYuem4N = lstHead;
-                zdmB3opKKG = lstMiddle;
-                CaAB8QOq9N = lstEnd;
+                itemSetList1 = lstHead;
+                itemSetList2 = lstMiddle;
+                itemSetList3 = lstEnd;
 
 				// The stored order data is a deep copy. Later changes to the caller's object do
 				// not affect what the static field holds.
 				if (tmpPrnInfo != null)
 				{
-					JyuAmq1kfk = tmpPrnInfo.DeepClone();
+					prnUserDefInfo = tmpPrnInfo.DeepClone();
 				}
 				else
 				{
-					JyuAmq1kfk = null;
+					prnUserDefInfo = null;
 				}
 
                 byte[] tmpBuff = PrintCDDByNetHandle(tmpPrinterInfo.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
@@ -88,7 +85,7 @@ namespace ZalroDex.Service
                 lstBuff.Add(PrinterCmdUtils.init_printer());
 
                 //2-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(HeadItemSetList, MiddleItemSetList, EndItemSetList, null, tmpPrnInfo, (int)EnumDataSource.ConsumDoc, 0, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(HeadItemSetList, MiddleItemSetList, EndItemSetList, null, tmpPrnInfo, (int)EnumDataSource.ConsumDoc, 0, ticketPreFlag);
 
                 // When MakeTickInfo yields no lines, null is returned and not an init-and-cut-only
                 // buffer, so callers can tell that nothing was built.
@@ -140,11 +137,11 @@ namespace ZalroDex.Service
             // IP from this clone.
             if (tmpPrinterInfo != null)
             {
-                fxjARu1qwK = tmpPrinterInfo.DeepClone();
+                prePrinterInfo = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                fxjARu1qwK = null;
+                prePrinterInfo = null;
             }
 
             if (sRepName != "" && !string.IsNullOrWhiteSpace(sRepName))
@@ -160,21 +157,21 @@ namespace ZalroDex.Service
 
                 // The kitchen handle builds its lines from these static fields, so they must be
                 // set before PrintKTDByNetHandle is called.
-                JwsBPSZKup = lstHead;
-                vSWBrspqGm = lstMiddle;
-                kMgB9J54E8 = lstEnd;
+                preHeadItemSetList = lstHead;
+                preDetailItemSetList = lstMiddle;
+                preFootItemSetList = lstEnd;
 
 				if (tmpPrnInfo != null)
 				{
-					IwTAyE61Wv = tmpPrnInfo.DeepClone();
+					prePrnUserDefInfo = tmpPrnInfo.DeepClone();
 				}
 				else
 				{
-					IwTAyE61Wv = null;
+					prePrnUserDefInfo = null;
 				}
 
                 // The IP comes from the cloned printer info stored above, not from the parameter.
-                byte[] tmpBuff = PrintKTDByNetHandle(fxjARu1qwK.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
+                byte[] tmpBuff = PrintKTDByNetHandle(prePrinterInfo.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
                 return tmpBuff;
             }
             else
@@ -194,7 +191,7 @@ namespace ZalroDex.Service
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
                 //1-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(JwsBPSZKup, vSWBrspqGm, kMgB9J54E8, null, tmpPrnInfo, (int)EnumDataSource.KTDoc, 0, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(preHeadItemSetList, preDetailItemSetList, preFootItemSetList, null, tmpPrnInfo, (int)EnumDataSource.KTDoc, 0, ticketPreFlag);
 
                 if (tmpPrnLineList == null)
                 {
@@ -247,21 +244,21 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.End);
 
-                C29BW6Ja7U = lstHead;
-                eyWBIJJ3Xj = lstMiddle;
-                J3ABMeB9Jt = lstEnd;
+                itemSetList4 = lstHead;
+                itemSetList5 = lstMiddle;
+                itemSetList6 = lstEnd;
 
                 if (tmpPrnInfo != null)
                 {
-                    OydAeeXeGk = tmpPrnInfo.DeepClone();
+                    prnReceiptInfo1 = tmpPrnInfo.DeepClone();
                 }
                 else
                 {
-                    OydAeeXeGk = null;
+                    prnReceiptInfo1 = null;
                 }
 
                 // The receipt printer address comes from system parameters, not from the caller.
-                iRet = PrintJZDByNetHandle(BaseService.SysParainfo.JZDUserPrnIP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
+                iRet = PrintJZDByNetHandle(GlobalData.SysParainfo.JZDUserPrnIP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
                 return iRet;
             }
             else
@@ -305,11 +302,11 @@ namespace ZalroDex.Service
             }
 
             //2-本地打印 Head
-            if (File.Exists(BaseService.SysParainfo.HeadLogo))
+            if (File.Exists(GlobalData.SysParainfo.HeadLogo))
             {
                 // The head logo is sent on its own before the status-checked content, and it
                 // prints only if the file exists.
-                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(BaseService.SysParainfo.HeadLogo);
+                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(GlobalData.SysParainfo.HeadLogo);
                 Bitmap tmpBitmap = new Bitmap(tmpImg);
 
                 SendSocketMsgAll(sSendIP, 9100, PrinterCmdUtils.bmpToByte(tmpBitmap));
@@ -320,9 +317,9 @@ namespace ZalroDex.Service
 
             //3.1-用户自己下载的二维码图片
             //新增外卖二维码过期打印提示、外卖二维码永久有效不打印过期提示
-            if (!string.IsNullOrWhiteSpace(DaBBofQjC0) && uaHBfy5RCk)
+            if (!string.IsNullOrWhiteSpace(extraText3) && ticketPreFlag)
             {
-                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(DaBBofQjC0);
+                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(extraText3);
 
                 if (tmpImg != null)
                 {
@@ -334,7 +331,7 @@ namespace ZalroDex.Service
 
                     // With setting "0" the prompt is sent without a line break, so the QR bitmap
                     // follows it directly. Any other value ends the prompt line first.
-                    if (BaseService.SysParainfo.PrePrintGenQRCode == "0")
+                    if (GlobalData.SysParainfo.PrePrintGenQRCode == "0")
                     {
                         SendSocketMsgAll(sSendIP, 9100, Encoding.Default.GetBytes("外卖预览点此处便能浏览啦，请妥善保存"));
                     }
@@ -359,7 +356,7 @@ namespace ZalroDex.Service
                 lstBuff.Add(PrinterCmdUtils.init_printer());
 
                 //2-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(C29BW6Ja7U, eyWBIJJ3Xj, J3ABMeB9Jt, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(itemSetList4, itemSetList5, itemSetList6, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, ticketPreFlag);
 
                 if (tmpPrnLineList == null)
                 {
@@ -384,11 +381,11 @@ namespace ZalroDex.Service
                 UserSendSocketMsg(sSendIP, 9100, PrintBuff);
 
                 //3.3 -本地打印 End
-                if (File.Exists(BaseService.SysParainfo.EndLogo))
+                if (File.Exists(GlobalData.SysParainfo.EndLogo))
                 {
                     // The end logo prints only if its file exists. It is sent as its own socket
                     // write.
-                    System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(BaseService.SysParainfo.EndLogo);
+                    System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(GlobalData.SysParainfo.EndLogo);
                     Bitmap tmpBitmap = new Bitmap(tmpImg);
 
                     SendSocketMsgAll(sSendIP, 9100, PrinterCmdUtils.bmpToByte(tmpBitmap));
@@ -435,22 +432,22 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.End);
 
-                C9VBkTio36 = lstHead;
-                WLJBd5KSvL = lstMiddle;
-                gGwBF8Ys9s = lstEnd;
+                itemSetList7 = lstHead;
+                itemSetList8 = lstMiddle;
+                itemSetList9 = lstEnd;
 
                 if (tmpPrnInfo != null)
                 {
-                    nEYA1CJgLV = tmpPrnInfo.DeepClone();
+                    prnReceiptInfo2 = tmpPrnInfo.DeepClone();
                 }
                 else
                 {
-                    nEYA1CJgLV = null;
+                    prnReceiptInfo2 = null;
                 }
 
                 // Labels always go to the label printer address from system parameters. Nothing is
                 // returned, so failures show only in the log.
-                PrintBQDByNetHandle(BaseService.SysParainfo.BQDUserPrnIP, lstHead, lstMiddle, lstEnd, tmpPrnInfo, iCurrRecNo);
+                PrintBQDByNetHandle(GlobalData.SysParainfo.BQDUserPrnIP, lstHead, lstMiddle, lstEnd, tmpPrnInfo, iCurrRecNo);
             }
         }
 
@@ -476,9 +473,9 @@ namespace ZalroDex.Service
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
                 PrnUserDefReceiptInfo tmpPrnUserDefRecInfo_BQD = new PrnUserDefReceiptInfo();
-                if (nEYA1CJgLV != null)
+                if (prnReceiptInfo2 != null)
                 {
-                    tmpPrnUserDefRecInfo_BQD = nEYA1CJgLV.DeepClone();
+                    tmpPrnUserDefRecInfo_BQD = prnReceiptInfo2.DeepClone();
                 }
                 else
                 {
@@ -486,7 +483,7 @@ namespace ZalroDex.Service
                 }
 
                 //1-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(C9VBkTio36, null, null, tmpPrnInfo, null, (int)EnumDataSource.LabelDoc, iCurrRecNo, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(itemSetList7, null, null, tmpPrnInfo, null, (int)EnumDataSource.LabelDoc, iCurrRecNo, ticketPreFlag);
 
                 if (tmpPrnLineList == null)
                 {
@@ -531,11 +528,11 @@ namespace ZalroDex.Service
         {
             if (tmpPrinterInfo != null)
             {
-                Mf9BzIGghV = tmpPrinterInfo.DeepClone();
+                printerInfo3 = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                Mf9BzIGghV = null;
+                printerInfo3 = null;
             }
 
             if (sRepName != "" && !string.IsNullOrWhiteSpace(sRepName))
@@ -551,15 +548,15 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.End);
 
-                n7ZBYuem4N = lstHead;
-                zdmB3opKKG = lstMiddle;
-                CaAB8QOq9N = lstEnd;
+                itemSetList1 = lstHead;
+                itemSetList2 = lstMiddle;
+                itemSetList3 = lstEnd;
 
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
                 // In driver mode only the text lines are built. Paper size and sending are left to
                 // DriverPrintHandle.
-                tmpPrnLineList = PrnRepService.MakeTickInfo(lstHead, lstMiddle, lstEnd, null, tmpPrnInfo, (int)EnumDataSource.ConsumDoc, 0, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(lstHead, lstMiddle, lstEnd, null, tmpPrnInfo, (int)EnumDataSource.ConsumDoc, 0, ticketPreFlag);
 
                 return tmpPrnLineList;
             }
@@ -578,11 +575,11 @@ namespace ZalroDex.Service
         {
             if (tmpPrinterInfo != null)
             {
-                ewmAESjUQw = tmpPrinterInfo.DeepClone();
+                printerInfo2 = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                ewmAESjUQw = null;
+                printerInfo2 = null;
             }
 
             if (sRepName != "" && !string.IsNullOrWhiteSpace(sRepName))
@@ -598,23 +595,23 @@ namespace ZalroDex.Service
 
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.KTDoc, (int)EnumRepPartType.End);
 
-                JwsBPSZKup = lstHead;
-                vSWBrspqGm = lstMiddle;
-                kMgB9J54E8 = lstEnd;
+                preHeadItemSetList = lstHead;
+                preDetailItemSetList = lstMiddle;
+                preFootItemSetList = lstEnd;
 
 			    if (tmpPrnInfo!=null)
 			    {
-				    IwTAyE61Wv = tmpPrnInfo.DeepClone();
+				    prePrnUserDefInfo = tmpPrnInfo.DeepClone();
 			    }
 			    else
 			    {
-				    IwTAyE61Wv = null;
+				    prePrnUserDefInfo = null;
 			    }
 
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
                 //2-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(lstHead, lstMiddle, lstEnd, null, tmpPrnInfo, (int)EnumDataSource.KTDoc, 0, uaHBfy5RCk);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(lstHead, lstMiddle, lstEnd, null, tmpPrnInfo, (int)EnumDataSource.KTDoc, 0, ticketPreFlag);
 
                 return tmpPrnLineList;
             }
@@ -640,7 +637,7 @@ namespace ZalroDex.Service
 
             PrintDocument m_PrintDocument = new PrintDocument();
 
-            if (BaseService.SysParainfo.CDDPageWidth == "80")
+            if (GlobalData.SysParainfo.CDDPageWidth == "80")
             {
                 // For 80 mm paper a fixed width of 314 hundredths of an inch is used rather than
                 // the formula below. The formula would give 80*100*80/1066.8 = 599 for that width.
@@ -649,7 +646,7 @@ namespace ZalroDex.Service
             else
             {
                 //按打印纸宽度换算纸张宽度
-                m_PrintDocument.DefaultPageSettings.PaperSize = new PaperSize("测试纸张大小", (int)((double.Parse(BaseService.SysParainfo.CDDPageWidth) * 100.0d * 80.0d) / 1066.8), 12897);
+                m_PrintDocument.DefaultPageSettings.PaperSize = new PaperSize("测试纸张大小", (int)((double.Parse(GlobalData.SysParainfo.CDDPageWidth) * 100.0d * 80.0d) / 1066.8), 12897);
             }
 
 
@@ -659,11 +656,11 @@ namespace ZalroDex.Service
             m_PrintDocument.PrintController = new StandardPrintController();
 
             // 开始打印 。
-            m_PrintDocument.BeginPrint += m_PrintDocument_BeginPrint;
+            m_PrintDocument.BeginPrint += printDoc_BeginPrint3;
             // 正式打印事件
             m_PrintDocument.PrintPage += new PrintPageEventHandler(send.CDDDriverPrintHandle);
             // 结束打印事件
-            m_PrintDocument.EndPrint += m_PrintDocument_EndPrint;
+            m_PrintDocument.EndPrint += printDoc_EndPrint3;
 
             try
             {

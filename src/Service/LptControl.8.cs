@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ZalroDex.Entity;
-using ZalroDex.Extensions;
-using ZalroDex.Model;
-using ZalroDex.NetworkInterface;
-using ZalroDex.Views.Comm;
 
 namespace ZalroDex.Service
 {
@@ -673,6 +669,65 @@ namespace ZalroDex.Service
             public bool microFlag;
 
             public bool labelFlag;
+        }
+
+        /// <summary>
+        /// 明细分组键：商品、规格、赠送标志、备注、品名（按值比较）
+        /// </summary>
+        private sealed class b<T1, T2, T3, T4, T5> : Tuple<T1, T2, T3, T4, T5>
+        {
+            public b(T1 ProductID, T2 SpecID, T3 PresentFlag, T4 MemoDesc, T5 ProductName) : base(ProductID, SpecID, PresentFlag, MemoDesc, ProductName) { }
+            public T1 ProductID { get { return Item1; } }
+            public T2 SpecID { get { return Item2; } }
+            public T3 PresentFlag { get { return Item3; } }
+            public T4 MemoDesc { get { return Item4; } }
+            public T5 ProductName { get { return Item5; } }
+        }
+
+        /// <summary>
+        /// 明细分组合计，顺序见 SumDetailGroup
+        /// </summary>
+        private sealed class f<TKey, TQty, TAmt, TRRAmt, TAddAmt, TDscAmt, TPresentAmt, TOtherAmt, TDecAmt, TMaxPrice, TMinPrice>
+        {
+            public f(TKey Key, TQty Qty, TAmt Amt, TRRAmt RRAmt, TAddAmt AddAmt, TDscAmt DscAmt, TPresentAmt PresentAmt, TOtherAmt OtherAmt, TDecAmt DecAmt, TMaxPrice MaxPrice, TMinPrice MinPrice)
+            {
+                this.Key = Key; this.Qty = Qty; this.Amt = Amt; this.RRAmt = RRAmt; this.AddAmt = AddAmt; this.DscAmt = DscAmt;
+                this.PresentAmt = PresentAmt; this.OtherAmt = OtherAmt; this.DecAmt = DecAmt; this.MaxPrice = MaxPrice; this.MinPrice = MinPrice;
+            }
+            public TKey Key { get; }
+            public TQty Qty { get; }
+            public TAmt Amt { get; }
+            public TRRAmt RRAmt { get; }
+            public TAddAmt AddAmt { get; }
+            public TDscAmt DscAmt { get; }
+            public TPresentAmt PresentAmt { get; }
+            public TOtherAmt OtherAmt { get; }
+            public TDecAmt DecAmt { get; }
+            public TMaxPrice MaxPrice { get; }
+            public TMinPrice MinPrice { get; }
+        }
+
+        /// <summary>
+        /// 类别分组键（按值比较）
+        /// </summary>
+        private sealed class cu<T> : Tuple<T>
+        {
+            public cu(T TypeID) : base(TypeID) { }
+            public T TypeID { get { return Item1; } }
+        }
+
+        /// <summary>
+        /// 类别分组合计：键、类别、金额
+        /// </summary>
+        private sealed class cv<TKey, TTypeID, TRRAmt>
+        {
+            public cv(TKey Key, TTypeID TypeID, TRRAmt RRAmt)
+            {
+                this.Key = Key; this.TypeID = TypeID; this.RRAmt = RRAmt;
+            }
+            public TKey Key { get; }
+            public TTypeID TypeID { get; }
+            public TRRAmt RRAmt { get; }
         }
     }
 }

@@ -1,9 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Setting;
 using ZalroDex.Utils;
-using ZalroDex.Utils.Printer;
-using ZalroDex.Utils.Printer.FireAdo;
 using Dapper;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -16,7 +13,7 @@ namespace ZalroDex.Service
 {
     public partial class LptControl
     {
-        private sealed partial class fa
+        private sealed partial class LabelPrintState2
         {
             /// <summary>
             /// Reprints a sale's item labels only when the flag below is set. Otherwise it returns
@@ -26,15 +23,15 @@ namespace ZalroDex.Service
             {
                 // This flag is the setting that turns reprinting on. When it is false, no copy is
                 // made and no handler runs.
-                if (qrDETv3T9IA)
+                if (printLabelFlag)
                 {
                     // The handler gets deep copies of the sale header and lines, so anything it
                     // changes stays out of the shared sale data.
-                    saleMasterInfo saleMaster = ObjectCopierExtensions.DeepClone<saleMasterInfo>(KqgETpPbRo6);
+                    saleMasterInfo saleMaster = ObjectCopierExtensions.DeepClone<saleMasterInfo>(SaleMaster);
                     // The list is cloned as a whole, so items added, removed or edited during
                     // printing leave SaleDetailList as it was.
                     List<saleDetailInfo> saleDetails = ObjectCopierExtensions.DeepClone<List<saleDetailInfo>>(SaleDetailList);
-                    LptControl.ScanCodePrintLabelInfoHandle(saleMaster, saleDetails, RXRETxxZUS9, HqrETJlOh1r, YkgETCrHEQR);
+                    LptControl.ScanCodePrintLabelInfoHandle(saleMaster, saleDetails, isCombULabel, microFlag, labelFlag);
                 }
             }
         }

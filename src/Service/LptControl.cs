@@ -14,11 +14,8 @@ using System.Windows.Forms;
 using ZalroDex.Entity;
 using ZalroDex.Utils;
 using ZalroDex.Controls;
-using ZalroDex.Data;
-using ZalroDex.Model;
 using System.Windows;
-using static C560sG1NnEgpoxeB23H.tYDHwQ1hXwcJc1KnkBT;
-using static VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS;
+using static ZalroDex.LogHelper;
 
 namespace ZalroDex.Service
 {
@@ -55,6 +52,19 @@ namespace ZalroDex.Service
         public static extern int LoadSpecRep(string sExportPath, string sRepName); //RepName is null , report template path
         [DllImport("CanYinData.dll")]
         public static extern int PrintIsFree(string PrnDrvName);//检测打印机是否失灵
+
+        /// <summary>
+        /// WriteFile 的重叠结构（同步写时传空结构）
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct OVERLAPPED
+        {
+            public IntPtr Internal;
+            public IntPtr InternalHigh;
+            public int Offset;
+            public int OffsetHigh;
+            public IntPtr hEvent;
+        }
 
         [DllImport("gdi32.dll", EntryPoint = "GetDeviceCaps")]
         static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
@@ -272,7 +282,7 @@ namespace ZalroDex.Service
         {
             // Converts millimetres to pixels as mm × DPI / 25.4. Example: 80 mm at 96 DPI gives 80
             // × 96 / 25.4 ≈ 302 pixels.
-            return length * fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.oAPm4KZFds / 25.4;
+            return length * GlobalData.LineHeightRatio / 25.4;
         }
 
         /// <summary>
@@ -305,6 +315,16 @@ namespace ZalroDex.Service
                                                                            FontWeights.Normal, lucidaFontStretch, actFontNo);
             }
             return height;
+        }
+
+        /// <summary>
+        /// 按 WPF 排版测量文字宽度
+        /// </summary>
+        static double MeasureString(string text, System.Windows.Media.FontFamily fontFamily, System.Windows.FontStyle fontStyle, FontWeight fontWeight, FontStretch fontStretch, double fontSize)
+        {
+            FormattedText formattedText = new FormattedText(text, System.Globalization.CultureInfo.CurrentUICulture, System.Windows.FlowDirection.LeftToRight,
+                new Typeface(fontFamily, fontStyle, fontWeight, fontStretch), fontSize, System.Windows.Media.Brushes.Black);
+            return formattedText.WidthIncludingTrailingWhitespace;
         }
 
         /// <summary>
@@ -547,10 +567,24 @@ namespace ZalroDex.Service
             }
         }
 
+        /// <summary>
+        /// 结账后开钱箱并打印结账单（付款方式 OpenFlag 大于 0 时开钱箱，PrintReceipt 为真时打印）
+        /// </summary>
+        public static void PrintPaymentInfoPushDrawerHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
+        {
+            PaymentPrintState state = new PaymentPrintState { SalePayWayList = SalePayWayList, printFlag = PrintReceipt, SaleMaster = SaleMasterInfo, SaleDetailList = SaleDetailList, optionFlag1 = IsRePrint, optionFlag2 = PrinterCheck, optionFlag3 = IsPrePrint };
+            state.PrintPaymentProc();
+        }
+
+        public static void PrintScanPaymentInfoPushDrawerHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
+        {
+            PrintPaymentInfoPushDrawerHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, PrintReceipt, IsPrePrint);
+        }
+
         public static void PrintPaymentInfoPushDrawerByOldMode(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint, bool bMustPrint)
         {
             Thread td = new Thread(PrintAndPublish);
-            void PrintAndPublish() => PrintPaymentList(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint);
+            void PrintAndPublish() => PrintPaymentInfoHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint);
             // A pre-print always runs, even when the receipt print flag is off.
             if ((int.Parse(BaseService.GetReceiptPrintFlag(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID)) == 1) || (IsPrePrint == true))
             {
@@ -579,15 +613,15 @@ namespace ZalroDex.Service
                 receiptCopys = 1;
             }
 
-            uaHBfy5RCk = IsPrePrint;
-            DaBBofQjC0 = SaleMasterInfo.QrCodePath;
+            ticketPreFlag = IsPrePrint;
+            extraText3 = SaleMasterInfo.QrCodePath;
             NotesToFile(SaleMasterInfo.BillNo + "，进到JZD打印方法,0");
-            memberInfo memberInfo = DbService.GetMemberInfo(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.dswmX2G3e6, SaleMasterInfo.MemberID);
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.fyPmq3eQqm != null)
+            memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, SaleMasterInfo.MemberID);
+            if (GlobalData.memberPayInfo != null)
             {
-                // A member held in the shared fyPmq3eQqm takes the place of the one loaded from
+                // A member held in the shared memberPayInfo takes the place of the one loaded from
                 // the database. It is cleared below so that it applies to only one print.
-                memberInfo = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.fyPmq3eQqm.DeepClone();
+                memberInfo = GlobalData.memberPayInfo.DeepClone();
             }
             togoflowInfo togoflowInfo = DbService.GetTakeoutOrderMasterInfo(SaleMasterInfo.ID);
 
@@ -595,7 +629,7 @@ namespace ZalroDex.Service
             prn.QrCodePath = SaleMasterInfo.QrCodePath;
             prn.isNewPrePrint = IsPrePrint;
 
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.fyPmq3eQqm = null;
+            GlobalData.memberPayInfo = null;
             for (int i = 0; i < receiptCopys; i++)
             {
                 NotesToFile(SaleMasterInfo.BillNo + "，进到JZD打印方法" + i + ",3");
@@ -624,14 +658,14 @@ namespace ZalroDex.Service
             }
             int receiptCopys = 1;
 
-            // The USB path prints once and then sends the drawer command. It ignores the copy
-            // count, and any exception turns into state -1.
+            // The USB path builds the receipt and prints it through the receipt printer's driver.
+            // Any exception turns into state -1.
             if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower() == constant.PrinterUSB)
             {
                 try
                 {
-                    PrintPaymentInfoByUSB(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, null);//执行打印指令
-                    SendOrder(IsRePrint, PrinterCheck, 0, IsPrePrint);//执行钱箱指令
+                    BuildSaleReceipt(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, null);//执行打印指令
+                    PrintReceipt(IsRePrint, PrinterCheck, 0, IsPrePrint);//执行打印指令
                 }
                 catch (Exception e)
                 {
@@ -659,11 +693,11 @@ namespace ZalroDex.Service
                 }
                 if (prinfo == null)
                 {
-                    PrintPaymentInfoByUSB(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, null);//执行打印指令
+                    BuildSaleReceipt(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, null);//执行打印指令
                 }
                 else
                 {
-                    PrintPaymentInfoByUSB(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, prinfo);//执行打印指令
+                    BuildSaleReceipt(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, prinfo);//执行打印指令
                 }
                 Print();
                 if (!ForClosePoint(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort))
@@ -678,11 +712,11 @@ namespace ZalroDex.Service
         }
         public static void delolpayinfo()
         {
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.xXJmVb8bw8.Count() > 0)
+            if (GlobalData.OLpayList.Count() > 0)
             {
                 // Loops over a copy of the list, because items are removed from the live
                 // collection inside the loop.
-                List<OLpayInfo> l = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.xXJmVb8bw8.ToList();
+                List<OLpayInfo> l = GlobalData.OLpayList.ToList();
                 foreach (var item in l)
                 {
                     // XPStatue is always set to 0 first, so an entry is removed whenever its
@@ -690,7 +724,7 @@ namespace ZalroDex.Service
                     item.XPStatue = 0;
                     if (item.CDStatue == 0 && item.XPStatue == 0)
                     {
-                        fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.xXJmVb8bw8.Remove(item);
+                        GlobalData.OLpayList.Remove(item);
                     }
                 }
             }

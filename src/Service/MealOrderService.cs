@@ -101,7 +101,7 @@ namespace ZalroDex.Service
                 tableInfo BillTable = BillTableInfo;
                 // Only a positive result from opening is followed by reading the bill back. On
                 // zero or a negative result, master stays null and the -3 branch below is taken.
-                int founding = TableService.MealOrderFounding(table, 0);
+                int founding = TableService.Founding(table, 0);
                 if (founding > 0)
                 {
                     List<saleMasterInfo> billlist = TableService.GetMasterInfoByTable(BillTable.ID);
@@ -130,7 +130,7 @@ namespace ZalroDex.Service
                 {
                     PrintList.AddRange(billDetailList);
                     PrintService ps = new PrintService();
-                    ps.SavePrintLog(master, PrintList);
+                    ps.SavePrintLogOld(master, PrintList);
                 }
                 mResult.mealret = 1;
                 mResult.mealretstr = tableno + @"开台成功";
@@ -317,7 +317,7 @@ namespace ZalroDex.Service
                         }
                         LogHelper.NotesToFile(@"示例餐厅|" + master.BillNo + @"|点菜:" + mm.ProductName + @"|" + mm.RRAmt + @"|金额:" + tempAmt + @",应收金额:" + tempRRamt);
                     }
-                    if (TableService.MealOrderInsertDetail(SaleDetailList) < 0)
+                    if (TableService.InsertDetail(SaleDetailList) < 0)
                     {
                         LogHelper.NotesToFile(@"单号" + master.BillNo + @"下单失败");
                         mResult.mealret = -2;
@@ -405,7 +405,7 @@ namespace ZalroDex.Service
                                 saleMasterInfo HangMaster = master.DeepClone<saleMasterInfo>();
                                 HangMaster.ProdChgFlag = 4;
                                 PrintService ps = new PrintService();
-                                ps.SavePrintLog(HangMaster, hangPreDetail);
+                                ps.SavePrintLogOld(HangMaster, hangPreDetail);
                             }
                         }
                         #endregion
@@ -418,7 +418,7 @@ namespace ZalroDex.Service
                         {
                             saleMasterInfo hurryMaster = master.DeepClone<saleMasterInfo>();
                             PrintService ps = new PrintService();
-                            ps.SavePrintLog(hurryMaster, hurryPreDetail);
+                            ps.SavePrintLogOld(hurryMaster, hurryPreDetail);
                         }
                         #endregion
                         int updateret = TableService.UpdateMaster(master);
@@ -755,7 +755,7 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                         saleDetailProducts.Add(mm);
                         LogHelper.NotesToFile(@"单号" + master.BillNo + @"退菜:" + mm.ProductName + @"成功");
                     }
-                    if (TableService.MealOrderInsertDetail(saleDetailProducts) < 0)
+                    if (TableService.InsertDetail(saleDetailProducts) < 0)
                     {
                         LogHelper.NotesToFile(master.BillNo + @"插入退菜数据失败");
                         mResult.mealret = -2;
@@ -764,7 +764,7 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                     }
 
                     PrintService ps = new PrintService();
-                    ps.SavePrintLog(master, saleDetailProducts);
+                    ps.SavePrintLogOld(master, saleDetailProducts);
 
                     decimal tempAmt = decimal.Zero;
                     decimal tempRRamt = decimal.Zero;

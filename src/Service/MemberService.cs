@@ -149,7 +149,7 @@ namespace ZalroDex.Service
             }
             if (item["rfid"] != null)
             {
-                member.RFID = item["rfid"].ToString();
+                member.rfid = item["rfid"].ToString();
             }
             if (item["birthday"] != null && !string.IsNullOrEmpty(item["birthday"].ToString()))
             {
@@ -790,7 +790,7 @@ namespace ZalroDex.Service
                 string memberjson = JsonConvert.SerializeObject(member);
                 paramList.Add("id", member.ID.ToString());
                 paramList.Add("cardno", member.CardNo);
-                paramList.Add("rfid", member.RFID);
+                paramList.Add("rfid", member.rfid);
                 paramList.Add("payid", member.PayID.ToString());
                 paramList.Add("billno", member.BillNo);
                 paramList.Add("appamt", member.AppAmt.ToString());

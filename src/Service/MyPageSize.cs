@@ -131,7 +131,7 @@ namespace ZalroDex.Service
                             // to that call, and any Win32 call placed in between would overwrite
                             // it.
                             sb.AppendFormat("设置打印机纸张大小[{0}]信息出错,errorno=[{1}]", paperName, GetLastError());
-                            ZalroDex.Service.LogHelper.Instance.NotesToFile("设置打印机纸张大小出错" + sb.ToString());
+                            LogHelper.NotesToFile("设置打印机纸张大小出错" + sb.ToString());
                         }
                     }
                     finally

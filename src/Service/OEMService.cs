@@ -119,7 +119,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Diagnostics2.FileLogger.NotesToFile("UpdateOEM Error:" + ex.Message);
+                LogHelper.NotesToFile("UpdateOEM Error:" + ex.Message);
             }
             finally
             {
@@ -155,7 +155,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                Diagnostics2.FileLogger.NotesToFile("LoadOEM Error:" + ex.Message);
+                LogHelper.NotesToFile("LoadOEM Error:" + ex.Message);
             }
             finally
             {

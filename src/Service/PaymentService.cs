@@ -814,12 +814,12 @@ namespace ZalroDex.Service
                             pr.ClientSN = System.Convert.ToString(jsonMsg["client_sn"]); //钱盆交易号
 
                             //显示二维码对话框
-                            DesktopService.qrCodePay = new QRCodePay();
-                            DesktopService.qrCodePay.QueryResult = pr;
-                            DesktopService.qrCodePay.ShowDialog();
+                            GlobalData.qrCodePay = new QRCodePay();
+                            GlobalData.qrCodePay.QueryResult = pr;
+                            GlobalData.qrCodePay.ShowDialog();
                             // From here on, pr is whatever result the dialog returned, not the
                             // precreate response.
-                            pr = DesktopService.qrCodePay.QueryResult;
+                            pr = GlobalData.qrCodePay.QueryResult;
                             if (pr.Success)
                             {
                                 if (pr.OrderStatus.Equals("TRADE_SUCCESS"))
@@ -842,7 +842,7 @@ namespace ZalroDex.Service
 
                                     // With no payment screen open, a paid order is neither
                                     // announced nor recorded here.
-                                    if (DesktopService.paymentShow != null)
+                                    if (GlobalData.payment != null)
                                     {
                                         if (payway == Constants.PAY_ALIPAY)
                                         {
@@ -856,11 +856,11 @@ namespace ZalroDex.Service
                                         {
                                             PlayVoice.PlayWavFile(PlayVoice.WeiZhiFuBillStatus.PayOK);
                                         }
-                                        DesktopService.paymentShow.SalePayWay.PayAmt = amount;
-                                        DesktopService.paymentShow.SalePayWay.RRAmt = amount;
-                                        DesktopService.paymentShow.SalePayWay.wx_trade = pr.OrderNo;
-                                        DesktopService.paymentShow.SalePayWay.wx_client_sn = pr.ClientSN; //钱盆交易号
-                                        DesktopService.paymentShow.PayOK(payInfo);
+                                        GlobalData.payment.SalePayWay.PayAmt = amount;
+                                        GlobalData.payment.SalePayWay.RRAmt = amount;
+                                        GlobalData.payment.SalePayWay.wx_trade = pr.OrderNo;
+                                        GlobalData.payment.SalePayWay.wx_client_sn = pr.ClientSN; //钱盆交易号
+                                        GlobalData.payment.PayOK(payInfo);
                                     }
                                 }
                                 else

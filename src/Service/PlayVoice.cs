@@ -25,7 +25,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static void PlayWavFile(PlayVoice.WeiZhiFuBillStatus PlayWavFlag)
         {
-            if (AppContext.CurrentSession.SysParainfo.VoiceOfPayment == 0)//关闭声音
+            if (AppContext.CurrentSession.SysParainfo.VoiceOfPayment == "0")//关闭声音
             {
                 return;
             }
@@ -76,7 +76,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static void PlaySoundWithMoney(int iWeiZhiFuType, decimal mplaytotal, string tableno = "")
         {
-            if (AppContext.CurrentSession.SysParainfo.VoiceOfPayment == 0)//关闭声音
+            if (AppContext.CurrentSession.SysParainfo.VoiceOfPayment == "0")//关闭声音
             {
                 return;
             }
@@ -85,7 +85,7 @@ namespace ZalroDex.Service
             {
                 // With AliPayPlayVoiceTwo set to 1, speech synthesis is used instead and tableno
                 // is not announced.
-                if (AppContext.CurrentSession.SysParainfo.AliPayPlayVoiceTwo == 1)
+                if (AppContext.CurrentSession.SysParainfo.AliPayPlayVoiceTwo == "1")
                 {
                     PlaySoundWithMoneyTwo(iWeiZhiFuType, mplaytotal);
                 }

@@ -21,7 +21,7 @@ namespace ZalroDex.Service
         private static int getprecodenum = 0;
         public static void Display(string _text, PoleDisplayType _type)
         {
-            if (BaseService.GetPreventComGetDataFlag() == true && _type == PoleDisplayType.Total)
+            if (BaseService.GetPreventComGetDataFlag() == bool.TrueString && _type == PoleDisplayType.Total)
             {
                 ++getprecodenum;
                 if (getprecodenum >= 5)

@@ -1,14 +1,11 @@
-using ZalroDex.Common;
-using ZalroDex.CommunalClass;
-using ZalroDex.Database;
 using ZalroDex.Entity;
-using ZalroDex.Page.Print;
-using ZalroDex.Page.Setting;
-using Lierda.WPFHelper.ListBoxChecked;
+using ZalroDex.Utils;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
 using System.Threading;
-using System.Windows;
 
 namespace ZalroDex.Service
 {
@@ -23,13 +20,139 @@ namespace ZalroDex.Service
         public ObservableCollection<printInfo> PrinterALLList;
 
         /// <summary>
-        /// Print jobs waiting to be sent.
+        /// 并台打印为一张单（CPrintUnionTableOneTableFlag 的取值）
         /// </summary>
-        public List<printSendInfo> SendList;
+        public const string OneTable = "1";
 
         /// <summary>
-        /// Log of jobs that printed successfully.
+        /// 需要打印（CPrintTableHangPrint、CPrintTableOrderPrint 的取值）
         /// </summary>
-        public List<printLogInfo> SuccessLogList;
+        public const string PrintNeed = "1";
+
+        /// <summary>
+        /// SendList 的锁
+        /// </summary>
+        private readonly object SendListLocker = new object();
+
+        /// <summary>
+        /// SuccessLogList 的锁
+        /// </summary>
+        private readonly object SuccessLogLocker = new object();
+
+        /// <summary>
+        /// 厨打队列定时器
+        /// </summary>
+        private Timer printTimer;
+
+        /// <summary>
+        /// 程序运行中的厨打队列（由 Start 创建）
+        /// </summary>
+        public static PrintService Current;
+
+        /// <summary>
+        /// 保存厨打记录
+        /// </summary>
+        public void SavePrintLog(saleMasterInfo master, List<saleDetailInfo> detaillist)
+        {
+            SavePrintLogOld(master, detaillist);
+        }
+
+        /// <summary>
+        /// 启动厨打队列：每隔 2 秒按打印机取出未打印的厨打记录，每台打印机一次一张单，交给后台线程打印
+        /// </summary>
+        public static void Start()
+        {
+            Current = new PrintService();
+            Current.PrinterList = new ObservableCollection<printInfo>();
+            DbService.GetPrintInfoList(GlobalData.SID, Current.PrinterList);
+            Current.SendList = new List<printSendInfo>();
+            Current.SuccessLogList = new List<printLogInfo>();
+            Current.printTimer = new Timer(Current.PrintLoop, null, 0, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// 取一轮厨打记录：同一单号的记录合成一张单
+        /// </summary>
+        void PrintLoop(object state)
+        {
+            try
+            {
+                foreach (printInfo printer in PrinterList)
+                {
+                    if (printer.isWorking || printer.StopFlag == 1)
+                    {
+                        continue;
+                    }
+                    List<printLogInfo> logs = DbService.GetPrintLogListByID(GlobalData.SID, printer.ID).FindAll(f => !CheckAllSuccess(new List<printLogInfo> { f }));
+                    if (logs.Count == 0)
+                    {
+                        continue;
+                    }
+                    printSendInfo sendInfo = new printSendInfo();
+                    sendInfo.Printer = printer;
+                    sendInfo.PrintLogList = logs.FindAll(f => f.BillNo == logs[0].BillNo);
+                    AddSendLog2(new List<printSendInfo> { sendInfo });
+                    foreach (printSendInfo send in GetSendList(printer.ID))
+                    {
+                        printer.isWorking = true;
+                        printer.NoPrintCount++;
+                        BackgroundWorker worker = new BackgroundWorker();
+                        worker.WorkerSupportsCancellation = true;
+                        worker.DoWork += worker_GongDanMain;
+                        worker.RunWorkerCompleted += worker_GongDanMainCompleted;
+                        worker.RunWorkerAsync(new Entity.Result { Send = send, Printer = printer });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.NotesToFile("厨打队列异常：" + ex.Message);
+            }
+            printTimer.Change(2000, Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// 打印一张厨打单：网口打印机（PrinterPortType 1）先查状态（应答 22）再发送，其他打印机走驱动
+        /// </summary>
+        EnumPrinterStatus PrintHandle(printSendInfo sendInfo)
+        {
+            printInfo printer = sendInfo.Printer;
+            PrnUserDefInfo prnInfo = new PrnUserDefInfo(printer, sendInfo.PrintLogList);
+            if (printer.PrinterPortType == 1)
+            {
+                byte[] packet = LptControl.PrintKTDByNet(printer.sPrnRepName, prnInfo, printer);
+                int port = int.Parse(printer.Port);
+                if (packet == null || LptControl.UserSendSocketCmd(printer.IP, port, PrinterCmdUtils.GetStatusCmd()) != 22)
+                {
+                    return EnumPrinterStatus.Exception;
+                }
+                LptControl.UserSendSocketMsg(printer.IP, port, packet);
+                return EnumPrinterStatus.Normal;
+            }
+            sendInfo.PrnTicketInfoList = LptControl.PrintKTDByDriverNew(printer.sPrnRepName, prnInfo, printer);
+            return LptControl.DriverPrintHandle(sendInfo);
+        }
+
+        /// <summary>
+        /// 记录打印机状态（1 正常，0 异常并记下开始异常的时间），打印机可接下一张单
+        /// </summary>
+        void SetPrintStatus(EnumPrinterStatus status, printInfo printerInfo)
+        {
+            if (status == EnumPrinterStatus.Normal)
+            {
+                printerInfo.PrintStatus = 1;
+                printerInfo.StatusDesc = "";
+            }
+            else
+            {
+                if (printerInfo.PrintStatus == 1 || printerInfo.ExceptionTime == DateTime.MinValue)
+                {
+                    printerInfo.ExceptionTime = DateTime.Now;
+                }
+                printerInfo.PrintStatus = 0;
+                printerInfo.StatusDesc = "打印机异常";
+            }
+            printerInfo.isWorking = false;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using ZalroDex.Entity;
-using ZalroDex.PrinterLib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Reflection;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Xml;
-using ZalroDex.Helper;
 using ZalroDex.Common;
 using Dapper;
 using ZalroDex.Service;
@@ -21,7 +19,7 @@ namespace ZalroDex.Service
     /// the current client's SID. Each method closes the shared connection through DbUtils.Close
     /// before it returns.
     /// </summary>
-    public class PrnRepService
+    public partial class PrnRepService
     {
         //获取某种类型的所有打印设置(如库房标签)
         public static List<PrnItemSet> GetRepDBItemSetListOld(string sRepName, int iTmpRepType)

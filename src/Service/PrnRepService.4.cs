@@ -15,7 +15,6 @@ using Lierda.WPFHelper;
 using Newtonsoft.Json;
 
 using ZalroDex.Entity;
-using ZalroDex.WebSvr;
 namespace ZalroDex.Service
 {
     public partial class PrnRepService
@@ -112,7 +111,7 @@ namespace ZalroDex.Service
                             // iItemDigits is read with .Value, so a field with iItemValueType == 1
                             // must have iItemDigits set, or an InvalidOperationException aborts
                             // the ticket.
-                            PrnHeadList[i].sItemValue = FormatDigits(PrnHeadList[i].iItemDigits.Value, PrnHeadList[i].sItemValue);
+                            PrnHeadList[i].sItemValue = GetFormatQty(PrnHeadList[i].iItemDigits.Value, PrnHeadList[i].sItemValue);
                         }
                         if (PrnHeadList[i].iItemNamePrnYN == 0)
                         {
@@ -155,7 +154,7 @@ namespace ZalroDex.Service
                                 PrnHeadList[i].sItemValue = PrnUserDefInfo.SignRepName;
                                 break;
                             case "PrintMiMo":
-                                PrnHeadList[i].sItemValue = string.IsNullOrWhiteSpace(GlobalSettings.Current.SysParainfo.NoteTitle)?BaseService.GetLoginStoreName():GlobalSettings.Current.SysParainfo.NoteTitle;
+                                PrnHeadList[i].sItemValue = string.IsNullOrWhiteSpace(GlobalData.SysParainfo.NoteTitle)?BaseService.GetLoginStoreName():GlobalData.SysParainfo.NoteTitle;
                                 break;
                             //餐台号
                             case "TableNo":
@@ -288,7 +287,7 @@ namespace ZalroDex.Service
                         //整数类型小数位
                         if (PrnHeadList[i].iItemValueType == 1)
                         {
-                            PrnHeadList[i].sItemValue = FormatDigits(PrnHeadList[i].iItemDigits.Value, PrnHeadList[i].sItemValue);
+                            PrnHeadList[i].sItemValue = GetFormatQty(PrnHeadList[i].iItemDigits.Value, PrnHeadList[i].sItemValue);
                         }
 
                         if (string.IsNullOrWhiteSpace(PrnHeadList[i].sItemValue))
@@ -341,7 +340,7 @@ namespace ZalroDex.Service
                     // FitPrintWidth writes the adjusted text into sTmpSum. SplitStrByLen then cuts
                     // it into one string per printed line for this column, so a wrapped field
                     // yields several entries.
-                    FitPrintWidth(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                    StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
                     FieldList = SplitStrByLen(sTmpSum, PrnHeadList[i].iItemWidth.Value, PrnHeadList[i].iPrnAlign.Value);
                     LineSetList.Add(FieldList);
                     //记录列宽
@@ -400,14 +399,14 @@ namespace ZalroDex.Service
                             // Likewise for call-dish tickets ("划单") with CPrintCallDishMx == 0.
                             // Rows closed by any other field are always kept. PrnTitle must not be
                             // null here.
-                            if (GlobalSettings.Current.SysParainfo.CPrintChgPrintDtl == 0 && PrnUserDefInfo.PrnTitle.Contains("厨打"))
+                            if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0 && PrnUserDefInfo.PrnTitle.Contains("厨打"))
                             {
                                 if (PrnHeadList[i].sItemName != "LineInfo" && !PrnHeadList[i].sItemName.Contains("Sum"))
                                 {
                                     PrnStrList.Add(item);
                                 }
                             }
-                            else if (GlobalSettings.Current.SysParainfo.CPrintCallDishMx == 0 && PrnUserDefInfo.PrnTitle.Contains("划单"))
+                            else if (GlobalData.SysParainfo.CPrintCallDishMx == 0 && PrnUserDefInfo.PrnTitle.Contains("划单"))
                             {
                                 if (PrnHeadList[i].sItemName != "LineSum" && !PrnHeadList[i].sItemName.Contains("Sum"))
                                 {
@@ -430,12 +429,12 @@ namespace ZalroDex.Service
                 }
 
                 //小票行项目
-                if (PrnUserDefInfo != null && GlobalSettings.Current.SysParainfo.CPrintChgPrintDtl == 0 && PrnUserDefInfo.PrnTitle.Contains("厨打"))
+                if (PrnUserDefInfo != null && GlobalData.SysParainfo.CPrintChgPrintDtl == 0 && PrnUserDefInfo.PrnTitle.Contains("厨打"))
                 {
                     return PrnStrList;
                 }
                 //小票行项目
-                if (PrnUserDefInfo != null && GlobalSettings.Current.SysParainfo.CPrintCallDishMx == 0 && PrnUserDefInfo.PrnTitle.Contains("划单"))
+                if (PrnUserDefInfo != null && GlobalData.SysParainfo.CPrintCallDishMx == 0 && PrnUserDefInfo.PrnTitle.Contains("划单"))
                 {
                     return PrnStrList;
                 }
@@ -468,7 +467,7 @@ namespace ZalroDex.Service
                 }
 
                 //餐台查菜用餐台流水
-                if (BaseService.GetShowTableMode(GlobalSettings.Current.SID) == "0" && PrnUserDefInfo.PrnBillNo.Substring(0, 2) == "CT")
+                if (BaseService.GetShowTableMode(GlobalData.SID) == "0" && PrnUserDefInfo.PrnBillNo.Substring(0, 2) == "CT")
                 {
                     bTable = true;
                 }
@@ -483,16 +482,16 @@ namespace ZalroDex.Service
                 }
 
                 List<int> typelist;
-                List<typeInfo> productList = DbService.QueryProductType(GlobalSettings.Current.ConnString).ToList();
+                List<typeInfo> productList = DbService.QueryProductType(GlobalData.StoreID).ToList();
 
                 typelist = new List<int>();
                 // Grouping by product type happens only when PrintWay == 2 and CPrintPrintTypeInfo
                 // is "1". The type list then holds the distinct TypeIDs of sold items that also
                 // appear on this ticket. Otherwise the single marker -1 means "one pass, no
                 // filtering, no group footer".
-                if (PrnUserDefInfo.PrintWay == 2 && GlobalSettings.Current.SysParainfo.CPrintPrintTypeInfo == "1")
+                if (PrnUserDefInfo.PrintWay == 2 && GlobalData.SysParainfo.CPrintPrintTypeInfo == "1")
                 {
-                    typelist = Sqldetail.Join(PrnUserDefInfo.PrnDetailList, sd => sd.ItemID, pd => pd.PrnDetailInfo.ItemID, (sd, pd) => new { sd, pd })
+                    typelist = Sqldetail.Join(PrnUserDefInfo.PrnDetailList, sd => sd.ID, pd => pd.PrnDetailInfo.DetailID, (sd, pd) => new { sd, pd })
                         .GroupBy(sp => sp.sd.TypeID, sp => sp.sd)
                         .Select(grp => grp.Key)
                         .ToList();
@@ -516,10 +515,10 @@ namespace ZalroDex.Service
                         //启用套菜模式判断是否是套菜，套菜则不可进行详情打印
                         if (Sqldetail != null)
                         {
-                            // Details are matched by ItemID only. If two sale lines share an
-                            // ItemID, the first one decides the type and set-meal flags for every
+                            // Details are matched by detail ID only. If two sale lines share an
+                            // ID, the first one decides the type and set-meal flags for every
                             // matching ticket line.
-                            saleDetailInfo details = Sqldetail.FirstOrDefault(e => e.ItemID == PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.ItemID);
+                            saleDetailInfo details = Sqldetail.FirstOrDefault(e => e.ID == PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.DetailID);
                             if (details != null)
                             {
                                 // In grouped mode, a ticket line is printed only in the pass for
@@ -533,12 +532,12 @@ namespace ZalroDex.Service
                             // the set-meal parent lines. details is dereferenced here without a
                             // null check, so a ticket line without a matching sale detail throws
                             // when either mode is active.
-                            if (GlobalSettings.Current.SysParainfo.SuitCPrintSetFlag == "1")
+                            if (GlobalData.SysParainfo.SuitCPrintSetFlag == "1")
                             {
                                 if (details.SuitDetailFlag == 1)
                                     continue;
                             }
-                            else if (GlobalSettings.Current.SysParainfo.SuitCPrintSetFlag == "2"
+                            else if (GlobalData.SysParainfo.SuitCPrintSetFlag == "2"
                         )
                             {
                                 if (details.SuitFlag == 1)
@@ -556,7 +555,7 @@ namespace ZalroDex.Service
                             // holds. Only a log note is written.
                             if (IsRetAllFlag)
                             {
-                                LogService.Instance.NotesToFile("下面数据丢失1，发生在154'.'");
+                                LogHelper.NotesToFile("下面数据丢失1，发生在154'.'");
                             }
                             else
                             {
@@ -584,7 +583,7 @@ namespace ZalroDex.Service
                                     //出售价
                                     case "SalePrice":
                                         // Both branches produce the same value.
-                                        if (GlobalSettings.Current.SysParainfo.ReceiptNoPrnRet == "1")
+                                        if (GlobalData.SysParainfo.ReceiptNoPrnRet == "1")
                                         {
                                             item.sItemValue = System.Convert.ToDecimal(PrnUserDefInfo.PrnDetailList[jj].PrnDishMoney).ToString();
                                         }
@@ -615,19 +614,19 @@ namespace ZalroDex.Service
                                 // WeightDotNums "1" uses each field's own digits. Any other value
                                 // must parse as an int: for weighed items (prnedtflag == 1), the
                                 // Qty field is formatted with that many decimals.
-                                if (GlobalSettings.Current.SysParainfo.WeightDotNums == "1")
+                                if (GlobalData.SysParainfo.WeightDotNums == "1")
                                 {
-                                    item.sItemValue = FormatDigits(item.iItemDigits.Value, item.sItemValue);
+                                    item.sItemValue = GetFormatQty(item.iItemDigits.Value, item.sItemValue);
                                 }
                                 else
                                 {
                                     if (PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.prnedtflag == 1 && item.sItemName == "Qty")
                                     {
-                                        item.sItemValue = FormatDigits(int.Parse(GlobalSettings.Current.SysParainfo.WeightDotNums), item.sItemValue);
+                                        item.sItemValue = GetFormatQty(int.Parse(GlobalData.SysParainfo.WeightDotNums), item.sItemValue);
                                     }
                                     else
                                     {
-                                        item.sItemValue = FormatDigits(item.iItemDigits.Value, item.sItemValue);
+                                        item.sItemValue = GetFormatQty(item.iItemDigits.Value, item.sItemValue);
                                     }
                                 }
                             }
@@ -670,7 +669,7 @@ namespace ZalroDex.Service
                                 }
                             }
                             //备注特殊处理
-                            if (item.sItemName == "DIshMemo" && GlobalSettings.Current.SysParainfo.CPrintMemoByLine == "1")
+                            if (item.sItemName == "DIshMemo" && GlobalData.SysParainfo.CPrintMemoByLine == "1")
                             {
                                 // FieldList is cleared and then refilled. If it is still the list
                                 // added to LineSetList by an earlier field that was never closed,
@@ -691,7 +690,7 @@ namespace ZalroDex.Service
                                 string s1 = sTmpStr;
                                 int i1 = item.iItemWidth.Value;
                                 int i2 = item.iOverWidth.Value;
-                                FitPrintWidth(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                                StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
 
                                 FieldList = SplitStrByLen(sTmpSum, item.iItemWidth.Value, item.iPrnAlign.Value);
                                 LineSetList.Add(FieldList);
@@ -755,7 +754,7 @@ namespace ZalroDex.Service
                                     string s11 = PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason;
                                     int i11 = item.iSumWidth.Value;
                                     int i21 = 2;
-                                    FitPrintWidth(s11, i11, i21, ref sTmpSum, ref iFontXSum);
+                                    StrSubLineProcess(s11, i11, i21, ref sTmpSum, ref iFontXSum);
                                     FieldList = SplitStrByLen(sTmpSum, item.iSumWidth.Value, 0);
                                     int ind1 = 1;
                                     foreach (var line in FieldList)
@@ -793,7 +792,7 @@ namespace ZalroDex.Service
                     // table.
                     if (type != -1)
                     {
-                        var getprodcucttype = productList.FirstOrDefault(e => e.TypeID == type);
+                        var getprodcucttype = productList.FirstOrDefault(e => e.ID == type);
                         if (getprodcucttype != null)
                         {
                             string addstr = "       " + getprodcucttype.Name + "(共:" + money.ToString();
@@ -841,7 +840,7 @@ namespace ZalroDex.Service
                     {
                         if (PrnEndList[i].iItemValueType == 1)
                         {
-                            PrnEndList[i].sItemValue = FormatDigits(PrnEndList[i].iItemDigits.Value, PrnEndList[i].sItemValue);
+                            PrnEndList[i].sItemValue = GetFormatQty(PrnEndList[i].iItemDigits.Value, PrnEndList[i].sItemValue);
                         }
 
                         //是否不打印项目名
@@ -873,7 +872,7 @@ namespace ZalroDex.Service
                                 PrnEndList[i].sItemValue = PrnUserDefInfo.PrnCurrentNums;
                                 break;
                             case "Empty":
-                                if (GlobalSettings.Current.SysParainfo.ReceiptNoPrnRet == "1")
+                                if (GlobalData.SysParainfo.ReceiptNoPrnRet == "1")
                                 {
                                     PrnEndList[i].sItemValue = "0";
                                 }
@@ -914,7 +913,7 @@ namespace ZalroDex.Service
                         //整数类型小数位
                         if (PrnEndList[i].iItemValueType == 1)
                         {
-                            PrnEndList[i].sItemValue = FormatDigits(PrnEndList[i].iItemDigits.Value, PrnEndList[i].sItemValue);
+                            PrnEndList[i].sItemValue = GetFormatQty(PrnEndList[i].iItemDigits.Value, PrnEndList[i].sItemValue);
                         }
 
                         //不打印项目为0或空值的时，则不打印项目名称
@@ -967,7 +966,7 @@ namespace ZalroDex.Service
                     string s1 = sTmpStr;
                     int i1 = PrnEndList[i].iItemWidth.Value;
                     int i2 = PrnEndList[i].iOverWidth.Value;
-                    FitPrintWidth(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                    StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
 
                     FieldList = SplitStrByLen(sTmpSum, PrnEndList[i].iItemWidth.Value, PrnEndList[i].iPrnAlign.Value);
                     LineSetList.Add(FieldList);
@@ -1030,7 +1029,7 @@ namespace ZalroDex.Service
             {
                 // Errors are only logged. The caller receives whatever lines were built before the
                 // failure and cannot tell the ticket is incomplete.
-                LogService.Instance.NotesToFile("PrnRepService14:" + ex.Message);
+                LogHelper.NotesToFile("PrnRepService14:" + ex.Message);
             }
             return PrnStrList;
         }

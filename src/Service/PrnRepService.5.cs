@@ -1,5 +1,4 @@
 using ZalroDex.Entity;
-using Lierda.WPFHelper.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -86,7 +85,7 @@ namespace ZalroDex.Service
 
                 // When the bill number matches this value, every field keeps the value it already
                 // has. No order data is filled in, and empty fields are never skipped.
-                if (TmpBill.PrnBillNo == StringDecoder.Decode(302506))
+                if (TmpBill.PrnBillNo == StringDecoder.Instance.Decode(302506))
                 {
                     is374 = true;
                 }
@@ -105,7 +104,7 @@ namespace ZalroDex.Service
                         #region 处理格式转换
                         if (item.iItemValueType == 1)
                         {
-                            item.sItemValue = FormtDigit((int)item.iItemDigits, item.sItemValue);
+                            item.sItemValue = GetFormatQty((int)item.iItemDigits, item.sItemValue);
                         }
 
                         // 如果打印名称标志不为0 则时将自定义字符添加在金额或数量的前面
@@ -121,11 +120,11 @@ namespace ZalroDex.Service
                             }
                             else
                             {
-                                sItemValue = item.sUserDefStr + StringDecoder.Decode(70622) + item.sItemValue;
+                                sItemValue = item.sUserDefStr + StringDecoder.Instance.Decode(70622) + item.sItemValue;
                             }
                         }
 
-                        if (item.sItemName == StringDecoder.Decode(302518))
+                        if (item.sItemName == StringDecoder.Instance.Decode(302518))
                         {
                             sItemValue = string.IsNullOrWhiteSpace(item.sUserDefStr) ? item.sItemValue : item.sUserDefStr;
                         }
@@ -139,7 +138,7 @@ namespace ZalroDex.Service
                         switch (item.sItemName)
                         {
                             case "头名称":
-                                item.sItemValue = StringDecoder.Decode(303154);
+                                item.sItemValue = StringDecoder.Instance.Decode(303154);
                                 break;
                             case "小票头":
                                 // Falls back to the store name when no ticket title is configured.
@@ -206,13 +205,13 @@ namespace ZalroDex.Service
                                     switch (TmpBill.TakeOut)
                                     {
                                         case 3:
-                                            item.sItemValue = StringDecoder.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Decode(274880);
+                                            item.sItemValue = StringDecoder.Instance.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Instance.Decode(274880);
                                             break;
                                         case 2:
-                                            item.sItemValue = StringDecoder.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Decode(274892);
+                                            item.sItemValue = StringDecoder.Instance.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Instance.Decode(274892);
                                             break;
                                         case 1:
-                                            item.sItemValue = StringDecoder.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Decode(274904);
+                                            item.sItemValue = StringDecoder.Instance.Decode(57550) + TmpBill.TakeOutSort.ToString() + StringDecoder.Instance.Decode(274904);
                                             break;
                                         default:
                                             break;
@@ -241,13 +240,13 @@ namespace ZalroDex.Service
                                 item.sItemValue = "";
                                 break;
                             default:
-                                if (item.sItemName == StringDecoder.Decode(302526))
+                                if (item.sItemName == StringDecoder.Instance.Decode(302526))
                                 {
                                     item.sItemValue = TmpBill.PrnSaoMaTitle;
                                 }
-                                else if (item.sItemName == StringDecoder.Decode(302564))
+                                else if (item.sItemName == StringDecoder.Instance.Decode(302564))
                                 {
-                                    item.sItemValue = StringDecoder.Decode(302830);
+                                    item.sItemValue = StringDecoder.Instance.Decode(302830);
                                 }
                                 break;
                         }
@@ -260,7 +259,7 @@ namespace ZalroDex.Service
                         //处理数字格式
                         if (item.iItemValueType == 1)
                         {
-                            item.sItemValue = FormtDigit((int)item.iItemDigits, item.sItemValue);
+                            item.sItemValue = GetFormatQty((int)item.iItemDigits, item.sItemValue);
                         }
 
                         // iEveryRow is 0 when the field has nothing to show. The skip test below
@@ -288,12 +287,12 @@ namespace ZalroDex.Service
                             }
                             else
                             {
-                                sItemValue = item.sUserDefStr + StringDecoder.Decode(70622) + item.sItemValue;
+                                sItemValue = item.sUserDefStr + StringDecoder.Instance.Decode(70622) + item.sItemValue;
                             }
                         }
                         // For this field only the prefix text is printed in place of the value,
                         // when a prefix is set.
-                        if (item.sItemName == StringDecoder.Decode(302518))
+                        if (item.sItemName == StringDecoder.Instance.Decode(302518))
                         {
                             sItemValue = string.IsNullOrWhiteSpace(item.sUserDefStr) ? item.sItemValue : item.sUserDefStr;
                         }
@@ -312,7 +311,7 @@ namespace ZalroDex.Service
                         // Writes the value to print into sValue, based on iOverWidth.
                         // SplitStrByLen then cuts it into lines of iItemWidth each, using the
                         // field's alignment.
-                        SplitByOverWidth(sItemValue, (int)item.iItemWidth, (int)item.iOverWidth, ref sValue, ref iMaxLen);
+                        StrSubLineProcess(sItemValue, (int)item.iItemWidth, (int)item.iOverWidth, ref sValue, ref iMaxLen);
 
                         pList = SplitStrByLen(sValue, (int)item.iItemWidth, (int)item.iPrnAlign);
                         pListRow.Add(pList);
@@ -340,7 +339,7 @@ namespace ZalroDex.Service
                                 {
                                     for (int ii = 0; ii < 0 - iSpaceCount; ii++)
                                     {
-                                        pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Decode(45858)));
+                                        pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Instance.Decode(45858)));
                                     }
                                 }
                             }
@@ -359,7 +358,7 @@ namespace ZalroDex.Service
                                 PrnTicketInfo tmpR = new PrnTicketInfo();
                                 tmpR.sPrnLineStr = sLine;
                                 // Only this field is underlined.
-                                tmpR.iUnderLine = item.sItemName == StringDecoder.Decode(302840) ? 1 : 0;
+                                tmpR.iUnderLine = item.sItemName == StringDecoder.Instance.Decode(302840) ? 1 : 0;
                                 tmpR.iPrnFontNo = (int)item.iPrnFontNo;
 
                                 tmpR.iSolid = (int)item.iSolid;
@@ -369,18 +368,18 @@ namespace ZalroDex.Service
                                 // details) and on rush-order tickets (when settings say not to
                                 // print their details), lines from these fields are left out. All
                                 // other header lines still print.
-                                if (TmpBill != null && Login.SysParainfo.CPrintChgPrintDtl == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Decode(71824)))
+                                if (TmpBill != null && Login.SysParainfo.CPrintChgPrintDtl == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Instance.Decode(71824)))
                                 {
                                     //部分项目退菜时如果不打印退菜明细,则不打印此行
-                                    if (item.sItemName != StringDecoder.Decode(302840) && !item.sItemName.Contains(StringDecoder.Decode(302850)))
+                                    if (item.sItemName != StringDecoder.Instance.Decode(302840) && !item.sItemName.Contains(StringDecoder.Instance.Decode(302850)))
                                     {
                                         ticketlist.Add(tmpR);
                                     }
                                 }
-                                else if (TmpBill != null && Login.SysParainfo.CPrintCallDishMx == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Decode(71794)))
+                                else if (TmpBill != null && Login.SysParainfo.CPrintCallDishMx == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Instance.Decode(71794)))
                                 {
                                     //催菜单不打印明细,则不打印此行
-                                    if (item.sItemName != StringDecoder.Decode(302840) && !item.sItemName.Contains(StringDecoder.Decode(302850)))
+                                    if (item.sItemName != StringDecoder.Instance.Decode(302840) && !item.sItemName.Contains(StringDecoder.Instance.Decode(302850)))
                                     {
                                         ticketlist.Add(tmpR);
                                     }
@@ -405,13 +404,13 @@ namespace ZalroDex.Service
                 }
 
                 //部分项目退菜时如果不打印退菜明细,则不打印此行
-                if (TmpBill != null && Login.SysParainfo.CPrintChgPrintDtl == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Decode(71824)))
+                if (TmpBill != null && Login.SysParainfo.CPrintChgPrintDtl == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Instance.Decode(71824)))
                 {
                     // Refund and rush-order tickets with details turned off stop after the header.
                     // No dish lines and no footer are printed.
                     return ticketlist;
                 }
-                if (TmpBill != null && Login.SysParainfo.CPrintCallDishMx == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Decode(71794)))
+                if (TmpBill != null && Login.SysParainfo.CPrintCallDishMx == 0 && TmpBill.PrnTitle.Contains(StringDecoder.Instance.Decode(71794)))
                 {
                     return ticketlist;
                 }
@@ -434,7 +433,7 @@ namespace ZalroDex.Service
                 // Picks where the sale detail is read from, by table display mode and the bill
                 // number's first two characters. Both paths read PrnDetailList[0], so the code
                 // assumes at least one dish row is present.
-                if (BaseService.GetShowTableMode(Login.SID) == StringDecoder.Decode(6936) && TmpBill.PrnBillNo.Substring(0, 2) == StringDecoder.Decode(296986))
+                if (BaseService.GetShowTableMode(Login.SID) == StringDecoder.Instance.Decode(6936) && TmpBill.PrnBillNo.Substring(0, 2) == StringDecoder.Instance.Decode(296986))
                 {
                     isLine = true;
                 }
@@ -448,7 +447,7 @@ namespace ZalroDex.Service
                     myMasterList = DbService.GetSaleDetailInfo(TmpBill.PrnDetailList[0].PrnDetailInfo.MasterID);
                 }
 
-                List<typeInfo> typelist = DbService.QueryProductType(Login.CurrentBranchCode).ToList();
+                List<typeInfo> typelist = DbService.QueryProductType(GlobalData.StoreID).ToList();
                 //处理类别分组
 
                 //类别组
@@ -456,9 +455,9 @@ namespace ZalroDex.Service
                 // Grouping by category happens only on category print tickets with the setting
                 // turned on. It groups only products that appear both on the sale and on this
                 // ticket. If neither applies, -1 stands for a single group with no category.
-                if (TmpBill.PrintWay == 2 && Login.SysParainfo.CPrintPrintTypeInfo == StringDecoder.Decode(6936))//根据类别打印打印
+                if (TmpBill.PrintWay == 2 && Login.SysParainfo.CPrintPrintTypeInfo == StringDecoder.Instance.Decode(6936))//根据类别打印打印
                 {
-                    typeGroup = myMasterList.Join(TmpBill.PrnDetailList, q => q.ProductID, p => p.PrnDetailInfo.ProducID, (q, p) => new { q, p }).GroupBy(p => p.q.TypeID, p => p.q).Select(p => p.Key).ToList();
+                    typeGroup = myMasterList.Join(TmpBill.PrnDetailList, q => q.ID, p => p.PrnDetailInfo.DetailID, (q, p) => new { q, p }).GroupBy(p => p.q.TypeID, p => p.q).Select(p => p.Key).ToList();
                 }
                 else
                 {
@@ -487,7 +486,7 @@ namespace ZalroDex.Service
 
                         if (myMasterList != null)
                         {
-                            saleDetailInfo masterItem = myMasterList.FirstOrDefault(q => q.ProductID == TmpBill.PrnDetailList[ii].PrnDetailInfo.ProducID);
+                            saleDetailInfo masterItem = myMasterList.FirstOrDefault(q => q.ID == TmpBill.PrnDetailList[ii].PrnDetailInfo.DetailID);
                             // Skips dishes from other categories. A dish with no sale record is
                             // never filtered out by category.
                             if (masterItem != null && typeitem != -1 && masterItem.TypeID != typeitem)
@@ -497,14 +496,14 @@ namespace ZalroDex.Service
                             // Depending on the set-meal setting, either set-meal parts or the
                             // set-meal header rows are left out. masterItem is not null-checked
                             // here.
-                            if (Login.SysParainfo.SuitCPrintSetFlag == StringDecoder.Decode(6936))
+                            if (Login.SysParainfo.SuitCPrintSetFlag == StringDecoder.Instance.Decode(6936))
                             {
                                 if (masterItem.SuitDetailFlag == 1)
                                 {
                                     continue;
                                 }
                             }
-                            else if (Login.SysParainfo.SuitCPrintSetFlag == StringDecoder.Decode(6666) && masterItem.SuitFlag == 1)
+                            else if (Login.SysParainfo.SuitCPrintSetFlag == StringDecoder.Instance.Decode(6666) && masterItem.SuitFlag == 1)
                             {
                                 continue;
                             }
@@ -550,7 +549,7 @@ namespace ZalroDex.Service
                                         }
                                         break;
                                     case "价格":
-                                        if (Login.SysParainfo.ReceiptNoPrnRet == StringDecoder.Decode(6936))
+                                        if (Login.SysParainfo.ReceiptNoPrnRet == StringDecoder.Instance.Decode(6936))
                                         {
                                             Pis.sItemValue = Convert.ToDecimal(TmpBill.PrnDetailList[ii].PrnDishMoney).ToString();
                                         }
@@ -581,18 +580,18 @@ namespace ZalroDex.Service
                                 // (prnedtflag == 1) uses WeightDotNums.
                                 if (Login.SysParainfo.WeightDotNums == "0")
                                 {
-                                    Pis.sItemValue = FormtDigit((int)Pis.iItemDigits, Pis.sItemValue);
+                                    Pis.sItemValue = GetFormatQty((int)Pis.iItemDigits, Pis.sItemValue);
                                 }
                                 else
                                 {
                                     //称重商品的数量按设置的小数位数处理
                                     if (TmpBill.PrnDetailList[ii].PrnDetailInfo.prnedtflag == 1 && Pis.sItemName.Equals("数量"))
                                     {
-                                        Pis.sItemValue = FormtDigit(int.Parse(Login.SysParainfo.WeightDotNums), Pis.sItemValue);
+                                        Pis.sItemValue = GetFormatQty(int.Parse(Login.SysParainfo.WeightDotNums), Pis.sItemValue);
                                     }
                                     else
                                     {
-                                        Pis.sItemValue = FormtDigit((int)Pis.iItemDigits, Pis.sItemValue);
+                                        Pis.sItemValue = GetFormatQty((int)Pis.iItemDigits, Pis.sItemValue);
                                     }
                                 }
                             }
@@ -619,7 +618,7 @@ namespace ZalroDex.Service
                                 // item becomes its own line, indented by three spaces. This reuses
                                 // the pList instance, so the column just added to pListRow is the
                                 // one being cleared and refilled.
-                                if (Pis.sItemName == "规格" && Login.SysParainfo.CPrintMemoByLine == StringDecoder.Decode(6936))
+                                if (Pis.sItemName == "规格" && Login.SysParainfo.CPrintMemoByLine == StringDecoder.Instance.Decode(6936))
                                 {
                                     pList.Clear();
                                     string[] sLst = sItemValue.Split(',');
@@ -633,7 +632,7 @@ namespace ZalroDex.Service
                                 }
                                 else
                                 {
-                                    SplitByOverWidth(sItemValue, (int)Pis.iItemWidth, (int)Pis.iOverWidth, ref sValue, ref iMaxLen);
+                                    StrSubLineProcess(sItemValue, (int)Pis.iItemWidth, (int)Pis.iOverWidth, ref sValue, ref iMaxLen);
                                     pList = SplitStrByLen(sValue, (int)Pis.iItemWidth, (int)Pis.iPrnAlign);
                                     pListRow.Add(pList);
                                     pListLen.Add((int)Pis.iItemWidth);
@@ -656,7 +655,7 @@ namespace ZalroDex.Service
                                         {
                                             for (int ii1 = 0; ii1 < 0 - iSpaceCount; ii1++)
                                             {
-                                                pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Decode(45858)));
+                                                pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Instance.Decode(45858)));
                                             }
                                         }
                                     }
@@ -698,14 +697,14 @@ namespace ZalroDex.Service
                     // the category is found in the type list.
                     if (typeitem != -1)//按类打印
                     {
-                        typeInfo tmptype = typelist.FirstOrDefault(p => p.TypeID == typeitem);
+                        typeInfo tmptype = typelist.FirstOrDefault(p => p.ID == typeitem);
                         if (tmptype != null)
                         {
                             string msgPrintByType = "打印：" + tmptype.Name + "    数量：" + sum.ToString();
                             PrnTicketInfo tmpttype = new PrnTicketInfo();
                             // The summary text is passed through SubStringByCharRight with a width
                             // of 40.
-                            tmpttype.sPrnLineStr = StringExtensions.SubStringByCharRight(msgPrintByType, 40, StringDecoder.Decode(45858));
+                            tmpttype.sPrnLineStr = StringExtensions.SubStringByCharRight(msgPrintByType, 40, StringDecoder.Instance.Decode(45858));
                             tmpttype.iUnderLine = 0;
                             tmpttype.iPrnFontNo = 15;
                             tmpttype.iSolid = 1;
@@ -756,7 +755,7 @@ namespace ZalroDex.Service
                     {
                         if (item.iItemValueType == 1)
                         {
-                            item.sItemValue = FormtDigit((int)item.iItemDigits, item.sItemValue);
+                            item.sItemValue = GetFormatQty((int)item.iItemDigits, item.sItemValue);
                         }
 
                         if (item.iItemNamePrnYN == 0)
@@ -771,7 +770,7 @@ namespace ZalroDex.Service
                             }
                             else
                             {
-                                sItemValue = item.sUserDefStr + StringDecoder.Decode(70622) + item.sItemValue;
+                                sItemValue = item.sUserDefStr + StringDecoder.Instance.Decode(70622) + item.sItemValue;
                             }
                         }
                     }
@@ -781,41 +780,41 @@ namespace ZalroDex.Service
                         string sEndName = item.sItemName;
                         // Footer values come from the order's totals. A name that matches none of
                         // these keeps its existing value.
-                        if (sEndName == StringDecoder.Decode(260714))
+                        if (sEndName == StringDecoder.Instance.Decode(260714))
                         {
                             item.sItemValue = TmpBill.PrnTotalMoney;
                         }
-                        else if (sEndName == StringDecoder.Decode(302986))
+                        else if (sEndName == StringDecoder.Instance.Decode(302986))
                         {
                             item.sItemValue = TmpBill.PrnCurrentNums;
                         }
-                        else if (sEndName == StringDecoder.Decode(303010))
+                        else if (sEndName == StringDecoder.Instance.Decode(303010))
                         {
                             item.sItemValue = TmpBill.PrnSendMoney;
                         }
-                        else if (sEndName == StringDecoder.Decode(303022))
+                        else if (sEndName == StringDecoder.Instance.Decode(303022))
                         {
                             item.sItemValue = TmpBill.PrnMustPay;
                         }
-                        else if (sEndName == StringDecoder.Decode(303034))
+                        else if (sEndName == StringDecoder.Instance.Decode(303034))
                         {
                             item.sItemValue = TmpBill.PrnCurrentNums;
                         }
-                        else if (sEndName == StringDecoder.Decode(303046))
+                        else if (sEndName == StringDecoder.Instance.Decode(303046))
                         {
                             item.sItemValue = TmpBill.PrnCurrentMoney;
                         }
-                        else if (sEndName == StringDecoder.Decode(303058))
+                        else if (sEndName == StringDecoder.Instance.Decode(303058))
                         {
                             item.sItemValue = TmpBill.PrnTotalNums;
                         }
-                        else if (sEndName == StringDecoder.Decode(303068))
+                        else if (sEndName == StringDecoder.Instance.Decode(303068))
                         {
                             item.sItemValue = TmpBill.PrnTotalMoney;
                         }
-                        else if (sEndName == StringDecoder.Decode(303090))
+                        else if (sEndName == StringDecoder.Instance.Decode(303090))
                         {
-                            item.sItemValue = StringDecoder.Decode(303098);
+                            item.sItemValue = StringDecoder.Instance.Decode(303098);
                         }
                         #endregion
 
@@ -824,7 +823,7 @@ namespace ZalroDex.Service
                         //处理数字格式
                         if (item.iItemValueType == 1)
                         {
-                            item.sItemValue = FormtDigit((int)item.iItemDigits, item.sItemValue);
+                            item.sItemValue = GetFormatQty((int)item.iItemDigits, item.sItemValue);
                         }
 
                         //金额为0时不打印
@@ -853,7 +852,7 @@ namespace ZalroDex.Service
                             }
                             else
                             {
-                                sItemValue = item.sUserDefStr + StringDecoder.Decode(70622) + item.sItemValue;
+                                sItemValue = item.sUserDefStr + StringDecoder.Instance.Decode(70622) + item.sItemValue;
                             }
                         }
                         #endregion
@@ -865,17 +864,17 @@ namespace ZalroDex.Service
                     else
                     {
                         // These two fields are split at a separator instead of by width.
-                        if (item.sItemName == StringDecoder.Decode(263142))
+                        if (item.sItemName == StringDecoder.Instance.Decode(263142))
                         {
-                            pList = SplitStrBySpecItem(sItemValue, StringDecoder.Decode(8192));
+                            pList = SplitStrBySpecItem(sItemValue, StringDecoder.Instance.Decode(8192));
                         }
-                        else if (item.sItemName == StringDecoder.Decode(303166))
+                        else if (item.sItemName == StringDecoder.Instance.Decode(303166))
                         {
-                            pList = SplitStrBySpecItem(sItemValue, StringDecoder.Decode(8192));
+                            pList = SplitStrBySpecItem(sItemValue, StringDecoder.Instance.Decode(8192));
                         }
                         else
                         {
-                            SplitByOverWidth(sItemValue, (int)item.iItemWidth, (int)item.iOverWidth, ref sValue, ref iMaxLen);
+                            StrSubLineProcess(sItemValue, (int)item.iItemWidth, (int)item.iOverWidth, ref sValue, ref iMaxLen);
                             pList = SplitStrByLen(sValue, (int)item.iItemWidth, (int)item.iPrnAlign);
                         }
                         pListRow.Add(pList);
@@ -899,7 +898,7 @@ namespace ZalroDex.Service
                                 {
                                     for (int ii = 0; ii < 0 - iSpaceCount; ii++)
                                     {
-                                        pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Decode(45858)));
+                                        pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Instance.Decode(45858)));
                                     }
                                 }
                             }
@@ -934,7 +933,7 @@ namespace ZalroDex.Service
             }
             catch (Exception ex)
             {
-                LogHelper.NotesToFile(StringDecoder.Decode(303178) + ex.Message);
+                LogHelper.NotesToFile(StringDecoder.Instance.Decode(303178) + ex.Message);
             }
 
             return ticketlist;

@@ -10,32 +10,18 @@ using ThoughtWorks.QRCode.Codec;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
-using KdKitchenTelPrintService;
 using System.Management;
 using System.Data.SQLite;
 using System.Timers;
 using Lierda.WPFHelper;
-using ZalroDex_Pos.Common;
-using KdKitchenTelPrintService.Report;
 using ZalroDex.Common;
-using ZalroDex_Pos.Properties;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using com.hikvision.open.vedio.vitality.Interface;
-using com.hikvision.open.vedio.vitality.Scheme;
-using com.hikvision.open.vedio.vitality.Scheme.EntityRequest;
-using com.hikvision.open.vedio.vitality.Scheme.EntityResult;
 using Newtonsoft.Json.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
-using EWin.WPFControls.Controls;
-using hevard;
-using ZalroDex_Pos.Service;
-using ZalroDex_Pos.Service.Speech;
 using System.Reflection;
 using Encoding = System.Text.Encoding;
-using com.lierda.monitorscreen;
-using com.lierda.monitorscreen.Common;
 
 namespace ZalroDex.Service
 {
@@ -159,7 +145,7 @@ namespace ZalroDex.Service
                         {
                             // Mirror mode still reformats decimal items to their configured digits
                             // before the label is joined on.
-                            prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                            prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                         }
                         if (prnSet.iItemNamePrnYN == 0)
                         {
@@ -391,7 +377,7 @@ namespace ZalroDex.Service
                         {
                             // Decimal items are formatted before the blank test, so the test sees
                             // the formatted string.
-                            prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                            prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                         }
                         // 0 marks a blank value and 1 a filled one. This flag, together with the
                         // column position, decides below whether the item is dropped.
@@ -438,7 +424,7 @@ namespace ZalroDex.Service
                         // every other case the item becomes a column of the current row.
                         sValueStr = sRealStr;
                         //3.列内换行
-                        DataChuli(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
+                        StrSubLineProcess(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
                         //2.1取出补空格后的字符串
                         sValueStr = sFormatStr;
                         //2.2将截列后的补空格后的字符串转换为行列表
@@ -555,7 +541,7 @@ namespace ZalroDex.Service
                     int iRowNo = 0;
                     // Groups come out in the order each typeID first appears in the detail list,
                     // and that is the order the categories print in.
-                    var groupTypeList = TmpPrnUserDefReceiptInfo.SaleDetailList.GroupBy(x => new { typeID = (int)x.typeID }).Select(g =>
+                    var groupTypeList = TmpPrnUserDefReceiptInfo.SaleDetailList.GroupBy(x => new { typeID = (int)x.TypeID }).Select(g =>
                         new
                         {
                             g.Key,
@@ -565,10 +551,10 @@ namespace ZalroDex.Service
                         ).ToList();
                     if (groupTypeList != null)
                     {
-                        var typeList = DbService.QueryProductType(GlobalAppData.dswmID).ToList();
+                        var typeList = DbService.QueryProductType(GlobalData.StoreID).ToList();
                         // Category 0 has no row in the type table. A named entry is added so
                         // dishes without a category still print with their subtotal.
-                        if (TmpPrnUserDefReceiptInfo.SaleDetailList.Where(a => a.typeID == 0).Count() > 0)
+                        if (TmpPrnUserDefReceiptInfo.SaleDetailList.Where(a => a.TypeID == 0).Count() > 0)
                         {
                             typeList.Add(new typeInfo() { ID = 0, Name = "未知分类" });
                         }
@@ -579,7 +565,7 @@ namespace ZalroDex.Service
                             // whole: neither its dishes nor its subtotal are printed.
                             if (prodType != null)
                             {
-                                foreach (saleDetailInfo detail in TmpPrnUserDefReceiptInfo.SaleDetailList.Where(x => (int)x.typeID == typeGroup.Key.typeID).ToList())
+                                foreach (saleDetailInfo detail in TmpPrnUserDefReceiptInfo.SaleDetailList.Where(x => (int)x.TypeID == typeGroup.Key.typeID).ToList())
                                 {
                                     foreach (PrnItemSet prnSet in PrnMiddList)
                                     {
@@ -819,7 +805,7 @@ namespace ZalroDex.Service
                                         {
                                             // Formatting runs even in mirror mode, where the value
                                             // is the template's stored text.
-                                            prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                                            prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                                         }
                                         if (string.IsNullOrWhiteSpace(prnSet.sItemValue))
                                         {
@@ -839,7 +825,7 @@ namespace ZalroDex.Service
                                         else
                                         {
                                             sValueStr = sRealStr;
-                                            DataChuli(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
+                                            StrSubLineProcess(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
                                             sValueStr = sFormatStr;
                                             lineList = SplitStrByLen(sValueStr, prnSet.iItemWidth.Value, prnSet.iPrnAlign.Value);
                                             listALine.Add(lineList);
@@ -1130,7 +1116,7 @@ namespace ZalroDex.Service
                             //小数类型的打印则变更数据格式
                             if (prnSet.iItemValueType == 1)
                             {
-                                prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                                prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                             }
                             if (string.IsNullOrWhiteSpace(prnSet.sItemValue))
                             {
@@ -1148,7 +1134,7 @@ namespace ZalroDex.Service
                             else
                             {
                                 sValueStr = sRealStr;
-                                DataChuli(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
+                                StrSubLineProcess(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
                                 sValueStr = sFormatStr;
                                 lineList = SplitStrByLen(sValueStr, prnSet.iItemWidth.Value, prnSet.iPrnAlign.Value);
                                 listALine.Add(lineList);
@@ -1228,7 +1214,7 @@ namespace ZalroDex.Service
                         //小数类型的打印则变更数据格式
                         if (prnSet.iItemValueType == 1)
                         {
-                            prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                            prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                         }
                         if (prnSet.iItemNamePrnYN == 0)
                         {
@@ -1342,7 +1328,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 //对会员卡号脱敏隐藏脱敏前4位
@@ -1396,7 +1382,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 //对会员名称脱敏
@@ -1447,7 +1433,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 //对会员手机号脱敏
@@ -1497,7 +1483,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 payStr = payStr + memberInfo.TypeName +myResourcesService.BlankStr;
@@ -1536,7 +1522,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 payStr = payStr + memberInfo.NowMoney.ToString("F2") + myResourcesService.BlankStr;
@@ -1570,7 +1556,7 @@ namespace ZalroDex.Service
                                     {
                                         if (item.PayID == payWay.ID)
                                         {
-                                            var memberInfo = DbService.GetMemberInfo(GlobalAppData.dswmID, (long)item.MemberID);
+                                            var memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, (long)item.MemberID);
                                             if (memberInfo != null)
                                             {
                                                 payStr = payStr + memberInfo.NowZF.ToString("F2") + myResourcesService.BlankStr;
@@ -1604,7 +1590,7 @@ namespace ZalroDex.Service
                                     {
                                         var totalTypeBuffer = "";
                                         //获取相同类型商品的总金额
-                                        var groupSaleDetail = TmpPrnUserDefReceiptInfo.SaleDetailList.GroupBy(u => u.typeID).Select(g =>
+                                        var groupSaleDetail = TmpPrnUserDefReceiptInfo.SaleDetailList.GroupBy(u => u.TypeID).Select(g =>
                                           new
                                           {
                                               typeID = g.Key,
@@ -1613,8 +1599,8 @@ namespace ZalroDex.Service
                                           ).ToList();
                                         if (groupSaleDetail != null)
                                         {
-                                            var list = DbService.QueryProductType(GlobalAppData.dswmID).ToList();
-                                            if (TmpPrnUserDefReceiptInfo.SaleDetailList.Where(a => a.typeID == 0).Count() > 0)
+                                            var list = DbService.QueryProductType(GlobalData.StoreID).ToList();
+                                            if (TmpPrnUserDefReceiptInfo.SaleDetailList.Where(a => a.TypeID == 0).Count() > 0)
                                             {
                                                 list.Add(new typeInfo() { ID = 0, Name = "未知分类" });
                                             }
@@ -1650,7 +1636,7 @@ namespace ZalroDex.Service
                                     // Discount. The printed figure, however, is the lowest
                                     // Discount across all rows. With no such rows, both values
                                     // stay 0 and nothing prints.
-                                    var saleProductDetailList = TmpPrnUserDefReceiptInfo.SaleDetailList.FindAll(x => (int)x.typeID == 0);
+                                    var saleProductDetailList = TmpPrnUserDefReceiptInfo.SaleDetailList.FindAll(x => (int)x.TypeID == 0);
                                     if (saleProductDetailList != null && saleProductDetailList.Count() > 0)
                                     {
                                         totalQty = saleProductDetailList.Max(x => x.Discount);
@@ -1701,7 +1687,7 @@ namespace ZalroDex.Service
                         //小数类型的打印则变更数据格式
                         if (prnSet.iItemValueType == 1)
                         {
-                            prnSet.sItemValue = getPrintNumAutoVal((int)prnSet.iItemDigits, prnSet.sItemValue);
+                            prnSet.sItemValue = GetFormatQty((int)prnSet.iItemDigits, prnSet.sItemValue);
                         }
                         if (string.IsNullOrWhiteSpace(prnSet.sItemValue))
                         {
@@ -1759,7 +1745,7 @@ namespace ZalroDex.Service
                         else
                         {
                             #region 打印换行修改切换为换行方式进行
-                            DataChuli(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
+                            StrSubLineProcess(sValueStr, prnSet.iItemWidth.Value, prnSet.iOverWidth.Value, ref sFormatStr, ref iRealWidth);
                             //2.1取出补空格后的字符串               
                             sValueStr = sFormatStr;
                             //2.2将截列后的补空格后的字符串转换为行列表
@@ -1848,11 +1834,11 @@ namespace ZalroDex.Service
                             // Converts the grid width to a character count for font 12 and keeps 4
                             // characters of margin. Results of 0 or less become 2 so the split
                             // below has a usable width.
-                            iTipWidth = GetPrnCharCount(iEndSumWidth, 12, false, true) - 4;
+                            iTipWidth = GetLinePrnCharNum(iEndSumWidth, 12, false, true) - 4;
                         }
                         else
                         {
-                            iTipWidth = GetPrnCharCount(iEndSumWidth, 12, false, false) - 4;
+                            iTipWidth = GetLinePrnCharNum(iEndSumWidth, 12, false, false) - 4;
                         }
                         if (iTipWidth <= 0)
                         {

@@ -83,7 +83,7 @@ namespace ZalroDex.Service
                     {
                         if (TmpItemSet.iItemValueType == 1)
                         {
-                            TmpItemSet.sItemValue = GetSixDigital((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
+                            TmpItemSet.sItemValue = GetFormatQty((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
                         }
                         if (TmpItemSet.iItemNamePrnYN == 0)
                         {
@@ -271,7 +271,7 @@ namespace ZalroDex.Service
                         // freshly filled value.
                         if (TmpItemSet.iItemValueType == 1)
                         {
-                            TmpItemSet.sItemValue = GetSixDigital((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
+                            TmpItemSet.sItemValue = GetFormatQty((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
                         }
                         if (string.IsNullOrWhiteSpace(TmpItemSet.sItemValue))
                         {
@@ -315,7 +315,7 @@ namespace ZalroDex.Service
                     // Solve reads the value with the item's width and overflow settings and writes
                     // the result into tmpItemName and iLen. Only tmpItemName is used afterwards,
                     // as the text that gets split into width-sized pieces.
-                    Solve(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
+                    StrSubLineProcess(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
                    
                     // lsItemValue becomes this column's list of wrapped pieces, one per physical
                     // line.
@@ -580,7 +580,7 @@ namespace ZalroDex.Service
 
                         if (TmpItemSet.iItemValueType == 1)
                         {
-                            TmpItemSet.sItemValue = GetSixDigital((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
+                            TmpItemSet.sItemValue = GetFormatQty((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
                         }
                         if (string.IsNullOrWhiteSpace(TmpItemSet.sItemValue))
                         {
@@ -599,7 +599,7 @@ namespace ZalroDex.Service
                         }
 
                         string iValue = tmpItemValue;
-                        Solve(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
+                        StrSubLineProcess(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
                         lsItemValue = SplitStrByLen(tmpItemName, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iPrnAlign);
 
                         lsDriverList.Add(lsItemValue);
@@ -674,7 +674,7 @@ namespace ZalroDex.Service
                     {
                         if (TmpItemSet.iItemValueType == 1)
                         {
-                            TmpItemSet.sItemValue = GetSixDigital((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
+                            TmpItemSet.sItemValue = GetFormatQty((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
                         }
                         if (TmpItemSet.iItemNamePrnYN == 0)
                         {
@@ -803,7 +803,7 @@ namespace ZalroDex.Service
                                     {
                                         string retProdStr = "";
                                         //检索所有类别
-                                        List<typeInfo> allTypes = DbService.QueryProductType(BaseStaticDatas.StoreCode).ToList();
+                                        List<typeInfo> allTypes = DbService.QueryProductType(GlobalData.StoreID).ToList();
 
 
                                         // Sales are grouped by product name, and a group is
@@ -897,7 +897,7 @@ namespace ZalroDex.Service
 
                         if (TmpItemSet.iItemValueType == 1)
                         {
-                            TmpItemSet.sItemValue = GetSixDigital((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
+                            TmpItemSet.sItemValue = GetFormatQty((int)TmpItemSet.iItemDigits, TmpItemSet.sItemValue);
                         }
                         if (string.IsNullOrWhiteSpace(TmpItemSet.sItemValue))
                         {
@@ -952,7 +952,7 @@ namespace ZalroDex.Service
                     else
                     {
                         string iValue = tmpItemValue;
-                        Solve(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
+                        StrSubLineProcess(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
                         lsItemValue = SplitStrByLen(tmpItemName, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iPrnAlign);
                     }
 

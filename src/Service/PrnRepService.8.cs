@@ -34,7 +34,7 @@ namespace ZalroDex.Service
                         PrnItemSet p = enumerator.Current;
                         // Find scans the whole output list, so each section costs quadratic time
                         // in its item count; that is acceptable for ticket-sized lists.
-                        if (list2.Find((PrnItemSet c) => (c.ItemName == p.ItemName)) == null)
+                        if (list2.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
                             list2.Add(p);
                         }
@@ -51,7 +51,7 @@ namespace ZalroDex.Service
                     while (enumerator.MoveNext())
                     {
                         PrnItemSet p = enumerator.Current;
-                        if (list3.Find((PrnItemSet c) => (c.ItemName == p.ItemName)) == null)
+                        if (list3.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
                             list3.Add(p);
                         }
@@ -66,7 +66,7 @@ namespace ZalroDex.Service
                     while (enumerator.MoveNext())
                     {
                         PrnItemSet p = enumerator.Current;
-                        if (list4.Find((PrnItemSet c) => (c.ItemName == p.ItemName)) == null)
+                        if (list4.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
                             list4.Add(p);
                         }
@@ -162,7 +162,7 @@ namespace ZalroDex.Service
         {
             // With no receipt printer configured, or the sentinel name selected, nothing is sent
             // and the status is Exception.
-            if (string.IsNullOrWhiteSpace(SettingClient.getIntance().SysParainfo.ReceiptPrinterName) || SettingClient.getIntance().SysParainfo.ReceiptPrinterName == WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-1670387989"))
+            if (string.IsNullOrWhiteSpace(GlobalData.SysParainfo.ReceiptPrinterName) || GlobalData.SysParainfo.ReceiptPrinterName == WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-1670387989"))
             {
                 return EnumPrinterStatus.Exception;
             }
@@ -170,8 +170,8 @@ namespace ZalroDex.Service
             // The paper height comes from ReceiptLength scaled by 100 * 80 / 1066.8 and truncated,
             // e.g. a length of "80" gives 80 * 8000 / 1066.8 = 599. A non-numeric ReceiptLength
             // makes double.Parse throw out of this method.
-            printDocument.DefaultPageSettings.PaperSize = new PaperSize(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-275751573"), (int)(double.Parse(SettingClient.getIntance().SysParainfo.ReceiptLength) * 100.0 * 80.0 / 1066.8), 12897);
-            printDocument.PrinterSettings.PrinterName = SettingClient.getIntance().SysParainfo.ReceiptPrinterName;
+            printDocument.DefaultPageSettings.PaperSize = new PaperSize(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-275751573"), (int)(double.Parse(GlobalData.SysParainfo.ReceiptLength) * 100.0 * 80.0 / 1066.8), 12897);
+            printDocument.PrinterSettings.PrinterName = GlobalData.SysParainfo.ReceiptPrinterName;
             // StandardPrintController stops the print-progress dialog from appearing.
             printDocument.PrintController = new StandardPrintController();
             printDocument.BeginPrint += PrintDocument_BeginPrint;
@@ -204,16 +204,16 @@ namespace ZalroDex.Service
             {
                 // The serial port object is created once and reused. The port name is read only at
                 // creation, so later changes to PrinterPort do not reach it.
-                if (fVK0piGoX4 == null)
+                if (_SerialPort1 == null)
                 {
-                    LogHelper.NotesToFile2(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("194991111") + SettingClient.getIntance().SysParainfo.PrinterPort.ToUpper() + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-623029652"));
+                    LogHelper.NotesToFile2(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("194991111") + GlobalData.SysParainfo.PrinterPort.ToUpper() + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-623029652"));
                     // The port runs at 9600 baud, 8 data bits, no parity, with the default stop
                     // bits.
-                    fVK0piGoX4 = new SerialPort(SettingClient.getIntance().SysParainfo.PrinterPort, 9600, Parity.None, 8);
+                    _SerialPort1 = new SerialPort(GlobalData.SysParainfo.PrinterPort, 9600, Parity.None, 8);
                 }
-                if (!fVK0piGoX4.IsOpen)
+                if (!_SerialPort1.IsOpen)
                 {
-                    fVK0piGoX4.Open();
+                    _SerialPort1.Open();
                 }
             }
             catch
@@ -221,7 +221,7 @@ namespace ZalroDex.Service
             }
             // Open failures are swallowed above and caught here as a closed port. If the
             // constructor itself threw, the field is still null and this line throws.
-            if (!fVK0piGoX4.IsOpen)
+            if (!_SerialPort1.IsOpen)
             {
                 return EnumPrinterStatus.Exception;
             }
@@ -262,14 +262,14 @@ namespace ZalroDex.Service
                     num2++;
                     byte[] array4 = new byte[text.Length];
                     array4 = Encoding.Default.GetBytes(text);
-                    fVK0piGoX4.Write(array4, 0, array4.Length);
+                    _SerialPort1.Write(array4, 0, array4.Length);
                     // A line feed is written back between the pieces but not after the last one,
                     // so the byte count sent matches the split stream.
                     if (num2 != array2.Length)
                     {
                         byte[] array5 = new byte[1];
                         array5[0] = 10;
-                        fVK0piGoX4.Write(array5, 0, 1);
+                        _SerialPort1.Write(array5, 0, 1);
                     }
                 }
             }
@@ -280,11 +280,11 @@ namespace ZalroDex.Service
             }
             finally
             {
-                if (fVK0piGoX4 != null)
+                if (_SerialPort1 != null)
                 {
                     // The port is closed after every ticket but the object is kept, so the next
                     // call opens it again.
-                    fVK0piGoX4.Close();
+                    _SerialPort1.Close();
                 }
             }
             return EnumPrinterStatus.Normal;
@@ -294,8 +294,8 @@ namespace ZalroDex.Service
         {
             // Opens the port for write access with OPEN_EXISTING (3); a handle of -1 means the
             // open failed.
-            UwD0xTnrNH = PhB0DSX7b2(Port, 1073741824u, 0, 0, 3, 0, 0);
-            if (UwD0xTnrNH == -1)
+            m_fid = CreateFile(Port, 1073741824u, 0, 0, 3, 0, 0);
+            if (m_fid == -1)
             {
                 return false;
             }
@@ -304,14 +304,14 @@ namespace ZalroDex.Service
 
         private static bool WritePort(byte[] pHexBuf)
         {
-            if (UwD0xTnrNH != -1)
+            if (m_fid != -1)
             {
                 // An empty overlapped structure is passed, so the write is a plain blocking call.
-                vkNmj9EdBPB5dqmFKr4X lpOverlapped = default(vkNmj9EdBPB5dqmFKr4X);
+                LptControl.OVERLAPPED lpOverlapped = default(LptControl.OVERLAPPED);
                 int WritenLen = 0;
                 // The result of the native write is returned, but the number of bytes actually
                 // written is not checked.
-                return He40EkgtvD(UwD0xTnrNH, pHexBuf, pHexBuf.Length, ref WritenLen, ref lpOverlapped);
+                return WriteFile(m_fid, pHexBuf, pHexBuf.Length, ref WritenLen, ref lpOverlapped);
             }
             return false;
         }
@@ -323,7 +323,7 @@ namespace ZalroDex.Service
             byte[] array = new byte[3];
             string text = string.Empty;
             int length = 0;
-            K3C0yUNeNU(UwD0xTnrNH, array, 3, ref length, 0);
+            ReadFile(m_fid, array, 3, ref length, 0);
             // The array was just allocated, so this check is always true.
             if (array != null)
             {
@@ -338,7 +338,7 @@ namespace ZalroDex.Service
 
         private static bool ClosePort()
         {
-            return hm20Rl5ZfR(UwD0xTnrNH);
+            return CloseHandle(m_fid);
         }
 
         /// <summary>
@@ -348,7 +348,7 @@ namespace ZalroDex.Service
         /// <returns></returns>
         private static EnumPrinterStatus UsbPortPrint(List<PrnTicketInfo> PrnLineList)
         {
-            if (!OpenPort(SettingClient.getIntance().SysParainfo.PrinterPort))
+            if (!OpenPort(GlobalData.SysParainfo.PrinterPort))
             {
                 return EnumPrinterStatus.Exception;
             }
@@ -425,7 +425,7 @@ namespace ZalroDex.Service
                 array = PrinterCmdUtils.byteMerger(list);
                 // Sent as raw bytes to the named Windows printer, so the ESC/POS commands reach
                 // the device unchanged through the driver.
-                RawPrinterHelper.SendBytesToPrinter(SettingClient.getIntance().SysParainfo.ReceiptPrinterName, array);
+                RawPrinterHelper.SendBytesToPrinter(GlobalData.SysParainfo.ReceiptPrinterName, array);
             }
             catch (Exception ex)
             {
@@ -480,7 +480,7 @@ namespace ZalroDex.Service
         {
             // Parse throws for a malformed JZDUserPrnIP before the try block is entered, so that
             // error reaches the caller instead of being logged.
-            IPAddress address = IPAddress.Parse(SettingClient.getIntance().SysParainfo.JZDUserPrnIP);
+            IPAddress address = IPAddress.Parse(GlobalData.SysParainfo.JZDUserPrnIP);
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             try
             {
@@ -550,7 +550,7 @@ namespace ZalroDex.Service
             {
                 // The port name is compared in upper case, so the setting is not case-sensitive.
                 // Unknown values fall through without printing.
-                text = SettingClient.getIntance().SysParainfo.PrinterPort.ToUpper();
+                text = GlobalData.SysParainfo.PrinterPort.ToUpper();
                 if (text == WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("1014093560")
                     || text == WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-473971603")
                     || text == WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("32247355")
@@ -574,7 +574,7 @@ namespace ZalroDex.Service
                     PrnSendDrvInfo PrnTicketList = new PrnSendDrvInfo();
                     PrnTicketList.HeadLogoUrl = "";
                     PrnTicketList.EndLogoUrl = "";
-                    PrnTicketList.ReceiptLength = SettingClient.getIntance().SysParainfo.ReceiptLength;
+                    PrnTicketList.ReceiptLength = GlobalData.SysParainfo.ReceiptLength;
                     // The page-driver path reuses the same decoded text constant as the first port
                     // name for its end feed lines.
                     PrnTicketList.FeedingEndLines = WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("1014093560");

@@ -22,7 +22,7 @@ namespace ZalroDex.Service
         static extern int CreateFile(string lpFileName, uint dwDesiredAccess, int dwShareMode, int lpSecurityAttributes, int dwCreationDisposition, int dwFlagsAndAttributes, int hTemplateFile);
 
         [DllImport("kernel32.dll")]
-        static extern bool WriteFile(int hFile, Byte[] lpBuffer, int nNumberOfBytesToWrite, ref int lpNumberOfBytesWritten, ref OVERLAPPED lpOverlapped);
+        static extern bool WriteFile(int hFile, Byte[] lpBuffer, int nNumberOfBytesToWrite, ref int lpNumberOfBytesWritten, ref LptControl.OVERLAPPED lpOverlapped);
 
         [DllImport("kernel32.dll")]
         static extern bool CloseHandle(int hObject);
@@ -110,7 +110,7 @@ namespace ZalroDex.Service
                 // The first entry is a prompt, so template names start at index 1 and a selected
                 // index is one past its position in the query result. Rows whose name is "--" are
                 // left out.
-                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '7' AND org_id= " + Program.currentUser.SID;
+                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '7' AND org_id= " + GlobalData.SID;
                 SQLiteConnection conn = DbUtils.getConnection();
                 IEnumerable<String> drDatas = conn.Query<String>(strSQL);
                 foreach (String drData in drDatas)
@@ -143,7 +143,7 @@ namespace ZalroDex.Service
             {
                 // Same shape as GetCDDRepName, differing only in the rep_type filter and the log
                 // text.
-                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '6' AND org_id= " + Program.currentUser.SID;
+                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '6' AND org_id= " + GlobalData.SID;
                 SQLiteConnection conn = DbUtils.getConnection();
                 IEnumerable<String> drDatas = conn.Query<String>(strSQL);
                 foreach (String drData in drDatas)
@@ -173,7 +173,7 @@ namespace ZalroDex.Service
             try
             {
                 // Same shape as GetCDDRepName, with rep_type '5'.
-                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '5' AND org_id= " + Program.currentUser.SID;
+                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '5' AND org_id= " + GlobalData.SID;
                 SQLiteConnection conn = DbUtils.getConnection();
                 IEnumerable<String> drDatas = conn.Query<String>(strSQL);
                 foreach (String drData in drDatas)
@@ -203,7 +203,7 @@ namespace ZalroDex.Service
             try
             {
                 // Same shape as GetCDDRepName, with rep_type '4'.
-                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '4' AND org_id= " + Program.currentUser.SID;
+                String strSQL = "SELECT rep_english_name FROM _prn_user_rep_library where rep_type = '4' AND org_id= " + GlobalData.SID;
                 SQLiteConnection conn = DbUtils.getConnection();
                 IEnumerable<String> drDatas = conn.Query<String>(strSQL);
                 foreach (String drData in drDatas)
@@ -274,7 +274,7 @@ namespace ZalroDex.Service
                 // The template name goes in as a parameter, and the org id is appended as text.
                 // Rows come back in whatever order SQLite returns them, because there is no ORDER
                 // BY.
-                String strSQL = "SELECT * FROM _prn_user_rep_item_set where prn_rep_name = @RepName AND org_id= " + Program.currentUser.SID;
+                String strSQL = "SELECT * FROM _prn_user_rep_item_set where prn_rep_name = @RepName AND org_id= " + GlobalData.SID;
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 IEnumerable<PrnItemSet> drDatas = conn.Query<PrnItemSet>(strSQL, new { RepName = sRepName });
@@ -358,7 +358,7 @@ namespace ZalroDex.Service
             int iMaxSortNo = 0;
             try
             {
-                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND org_id= " + Program.currentUser.SID;
+                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND org_id= " + GlobalData.SID;
                 SQLiteConnection conn = DbUtils.getConnection();
                 // max() over zero matching rows returns one SQL NULL, which arrives as DBNull and
                 // not as null. Its text is empty, so int.Parse throws and the catch sets 0.
@@ -392,7 +392,7 @@ namespace ZalroDex.Service
         {
             try
             {
-                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='1' AND org_id= " + Program.currentUser.SID;
+                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='1' AND org_id= " + GlobalData.SID;
                 // Starts as null so that a failed query falls through to the "return 0" branch.
                 object obj = null;
                 try
@@ -436,7 +436,7 @@ namespace ZalroDex.Service
         {
             try
             {
-                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='2' AND org_id= " + Program.currentUser.SID;
+                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='2' AND org_id= " + GlobalData.SID;
                 object obj = null;
                 try
                 {
@@ -474,7 +474,7 @@ namespace ZalroDex.Service
         {
             try
             {
-                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='3' AND org_id= " + Program.currentUser.SID;
+                String strSql = "SELECT max(prn_item_sortno) FROM _prn_user_rep_item_set where prn_rep_name= @RepName AND prn_report_area_type='3' AND org_id= " + GlobalData.SID;
                 object obj = null;
                 try
                 {
@@ -513,7 +513,7 @@ namespace ZalroDex.Service
         {
             try
             {
-                String strSql = "SELECT prn_mid_nums FROM _prn_user_rep_head_library where prn_rep_name= @RepName AND org_id= " + Program.currentUser.SID;
+                String strSql = "SELECT prn_mid_nums FROM _prn_user_rep_head_library where prn_rep_name= @RepName AND org_id= " + GlobalData.SID;
                 object obj = null;
                 try
                 {
@@ -557,7 +557,7 @@ namespace ZalroDex.Service
             {
                 // The lookup is by rep_english_name in the rep library, the same column the name
                 // lists above return. A name chosen from those lists can be passed here directly.
-                String strSql = "SELECT rep_type FROM _prn_user_rep_library where rep_english_name = @RepName AND org_id= " + Program.currentUser.SID + " AND rep_port_type ='1'";
+                String strSql = "SELECT rep_type FROM _prn_user_rep_library where rep_english_name = @RepName AND org_id= " + GlobalData.SID + " AND rep_port_type ='1'";
                 object obj = null;
                 try
                 {

@@ -4,13 +4,9 @@ using System.Data.SQLite;
 using System.Linq;
 using ZalroDex.Entity;
 using ZalroDex.Controls;
-using ZalroDex.BLL;
 using Dapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using static ZalroDex.Windows.LoginWindow;
-using ZalroDex.Net;
-using ZalroDex.Windows;
 using ZalroDex.Utils;
 
 namespace ZalroDex.Service

@@ -1,7 +1,5 @@
 using System;
 
-using ZalroDex.BLL;
-using ZalroDex.Model;
 using ZalroDex.Common;
 
 

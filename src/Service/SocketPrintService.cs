@@ -64,7 +64,7 @@ namespace ZalroDex.Service
                 {
                     // Only a marker text is logged, not the received payload.
                     LogFileHelper.NotesToFile(JsonKeyName.sendContent);
-                    sendMessageEntity.code = (int)HttpStatus.fail;
+                    sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                     sendMessageEntity.exmesaage = HttpContentConst.Reqst03;
                     Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                 }
@@ -72,7 +72,7 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 LogFileHelper.NotesToFile(JsonKeyName.exceptionMessage + ex.Message);
-                sendMessageEntity.code = (int)HttpStatus.fail;
+                sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                 sendMessageEntity.exmesaage = ex.Message;
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
             }
@@ -94,7 +94,7 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 LogFileHelper.NotesToFile(JsonKeyName.exceptionMessage + ex.Message);
-                sendMessageEntity.code = (int)HttpStatus.fail;
+                sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                 sendMessageEntity.exmesaage = ex.Message;
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
             }
@@ -117,9 +117,9 @@ namespace ZalroDex.Service
                 smInfo = JsonConvert.DeserializeObject<saleMasterInfo>(jdata[JsonKeyName.table].ToString());
                 // The store id on the order must equal the logged-in store, so jobs for another
                 // store are rejected before anything prints.
-                if (smInfo.SID != Runvariable.LoginData.SID)
+                if (smInfo.SID != GlobalData.SID)
                 {
-                    sendMessageEntity.code = (int)HttpStatus.fail;
+                    sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                     sendMessageEntity.exmesaage = HttpContentConst.Reqst03;
                     Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                     return false;
@@ -130,7 +130,7 @@ namespace ZalroDex.Service
                 // The out parameter has to be assigned on every path, so an empty master is set
                 // even though the caller stops on false.
                 smInfo = new saleMasterInfo();
-                sendMessageEntity.code = (int)HttpStatus.fail;
+                sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                 sendMessageEntity.exmesaage = HttpContentConst.Reqst04;
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                 return false;
@@ -196,7 +196,7 @@ namespace ZalroDex.Service
                 // Printing runs synchronously on the socket handler's thread before the ok reply
                 // is set.
                 LptControl.PrintPaymentInfoPushDrawerByOldMode(smInfo, sdList, spList, IsReStart, printdrawer, printTable, prnAbo, true);
-                sendMessageEntity.code = (int)HttpStatus.ok;
+                sendMessageEntity.code = ((int)HttpStatus.ok).ToString();
                 sendMessageEntity.exmesaage = "";
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
             }
@@ -214,9 +214,9 @@ namespace ZalroDex.Service
                 {
                     JObject tableJson = (JObject)item[JsonKeyName.table];
                     smInfo = JsonConvert.DeserializeObject<saleMasterInfo>(item[JsonKeyName.table].ToString());
-                    if (smInfo.SID != Runvariable.LoginData.SID)
+                    if (smInfo.SID != GlobalData.SID)
                     {
-                        sendMessageEntity.code = (int)HttpStatus.fail;
+                        sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                         sendMessageEntity.exmesaage = HttpContentConst.Reqst03;
                         Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                         return;
@@ -224,7 +224,7 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    sendMessageEntity.code = (int)HttpStatus.fail;
+                    sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                     sendMessageEntity.exmesaage = HttpContentConst.Reqst04;
                     Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                     return;
@@ -237,7 +237,7 @@ namespace ZalroDex.Service
                 // Kitchen jobs are not printed here; SavePrintLog only queues print records for
                 // the printers to pick up.
                 SavePrintLog(smInfo, sdList);
-                sendMessageEntity.code = (int)HttpStatus.ok;
+                sendMessageEntity.code = ((int)HttpStatus.ok).ToString();
                 sendMessageEntity.exmesaage = "";
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
             }
@@ -253,7 +253,7 @@ namespace ZalroDex.Service
             // Reads all printers configured for the logged-in store. With no printers nothing is
             // queued and no order copy is saved, though the caller still replies ok.
             ObservableCollection<printInfo> sourcepil = new ObservableCollection<printInfo>();
-            DbService.GetPrintInfoList(Runvariable.LoginData.SID, sourcepil);
+            DbService.GetPrintInfoList(GlobalData.SID, sourcepil);
             // index counts detail lines across every kitchen printer loop below. With the
             // change-before setting off and ProdChgFlag 8, only the line at index 0 is queued,
             // which is the first detail line seen by the first kitchen printer. Example: with two
@@ -283,7 +283,7 @@ namespace ZalroDex.Service
                 List<printInfo> sourcepil_p = new List<printInfo>();
                 // Kitchen-label printers take part in this pass only in the cytable mode; in other
                 // modes they are left out of the routing.
-                if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) == SocketCallType.cytable)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == SocketCallType.cytable)
                 {
                     sourcepil_p = sourcepil.ToList().FindAll(c => (c.PrintType == (int)printType.LABEL || c.PrintType == (int)printType.KITCHEN || c.PrintType == (int)printType.KITCHEN_LABEL) && c.StopFlag != 1);
                 }
@@ -349,12 +349,12 @@ namespace ZalroDex.Service
                                         // Orders not from cypos mode are flagged as hand orders;
                                         // records that reach the save step below get the flag
                                         // again anyway.
-                                        if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                        if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                         {
                                             printlog.prnandroidflag = 1;//手点
                                         }
                                         //退菜不打印只丢菜
-                                        if (!(Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiZD == 1 && sinfo.Qty < 0))
+                                        if (!(GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && sinfo.Qty < 0))
                                         {
                                             //催菜/起菜厨打
                                             if (sinfo.HurryFlag == 1)
@@ -362,7 +362,7 @@ namespace ZalroDex.Service
                                                 // A hurry line queues only when the hurry-print
                                                 // setting is non-zero; it does not check the
                                                 // add-dish settings.
-                                                if (Runvariable.LoginData.SysParainfo.CPrintZDCuiCai != 0)
+                                                if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                                 {
                                                     printLogs.Add(printlog);
                                                 }
@@ -370,7 +370,7 @@ namespace ZalroDex.Service
                                             else
                                             {
                                                 //后厨是否打印菜加完之后的菜品后厨单
-                                                if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //加菜前打印
                                                     if (master.ProdChgFlag == 8)
@@ -414,7 +414,7 @@ namespace ZalroDex.Service
                                     }
                                     printlog.ProdChgFlag = master.ProdChgFlag;
                                     printlog.CreateTime = curTimePointfp;
-                                    if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                    if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                     {
                                         printlog.prnandroidflag = 1;//手点
                                     }
@@ -438,12 +438,12 @@ namespace ZalroDex.Service
                                     printlog.TakeOutSort = master.TakeOutSort;
                                     printlog.PersonNum = master.PersonNum;
                                     //退菜不打印只丢菜
-                                    if (!(Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiZD == 1 && sinfo.Qty < 0))
+                                    if (!(GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && sinfo.Qty < 0))
                                     {
                                         //催菜/起菜厨打
                                         if (sinfo.HurryFlag == 1)
                                         {
-                                            if (Runvariable.LoginData.SysParainfo.CPrintZDCuiCai != 0)
+                                            if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                             {
                                                 printLogs.Add(printlog);
                                             }
@@ -454,7 +454,7 @@ namespace ZalroDex.Service
                                         }
                                     }
                                 }
-                                else if (Runvariable.LoginData.SysParainfo.CPrintTableOrderPrint == 1)
+                                else if (GlobalData.SysParainfo.CPrintTableOrderPrint == "1")
                                 {
                                     if (sinfo.PrintFlag == 1)
                                     {
@@ -470,7 +470,7 @@ namespace ZalroDex.Service
                                         printlog.ProdChgFlag = master.ProdChgFlag;
                                         printlog.CreateTime = curTimePointfp;
                                         printlog.RealBillNo = master.RealBillNo;
-                                        if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                        if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                         {
                                             printlog.prnandroidflag = 1;//手点
                                         }
@@ -493,12 +493,12 @@ namespace ZalroDex.Service
                                         printlog.TakeOutSort = master.TakeOutSort;
                                         printlog.PersonNum = master.PersonNum;
                                         //退菜不打印只丢菜
-                                        if (!(Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiZD == 1 && sinfo.Qty < 0))
+                                        if (!(GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && sinfo.Qty < 0))
                                         {
                                             //催菜/起菜厨打
                                             if (sinfo.HurryFlag == 1)
                                             {
-                                                if (Runvariable.LoginData.SysParainfo.CPrintZDCuiCai != 0)
+                                                if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                                 {
                                                     printLogs.Add(printlog);
                                                 }
@@ -506,7 +506,7 @@ namespace ZalroDex.Service
                                             else
                                             {
                                                 //后厨是否打印菜加完之后的菜品后厨单
-                                                if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //加菜前打印
                                                     if (master.ProdChgFlag == 8)
@@ -543,7 +543,7 @@ namespace ZalroDex.Service
                                     printlog.ProdChgFlag = master.ProdChgFlag;
                                     printlog.CreateTime = curTimePointfp;
                                     printlog.RealBillNo = master.RealBillNo;
-                                    if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                    if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                     {
                                         printlog.prnandroidflag = 1;//手点
                                     }
@@ -566,12 +566,12 @@ namespace ZalroDex.Service
                                     printlog.TakeOutSort = master.TakeOutSort;
                                     printlog.PersonNum = master.PersonNum;
                                     //退菜不打印只丢菜
-                                    if (!(Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiZD == 1 && sinfo.Qty < 0))
+                                    if (!(GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && sinfo.Qty < 0))
                                     {
                                         //催菜/起菜厨打
                                         if (sinfo.HurryFlag == 1)
                                         {
-                                            if (Runvariable.LoginData.SysParainfo.CPrintZDCuiCai != 0)
+                                            if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                             {
                                                 printLogs.Add(printlog);
                                             }
@@ -579,7 +579,7 @@ namespace ZalroDex.Service
                                         else
                                         {
                                             //后厨是否打印菜加完之后的菜品后厨单
-                                            if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                            if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                             {
                                                 //加菜前打印
                                                 if (master.ProdChgFlag == 8)
@@ -615,7 +615,7 @@ namespace ZalroDex.Service
                     ObservableCollection<printProductInfo> spinfo = new ObservableCollection<printProductInfo>();
                     // When the store has no product-printer links, this whole pass is skipped,
                     // including the FDID routing, which does not use the links.
-                    DbService.GetPrintProductList(Runvariable.LoginData.SID, spinfo, 1);
+                    DbService.GetPrintProductList(GlobalData.SID, spinfo, 1);
                     if (spinfo.Count > 0)
                     {
                         foreach (printInfo pItem in sourcepil_pr)
@@ -643,7 +643,7 @@ namespace ZalroDex.Service
                                         printlog.ProdChgFlag = master.ProdChgFlag;
                                         printlog.CreateTime = curTimePoint;
                                         printlog.RealBillNo = master.RealBillNo;
-                                        if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                        if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                         {
                                             printlog.prnandroidflag = 1;//手点
                                         }
@@ -666,15 +666,15 @@ namespace ZalroDex.Service
                                         printlog.TakeOutSort = master.TakeOutSort;
                                         printlog.PersonNum = master.PersonNum;
                                         //退菜不打印后厨单
-                                        bool noPrint = Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiFD == 1 && sinfo.Qty < 0;
+                                        bool noPrint = GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && sinfo.Qty < 0;
                                         //招呼单不打印后厨单
-                                        noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintCallDishFD == 1 && sinfo.CallDishFlag == 1);
+                                        noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintCallDishFD == "1" && sinfo.CallDishFlag == 1);
                                         //加菜单不打印后厨单
-                                        noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintTableChgSheetFD == 1 && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
+                                        noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintTableChgSheetFD == "1" && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
                                         if (!noPrint)
                                         {
                                             //后厨是否打印菜加完之后的菜品后厨单
-                                            if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                            if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                             {
                                                 //加菜前打印
                                                 if (master.ProdChgFlag == 8)
@@ -722,7 +722,7 @@ namespace ZalroDex.Service
                                             printlog.ProdChgFlag = master.ProdChgFlag;
                                             printlog.CreateTime = curTimePoint;
                                             printlog.RealBillNo = master.RealBillNo;
-                                            if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                            if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                             {
                                                 printlog.prnandroidflag = 1;//手点
                                             }
@@ -746,17 +746,17 @@ namespace ZalroDex.Service
                                             printlog.PersonNum = master.PersonNum;
                                             // Logs the return-skip setting for each matched line,
                                             // which makes the log file grow with every line.
-                                            LogFileHelper.NotesToFile("CNoPrintTuiCaiFD----------:" + Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiFD);
+                                            LogFileHelper.NotesToFile("CNoPrintTuiCaiFD----------:" + GlobalData.SysParainfo.CNoPrintTuiCaiFD);
                                             //退菜不打印后厨单
-                                            bool noPrint = Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiFD == 1 && sinfo.Qty < 0;
+                                            bool noPrint = GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && sinfo.Qty < 0;
                                             //招呼单不打印后厨单
-                                            noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintCallDishFD == 1 && sinfo.CallDishFlag == 1);
+                                            noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintCallDishFD == "1" && sinfo.CallDishFlag == 1);
                                             //加菜单不打印后厨单
-                                            noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintTableChgSheetFD == 1 && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
+                                            noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintTableChgSheetFD == "1" && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
                                             if (!noPrint)
                                             {
                                                 //后厨是否打印菜加完之后的菜品后厨单
-                                                if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //加菜前打印
                                                     if (master.ProdChgFlag == 8)
@@ -791,7 +791,7 @@ namespace ZalroDex.Service
                 if (sourcepil_tbp != null)
                 {
                     ObservableCollection<printTableTypeInfo> stinfo = new ObservableCollection<printTableTypeInfo>();
-                    DbService.GetPrintTableTypeList(Runvariable.LoginData.SID, stinfo);
+                    DbService.GetPrintTableTypeList(GlobalData.SID, stinfo);
                     if (stinfo.Count > 0)
                     {
                         foreach (printInfo pItem in sourcepil_tbp)
@@ -816,7 +816,7 @@ namespace ZalroDex.Service
                                             printlog.ProdChgFlag = master.ProdChgFlag;
                                             printlog.CreateTime = curTimePoint;
                                             printlog.RealBillNo = master.RealBillNo;
-                                            if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)
+                                            if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                             {
                                                 printlog.prnandroidflag = 1;//手点
                                             }
@@ -839,15 +839,15 @@ namespace ZalroDex.Service
                                             printlog.TakeOutSort = master.TakeOutSort;
                                             printlog.PersonNum = master.PersonNum;
                                             //退菜不打印后厨单
-                                            bool noPrint = Runvariable.LoginData.SysParainfo.CNoPrintTuiCaiFD == 1 && sinfo.Qty < 0;
+                                            bool noPrint = GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && sinfo.Qty < 0;
                                             //招呼单不打印后厨单
-                                            noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintCallDishFD == 1 && sinfo.CallDishFlag == 1);
+                                            noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintCallDishFD == "1" && sinfo.CallDishFlag == 1);
                                             //加菜单不打印后厨单
-                                            noPrint = noPrint || (Runvariable.LoginData.SysParainfo.CNoPrintTableChgSheetFD == 1 && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
+                                            noPrint = noPrint || (GlobalData.SysParainfo.CNoPrintTableChgSheetFD == "1" && master.ProdChgFlag == (int)ProdChgFlag.加菜改菜);//加菜改单时，设置为不打印后厨制作单后，加菜的菜不打印，之前的菜依然打印.
                                             if (!noPrint)
                                             {
                                                 //后厨是否打印菜加完之后的菜品后厨单
-                                                if (Runvariable.LoginData.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //加菜前打印
                                                     if (master.ProdChgFlag == 8)
@@ -880,7 +880,7 @@ namespace ZalroDex.Service
                 {
                     // Outside cypos mode a copy of the order is saved before the print records are
                     // written, and the records are repointed at that copy's ids.
-                    if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) != SocketCallType.cypos)//云餐饮保存送菜队列信息
+                    if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)//云餐饮保存送菜队列信息
                     {
                         try
                         {
@@ -898,7 +898,7 @@ namespace ZalroDex.Service
                                 // Reads the master back by store and bill number to get the id
                                 // given on insert; if more than one copy exists for the bill,
                                 // which one comes back depends on that query.
-                                ftInfo = DbService.GetAndroidSaleMasterInfo(Runvariable.LoginData.SID, master.BillNo);
+                                ftInfo = DbService.GetAndroidSaleMasterInfo(GlobalData.SID, master.BillNo);
                                 //明细表
                                 foreach (var item in detaillist)
                                 {
@@ -971,9 +971,9 @@ namespace ZalroDex.Service
                 {
                     JObject tableJson = (JObject)item[JsonKeyName.table];
                     saleMasterInfo smInfo = JsonConvert.DeserializeObject<saleMasterInfo>(item[JsonKeyName.table].ToString());
-                    if (smInfo.SID != Runvariable.LoginData.SID)
+                    if (smInfo.SID != GlobalData.SID)
                     {
-                        sendMessageEntity.code = (int)HttpStatus.fail;
+                        sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                         sendMessageEntity.exmesaage = HttpContentConst.Reqst03;
                         Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                         return;
@@ -981,13 +981,13 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    sendMessageEntity.code = (int)HttpStatus.fail;
+                    sendMessageEntity.code = ((int)HttpStatus.fail).ToString();
                     sendMessageEntity.exmesaage = HttpContentConst.Reqst04;
                     Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
                     return;
                 }
                 LptControl.PrintLabelSocekt(item, 1);
-                sendMessageEntity.code = (int)HttpStatus.ok;
+                sendMessageEntity.code = ((int)HttpStatus.ok).ToString();
                 sendMessageEntity.exmesaage = "";
                 Sockethelper.SendJson = JsonConvert.SerializeObject(sendMessageEntity);
             }
@@ -1030,7 +1030,7 @@ namespace ZalroDex.Service
                 }
                 // Return lines are labelled only in cypos mode; in other modes a negative quantity
                 // keeps the earlier label.
-                if (BaseService.GetShowTableMode(Runvariable.LoginData.SID) == GlobalConstant.SocketCallType.cypos && info.Qty < 0)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == GlobalConstant.SocketCallType.cypos && info.Qty < 0)
                 {
                     result = GlobalConstant.Product.RETURN;
                 }

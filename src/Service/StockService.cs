@@ -1,5 +1,4 @@
 using ZalroDex.Entity;
-using ZalroDex.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -11,7 +11,6 @@ using System.Data.SQLite;
 using Dapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalroDex.Logging;
 using ZalroDex.Utils;
 using ZalroDex.Common;
 
@@ -140,7 +139,7 @@ namespace ZalroDex.Service
             {
                 if(info.OriginalFlag != 1)
                     continue;
-                originalProductInfo orgInfo = list.FirstOrDefault(e => e.OriginalProdId == info.GoodsID);
+                originalProductInfo orgInfo = list.FirstOrDefault(e => e.ProductID == info.ProductID);
                 if (orgInfo == null)
                     continue;
 
@@ -363,6 +362,32 @@ namespace ZalroDex.Service
                 DbUtils.Close();
             }
             return isSuccess;
+        }
+
+        /// <summary>
+        /// 联台：列表中选中的餐台设为联台号 unionTableId，返回更新的餐台数
+        /// </summary>
+        public static int UnionTable(int unionTableId, List<tableInfo> tableList)
+        {
+            int count = 0;
+            try
+            {
+                SQLiteConnection connect = DbUtils.getConnection();
+                foreach (tableInfo table in tableList.FindAll(t => t.IsSelected))
+                {
+                    table.UnionTableID = unionTableId;
+                    count += connect.Execute("update tableinfo set UnionTableID=@UnionTableID where id=@ID", new { table.UnionTableID, table.ID });
+                }
+            }
+            catch (Exception ex)
+            {
+                NLogHelper.NotesToFile("UnionTable 异常:" + ex.Message);
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            return count;
         }
 
         /// <summary>

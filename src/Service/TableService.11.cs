@@ -224,7 +224,7 @@ namespace ZalroDex.Service
                             else
                             {
                                 //判定是否正在发起中
-                                if (barCodeTablePayMxInfo.TableID == MainWindow.main.main.SaleMaster.TableID && BaseService.IsPaying)
+                                if (barCodeTablePayMxInfo.TableID == GlobalData.main.SaleMaster.TableID && BaseService.IsPaying)
                                 {
                                     string war_paying = "桌台号：" + barCodeTablePayMxInfo.Name + "----单正在支付中，本次支付不进行处理";
                                     BaseService.ShowWarningMsg(war_paying);
@@ -240,15 +240,15 @@ namespace ZalroDex.Service
                                 // The settled sale takes the till's current session, bill number,
                                 // operator and device, replacing the values stored on the open
                                 // order.
-                                tmpmaster.SID = MainWindow.main.SID;
-                                tmpmaster.SPID = MainWindow.main.SPID;
-                                tmpmaster.BillNo = MainWindow.main.main.BillNo;
-                                tmpmaster.PayID = MainWindow.main.main.loginUserID;
-                                tmpmaster.OperID = MainWindow.main.main.loginUserID;
+                                tmpmaster.SID = GlobalData.SID;
+                                tmpmaster.SPID = GlobalData.SPID;
+                                tmpmaster.BillNo = GlobalData.main.BillNo;
+                                tmpmaster.PayID = GlobalData.main.loginUserID;
+                                tmpmaster.OperID = GlobalData.main.loginUserID;
                                 tmpmaster.WDate = System.DateTime.Now;
                                 tmpmaster.UPFlag = 0;
                                 tmpmaster.HandOverFlag = 0;
-                                tmpmaster.MachNo = MainWindow.main.main.devicecode;
+                                tmpmaster.MachNo = GlobalData.main.devicecode;
                                 tmpmaster.DscID = 0;
                                 tmpmaster.DscOperID = 0;
                                 tmpmaster.Discount = 0;
@@ -257,7 +257,7 @@ namespace ZalroDex.Service
                                 tmpmaster.CreateTime = System.DateTime.Now;
                                 //取修改客户主单的时间
                                 tmpmaster.PayTime = BaseService.GetNow();
-                                tmpmaster.PayID = MainWindow.main.main.loginUserID;
+                                tmpmaster.PayID = GlobalData.main.loginUserID;
                                 tmpmaster.prnreceiptflag = -1;
                                 // The master is inserted first because details, memos, payment
                                 // lines and the service charge all need its ID. The loops below
@@ -291,16 +291,16 @@ namespace ZalroDex.Service
                                 }
                                 DbService.InsertSalePaWayInfo(mSalePayWayInfos);
 
-                                // The service charge is matched by the till's new bill number,
-                                // which was just assigned to tmpmaster.BillNo. It is removed from
+                                // The service charge is matched by the table, the key
+                                // GetTableServiceAmt adds it under. It is removed from
                                 // the in-memory list so it cannot be saved twice.
-                                saleServiceAmtInfo serviceAmtInfo = SaleServiceAmtList.FirstOrDefault(c => c.BillNo == tmpmaster.BillNo);
+                                saleServiceAmtInfo serviceAmtInfo = SaleServiceAmtList.FirstOrDefault(c => c.tableid == tmpmaster.TableID);
                                 if (serviceAmtInfo!= null && tmpmaster.TableID > 0)
                                 {
                                     serviceAmtInfo.masterid = tmpmaster.ID;
                                     DbService.InsertSaleServiceAmtInfo(serviceAmtInfo);
                                     SaleServiceAmtList.Remove(serviceAmtInfo);
-                                    LogService.NotesToFile(MainWindow.main.main.BillNo + "桌台附加费----Table_No=" + tmpmaster.TableID);
+                                    LogService.NotesToFile(GlobalData.main.BillNo + "桌台附加费----Table_No=" + tmpmaster.TableID);
                                 }
 
                                 DbService.UpdateMasterInfoAfterSave(tmpmaster, false);
@@ -308,18 +308,18 @@ namespace ZalroDex.Service
                                 // When the parameter is "1", the open order is only marked for
                                 // clearing. Otherwise the table data, deposit and open sale are
                                 // removed at once.
-                                if (MainWindow.main.SysParainfo.TableToBeCleared == "1")
+                                if (GlobalData.SysParainfo.TableToBeCleared == "1")
                                 {
                                     UpdateToBeCleared(masterid);
                                 }
                                 else
                                 {
                                     // These two calls and line 262 clear the table currently open
-                                    // on screen, MainWindow.main.main.SaleMaster.TableID, not
+                                    // on screen, GlobalData.main.SaleMaster.TableID, not
                                     // barCodeTablePayMxInfo.TableID. Value throws if that nullable
                                     // is empty.
-                                    DbService.DeleteDaTaiTableInfo(MainWindow.main.main.SaleMaster.TableID.Value);
-                                    DeleteDaTaiTableInfo(MainWindow.main.main.SaleMaster.TableID.Value);
+                                    DbService.DeleteDaTaiTableInfo(GlobalData.main.SaleMaster.TableID.Value);
+                                    DeleteDaTaiTableInfo(GlobalData.main.SaleMaster.TableID.Value);
                                     //判定该桌是否有寄存
                                     DepositService.ReturnBySettle(masterid, null);
                                     DeleteSaleInfo(masterid);
@@ -327,7 +327,7 @@ namespace ZalroDex.Service
 
                                 // The background refresh runs only when the on-screen sale is a
                                 // table sale. Failures to start the thread are ignored.
-                                if (MainWindow.main.main.SaleMaster.TableID > 0)
+                                if (GlobalData.main.SaleMaster.TableID > 0)
                                 {
                                     try
                                     {
@@ -342,31 +342,31 @@ namespace ZalroDex.Service
                                 // The table is reported as paid only after all database writes
                                 // above have been done without throwing.
                                 instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
-                                if (MainWindow.main.SysParainfo.QRCodePrintReceipt == "1")
+                                if (GlobalData.SysParainfo.QRCodePrintReceipt == "1")
                                 {
                                     List<salePayWayInfo> salePayWayInfoListtmp = mSalePayWayInfos;
                                     LptControl.PrintScanPaymentInfoPushDrawer(tmpmaster, saleDetailInfoList, salePayWayInfoListtmp, false, false, true, false);
                                 }
                                 PlayVoice.Speak(tmpmaster.TableNo + "号桌台结账成功啦");
-                                if (MainWindow.main.SysParainfo.QRCodeClearTable == "1")
+                                if (GlobalData.SysParainfo.QRCodeClearTable == "1")
                                 {
                                     //清空当前桌台
-                                    MainWindow.main.main.type1 = MainWindow.main.main.type;
+                                    GlobalData.main.type1 = GlobalData.main.type;
                                 }
                                 // Advances the till's order and bill numbers, because this sale
                                 // consumed the current BillNo.
-                                MainWindow.main.main.UpdateOrderNo();
-                                MainWindow.main.main.RefreshBillNo();
+                                GlobalData.main.UpdateOrderNo();
+                                GlobalData.main.RefreshBillNo();
 
 
-                                if (MainWindow.main.main.IsOnLine)
+                                if (GlobalData.main.IsOnLine)
                                 {
                                     //1、运行数据上传线程 判定订单信息同
                                     try
                                     {
                                         // Upload failures are ignored. Settlement is already saved
                                         // locally.
-                                        MainWindow.main.main.RunUpLoadBWorker();
+                                        GlobalData.main.RunUpLoadBWorker();
                                     }
                                     catch
                                     {
@@ -395,11 +395,11 @@ namespace ZalroDex.Service
 
                         try
                         {
-                            string reqUrl = MainWindow.main.SxjIP + "/api/aop/salescreen/notifypaysucessedbatch";
+                            string reqUrl = GlobalData.SxjIP + "/api/aop/salescreen/notifypaysucessedbatch";
                             // The key is the 16-character MD5 of the JSON plus SxjKeyWord. The
                             // body is sent AES-encrypted with that key, and the key is passed as
                             // the token.
-                            string reqKey = Lierda.WPFHelper.CommonTool.EncodeMd5_16(reqJson + MainWindow.main.SxjKeyWord);
+                            string reqKey = Lierda.WPFHelper.CommonTool.EncodeMd5_16(reqJson + GlobalData.SxjKeyWord);
                             string reqSign = Lierda.WPFHelper.CommonTool.AESEncrypt(reqJson, reqKey);
                             var httpResult = await Lierda.WPFHelper.CommonTool.WebRequestGetOrPostResultWitnTokenBodyRaw(reqUrl, null, reqSign, "POST", reqKey);
                             if (httpResult == null)

@@ -131,7 +131,7 @@ namespace ZalroDex.Service
                 // Guard kept in memory against generating the same order twice. An entry only
                 // blocks the order for 30 minutes after its CreateTime. After that the order is
                 // processed and added to the list again.
-                var MemDish = Wla0hlbVlm.FirstOrDefault(m => m.ID == dish.ID);
+                var MemDish = barCodeDishMxList.FirstOrDefault(m => m.ID == dish.ID);
                 if (MemDish != null)
                 {
                     if ((DateTime.Now - MemDish.CreateTime).TotalMinutes <= 30)//存在 但是已经修改
@@ -142,7 +142,7 @@ namespace ZalroDex.Service
                     }
                 }
               
-                Wla0hlbVlm.Add(dish);
+                barCodeDishMxList.Add(dish);
 
                 decimal subtotalAmountR30 = 0;//原单价*数量
                 decimal subtotalAmount = 0;//加价*数量
@@ -171,7 +171,7 @@ namespace ZalroDex.Service
                     // Work on a clone so that product flags, machine number and operator are not
                     // written back into the incoming order.
                     var detail = d.DeepClone();
-                    var product = products.FirstOrDefault(m => m.GoodsCode == detail.GoodsCode);
+                    var product = products.FirstOrDefault(m => m.ID == detail.ProductID);
                     if (product != null)
                     {
                         detail.DscFlag = product.DscFlag;
@@ -185,9 +185,9 @@ namespace ZalroDex.Service
                         // that id is not numeric.
                         detail.OperID = int.Parse(BaseService.GetLoginUserId());
                     }
-                    // Lines with the same GoodsName are stored only once, but every line is still
+                    // Lines with the same ProductName are stored only once, but every line is still
                     // added to the totals below.
-                    var existsSaleDetailInfo = details.FirstOrDefault(m => m.GoodsName == detail.GoodsName);
+                    var existsSaleDetailInfo = details.FirstOrDefault(m => m.ProductName == detail.ProductName);
                     if (existsSaleDetailInfo == null)
                     {
                         details.Add(detail);
@@ -203,7 +203,7 @@ namespace ZalroDex.Service
 
                     if (fncp.main.GetProductWarnData != null)
                     {
-                        var warn = fncp.main.GetProductWarnData.FirstOrDefault(m => m.productcode == detail.GoodsCode);
+                        var warn = fncp.main.GetProductWarnData.FirstOrDefault(m => m.productid == detail.ProductID);
                         if (warn != null)
                         {
                             // Sold quantity is added onto the shared warning entry. The entry is
@@ -258,8 +258,8 @@ namespace ZalroDex.Service
                     master.OtherAmt = subtotalOtherAmt;
                     master.DecAmt = subtotalDecAmt;
                     master.AddAmt = subtotalAmount;
-                    master.BillType = BillType.Mix;
-                    master.TakeOut = TakeOutType.H5Cashier;
+                    master.BillType = (int)BillType.Mix;
+                    master.TakeOut = (int)TakeOutType.H5Cashier;
                     master.TakeOutOrder = dish.SerialCode.ToString();
                     master.TableNo = Constants.H5OrderTableName + dish.SerialCode.ToString();
                     master.PrintReceiptType = 1;
@@ -420,17 +420,17 @@ namespace ZalroDex.Service
                     catch
                     {
                     }
-                    ps.SavePrintLog(master, details);
+                    ps.SavePrintLogOld(master, details);
                     LptControl.ScanCodePrintLabelInfo(master, details, false, false, true, false);
                     if (dish.memberPayInfo != null)
                     {
                         // Set for this sale's member before printing. Otherwise it is cleared so a
                         // previous member is not carried over.
-                        fncp.Globalmeminfo = dish.memberPayInfo;
+                        fncp.memberPayInfo = dish.memberPayInfo;
                     }
                     else
                     {
-                        fncp.Globalmeminfo = null;
+                        fncp.memberPayInfo = null;
                     }
                     LptControl.PrintPaymentInfoPushDrawer(master, detailss, payments, false, false, true, false);
 
@@ -453,9 +453,9 @@ namespace ZalroDex.Service
                         try
                         {
                             fncp.main.RunUpLoadBWorker();
-                            if (BaseService.GetShowTableMode(fncp.SID) == ShowTableMode.GQDishTime.GetHashCode().ToString() && fncp.tdishtimemodel != null)
+                            if (BaseService.GetShowTableMode(fncp.SID) == ShowTableMode.GQDishTime.GetHashCode().ToString() && GlobalData.tableMain != null)
                             {
-                                fncp.tdishtimemodel.RunUpLoadGQDatasBWorker();
+                                GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                             }                            
                         }
                         catch
@@ -474,7 +474,7 @@ namespace ZalroDex.Service
                 // Being a background thread, it does not keep the process alive on exit.
                 Thread thread = new Thread(() =>
                 {
-                    UpdateStatus(orderidstring);
+                    ClientSynRequest.BarCodeDishUpdate(orderidstring);
                 });
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.IsBackground = true;

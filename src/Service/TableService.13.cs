@@ -112,14 +112,14 @@ namespace ZalroDex.Service
 
             // The constant Update_Stick column is added as 0 for every row, and only rows of the
             // current shop with SID above zero are read.
-            string sql = string.Format("Select *,0 As Update_Stick From BWarnAmt Where SID>0 and (SID={0})", mainWindow.CurrentShop.SID); ;
+            string sql = string.Format("Select *,0 As Update_Stick From BWarnAmt Where SID>0 and (SID={0})", GlobalData.SID); ;
             try
             {
                 data = SqlDbUtils.ExecuteList<ProductWarnInfo>(sql);
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.NotesToFile("补数据GetProductWarnData获取出错" + ex.Message);
+                LogHelper.NotesToFile("补数据GetProductWarnData获取出错" + ex.Message);
             }
             // Covers ExecuteList returning null; after an exception data still holds the empty
             // list from above, so callers always get a list, never null.
@@ -168,7 +168,7 @@ namespace ZalroDex.Service
                         }
                         catch (Exception ex)
                         {
-                            LogHelper.Instance.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + mainWindow.CurrentShop.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
+                            LogHelper.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
                             isok.Add(false);
                         }
                     }
@@ -197,7 +197,7 @@ namespace ZalroDex.Service
                         }
                         catch (Exception ex)
                         {
-                            LogHelper.Instance.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + mainWindow.CurrentShop.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
+                            LogHelper.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
                             isok.Add(false);
                         }
                     }
@@ -205,7 +205,7 @@ namespace ZalroDex.Service
                 else
                 {
                     //删除某一条数据
-                    sql_Insert = string.Format(@"Delete BWarnAmt Where 1=1 and Sid={0} and ProductID={1} and SpecID={2}", mainWindow.CurrentShop.SID, item.productid, item.specid);
+                    sql_Insert = string.Format(@"Delete BWarnAmt Where 1=1 and Sid={0} and ProductID={1} and SpecID={2}", GlobalData.SID, item.productid, item.specid);
                     try
                     {
                         SqlDbUtils.ExecuteSql(sql_Insert);
@@ -213,7 +213,7 @@ namespace ZalroDex.Service
                     }
                     catch (Exception ex)
                     {
-                        LogHelper.Instance.NotesToFile("TReplaceGQData商品限量删除中" + "SID:" + mainWindow.CurrentShop.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
+                        LogHelper.NotesToFile("TReplaceGQData商品限量删除中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
                         isok.Add(false);
                     }
                 }
@@ -236,7 +236,7 @@ namespace ZalroDex.Service
         {
             // Stock is only adjusted when the shop's table mode is "0"; any other mode returns
             // without touching PStock.
-            if (BaseService.GetShowTableMode(mainWindow.CurrentShop.SID) != "0")
+            if (BaseService.GetShowTableMode(GlobalData.SID) != "0")
                 return;
             // BalaQty drops by the sum of both quantities, e.g. WarnQty 10 and SaleQty 3 on a
             // balance of 50 leaves 37.
@@ -262,7 +262,7 @@ namespace ZalroDex.Service
             {
                 // Failures are only logged, so callers get no signal that the stock was left
                 // unchanged.
-                LogHelper.Instance.NotesToFile("TUpdateGQDT更新BalaQty中" + "SID:" + mainWindow.CurrentShop.SID + "商品:" + u.productid + "规格:" + u.specid + "出现错误:" + ex.Message);
+                LogHelper.NotesToFile("TUpdateGQDT更新BalaQty中" + "SID:" + GlobalData.SID + "商品:" + u.productid + "规格:" + u.specid + "出现错误:" + ex.Message);
             }
         }
 
@@ -288,7 +288,7 @@ namespace ZalroDex.Service
             {
                 // Lines are only flagged del=1 rather than removed, matched on shop, detail ID,
                 // MasterID and SpecID.
-                string sqldel = string.Format(@"Update saleDetailOff Set del=1 Where SID=" + mainWindow.CurrentShop.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", rdr.DetailID, rdr.MasterID, rdr.SpecID);
+                string sqldel = string.Format(@"Update saleDetailOff Set del=1 Where SID=" + GlobalData.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", rdr.DetailID, rdr.MasterID, rdr.SpecID);
                 try
                 {
                     SqlDbUtils.ExecuteSql(sqldel);
@@ -297,9 +297,17 @@ namespace ZalroDex.Service
                 {
                     // A failed line is logged and the loop moves on, so some lines may be flagged
                     // and others not.
-                    LogHelper.Instance.NotesToFile("CDbInfo中deltSaleDetailInfo出现问题 SID为:" + mainWindow.CurrentShop.SID.ToString() + " ID为:" + rdr.DetailID.ToString() + "MasterID:" + rdr.MasterID.ToString() + "规格为:" + rdr.SpecID.ToString() + "错误为:" + ex.Message);
+                    LogHelper.NotesToFile("CDbInfo中deltSaleDetailInfo出现问题 SID为:" + GlobalData.SID.ToString() + " ID为:" + rdr.DetailID.ToString() + "MasterID:" + rdr.MasterID.ToString() + "规格为:" + rdr.SpecID.ToString() + "错误为:" + ex.Message);
                 }
             }
+        }
+
+        /// <summary>
+        /// 记录账单时间：此功能的代码不在本源码中，只记日志
+        /// </summary>
+        private static void InsertBillTime()
+        {
+            LogHelper.NotesToFile("InsertBillTime：此功能不在本源码中");
         }
     }
 

@@ -62,7 +62,7 @@ namespace ZalroDex.Service
             tableInfo table = DbService.QueryTableInfoByID(tableid);
             if (table != null)
             {
-                switch (table.ServiceFlag)
+                switch ((TableServiceFlag)table.ServiceFlag)
                 {
                     case TableServiceFlag.Amt:
                         {
@@ -318,7 +318,7 @@ namespace ZalroDex.Service
         {
             // The hall sub-tables exist only in layout mode TableLayoutB. Other modes get null,
             // not an empty list.
-            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
             {
                 return null;
             }
@@ -333,7 +333,7 @@ namespace ZalroDex.Service
         public static int GetDaTaiTableCount(string TmpTableCode)
         {
             int iCount = 0;
-            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
             {
                 return iCount;
             }
@@ -364,6 +364,16 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
+        /// 云端大厅写入子台（UpdateDaTaiTableInfo）
+        /// </summary>
+        public static string TmpUpdateCloudTable = "insert into tableinfo(ID,SID,SPID,Code,Name,TypeID,Person,StopFlag,OperID,UpdateTime,SaleID,Status,OrgTableID) values(@ID,@SID,@SPID,@Code,@Name,@TypeID,@Person,@StopFlag,@OperID,@UpdateTime,@SaleID,@Status,@OrgTableID)";
+
+        /// <summary>
+        /// 云端大厅删除子台（DeleteDaTaiTableInfo）
+        /// </summary>
+        public static string TmpDeleteTableInfo = "delete from tableinfo where ID=@TmpTableID";
+
+        /// <summary>
         /// 更新桌台状态
         /// </summary>
         /// <param name="TmpTable">桌台信息</param>
@@ -371,7 +381,7 @@ namespace ZalroDex.Service
         public static void UpdateDaTaiTableInfo(tableInfo TmpTable, int iCount)
         {
             //等于后台大厅的，就更新
-            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
             {
                 return;
             }
@@ -444,7 +454,7 @@ namespace ZalroDex.Service
         public static void DeleteDaTaiTableInfo(int TmpTableID)
         {
             //等于后台大厅的，就更新
-            if (BaseService.GetShowTableMode(Global.SID) != Setting.显示模式.TableLayoutB)
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using ZalroDex.Common;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Printer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -45,7 +44,7 @@ namespace ZalroDex.Service
             // The table detail is cleared both through this class and through DbService; both
             // calls receive the same table ID.
             DbService.DeleteDaTaiTableInfo(master.TableID.Value);
-            LogHelper.Instance.NotesToFile(master.BillNo + StringCipher.Decode(~-245955654 ^ 246349097));
+            LogHelper.NotesToFile(master.BillNo + StringCipher.Decode(~-245955654 ^ 246349097));
             // The control screen is refreshed only for a real table ID; the work runs on a
             // background STA thread so checkout does not wait for it, and the thread does not keep
             // the process alive on exit.
@@ -143,13 +142,13 @@ namespace ZalroDex.Service
                 {
                     // OrderBy returns a new sequence and leaves list untouched, so the sorted copy
                     // has to be written back into the same collection; callers that bound to list
-                    // then see rows ordered by SDID.
-                    list.OrderBy(w => w.SDID).ToList().ToObservableCollection(list);
+                    // then see rows ordered by ID.
+                    list.OrderBy(w => w.ID).ToList().ToObservableCollection(list);
                 }
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.NotesToFile(StringCipher.Decode(-1791192739 ^ 967898168 ^ -1400215855) + ex.Message);
+                LogHelper.NotesToFile(StringCipher.Decode(-1791192739 ^ 967898168 ^ -1400215855) + ex.Message);
             }
             finally
             {
@@ -190,10 +189,10 @@ namespace ZalroDex.Service
                 // original products are not generated.
                 if (SqlDbUtils.ExecuteSql(sql, parameterArray) > 0)
                 {
-                    SaleSerialFoundingReUpdate();
+                    upSqlMasterServeId();
                     if (i == 0)
                     {
-                        LogHelper.Instance.NotesToFile(StringCipher.Decode(-1639355269 ^ -1638962777) + tableinfo.TypeID);
+                        LogHelper.NotesToFile(StringCipher.Decode(-1639355269 ^ -1638962777) + tableinfo.TypeID);
                         GenOriginalProduct(tableinfo);
                     }
                     num = 1;
@@ -209,7 +208,7 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 // Any database error is logged and the method returns 0 as well.
-                LogHelper.Instance.NotesToFile(StringCipher.Decode(821117701 ^ 821511425) + ex.Message);
+                LogHelper.NotesToFile(StringCipher.Decode(821117701 ^ 821511425) + ex.Message);
             }
             return num;
         }
@@ -320,7 +319,7 @@ namespace ZalroDex.Service
             try
             {
                 SqlDbUtils.ExecuteSql(sql, parameterArray);
-                LogHelper.Instance.NotesToFile(StringCipher.Decode(797571752 ^ 797962824) + temppaymentid);
+                LogHelper.NotesToFile(StringCipher.Decode(797571752 ^ 797962824) + temppaymentid);
             }
             catch
             { }
@@ -333,11 +332,11 @@ namespace ZalroDex.Service
             try
             {
                 SqlDbUtils.ExecuteSql(sql, parameterArray);
-                LogHelper.Instance.NotesToFile(StringCipher.Decode(1755544455 ^ 1755673093) + temppaymentid);
+                LogHelper.NotesToFile(StringCipher.Decode(1755544455 ^ 1755673093) + temppaymentid);
             }
             catch (Exception ex)
             {
-                LogHelper.Instance.NotesToFile(StringCipher.Decode(unchecked(-231619338 - -573989263) ^ 342765343) + ex.Message);
+                LogHelper.NotesToFile(StringCipher.Decode(unchecked(-231619338 - -573989263) ^ 342765343) + ex.Message);
             }
         }
 
@@ -350,13 +349,13 @@ namespace ZalroDex.Service
             list = SqlDbUtils.ExecuteList<saleDetailInfo>(strSql);
 
             List<saleMemoInfo> memoList = GetMemoInfo(masterid);
-            // Memos are matched to detail rows by SDID; each row's SaleMemoList must already be
+            // Memos are matched to detail rows by DetailID; each row's SaleMemoList must already be
             // non-null.
             if (memoList.Count > 0)
             {
                 foreach (saleDetailInfo detailItem in list)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.SDID == detailItem.SDID);
+                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.DetailID == detailItem.ID);
                     foreach (saleMemoInfo memoItem in tempList)
                     {
                         detailItem.SaleMemoList.Add(memoItem);
@@ -405,7 +404,7 @@ namespace ZalroDex.Service
             {
                 foreach (saleDetailInfo detailItem in list)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.SDID == detailItem.SDID);
+                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.DetailID == detailItem.ID);
                     foreach (saleMemoInfo memoItem in tempList)
                     {
                         detailItem.SaleMemoList.Add(memoItem);
@@ -455,6 +454,14 @@ namespace ZalroDex.Service
             }
             catch
             { }
+        }
+
+        /// <summary>
+        /// 结账后刷新中控屏：此功能的代码不在本源码中，只记日志
+        /// </summary>
+        private static void RefreshControlScreen(saleMasterInfo master)
+        {
+            LogHelper.NotesToFile("RefreshControlScreen：此功能不在本源码中，" + master.BillNo);
         }
     }
 }

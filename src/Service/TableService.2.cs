@@ -5,13 +5,9 @@ using System.Data.SQLite;
 using Dapper;
 using System.Windows;
 using Lierda.WPFHelper;
-using LogHelper;
 using System.Threading;
-using FormCommonData;
 using ZalroDex.Entity;
 using Newtonsoft.Json.Linq;
-using QRCodeHelper;
-using FilterData;
 namespace ZalroDex.Service
 {
     public partial class TableService
@@ -105,15 +101,15 @@ namespace ZalroDex.Service
                     detail.PointFlag = item.PointFlag;
                     // Discount, present and retire reasons are copied only when the matching
                     // system switch is 1; otherwise the new line keeps its default reason.
-                    if (SysCommonData.SysParainfo.discountflag == 1)
+                    if (SysCommonData.SysParainfo.discountflag == "1")
                     {
                         detail.discountreason = item.discountreason;
                     }
-                    if (SysCommonData.SysParainfo.presentflag == 1)
+                    if (SysCommonData.SysParainfo.presentflag == "1")
                     {
                         detail.presentreason = item.presentreason;
                     }
-                    if (SysCommonData.SysParainfo.retireflag == 1)
+                    if (SysCommonData.SysParainfo.retireflag == "1")
                     {
                         detail.retirereason = item.retirereason;
                     }
@@ -168,10 +164,10 @@ namespace ZalroDex.Service
                 if (item.CallDishFlag == 1)
                 {
                     item.CallPrnFlag = 1;
-                    UpdateDetail(item, ((int)BillPrintFlagEnum.CallDish));
+                    MealOrderService.UpdateDetail(item, ((int)BillPrintFlagEnum.CallDish));
                 }
             }
-            if (SysCommonData.SysParainfo.CPrintTableOrderPrint == ((int)BYEnums.YesOrNoFlag.YES))
+            if (SysCommonData.SysParainfo.CPrintTableOrderPrint == "1")
             {
                 // Only the amount not yet handed out goes to the kitchen slip. For example, Qty 3
                 // with SubQty 1 prints 2, and a line at 0 or below is left out. The clone keeps
@@ -193,7 +189,7 @@ namespace ZalroDex.Service
                     // uses for its call-dish slip.
                     printMaster.ProdChgFlag = 5;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(printMaster, printDetails);
+                    printService.SavePrintLogOld(printMaster, printDetails);
                 }
             }
             return 1;
@@ -213,7 +209,7 @@ namespace ZalroDex.Service
             }
             List<saleDetailInfo> details = BuildTableDetail(saleMaster, billItemList);
             List<saleDetailInfo> listTemp = new List<saleDetailInfo>();
-            listTemp.AddRange(details.FindAll(item => item.CallDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            listTemp.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
             // The total of the called lines is worked out once and added to each order in the
             // group. For example, two orders in the group and called lines worth 30 raise each
             // order's RRAmt by 30.
@@ -240,7 +236,7 @@ namespace ZalroDex.Service
                 List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
                 // The held lines must be read before ResetHandDishFlag clears them; in the other
                 // order, nothing would be found to print.
-                if (item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt())
+                if (item.HangDishFlag == (int)EnumYesNo.Yes)
                 {
                     details_Print2 = GetCallDishDetailInfo(item.ID);
                     ResetHandDishFlag(item.ID);
@@ -255,19 +251,19 @@ namespace ZalroDex.Service
                 foreach (var entity in details_Print2)
                 {
                     entity.CallPrnFlag = 1;
-                    UpdateDetail(entity, ((int)BillPrintFlagEnum.CallDish));
+                    MealOrderService.UpdateDetail(entity, ((int)BillPrintFlagEnum.CallDish));
                 }
                 // The master's amounts are refreshed only after its lines have been updated, so
                 // the totals include the called dishes.
                 RefreshMasterAmount(item.ID);
-                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == (int)BYEnums.YesOrNoFlag.YES)
+                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == "1")
                 {
                     if (details_Print2.Count > 0)
                     {
                         saleMasterInfo newMaster = item.DeepClone();
                         newMaster.ProdChgFlag = 5;
                         PrintService printService = new PrintService();
-                        printService.SavePrintLog(newMaster, details_Print2);
+                        printService.SavePrintLogOld(newMaster, details_Print2);
                     }
                 }
             }
@@ -300,7 +296,7 @@ namespace ZalroDex.Service
             List<saleDetailInfo> list = new List<saleDetailInfo>();
             // Held lines are left out of the insert and of memo saving; they are handled only by
             // the held print step below.
-            list.AddRange(details.FindAll(item => item.HangDishFlag != BYEnums.YesOrNoFlag.YES.ToInt()));
+            list.AddRange(details.FindAll(item => item.HangDishFlag != (int)EnumYesNo.Yes));
             List<saleDetailInfo> list3 = new List<saleDetailInfo>();
             // Lines for the joined-table print job come from one of two rules. If no line has
             // detailstize 1, they are the lines whose CreateTime equals the first line's.
@@ -347,7 +343,7 @@ namespace ZalroDex.Service
                 ResetHandDishFlag(master.ID);
             }
             List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
-            details_Print.AddRange(list.FindAll(item => item.LabelFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            details_Print.AddRange(list.FindAll(item => item.LabelFlag == (int)EnumYesNo.Yes));
             if (details_Print.Count > 0)
             {
                 LptControl.PrintLabelInfo(master, details_Print, false, false, true, false);//标签打印
@@ -355,7 +351,7 @@ namespace ZalroDex.Service
             List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
             // Kitchen lines are taken from all details, held ones included, and are queued with
             // ProdChgFlag 7.
-            details_Print2.AddRange(details.FindAll(item => item.PrintFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            details_Print2.AddRange(details.FindAll(item => item.PrintFlag == (int)EnumYesNo.Yes));
             if (details_Print2.Count > 0)
             {
                 foreach (var linshi in details_Print2)
@@ -365,59 +361,59 @@ namespace ZalroDex.Service
                 saleMasterInfo newMaster = master.DeepClone();
                 newMaster.ProdChgFlag = 7;
                 PrintService printService = new PrintService();
-                printService.SavePrintLog(newMaster, details_Print2);
+                printService.SavePrintLogOld(newMaster, details_Print2);
             }
             // Held lines are printed with ProdChgFlag 4 only when held printing is switched on,
             // matching Hang.
-            if (SysCommonData.SysParainfo.CPrintTableHangPrint == (int)BYEnums.YesOrNoFlag.YES)
+            if (SysCommonData.SysParainfo.CPrintTableHangPrint == "1")
             {
                 List<saleDetailInfo> details_Print3 = new List<saleDetailInfo>();
-                details_Print3.AddRange(details.FindAll(item => item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+                details_Print3.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
                 if (details_Print3.Count > 0)
                 {
                     foreach (var linshi in details_Print3)
                     {
-                        UpdateDetail(linshi, ((int)BillPrintFlagEnum.HangDish));
+                        MealOrderService.UpdateDetail(linshi, ((int)BillPrintFlagEnum.HangDish));
                     }
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 4;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(newMaster, details_Print3);
+                    printService.SavePrintLogOld(newMaster, details_Print3);
                 }
             }
             List<saleDetailInfo> callpair = new List<saleDetailInfo>();
-            callpair.AddRange(details.FindAll(item => item.CallDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            callpair.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
             if (callpair.Count > 0)
             {
                 foreach (var linshi in callpair)
                 {
-                    UpdateDetail(linshi, ((int)BillPrintFlagEnum.CallDish));
+                    MealOrderService.UpdateDetail(linshi, ((int)BillPrintFlagEnum.CallDish));
                 }
                 // Call-dish lines are always saved with the CallDish print flag, but their slip is
                 // queued only when table order printing is on.
-                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == (int)BYEnums.YesOrNoFlag.YES)
+                if (SysCommonData.SysParainfo.CPrintTableOrderPrint == "1")
                 {
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 5;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(newMaster, callpair);
+                    printService.SavePrintLogOld(newMaster, callpair);
                 }
             }
             List<saleDetailInfo> cooperetails = new List<saleDetailInfo>();
             // Only the grouped lines marked CDPrintFlag are printed. ProdChgFlag 6 is set when any
             // line is new (CurFlag yes), so a fresh order is told apart in joined-table printing.
-            cooperetails.AddRange(list3.FindAll(item => item.CDPrintFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            cooperetails.AddRange(list3.FindAll(item => item.CDPrintFlag == (int)EnumYesNo.Yes));
             if (cooperetails.Count > 0)
             {
                 saleMasterInfo newMaster = master.DeepClone();
                 //判断是否新下单，如是新下单区分联台打印逻辑
-                saleDetailInfo curDetail = details.FirstOrDefault(item => item.CurFlag == BYEnums.YesOrNoFlag.YES.ToInt());
+                saleDetailInfo curDetail = details.FirstOrDefault(item => item.CurFlag == (int)EnumYesNo.Yes);
                 if (curDetail != null)
                 {
                     newMaster.ProdChgFlag = 6;
                 }
                 PrintService printService = new PrintService();
-                printService.SavePrintLog(newMaster, cooperetails);
+                printService.SavePrintLogOld(newMaster, cooperetails);
             }
             List<saleDetailInfo> givedetails = new List<saleDetailInfo>();
             // Packed lines are queued with ProdChgFlag 2. Then every bill line that is already
@@ -428,7 +424,7 @@ namespace ZalroDex.Service
                 PrintService printService = new PrintService();
                 saleMasterInfo newMaster = master.DeepClone();
                 newMaster.ProdChgFlag = 2;
-                printService.SavePrintLog(newMaster, givedetails);
+                printService.SavePrintLogOld(newMaster, givedetails);
                 //将打包赠送菜式的已出品做更改
                 foreach (var gaveItem in billItemList)
                 {
@@ -454,8 +450,8 @@ namespace ZalroDex.Service
                 return -1;
             }
             //清台后  就算是生成二维码
-            if (SysCommonData.SysParainfo.QRCodeClearTable == BYEnums.YesOrNoFlag.YES.ToInt() &&
-                SysCommonData.SysParainfo.ScanCodeType == 3)
+            if (SysCommonData.SysParainfo.QRCodeClearTable == "1" &&
+                SysCommonData.SysParainfo.ScanCodeType == "3")
             {
                 List<int> listTableID = new List<int>();
                 listTableID.Add(master.TableID.Value);
@@ -478,16 +474,16 @@ namespace ZalroDex.Service
             {
                 return -1;
             }
-            master.HangDishFlag = ((int)BYEnums.YesOrNoFlag.YES);
+            master.HangDishFlag = ((int)EnumYesNo.Yes);
             if (UpdateMaster(master) < 0)
             {
                 return -1;
             }
             List<saleDetailInfo> list = new List<saleDetailInfo>();
-            list.AddRange(details.FindAll(item => item.HangDishFlag == BYEnums.YesOrNoFlag.YES.ToInt()));
+            list.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
             foreach (var item in list)
             {
-                item.HangDishFlag = ((int)BYEnums.YesOrNoFlag.YES);
+                item.HangDishFlag = ((int)EnumYesNo.Yes);
             }
             // Lines are inserted before their memos so that detail.ID can be written onto each
             // memo. The lines are then saved with the HangDish print flag and HangPrnFlag set to
@@ -501,7 +497,7 @@ namespace ZalroDex.Service
                 foreach (var item in list)
                 {
                     item.HangPrnFlag = 1;
-                    UpdateDetail(item, ((int)BillPrintFlagEnum.HangDish));
+                    MealOrderService.UpdateDetail(item, ((int)BillPrintFlagEnum.HangDish));
                 }
                 List<saleMemoInfo> memoList = new List<saleMemoInfo>();
                 foreach (var detail in list)
@@ -517,12 +513,12 @@ namespace ZalroDex.Service
                 {
                     return -1;
                 }
-                if (SysCommonData.SysParainfo.CPrintTableHangPrint == (int)BYEnums.YesOrNoFlag.YES)
+                if (SysCommonData.SysParainfo.CPrintTableHangPrint == "1")
                 {
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 4;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(newMaster, list);
+                    printService.SavePrintLogOld(newMaster, list);
                 }
             }
             return 1;

@@ -1,9 +1,5 @@
-using ZalroDex.BLL;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.DAL;
-using ZalroDex.Helper;
-using ZalroDex.Msg;
 using ZalroDex.Utils;
 using Newtonsoft.Json;
 using System;
@@ -37,7 +33,7 @@ namespace ZalroDex.Service
             if (!(hangDetailList.Count > 0)) { return -1; }
 
             //获取挂起菜金额
-            decimal prodAmt = hangDetailList.Sum(m => m.RetailAmt);
+            decimal prodAmt = hangDetailList.Sum(m => m.RRAmt);
 
             //获取联台餐台信息 (主表信息)
             List<saleMasterInfo> masterList = GetMasterInfoByUnionTable(unionID);
@@ -57,7 +53,7 @@ namespace ZalroDex.Service
                 {
                     detail.MasterID = master.ID;
                     detail.HangDishFlag = 1;
-                    detail.MachNo = GlobalVars.Instance.main.devicecode;
+                    detail.MachNo = GlobalData.main.devicecode;
                     detail.OperID = int.Parse(BaseService.GetLoginUserId());
                 }
 
@@ -68,7 +64,7 @@ namespace ZalroDex.Service
                 foreach (saleDetailInfo detail in hDetailList)
                 {
                     detail.HangPrnFlag = 1;
-                    UpdateDetail(detail, 1);//1为挂起菜
+                    MealOrderService.UpdateDetail(detail, 1);//1为挂起菜
                 }
 
                 //插入做法
@@ -94,14 +90,14 @@ namespace ZalroDex.Service
                 RefreshMasterAmount(master.ID);
 
                 //为了避免合台菜被清空，预打单在这里打印
-                if (GlobalVars.Instance.SysParainfo.CPrintTableHangPrint == (int)EnumYesNo.Yes)
+                if (GlobalData.SysParainfo.CPrintTableHangPrint == "1")
                 {
                     // The clone carries ProdChgFlag 4 into the print log without changing the
                     // master that was just saved.
                     saleMasterInfo backupMaster = master.DeepClone<saleMasterInfo>();
                     backupMaster.ProdChgFlag = 4;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(backupMaster, hangDetailList);
+                    printService.SavePrintLogOld(backupMaster, hangDetailList);
                 }
             }
 
@@ -179,8 +175,8 @@ namespace ZalroDex.Service
         public static int UpdateMaster(saleMasterInfo master)
         {
             //离线和扫码餐台模式不允许用翻台功能
-            if (BaseService.GetShowTableMode(GlobalVars.Instance.SID) != (int)EQueueUpMode.Local
-                && GlobalVars.Instance.SysParainfo.ScanCodeType != (int)EYesOrNo.Yes)
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.query).ToString()
+                && GlobalData.SysParainfo.ScanCodeType != ((int)EnumYesNo.Yes).ToString())
             {
                 LogHelper.NotesToFile("公用方法UpdateMaster：离线和扫码餐台模式不允许用翻台功能");
                 CMessageBox.Show("当前餐台模式下，无法操作菜品！");
@@ -205,7 +201,7 @@ namespace ZalroDex.Service
                 new SqlParameter("@ToGoFlag",master.ToGoFlag),
                 new SqlParameter("@UPFlag",master.UPFlag),
                 new SqlParameter("@HandOverFlag",master.HandOverFlag),
-                new SqlParameter("@DevName",GlobalVars.Instance.main.devicecode),
+                new SqlParameter("@DevName",GlobalData.main.devicecode),
                 new SqlParameter("@AddAmt",master.AddAmt),
                 new SqlParameter("@DscAmt",master.DscAmt),
                 new SqlParameter("@OtherAmt",master.OtherAmt),

@@ -18,15 +18,15 @@ namespace ZalroDex.Service
         {
             //如果启用总部从表点菜. 就不允许外部开单
             if (
-                (BaseService.GetShowTableMode(SystemService.SysInfo.SID) != 8)
-                && (SystemService.SysInfo.SysParainfo.ScanCodeType != 1)
+                (BaseService.GetShowTableMode(GlobalData.SID) != "8")
+                && (GlobalData.SysParainfo.ScanCodeType != "1")
                 )
             {
                 #region 记录日志
 
                 // The check runs before the empty-list test, so even an empty list is refused with
                 // -1 and a message box when the mode is not 8 and ScanCodeType is not 1.
-                LogService.Instance.NotesToFile(
+                LogHelper.NotesToFile(
                     "菜品总部启用点菜，且自动生成，外部不允许点菜。"
                     );
 
@@ -322,8 +322,8 @@ namespace ZalroDex.Service
         {
             //是点菜系统从表，并且是从表本地服务使用
             if (
-                    (BaseService.GetShowTableMode(SystemService.SysInfo.SID) != 2)
-                    && (SystemService.SysInfo.SysParainfo.ScanCodeType != 0)
+                    (BaseService.GetShowTableMode(GlobalData.SID) != "2")
+                    && (GlobalData.SysParainfo.ScanCodeType != "0")
                     )
             {
                 #region 记录日志
@@ -331,11 +331,11 @@ namespace ZalroDex.Service
                 // The guard lets the call through when the table mode is 2 or ScanCodeType is 0;
                 // otherwise it logs, shows a message and returns null, so callers have to handle
                 // null as well as a list.
-                LogService.Instance.NotesToFile(
-                     "外部不允许点菜。" + SystemService.SysInfo.SysParainfo.ScanCodeType);
+                LogHelper.NotesToFile(
+                     "外部不允许点菜。" + GlobalData.SysParainfo.ScanCodeType);
                 #endregion
 
-                CMessageBox.Show("外部不允许点菜。." + SystemService.SysInfo.SysParainfo.ScanCodeType);
+                CMessageBox.Show("外部不允许点菜。." + GlobalData.SysParainfo.ScanCodeType);
                 return null;
             }
             List<saleDetailInfo> detailList = new List<saleDetailInfo>();
@@ -390,7 +390,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // Bills are scoped to the current system SID from SystemService as well as to the
             // table.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + SystemService.SysInfo.SID.ToString() + " and bcmTableID = " +
+            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmTableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
@@ -406,7 +406,7 @@ namespace ZalroDex.Service
         {
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // This query is the same as the one in GetMasterInfoByTable.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + SystemService.SysInfo.SID.ToString() + " and bcmTableID = " +
+            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmTableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
@@ -423,7 +423,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // This matches bcmUnionTableID instead of bcmTableID, so it finds the bills of tables
             // linked under this id.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + SystemService.SysInfo.SID.ToString() + " and bcmUnionTableID = " +
+            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmUnionTableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);

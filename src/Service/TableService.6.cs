@@ -20,7 +20,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterInfo = new List<saleMasterInfo>();
             // SID and the numeric id are concatenated into the SQL. Deposit orders are excluded,
             // so an id that only has a deposit returns an empty list.
-            string sql = @"select * from tbl_sale_master where IsDeposit=0 and shopid=" + AppConfig.Shopinfo.SID
+            string sql = @"select * from tbl_sale_master where IsDeposit=0 and shopid=" + GlobalData.SID
                 + " and saleid=" + id;
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sql);
         }
@@ -121,7 +121,7 @@ namespace ZalroDex.Service
             // Fails with -1 unless the shop's table display mode is the query mode or the
             // scan-code type is check; it also shows a message box, so this must run on the UI
             // thread.
-            if (BaseService.GetShowTableMode(AppConfig.Shopinfo.SID) != ShowTableMode.query.ToString() && AppConfig.Shopinfo.SysParainfo.ScanCodeType != ScanCodeType.check.ToString())
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.query).ToString() && GlobalData.SysParainfo.ScanCodeType != ((int)ScanCodeType.check).ToString())
             {
                 LogHelper.NotesToFile("JudgeHangDishFlag error:不是待查模式");
                 CMessageBox.Show("不是待查模式");
@@ -131,9 +131,9 @@ namespace ZalroDex.Service
             // nonzero and IsCreateOrder is 1. sign(x+flag-1)>0 needs both to be 1, e.g.
             // HaveServing=1 and IsCreateOrder=0 gives sign(0)=0. Nulls count as 0.
             string sql = @"select count(1)  from tbl_sale_master where SaleID={0} and ShopID="
-                           + AppConfig.Shopinfo.SID + @"
+                           + GlobalData.SID + @"
                         and abs(sign(isnull(ISHandByHandInfo,0)))+ sign(abs(sign(isnull(HaveServing,0)))+
-                            " + AppConfig.Shopinfo.IsCreateOrder.ToString() + @"-1)>0";
+                            " + GlobalData.IsCreateOrder.ToString() + @"-1)>0";
             // The {0} placeholder takes the sale id; the other values are already concatenated in,
             // so the only brace in the text is this one.
             sql = string.Format(sql, id);
@@ -289,7 +289,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterInfo = new List<saleMasterInfo>();
             // Here id is matched against unionbaseno, not saleid. Only non-deposit orders flagged
             // as union-table orders are returned.
-            string sql = @"select * from tbl_sale_master where IsDeposit=0 and IsUnionTable=1 and shopid=" + AppConfig.Shopinfo.SID
+            string sql = @"select * from tbl_sale_master where IsDeposit=0 and IsUnionTable=1 and shopid=" + GlobalData.SID
                 + " and unionbaseno=" + id; // tablemasterid
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sql);
         }

@@ -29,7 +29,7 @@ namespace ZalroDex.Service
             // merged order, and their total is added to each order's RRAmt.
             otherCompleteDetailList.AddRange(detailList.FindAll(delegate(saleDetailInfo detail) { return detail.Status == 9; }));
             List<saleDetailInfo> currentProdDetailList = new List<saleDetailInfo>();
-            JoinDate = detailList[0].CreateTime;
+            JoinDate = detailList[0].CreateTime.ToString();
             // With no Status 1 row, the master order may not exist yet because the merge was not
             // refreshed. Only Status 0 rows count as current then; otherwise every non-9 row does.
             saleDetailInfo orderDetailInfo = detailList.FirstOrDefault(delegate(saleDetailInfo detail) { return detail.Status == 1; });
@@ -43,7 +43,7 @@ namespace ZalroDex.Service
                 currentProdDetailList.AddRange(detailList.FindAll(delegate(saleDetailInfo detail) { return detail.Status != 9; }));
             }
 
-            decimal totalCompleteAmt = otherCompleteDetailList.Sum(detail => detail.Tamt);
+            decimal totalCompleteAmt = otherCompleteDetailList.Sum(detail => detail.RRAmt);
 
             List<saleMasterInfo> masterInfoList = GetMasterInfoByUnionTable(unionTableId);
 
@@ -180,13 +180,13 @@ namespace ZalroDex.Service
                             IsPrintKitchenName = true;
                             prtMaster.PrintRemark = PrintRemark;
                             PrintService service = new PrintService();
-                            service.SavePrintLog(prtMaster, printAddDetailList);
+                            service.SavePrintLogOld(prtMaster, printAddDetailList);
                         }
                     }
                     else
                     {
                         PrintService service = new PrintService();
-                        service.SavePrintLog(prtMaster, printAddDetailList);
+                        service.SavePrintLogOld(prtMaster, printAddDetailList);
                     }
                 }
 
@@ -205,7 +205,7 @@ namespace ZalroDex.Service
                     {
                         foreach (var detail in hangList)
                         {
-                            UpdateDetail(detail, 1);
+                            MealOrderService.UpdateDetail(detail, 1);
                         }
                         saleMasterInfo prtMaster = masterInfo.DeepClone();
                         prtMaster.ProdChgFlag = 4;
@@ -217,13 +217,13 @@ namespace ZalroDex.Service
                                 IsPrintOrderName = true;
                                 prtMaster.PrintRemark = PrintRemark;
                                 PrintService service = new PrintService();
-                                service.SavePrintLog(prtMaster, hangList);
+                                service.SavePrintLogOld(prtMaster, hangList);
                             }
                         }
                         else
                         {
                             PrintService service = new PrintService();
-                            service.SavePrintLog(prtMaster, hangList);
+                            service.SavePrintLogOld(prtMaster, hangList);
                         }
                     }
                 }
@@ -234,12 +234,12 @@ namespace ZalroDex.Service
                 var workOrderList = new List<saleDetailInfo>();
                 // This takes only rows with ProductKitNo 0 that are not yet printed. They are
                 // updated with mode 2 even when order printing is switched off.
-                workOrderList.AddRange(detailList.FindAll(detail => detail.ProductKitNo == 0 && detail.PrintFlag == false));
+                workOrderList.AddRange(detailList.FindAll(detail => detail.ProductKitNo == 0 && detail.PrintFlag == 0));
                 if (workOrderList.Count > 0)
                 {
                     foreach (var detail in workOrderList)
                     {
-                        UpdateDetail(detail, 2);
+                        MealOrderService.UpdateDetail(detail, 2);
                     }
                     if (SysService.SysParainfo.CPrintTableOrderPrint == ZalroDex.Service.PrintService.PrintNeed)
                     {
@@ -253,13 +253,13 @@ namespace ZalroDex.Service
                                 IsPrintPackName = true;
                                 prtMaster.PrintRemark = PrintRemark;
                                 PrintService service = new PrintService();
-                                service.SavePrintLog(prtMaster, workOrderList);
+                                service.SavePrintLogOld(prtMaster, workOrderList);
                             }
                         }
                         else
                         {
                             PrintService service = new PrintService();
-                            service.SavePrintLog(prtMaster, workOrderList);
+                            service.SavePrintLogOld(prtMaster, workOrderList);
                         }
                     }
                 }
@@ -284,13 +284,13 @@ namespace ZalroDex.Service
                             IsPrintBillName = true;
                             prtMaster.PrintRemark = PrintRemark;
                             PrintService service = new PrintService();
-                            service.SavePrintLog(prtMaster, hangDishList);
+                            service.SavePrintLogOld(prtMaster, hangDishList);
                         }
                     }
                     else
                     {
                         PrintService service = new PrintService();
-                        service.SavePrintLog(prtMaster, hangDishList);
+                        service.SavePrintLogOld(prtMaster, hangDishList);
                     }
                 }
 
@@ -310,12 +310,12 @@ namespace ZalroDex.Service
                         {
                             IsPrintSupplementName = true;
                             prtMaster.PrintRemark = PrintRemark;
-                            service.SavePrintLog(prtMaster, supplementedPrintList);
+                            service.SavePrintLogOld(prtMaster, supplementedPrintList);
                         }
                     }
                     else
                     {
-                        service.SavePrintLog(prtMaster, supplementedPrintList);
+                        service.SavePrintLogOld(prtMaster, supplementedPrintList);
                     }
                 }
 
@@ -363,7 +363,7 @@ namespace ZalroDex.Service
 
             // Every merged order gets this same sum added to its RRAmt. For example, two new
             // dishes at 20 and 15 add 35 to each order.
-            decimal totalCompleteAmt = waitSubmitProdDetailList.Sum(detail => detail.Tamt);
+            decimal totalCompleteAmt = waitSubmitProdDetailList.Sum(detail => detail.RRAmt);
 
             List<saleMasterInfo> masterInfoList = GetMasterInfoByUnionTable(unionTableId);
 

@@ -63,7 +63,7 @@ namespace ZalroDex.Service
                     if (printdetaillist.Count > 0)
                     {
                         PrintService printservice = new PrintService();
-                        printservice.SavePrintLog(masterinfo, printdetaillist);
+                        printservice.SavePrintLogOld(masterinfo, printdetaillist);
                     }
                 }
             }

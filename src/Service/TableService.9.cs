@@ -93,7 +93,7 @@ namespace ZalroDex.Service
                     continue;
                 }
                 //是否已在30分钟内生成过码菜
-                barCodeDishMxInfo barCodeDishTemp = barCodeDishCache.FirstOrDefault(p => p.ID == barCodeDish.ID);
+                barCodeDishMxInfo barCodeDishTemp = barCodeDishMxList.FirstOrDefault(p => p.ID == barCodeDish.ID);
                 if (barCodeDishTemp != null)
                 {
                     if ((DateTime.Now - barCodeDishTemp.CreateTime).TotalMinutes <= 30)
@@ -104,7 +104,7 @@ namespace ZalroDex.Service
                     }
                 }
                 //在此记录码菜订单
-                barCodeDishCache.Add(barCodeDish);
+                barCodeDishMxList.Add(barCodeDish);
 
                 tableInfo tb = tableList.FirstOrDefault(p => p.ID == barCodeDish.TableID);
                 saleMasterInfo newMaster = null;
@@ -240,7 +240,7 @@ namespace ZalroDex.Service
                     var detail = sal.DeepClone();
                     detail.MasterID = newMaster.ID;
                     detail.datatype = 3;//微信点单
-                    productInfo product = pList.FirstOrDefault(p => p.ID == detail.ProdID);
+                    productInfo product = pList.FirstOrDefault(p => p.ID == detail.ProductID);
                     if (product != null)
                     {
                         detail.DscFlag = product.DscFlag;
@@ -282,7 +282,7 @@ namespace ZalroDex.Service
                     dscAmt = dscAmt + detail.DscAmt;
                     if (_ZalroDexWeb.main.GetProductWarnData != null)
                     {
-                        var product4 = _ZalroDexWeb.main.GetProductWarnData.FirstOrDefault(p => p.ProductID == detail.ProdID);
+                        var product4 = _ZalroDexWeb.main.GetProductWarnData.FirstOrDefault(p => p.productid == detail.ProductID);
                         if (product4 != null)
                         {
                             // Changes the shared warning entry in place; the same entry can appear
@@ -339,7 +339,7 @@ namespace ZalroDex.Service
                         op.CDStatue = 1;
                         op.XPStatue = 1;
                         op.Qty = memo.Qty;
-                        _ZalroDexWeb.uploadPrignter.Add(op);//保存上传小票打印机的信息
+                        _ZalroDexWeb.OLpayList.Add(op);//保存上传小票打印机的信息
 
                     }
                 }
@@ -472,7 +472,7 @@ namespace ZalroDex.Service
                     }
 
                     PrintService pService = new PrintService();
-                    pService.SavePrintLog(newMaster, dsc);
+                    pService.SavePrintLogOld(newMaster, dsc);
                 }
                 #endregion
                 #region APP交易门店扫一扫打印点单小票
@@ -624,7 +624,7 @@ namespace ZalroDex.Service
                     _ZalroDexWeb.main.RefreshBillNo();
 
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(newMaster, dsc);
+                    printService.SavePrintLogOld(newMaster, dsc);
                 }
                 #endregion
 
@@ -648,9 +648,9 @@ namespace ZalroDex.Service
                 try
                 {
                     _ZalroDexWeb.main.RunUpLoadBWorker();
-                    if (_ZalroDexWeb.subHostMain != null)
+                    if (GlobalData.tableMain != null)
                     {
-                        _ZalroDexWeb.subHostMain.RunUpLoadGQDatasBWorker();
+                        GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                     }
                 }
                 catch { }
@@ -660,7 +660,7 @@ namespace ZalroDex.Service
             {
                 // Trailing comma removed before pushing; the push runs on a background thread.
                 orderIDs = orderIDs.TrimEnd(',');
-                Thread MsgPush = new Thread(sendOrdersPush);
+                Thread MsgPush = new Thread(() => ClientSynRequest.BarCodeDishUpdate(orderIDs));
                 MsgPush.SetApartmentState(ApartmentState.STA);
                 MsgPush.IsBackground = true;
                 MsgPush.Start();

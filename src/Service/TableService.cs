@@ -228,7 +228,8 @@ namespace ZalroDex.Service
         {
             // Work on a clone so the caller's table keeps its own OpenTime and other values.
             tableInfo row = table.DeepClone();
-            var strSql = "";
+            // 台账已存在时不插入，转为更新订单号
+            var strSql = @"insert into t_tableinfo(sid,spid,BillNo,ID,Code,Person,OperCode,OpenTime,BillType,serveid,ordernumber,SaleID) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber,@BillNo where not exists(select 1 from t_tableinfo where sid=@SID and spid=@SPID and ID=@TableSaleID);";
             // An unset open time is first raised to the SQL minimum and then replaced by the
             // current time, so no row is stored with a minimum date.
             row.OpenTime = SetSqlMinDateTime(row.OpenTime);
@@ -466,7 +467,7 @@ namespace ZalroDex.Service
                 master.MachNo = BaseService.GetDeviceCode(GlobalInfo.SID);
                 master.DscID = 0;
                 master.DscOperID = 0;
-                master.Discount = 0.0M;
+                master.Discount = 0;
                 master.Status = 1;
                 master.SaleType = 1;
                 master.CreateTime = DateTime.Now;

@@ -35,7 +35,7 @@ namespace ZalroDex.Service
             Font headFont = new System.Drawing.Font("宋体", 10, FontStyle.Bold);
             //前清单中类目和商品信息字体
             Font goodsFont = null;
-            if (Service.BaseService.SysParainfo.TicketFontBold == "否")
+            if (GlobalData.SysParainfo.TicketFontBold == "否")
             {
                 goodsFont = new System.Drawing.Font("宋体", 8, FontStyle.Bold);
             }
@@ -63,9 +63,9 @@ namespace ZalroDex.Service
             int linesingle = 0;            //已打印内容高度
 
             //设置小票头部空行
-            if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptTopRows))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptTopRows))
             {
-                intTopRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptTopRows);
+                intTopRows = Int32.Parse(GlobalData.SysParainfo.ReceiptTopRows);
                 for (int position = 0; position < intTopRows; position++)
                 {
                     fltTopHeight += 10;
@@ -75,15 +75,15 @@ namespace ZalroDex.Service
             string strHandOver = string.Empty;
           
             //打印店铺Logo
-            if (File.Exists(Service.BaseService.SysParainfo.HeadLogo))
+            if (File.Exists(GlobalData.SysParainfo.HeadLogo))
             {
                 // Width in drawing units: ReceiptLength times 6.25, so a length of 32 gives 200
                 // and a length of 48 gives 300. Int32.Parse throws if ReceiptLength is empty or
                 // not a number, which aborts the whole page.
-                int picWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);   //热敏打印机根据打印长度计算页面尺寸，每8个字符宽度等于50
+                int picWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);   //热敏打印机根据打印长度计算页面尺寸，每8个字符宽度等于50
                 fltTopHeight += 15;
                 Image img = null;
-                img = Image.FromFile(Service.BaseService.SysParainfo.HeadLogo);
+                img = Image.FromFile(GlobalData.SysParainfo.HeadLogo);
                 // Centres a fixed 100x100 box: for width 200 the left edge is (200-100)/2 = 50. A
                 // width under 100 gives a negative x and the logo is clipped on the left.
                 System.Drawing.Rectangle rec1 = new System.Drawing.Rectangle(Convert.ToInt16((picWidth - 100) / 2), 
@@ -98,12 +98,12 @@ namespace ZalroDex.Service
             Image imgQRCode;
             Rectangle recQRCode;
 
-            // The payment QR block is drawn only when a QR image path is set and the uaHBfy5RCk
+            // The payment QR block is drawn only when a QR image path is set and the ticketPreFlag
             // flag is on. Image.FromFile throws if the file at that path is missing.
-            if(!string.IsNullOrWhiteSpace(DaBBofQjC0) && uaHBfy5RCk == true)
+            if(!string.IsNullOrWhiteSpace(extraText3) && ticketPreFlag == true)
             {
                 strPayCode = "补单收款二维码";
-                if (Service.BaseService.SysParainfo.PrePrintGenQRCode == "是")
+                if (GlobalData.SysParainfo.PrePrintGenQRCode == "是")
                 {
                     // When PrePrintGenQRCode is "是", this caption replaces the default one. The
                     // image drawn below is the same file either way.
@@ -121,32 +121,32 @@ namespace ZalroDex.Service
                 }
                 fltTopHeight += 15;
                 //打印二维码
-                imgQRCode = Image.FromFile(DaBBofQjC0);
+                imgQRCode = Image.FromFile(extraText3);
                 recQRCode = new System.Drawing.Rectangle(0, (int)fltTopHeight, 100, 100);
                 c.Graphics.DrawImage(imgQRCode, recQRCode, 0, 0, imgQRCode.Width, imgQRCode.Height, GraphicsUnit.Pixel);
                 fltTopHeight += 115;                
             }
 
             // These checks run in order, so when both flags are set the discount-authorisation
-            // heading wins. With neither flag set, is2A0f5On3 keeps whatever value it had from
+            // heading wins. With neither flag set, extraText5 keeps whatever value it had from
             // earlier.
-            if (uaHBfy5RCk == true)
+            if (ticketPreFlag == true)
             {
-                is2A0f5On3 = "反结算小票";
+                extraText5 = "反结算小票";
             }
 
-            if (gDHBlVeSEh == true)
+            if (printFlag1 == true)
             {
-                is2A0f5On3 = "折扣授权小票";
+                extraText5 = "折扣授权小票";
             }
 
             //打印小票头部信息概述(下移以打印二维码)
-            if (!string.IsNullOrWhiteSpace(is2A0f5On3))
+            if (!string.IsNullOrWhiteSpace(extraText5))
             {
                 int strHeadInfoHeight = 30;       //打印报警高度（上下留有一行空余）
-                int strHeadInfoWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);
+                int strHeadInfoWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);
                 RectangleF recHeadInfo = new System.Drawing.Rectangle(0, (int)fltTopHeight, strHeadInfoWidth, strHeadInfoHeight);
-                c.Graphics.DrawString(is2A0f5On3, areaFont, brush, recHeadInfo, drawFormatCenter);
+                c.Graphics.DrawString(extraText5, areaFont, brush, recHeadInfo, drawFormatCenter);
                 fltTopHeight += 30;
             }
 
@@ -156,16 +156,16 @@ namespace ZalroDex.Service
             {
                 strHandOver = "<BillType1Title>";
             }
-            // A non-blank Hx7AtAeQue overrides the BillType 1 title.
-            if (!string.IsNullOrWhiteSpace(Hx7AtAeQue))
+            // A non-blank noteText2 overrides the BillType 1 title.
+            if (!string.IsNullOrWhiteSpace(noteText2))
             {
-                strHandOver = Hx7AtAeQue;
+                strHandOver = noteText2;
             }
 
             if (!string.IsNullOrWhiteSpace(strHandOver))
             {
                 int strHandOverHeight = 30;       //打印报警高度（上下留有一行空余）
-                int strHandOverWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);
+                int strHandOverWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);
                 RectangleF recHandOver = new System.Drawing.Rectangle(0, (int)fltTopHeight, strHandOverWidth, strHandOverHeight);
                 c.Graphics.DrawString(strHandOver, areaFont, brush, recHandOver, drawFormatCenter);
                 fltTopHeight += 30;
@@ -176,12 +176,12 @@ namespace ZalroDex.Service
             {
                 List<string> listTitle = new List<string>();
                 int titleHeight = 15;   //标题打印高度
-                if (Service.BaseService.SysParainfo.ReceiptBigTitle == "是")
+                if (GlobalData.SysParainfo.ReceiptBigTitle == "是")
                 {
                     // A big title halves the characters per line, because areaFont is about twice
                     // the width of goodsFont. Each wrapped line then takes 30 units instead of 15,
                     // plus 10 of padding. Example: 3 lines give 3*30+10 = 100.
-                    listTitle = GetStringLine(title, Convert.ToInt16(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) / 2), 2);
+                    listTitle = PrnRepService.SplitStrByLen(title, Convert.ToInt16(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) / 2), 2);
                     if (listTitle != null)
                     {
                         titleHeight = listTitle.Count * 30 + 10;
@@ -193,7 +193,7 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    listTitle = GetStringLine(title, Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength), 2);
+                    listTitle = PrnRepService.SplitStrByLen(title, Int32.Parse(GlobalData.SysParainfo.ReceiptLength), 2);
                     if (listTitle != null)
                     {
                         titleHeight = listTitle.Count * 15 + 10;
@@ -204,9 +204,9 @@ namespace ZalroDex.Service
                     }
                 }
 
-                int strTitleWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);
+                int strTitleWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);
                 RectangleF recTitle = new System.Drawing.Rectangle(0, (int)fltTopHeight, strTitleWidth, titleHeight);
-                if (Service.BaseService.SysParainfo.ReceiptBigTitle == "是")
+                if (GlobalData.SysParainfo.ReceiptBigTitle == "是")
                 {
                     c.Graphics.DrawString(title, areaFont, brush, recTitle, drawFormatCenter);
                 }
@@ -232,7 +232,7 @@ namespace ZalroDex.Service
             //打印小票单号信息
             if (!string.IsNullOrWhiteSpace(tableno))
             {
-                if (Service.BaseService.SysParainfo.ReceiptBigTable == "是")
+                if (GlobalData.SysParainfo.ReceiptBigTable == "是")
                 {
                     c.Graphics.DrawString(tableno, areaFont, brush, 0, linesingle + fltTopHeight);
                     linesingle += 30;
@@ -244,24 +244,24 @@ namespace ZalroDex.Service
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(QKKAwxH1Xj))
+            if (!string.IsNullOrWhiteSpace(noteText1))
             {
                 StringFormat strFormatLeft = new System.Drawing.StringFormat();
                 strFormatLeft.LineAlignment = StringAlignment.Near;   //一般为默认值，从线的正方向开始对齐 
                 //切割字符串进行输出
                 strFormatLeft.FormatFlags = StringFormatFlags.LineLimit;    //设置显示的时候会包括最后那个不完整的行
-                if (Service.BaseService.SysParainfo.ReceiptBigTogoInfo == "是")
+                if (GlobalData.SysParainfo.ReceiptBigTogoInfo == "是")
                 {
                     // The rectangle width is ReceiptLength times 8. This is wider than the 6.25
                     // factor used for the centred blocks, so the text here can run wider than the
                     // headings above it.
-                    int faultHeadInfoWidth = (Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 8);
+                    int faultHeadInfoWidth = (Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 8);
                     int faultHeadInfoHeight = 13;       //热敏小票按照420个字符宽度*13
-                    if (Service.BaseService.SysParainfo.ReceiptPaPerSize == "58mm/384点")
+                    if (GlobalData.SysParainfo.ReceiptPaPerSize == "58mm/384点")
                     {
                         faultHeadInfoHeight = 15;
                     }
-                    else if (Service.BaseService.SysParainfo.ReceiptPaPerSize == "80mm/512点")
+                    else if (GlobalData.SysParainfo.ReceiptPaPerSize == "80mm/512点")
                     {
                         faultHeadInfoHeight = 16;
                     }
@@ -269,7 +269,7 @@ namespace ZalroDex.Service
                     // characters-per-line figure. For example, 40 characters at 13 per line gives
                     // 3, and any remainder is dropped. Text shorter than one line gives 0, so the
                     // rectangle has zero height and DrawString with LineLimit may show nothing.
-                    int faultHeadInfoLine = Convert.ToInt32(QKKAwxH1Xj.Length / faultHeadInfoHeight);  //向下取整
+                    int faultHeadInfoLine = Convert.ToInt32(noteText1.Length / faultHeadInfoHeight);  //向下取整
 
                     // In big-font mode each line is 30 units high. Example: 3 lines reserve 90.
                     int faultHeadInfoLineHeight = 30 * faultHeadInfoLine;       //每行的高度为30
@@ -277,59 +277,59 @@ namespace ZalroDex.Service
                     // This shifts it and is not part of its height.
                     linesingle += 15;                                           //添加标题行的高度，导致误差
                     RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);   //打印行数为 faultHeadInfoLineCount-1
-                    c.Graphics.DrawString(QKKAwxH1Xj, areaFont, brush, recFaultHeadInfo, strFormatLeft);
+                    c.Graphics.DrawString(noteText1, areaFont, brush, recFaultHeadInfo, strFormatLeft);
                     linesingle += faultHeadInfoLineHeight;
                 }
                 else
                 {
-                    int faultHeadInfoWidth = (Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 8);
+                    int faultHeadInfoWidth = (Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 8);
                     int faultHeadInfoHeight = 30;       //打印报警高度（上下留有一行空余）
-                    if (Service.BaseService.SysParainfo.ReceiptPaPerSize == "58mm/384点")
+                    if (GlobalData.SysParainfo.ReceiptPaPerSize == "58mm/384点")
                     {
                         faultHeadInfoHeight = 38;
                     }
-                    else if (Service.BaseService.SysParainfo.ReceiptPaPerSize == "80mm/512点")
+                    else if (GlobalData.SysParainfo.ReceiptPaPerSize == "80mm/512点")
                     {
                         faultHeadInfoHeight = 40;
                     }
                     // In small-font mode it is 30, 38 or 40 characters per line, depending on
                     // paper size, and each line is 15 units high. Example: 80 characters at 38 per
                     // line gives 2 lines, which is 30 units.
-                    int faultHeadInfoLine = Convert.ToInt32(QKKAwxH1Xj.Length / faultHeadInfoHeight);  //向下取整
+                    int faultHeadInfoLine = Convert.ToInt32(noteText1.Length / faultHeadInfoHeight);  //向下取整
 
                     int faultHeadInfoLineHeight = 15 * faultHeadInfoLine;       //打印行数为 faultHeadInfoLineCount-1
                     linesingle += 15;
                     RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);
-                    c.Graphics.DrawString(QKKAwxH1Xj, goodsFont, brush, recFaultHeadInfo, strFormatLeft);
+                    c.Graphics.DrawString(noteText1, goodsFont, brush, recFaultHeadInfo, strFormatLeft);
                     linesingle += faultHeadInfoLineHeight;
                 }
             }
 
             //报警信息
-            c.Graphics.DrawString(bvQABmfnCn, goodsFont, brush, 0, linesingle + fltTopHeight);
+            c.Graphics.DrawString(printerText, goodsFont, brush, 0, linesingle + fltTopHeight);
             // This flag is one-shot: it is cleared when used, so only the first page after it was
-            // set gets 12 units per line for SM5AAymru4 rather than 10.
+            // set gets 12 units per line for countValue1 rather than 10.
             if (BaseService.bPrnHandOver)
             {
                 BaseService.bPrnHandOver = false;
-                fltTopHeight += SM5AAymru4 * 12;
+                fltTopHeight += countValue1 * 12;
             }
             else
             {
-                fltTopHeight += SM5AAymru4 * 10;
+                fltTopHeight += countValue1 * 10;
             }
             //打印小票条形码   默认启用满足自动补单打印的需求，但不启用扫码枪打印
-            if (Service.BaseService.SysParainfo.PrnBillNoBarCode == "是" && !string.IsNullOrWhiteSpace(OSeALOGi0X))
+            if (GlobalData.SysParainfo.PrnBillNoBarCode == "是" && !string.IsNullOrWhiteSpace(billNo))
             {
                 try
                 {
-                    int barWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);
+                    int barWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);
                     // linesingle is folded into fltTopHeight here. After this, fltTopHeight alone
                     // is the y position, but linesingle is not reset.
                     fltTopHeight += linesingle;
                     fltTopHeight += 20;
                     Image imgBar = null;
-                    imgBar = ZalroDex.Ui.Service.MakeBarCodeUtil.GeneratorBar(OSeALOGi0X);      //生成条形码
+                    imgBar = ZalroDex.Ui.Service.MakeBarCodeUtil.GeneratorBar(billNo);      //生成条形码
                     Image imgBarCode = imgBar;
                     // Centring uses 200 as the width, but the box drawn is 150 wide, so the
                     // barcode sits 25 units left of centre. Any failure to build or draw the
@@ -344,14 +344,14 @@ namespace ZalroDex.Service
             }
 
             //打印店铺Logo
-            if (File.Exists(Service.BaseService.SysParainfo.EndLogo))
+            if (File.Exists(GlobalData.SysParainfo.EndLogo))
             {
-                int picWidth = (int)(Int32.Parse(Service.BaseService.SysParainfo.ReceiptLength) * 6.25);   //热敏打印机根据打印长度计算页面尺寸，每8个字符宽度等于50
+                int picWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);   //热敏打印机根据打印长度计算页面尺寸，每8个字符宽度等于50
                 // linesingle is added again even if the barcode block already added it. With both
                 // enabled, the end logo is pushed down by linesingle twice.
                 fltTopHeight += linesingle;
                 fltTopHeight += 20;
-                Image img = Image.FromFile(Service.BaseService.SysParainfo.EndLogo);
+                Image img = Image.FromFile(GlobalData.SysParainfo.EndLogo);
                 System.Drawing.Rectangle rec1 = new System.Drawing.Rectangle(Convert.ToInt16((picWidth - 100) / 2), (int)fltTopHeight, 100, 100);
                 c.Graphics.DrawImage(img, rec1, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);                
             }
@@ -363,14 +363,14 @@ namespace ZalroDex.Service
         {
             // Comparing in lower case only affects Latin letters. The Chinese mode name has to
             // match exactly.
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
             // The shared header fields are cleared so that slip layouts don't print a stale table
             // number, heading, notes, QR code or title left over from the last receipt.
             tableno = "";
-            is2A0f5On3 = "";
-            QKKAwxH1Xj = "";
-            DaBBofQjC0 = "";
-            Hx7AtAeQue = "";
+            extraText5 = "";
+            noteText1 = "";
+            extraText3 = "";
+            noteText2 = "";
 
             // Two line feeds are added, then ESC @ to reset the printer, then GS ! 0x11 for double
             // width and height. Because of this order, anything appended after these codes (the
@@ -380,9 +380,9 @@ namespace ZalroDex.Service
             str.Append("\x1d\x21\x11");
             //设置小票底部空行
             int intBottomRows = 0;       //固定下边空行数
-            if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptBottomRows))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptBottomRows))
             {
-                intBottomRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptBottomRows);
+                intBottomRows = Int32.Parse(GlobalData.SysParainfo.ReceiptBottomRows);
                 for (int position = 0; position < intBottomRows; position++)
                 {
                     str.Append("\n");
@@ -390,49 +390,49 @@ namespace ZalroDex.Service
             }
 
             // The order of these checks matters. Any port name containing "lpt" goes through the
-            // Lodop path, so the local raw path is used only for names matching neither "lpt" nor
+            // driver page path (PrintReceipt), so the local raw path is used only for names matching neither "lpt" nor
             // the network name.
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
+            if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
             {
                 try
                 {
                     printstring = str;
-                    PrintTicket_Lodop(false,false,PrintCount,false);
+                    PrintReceipt(false,false,PrintCount,false);
                 }
                 catch
                 {
 
                 }
             }
-            else if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
+            else if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
             {
-                Print_LodopNet(Service.BaseService.SysParainfo.JZDUserPrnIP, str);
+                SendStrMsg(GlobalData.SysParainfo.JZDUserPrnIP, str);
             }
             else
             {
-                if (!IsIdle(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForOpenPoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
 
                 //设置小票头部空行
                 int intTopRows = 0;       //固定上边空行数
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptTopRows))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptTopRows))
                 {
-                    intTopRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptTopRows);
+                    intTopRows = Int32.Parse(GlobalData.SysParainfo.ReceiptTopRows);
                     for (int position = 0; position < intTopRows; position++)
                     {
                         // Each empty raw write sends one blank line ahead of the slip, done once
                         // for every top row.
-                        PrintTicket_RAWString("");
+                        SendLptCom("");
                     }
                 }
 
                 int print_count = 1;
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptCopys))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
                 {
-                    print_count = Int32.Parse(Service.BaseService.SysParainfo.ReceiptCopys);
+                    print_count = Int32.Parse(GlobalData.SysParainfo.ReceiptCopys);
                 }
                 // When PrintCount is 1, exactly one copy is printed and ReceiptCopys is ignored.
                 // Any other value prints ReceiptCopys copies, and a setting of 0 or less prints
@@ -451,9 +451,9 @@ namespace ZalroDex.Service
                     }
                 }
                 
-                if (!IsPrintFinished(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForClosePoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
             }
@@ -466,74 +466,74 @@ namespace ZalroDex.Service
         /// </summary>
         public static void PrintVipAddInfo(StringBuilder str, int PrintCount = 0)
         {
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
             tableno = "";
-            is2A0f5On3 = "";
-            QKKAwxH1Xj = "";
-            DaBBofQjC0 = "";
-            Hx7AtAeQue = "";
+            extraText5 = "";
+            noteText1 = "";
+            extraText3 = "";
+            noteText2 = "";
 
             str.Append("\x0a\x0a");
             str.Append("\x1b\x40");
             str.Append("\x1d\x21\x11");
             //设置小票底部空行
             int intBottomRows = 0;       //固定下边空行数
-            if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptBottomRows))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptBottomRows))
             {
-                intBottomRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptBottomRows);
+                intBottomRows = Int32.Parse(GlobalData.SysParainfo.ReceiptBottomRows);
                 for (int position = 0; position < intBottomRows; position++)
                 {
                     str.Append("\n");
                 }
             }
 
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
+            if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
             {
                 try
                 {
                     printstring = str;
-                    PrintTicket_LodopMember(false,false, PrintCount, false);
+                    PrintKitchen(false,false, PrintCount, false);
                 }
                 catch
                 {
 
                 }
             }
-            else if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
+            else if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
             {
-                Print_LodopNet(Service.BaseService.SysParainfo.JZDUserPrnIP, str);
+                SendStrMsg(GlobalData.SysParainfo.JZDUserPrnIP, str);
             }
             else
             {
-                if (!IsIdle(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForOpenPoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
 
                 //设置小票头部空行
                 int intTopRows = 0;       //固定上边空行数
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptTopRows))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptTopRows))
                 {
-                    intTopRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptTopRows);
+                    intTopRows = Int32.Parse(GlobalData.SysParainfo.ReceiptTopRows);
                     for (int position = 0; position < intTopRows; position++)
                     {
-                        PrintTicket_RAWString("");
+                        SendLptCom("");
                     }
                 }
 
                 int print_count = 1;
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptCopys))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
                 {
-                    print_count = Int32.Parse(Service.BaseService.SysParainfo.ReceiptCopys);
+                    print_count = Int32.Parse(GlobalData.SysParainfo.ReceiptCopys);
                 }
                 // Only one copy is printed here, even though print_count is read from settings.
                 printstring = str;
                 Print();
 
-                if (!IsPrintFinished(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForClosePoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
             }
@@ -544,66 +544,66 @@ namespace ZalroDex.Service
         /// </summary>
         public static void PrintCheckAccountInfo(StringBuilder str, int PrintCount = 0)
         {
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
             tableno = "";
-            is2A0f5On3 = "";
-            QKKAwxH1Xj = "";
-            DaBBofQjC0 = "";
-            Hx7AtAeQue = "";
+            extraText5 = "";
+            noteText1 = "";
+            extraText3 = "";
+            noteText2 = "";
 
             str.Append("\x0a\x0a");
             str.Append("\x1b\x40");
             str.Append("\x1d\x21\x11");
             //设置小票底部空行
             int intBottomRows = 0;       //固定下边空行数
-            if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptBottomRows))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptBottomRows))
             {
-                intBottomRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptBottomRows);
+                intBottomRows = Int32.Parse(GlobalData.SysParainfo.ReceiptBottomRows);
                 for (int position = 0; position < intBottomRows; position++)
                 {
                     str.Append("\n");
                 }
             }
 
-            if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
+            if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("lpt"))
             {
                 try
                 {
                     printstring = str;
-                    PrintTicket_Lodop(false,false,PrintCount,false);
+                    PrintReceipt(false,false,PrintCount,false);
                 }
                 catch
                 {
 
                 }
             }
-            else if (Service.BaseService.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
+            else if (GlobalData.SysParainfo.PrinterPort.ToLower().Contains("网络打印机"))
             {
-                Print_LodopNet(Service.BaseService.SysParainfo.JZDUserPrnIP, str);
+                SendStrMsg(GlobalData.SysParainfo.JZDUserPrnIP, str);
             }
             else
             {
-                if (!IsIdle(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForOpenPoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
 
                 //设置小票头部空行
                 int intTopRows = 0;       //固定上边空行数
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptTopRows))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptTopRows))
                 {
-                    intTopRows = Int32.Parse(Service.BaseService.SysParainfo.ReceiptTopRows);
+                    intTopRows = Int32.Parse(GlobalData.SysParainfo.ReceiptTopRows);
                     for (int position = 0; position < intTopRows; position++)
                     {
-                        PrintTicket_RAWString("");
+                        SendLptCom("");
                     }
                 }
 
                 int print_count = 1;
-                if (!string.IsNullOrEmpty(Service.BaseService.SysParainfo.ReceiptCopys))
+                if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
                 {
-                    print_count = Int32.Parse(Service.BaseService.SysParainfo.ReceiptCopys);
+                    print_count = Int32.Parse(GlobalData.SysParainfo.ReceiptCopys);
                 }
                 if (PrintCount == 1)
                 {
@@ -619,9 +619,9 @@ namespace ZalroDex.Service
                     }
                 }
 
-                if (!IsPrintFinished(Service.BaseService.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
+                if (!ForClosePoint(GlobalData.SysParainfo.PrinterPort))     //检查打印机是否可以完成打印
                 {
-                    ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                    ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
                     return;
                 }
             }
@@ -642,25 +642,25 @@ namespace ZalroDex.Service
             }
             
             // A CRLF is added so the last line is flushed before the cut.
-            if (!PrintTicket_RAWString(printstring.ToString() + "\r\n"))
+            if (!SendLptCom(printstring.ToString() + "\r\n"))
             {
-                ZalroDex.Controls.CMessageBox.Show(Service.Constants.ParaSetPrinterNotSetWarning);
+                ZalroDex.Controls.CMessageBox.Show(Constants.ParaSetPrinterNotSetWarning);
             }
             else
             {
-                if (!string.IsNullOrWhiteSpace(Service.BaseService.SysParainfo.PrinterAutoCutCmd))
+                if (!string.IsNullOrWhiteSpace(GlobalData.SysParainfo.PrinterAutoCutCmd))
                 {
                     // The cut command comes from a comma-separated list of decimal byte values,
                     // each turned into one char. Example: "27,105" becomes ESC then 'i'. A
                     // non-numeric item throws. The cut is sent only after the main text has
                     // printed successfully.
-                    string[] str = Service.BaseService.SysParainfo.PrinterAutoCutCmd.Split(',');
+                    string[] str = GlobalData.SysParainfo.PrinterAutoCutCmd.Split(',');
                     string command = string.Empty;
                     foreach (var item in str)
                     {
                         command += ((char)int.Parse(item)).ToString();
                     }
-                    PrintTicket_RAWString(command, Service.BaseService.SysParainfo.PrinterPort);
+                    ForSendLptCom(command, GlobalData.SysParainfo.PrinterPort);
                 }
             }
         }

@@ -8,7 +8,6 @@ using ZalroDex.Entity;
 using System.Data.SQLite;
 using System.Data;
 using Dapper;
-using ZalroDex.Windows;
 using System.Net.Sockets;
 using System.ComponentModel;
 namespace ZalroDex.Service
@@ -34,7 +33,7 @@ namespace ZalroDex.Service
         public void SavePrintLogOld(saleMasterInfo master, List<saleDetailInfo> detaillist)
         {
             ObservableCollection<printInfo> printinfolist = new ObservableCollection<printInfo>();
-            DbService.GetPrintInfoList(App.BaseInfo.SID,printinfolist);
+            DbService.GetPrintInfoList(GlobalData.SID,printinfolist);
             // j is a shared counter. The table-printer section never resets it, so it keeps
             // counting details across all table printers. When the order is a table change, only
             // the position where j is 0 is added in that section. The kitchen sections reset it
@@ -46,11 +45,11 @@ namespace ZalroDex.Service
                 // callers are expected to pass both.
                 if (master == null)
                 {
-                    App.SQLiteErrorLog.NotesToFile(ZalroDex.Resource.Resource.masternull);
+                    LogHelper.NotesToFile(ZalroDex.Resource.Resource.masternull);
                 }
                 if (detaillist == null)
                 {
-                    App.SQLiteErrorLog.NotesToFile(ZalroDex.Resource.Resource.detaillistnull);
+                    LogHelper.NotesToFile(ZalroDex.Resource.Resource.detaillistnull);
                 }
                 //记录所有菜品
                 foreach (saleDetailInfo info in detaillist)
@@ -58,13 +57,13 @@ namespace ZalroDex.Service
                     // Writes every dish's print-related flags and its creation time to the error
                     // log before any filtering. This shows afterwards why a dish was or was not
                     // printed.
-                    App.SQLiteErrorLog.NotesToFile(ZalroDex.Resource.Resource.PrintDetail + info.ProductName + ZalroDex.Resource.Resource.printflag + info.PrintFlag.ToString() + ZalroDex.Resource.Resource.calldishflag + info.CallDishFlag.ToString() + ZalroDex.Resource.Resource.calltableflag + info.CallPrnFlag.ToString() + ZalroDex.Resource.Resource.handdishflag + info.HangDishFlag.ToString() + ZalroDex.Resource.Resource.handtableflag + info.HangPrnFlag.ToString() + ZalroDex.Resource.Resource.tpdishflag + info.TPDishFlag.ToString() + ZalroDex.Resource.Resource.dishMasterID + info.MasterID.ToString() + ZalroDex.Resource.Resource.createtime + info.CreateTime.ToString("yyyy-MM-dd HH:mm:ss:zzz"));
+                    LogHelper.NotesToFile(ZalroDex.Resource.Resource.PrintDetail + info.ProductName + ZalroDex.Resource.Resource.printflag + info.PrintFlag.ToString() + ZalroDex.Resource.Resource.calldishflag + info.CallDishFlag.ToString() + ZalroDex.Resource.Resource.calltableflag + info.CallPrnFlag.ToString() + ZalroDex.Resource.Resource.handdishflag + info.HangDishFlag.ToString() + ZalroDex.Resource.Resource.handtableflag + info.HangPrnFlag.ToString() + ZalroDex.Resource.Resource.tpdishflag + info.TPDishFlag.ToString() + ZalroDex.Resource.Resource.dishMasterID + info.MasterID.ToString() + ZalroDex.Resource.Resource.createtime + info.CreateTime.ToString("yyyy-MM-dd HH:mm:ss:zzz"));
                 }
                 List<printLogInfo> loglist = new List<printLogInfo>();
                 List<printInfo> TableList;
                 // Show-table mode 2 picks the receipt printers marked ZDID -1. Every other mode
                 // picks those marked ZDID 0.
-                if (BaseService.GetShowTableMode(App.BaseInfo.SID) == 2)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == "2")
                 {
                     TableList = printinfolist.ToList().FindAll(f => f.ZDID == -1);
                 }
@@ -128,7 +127,7 @@ namespace ZalroDex.Service
                                         printlog.PersonNum = master.PersonNum;
                                         // With CNoPrintTuiCaiZD set to 1, returned dishes
                                         // (negative Qty) are skipped on receipt printers.
-                                        if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiZD == 1 && detailinfo.Qty < 0)
+                                        if (GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && detailinfo.Qty < 0)
                                         {
 
                                         }
@@ -140,7 +139,7 @@ namespace ZalroDex.Service
                                             // to them.
                                             if (detailinfo.HurryFlag == 1)
                                             {
-                                                if (App.BaseInfo.SysParainfo.CPrintZDCuiCai != 0)
+                                                if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                                 {
                                                     loglist.Add(printlog);
                                                 }
@@ -148,7 +147,7 @@ namespace ZalroDex.Service
                                             else
                                             {
                                                 //需要打印
-                                                if (App.BaseInfo.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //如果为换台，只打印修改前的余桌
                                                     if (master.ProdChgFlag == 8)
@@ -209,7 +208,7 @@ namespace ZalroDex.Service
                                     printlog.TakeOut = master.TakeOut;
                                     printlog.TakeOutSort = master.TakeOutSort;
                                     printlog.PersonNum = master.PersonNum;
-                                    if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiZD == 1 && detailinfo.Qty < 0)
+                                    if (GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && detailinfo.Qty < 0)
                                     {
 
                                     }
@@ -217,7 +216,7 @@ namespace ZalroDex.Service
                                     {
                                         if (detailinfo.HurryFlag == 1)
                                         {
-                                            if (App.BaseInfo.SysParainfo.CPrintZDCuiCai != 0)
+                                            if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                             {
                                                 loglist.Add(printlog);
                                             }
@@ -266,7 +265,7 @@ namespace ZalroDex.Service
                                         printlog.TakeOut = master.TakeOut;
                                         printlog.TakeOutSort = master.TakeOutSort;
                                         printlog.PersonNum = master.PersonNum;
-                                        if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiZD == 1 && detailinfo.Qty < 0)
+                                        if (GlobalData.SysParainfo.CNoPrintTuiCaiZD == "1" && detailinfo.Qty < 0)
                                         {
 
                                         }
@@ -274,7 +273,7 @@ namespace ZalroDex.Service
                                         {
                                             if (detailinfo.HurryFlag == 1)
                                             {
-                                                if (App.BaseInfo.SysParainfo.CPrintZDCuiCai != 0)
+                                                if (GlobalData.SysParainfo.CPrintZDCuiCai != 0)
                                                 {
                                                     loglist.Add(printlog);
                                                 }
@@ -282,7 +281,7 @@ namespace ZalroDex.Service
                                             else
                                             {
                                                 //需要打印
-                                                if (App.BaseInfo.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //如果为换台，只打印修改前的余桌
                                                     if (master.ProdChgFlag == 8)
@@ -321,7 +320,7 @@ namespace ZalroDex.Service
                     // The last argument 1 asks for the dish-to-printer assignments used by kitchen
                     // printers. With none configured, the whole kitchen section is skipped,
                     // including the single-order dishes.
-                    DbService.GetPrintProductList(App.BaseInfo.SID,productlist,1);
+                    DbService.GetPrintProductList(GlobalData.SID,productlist,1);
                     if (productlist.Count > 0)
                     {
                         foreach (printInfo kitcheninfo in KitchenList)
@@ -370,22 +369,22 @@ namespace ZalroDex.Service
                                         // (CallDishFlag 1) when CNoPrintCallDishFD is 0, and table
                                         // changes when CNoPrintTableChgSheetFD is 0. The first one
                                         // that matches drops the row.
-                                        if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiFD == 1 && info.Qty < 0)
+                                        if (GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && info.Qty < 0)
                                         {
 
                                         }
-                                        else if (App.BaseInfo.SysParainfo.CNoPrintCallDishFD == 0 && info.CallDishFlag == 1)
+                                        else if (GlobalData.SysParainfo.CNoPrintCallDishFD == "0" && info.CallDishFlag == 1)
                                         {
 
                                         }
-                                        else if (App.BaseInfo.SysParainfo.CNoPrintTableChgSheetFD == 0 && master.ProdChgFlag == 8)
+                                        else if (GlobalData.SysParainfo.CNoPrintTableChgSheetFD == "0" && master.ProdChgFlag == 8)
                                         {
 
                                         }
                                         else
                                         {
                                             //需要打印
-                                            if (App.BaseInfo.SysParainfo.CPrintChgPrintDtl == 0)
+                                            if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                             {
                                                 //如果为换台，只打印修改前的余桌
                                                 if (master.ProdChgFlag == 8)
@@ -453,22 +452,22 @@ namespace ZalroDex.Service
                                             printlog.TakeOut = master.TakeOut;
                                             printlog.TakeOutSort = master.TakeOutSort;
                                             printlog.PersonNum = master.PersonNum;
-                                            if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiFD == 1 && info.Qty < 0)
+                                            if (GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && info.Qty < 0)
                                             {
 
                                             }
-                                            else if (App.BaseInfo.SysParainfo.CNoPrintCallDishFD == 0 && info.CallDishFlag == 1)
+                                            else if (GlobalData.SysParainfo.CNoPrintCallDishFD == "0" && info.CallDishFlag == 1)
                                             {
 
                                             }
-                                            else if (App.BaseInfo.SysParainfo.CNoPrintTableChgSheetFD == 0 && master.ProdChgFlag == 8)
+                                            else if (GlobalData.SysParainfo.CNoPrintTableChgSheetFD == "0" && master.ProdChgFlag == 8)
                                             {
 
                                             }
                                             else
                                             {
                                                 //需要打印
-                                                if (App.BaseInfo.SysParainfo.CPrintChgPrintDtl == 0)
+                                                if (GlobalData.SysParainfo.CPrintChgPrintDtl == 0)
                                                 {
                                                     //如果为换台，只打印修改前的余桌
                                                     if (master.ProdChgFlag == 8)
@@ -501,7 +500,7 @@ namespace ZalroDex.Service
                 if (KitchenList2 != null)
                 {
                     ObservableCollection<printTableTypeInfo> productlist = new ObservableCollection<printTableTypeInfo>();
-                    DbService.GetPrintTableTypeList(App.BaseInfo.SID,productlist);
+                    DbService.GetPrintTableTypeList(GlobalData.SID,productlist);
                     if (productlist.Count > 0)
                     {
                         foreach (printInfo kitcheninfo in KitchenList2)
@@ -513,7 +512,7 @@ namespace ZalroDex.Service
                                 DateTime nowtime = BaseService.GetNowWithMillisecond(); 
                                 foreach (printTableTypeInfo kdAreaTable in printareas)
                                 {
-                                    List<saleDetailInfo> detaillist4 = detaillist.FindAll(f => f.AreaID == kdAreaTable.AreaID);                                  
+                                    List<saleDetailInfo> detaillist4 = detaillist.FindAll(f => f.TableTypeID == kdAreaTable.TableTypeID);                                  
                                     if (detaillist4 != null)
                                     {
                                         j = 0;
@@ -558,15 +557,15 @@ namespace ZalroDex.Service
                                             printlog.TakeOut = master.TakeOut;
                                             printlog.TakeOutSort = master.TakeOutSort;
                                             printlog.PersonNum = master.PersonNum;
-                                            if (App.BaseInfo.SysParainfo.CNoPrintTuiCaiFD == 1 && info.Qty < 0)
+                                            if (GlobalData.SysParainfo.CNoPrintTuiCaiFD == "1" && info.Qty < 0)
                                             {
 
                                             }
-                                            else if (App.BaseInfo.SysParainfo.CNoPrintCallDishFD == 0 && info.CallDishFlag == 1)
+                                            else if (GlobalData.SysParainfo.CNoPrintCallDishFD == "0" && info.CallDishFlag == 1)
                                             {
 
                                             }
-                                            else if (App.BaseInfo.SysParainfo.CNoPrintTableChgSheetArea == 0 && (master.ProdChgFlag == 1 || master.ProdChgFlag == 8))
+                                            else if (GlobalData.SysParainfo.CNoPrintTableChgSheetArea == "0" && (master.ProdChgFlag == 1 || master.ProdChgFlag == 8))
                                             {
 
                                             }
@@ -603,18 +602,18 @@ namespace ZalroDex.Service
         {
             try
             {
-                if (App.BaseInfo.OLpayList.Count > 0)
+                if (GlobalData.OLpayList.Count > 0)
                 {
                     // Loops over a copy so that items can be removed from OLpayList inside the
                     // loop. Any exception is swallowed, leaving the rest of the list unchanged.
-                    List<OLpayInfo> selectlist = App.BaseInfo.OLpayList.ToList();
+                    List<OLpayInfo> selectlist = GlobalData.OLpayList.ToList();
 
                     foreach (OLpayInfo info in selectlist)
                     {
                         info.CDStatue = 0;
                         if (info.CDStatue == 0 && info.XPStatue == 0)
                         {
-                            App.BaseInfo.OLpayList.Remove(info);
+                            GlobalData.OLpayList.Remove(info);
                         }
                     }
 
@@ -672,7 +671,7 @@ namespace ZalroDex.Service
             // Takes every queued job for one printer and removes them all under the same lock.
             // This keeps a concurrent AddSendLog2 from slipping an item in between the read and
             // the removal.
-            lock (LENLoqee1B)
+            lock (SendListLocker)
             {
                 List<printSendInfo> selectlist = SendList.FindAll(f => f.PrinterID == printerID);
                 List<printSendInfo> newSendList = new List<printSendInfo>();
@@ -695,7 +694,7 @@ namespace ZalroDex.Service
         {
             // Uses the same lock as GetSendList, so additions never interleave with a
             // take-and-remove.
-            lock (LENLoqee1B)
+            lock (SendListLocker)
             {
                 SendList.AddRange(sendInfo);
             }
@@ -706,23 +705,23 @@ namespace ZalroDex.Service
         /// </summary>
         void AddSuccessLog(List<printLogInfo> sendInfo)
         {
-            lock (N0xLzdNRoy)
+            lock (SuccessLogLocker)
             {
                 SuccessLogList.AddRange(sendInfo);
             }
         }
 
         /// <summary>
-        /// True only if every given row matches a printed row on BillNo, HID and SID. An empty list
+        /// True only if every given row matches a printed row on BillNo, DetailID and SID. An empty list
         /// gives true.
         /// </summary>
         bool CheckAllSuccess(List<printLogInfo> sendInfo)
         {
-            lock (N0xLzdNRoy)
+            lock (SuccessLogLocker)
             {
                 foreach (var info in sendInfo)
                 {
-                    printLogInfo finds = SuccessLogList.FirstOrDefault(f => f.BillNo == info.BillNo && f.HID == info.HID && f.SID == info.SID);
+                    printLogInfo finds = SuccessLogList.FirstOrDefault(f => f.BillNo == info.BillNo && f.DetailID == info.DetailID && f.SID == info.SID);
                     if (finds == null)
                     {
                         return false;

@@ -1,4 +1,5 @@
 using System.Data.SQLite;
+using ZalroDex;
 using Dapper;
 
 namespace UserLookup {

@@ -29,6 +29,15 @@ namespace ZalroDex.Utils
         AutoCacheFlush = 4,
     }
 
+    /// <summary>
+    /// dwProvFlags of WINTRUST_DATA (WTD_SAFER_FLAG = 0x100).
+    /// </summary>
+    [System.Flags]
+    public enum TrustProviderFlags
+    {
+        Safer = 0x100,
+    }
+
     public enum UIContext
     {
         Execute = 0,

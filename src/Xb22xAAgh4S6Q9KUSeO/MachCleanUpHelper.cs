@@ -1,7 +1,7 @@
 using B6YFPfRtS1hAsCAfxAkk;
+using ZalroDex;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Setting;
 using ZalroDex.Utils;
 using Dapper;
 using System;

@@ -32,14 +32,14 @@ namespace ZalroDex.Common.CardReader
             string text = "";
             // An empty result is returned without opening the device when the reader type is "3"
             // or the port setting is "com" or "sp".
-            if (!(!(Define.SYSTEM_INFO.SysParainfo.CardReaderType == "3") && !(Define.SYSTEM_INFO.SysParainfo.CardReaderPort.ToLower() == "com")) || Define.SYSTEM_INFO.SysParainfo.CardReaderPort.ToLower() == "sp")
+            if (!(!(GlobalData.SysParainfo.CardReaderType == "3") && !(GlobalData.SysParainfo.CardReaderPort.ToLower() == "com")) || GlobalData.SysParainfo.CardReaderPort.ToLower() == "sp")
             {
                 return "";
             }
             // A port name that is not numeric throws here, before the try, so the caller sees the
             // exception.
-            port = short.Parse(Define.SYSTEM_INFO.SysParainfo.CardReaderPort);
-            baudRate = int.Parse(Define.SYSTEM_INFO.SysParainfo.CardReaderBaudRate);
+            port = short.Parse(GlobalData.SysParainfo.CardReaderPort);
+            baudRate = int.Parse(GlobalData.SysParainfo.CardReaderBaudRate);
             // The setting counts ports from 1 and the device call counts from 0. For example, "3"
             // opens port 2.
             port -= 1;

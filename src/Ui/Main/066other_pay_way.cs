@@ -21,6 +21,7 @@ namespace ZalroDex.Ui.Main
         private string type = "";//选择付款方式的类型（全款还是定金）
         public string MethodFor = "";//支付方式给页面用于判断来自哪个页面
         public bool ShowAll = true;
+        public bool IsJFDh = false;//积分兑换
 
         /// <summary>
         /// The type picks which list loads; the empty default loads the other list.
@@ -117,6 +118,7 @@ namespace ZalroDex.Ui.Main
             // The cast holds because this handler is only attached to buttons whose Content is a
             // paywayInfo.
             paywayInfo fMethod = (paywayInfo)((UserControl)sender).Content;
+            paymethod = fMethod;
             //现调用需要确认付款提款等页面
             if (MethodFor == "PaymentPage")
             {
@@ -139,7 +141,7 @@ namespace ZalroDex.Ui.Main
             {
                 AppContext.CurrentSession.CouponManage.PayWay = fMethod;
             }
-            else
+            else if (AppContext.CurrentSession.Cashier != null)
             {
                 AppContext.CurrentSession.Cashier.PayWay = fMethod;
 
@@ -208,6 +210,7 @@ namespace ZalroDex.Ui.Main
                                      select c).FirstOrDefault<paywayInfo>();
             if (paywayInfo != null)
             {
+                paymethod = paywayInfo;
                 if (this.MethodFor == "PaymentPage")
                 {
                     AppContext.CurrentSession.PaymentPage.paymethod = paywayInfo;
@@ -216,7 +219,7 @@ namespace ZalroDex.Ui.Main
                 {
                     AppContext.CurrentSession.WithdrawalPage.paymethod = paywayInfo;
                 }
-                else
+                else if (AppContext.CurrentSession.Cashier != null)
                 {
                     AppContext.CurrentSession.Cashier.PayWay = paywayInfo;
                 }

@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
-using ZalroDex.Model;
 using ZalroDex.Controls;
-using ZalroDex.Helper;
-using ZalroDex.Ui.Base;
 
 namespace ZalroDex.Ui.Main
 {
@@ -80,7 +77,7 @@ namespace ZalroDex.Ui.Main
                 this.Close();
                 // The application exits after activation so the user must log in again with the
                 // new password.
-                AppGlobal.CurrentApp.Exit();
+                AppGlobal.Exit();
             }
         }
     }

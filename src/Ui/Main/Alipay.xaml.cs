@@ -176,7 +176,7 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    if (GlobalData.Payment.SaleMaster.DueinAmt <= 0)
+                    if (GlobalData.payment.SaleMaster.DueinAmt <= 0)
                     {
                         Close();
                     }
@@ -187,7 +187,7 @@ namespace ZalroDex.Ui.Main
                         return;
                     }
                     //2.付款金额不能大于应收金额
-                    if (total > GlobalData.Payment.SaleMaster.DueinAmt)
+                    if (total > GlobalData.payment.SaleMaster.DueinAmt)
                     {
                         Tips = Constants.PaymentPayHigherDuein;
                         return;
@@ -199,13 +199,13 @@ namespace ZalroDex.Ui.Main
                     if (hasok)
                     {
                         //更新实收
-                        GlobalData.Payment.SalePayWay.PayAmt = total;
-                        GlobalData.Payment.SalePayWay.RRAmt = total;
-                        GlobalData.Payment.SalePayWay.wx_trade = wxOrderNo;
-                        GlobalData.Payment.SalePayWay.wx_client_sn = wxClientSN;
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = wxOrderNo;
+                        GlobalData.payment.SalePayWay.wx_client_sn = wxClientSN;
 
-                        GlobalData.Payment.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        GlobalData.Payment.PayOK(PayWayInfo);
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(PayWayInfo);
                         Close();
                     }
                 }
@@ -252,9 +252,9 @@ namespace ZalroDex.Ui.Main
                     && PayFrom != Constants.PAY_MEMBERRECHARGE
                     && PayFrom != Constants.PAY_SALECAST)
                 {
-                    grid.DataContext = GlobalData.Payment;
-                    total = GlobalData.Payment.SaleMaster.DueinAmt.Value;
-                    GlobalData.Payment.SalePayWay.Voucher = string.Empty;
+                    grid.DataContext = GlobalData.payment;
+                    total = GlobalData.payment.SaleMaster.DueinAmt.Value;
+                    GlobalData.payment.SalePayWay.Voucher = string.Empty;
                 }
                 Tips = Constants.AliPayCodeInput;
                 switch (BaseService.PaymentPlatform)
@@ -381,36 +381,36 @@ namespace ZalroDex.Ui.Main
                     wx_client_sn = r.wx_client_sn,
                     PointFlag = r.PointFlag,
                 };
-                GlobalData.Payment = new Payment();
-                GlobalData.Payment.SaleMaster.Amt = TotalAmount;
+                GlobalData.payment = new Payment();
+                GlobalData.payment.SaleMaster.Amt = TotalAmount;
                 if (member != null)
                 {
                     v.MemberID = member.ID;
                     v.CardNo = member.CardNo;
                     v.Voucher = member.CardNo;
                 }
-                GlobalData.Payment.SaleMaster.RRAmt = SurplusAmt;
-                GlobalData.Payment.SaleMaster.ChangeAmt = ChangeAmt;
-                GlobalData.Payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-                GlobalData.Payment.SalePayWayList.Add(v);
-                GlobalData.Payment.UpdatePaymentDB();
+                GlobalData.payment.SaleMaster.RRAmt = SurplusAmt;
+                GlobalData.payment.SaleMaster.ChangeAmt = ChangeAmt;
+                GlobalData.payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
+                GlobalData.payment.SalePayWayList.Add(v);
+                GlobalData.payment.UpdatePaymentDB();
                 PoleDisplayer.Display(ChangeAmt.ToString(), PoleDisplayType.Change);
-                LptControl.PrintPaymentInfoPushDrawer(GlobalData.main.SaleMaster, GlobalData.Payment.SaleDetailList.ToList(), GlobalData.Payment.SalePayWayList.ToList(), false, false, true, false);
-                LptControl.PrintLabelInfo(GlobalData.main.SaleMaster, GlobalData.Payment.SaleDetailList.ToList(), false, false, true, false);
+                LptControl.PrintPaymentInfoPushDrawer(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(), GlobalData.payment.SalePayWayList.ToList(), false, false, true, false);
+                LptControl.PrintLabelInfo(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(), false, false, true, false);
                 if (type == tradetype.sale)
                 {
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(GlobalData.main.SaleMaster, GlobalData.Payment.SaleDetailList);
+                    printService.SavePrintLogOld(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList);
                 }
                 if (type == tradetype.retreat)
                 {
                     PrintService printService = new PrintService();
                     saleMasterInfo saleMaster = GlobalData.main.SaleMaster.DeepClone<saleMasterInfo>();
                     saleMaster.ProdChgFlag = 2;
-                    printService.SavePrintLog(saleMaster, GlobalData.Payment.SaleDetailList);
+                    printService.SavePrintLogOld(saleMaster, GlobalData.payment.SaleDetailList);
                 }
                 GlobalData.main.FinishedPayment();
-                GlobalData.Payment = null;
+                GlobalData.payment = null;
             }
         }
 
@@ -423,7 +423,7 @@ namespace ZalroDex.Ui.Main
             {
                 Close();
                 PayWayInfo.ShortKey = wxOrderNo;
-                GlobalData.chongzhiPage.SelectPay(PayWayInfo);
+                GlobalData.chongzhiPage.Pay(PayWayInfo);
             }
         }
 
@@ -753,7 +753,7 @@ namespace ZalroDex.Ui.Main
             {
                 case Constants.PAY_CONTRACTCHARGE:
                     payWay.ShortKey = ret.leshua_order_id;
-                    GlobalData.chongzhiPage.SelectPay(payWay);
+                    GlobalData.chongzhiPage.Pay(payWay);
                     break;
 
                 case Constants.PAY_BILLRECHARGE:
@@ -788,13 +788,13 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        GlobalData.Payment.SalePayWay.PayAmt = total;
-                        GlobalData.Payment.SalePayWay.RRAmt = total;
-                        GlobalData.Payment.SalePayWay.wx_trade = ret.leshua_order_id;
-                        GlobalData.Payment.SalePayWay.wx_client_sn = ret.third_order_id;
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = ret.leshua_order_id;
+                        GlobalData.payment.SalePayWay.wx_client_sn = ret.third_order_id;
 
-                        GlobalData.Payment.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        GlobalData.Payment.PayOK(payWay);
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(payWay);
                     }
                     break;
             }
@@ -822,7 +822,7 @@ namespace ZalroDex.Ui.Main
             {
                 case Constants.PAY_CONTRACTCHARGE:
                     payWay.ShortKey = r.OrderNo;
-                    GlobalData.chongzhiPage.SelectPay(payWay);
+                    GlobalData.chongzhiPage.Pay(payWay);
                     break;
 
                 case Constants.PAY_BILLRECHARGE:
@@ -857,13 +857,13 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        GlobalData.Payment.SalePayWay.PayAmt = total;
-                        GlobalData.Payment.SalePayWay.RRAmt = total;
-                        GlobalData.Payment.SalePayWay.wx_trade = r.OrderNo;
-                        GlobalData.Payment.SalePayWay.wx_client_sn = r.ClientSN;
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = r.OrderNo;
+                        GlobalData.payment.SalePayWay.wx_client_sn = r.ClientSN;
 
-                        GlobalData.Payment.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        GlobalData.Payment.PayOK(payWay);
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(payWay);
                     }
                     break;
             }
@@ -1097,7 +1097,7 @@ namespace ZalroDex.Ui.Main
             {
                 case Constants.PAY_CONTRACTCHARGE:
                     payWay.ShortKey = ret.leshua_order_id;
-                    GlobalData.chongzhiPage.SelectPay(payWay);
+                    GlobalData.chongzhiPage.Pay(payWay);
                     break;
 
                 case Constants.PAY_BILLRECHARGE:
@@ -1132,13 +1132,13 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        GlobalData.Payment.SalePayWay.PayAmt = total;
-                        GlobalData.Payment.SalePayWay.RRAmt = total;
-                        GlobalData.Payment.SalePayWay.wx_trade = ret.leshua_order_id;
-                        GlobalData.Payment.SalePayWay.wx_client_sn = ret.third_order_id;
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = ret.leshua_order_id;
+                        GlobalData.payment.SalePayWay.wx_client_sn = ret.third_order_id;
 
-                        GlobalData.Payment.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        GlobalData.Payment.PayOK(payWay);
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(payWay);
                     }
                     break;
             }

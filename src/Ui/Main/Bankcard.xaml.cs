@@ -1,5 +1,4 @@
 using ZalroDex.Controls;
-using ZalroDex.Overload.UI;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -33,7 +32,7 @@ namespace ZalroDex.Ui.Main
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             this.DataContext = this;
-            grid.DataContext = loginInfo.NewInstance;
+            grid.DataContext = new GlobalData();
             txtTips.DataContext = this;
             TxtNow.DataContext = this;
             // totalOrg keeps the amount due; total is overwritten on save with what the cashier

@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Log;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -117,7 +116,7 @@ namespace ZalroDex.Ui.Main
         #region 快捷查询
         private void QueryProductType()
         {
-            this.stPTList = DbService.QueryProductType(GlobalInfo.CurrentUser.SPID, 1);
+            this.stPTList = DbService.QueryProductType(GlobalInfo.SPID, 1);
 
             // Loops over a copy so that categories with no materials can be removed from stPTList
             // inside the loop.
@@ -141,7 +140,7 @@ namespace ZalroDex.Ui.Main
             typeInfo qingchu_all = new typeInfo();
             qingchu_all.Name = "全部";
             qingchu_all.ID = 0;
-            qingchu_all.SPID = GlobalInfo.CurrentUser.SPID;
+            qingchu_all.SPID = GlobalInfo.SPID;
             typeAll.Content = qingchu_all;
             typeAll.ContentTemplate = (DataTemplate)this.FindResource("templateType");
             typeAll.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(temp_PreviewMouseLeftButtonUpAll);
@@ -196,11 +195,11 @@ namespace ZalroDex.Ui.Main
             // An ID of 0 is the synthetic "All" entry, which queries without a category.
             if (((typeInfo)v).ID == 0)
             {
-                DbService.QueryMaterial(GlobalInfo.CurrentUser.SPID, param, ItemList);
+                DbService.QueryMaterial(GlobalInfo.SPID, param, ItemList);
             }
             else if (((typeInfo)v).ID == 999999)
             {
-                DbService.QueryMaterial(GlobalInfo.CurrentUser.SPID, param, ItemList);
+                DbService.QueryMaterial(GlobalInfo.SPID, param, ItemList);
             }
             else
             {
@@ -314,7 +313,7 @@ namespace ZalroDex.Ui.Main
             if (this.enumChooseMaterialType == EnumChooseMaterialType.Storage)
             {
                 ObservableCollection<stMaterialStorageInfo> stMs = new ObservableCollection<stMaterialStorageInfo>();
-                queryInfo QI = new queryInfo(GlobalInfo.CurrentUser.SID, GlobalInfo.CurrentUser.SPID);
+                queryInfo QI = new queryInfo(GlobalInfo.SID, GlobalInfo.SPID);
                 QI.Note = stprodInputCode;
                 StockService.QueryStorage(QI, stMs);
                 // Clears ItemList before refilling so that results from an earlier search do not
@@ -332,7 +331,7 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                DbService.QueryMaterial(GlobalInfo.CurrentUser.SPID, stprodInputCode, ItemList);
+                DbService.QueryMaterial(GlobalInfo.SPID, stprodInputCode, ItemList);
             }
             NumRShow(Num, 1);
         }

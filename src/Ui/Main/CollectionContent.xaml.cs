@@ -1,7 +1,4 @@
 using ZalroDex.Controls;
-using ZalroDex.POSServices;
-using ZalroDex.Services;
-using ZalroDex.SqlService;
 using System;
 using System.Windows;
 using System.Windows.Controls;

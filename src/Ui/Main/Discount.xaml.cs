@@ -173,7 +173,7 @@ namespace ZalroDex.Ui.Main
                 // A reason is asked for only when the flag is "Y" and the rate is strictly between
                 // 0 and 100. Cancelling the reason dialog leaves the order unchanged. An empty
                 // reason list skips the prompt.
-                if (Main.SID.SysParainfo.discountflag == "Y" && cnum>0 && cnum<100) {
+                if (GlobalData.SysParainfo.discountflag == "Y" && cnum>0 && cnum<100) {
                     ObservableCollection<SOReasonInfo> list = DbService.GetSOReasonList(2);
                     if (list.Count() > 0) {
                         var Window = new SelectSOReason(list, "0");
@@ -187,7 +187,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 //更改折扣所需权限认证
-                int discountId = Main.SID.main.loginUserID;
+                int discountId = GlobalData.main.loginUserID;
                 // Below the minimum rate, a supervisor must authorise. The authorising user's ID,
                 // not the logged-in user's, is then recorded on the changed lines. A rate equal to
                 // the minimum needs no check.
@@ -215,7 +215,7 @@ namespace ZalroDex.Ui.Main
                         LogHelper.NotesToFile("按全单折扣修改，折扣值：" + discountnum.ToString());
 
                         //整单折扣
-                        foreach (billItemInfo item in Main.SID.main.MBillItemsList) {
+                        foreach (billItemInfo item in GlobalData.main.MBillItemsList) {
                             // Only discountable lines are changed. Free (present) and
                             // special-price lines keep their amounts.
                             if (item.DscFlag != 1) {
@@ -231,7 +231,7 @@ namespace ZalroDex.Ui.Main
                             // alone when they are promotion lines themselves, or when another line
                             // names this product and spec as its promotion product.
                             if (item.ID != 0 && (item.PromFlag == 1 ||
-                                    (Main.SID.main.MBillItemsList.ToList().FindAll(c => c.PromProductID == item.ID && c.PromSpecID == item.SpecID).Count() > 0))) {
+                                    (GlobalData.main.MBillItemsList.ToList().FindAll(c => c.PromProductID == item.ID && c.PromSpecID == item.SpecID).Count() > 0))) {
                                 continue;
                             }
 
@@ -246,13 +246,13 @@ namespace ZalroDex.Ui.Main
                             // window opened this dialog, chosen by mode.
                             if (item.Discount == 100) {
                                 item.GoodsPrice = item.GoodsPriceOrg;
-                                if (Main.SID.main.memberInfo != null) {
-                                    Main.SID.main.SaleMaster.MemberID = 0;
-                                    Main.SID.main.memberInfo = null;
+                                if (GlobalData.main.memberInfo != null) {
+                                    GlobalData.main.SaleMaster.MemberID = 0;
+                                    GlobalData.main.memberInfo = null;
                                     if (this.enumDiscount == EnumDiscount.Payment) {
-                                        Main.SID.winPayment.MemberInfo = null;
+                                        GlobalData.payment.MemberInfo = null;
                                     } else {
-                                        Main.SID.winEatInPayment.MemberInfo = null;
+                                        GlobalData.payment.MemberInfo = null;
                                     }
                                     LogHelper.NotesToFile("销毁会员初始化折扣开始施用优惠");
                                 }
@@ -261,7 +261,7 @@ namespace ZalroDex.Ui.Main
                             // Caluate runs first, and the assignments below overwrite the amounts
                             // it set. Moving it after them would replace the discounted figures.
                             item.Caluate();
-                            if (Main.SID.SysParainfo.MemoAddAmtNotDiscount == "Y") {
+                            if (GlobalData.SysParainfo.MemoAddAmtNotDiscount == "Y") {
                                 if (item.GoodsNum < 0) {
                                     // Return lines (negative quantity) keep the amount and the
                                     // discount negative. With GoodsAmountOrg -50 and rate 80,
@@ -304,12 +304,12 @@ namespace ZalroDex.Ui.Main
                         }
                         // The order total is rebuilt before member prices are updated. The payment
                         // window amounts are refreshed last so they read the new totals.
-                        Main.SID.main.CalculateTotalAmount();
-                        Main.SID.main.DBUpdateMemberPrice();
+                        GlobalData.main.CalculateTotalAmount();
+                        GlobalData.main.DBUpdateMemberPrice();
                         if (this.enumDiscount == EnumDiscount.Payment) {
-                            Main.SID.winPayment.InitAmount();
+                            GlobalData.payment.InitAmount();
                         } else {
-                            Main.SID.winEatInPayment.InitAmount();
+                            GlobalData.payment.InitAmount();
                         }
                         break;
                     // Single-item mode changes only CurrentBillItem, which must be set. Unlike
@@ -318,37 +318,37 @@ namespace ZalroDex.Ui.Main
                         discountnum = cnum;
                         
                         //单品折扣
-                        Main.SID.main.CurrentBillItem.DisOperID = discountId;
-                        Main.SID.main.CurrentBillItem.Discount = (int)discountnum;
-                        Main.SID.main.CurrentBillItem.RemarkWords = "";
-                        if (Main.SID.SysParainfo.MemoAddAmtNotDiscount == "Y") {
-                            if (Main.SID.main.CurrentBillItem.GoodsNum < 0) {
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Math.Abs(Math.Round(Main.SID.main.CurrentBillItem.GoodsAmountOrg * discountnum / 100, 2)) * (-1);
-                                Main.SID.main.CurrentBillItem.DscAmt = (Math.Abs(Math.Abs(Main.SID.main.CurrentBillItem.GoodsAmountOrg) - Math.Abs(Main.SID.main.CurrentBillItem.GoodsAmount))) * (-1);
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Main.SID.main.CurrentBillItem.GoodsAmount + Math.Abs(Main.SID.main.CurrentBillItem.AddAmt) * (-1);
+                        GlobalData.main.CurrentBillItem.DisOperID = discountId;
+                        GlobalData.main.CurrentBillItem.Discount = (int)discountnum;
+                        GlobalData.main.CurrentBillItem.RemarkWords = "";
+                        if (GlobalData.SysParainfo.MemoAddAmtNotDiscount == "Y") {
+                            if (GlobalData.main.CurrentBillItem.GoodsNum < 0) {
+                                GlobalData.main.CurrentBillItem.GoodsAmount = Math.Abs(Math.Round(GlobalData.main.CurrentBillItem.GoodsAmountOrg * discountnum / 100, 2)) * (-1);
+                                GlobalData.main.CurrentBillItem.DscAmt = (Math.Abs(Math.Abs(GlobalData.main.CurrentBillItem.GoodsAmountOrg) - Math.Abs(GlobalData.main.CurrentBillItem.GoodsAmount))) * (-1);
+                                GlobalData.main.CurrentBillItem.GoodsAmount = GlobalData.main.CurrentBillItem.GoodsAmount + Math.Abs(GlobalData.main.CurrentBillItem.AddAmt) * (-1);
                             }
                             else {
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Math.Round(Main.SID.main.CurrentBillItem.GoodsAmountOrg * discountnum / 100, 2);
-                                Main.SID.main.CurrentBillItem.DscAmt = Main.SID.main.CurrentBillItem.GoodsAmountOrg - Main.SID.main.CurrentBillItem.GoodsAmount;
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Main.SID.main.CurrentBillItem.GoodsAmount + Main.SID.main.CurrentBillItem.AddAmt;
+                                GlobalData.main.CurrentBillItem.GoodsAmount = Math.Round(GlobalData.main.CurrentBillItem.GoodsAmountOrg * discountnum / 100, 2);
+                                GlobalData.main.CurrentBillItem.DscAmt = GlobalData.main.CurrentBillItem.GoodsAmountOrg - GlobalData.main.CurrentBillItem.GoodsAmount;
+                                GlobalData.main.CurrentBillItem.GoodsAmount = GlobalData.main.CurrentBillItem.GoodsAmount + GlobalData.main.CurrentBillItem.AddAmt;
                             }
                         }
                         else {
-                            if (Main.SID.main.CurrentBillItem.GoodsNum < 0) {
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Math.Abs(Math.Round(Main.SID.main.CurrentBillItem.GoodsAmountOrgWithAdd * discountnum / 100, 2)) * (-1);
-                                Main.SID.main.CurrentBillItem.DscAmt = (Math.Abs(Math.Abs(Main.SID.main.CurrentBillItem.GoodsAmountOrgWithAdd) - Math.Abs(Main.SID.main.CurrentBillItem.GoodsAmount))) * (-1);
+                            if (GlobalData.main.CurrentBillItem.GoodsNum < 0) {
+                                GlobalData.main.CurrentBillItem.GoodsAmount = Math.Abs(Math.Round(GlobalData.main.CurrentBillItem.GoodsAmountOrgWithAdd * discountnum / 100, 2)) * (-1);
+                                GlobalData.main.CurrentBillItem.DscAmt = (Math.Abs(Math.Abs(GlobalData.main.CurrentBillItem.GoodsAmountOrgWithAdd) - Math.Abs(GlobalData.main.CurrentBillItem.GoodsAmount))) * (-1);
                             }
                             else {
-                                Main.SID.main.CurrentBillItem.GoodsAmount = Math.Round(Main.SID.main.CurrentBillItem.GoodsAmountOrgWithAdd * discountnum / 100, 2);
-                                Main.SID.main.CurrentBillItem.DscAmt = Main.SID.main.CurrentBillItem.GoodsAmountOrgWithAdd - Main.SID.main.CurrentBillItem.GoodsAmount;
+                                GlobalData.main.CurrentBillItem.GoodsAmount = Math.Round(GlobalData.main.CurrentBillItem.GoodsAmountOrgWithAdd * discountnum / 100, 2);
+                                GlobalData.main.CurrentBillItem.DscAmt = GlobalData.main.CurrentBillItem.GoodsAmountOrgWithAdd - GlobalData.main.CurrentBillItem.GoodsAmount;
 
                             }
                         }
-                        Main.SID.main.CurrentBillItem.OtherAmt = 0;
-                        Main.SID.main.CurrentBillItem.discountreason = strdiscountreason;
-                        Main.SID.main.CalculateTotalAmount();
-                        LogHelper.NotesToFile("按商品折扣修改，商品[" + Main.SID.main.CurrentBillItem.GoodsName+ "]折扣值：" + discountnum.ToString() + ",单品原价：" + 
-                            Main.SID.main.CurrentBillItem.GoodsAmountOrgWithAdd.ToString()+ ",单品修改后价格：" + Main.SID.main.CurrentBillItem.GoodsAmount.ToString());
+                        GlobalData.main.CurrentBillItem.OtherAmt = 0;
+                        GlobalData.main.CurrentBillItem.discountreason = strdiscountreason;
+                        GlobalData.main.CalculateTotalAmount();
+                        LogHelper.NotesToFile("按商品折扣修改，商品[" + GlobalData.main.CurrentBillItem.GoodsName+ "]折扣值：" + discountnum.ToString() + ",单品原价：" + 
+                            GlobalData.main.CurrentBillItem.GoodsAmountOrgWithAdd.ToString()+ ",单品修改后价格：" + GlobalData.main.CurrentBillItem.GoodsAmount.ToString());
                         break;
                 }
 
@@ -396,7 +396,7 @@ namespace ZalroDex.Ui.Main
             // A new list is created on each load and filled in place by GetDiscountList, and the
             // preset buttons bind to it.
             this.DiscountList = new ObservableCollection<Sysparms>();
-            DbService.GetDiscountList(Main.SID.SID, this.DiscountList);
+            DbService.GetDiscountList(GlobalData.SID, this.DiscountList);
         }
         /// <summary>
         /// Discount command Handler
@@ -426,14 +426,14 @@ namespace ZalroDex.Ui.Main
                         YesButton_Click(discountString);
                         break;
                     case EnumDiscount.PosMain:
-                        Main.SID.main.CurrentBillItem.Discount = 0;
-                        Main.SID.main.CurrentBillItem.DisOperID = 0;
-                        Main.SID.main.CurrentBillItem.DscAmt = 0;
-                        Main.SID.main.CurrentBillItem.GoodsPrice = Main.SID.main.CurrentBillItem.GoodsPriceOrg;
-                        Main.SID.main.CurrentBillItem.RemarkWords = Main.SID.main.GetRemarkWords(Main.SID.main.CurrentBillItem);
-                        Main.SID.main.CurrentBillItem.discountreason = "";
-                        Main.SID.main.CurrentBillItem.Caluate();
-                        Main.SID.main.CalculateTotalAmount();
+                        GlobalData.main.CurrentBillItem.Discount = 0;
+                        GlobalData.main.CurrentBillItem.DisOperID = 0;
+                        GlobalData.main.CurrentBillItem.DscAmt = 0;
+                        GlobalData.main.CurrentBillItem.GoodsPrice = GlobalData.main.CurrentBillItem.GoodsPriceOrg;
+                        GlobalData.main.CurrentBillItem.RemarkWords = GlobalData.main.GetRemarkWords(GlobalData.main.CurrentBillItem);
+                        GlobalData.main.CurrentBillItem.discountreason = "";
+                        GlobalData.main.CurrentBillItem.Caluate();
+                        GlobalData.main.CalculateTotalAmount();
                         break;
                 }
                 // Closing here sets no DialogResult, even though the item was changed.
@@ -477,9 +477,9 @@ namespace ZalroDex.Ui.Main
                     this.keyDiscount6.Visibility = System.Windows.Visibility.Visible;
 
                     
-                    DbService.InsertSysParams(this.DiscountList,  Main.SID.SID.ToString(),Constants.Discount_SET);
+                    DbService.InsertSysParams(this.DiscountList,  GlobalData.SID.ToString(),Constants.Discount_SET);
                     
-                    if (Main.SID.main.IsOnLine)
+                    if (GlobalData.main.IsOnLine)
                     {
                         //更新插件参数
                         try

@@ -1,8 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Helper;
 using ZalroDex.Service;
-using ZalroDex.Utilities;
 using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
@@ -37,7 +35,7 @@ namespace ZalroDex.Ui.Main
             {
                 var product1 = product;
                 // Components whose product is not found in tbU6vEy72l are skipped.
-                var suitProductInfo = tbU6vEy72l.FirstOrDefault((info) => info.ProductID == product1.ProductID);
+                var suitProductInfo = tbU6vEy72l.FirstOrDefault((info) => info.ID == product1.ProductID);
                 if (suitProductInfo == null)
                 {
                     continue;
@@ -208,7 +206,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            var tttt = ListSource.Where(np => np.ChooseFlag);
+            var tttt = ListSource.Where(np => np.Selected);
             var result = tttt.Count();
             // If no row is chosen, the typed code is dropped and the user is asked to clear
             // earlier choices. The box is emptied with the guard off so this handler does not run
@@ -249,25 +247,25 @@ namespace ZalroDex.Ui.Main
             Nv36JtY5FO = false;
             // Sold-out data comes from the local table when the table mode is "SQLite", and
             // otherwise from the sync request.
-            string tableMode = BaseService.GetShowTableMode(clientDetailsInfo.Current.SID);
-            if (tableMode == "SQLite")
+            string tableMode = BaseService.GetShowTableMode(GlobalData.SID);
+            if (tableMode == ((int)ShowTableMode.Sqlite).ToString())
             {
-                INi6hcWsp1 = TableService.TGetProductWarnData();
+                productWarnInfoList = TableService.TGetProductWarnData();
             }
             else
             {
-                INi6hcWsp1 = ClientSynRequest.GetProductWarnData();
+                productWarnInfoList = ClientSynRequest.GetProductWarnData();
             }
             // The branch below decides between marking dishes sold out and lifting that status. If
             // any chosen dish already appears in the sold-out data, the whole selection is treated
             // as a lift.
-            if (ListSource.Count(np => np.ChooseFlag) > 0)
+            if (ListSource.Count(np => np.Selected) > 0)
             {
                 //全部估清只能选择一个单位
-                if (ListSource.Count(np => np.ChooseFlag) == 1)
+                if (ListSource.Count(np => np.Selected) == 1)
                 {
-                    var productid = ListSource.Where(np => np.ChooseFlag).First().productid;
-                    if (INi6hcWsp1.Count(np => np.productid == productid) > 0)
+                    var productid = ListSource.Where(np => np.Selected).First().productid;
+                    if (productWarnInfoList.Count(np => np.productid == productid) > 0)
                     {
                         // Answering No leaves both the list and the sold-out data unchanged.
                         if (CMessageBoxResult.No == CMessageBox.Show("全部取消已估清的菜品吗?", CMessageBoxButton.YesNO))
@@ -276,13 +274,13 @@ namespace ZalroDex.Ui.Main
                         }
                         else
                         {
-                            if (DelGQData(ListSource.Where(np => np.ChooseFlag).ToObservableCollection()))
+                            if (DelGQData(ListSource.Where(np => np.Selected).ToObservableCollection()))
                             {
                                 CMessageBox.Show("操作成功!");
 
                                 // Each lifted dish is removed from the list and written to the
                                 // notes file, and the product views are then rebuilt.
-                                var tempdata = ListSource.Where(np => np.ChooseFlag).First();
+                                var tempdata = ListSource.Where(np => np.Selected).First();
                                 ListSource.Remove(tempdata);
                                 GQNotesHelper.NotesToFile("【" + tempdata.productName + "】取消估清");
                                 InitProductType();
@@ -304,8 +302,8 @@ namespace ZalroDex.Ui.Main
                     {
                         // Marking sold out takes the chosen rows out of ListSource and rebinds the
                         // panel to the rows that are left.
-                        var adddata = ListSource.Where(np => np.ChooseFlag).ToList();
-                        ListSource = ListSource.Where(np => !np.ChooseFlag).ToObservableCollection();
+                        var adddata = ListSource.Where(np => np.Selected).ToList();
+                        ListSource = ListSource.Where(np => !np.Selected).ToObservableCollection();
 
                         foreach (var item in ListSource)
                         {
@@ -329,7 +327,7 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    if (INi6hcWsp1.Count(IsChosenProduct) > 0)
+                    if (productWarnInfoList.Count(IsChosenProduct) > 0)
                     {
                         if (CMessageBoxResult.No == CMessageBox.Show("全部取消已估清的菜品吗?", CMessageBoxButton.YesNO))
                         {
@@ -339,12 +337,12 @@ namespace ZalroDex.Ui.Main
                         {
                             // The chosen rows are deep-cloned before being passed on, so DelGQData
                             // works on copies rather than the bound rows.
-                            if (DelGQData(ListSource.Where(np => np.ChooseFlag).ToObservableCollection().DeepClone()))
+                            if (DelGQData(ListSource.Where(np => np.Selected).ToObservableCollection().DeepClone()))
                             {
                                 CMessageBox.Show("操作成功!");
                                 // The loop walks a separate copy, so removing items from
                                 // ListSource does not change the sequence being enumerated.
-                                var tempdatadel = ListSource.Where(np => np.ChooseFlag).ToObservableCollection().DeepClone();
+                                var tempdatadel = ListSource.Where(np => np.Selected).ToObservableCollection().DeepClone();
                                 foreach (var temp in tempdatadel)
                                 {
                                     ListSource.Remove(temp);
@@ -367,8 +365,8 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        var adddata = ListSource.Where(np => np.ChooseFlag).ToList();
-                        ListSource = ListSource.Where(np => !np.ChooseFlag).ToObservableCollection();
+                        var adddata = ListSource.Where(np => np.Selected).ToList();
+                        ListSource = ListSource.Where(np => !np.Selected).ToObservableCollection();
 
                         foreach (var item in ListSource)
                         {

@@ -112,16 +112,16 @@ namespace ZalroDex.Ui.Main
             {
                 // Mode 1 writes through TableService, starts the upload worker and shows the
                 // success message. Any other value uses the old mode, which only reloads the list.
-                int TableModel = BaseService.GetShowTableMode(MainWindow.SID);
-                if (TableModel == 1)
+                string TableModel = BaseService.GetShowTableMode(GlobalData.SID);
+                if (TableModel == "1")
                 {
                     if (TableService.TReplaceGQData(savelist, ""))
                     {
                         // The upload only starts when the main window exists. The data is already
                         // saved locally at this point.
-                        if (MainWindow.mainWindow!=null)
+                        if (GlobalData.tableMain!=null)
                         {
-                            MainWindow.mainWindow.RunUpLoadGQDatasBWorker();
+                            GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                         }
                         CMessageBox.Show("保存成功!");
                         GQInit(); 
@@ -167,7 +167,7 @@ namespace ZalroDex.Ui.Main
         {
             this.ListSource.Clear();
             this.ListSource = savelist.ToObservableCollection();
-            this.InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+            this.InitProductControls(curPageIndex, PageCount);
             this.ShowProduct();
             // dPN6CNFfZq is false only while the text box is cleared. The save's edit block runs
             // only when it is true.
@@ -183,19 +183,19 @@ namespace ZalroDex.Ui.Main
 
                 // The saved id is copied when the product has one or two saved rows; in both cases
                 // the first match is used. With three or more, the row keeps its id.
-                if (this.INi6hcWsp1.Where(x=>x.productid==p.productid).Count()==1)
+                if (this.productWarnInfoList.Where(x=>x.productid==p.productid).Count()==1)
                 {
-                    p.id = this.INi6hcWsp1.Where(x => x.productid == p.productid).First().id;        
+                    p.id = this.productWarnInfoList.Where(x => x.productid == p.productid).First().id;        
                 }
-                if(this.INi6hcWsp1.Where(x => x.productid == p.productid).Count() == 2)
+                if(this.productWarnInfoList.Where(x => x.productid == p.productid).Count() == 2)
                 {
-                    p.id = this.INi6hcWsp1.Where(x => x.productid == p.productid).First().id;
+                    p.id = this.productWarnInfoList.Where(x => x.productid == p.productid).First().id;
                 }
 
                 // The product tile is deselected to match the cleared row.
-                if(this.Wgb6n4JVaH.Where(x=>x.ID==p.productid).Count()>0)
+                if(this.lstSource.Where(x=>x.ID==p.productid).Count()>0)
                 {
-                    this.Wgb6n4JVaH.Where(x => x.ID == p.productid).First().IsSelected = false;
+                    this.lstSource.Where(x => x.ID == p.productid).First().IsSelected = false;
                 }
             }
             this.BtnAllChoose.Visibility = Visibility.Visible;
@@ -265,19 +265,19 @@ namespace ZalroDex.Ui.Main
                             // storage mode, once for each such product.
                             if (p.IsGQ)
                             {
-                                int Tm = BaseService.GetShowTableMode(MainWindow.SID);
-                                if (Tm == 1)
+                                string Tm = BaseService.GetShowTableMode(GlobalData.SID);
+                                if (Tm == "1")
                                 {
-                                    INi6hcWsp1 = TableService.TGetProductWarnData();
+                                    productWarnInfoList = TableService.TGetProductWarnData();
                                 }
                                 else
                                 {
-                                    INi6hcWsp1 = ClientSynRequest.GetProductWarnData();
+                                    productWarnInfoList = ClientSynRequest.GetProductWarnData();
                                 }
 
-                                if (this.INi6hcWsp1.Where(x => x.productid == p.ID).Count() > 0)
+                                if (this.productWarnInfoList.Where(x => x.productid == p.ID).Count() > 0)
                                 {
-                                    List<ProductWarnInfo> childList = this.INi6hcWsp1.Where(x => x.productid == p.ID).ToList();
+                                    List<ProductWarnInfo> childList = this.productWarnInfoList.Where(x => x.productid == p.ID).ToList();
                                     //获取该商品根据ID的所有信息
 
                                     List<ZalroDex.Entity.productSpecInfo> listspec = new List<ZalroDex.Entity.productSpecInfo>();
@@ -317,7 +317,7 @@ namespace ZalroDex.Ui.Main
                                     id = p.ID,
                                     productid = p.ID,
                                     sid = this.SID,
-                                    spid = this.Ajq6p8vsxr,
+                                    spid = this.shopId,
                                     IsNew = true,
                                     productName = p.Name,
                                     specid = p.SpecID,
@@ -364,17 +364,17 @@ namespace ZalroDex.Ui.Main
             {
                 // Saved rows are loaded only when none are cached yet. They decide below which
                 // rows stay in the list.
-                if(INi6hcWsp1.Count() == 0)
+                if(productWarnInfoList.Count() == 0)
                 {
                     //之前定义了保存的商品的这个临时数据，如果没有的话，就从本地获取数据并复制到临时数据中
-                    int TableModel = BaseService.GetShowTableMode(MainWindow.SID);
-                    if (TableModel == 1)
+                    string TableModel = BaseService.GetShowTableMode(GlobalData.SID);
+                    if (TableModel == "1")
                     {
-                        INi6hcWsp1 = TableService.TGetProductWarnData();
+                        productWarnInfoList = TableService.TGetProductWarnData();
                     }
                     else
                     {
-                        INi6hcWsp1 = ClientSynRequest.GetProductWarnData();
+                        productWarnInfoList = ClientSynRequest.GetProductWarnData();
                     }
                 }
 
@@ -387,11 +387,11 @@ namespace ZalroDex.Ui.Main
 
                         if (this.ListSource.Where(x => x.productid == p.ID).Count() == 1)
                         {
-                            int productid = this.ListSource.Where(x => x.productid == p.ID).First().productid;
+                            long productid = this.ListSource.Where(x => x.productid == p.ID).First().productid;
 
                             // Rows with saved data stay in the list but are deselected. Unsaved
                             // rows are removed.
-                            if (this.INi6hcWsp1.Where(x => x.productid == productid).Count() > 0)
+                            if (this.productWarnInfoList.Where(x => x.productid == productid).Count() > 0)
                             {
                                 this.ListSource.Where(x => x.productid == p.ID).First().Selected = false;
                             }
@@ -410,7 +410,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 // Each size is matched by both product and size id, so a product
                                 // with several sizes keeps only the saved ones.
-                                if (this.INi6hcWsp1.Where(x => x.productid == p.ID && x.specid == pwi.specid).Count() > 0)
+                                if (this.productWarnInfoList.Where(x => x.productid == p.ID && x.specid == pwi.specid).Count() > 0)
                                 {
                                     this.ListSource.Where(x => x.productid == p.ID && x.specid == pwi.specid).First().Selected = false;
                                 }

@@ -72,14 +72,14 @@ namespace ZalroDex.Ui.Main
                 {
                     P8f6q3WixG = false;
                     // The Tag must parse as a long, or long.Parse throws.
-                    selected = Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
+                    selected = lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
                     if (selected == true)
-                        Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = true;
+                        lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = true;
 
                     // A null Content means the Tag holds a product code; otherwise it holds a spec
                     // id. First throws if no entry in ListSource matches.
                     if (((CheckBox)sender).Content == null)
-                        ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = true;
+                        ListSource.Where(p => p.productid.ToString() == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = true;
                     else
                         ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsWarnChange = true;
                     P8f6q3WixG = true;
@@ -125,19 +125,19 @@ namespace ZalroDex.Ui.Main
             if (((CheckBox)sender).IsChecked == false)
             {
                 P8f6q3WixG = false;
-                selected = Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
+                selected = lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
                 if (selected == true)
-                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = false;
+                    lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = false;
 
                 if (((CheckBox)sender).Content == null)
                 {
                     // Entries flagged IsNew are dropped from the list outright. Existing ones stay
                     // and only lose IsWarnChange, so they can still be cleared when the list is
                     // saved.
-                    if (ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsNew == true)
-                        ListSource.Remove(ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First());
+                    if (ListSource.Where(p => p.productid.ToString() == ((CheckBox)sender).Tag.ToString()).First().IsNew == true)
+                        ListSource.Remove(ListSource.Where(p => p.productid.ToString() == ((CheckBox)sender).Tag.ToString()).First());
                     else
-                        ListSource.Where(p => p.productcode == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = false;
+                        ListSource.Where(p => p.productid.ToString() == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = false;
                 }
                 else
                 {
@@ -171,7 +171,7 @@ namespace ZalroDex.Ui.Main
             bool flag = false;
             // While offline this returns false before touching any data, so neither the local nor
             // the online path runs.
-            if (!StartMethod.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
                 return false;
 
             // An empty collection writes nothing and the method returns false.
@@ -179,20 +179,20 @@ namespace ZalroDex.Ui.Main
             {
                 // In Sqlite mode the entries are replaced in the local database first and then
                 // uploaded. Every other mode goes straight through CompareSynVersion.
-                if (BaseService.GetShowTableMode(StartMethod.SID) == ShowTableMode.Sqlite)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
                 {
-                    if (TableService.TReplaceGQData(Data, StartMethod.ls9))
+                    if (TableService.TReplaceGQData(Data, "1"))
                     {
                         // The upload starts only after a successful local replace. If ls9RW is
                         // null, the local write still counts as success.
-                        if (StartMethod.ls9RW != null)
-                            StartMethod.ls9RW.RunUpLoadGQDatasBWorker();
+                        if (GlobalData.tableMain != null)
+                            GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                         flag = true;
                     }
                 }
                 else
                 {
-                    if (CompareSynVersion.ReplaceGQData(Data, StartMethod.ls9))
+                    if (CompareSynVersion.ReplaceGQData(Data, "1"))
                         flag = true;
                 }
             }
@@ -221,8 +221,8 @@ namespace ZalroDex.Ui.Main
                     // is not set again.
                     if (info.Selected == false)
                     {
-                        if (Wgb6n4JVaH.Where(p => p.productcode == info.productcode).Count() > 0)
-                            Wgb6n4JVaH.Where(p => p.productcode == info.productcode).First().IsSelected = true;
+                        if (lstSource.Where(p => p.ID == info.productid).Count() > 0)
+                            lstSource.Where(p => p.ID == info.productid).First().IsSelected = true;
                         info.IsWarnChange = true;
 
                         info.Selected = true;
@@ -273,13 +273,13 @@ namespace ZalroDex.Ui.Main
                 {
                     if (info.Selected == true)
                     {
-                        if (Wgb6n4JVaH.Where(p => p.productcode == info.productcode).Count() > 0)
-                            Wgb6n4JVaH.Where(p => p.productcode == info.productcode).First().IsSelected = false;
+                        if (lstSource.Where(p => p.ID == info.productid).Count() > 0)
+                            lstSource.Where(p => p.ID == info.productid).First().IsSelected = false;
                         if (info.IsNew == true)
                             ListSource.Remove(info);
                         else
                         {
-                            // A null or zero specid falls back to matching by productcode.
+                            // A null or zero specid falls back to matching by productid.
                             if ((info.specid != null) ? info.specid != 0 : false)
                             {
                                 if (ListSource.Where(p => p.specid == info.specid).Count() > 0)
@@ -290,10 +290,10 @@ namespace ZalroDex.Ui.Main
                             }
                             else
                             {
-                                if (ListSource.Where(p => p.productcode == info.productcode).Count() > 0)
+                                if (ListSource.Where(p => p.productid == info.productid).Count() > 0)
                                 {
-                                    ListSource.Where(p => p.productcode == info.productcode).First().IsWarnChange = false;
-                                    ListSource.Where(p => p.productcode == info.productcode).First().Selected = false;
+                                    ListSource.Where(p => p.productid == info.productid).First().IsWarnChange = false;
+                                    ListSource.Where(p => p.productid == info.productid).First().Selected = false;
                                 }
                             }
                         }
@@ -326,10 +326,10 @@ namespace ZalroDex.Ui.Main
             if ((((Grid)sender).ToolTip != null))
             {
                 bool selected;
-                if (Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
+                if (lstSource.Where(p => p.ID == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
                 {
                     selected = true;
-                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = true;
+                    lstSource.Where(p => p.ID == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = true;
                 }
                 else
                 {
@@ -345,17 +345,17 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().Selected = true;
-                    ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsWarnChange = true;
+                    ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First().Selected = true;
+                    ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First().IsWarnChange = true;
                 }
             }
             else
             {
                 bool selected;
-                if (Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
+                if (lstSource.Where(p => p.ID == long.Parse(((Grid)sender).Tag.ToString())).Count() > 0)
                 {
                     selected = true;
-                    Wgb6n4JVaH.Where(p => p.Id == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = false;
+                    lstSource.Where(p => p.ID == long.Parse(((Grid)sender).Tag.ToString())).First().IsSelected = false;
                 }
                 else
                 {
@@ -378,14 +378,14 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    if (ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsNew == true)
+                    if (ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First().IsNew == true)
                     {
-                        ListSource.Remove(ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First());
+                        ListSource.Remove(ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First());
                     }
                     else
                     {
-                        ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().Selected = false;
-                        ListSource.Where(p => p.productcode == ((Grid)sender).Tag.ToString()).First().IsWarnChange = false;
+                        ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First().Selected = false;
+                        ListSource.Where(p => p.productid.ToString() == ((Grid)sender).Tag.ToString()).First().IsWarnChange = false;
                     }
                 }
                 TxtGuqingCode.Text = null;
@@ -402,12 +402,12 @@ namespace ZalroDex.Ui.Main
             {
                 try
                 {
-                    // Products are queried by InputProductCode into Wgb6n4JVaH before the controls
+                    // Products are queried by InputProductCode into lstSource before the controls
                     // are rebuilt from it.
-                    DbService.QueryProducts(Wgb6n4JVaH, StartMethod.dsw, InputProductCode, false);
+                    DbService.QueryProducts(lstSource, GlobalData.Company, InputProductCode, false);
                     hideAllColor();
 
-                    InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                    InitProductControls(curPageIndex, PageCount);
                     ShowProduct();
                 }
                 catch { }

@@ -6,20 +6,11 @@ using System.Speech.Synthesis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ZalroDex.Cache;
-using ZalroDex.Classes;
-using ZalroDex.Commands;
-using ZalroDex.Computer;
 using ZalroDex.Controls;
-using ZalroDex.DtoParse;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using Lierda.WPFHelper;
 using Newtonsoft.Json.Linq;
-using ZalroDex.InterFace;
-using ZalroDex.Helper;
-using ZalroDex.Ui.PosFunction;
-using ZalroDex.Ui.Window;
 using Window = System.Windows.Window;
 
 namespace ZalroDex.Ui.Main
@@ -45,6 +36,15 @@ namespace ZalroDex.Ui.Main
         private bool isLoadWarn = true;             //用于判断是否查询商品预警记录
         private bool isBusy = false;
         private bool isChanged = false;
+        private bool Nv36JtY5FO = true;             //列表选择事件可用
+        private bool SGG6xqThow = true;             //全选框事件可用
+        private bool dPN6CNFfZq = true;             //数量输入事件可用
+        private bool O4Y6bT4yCT = false;            //全选设置中
+        private bool P8f6q3WixG = true;
+        private bool ikv6uimci7 = false;            //当前页商品已全部添加
+        private bool iES6gcWXq5 = true;             //首次加载商品
+        private List<productInfo> tbU6vEy72l = new List<productInfo>(); //所有商品
+        private long hq46QQA79l;
         private string inputProductCode = string.Empty;
         public virtual string InputProductCode
         {
@@ -159,9 +159,9 @@ namespace ZalroDex.Ui.Main
             // list once. Products with no record have the flag cleared.
             foreach (productInfo info in lstSource)
             {
-                if (productWarnInfoList.Where(p => p.prodsid == info.SID).Count() > 0)
+                if (productWarnInfoList.Where(p => p.productid == info.ID).Count() > 0)
                 {
-                    info.PWInfo = productWarnInfoList.Where(p => p.prodsid == info.SID).OrderByDescending(t => t.billdate).First();
+                    info.PWInfo = productWarnInfoList.Where(p => p.productid == info.ID).OrderByDescending(t => t.updatetime).First();
                     info.PWInfo.IsNew = false;
                     info.IsSelected = false;
                     info.IsGQ = true;
@@ -302,7 +302,7 @@ namespace ZalroDex.Ui.Main
                 //根据输入的条码查询商品信息
                 DbService.QueryProducts(lstSource, SyncData.Company, InputProductCode, false);
                 //更新查询结果
-                UpdateCategoriesInfo();
+                hideAllColor();
                 //初始化商品滚动窗体
                 InitProductControls(curPageIndex, PageCount);
                 //显示商品滚动窗口
@@ -314,6 +314,44 @@ namespace ZalroDex.Ui.Main
             }
         }
 
+
+        /// <summary>
+        /// 查询商品
+        /// </summary>
+        private void GuqingSearch_Click(object sender, RoutedEventArgs e)
+        {
+            TxtBarCode_KeyUp(sender, null);
+        }
+
+        /// <summary>
+        /// 取消商品分类的选中
+        /// </summary>
+        private void hideAllColor()
+        {
+            if (CategoriesInfoTemp != null)
+            {
+                CategoriesInfoTemp.IsSelected = false;
+            }
+        }
+
+        /// <summary>
+        /// 已选中的估清商品
+        /// </summary>
+        private bool IsChosenProduct(ProductWarnInfo info)
+        {
+            return ListSource.Any(np => np.Selected && np.productid == info.productid);
+        }
+
+        /// <summary>
+        /// 估清列表写入估清日志
+        /// </summary>
+        private void ShowIntoGQNotesFile()
+        {
+            foreach (ProductWarnInfo item in ListSource)
+            {
+                GQNotesHelper.NotesToFile("【" + item.productName + "】估清数量：" + item.warnqty);
+            }
+        }
 
         // 关闭
         private void pictureClose_MouseLeftButtonUp(object sender, RoutedEventArgs e)
@@ -449,21 +487,21 @@ namespace ZalroDex.Ui.Main
                 // Window_Loaded, LoadGQ applies it to every product instead.
                 if (!isLoadWarn)
                 {
-                    if (productWarnInfoList.Where(p => p.prodsid == lstSource[itemcurIndex].SID).Count() > 0)
+                    if (productWarnInfoList.Where(p => p.productid == lstSource[itemcurIndex].ID).Count() > 0)
                     {
                         // A product can have several warning records. The one with the latest
-                        // billdate wins, and the quantity left is warnqty minus saleqty. For
+                        // updatetime wins, and the quantity left is warnqty minus saleqty. For
                         // example, warnqty 10 and saleqty 3 leaves 7.
-                        lstSource[itemcurIndex].PWInfo = productWarnInfoList.Where(p => p.prodsid == lstSource[itemcurIndex].SID).OrderByDescending(t => t.billdate).First();
+                        lstSource[itemcurIndex].PWInfo = productWarnInfoList.Where(p => p.productid == lstSource[itemcurIndex].ID).OrderByDescending(t => t.updatetime).First();
                         lstSource[itemcurIndex].PWInfo.IsNew = false;
                         lstSource[itemcurIndex].IsSelected = false;
                         lstSource[itemcurIndex].IsGQ = true;
                         lstSource[itemcurIndex].leftOqty = lstSource[itemcurIndex].PWInfo.warnqty - lstSource[itemcurIndex].PWInfo.saleqty;
                         // A tile keeps the selection state of a product already in the warned
                         // list. Without this, every rebuild of the page would clear it.
-                        if (ListSource.Count(x => x.prodsid == lstSource[itemcurIndex].SID) > 0)
+                        if (ListSource.Count(x => x.productid == lstSource[itemcurIndex].ID) > 0)
                         {
-                            lstSource[itemcurIndex].IsSelected = ListSource.Where(x => x.prodsid == lstSource[itemcurIndex].SID).First().Selected ? lstSource[itemcurIndex].IsSelected = true : lstSource[itemcurIndex].IsSelected = false;
+                            lstSource[itemcurIndex].IsSelected = ListSource.Where(x => x.productid == lstSource[itemcurIndex].ID).First().Selected ? lstSource[itemcurIndex].IsSelected = true : lstSource[itemcurIndex].IsSelected = false;
                         }
                     }
                     else
@@ -480,7 +518,7 @@ namespace ZalroDex.Ui.Main
 
                 userControl.Width = buttonXWidth;
                 userControl.Height = buttonYWidth;
-                userControl.MouseLeftButtonUp += new MouseButtonEventHandler(ProductButton_ClickNew);
+                userControl.MouseLeftButtonUp += new MouseButtonEventHandler(ProductControl_MouseLeftButtonUp);
                 lstProductPage.Add(userControl); //往集合lstProductPage加
             }
 

@@ -5,15 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using ZalroDex.BLL;
 using ZalroDex.Entity;
-using ZalroDex.Global;
-using ZalroDex.Printer;
 using ZalroDex.Service;
-using ZalroDex.Ui.Print;
-using ZalroDex.Utility;
 using ZalroDex.Controls;
-using ZalroDex.Ui.OutSales;
 
 namespace ZalroDex.Ui.Main
 {
@@ -27,7 +21,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void addlistPanel(productInfo product)
         {
-            if (INi6hcWsp1.Count() > 0)
+            if (productWarnInfoList.Count() > 0)
             {
                 List<productSpecInfo> psList_ = new List<productSpecInfo>();//根所有商品信息
                 string productNamewithSpec =string.Empty;
@@ -38,7 +32,7 @@ namespace ZalroDex.Ui.Main
 
                 // More than one shortage record, or a single record tied to a spec, means the
                 // product is tracked per spec; otherwise it is a single-spec item.
-                if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() > 1 || INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First().specid != 0)
+                if (productWarnInfoList.Where(Pi => Pi.productid == product.ID).Count() > 1 || productWarnInfoList.Where(Pi => Pi.productid == product.ID).First().specid != 0)
                 {
 
                     if (psList_.Count > 0 && product.SuitFlag != 1)//如果是多规格的组合商品
@@ -47,7 +41,7 @@ namespace ZalroDex.Ui.Main
                         // list yet, so calling this again adds no duplicates.
                         if (ListSource.Where(Pi => (Pi.productid == product.ID && Pi.specid != 0)).Count() == 0)
                         {
-                            List<ProductWarnInfo> pwList = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).ToList();
+                            List<ProductWarnInfo> pwList = productWarnInfoList.Where(Pi => Pi.productid == product.ID).ToList();
                             foreach (var pw in pwList)
                             {
                                 // A record whose spec is no longer in the spec list keeps its own
@@ -62,13 +56,13 @@ namespace ZalroDex.Ui.Main
                         }
                     }
                 }
-                else if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() == 1)
+                else if (productWarnInfoList.Where(Pi => Pi.productid == product.ID).Count() == 1)
                 {
                     // A single-spec product is added only once; an existing entry with the same
                     // product id blocks it.
                     if (ListSource.Where(Pi => (Pi.productid == product.ID)).Count() == 0)
                     {
-                        ProductWarnInfo pw = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First();
+                        ProductWarnInfo pw = productWarnInfoList.Where(Pi => Pi.productid == product.ID).First();
                         pw .productName = product.Name;
                         pw.Price = product.Price1.ToString();
                         ListSource.Add(pw);
@@ -104,13 +98,13 @@ namespace ZalroDex.Ui.Main
             specid_GQ = 0;
             // Mode "0" reads shortage data from the local table store, any other mode asks the
             // server, so this click always works on fresh shortage data.
-            if (BaseService.GetShowTableMode(Global.CStatic.SID) == "0")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "0")
             {
-                INi6hcWsp1 = TableService.TGetProductWarnData();//在本地获取缺货信息
+                productWarnInfoList = TableService.TGetProductWarnData();//在本地获取缺货信息
             }
             else
             {
-                INi6hcWsp1 = ClientSynRequest.GetProductWarnData(); //网络获取缺货信息
+                productWarnInfoList = ClientSynRequest.GetProductWarnData(); //网络获取缺货信息
             }
             //获取商品规格 
             ZalroDex.Service.DbService.GetProductSpecListWithName(product.ID, prosList);
@@ -131,11 +125,11 @@ namespace ZalroDex.Ui.Main
                         pc.IsSelected = false;
                     }
 
-                    if (INi6hcWsp1.Where(Pi => Pi.productid == product.ID).Count() > 0)
+                    if (productWarnInfoList.Where(Pi => Pi.productid == product.ID).Count() > 0)
                     {
                         pc.IsGQ = true;
-                        pc.leftOqty = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First().leftOqty;
-                        pc.PWInfo = INi6hcWsp1.Where(Pi => Pi.productid == product.ID).First();
+                        pc.leftOqty = productWarnInfoList.Where(Pi => Pi.productid == product.ID).First().leftOqty;
+                        pc.PWInfo = productWarnInfoList.Where(Pi => Pi.productid == product.ID).First();
                     }
                 }
             }
@@ -189,7 +183,7 @@ namespace ZalroDex.Ui.Main
                             id = product.ID,
                             productid = product.ID,
                             sid = SID,
-                            spid = Ajq6p8vsxr,
+                            spid = shopId,
                             IsNew = true,
                             productName = product.Name,
                             specid = product.SpecID,
@@ -223,7 +217,7 @@ namespace ZalroDex.Ui.Main
                             id = newproduct.ID,
                             productid = newproduct.ID,
                             sid = SID,
-                            spid = Ajq6p8vsxr,
+                            spid = shopId,
                             IsNew = true,
                             
                             productName = CName,
@@ -384,18 +378,18 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void PageUp_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            X4v6LA79Sc--;
+            PageIndex--;
             // Page numbers start at 1; stepping below 1 snaps back to 1 without reloading.
-            if (X4v6LA79Sc > 0)
+            if (PageIndex > 0)
             {
-                // The page index passed in is i7b6t1bmGD, not X4v6LA79Sc, so which page is shown
+                // The page index passed in is curPageIndex, not PageIndex, so which page is shown
                 // depends on how InitProductControls uses these fields.
-                InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                InitProductControls(curPageIndex, PageCount);
                 ShowProduct();
             }
             else
             {
-                X4v6LA79Sc = 1;
+                PageIndex = 1;
             }
         }
 
@@ -404,16 +398,16 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void PageDown_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            X4v6LA79Sc++;
-            // Going past the last page, SF36wt94EC, snaps back to it without reloading.
-            if (X4v6LA79Sc <= SF36wt94EC)
+            PageIndex++;
+            // Going past the last page, MaxPageIndex, snaps back to it without reloading.
+            if (PageIndex <= MaxPageIndex)
             {
-                InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+                InitProductControls(curPageIndex, PageCount);
                 ShowProduct();
             }
             else
             {
-                X4v6LA79Sc = SF36wt94EC;
+                PageIndex = MaxPageIndex;
             }
         }
 
@@ -424,14 +418,14 @@ namespace ZalroDex.Ui.Main
         {
             #region 初始化点击列表数据
 
-            ISd6H25ccv = new List<UserControl>();
-            nZY6X0nTP5 = new List<UserControl>();
+            lstCategories2 = new List<UserControl>();
+            lstCategories3 = new List<UserControl>();
 
             UserControl guqtype = new UserControl();
             typeInfo guqtinfo = new typeInfo();
             guqtinfo.Name = "全部缺货";
             guqtinfo.ID = 0;
-            guqtinfo.SPID = CStatic.dswmX2G3e6;
+            guqtinfo.SPID = CStatic.Company;
             guqtype.Content = guqtinfo;
             guqtype.ContentTemplate = (DataTemplate)this.FindResource("MainDataTempalteType");
             guqtype.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(UserControl_MouseLeftButtonUp);
@@ -444,12 +438,12 @@ namespace ZalroDex.Ui.Main
             }
             sp1.Children.Add(guqtype);
             // Each type button is taken as 90 units wide, so this is how many fit in one row of
-            // width qmN6jhKXdF.
-            int iConut2Row = (int)(qmN6jhKXdF / 90);//计算两行情况下，一行显示不下的按钮个数
+            // width buttonWidth.
+            int iConut2Row = (int)(buttonWidth / 90);//计算两行情况下，一行显示不下的按钮个数
             int i = 1;
             // i starts at 1 for the "全部缺货" entry, so it counts that button too when compared with
             // one row's capacity.
-            foreach (var p in rn4646RcFv)
+            foreach (var p in jp)
             {
                 i++;
                 UserControl pload = new UserControl();
@@ -459,16 +453,16 @@ namespace ZalroDex.Ui.Main
                 //两行显示，用于计算一行显示不下的按钮
                 if (CStatic.SysParainfo.PosMainShow2RowsType == "1" && i > iConut2Row)
                 {
-                    nZY6X0nTP5.Add(pload);
+                    lstCategories3.Add(pload);
                 }
                 else
                 {
-                    ISd6H25ccv.Add(pload);
+                    lstCategories2.Add(pload);
                 }
             }
             // The "全部缺货" entry with ID 0 is put first in the type list; ShowAllProduct relies on
             // index 0 being there.
-            rn4646RcFv.Insert(0,guqtinfo);
+            jp.Insert(0,guqtinfo);
             #endregion
         }
 
@@ -478,33 +472,33 @@ namespace ZalroDex.Ui.Main
         void UserControl_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             typeInfo currentT = (typeInfo)((UserControl)sender).Content;
-            if (bGm6VNtYm3 != null)
+            if (CategoriesInfoTemp != null)
             {
-                bGm6VNtYm3.IsSelected = false;
+                CategoriesInfoTemp.IsSelected = false;
             }
             currentT.IsSelected = true;
-            bGm6VNtYm3 = currentT;
+            CategoriesInfoTemp = currentT;
             // ID 0 loads all products and 999999 loads combo products; any other ID filters by
             // type and parent.
             if (currentT.ID == 0)//全部商品
             {
 
-                Wgb6n4JVaH = DbService.QueryProducts(currentT.SPID, false);
+                lstSource = DbService.QueryProducts(currentT.SPID, false);
             }
             else if (currentT.ID == 999999)//组合商品
             {
 
-                Wgb6n4JVaH = DbService.QuerySuitProducts(currentT.SPID, false);
+                lstSource = DbService.QuerySuitProducts(currentT.SPID, false);
             }
             else
             {
 
-                Wgb6n4JVaH = DbService.QueryProducts(currentT.SPID, currentT.ID, currentT.PID,false);
+                lstSource = DbService.QueryProducts(currentT.SPID, currentT.ID, currentT.PID,false);
             }
             //商品分成多页，当前第几页
-            i7b6t1bmGD = 0;
+            curPageIndex = 0;
             ProductPageinit();
-            InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+            InitProductControls(curPageIndex, PageCount);
             ShowProduct();
         }
 
@@ -514,7 +508,7 @@ namespace ZalroDex.Ui.Main
         public void ShowProduct()
         {
             ShowPanel.Children.Clear();
-            foreach (UserControl p in xqe667vwMO)
+            foreach (UserControl p in lstProductPage)
             {
                 ShowPanel.Children.Add(p);
             }
@@ -534,46 +528,46 @@ namespace ZalroDex.Ui.Main
         {
             // Index 0 is the "全部缺货" entry that InitProductTypeControls inserts, so that method
             // must run first.
-            bGm6VNtYm3 = rn4646RcFv[0];
-            bGm6VNtYm3.IsSelected = true;
-            Wgb6n4JVaH = DbService.QueryProducts(bGm6VNtYm3.SPID, false);
+            CategoriesInfoTemp = jp[0];
+            CategoriesInfoTemp.IsSelected = true;
+            lstSource = DbService.QueryProducts(CategoriesInfoTemp.SPID, false);
             // GoodsName is filled from Name only on the first load; the flag is then cleared.
             if (iES6gcWXq5)
             {
-                foreach (var p in Wgb6n4JVaH)
+                foreach (var p in lstSource)
                 {
                     p.GoodsName = p.Name;
                 }
                 iES6gcWXq5 = false;
             }
-            i7b6t1bmGD = 0;
+            curPageIndex = 0;
             ProductPageinit();
-            InitProductControls(i7b6t1bmGD, KNI60AnIJF);
+            InitProductControls(curPageIndex, PageCount);
             ShowProduct();
             // tbU6vEy72l is refilled with the full product list each time all products are shown.
             tbU6vEy72l.Clear();
-            tbU6vEy72l.AddRange(Wgb6n4JVaH);
+            tbU6vEy72l.AddRange(lstSource);
         }
         void ProductPageinit()
         {
             //商品分成多页，每页显示个数:行列数
-            KNI60AnIJF = int.Parse(CStatic.SysParainfo.ShowGoodsCount) * int.Parse(CStatic.SysParainfo.ShowGoodsRowCount);
+            PageCount = int.Parse(CStatic.SysParainfo.ShowGoodsCount) * int.Parse(CStatic.SysParainfo.ShowGoodsRowCount);
 
-            X4v6LA79Sc = 1;
+            PageIndex = 1;
             //商品分页数
-            if (Wgb6n4JVaH.Count < KNI60AnIJF)
+            if (lstSource.Count < PageCount)
             {
-                SF36wt94EC = 1;
+                MaxPageIndex = 1;
             }
             else
             {
                 // Reached only when the product count is at least the page size, so this value is
                 // at least 1.
-                double iProductCountPage = Wgb6n4JVaH.Count - KNI60AnIJF + 1;   //小于第一页显示的个数就显示一页
+                double iProductCountPage = lstSource.Count - PageCount + 1;   //小于第一页显示的个数就显示一页
                 // Example: 30 products with 12 per page gives (30 - 12 + 1) = 19, then ceil(19 /
                 // 10) + 1 = 3 pages; every page after the first is counted as holding two fewer
                 // items than the page size, and the divisor is zero when the page size is 2.
-                SF36wt94EC = (int)Math.Ceiling(iProductCountPage / (KNI60AnIJF - 2)) + 1;
+                MaxPageIndex = (int)Math.Ceiling(iProductCountPage / (PageCount - 2)) + 1;
             }
         }
     }

@@ -1,5 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
+using ZalroDex.Online;
 using ZalroDex.Service;
 using System;
 using System.Collections.Generic;
@@ -239,7 +240,7 @@ namespace ZalroDex.Ui.Main {
             queryOldInfo = new queryInfo();
             queryInfo = new queryInfo();
             queryInfo.SID = AppContext.CurrentSession.SID;
-            queryInfo.SPID = AppContext.CurrentSession.dswmX2G3e6;
+            queryInfo.SPID = AppContext.CurrentSession.SPID;
             // The three print flags and the user ID are parsed with int.Parse, so a missing or
             // non-numeric stored value throws while loading.
             queryInfo.SummaryFlag = int.Parse(BaseService.GetHandOverSummaryFlag(AppContext.CurrentSession.SID));
@@ -385,8 +386,8 @@ namespace ZalroDex.Ui.Main {
             // failure the refund lists stay empty because they were cleared just above.
             // ArrayData[0] holds refunds and ArrayData[1] holds retire refunds.
             if (AppContext.CurrentSession.MainWindow.IsOnLine) {
-                EntityMapping.MemberMapper.IcwA2XpSUE(query, rechargePayList, extraPayList, depositPayList);
-                BusinessResult result = EntityMapping.MemberMapper.LKvAGVwGP8(query.MinDate, query.MaxDate, query.UserCode);
+                MemberOnlineService.QuerySalePaySummary(query, rechargePayList, extraPayList, depositPayList);
+                BusinessResult result = MemberOnlineService.QuerySaleRefund(query.MinDate, query.MaxDate, query.UserCode);
                 if (result.Success) {
                     refundList = (List<queryRefundinfo>)result.ArrayData[0];
                     retireRefundList = (List<queryRefundinfo>)result.ArrayData[1];
@@ -896,7 +897,7 @@ namespace ZalroDex.Ui.Main {
                     printstring += StringExtensions.SubStringByCharLeft(Str(956755755 ^ 956823641), amtWidth, Str(~1827200324 ^ -1827171943));
                     printstring += Str(-715587513 << 6 ^ 1447096968);
                     printstring += SeparatorLine(955375710 ^ 955319972, -1465673322 ^ -1465681186);
-                    List<typeInfo> typeList = DbService.QueryProductType(AppContext.CurrentSession.dswmX2G3e6).ToList();
+                    List<typeInfo> typeList = DbService.QueryProductType(AppContext.CurrentSession.SPID).ToList();
                     foreach (typeInfo productType in typeList) {
                         int index = 1;
                         // Detail lines are grouped under product types in the order
@@ -1100,7 +1101,7 @@ namespace ZalroDex.Ui.Main {
             }
             handoverMasterInfo master = new handoverMasterInfo();
             master.SID = AppContext.CurrentSession.SID;
-            master.SPID = AppContext.CurrentSession.dswmX2G3e6;
+            master.SPID = AppContext.CurrentSession.SPID;
             // The dates go back through Convert.ToDateTime, so the formats used for MinDate and
             // MaxDate must parse under the current culture, or this throws before anything is
             // saved.

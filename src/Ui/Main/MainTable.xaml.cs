@@ -2,7 +2,6 @@ using ZalroDex.Common;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Main.Temp;
 using Lierda.WPFHelper;
 using Newtonsoft.Json;
 using System;
@@ -76,33 +75,33 @@ namespace ZalroDex.Ui.Main
                 if (tableInfo.UnionTableID > 0)
                 {
                     LogTextHelper.NotesToFile("PayBillToolStripMenuItem 台號:" + CurrentTable.Name + ",UnionTableID=" + CurrentTable.UnionTableID.ToString() + "");
-                    Main.main.tableInfo = tableInfo.DeepClone();
+                    GlobalData.main.tableInfo = tableInfo.DeepClone();
                     int unionID = tableInfo.UnionTableID;
-                    Main.serveid = TableService.FoundServeId(tableInfo.SaleID, tableInfo.BillNo);
+                    GlobalData.serveid = TableService.FoundServeId(tableInfo.SaleID, tableInfo.BillNo);
                     List<saleDetailInfo> allDetail = TableService.GetUnionDetailInfo(unionID);
                     if (allDetail.Count > 0)
                     {
-                        Main.main.calcServiceAmt = false;
+                        GlobalData.main.calcServiceAmt = false;
                         foreach (var item in allDetail)
                         {
                             var billItem = new billItemInfo(item);
 
                             if (billItem.SuitGroupID == 0)
                             {
-                                Main.main.AddBillItems(billItem);
+                                GlobalData.main.AddBillItems(billItem);
                             }
                             else
                             {
-                                Main.main.AddSuitBillItem(billItem);
+                                GlobalData.main.AddSuitBillItem(billItem);
                             }
                         }
 
-                        Main.main.calcServiceAmt = true;
-                        Main.main.SaleMaster.TableID = tableInfo.ID;
-                        Main.main.SaleMaster.TableNo = tableInfo.Code;
-                        Main.main.SaleMaster.PersonNum = tableInfo.ActPerson;
-                        Main.main.SaleMaster.serveid = tableInfo.serveid;
-                        Main.main.SaleMaster.UnionTableNoList = "";
+                        GlobalData.main.calcServiceAmt = true;
+                        GlobalData.main.SaleMaster.TableID = tableInfo.ID;
+                        GlobalData.main.SaleMaster.TableNo = tableInfo.Code;
+                        GlobalData.main.SaleMaster.PersonNum = tableInfo.ActPerson;
+                        GlobalData.main.SaleMaster.serveid = tableInfo.serveid;
+                        GlobalData.main.SaleMaster.UnionTableNoList = "";
                         string unionList = "";
                         decimal salesvcamt = 0;
                         var allamaster = TableService.GetMasterInfoByUnionTable(unionID);
@@ -118,22 +117,22 @@ namespace ZalroDex.Ui.Main
                         }
                         if (!string.IsNullOrWhiteSpace(unionList))
                         {
-                            Main.main.SaleMaster.UnionTableNoList = unionList.TrimEnd(',');
+                            GlobalData.main.SaleMaster.UnionTableNoList = unionList.TrimEnd(',');
                         }
                         if (salesvcamt != 0)
                         {
-                            Main.main.SaleMaster.RRAmt += salesvcamt;
-                            Main.main.SaleMaster.ServiceAmt = salesvcamt;
-                            Main.main.TotalAmount = Main.main.SaleMaster.RRAmt.Value;
+                            GlobalData.main.SaleMaster.RRAmt += salesvcamt;
+                            GlobalData.main.SaleMaster.ServiceAmt = salesvcamt;
+                            GlobalData.main.TotalAmount = GlobalData.main.SaleMaster.RRAmt.Value;
                         }
-                        Main.payment = new Payment();
+                        GlobalData.payment = new Payment();
 
                         BaseService.IsPayFormOpen = true;
 
-                        if (Main.payment.ShowDialog() == true)
+                        if (GlobalData.payment.ShowDialog() == true)
                         {
                             CBtableInfo.Visibility = Visibility.Collapsed;
-                            if (Main.SysParainfo.TableToBeCleared == "1")
+                            if (GlobalData.SysParainfo.TableToBeCleared == "1")
                             {
                                 TableService.UpdateUnionToBeCleared(unionID);
                             }
@@ -146,21 +145,21 @@ namespace ZalroDex.Ui.Main
                                     DbService.DeleteDaTaiTableInfo(curmaster.TableID.Value);
                                 }
                             }
-                            Main.main.FinishedPayment();
-                            txtchange.DataContext = Main.payment;
-                            txtreceived.DataContext = Main.payment;
+                            GlobalData.main.FinishedPayment();
+                            txtchange.DataContext = GlobalData.payment;
+                            txtreceived.DataContext = GlobalData.payment;
                             isshowchange = Visibility.Visible;
                         }
                         else
                         {
-                            Main.main.TableCancel();
+                            GlobalData.main.TableCancel();
                         }
                         BaseService.IsPayFormOpen = false;
-                        Main.main.SaleMaster.TableID = 0;
-                        Main.main.SaleMaster.TableNo = "";
-                        Main.main.SaleMaster.PersonNum = 0;
-                        Main.main.SaleMaster.serveid = 0;
-                        Main.main.tableInfo = null;
+                        GlobalData.main.SaleMaster.TableID = 0;
+                        GlobalData.main.SaleMaster.TableNo = "";
+                        GlobalData.main.SaleMaster.PersonNum = 0;
+                        GlobalData.main.SaleMaster.serveid = 0;
+                        GlobalData.main.tableInfo = null;
                     }
                     IsCBtableInfocoll();
                 }
@@ -237,7 +236,7 @@ namespace ZalroDex.Ui.Main
                         }
                         List<saleDetailInfo> queryDetail = TableService.GetUnionDetailInfo(unionID);
                         List<salePayWayInfo> listSalePayWay = new List<salePayWayInfo>();
-                        if (Main.SysParainfo.JZDUserRepName == "1" || string.IsNullOrWhiteSpace(Main.SysParainfo.JZDUserRepName))
+                        if (GlobalData.SysParainfo.JZDUserRepName == "1" || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
                         {
                             LptControl.PrintPaymentInfoHandle(mastertable, queryDetail, listSalePayWay, false, false, true);
                         }
@@ -286,10 +285,10 @@ namespace ZalroDex.Ui.Main
 
                 LogTextHelper.NotesToFile("fixedTableMenuItem_Click 台號:" + CurrentTable.Name + "");
 
-                Main.tbUnitType.Visibility = Visibility.Hidden;
-                Main.main.UnionTableOperFlag = 1;
-                Main.main.tableInfo = CurrentTable;
-                Main.main.SetTableMode();
+                GlobalData.tbUnitType.Visibility = Visibility.Hidden;
+                GlobalData.main.UnionTableOperFlag = 1;
+                GlobalData.main.tableInfo = CurrentTable;
+                GlobalData.main.SetTableMode();
 
                 if (CurrentTable.SaleID > 0)
                 {
@@ -300,16 +299,16 @@ namespace ZalroDex.Ui.Main
 
                         if (billItem.SuitGroupID == 0)
                         {
-                            Main.main.AddBillItems(billItem);
+                            GlobalData.main.AddBillItems(billItem);
                         }
                         else
                         {
-                            Main.main.AddSuitBillItem(billItem);
+                            GlobalData.main.AddSuitBillItem(billItem);
                         }
                     }
                 }
 
-                Main.main.Show();
+                GlobalData.main.Show();
                 IsCBtableInfocoll();
             }
         }
@@ -348,8 +347,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            Main.tableProductChange = new TableProductChange(CurrentTable);
-            Main.tableProductChange.ShowDialog();
+            GlobalData.tableProductChange = new TableProductChange(CurrentTable);
+            GlobalData.tableProductChange.ShowDialog();
 
             NoSelectCurrentTable();
         }
@@ -378,8 +377,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            Main.tableProductCopy = new TableProductCopy(CurrentTable);
-            Main.tableProductCopy.ShowDialog();
+            GlobalData.tableProductCopy = new TableProductCopy(CurrentTable);
+            GlobalData.tableProductCopy.ShowDialog();
 
             NoSelectCurrentTable();
 
@@ -404,8 +403,8 @@ namespace ZalroDex.Ui.Main
             {
                 LogTextHelper.NotesToFile("AddUserMenuItem_Click 台號:" + CurrentTable.Name + "");
 
-                Main.tableFounding = new TableFounding(CurrentTable, EnumTableFoundingType.UpdatePerson);
-                Main.tableFounding.ShowDialog();
+                GlobalData.tableFounding = new TableFounding(CurrentTable, EnumTableFoundingType.UpdatePerson);
+                GlobalData.tableFounding.ShowDialog();
             }
         }
         #endregion
@@ -419,19 +418,19 @@ namespace ZalroDex.Ui.Main
         #region 外卖快捷键
         public void ShortCutTakeOut()
         {
-            if (!Main.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
-            Main.takeOut = new TakeOut();
-            Main.takeOut.ShowDialog();
+            GlobalData.takeOut = new TakeOut();
+            GlobalData.takeOut.ShowDialog();
         }
         #endregion
 
         private void PosSSOBtn_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (!Main.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 return;
             }
@@ -475,8 +474,8 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            Main.printLogQuery = new PrintLogQuery(curp);
-            Main.printLogQuery.ShowDialog();
+            GlobalData.printLogQuery = new PrintLogQuery(curp);
+            GlobalData.printLogQuery.ShowDialog();
         }
         #region fittingMenuItem_Clcik
         /// <summary>
@@ -499,9 +498,9 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            Main.guQing = new GuQing();
-            Main.guQing.ShowDialog();
-            Main.main.Dispatcher.BeginInvoke(new Action(() =>
+            GlobalData.guQing = new GuQing();
+            GlobalData.guQing.ShowDialog();
+            GlobalData.main.Dispatcher.BeginInvoke(new Action(() =>
             {
                 WindowTasker.Instance.StartMonitor(1, "ZalroDex.Main.FrmConnectOfflineMonitor");
             }));
@@ -516,7 +515,7 @@ namespace ZalroDex.Ui.Main
         }
         private void NewWindow_Closed(object sender, EventArgs e)
         {
-            Main.Exit();
+            GlobalData.Exit();
         }
         /// <summary>
         /// 台位图隐藏
@@ -533,8 +532,8 @@ namespace ZalroDex.Ui.Main
 
         private void btnShortCut_Click(object sender, RoutedEventArgs e)
         {
-            Main.userFuncDef = new UserFuncDef();
-            Main.userFuncDef.ShowDialog();
+            GlobalData.userFuncDef = new UserFuncDef();
+            GlobalData.userFuncDef.ShowDialog();
         }
 
 
@@ -565,7 +564,7 @@ namespace ZalroDex.Ui.Main
                     CheckPrinterList = new ObservableCollection<printInfo>();
                 }
                 this.CheckPrinterList.Clear();
-                foreach (var item in Main.main.MainPrintService.PrinterList)
+                foreach (var item in GlobalData.main.MainPrintService.PrinterList)
                 {
                     if (item.PrintType != 4)
                     {

@@ -2,6 +2,7 @@ namespace ZalroDex.Ui.Main
 {
     using ZalroDex.Controls;
     using ZalroDex.Entity;
+    using ZalroDex.Common.CardReader;
     using ZalroDex.Service;
     using System;
     using System.Collections.Generic;
@@ -248,7 +249,7 @@ namespace ZalroDex.Ui.Main
 
             // The timer is started here and not stopped in this class. While the window is open,
             // the search box is cleared every 0.3 s when the card requirement parameter is "是".
-            if (StaticInfo.main.SysParainfo.VipMustCard == "是")
+            if (GlobalData.SysParainfo.VipMustCard == "是")
             {
                 timerload.Tick += (a, b) =>
                 {
@@ -350,7 +351,7 @@ namespace ZalroDex.Ui.Main
         /// <returns>1-成功，-1-失败</returns>
         public int Save()
         {
-            if (!StaticInfo.main.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return -1;
@@ -427,7 +428,7 @@ namespace ZalroDex.Ui.Main
                 // Search mode saves through the same update path as Edit.
                 case EnumMemberOperType.Search:
                     memberInfo.UpdateTime = BaseService.GetNow();
-                    if (memberController.Instance.EditMemberInfo(memberInfo) < 0)
+                    if (MemberService.EditMember(memberInfo) < 0)
                     {
                         return -1;
                     }
@@ -492,15 +493,15 @@ namespace ZalroDex.Ui.Main
                 return -1;
             }
 
-            memberInfo.SPID = StaticInfo.main.SPID;
-            memberInfo.SID = StaticInfo.main.SID;
+            memberInfo.SPID = GlobalData.SPID;
+            memberInfo.SID = GlobalData.SID;
             // Round-tripping through a string drops fractions of a second, e.g. 12:30:45.678
             // becomes 12:30:45.
             memberInfo.CreateTime = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             // Status 1 is the state BtnMemberRecharge requires before allowing a top-up.
             memberInfo.CardStatus = 1;
 
-            if (memberController.Instance.AddMemberInfo(memberInfo) < 0)
+            if (MemberService.AddMember(memberInfo) < 0)
             {
                 return -1;
             }
@@ -528,7 +529,7 @@ namespace ZalroDex.Ui.Main
 
             memberInfo.CreateTime = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
-            if (memberController.Instance.Reapp(memberInfo) < 0)
+            if (MemberService.IssueMember(memberInfo) < 0)
             {
                 return -1;
             }
@@ -552,9 +553,9 @@ namespace ZalroDex.Ui.Main
                 // The card reader is used only when a reader port is configured. With "无" the
                 // member is saved without an rfid, so the issue-success message in Save is not
                 // shown.
-                if (StaticInfo.main.SysParainfo.CardReaderPort != "无")
+                if (GlobalData.SysParainfo.CardReaderPort != "无")
                 {
-                    string rfid = CardReader.Reader.CommonRead();
+                    string rfid = ICCardReader.ReadCardNo();
                     if (string.IsNullOrWhiteSpace(rfid))
                     {
                         CMessageBox.Show("没有读出身份证，不能开卡。");
@@ -567,7 +568,7 @@ namespace ZalroDex.Ui.Main
                     // A throwaway object receives the lookup so the member being edited is not
                     // overwritten by the card's existing owner.
                     memberInfo check = new memberInfo();
-                    if (memberController.Instance.GetMemberByCode("", rfid, check))
+                    if (MemberService.GetMemberInfo("", rfid, check))
                     {
                         CMessageBox.Show("该卡片已开卡，请先退卡");
                         return -1;
@@ -580,12 +581,12 @@ namespace ZalroDex.Ui.Main
                 if (Member_Type.AppAmt >= 0)
                 {
                     salePayWayInfo paywayinfo = new salePayWayInfo();
-                    StaticInfo.main.SelectPayWayWin = new SelectPayWay(paywayinfo, Member_Type.AppAmt, "");
+                    GlobalData.SelectPayWayWin = new SelectPayWay(paywayinfo, Member_Type.AppAmt, "");
 
                     //含保证金时，处理收款
                     if (Member_Type.AppAmt > 0)
                     {
-                        bool? showdia = StaticInfo.main.SelectPayWayWin.ShowDialog();
+                        bool? showdia = GlobalData.SelectPayWayWin.ShowDialog();
                         if (showdia == false)
                         {
                             CMessageBox.Show("会员保证金收款错误，不能进行发卡操作");
@@ -657,7 +658,7 @@ namespace ZalroDex.Ui.Main
             }
 
             // A flag of "0" means recharge is switched off for this store.
-            if (BaseService.GetRechargeFlag(StaticInfo.main.SID) == "0")
+            if (BaseService.GetRechargeFlag(GlobalData.SID) == "0")
             {
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;
@@ -670,9 +671,9 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            StaticInfo.main.MemberReChargeWin = new MemberReCharge(memberInfo);
+            GlobalData.memberReCharge = new MemberReCharge(memberInfo);
             string cardNo = memberInfo.CardNo;
-            bool? showDia = StaticInfo.main.MemberReChargeWin.ShowDialog();
+            bool? showDia = GlobalData.memberReCharge.ShowDialog();
             if (showDia.GetValueOrDefault() == true)
             {
                 CMessageBox.Show(Constants.OperSuccess);
@@ -694,12 +695,12 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            StaticInfo.main.ChangePasswordWin = new ChangePassword(EnumChangePassword.MemberSearch, memberInfo.Password);
-            bool? showdia = StaticInfo.main.ChangePasswordWin.ShowDialog();
+            GlobalData.ChangePasswordWin = new ChangePassword(EnumChangePassword.MemberSearch, memberInfo.Password);
+            bool? showdia = GlobalData.ChangePasswordWin.ShowDialog();
 
             if (showdia.GetValueOrDefault() == true)
             {
-                if (memberController.Instance.UpdateMemberPwd(memberInfo, UpdatePwdInfo) > 0)
+                if (MemberService.MemberChangePwd(memberInfo, UpdatePwdInfo) > 0)
                 {
                     CMessageBox.Show(Constants.OperSuccess);
                     ShortCutSearchMember(memberInfo.CardNo);
@@ -719,8 +720,8 @@ namespace ZalroDex.Ui.Main
             string read_rfid = "";//读出来的卡号
             if (string.IsNullOrWhiteSpace(code))
             {
-                read_rfid = CardReader.Reader.CommonRead();
-                if (CardReader.Reader.state < 0)
+                read_rfid = ICCardReader.ReadCardNo();
+                if (ICCardReader.Status < 0)
                 {
                     //没有读出信息，退出不自动关闭窗口
                     return;
@@ -730,7 +731,7 @@ namespace ZalroDex.Ui.Main
             // The lookup fills the existing memberInfo object, so the bound fields refresh.
             // memberInfo must not be null here; every mode that shows the search panel creates one
             // on load.
-            if (memberController.Instance.GetMemberByCode(code, read_rfid, memberInfo))
+            if (MemberService.GetMemberInfo(code, read_rfid, memberInfo))
             {
                 inputMember.Text = "";
             }
@@ -787,7 +788,7 @@ namespace ZalroDex.Ui.Main
             }
 
             // Operation code 1 reports the card lost.
-            if (memberController.Instance.OprMemberCard(memberInfo, 1) > 0)
+            if (MemberService.MemberLost(memberInfo, 1) > 0)
             {
                 CMessageBox.Show(Constants.OperSuccess);
                 ShortCutSearchMember(memberInfo.CardNo);
@@ -814,13 +815,13 @@ namespace ZalroDex.Ui.Main
             }
 
             //读卡，或输入新卡号
-            StaticInfo.main.MemberReadWin = new MemberRead(EnumWinMemberRead.InputNewMember);
-            bool? showdia = StaticInfo.main.MemberReadWin.ShowDialog();
+            GlobalData.memberRead = new MemberRead(EnumWinMemberRead.InputNewMember);
+            bool? showdia = GlobalData.memberRead.ShowDialog();
             if (showdia.GetValueOrDefault() == true)
             {
                 // Uses ReAppNewCardNo and ReAppNewRFID as they stand after the read window closes.
                 // Both start empty.
-                if (memberController.Instance.Reapp(memberInfo, ReAppNewCardNo, ReAppNewRFID) > 0)
+                if (MemberService.MemberChangeCardNo(memberInfo, ReAppNewCardNo, ReAppNewRFID) > 0)
                 {
                     CMessageBox.Show(Constants.OperSuccess);
                     // Searches by the new card number, because the old one no longer identifies
@@ -862,8 +863,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            StaticInfo.main.MemberZFWin = new MemberZF();
-            bool? showdia = StaticInfo.main.MemberZFWin.ShowDialog();
+            GlobalData.MemberZFWin = new MemberZF();
+            bool? showdia = GlobalData.MemberZFWin.ShowDialog();
             if (showdia.GetValueOrDefault() == true)
             {
                 CMessageBox.Show(Constants.OperSuccess);

@@ -219,11 +219,11 @@ namespace ZalroDex.Ui.Main
             {
                 // With no card number typed, a localized string is sent as the phone value for the
                 // lookup.
-                tel = Language.StringByID(R.M10046);
+                tel = StringResource.Get(10046);
             }
 
             // Fills this.memberInfo in place rather than replacing it.
-            var flag = FCommon.SelectMember(cardNo, tel, this.memberInfo);
+            var flag = MemberService.GetMemberInfo(cardNo, tel, this.memberInfo);
             if (!flag)
             {
                 // On a failed lookup the card box is cleared, and the amount box is emptied and
@@ -286,6 +286,31 @@ namespace ZalroDex.Ui.Main
             }
 
             paywayInfo pay = DbService.GetPayWay(Constants.PAY_BANK);
+            this.BackCard(pay);
+        }
+
+        public void ShortCutMemberCard()
+        {
+            if (string.IsNullOrWhiteSpace(this.memberInfo.CardNo))
+            {
+                CMessageBox.Show("请选择会员！");
+                return;
+            }
+
+            if (this.defaultBackMoney < 0)
+            {
+                CMessageBox.Show("请输入退款余额！");
+                return;
+            }
+
+            if (this.defaultBackMoney > this.RealBackMoney)
+            {
+                CMessageBox.Show("退款余额大于实际可退金额，退款余额已清空！");
+                this.defaultBackMoney = 0;
+                return;
+            }
+
+            paywayInfo pay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
             this.BackCard(pay);
         }
 
@@ -360,7 +385,7 @@ namespace ZalroDex.Ui.Main
 
             // The amount is always sent as negative, whatever sign was entered, so the posting
             // records money leaving the card. The printed amount below is the positive value.
-            int rlt = FCommon.FullConfirmCheckMemberback(memberInfo, -Math.Abs(defaultBackMoney), rBillNo);
+            int rlt = MemberService.MemberReturn(memberInfo, -Math.Abs(defaultBackMoney), rBillNo);
             // Only a positive result counts as success. On any other result the dialog stays open
             // and nothing is printed.
             if (rlt > 0)
@@ -451,6 +476,14 @@ namespace ZalroDex.Ui.Main
             }
 
             return 1;
+        }
+
+        /// <summary>
+        /// 快捷按钮：调用参数所指的 ShortCut 方法
+        /// </summary>
+        private void ShortCut_MemberBackCard(object sender, ExecutedRoutedEventArgs e)
+        {
+            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
         }
 
         private void BtnShortCutCancel_Click(object sender, RoutedEventArgs e)

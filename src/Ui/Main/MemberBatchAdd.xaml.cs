@@ -166,7 +166,7 @@ namespace ZalroDex.Ui.Main
             {
                 CMessageBox.Show(Constants.InputLengthMoreThanPrefix);
             }
-            else if (MemberService.GetMemberAddList(memberBatchAdd, MemberAddList) >= 0)
+            else if (MemberService.BatchAddMember(memberBatchAdd, MemberAddList) >= 0)
             {
                 if (MemberAddList.Count > 0)
                 {
@@ -213,7 +213,7 @@ namespace ZalroDex.Ui.Main
             var memtype = MemberTypeList.FirstOrDefault(o => o.ID == memberBatchAdd.TypeID && o.AppAmt > 0 && o.RechargeAmt > 0);
             // Unless the card reader port is the card issuer, a prepaid type forces CardStatus to
             // 0 and locks the status box; any other type unlocks it again.
-            if (Constants.SysParainfo.CardReaderPort != "发卡器" && memtype != null)
+            if (GlobalData.SysParainfo.CardReaderPort != "发卡器" && memtype != null)
             {
                 comboxStatus.IsEnabled = false;
                 memberBatchAdd.CardStatus = 0;

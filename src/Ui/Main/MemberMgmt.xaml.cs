@@ -7,12 +7,12 @@ using System.Data.SQLite;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using Lierda.WPFHelper;
-using LighTake.Infrastructure.Common;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Controls;
 using System.Windows.Media.Imaging;
 using ZalroDex.Service.Component;
+using ZalroDex.Common.CardReader;
 
 namespace ZalroDex.Ui.Main
 {
@@ -618,8 +618,8 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                Global.memberWin = new Member();
-                bool? dialogResult = Global.memberWin.ShowDialog();
+                Global.member = new Member();
+                bool? dialogResult = Global.member.ShowDialog();
                 if (dialogResult == true)
                 {
                     ShortCutSearchMember();
@@ -704,8 +704,8 @@ namespace ZalroDex.Ui.Main
                 m.validflag = 1;
             }
 
-            Global.memberWin = new Member(m);
-            bool? dialogResult = Global.memberWin.ShowDialog();
+            Global.member = new Member(m);
+            bool? dialogResult = Global.member.ShowDialog();
             if (dialogResult == true)
             {
                 ShortCutSearchMember(this.currentPage);
@@ -792,7 +792,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            int count = MemberOper.UpdateMemberDelInfo(m);
+            int count = MemberService.DeleteMember(m);
             // Only a negative count stops the flow here. Zero still reports success.
             if (count < 0)
             {
@@ -1024,8 +1024,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            Global.memberWin = new Member(m, 1);
-            bool? dialogResult = Global.memberWin.ShowDialog();
+            Global.member = new Member(m, 1);
+            bool? dialogResult = Global.member.ShowDialog();
             if (dialogResult == true)
             {
                 ShortCutSearchMember();
@@ -1042,7 +1042,7 @@ namespace ZalroDex.Ui.Main
 
             // Clears the local member data, then pulls it again before re-querying the list.
             MemberOper.ClearMemberInfo();
-            MemberOper.CheckMemberInfo();
+            CheckMemberInfo();
             ShortCutSearchMember();
         }
 
@@ -1076,8 +1076,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            Global.memberReChargewin = new MemberReCharge(m);
-            bool? dialogResult = Global.memberReChargewin.ShowDialog();
+            Global.memberReCharge = new MemberReCharge(m);
+            bool? dialogResult = Global.memberReCharge.ShowDialog();
             if (dialogResult == true)
             {
                 ShortCutSearchMember();
@@ -1094,7 +1094,7 @@ namespace ZalroDex.Ui.Main
             string key = this.inputCardStatusMember.Text.Trim();
             // With an empty search box, the card number read from the reader is used as the key.
             // If the read returns empty, the search runs with an empty key.
-            if (string.IsNullOrWhiteSpace(key)) { key = CCardService.ReadCardNo(); }
+            if (string.IsNullOrWhiteSpace(key)) { key = ICCardReader.ReadCardNo(); }
             // Member type 0 is passed here, the same ID the "散客" entry gets in the General panel's
             // type list.
             DbService.GetMemberList(key, 0, SelectMemberCardStatus, CardStatusMemberList);
@@ -1118,7 +1118,7 @@ namespace ZalroDex.Ui.Main
 
             // Reloads the member by card number into m before the return dialog so it works on
             // current values. The list is refreshed whatever the dialog result.
-            MemberOper.GetMemberInfoByCardNo(m.CardNo, "", m);
+            MemberService.GetMemberInfo(m.CardNo, "", m);
             MemberBackCard backcard = new MemberBackCard(m);
             backcard.ShowDialog();
             // Only the non-empty argument matters here. It keeps the member list on its current
@@ -1158,7 +1158,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            int count2 = MemberOper.UpdateMemberInfo(m, 1);
+            int count2 = MemberService.MemberLost(m, 1);
             if (count2 > 0)
             {
                 CMessageBox.Show(Constants.SaveSuccess);
@@ -1199,7 +1199,7 @@ namespace ZalroDex.Ui.Main
             // and the local write go through.
             if (m.CardStatus == 2)//挂失状态挂失
             {
-                int count = MemberOper.UpdateMemberInfo(m, 0);
+                int count = MemberService.MemberLost(m, 0);
                 if (count > 0)
                 {
                     CMessageBox.Show(Constants.SaveSuccess);
@@ -1210,7 +1210,7 @@ namespace ZalroDex.Ui.Main
             {
                 memberInfo m2 = m.DeepClone();
                 m2.CardStatus = 1;
-                if (MemberOper.UpdateMemberInfo(m2) > 0)
+                if (MemberService.EditMember(m2) > 0)
                 {
                     DbService.UpdateMemberInfo(m2);
                     CMessageBox.Show(Constants.SaveSuccess);
@@ -1255,7 +1255,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            int count = MemberOper.CancelMemberInfo(m);
+            int count = MemberService.RecycleMember(m);
             if (count > 0)
             {
                 CMessageBox.Show(Constants.SaveSuccess);
@@ -1293,14 +1293,14 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            Global.memberReadWin = new MemberRead(EnumWinMemberRead.InputNewMember);
-            bool? dialogResult = Global.memberReadWin.ShowDialog();
+            Global.memberRead = new MemberRead(EnumWinMemberRead.InputNewMember);
+            bool? dialogResult = Global.memberRead.ShowDialog();
             // ReAppNewCardNo and ReAppNewRFID are public fields. The MemberRead dialog is expected
             // to set them before returning true. If it does not, the values from an earlier run
             // are used.
             if (dialogResult == true)
             {
-                int count = MemberOper.AppMemberInfo(m, ReAppNewCardNo, ReAppNewRFID);
+                int count = MemberService.MemberChangeCardNo(m, ReAppNewCardNo, ReAppNewRFID);
                 if (count > 0)
                 {
                     CMessageBox.Show(Constants.SaveSuccess);
@@ -1325,13 +1325,13 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
-            Global.changePasswordWin = new ChangePassword(EnumChangePassword.Member, m.Password);
-            bool? dialogResult = Global.changePasswordWin.ShowDialog();
+            Global.ChangePasswordWin = new ChangePassword(EnumChangePassword.Member, m.Password);
+            bool? dialogResult = Global.ChangePasswordWin.ShowDialog();
             if (dialogResult == true)
             {
                 // UpdatePwdInfo is a public field that the password dialog is expected to fill
                 // before returning true.
-                int count = MemberOper.UpdateMemberPwdInfo(m, this.UpdatePwdInfo);
+                int count = MemberService.MemberChangePwd(m, this.UpdatePwdInfo);
                 if (count > 0)
                 {
                     CMessageBox.Show(Constants.SaveSuccess);
@@ -1373,7 +1373,7 @@ namespace ZalroDex.Ui.Main
 
         private void BtnShortCutSearchByCard_Click(object sender, RoutedEventArgs e)
         {
-            string key = CCardService.ReadCardNo();
+            string key = ICCardReader.ReadCardNo();
             if (!String.IsNullOrWhiteSpace(key))
             {
                 List<memberInfo> list = new List<memberInfo>();
@@ -1381,7 +1381,7 @@ namespace ZalroDex.Ui.Main
                 // Lookup mode "0" finds a member by card number, and "1" (used below) finds one by
                 // RFID. On a hit the member list is replaced by that single member and paged as
                 // page 1.
-                bool haveMem = MemberOper.GetMemberInfoByCardNo("0", key, memberinfo);
+                bool haveMem = MemberService.GetMemberInfo("0", key, memberinfo);
                 if (memberinfo != null && haveMem == true)//有信息
                 {
                     list.Add(memberinfo);
@@ -1457,7 +1457,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            string newRFID = CCardService.ReadCardNo();
+            string newRFID = ICCardReader.ReadCardNo();
             if (string.IsNullOrWhiteSpace(newRFID))
             {
                 CMessageBox.Show("读卡失败");
@@ -1470,7 +1470,7 @@ namespace ZalroDex.Ui.Main
                 List<memberInfo> rfidList = new List<memberInfo>();
                 memberInfo rfidInfo = new memberInfo();
                 // Refuses an RFID that is already bound, whether to another member or to this one.
-                bool rfidIsExist = MemberOper.GetMemberInfoByCardNo("1", newRFID, rfidInfo);
+                bool rfidIsExist = MemberService.GetMemberInfo("1", newRFID, rfidInfo);
                 if (rfidInfo != null && rfidIsExist == true)
                 {
                     if (rfidInfo.CardNo != m.CardNo)
@@ -1489,7 +1489,7 @@ namespace ZalroDex.Ui.Main
             // The new RFID is written straight onto the selected member. A negative update result
             // reports failure, but m keeps the new value.
             m.rfid = newRFID;
-            if (MemberOper.UpdateMemberInfo(m) < 0)
+            if (MemberService.EditMember(m) < 0)
             {
                 CMessageBox.Show(Constants.SaveFail);
                 return;
@@ -1517,7 +1517,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
-            string newRFID = CCardService.ReadCardNo();
+            string newRFID = ICCardReader.ReadCardNo();
             if (string.IsNullOrWhiteSpace(newRFID))
             {
                 CMessageBox.Show("读卡失败");
@@ -1529,7 +1529,7 @@ namespace ZalroDex.Ui.Main
             {
                 List<memberInfo> rfidList = new List<memberInfo>();
                 memberInfo rfidInfo = new memberInfo();
-                bool rfidIsExist = MemberOper.GetMemberInfoByCardNo("1", newRFID, rfidInfo);
+                bool rfidIsExist = MemberService.GetMemberInfo("1", newRFID, rfidInfo);
                 if (rfidInfo != null && rfidIsExist == true)
                 {
                     if (rfidInfo.CardNo != m.CardNo)
@@ -1548,12 +1548,12 @@ namespace ZalroDex.Ui.Main
             // The member's RFID is cleared and saved before the read dialog. If the dialog is
             // cancelled or AppMemberInfo fails, the member stays unbound.
             m.rfid = "";
-            MemberOper.UpdateMemberInfo(m);
-            Global.memberReadWin = new MemberRead(EnumWinMemberRead.InputNewMember);
-            bool? dialogResult = Global.memberReadWin.ShowDialog();
+            MemberService.EditMember(m);
+            Global.memberRead = new MemberRead(EnumWinMemberRead.InputNewMember);
+            bool? dialogResult = Global.memberRead.ShowDialog();
             if (dialogResult == true)
             {
-                int count = MemberOper.AppMemberInfo(m, ReAppNewCardNo, ReAppNewRFID);
+                int count = MemberService.MemberChangeCardNo(m, ReAppNewCardNo, ReAppNewRFID);
                 if (count > 0)
                 {
                     CMessageBox.Show(Constants.OperSuccess);

@@ -1,6 +1,7 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.GlobalSettings;
+using ZalroDex.Service;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -86,7 +87,7 @@ namespace ZalroDex.Ui.Main
             var Remark = "兑换金额：" + pcode + "元";
             // Points are passed as a negative number because this records a deduction from the
             // member's balance. PayWayInfo changes only if the call returns a value above zero.
-            if (MemberUtils.GetInstance().ImSaleCMember(memberInfo,point*-1,Remark)>0)
+            if (MemberService.MemberPoint(memberInfo,point*-1,Remark)>0)
             {
                 PosLogProcess.NotesToFile("会员" + memberInfo.CardNo + " 在当前小票积分兑换：积分" + scode + " 金额" + pcode);
                 PayWayInfo.SaleCPoint = point;

@@ -12,11 +12,9 @@ using System.Runtime.Remoting.Messaging;
 
 using Lierda.WPFHelper;
 using ZalroDex.Entity;
-using ZalroDex.Util;
 using ZalroDex.Service;
-using ZalroDex.Model;
-using ZalroDex.DataAccess;
 using ZalroDex.Controls;
+using ZalroDex.Common.CardReader;
 
 namespace ZalroDex.Ui.Main
 {
@@ -158,7 +156,7 @@ namespace ZalroDex.Ui.Main
         /// <param name="addmoney"></param>
         private decimal getmemberrechargevalue(int id, decimal addmoney)
         {
-            return MemberService.GetMemberRecharge(memberInfo.ID, addmoney);
+            return MemberService.QueryRecharge(memberInfo.ID, addmoney);
         }
 
         private void doRecharge(IAsyncResult result)
@@ -303,8 +301,8 @@ namespace ZalroDex.Ui.Main
                 }
                 else //微赛
                 {
-                    Define.WeChat = new WeChat("会员充值", addmoney);
-                    Define.WeChat.ShowDialog();
+                    Define.weChat = new WeChat("会员充值", addmoney);
+                    Define.weChat.ShowDialog();
                     return;
                 }
             }
@@ -403,8 +401,8 @@ namespace ZalroDex.Ui.Main
                 }
                 else //微赛
                 {
-                    Define.Alipay = new Alipay("会员充值", addmoney);
-                    Define.Alipay.ShowDialog();
+                    Define.alipay = new Alipay("会员充值", addmoney);
+                    Define.alipay.ShowDialog();
                     return;
                 }
             }
@@ -483,8 +481,8 @@ namespace ZalroDex.Ui.Main
             {
                 if (!string.IsNullOrWhiteSpace(memberInfo.Password))
                 {
-                    Define.frmMemberPWDCheck = new MemberPWDCheck(memberInfo.Password);
-                    if (Define.frmMemberPWDCheck.ShowDialog() == false)
+                    Define.checkPassword = new MemberPWDCheck(memberInfo.Password);
+                    if (Define.checkPassword.ShowDialog() == false)
                     {
                         return -1;
                     }
@@ -560,10 +558,10 @@ namespace ZalroDex.Ui.Main
              *  
             */
             decimal addamt = addmoney;
-            int result = MemberService.AddMoney(memberInfo, addamt, sendmoney);
+            int result = MemberService.MemberReCharge(memberInfo, addamt, sendmoney);
             if (result > 0)
             {
-                MemberService.ReadTagQuery(memberInfo.CardNo, memberInfo.rfid, memberInfo);
+                MemberService.GetMemberInfo(memberInfo.CardNo, memberInfo.rfid, memberInfo);
 
                 //打印
                 PrintAddMoneyInfo(addmoney, sendmoney, payway.ID);
@@ -659,13 +657,13 @@ namespace ZalroDex.Ui.Main
             //判断是否需要输入卡号
             string inputcardno = inputMember.Text.Trim();
             string inputrfid = "";
-            inputrfid = ReaderListen.ReadListenValue();
+            inputrfid = ICCardReader.ReadCardNo();
             if (string.IsNullOrWhiteSpace(inputcardno) && string.IsNullOrWhiteSpace(inputrfid))
             {
                 return;
             }
 
-            if (!MemberService.ReadTagQuery(inputcardno, inputrfid, memberInfo))
+            if (!MemberService.GetMemberInfo(inputcardno, inputrfid, memberInfo))
             {
                 TxtAddMoney.Focus();
                 inputMember.Text = "";

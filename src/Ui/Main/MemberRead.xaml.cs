@@ -1,19 +1,12 @@
-using ZalroDex.Boom.Objcect;
-using ZalroDex.common;
-using ZalroDex.Events;
-using ZalroDex.Mgr;
 using ZalroDex.Controls;
 using ZalroDex.Resource;
 using ZalroDex.Service;
-using ZalroDex.utils;
 using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ZalroDex.eq3monSerialPort;
 using ZalroDex.Entity;
-using ZalroDex.Facade;
-using ZalroDex.business.State;
+using ZalroDex.Common.CardReader;
 using System.Windows.Threading;
 
 namespace ZalroDex.Ui.Main
@@ -60,7 +53,7 @@ namespace ZalroDex.Ui.Main
             // When member cards are mandatory, the box is cleared every 0.3 s, so typed digits
             // disappear and only a reader that fills the box and confirms within one tick gets
             // through.
-            if (FormMain.GetInstance().SysParainfo.VipMustCard == OpenFlag.OpenStr)
+            if (GlobalData.SysParainfo.VipMustCard == OpenFlag.OpenStr)
             {
                 timer.Tick += new EventHandler(timer_Tick);
                 timer.Interval = TimeSpan.FromSeconds(0.3);
@@ -167,7 +160,7 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 else
-                    cardRFID = Eq3CardReader.GetInstance().GetCardNo();
+                    cardRFID = ICCardReader.GetCardNo();
             }
 
             // Every lookup case keeps the dialog open on failure so the cashier can retry; only
@@ -177,24 +170,24 @@ namespace ZalroDex.Ui.Main
                 case EnumWinMemberRead.InputNewMember:
                     // For serial readers a new card must be present; if no RFID is read, break
                     // leaves the dialog open without handing the number on.
-                    if (FormMain.GetInstance().SysParainfo.CardReaderPort.ToLower() != "hid" && FormMain.GetInstance().SysParainfo.CardReaderPort.ToLower() != "keyboard")
+                    if (GlobalData.SysParainfo.CardReaderPort.ToLower() != "hid" && GlobalData.SysParainfo.CardReaderPort.ToLower() != "keyboard")
                     {
                         //hid 或者 keyboard模式不从机，因为热插拔可能导致读卡失败
-                        cardRFID = Eq3CardReader.GetInstance().GetCardNo();
+                        cardRFID = ICCardReader.GetCardNo();
                         if (string.IsNullOrWhiteSpace(cardRFID))
                             break;
                     }     
                     // The number and RFID go to whichever of the re-issue or new-card forms is
                     // open; both get them if both exist.
-                    if (FormMain.GetInstance().ReAppForm != null)
+                    if (GlobalData.member != null)
                     {
-                        FormMain.GetInstance().ReAppForm.ReAppNewCardNo = cardno;
-                        FormMain.GetInstance().ReAppForm.ReAppNewRFID = cardRFID;
+                        GlobalData.member.ReAppNewCardNo = cardno;
+                        GlobalData.member.ReAppNewRFID = cardRFID;
                     }
-                    if (FormMain.GetInstance().NewAppForm != null)
+                    if (GlobalData.MemberMgmtWindow != null)
                     {
-                        FormMain.GetInstance().NewAppForm.ReAppNewCardNo = cardno;
-                        FormMain.GetInstance().NewAppForm.ReAppNewRFID = cardRFID;
+                        GlobalData.MemberMgmtWindow.ReAppNewCardNo = cardno;
+                        GlobalData.MemberMgmtWindow.ReAppNewRFID = cardRFID;
                     }
                     this.DialogResult = true;
                     this.Close();
@@ -204,7 +197,7 @@ namespace ZalroDex.Ui.Main
                 // same status and expiry checks; keep them in step when changing one.
                 case EnumWinMemberRead.FastPayByMember:
                     memberInfo fpMem = new memberInfo();
-                    if (FormMain.GetInstance().Facade.GetMemberInfo(cardno, cardRFID, fpMem))
+                    if (MemberService.GetMemberInfo(cardno, cardRFID, fpMem))
                     {
                         // Only a card in the GOON state is accepted; any other status is rejected
                         // before expiry is checked.
@@ -213,7 +206,7 @@ namespace ZalroDex.Ui.Main
                             CMessageBox.Show(Constants.MemberNotWork);
                             break;
                         }
-                        if (FormMain.GetInstance().SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
+                        if (GlobalData.SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
                         {
                             // Expiry is enforced only when the card has validflag 1 and a real
                             // date; a default DateTime counts as no expiry.
@@ -226,11 +219,11 @@ namespace ZalroDex.Ui.Main
                         }
                         // A clone is stored so later edits by the main window do not touch the
                         // lookup object.
-                        FormMain.GetInstance().main.memberInfo = fpMem.DeepClone();
+                        GlobalData.main.memberInfo = fpMem.DeepClone();
                         // Prices must be reloaded at member rates before the total is
                         // recalculated, or the total keeps the old prices.
-                        FormMain.GetInstance().main.ReloadPriceByMember();
-                        FormMain.GetInstance().main.CalculateTotalAmount();
+                        GlobalData.main.ReloadPriceByMember();
+                        GlobalData.main.CalculateTotalAmount();
                         this.DialogResult = true;
                         this.Close();
                     }
@@ -240,14 +233,14 @@ namespace ZalroDex.Ui.Main
 
                 case EnumWinMemberRead.PayByMember:
                     memberInfo memberInfo = new memberInfo();
-                    if (FormMain.GetInstance().Facade.GetMemberInfo(cardno, cardRFID, memberInfo))
+                    if (MemberService.GetMemberInfo(cardno, cardRFID, memberInfo))
                     {
                         if (memberInfo.CardStatus != (int)EnumMemberState.GOON)
                         {
                             CMessageBox.Show(Constants.MemberNotWork);
                             break;
                         }
-                        if (FormMain.GetInstance().SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
+                        if (GlobalData.SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
                         {
                             if (memberInfo.validflag == 1 && memberInfo.validdate != null && memberInfo.validdate != default(DateTime)
                             && BaseService.GetNow() > memberInfo.validdate)
@@ -258,23 +251,23 @@ namespace ZalroDex.Ui.Main
                         }
                         // A member already set on the order is kept; the new card only replaces
                         // the payment window's member, so prices are not repriced twice.
-                        if (FormMain.GetInstance().main.memberInfo == null)
+                        if (GlobalData.main.memberInfo == null)
                         {
-                            FormMain.GetInstance().main.memberInfo = memberInfo.DeepClone();
+                            GlobalData.main.memberInfo = memberInfo.DeepClone();
                             // In JustPayWay mode the order prices stay as they are and only the
                             // paying member is recorded.
-                            if (FormMain.GetInstance().WinPay.enumpayment != EnumPaymentType.JustPayWay)
+                            if (GlobalData.payment.enumpayment != EnumPaymentType.JustPayWay)
                             {
-                                FormMain.GetInstance().main.ReloadPriceByMember();
-                                FormMain.GetInstance().main.CalculateTotalAmount();
+                                GlobalData.main.ReloadPriceByMember();
+                                GlobalData.main.CalculateTotalAmount();
                                 // Member prices are written to the database before the payment
                                 // window reloads its amount, so the amount reflects the saved
                                 // prices.
-                                FormMain.GetInstance().main.DBUpdateMemberPrice();
-                                FormMain.GetInstance().WinPay.InitAmount();
+                                GlobalData.main.DBUpdateMemberPrice();
+                                GlobalData.payment.InitAmount();
                             }
                         }
-                        FormMain.GetInstance().WinPay.MemberInfo = memberInfo.DeepClone();
+                        GlobalData.payment.MemberInfo = memberInfo.DeepClone();
                         this.DialogResult = true;
                         this.Close();
                     }
@@ -285,14 +278,14 @@ namespace ZalroDex.Ui.Main
 
                 case EnumWinMemberRead.PosMainInputMember:
                     memberInfo memberInfoForm = new memberInfo();
-                    if (FormMain.GetInstance().Facade.GetMemberInfo(cardno, cardRFID, memberInfoForm))
+                    if (MemberService.GetMemberInfo(cardno, cardRFID, memberInfoForm))
                     {
                         if (memberInfoForm.CardStatus != (int)EnumMemberState.GOON)
                         {
                             CMessageBox.Show(Constants.MemberNotWork);
                             break;
                         }
-                        if (FormMain.GetInstance().SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
+                        if (GlobalData.SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
                         {
                             if (memberInfoForm.validflag == 1 && memberInfoForm.validdate != null && memberInfoForm.validdate != default(DateTime)
                             && BaseService.GetNow() > memberInfoForm.validdate)
@@ -301,9 +294,9 @@ namespace ZalroDex.Ui.Main
                                 break;
                             }
                         }
-                        FormMain.GetInstance().main.memberInfo = memberInfoForm.DeepClone();
-                        FormMain.GetInstance().main.ReloadPriceByMember();
-                        FormMain.GetInstance().main.CalculateTotalAmount();
+                        GlobalData.main.memberInfo = memberInfoForm.DeepClone();
+                        GlobalData.main.ReloadPriceByMember();
+                        GlobalData.main.CalculateTotalAmount();
 
                         this.DialogResult = true;
                         this.Close();
@@ -314,14 +307,14 @@ namespace ZalroDex.Ui.Main
 
                 case EnumWinMemberRead.TempPayByMember:
                     memberInfo tempMemberInfo = new memberInfo();
-                    if (FormMain.GetInstance().Facade.GetMemberInfo(cardno, cardRFID, tempMemberInfo))
+                    if (MemberService.GetMemberInfo(cardno, cardRFID, tempMemberInfo))
                     {
                         if (tempMemberInfo.CardStatus != (int)EnumMemberState.GOON)
                         {
                             CMessageBox.Show(Constants.MemberNotWork);
                             break;
                         }
-                        if (FormMain.GetInstance().SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
+                        if (GlobalData.SysParainfo.MemberValidFunc == OpenFlag.OpenStr)
                         {
                             if (tempMemberInfo.validflag == 1 && tempMemberInfo.validdate != null && tempMemberInfo.validdate != default(DateTime)
                             && BaseService.GetNow() > tempMemberInfo.validdate)
@@ -332,15 +325,15 @@ namespace ZalroDex.Ui.Main
                         }
                         // Same rule as PayByMember, but the temporary payment form is refreshed
                         // instead of the main payment window.
-                        if (FormMain.GetInstance().main.memberInfo == null)
+                        if (GlobalData.main.memberInfo == null)
                         {
-                            FormMain.GetInstance().main.memberInfo = tempMemberInfo.DeepClone();
-                            FormMain.GetInstance().main.ReloadPriceByMember();
-                            FormMain.GetInstance().main.CalculateTotalAmount();
-                            FormMain.GetInstance().main.DBUpdateMemberPrice();
-                            FormMain.GetInstance().TempPayForm.InitAmount();
+                            GlobalData.main.memberInfo = tempMemberInfo.DeepClone();
+                            GlobalData.main.ReloadPriceByMember();
+                            GlobalData.main.CalculateTotalAmount();
+                            GlobalData.main.DBUpdateMemberPrice();
+                            GlobalData.payment.InitAmount();
                         }
-                        FormMain.GetInstance().TempPayForm.MemberInfo = tempMemberInfo.DeepClone();
+                        GlobalData.payment.MemberInfo = tempMemberInfo.DeepClone();
                         this.DialogResult = true;
                         this.Close();
                     }

@@ -99,13 +99,13 @@ namespace ZalroDex.Ui.Main
             // 将会员卡状态列表绑定到DataGrid中的memberCardStatusColumn列
             memberCardStatusColumn.ItemsSource = CardStatusList;
             // 从参数中获取会员卡状态筛选标志
-            sysparms = DbService.GetParams(LoginInfo.ShopInfo.SID, Constants.MemberSelectStatusFlag);
+            sysparms = DbService.GetParams(GlobalData.SID, Constants.MemberSelectStatusFlag);
             // If the shop has no saved parameter, a new one is created with an empty value. That
             // reads as false, so all cards are shown.
             if (sysparms == null)
             {
                 // 如果参数不存在，则创建新的参数对象
-                sysparms = new Sysparms(LoginInfo.ShopInfo.SID, Constants.MemberSelectStatusFlag, Constants.ParamterType_Integer, "");
+                sysparms = new Sysparms(GlobalData.SID, Constants.MemberSelectStatusFlag, "", Constants.ParamterType_Integer);
             }
             // 设置会员卡状态筛选标志
             StatusFlag = sysparms.Keyvalue == "1" ? true : false;

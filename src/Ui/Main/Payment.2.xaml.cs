@@ -23,19 +23,19 @@ namespace ZalroDex.Ui.Main
 		/// </summary>
 		public int UpdatePaymentDB()
 		{
-			if (GlobalData.SysParainfo.OtherScreen == 1 && GlobalData.SecondScreen != null)
+			if (GlobalData.SysParainfo.OtherScreen == "1" && GlobalData.SecondScreen != null)
 			{
 				GlobalData.SecondScreen.RRAmt = SaleMaster.RRAmt.Value;
 				GlobalData.SecondScreen.ChangeAmt = SaleMaster.ChangeAmt.Value;
 			}
 			// A negative result from any pre-save step stops before anything is written, and
 			// IsPaying stays set.
-			if (ComputeAdjustment() < 0)
+			if (ProcessMemberCardPay() < 0)
 			{
 				return -1;
 			}
 			//计算本次交易所产生的抹零金额
-			if (ComputeErasingValues() < 0)
+			if (ProcessVoucherPay() < 0)
 			{
 				return -1;
 			}
@@ -43,12 +43,12 @@ namespace ZalroDex.Ui.Main
 			if (GlobalData.main.SaleMaster.OtherAmt != decimal.Zero)
 			{
 				//清抹零数据
-				ClearDecAmt(GlobalData.main.SaleMaster.OtherAmt.Value);
+				AddOtherAmItemToSalePayWayList1(GlobalData.main.SaleMaster.OtherAmt.Value);
 			}
 			//处理优惠金额
 			if (TotalDecAmount != decimal.Zero)
 			{
-				ReduceAmount(TotalDecAmount);
+				AddDecItemToSalePayWayList(TotalDecAmount);
 			}
 			//设置会员卡应收和差额
 			AdjustRateSettlement();
@@ -59,19 +59,19 @@ namespace ZalroDex.Ui.Main
 				if (enumpayment != EnumPaymentType.JustPayWay)
 				{
 					//保存小票
-					LogHelper.LOG.NotesToFile(GlobalData.main.BillNo + "小票开始上传流程");
+					LogHelper.NotesToFile(GlobalData.main.BillNo + "小票开始上传流程");
 
 					//保存销售主单的json数据
 					BuildSaleMasterJson();
 
 
 					//开台信息   有业务逻辑的地方 里面的数据会变化，不要轻易的放到前面（注释后面的才是）
-					if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
+					if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
 					{
 						if (GlobalData.main.SaleMaster.TableID.HasValue)
 						{
 							//有桌台的时候才记录日志
-							LogHelper.LOG.NotesToFile(GlobalData.main.BillNo + ":" + "桌位编号：" + GlobalData.main.SaleMaster.TableNo + ":" + GlobalData.main.SaleMaster.TableID + ":" + (GlobalData.main.tableInfo != null ? GlobalData.main.tableInfo.SaleID + "" : ""));
+							LogHelper.NotesToFile(GlobalData.main.BillNo + ":" + "桌位编号：" + GlobalData.main.SaleMaster.TableNo + ":" + GlobalData.main.SaleMaster.TableID + ":" + (GlobalData.main.tableInfo != null ? GlobalData.main.tableInfo.SaleID + "" : ""));
 						}
 
 						//根据桌台获取交易
@@ -98,7 +98,7 @@ namespace ZalroDex.Ui.Main
 					// An empty item list is logged but still saved; only a failed insert aborts.
 					if (SaleDetailList.Count == 0)
 					{
-						LogHelper.LOG.NotesToFile(GlobalData.main.BillNo + "没有销售明细记录");
+						LogHelper.NotesToFile(GlobalData.main.BillNo + "没有销售明细记录");
 					}
 
 					if (!DbService.InsertSaleDetailInfo(SaleDetailList))
@@ -107,7 +107,7 @@ namespace ZalroDex.Ui.Main
 					}
 
 					//允许备注信息为空
-					LogHelper.LOG.NotesToFile(GlobalData.main.BillNo + "更新备注记录");
+					LogHelper.NotesToFile(GlobalData.main.BillNo + "更新备注记录");
 
 					BuildSaleDetailMemoJson();
 					// The return value is ignored, so notes may be empty or fail without stopping
@@ -130,7 +130,7 @@ namespace ZalroDex.Ui.Main
 				DbService.UpdateMasterInfoAfterSave(GlobalData.main.SaleMaster, false);
 
 				//开台成功后，清除桌位的状态
-				if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
+				if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
 				{
 					// TableID.Value is read without a HasValue check a few lines down, so a sale
 					// with no table throws there and control jumps to the outer catch, which still
@@ -150,16 +150,16 @@ namespace ZalroDex.Ui.Main
 						holdsalemaster = tablelistsale[0];
 						TabletakeSaleID = holdsalemaster.ID;
 
-						if (GlobalData.SysParainfo.TableToBeCleared == 1)
+						if (GlobalData.SysParainfo.TableToBeCleared == "1")
 						{
 							TableService.UpdateToBeCleared(TabletakeSaleID);
 							//用定金抵扣金额
-							DepositService.UpdateDeductedAmt(mRSCSl2shs);
+							DepositService.UpdateDeductedAmt(_depositdetail);
 						}
 						else
 						{
 							//获取桌台服务费信息
-							var saleservice = (from n in TableService.SaleServiceAmtList where n.saleid == TabletakeSaleID select n).FirstOrDefault();
+							var saleservice = (from n in TableService.SaleServiceAmtList where n.masterid == TabletakeSaleID select n).FirstOrDefault();
 							if (saleservice != null && saleid > 0)
 							{
 								saleservice.masterid = GlobalData.main.SaleMaster.ID;
@@ -168,17 +168,17 @@ namespace ZalroDex.Ui.Main
 								//转移的时候移除桌台存储的服务费信息
 								TableService.SaleServiceAmtList.Remove(saleservice);
 
-								LogHelper.LOG.NotesToFile(GlobalData.main.BillNo + "开台成功后检查服务费情况:" + holdsalemaster.TableID.ToString());
+								LogHelper.NotesToFile(GlobalData.main.BillNo + "开台成功后检查服务费情况:" + holdsalemaster.TableID.ToString());
 							}
 							//将反结账的定金的抵扣金额进行重置
-							LogHelper.LOG.NotesToFile(holdsalemaster.BillNo + ":MasterInfo:将反结账的定金的抵扣金额进行重置，抵扣金额归0");
+							LogHelper.NotesToFile(holdsalemaster.BillNo + ":MasterInfo:将反结账的定金的抵扣金额进行重置，抵扣金额归0");
 
 
 							// Only after the service charge has moved to the paid sale is the
 							// deposit deduction reset and the table's held sale and occupancy
 							// removed; if the order were reversed, the charge would be lost with
 							// the held sale.
-							DepositService.ReturnBySettle(TabletakeSaleID, mRSCSl2shs);
+							DepositService.ReturnBySettle(TabletakeSaleID, _depositdetail);
 
 							TableService.DeleteSaleInfo(TabletakeSaleID);
 
@@ -191,9 +191,9 @@ namespace ZalroDex.Ui.Main
 								//自动获取数据
 								var thread = new System.Threading.Thread(new ThreadStart(() =>
 								{
-									if (BaseService.IsOnLine)
+									if (GlobalData.main.IsOnLine)
 									{
-										API.DataAPI.xGetDaTaiTableInfo();
+										TableService.GetDaTaiTableList();
 									}
 								}));
 								// Runs on a separate STA background thread so the table refresh
@@ -209,7 +209,7 @@ namespace ZalroDex.Ui.Main
 					}
 					else
 					{
-						LogHelper.LOG.NotesToFile("开台成功后检查交易已经取消，清除桌位状态：" + (!GlobalData.main.SaleMaster.TableID.HasValue ? "空数据" : GlobalData.main.SaleMaster.TableID.ToString()));
+						LogHelper.NotesToFile("开台成功后检查交易已经取消，清除桌位状态：" + (!GlobalData.main.SaleMaster.TableID.HasValue ? "空数据" : GlobalData.main.SaleMaster.TableID.ToString()));
 					}
 				}
 
@@ -223,11 +223,11 @@ namespace ZalroDex.Ui.Main
 						{
 							main_RunUpLoad();
 
-							LogHelper.LOG.NotesToFile("示例楼支付开启上传任务");
+							LogHelper.NotesToFile("示例楼支付开启上传任务");
 						}
 						catch (Exception ex)
 						{
-							LogHelper.LOG.NotesToFile("示例楼支付上传任务错误：" + ex.Message);
+							LogHelper.NotesToFile("示例楼支付上传任务错误：" + ex.Message);
 						}
 					}
 				}
@@ -237,12 +237,12 @@ namespace ZalroDex.Ui.Main
 			{
 				// Exceptions after the header is stored are only logged: the method still clears
 				// IsPaying and returns 1, so a partly saved sale counts as completed.
-				LogHelper.LOG.NotesToFile("1未知异常" + e.ToString());
+				LogHelper.NotesToFile("1未知异常" + e.ToString());
 			}
 
 			// Cleared on every path that reaches here, including after a caught exception.
 			BaseService.IsPaying = false;
-			LogHelper.LOG.NotesToFile("交易正常完成，退出界面");
+			LogHelper.NotesToFile("交易正常完成，退出界面");
 			return 1;
 		}
 
@@ -289,7 +289,7 @@ namespace ZalroDex.Ui.Main
 			try
 			{
 				GlobalData.main.SaleMaster.SID = GlobalData.SID;
-				GlobalData.main.SaleMaster.SPID = GlobalData.storeId;
+				GlobalData.main.SaleMaster.SPID = GlobalData.StoreID;
 				GlobalData.main.SaleMaster.BillNo = GlobalData.main.GetBillNo();
 				GlobalData.main.SaleMaster.PayID = GlobalData.main.loginUserID;
 				GlobalData.main.SaleMaster.OperID = GlobalData.main.loginUserID;
@@ -351,7 +351,7 @@ namespace ZalroDex.Ui.Main
 			}
 			catch (Exception e)
 			{
-				LogHelper.LOG.NotesToFile("4未知异常" + e.ToString());
+				LogHelper.NotesToFile("4未知异常" + e.ToString());
 			}
 		}
 		#endregion

@@ -1,11 +1,9 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Services;
 using System;
 using System.Threading;
 
-using Tp;
 
 namespace ZalroDex.Ui.Main
 {
@@ -91,21 +89,21 @@ namespace ZalroDex.Ui.Main
                     sdetails.MemoDesc = item.MemoDesc;
                     sdetails.DeliverAmt = item.DeliverAmt;
                     sdetails.PointFlag = item.PointFlag;
-                    if (MainInstance.SysParainfo.presentflag == 1)
+                    if (MainInstance.SysParainfo.presentflag == "1")
                     {
                         sdetails.presentreason = item.presentreason;
                     }
                     // The line's own discount reason takes priority. The reason chosen on this
                     // window only fills lines that have none.
-                    if (MainInstance.SysParainfo.discountflag == 1 && !string.IsNullOrWhiteSpace(item.discountreason))
+                    if (MainInstance.SysParainfo.discountflag == "1" && !string.IsNullOrWhiteSpace(item.discountreason))
                     {
                         sdetails.discountreason = item.discountreason;
                     }
-                    else if (MainInstance.SysParainfo.discountflag == 1 && !string.IsNullOrWhiteSpace(SelectReason))
+                    else if (MainInstance.SysParainfo.discountflag == "1" && !string.IsNullOrWhiteSpace(SelectReason))
                     {
                         sdetails.discountreason = SelectReason;
                     }
-                    if (MainInstance.SysParainfo.retireflag == 1)
+                    if (MainInstance.SysParainfo.retireflag == "1")
                     {
                         sdetails.retirereason = item.retirereason;
                     }
@@ -182,7 +180,7 @@ namespace ZalroDex.Ui.Main
         {
             // Refunds and the cancel confirmation are skipped when the table already has a
             // temporary payment under the temporary-payment setting.
-            if (MainInstance.SysParainfo.TableTempPayment != 1 || MainInstance.main.tableInfo == null || MainInstance.main.tableInfo.temppaymentflag != 1)
+            if (MainInstance.SysParainfo.TableTempPayment != "1" || MainInstance.main.tableInfo == null || MainInstance.main.tableInfo.temppaymentflag != 1)
             {
                 if (SalePayWayList.Count > 0)
                 {
@@ -211,8 +209,8 @@ namespace ZalroDex.Ui.Main
                         }
                     }
 
-                    if (MainInstance.orderPage != null)
-                        MainInstance.orderPage.RefreshCT();
+                    if (MainInstance.tableMain != null)
+                        MainInstance.tableMain.RefreshCT();
                 }
 
                 paywayInfo pointPay = DbService.GetPayWay(Constants.PAY_POINT_AMT);
@@ -232,7 +230,7 @@ namespace ZalroDex.Ui.Main
 
                                 // A result of 0 or less means the points were not returned. The
                                 // cashier may still choose to cancel.
-                                if (MemberServices.ChangePoint(MemberInfo, payWayItem.CPoint, StaticString.Point_Pay_Cancel_Return) <= 0)
+                                if (MemberService.MemberPoint(MemberInfo, payWayItem.CPoint, StaticString.Point_Pay_Cancel_Return) <= 0)
                                 {
                                     LogHelper.NotesToFile(msg + StaticString.PointInfoLess);
                                     CMessageBoxResult cResult = CMessageBox.Show(StaticString.PointInfoUse + payWayItem.CPoint + StaticString.PointInfoTurn, StaticString.PointInfoTitle, CMessageBoxButton.YesNO);
@@ -261,7 +259,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Member prices are dropped and totals recalculated unless the setting keeps them,
                 // though table display mode always drops them.
-                if (MainInstance.SysParainfo.PaymentUpdateMPrice != 1 || BaseService.GetShowTableMode(MainInstance.SID) == 1)
+                if (MainInstance.SysParainfo.PaymentUpdateMPrice != "1" || BaseService.GetShowTableMode(MainInstance.SID) == "1")
                 {
                     MainInstance.main.memberInfo = null;             //弃掉会员价，回退原始价格
                     MainInstance.main.ResetPrice();
@@ -269,19 +267,19 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            if (MainInstance.SysParainfo.derateflag == 1)
+            if (MainInstance.SysParainfo.derateflag == "1")
             {
                 MainInstance.main.SaleMaster.deratereason = "";
             }
 
-            if (MainInstance.SysParainfo.discountflag == 1)
+            if (MainInstance.SysParainfo.discountflag == "1")
             {
                 SelectReason = "";
             }
 
-            if (BaseService.GetShowTableMode(MainInstance.SID) == 1 && MainInstance.main.SaleMaster.TableID > 0)
+            if (BaseService.GetShowTableMode(MainInstance.SID) == "1" && MainInstance.main.SaleMaster.TableID > 0)
             {
-                if (MainInstance.SysParainfo.ScanCodeType == 1)
+                if (MainInstance.SysParainfo.ScanCodeType == "1")
                 {
                     // Clearing the kitchen scan code runs on a background STA thread so closing
                     // the window is not held up. As a background thread, it does not keep the
@@ -328,7 +326,7 @@ namespace ZalroDex.Ui.Main
                 {
                     TxtNow.Text = "";
                     CMessageBox.Show(Constants.CashierWithdrawWarning, CMessageBoxButton.OK);
-                    FocusInput();
+                    TxtFocus();
                     return false;
                 }
                 SalePayWay.PayAmt = result;
@@ -338,7 +336,7 @@ namespace ZalroDex.Ui.Main
                     SalePayWay.PayAmt <= 0 || string.IsNullOrEmpty(TxtNow.Text.Trim())))
                     {
                         CMessageBox.Show(Constants.PaymentHigherZero);
-                        FocusInput();
+                        TxtFocus();
                         return false;
                     }
                 }
@@ -369,7 +367,7 @@ namespace ZalroDex.Ui.Main
             catch (Exception ex)
             {
                 LogHelper.NotesToFile(StaticString.paymentPayOk + ex.ToString());
-                FocusInput();
+                TxtFocus();
                 return false;
             }
             return true;
@@ -395,7 +393,7 @@ namespace ZalroDex.Ui.Main
                 {
                     SaleMaster.DueinAmt = 0;
                 }
-                if (pay.ID == S1iCvN0Qcw.ID || (EIGCpXHIFg != null && pay.ID == EIGCpXHIFg.ID))
+                if (pay.ID == memberPay.ID || (OverPay != null && pay.ID == OverPay.ID))
                 {
                     //会员预付款的人为存入方式
                     SalePayWay.MemberID = MemberInfo.ID;
@@ -443,7 +441,7 @@ namespace ZalroDex.Ui.Main
                 }
                 SalePayWayList.Add(SalePayWay);
                 TxtNow.Text = SaleMaster.DueinAmt.ToString();
-                if (MainInstance.SysParainfo.PayAllMoneyNew != 1)
+                if (MainInstance.SysParainfo.PayAllMoneyNew != "1")
                 {
                     TxtNow.Text = "";
                 }
@@ -466,7 +464,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 GetPayText();
-                FocusInput();
+                TxtFocus();
             }
             catch (Exception ex)
             {

@@ -7,10 +7,8 @@ namespace ZalroDex.Ui.Main
     using System.Windows.Controls;
     using ZalroDex.Controls;
     using ZalroDex.Entity;
-    using ZalroDex.Charge.Business.Settle;
     using ZalroDex.Service;
     using System.Data;
-    using ZalroDex.Ui.Main;
 
     /// <summary>
     /// Payment.xaml 的交互逻辑
@@ -35,7 +33,7 @@ namespace ZalroDex.Ui.Main
             // rates gives RRAmt 0.03; a negative gap is booked as a negative row.
             if (payamt != SaleMaster.Amt)
             {
-                paywayInfo dec = DbService.GetPayWay(Charge.Constants.PAY_DEC);
+                paywayInfo dec = DbService.GetPayWay(Constants.PAY_DEC);
                 // PayAmt stays 0 so the tendered total is unchanged; only the received amount
                 // RRAmt carries the rate difference.
                 salePayWayInfo sw = new salePayWayInfo()
@@ -75,7 +73,7 @@ namespace ZalroDex.Ui.Main
             // This flag is set for the whole settle sequence and cleared only after it; the early
             // returns on the limit check and on a failed database write leave it in whatever state
             // those paths had.
-            BA4CHsI1UO = true;
+            _bhaserror = true;
             if ((main.SysParainfo.TableNoAutoGen == "0") && (type == tradetype.sale))
             {
                 // The table number is drawn only for sales when automatic table numbers are off,
@@ -85,7 +83,7 @@ namespace ZalroDex.Ui.Main
             // Any remaining balance is settled in cash, using the entered amount in TxtNow.
             if (SaleMaster.DueinAmt > 0)
             {
-                paywayInfo cash = DbService.GetPayWay(Charge.Constants.PAY_CASH);
+                paywayInfo cash = DbService.GetPayWay(Constants.PAY_CASH);
                 FinalPay(cash);
 
             }
@@ -93,7 +91,7 @@ namespace ZalroDex.Ui.Main
             // through PayOK.
             if (SaleMaster.DueinAmt == 0 && !(SalePayWayList.Count > 0)) //金额为0时自动给默认支付方式现金               
             {
-                paywayInfo cash = DbService.GetPayWay(Charge.Constants.PAY_CASH);
+                paywayInfo cash = DbService.GetPayWay(Constants.PAY_CASH);
                 PayOK(cash);
             }
 
@@ -128,16 +126,16 @@ namespace ZalroDex.Ui.Main
                 {
                     // Errors here are swallowed so the receipt and dialog close still happen after
                     // payment rows are saved.
-                    OptionC();
+                    PrintAfterPay();
                 }
                 catch
                 { }
 
                 MyLog.NotesToFile("支付完成，开始打印小票");
               
-                dialogResult();
+                LeaveDo();
             }
-            BA4CHsI1UO = false;
+            _bhaserror = false;
 
             //点餐模式支付完成后从未结账表中删除订单
             if (BaseService.GetShowTableMode(main.SID) == "2")
@@ -164,8 +162,8 @@ namespace ZalroDex.Ui.Main
 
             if (SaleMaster.DueinAmt>0)
             {
-                main.otherPayWay = new OtherPayWay("");
-                if (main.otherPayWay.ShowDialog() == true)
+                main.OtherPayWay = new OtherPayWay("");
+                if (main.OtherPayWay.ShowDialog() == true)
                 {
                     if (this.PayWay != null)
                     {
@@ -270,7 +268,7 @@ namespace ZalroDex.Ui.Main
                 // The prefilled due amount is cleared unless PayAllMoneyNew is on.
                 if (main.SysParainfo.PayAllMoneyNew != "1") TxtNow.Text = "";
             }
-            this.OnLoadComplete();
+            this.TxtFocus();
 
         }
 
@@ -343,7 +341,7 @@ namespace ZalroDex.Ui.Main
             // overdraft payments cannot pass the limit.
             foreach (salePayWayInfo pw in SalePayWayList)
             {
-                if (pw.PayID == EIGCpXHIFg.ID && pw.MemberID == MemberInfo.ID)
+                if (pw.PayID == OverPay.ID && pw.MemberID == MemberInfo.ID)
                 {
                     overTotalAmt = overTotalAmt + pw.RRAmt.Value;
                 }
@@ -368,8 +366,8 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    main.memberPWDCheck = new MemberPWDCheck(MemberInfo.Password);
-                    if (main.memberPWDCheck.ShowDialog() == false)
+                    main.checkPassword = new MemberPWDCheck(MemberInfo.Password);
+                    if (main.checkPassword.ShowDialog() == false)
                     {
                         return;
                     }
@@ -379,7 +377,7 @@ namespace ZalroDex.Ui.Main
             // The member and member-pay flag are set on the main window before FinalPay.
             main.main.SaleMaster.MenberPayFlag = 1;
             main.main.memberInfo = MemberInfo;
-            FinalPay(EIGCpXHIFg);
+            FinalPay(OverPay);
         }
 
         /// <summary>
@@ -390,7 +388,7 @@ namespace ZalroDex.Ui.Main
             if (SaleMaster.DueinAmt > 0)
             {
                 MyLog.NotesToFile("支付对话框-银行卡消费");
-                paywayInfo bankPayWay = DbService.GetPayWay(Charge.Constants.PAY_BANK);
+                paywayInfo bankPayWay = DbService.GetPayWay(Constants.PAY_BANK);
                 // The bank tender rate is applied before ShowDueinAmt is read so the card amount
                 // is shown in that tender's terms.
                 this.SaleMaster.Rate = bankPayWay.Rate;
@@ -417,7 +415,7 @@ namespace ZalroDex.Ui.Main
                 decimal pay = (decimal)SaleMaster.DueinAmt;
                 string terminalNo = BaseService.GetDeviceCode(main.SID);//终端号
                 string terminalName = BaseService.GetLoginStoreName();//门店名称 
-                if (main.IsNewFace == true)
+                if (main.FaceSwip == true)
                 {
                     FSResult fssresult = new FSResult();
                     // The amount is sent in fen as an integer string, e.g. 12.34 becomes "1234";
@@ -428,7 +426,7 @@ namespace ZalroDex.Ui.Main
                     {
                         if (fssresult.IsSUCCESS)
                         {
-                            paywayInfo wechatpayWay = DbService.GetPayWay(Charge.Constants.PAY_WECHAT);
+                            paywayInfo wechatpayWay = DbService.GetPayWay(Constants.PAY_WECHAT);
                             // Only a successful face payment is booked as a WeChat tender.
                             FinalPay(wechatpayWay);
                         }
@@ -482,7 +480,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        paywayInfo wechatpayWay = DbService.GetPayWay(Charge.Constants.PAY_WECHAT);
+                        paywayInfo wechatpayWay = DbService.GetPayWay(Constants.PAY_WECHAT);
                         FinalPay(wechatpayWay);
                     }
                 }
@@ -519,8 +517,8 @@ namespace ZalroDex.Ui.Main
                         }
                         else//使用沃赛支付
                         {
-                            main.wxPayment = new WeChat();
-                            main.wxPayment.ShowDialog();
+                            main.weChat = new WeChat();
+                            main.weChat.ShowDialog();
                         }
                     }
                 }

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using log4net;
+using ZalroDex.Common.CardReader;
 using Newtonsoft.Json;
 
 namespace ZalroDex.Ui.Main
@@ -34,7 +34,7 @@ namespace ZalroDex.Ui.Main
                 // to the plain Alipay pay way. This is allowed only when the terminal flag is on.
                 if (string.IsNullOrWhiteSpace(WoSaiTerminalSN) || string.IsNullOrWhiteSpace(WoSaiTerminalKey))
                 {
-                    if (BaseService.GetWechatTerminalFlag(DefaultPopUpWindow.SID) == 0)
+                    if (BaseService.GetWechatTerminalFlag(DefaultPopUpWindow.SID) == "0")
                     {
                         CMessageBox.Show(StringTable.Get(558801887 ^ 558428199));
                         return;
@@ -53,7 +53,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 //收款宝美化二维码
-                if (DefaultPopUpWindow.SysParainfo.WxPayWay == 2)
+                if (DefaultPopUpWindow.SysParainfo.WxPayWay == "2")
                 {
                     var amt = SaleMaster.DueinAmt.Value;
                     switch (BaseService.PaymentPlatform)
@@ -90,8 +90,8 @@ namespace ZalroDex.Ui.Main
                 else
                 {
                     //收款宝二维码
-                    DefaultPopUpWindow.AlipayWindow = new Alipay();
-                    DefaultPopUpWindow.AlipayWindow.ShowDialog();
+                    DefaultPopUpWindow.alipay = new Alipay();
+                    DefaultPopUpWindow.alipay.ShowDialog();
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
-            if (BaseService.GetMemberPayFlag(DefaultPopUpWindow.SID) != 1)
+            if (BaseService.GetMemberPayFlag(DefaultPopUpWindow.SID) != "1")
             {
                 CMessageBox.Show(Constants.OpenPayFlagWarning);
                 return;
@@ -116,7 +116,7 @@ namespace ZalroDex.Ui.Main
 
             // This keeps the amount the cashier typed before the member dialog runs, because
             // reading a card may change the amounts.
-            N6PCUN11pc = TxtNow.Text;//保存当前文本框金额
+            _listStr = TxtNow.Text;//保存当前文本框金额
 
             bool isShowMemberCardWindow = true;//是否弹出会员读卡窗口
             // If a member is already chosen, the cashier can reuse that member instead of reading
@@ -136,7 +136,7 @@ namespace ZalroDex.Ui.Main
                 bool isChangeTextBoxText = false;//查看是否改新文本框金额
                 // If the box no longer shows the full due amount, the cashier has typed a partial
                 // amount, and that entry is kept after the card is read.
-                if (!SaleMaster.ShowDueinAmt.ToString().Equals(N6PCUN11pc))
+                if (!SaleMaster.ShowDueinAmt.ToString().Equals(_listStr))
                 {
                     isChangeTextBoxText = true;
                 }
@@ -152,7 +152,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // If the box was untouched, the due amount is taken again after reading the
                     // card, since member prices may have lowered it.
-                    N6PCUN11pc = SaleMaster.ShowDueinAmt.ToString();
+                    _listStr = SaleMaster.ShowDueinAmt.ToString();
                 }
                 GetMemberTotaySaleCount();//获取当天会员卡次数
             }
@@ -164,7 +164,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.MemberInfoNullTips);
                 return;
             }
-            FinalMemberPay(N6PCUN11pc);
+            FinalMemberPay(_listStr);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace ZalroDex.Ui.Main
             foreach (var item in SalePayWayList)
             {
                 //会员卡支付方式 等于当前支付方式  会员等于当前会员
-                if (item.PayID == S1iCvN0Qcw.ID && item.MemberID == MemberInfo.ID)
+                if (item.PayID == memberPay.ID && item.MemberID == MemberInfo.ID)
                 {
                     payAmt += item.RRAmt.Value;
                 }
@@ -219,19 +219,19 @@ namespace ZalroDex.Ui.Main
                 if ((canPayMoney < amt) && (canPayMoney > 0))
                 {
                     var YesNo = false;
-                    if (BaseService.GetRechargeFlag(DefaultPopUpWindow.SID) == 1 && BaseService.CheckPermission(EnumPermission.MemberRecharge))
+                    if (BaseService.GetRechargeFlag(DefaultPopUpWindow.SID) == "1" && BaseService.CheckPermission(EnumPermission.MemberRecharge))
                     {
                         YesNo = CMessageBox.Show(StringTable.Get(-970110377 ^ -970251259) + MemberInfo.NowMoney.ToString(StringTable.Get(438055886 ^ 438091884)) + StringTable.Get(1670387989 ^ 1670805365), CMessageBoxButton.YesNO) == CMessageBoxResult.Yes;
                     }
 
                     if (YesNo)
                     {
-                        DefaultPopUpWindow.MemberReChargeWindow = new MemberReCharge(MemberInfo);
-                        var dialogResult = DefaultPopUpWindow.MemberReChargeWindow.ShowDialog();
+                        DefaultPopUpWindow.memberReCharge = new MemberReCharge(MemberInfo);
+                        var dialogResult = DefaultPopUpWindow.memberReCharge.ShowDialog();
 
                         if (dialogResult == true)
                         {
-                            MemberInfo.NowMoney = DefaultPopUpWindow.MemberReChargeWindow.memberInfo.NowMoney;
+                            MemberInfo.NowMoney = DefaultPopUpWindow.memberReCharge.memberInfo.NowMoney;
 
                             canPayMoney = MemberInfo.NowMoney - payAmt;
                             // After a top-up, the amount stays as asked only if the new balance is
@@ -300,8 +300,8 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        DefaultPopUpWindow.MemberPWDCheckWindow = new MemberPWDCheck(MemberInfo.Password);
-                        var dialogResult = DefaultPopUpWindow.MemberPWDCheckWindow.ShowDialog();
+                        DefaultPopUpWindow.checkPassword = new MemberPWDCheck(MemberInfo.Password);
+                        var dialogResult = DefaultPopUpWindow.checkPassword.ShowDialog();
 
                         if (dialogResult == false)
                         {
@@ -312,7 +312,7 @@ namespace ZalroDex.Ui.Main
 
                 // The SMS check is extra to the password check. It runs only when the flag is on
                 // and the member has a mobile number.
-                if (BaseService.GetVipPayAuthFlag() == 1 && !string.IsNullOrWhiteSpace(MemberInfo.Mobile))
+                if (BaseService.GetVipPayAuthFlag() == "1" && !string.IsNullOrWhiteSpace(MemberInfo.Mobile))
                 {
                     SMSWarning win = new SMSWarning(StringTable.Get(-2082827164 ^ 1635740240 ^ -492597100), MemberInfo.Mobile);
                     var dialogResult = win.ShowDialog();
@@ -327,7 +327,7 @@ namespace ZalroDex.Ui.Main
                 // member charged here.
                 DefaultPopUpWindow.main.SaleMaster.MenberPayFlag = 1;
                 DefaultPopUpWindow.main.memberInfo = MemberInfo;
-                FinalPay(S1iCvN0Qcw);
+                FinalPay(memberPay);
 
                 if (SaleMaster.DueinAmt > 0)
                 {
@@ -363,8 +363,7 @@ namespace ZalroDex.Ui.Main
         }
         public void SHowDialogJMCount()
         {
-            JMCount Jm = new JMCount(0);
-            Jm.Je = TxtDenieAmt.Text;
+            Settle Jm = new Settle(EnumSettle.DecAmount, "减免金额");
             Jm.ShowDialog();
         }
         /// <summary>
@@ -413,10 +412,10 @@ namespace ZalroDex.Ui.Main
 
             if (string.IsNullOrWhiteSpace(barCode))
             {
-                cardType = CardHelper.GetMemberSn();
+                cardType = ICCardReader.GetCardNo();
             }
             List<memberInfo> memberList = new List<memberInfo>();
-            if (!MemberHelper.SynchroMembershipCardList(barCode, cardType, memberList))
+            if (!MemberService.GetMemberInfo(barCode, cardType, memberList))
             {
                 return;
             }
@@ -439,7 +438,7 @@ namespace ZalroDex.Ui.Main
             foreach (var item in SalePayWayList)
             {
                 //会员卡支付方式 等于当前支付方式  会员等于当前会员
-                if (item.PayID == S1iCvN0Qcw.ID && item.MemberID == MemberInfo.ID)
+                if (item.PayID == memberPay.ID && item.MemberID == MemberInfo.ID)
                 {
                     payAmt += item.RRAmt.Value;
                 }
@@ -480,7 +479,7 @@ namespace ZalroDex.Ui.Main
 
                 // This settles member-card and second-card lines that carry a member. Lines paid
                 // through the app and deposit lines were settled elsewhere, so they are skipped.
-                if ((item.PayID == S1iCvN0Qcw.ID || (EIGCpXHIFg != null && item.PayID == EIGCpXHIFg.ID))
+                if ((item.PayID == memberPay.ID || (OverPay != null && item.PayID == OverPay.ID))
                     && item.MemberID > 0)
                 {
                     // On a return the amount is credited back to the member, with the pay way
@@ -488,7 +487,7 @@ namespace ZalroDex.Ui.Main
                     if (DefaultPopUpWindow.main.type == tradetype.retreat)
                     {
                         paywayInfo payWayInfo = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.DB, (long)item.MemberID);
+                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.SPID, (long)item.MemberID);
                         if (member == null)
                         {
                             CMessageBox.Show(StringTable.Get(~170015733 ^ -170153286));
@@ -497,7 +496,7 @@ namespace ZalroDex.Ui.Main
 
                         member.PayID = payWayInfo.ID;
 
-                        if (MemberHelper.PaymentFinalPayMemberForSaleReturn(member, item.RRAmt.Value, 0) < 0)
+                        if (MemberService.MemberPay(member.ID, member.CardNo, DefaultPopUpWindow.main.BillNo, item.RRAmt.Value, member.PayID) < 0)
                         {
                             return -1;
                         }
@@ -507,7 +506,7 @@ namespace ZalroDex.Ui.Main
                         // On a sale the line amount is negated, so the balance goes down by the
                         // amount paid.
                         var modifyAmt = item.RRAmt.Value * -1;
-                        if (MemberHelper.PaymentFinalPayMemberForSale(item.MemberID, item.CardNo, DefaultPopUpWindow.main.BillNo, modifyAmt, item.PayID) < 0)
+                        if (MemberService.MemberPay(item.MemberID, item.CardNo, DefaultPopUpWindow.main.BillNo, modifyAmt, item.PayID) < 0)
                         {
                             return -1;
                         }
@@ -548,7 +547,7 @@ namespace ZalroDex.Ui.Main
             {
                 if (item.PayID == FavourablePay.ID)
                 {
-                    if (VoucherHelper.ProcessVoucher(item.Voucher, item.RRAmt.Value, DefaultPopUpWindow.main.BillNo) < 0)
+                    if (FavourableService.Verify(item.Voucher, item.RRAmt.Value, DefaultPopUpWindow.main.BillNo) < 0)
                     {
                         return -1;
                     }
@@ -580,7 +579,7 @@ namespace ZalroDex.Ui.Main
 
                     //逐台打印日志
                     PrintService printService = new PrintService();
-                    printService.SavePrintLog(DefaultPopUpWindow.main.SaleMaster, SaleDetailList);
+                    printService.SavePrintLogOld(DefaultPopUpWindow.main.SaleMaster, SaleDetailList);
                     LogHelper.NotesToFile(StringTable.Get(~-245955654 ^ 246321933));
                 }
             }
@@ -594,7 +593,7 @@ namespace ZalroDex.Ui.Main
                 saleMasterInfo _saleMaster = DefaultPopUpWindow.main.SaleMaster.DeepClone();
                 _saleMaster.ProdChgFlag = 2;
 
-                printService.SavePrintLog(_saleMaster, SaleDetailList);
+                printService.SavePrintLogOld(_saleMaster, SaleDetailList);
             }
 
         }
@@ -694,7 +693,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.ModulePermitWarning);
                 // Without the permission, a user with higher rights can authorise the action; if
                 // no one does, nothing is printed.
-                permissionMasterInfo permission = BaseService.UserAuth(EnumPermission.PrePrint);
+                userInfo permission = BaseService.UserAuth(EnumPermission.PrePrint);
                 if (permission == null)
                 {
                     return;

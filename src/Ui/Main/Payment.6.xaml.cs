@@ -8,13 +8,9 @@ using System.Windows.Documents;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Tools;
-using ZalroDex.Ui.Menu;
-using ZalroDex.CommLpt;
 using System.Drawing.Printing;
 using System.Security;
 using System.IO.Ports;
-using ZalroDex.Properties;
 
 
 namespace ZalroDex.Ui.Main
@@ -36,11 +32,10 @@ namespace ZalroDex.Ui.Main
             saleMasterInfo sale;
             BuildSaleMasterJson();
             sale = new saleMasterInfo();
-            if (BaseService.GetShowTableMode(GlobalData.Instance.SID) ==
-                ShowTableMode.AppOrder &&
-                GlobalData.Instance.BasicHandle.CurrentTable != null)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString() &&
+                GlobalData.BasicHandle.CurrentTable != null)
             {
-                long saleId = GlobalData.Instance.BasicHandle.CurrentTable.SaleID;
+                long saleId = GlobalData.BasicHandle.CurrentTable.SaleID;
                 List<saleMasterInfo> list = TableService.GetMasterInfo(saleId);
                 if (list.Count > 0)
                 {
@@ -50,10 +45,10 @@ namespace ZalroDex.Ui.Main
                     // In app-order mode the bill time is the table's open time, not the moment of
                     // printing; the cast throws if OpenTime is null.
                     sale.CreateTime =
-                        (DateTime)GlobalData.Instance.BasicHandle.CurrentTable.OpenTime;
+                        (DateTime)GlobalData.BasicHandle.CurrentTable.OpenTime;
                     decimal ntotalAmt = TableService.
-                        GetTableServiceAmt(GlobalData.Instance.BasicHandle.CurrentTable.ID,
-                            sale, GlobalData.Instance.BasicHandle.CurrentTable);
+                        GetTableServiceAmt(GlobalData.BasicHandle.CurrentTable.ID,
+                            sale, GlobalData.BasicHandle.CurrentTable);
                     // Service amount is recomputed from the table rather than taken from the
                     // stored master, so the bill shows the charge as of now.
                     sale.ServiceAmt = (decimal?)(ntotalAmt);
@@ -64,28 +59,27 @@ namespace ZalroDex.Ui.Main
                 // Outside app-order mode, or with no current table, the in-memory sale master is
                 // the source. In app-order mode with no stored master, sale stays as the empty
                 // object from above.
-                sale = GlobalData.Instance.main.SaleMaster.DeepClone();
+                sale = GlobalData.main.SaleMaster.DeepClone();
             }
             //写入销售单信息
-            if (GlobalData.Instance.main.MBillItemsList.Count > 0)
+            if (GlobalData.main.MBillItemsList.Count > 0)
             {
                 sale.WDate = DateTime.Now;
-                sale.MachNo = GlobalData.Instance.main.devicecode;
+                sale.MachNo = GlobalData.main.devicecode;
                 sale.Status = 1;
-                sale.SaleType = (int)GlobalData.Instance.main.type;
+                sale.SaleType = (int)GlobalData.main.type;
                 if (SaleMaster.ID == 0)
                 {
-                    if (BaseService.GetShowTableMode(GlobalData.Instance.SID) !=
-                        ShowTableMode.AppOrder)
+                    if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.AppOrder).ToString())
                     {
                         // Only a new, unsaved sale outside app-order mode gets the current time;
                         // app-order sales keep the table open time set above.
                         sale.CreateTime = DateTime.Now;
                     }
                 }
-                if (GlobalData.Instance.main.memberInfo != null)
+                if (GlobalData.main.memberInfo != null)
                 {
-                    sale.MemberID = GlobalData.Instance.main.memberInfo.ID;
+                    sale.MemberID = GlobalData.main.memberInfo.ID;
                 }
             }
 
@@ -94,50 +88,49 @@ namespace ZalroDex.Ui.Main
             BuildSaleDetailJson();
             //打印小票后清空saleDetailList
             PrePrintInfo preprintinfo = new PrePrintInfo();
-            preprintinfo.TotalOrgAmt = (decimal?)(GlobalData.Instance.main.TotalOrgAmt);
-            preprintinfo.DscAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.DscAmt ?? 0);
-            preprintinfo.PresentAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.PresentAmt ?? 0);
-            preprintinfo.OtherAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.OtherAmt ?? 0);
+            preprintinfo.TotalOrgAmt = (decimal?)(GlobalData.main.TotalOrgAmt);
+            preprintinfo.DscAmt = (decimal?)(GlobalData.main.SaleMaster.DscAmt ?? 0);
+            preprintinfo.PresentAmt = (decimal?)(GlobalData.main.SaleMaster.PresentAmt ?? 0);
+            preprintinfo.OtherAmt = (decimal?)(GlobalData.main.SaleMaster.OtherAmt ?? 0);
             preprintinfo.TotalDecAmount = TotalDecAmount;
             // Write-off, gift, other and discount amounts come from the live sale master, since
             // the stored or cloned copy may predate the latest edits.
             sale.DecAmt = TotalDecAmount;
-            sale.PresentAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.PresentAmt ?? 0);
-            sale.OtherAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.OtherAmt ?? 0);
-            sale.DscAmt = (decimal?)(GlobalData.Instance.main.SaleMaster.DscAmt ?? 0);
+            sale.PresentAmt = (decimal?)(GlobalData.main.SaleMaster.PresentAmt ?? 0);
+            sale.OtherAmt = (decimal?)(GlobalData.main.SaleMaster.OtherAmt ?? 0);
+            sale.DscAmt = (decimal?)(GlobalData.main.SaleMaster.DscAmt ?? 0);
             sale.Amt = SaleMaster.Amt;
             sale.RRAmt = SaleMaster.Amt;
             sale.PayTime = DateTime.Now;//打印时作为付款时间传入打印服务
-            if (BaseService.GetShowTableMode(GlobalData.Instance.SID) ==
-                ShowTableMode.AppOrder)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
                 // Only one RID 153 entry is expected; the first match is updated in place,
                 // otherwise a new entry is appended so a second print never adds a duplicate.
-                if (GlobalData.Instance.YDPaymentList.Where(x => x.
+                if (GlobalData.YDPaymentList.Where(x => x.
                     RID == 153
                     ).
                     Count() > 0)
                 {
                     //默认只会存在1种支付方式）
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().OtherAmt = sale.OtherAmt;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().DscID = sale.DscID;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().DscAmt = sale.DscAmt;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().DscOperID = sale.DscOperID;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().Discount = sale.Discount;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().PresentAmt = sale.PresentAmt;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().TotalDecAmount = sale.TotalDecAmount;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().DecAmt = sale.DecAmt;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().Amt = sale.Amt;
-                    GlobalData.Instance.YDPaymentList.Where(x => x.RID == 153
+                    GlobalData.YDPaymentList.Where(x => x.RID == 153
                         ).First().RRAmt = sale.RRAmt;
                 }
                 else
@@ -157,25 +150,24 @@ namespace ZalroDex.Ui.Main
                     ydPaymentInfo.DecAmt = sale.DecAmt;
                     ydPaymentInfo.Amt = sale.Amt;
                     ydPaymentInfo.RRAmt = sale.RRAmt;
-                    GlobalData.Instance.YDPaymentList.Add(ydPaymentInfo);
+                    GlobalData.YDPaymentList.Add(ydPaymentInfo);
                 }
             }
             //生成支付二维码
-            if (BaseService.GetShowTableMode(GlobalData.Instance.SID)
-                == ShowTableMode.AppOrder)
+            if (BaseService.GetShowTableMode(GlobalData.SID)
+                == ((int)ShowTableMode.AppOrder).ToString())
             {
-                if (GlobalData.Instance.SysParainfo.PrePrintGenQRCode !=
-                        QRCodePayTiming.NONE)
+                if (GlobalData.SysParainfo.PrePrintGenQRCode != "0")
                 {
-                    if (GlobalData.Instance.main.IsOnLine)
+                    if (GlobalData.main.IsOnLine)
                     {
                         if (!string.IsNullOrWhiteSpace(
-                                GlobalData.Instance.BasicHandle.CurrentTable.ThirdOrderID))//代下单不会调云端接口更新订单消息，结账完成后将订单关闭
+                                GlobalData.BasicHandle.CurrentTable.ThirdOrderID))//代下单不会调云端接口更新订单消息，结账完成后将订单关闭
                         {
                             // A third-party order must be closed before a QR code is generated; if
                             // closing fails the method stops, and nothing is printed or counted.
-                            if (GlobalData.Instance.BasicHandle.CloseOrder(
-                                    GlobalData.Instance.BasicHandle.CurrentTable.
+                            if (GlobalData.BasicHandle.CloseOrder(
+                                    GlobalData.BasicHandle.CurrentTable.
                                         ThirdOrderID) < 0)
                             {
                                 CMessageBox.Show(Res.PaymentJDGDSBWNotComplete);
@@ -184,7 +176,7 @@ namespace ZalroDex.Ui.Main
                         }
                         // An empty or blank result leaves QrCodePath unset, so the bill still
                         // prints, just without a code.
-                        string qrCodestr = GlobalData.Instance.BasicHandle.GenQrCode(sale,
+                        string qrCodestr = GlobalData.BasicHandle.GenQrCode(sale,
                             SaleMaster.Amt);
                         if (!string.IsNullOrWhiteSpace(qrCodestr))
                         {
@@ -195,9 +187,8 @@ namespace ZalroDex.Ui.Main
             }
 
             //打印结账小票
-            if (GlobalData.Instance.SysParainfo.JZDUserRepName ==
-                UserReportType.ByOne ||
-                string.IsNullOrWhiteSpace(GlobalData.Instance.SysParainfo.JZDUserRepName))
+            if (GlobalData.SysParainfo.JZDUserRepName == "0" ||
+                string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
             {
                 // The per-operator layout is used when the setting is ByOne or blank; any other
                 // value goes to the user-defined settlement layout.
@@ -212,12 +203,11 @@ namespace ZalroDex.Ui.Main
 
             // Cleared after printing so the next BuildSaleDetailJson starts from an empty list.
             SaleDetailList.Clear();
-            if (GlobalData.Instance.BasicHandle != null && GlobalData.Instance.BasicHandle.CurrentTable != null)
+            if (GlobalData.BasicHandle != null && GlobalData.BasicHandle.CurrentTable != null)
             {
-                TableService.UpdatePrintCount(GlobalData.Instance.BasicHandle.CurrentTable.SaleID);
+                TableService.UpdatePrintCount(GlobalData.BasicHandle.CurrentTable.SaleID);
             }
-            if (GlobalData.Instance.SysParainfo.PrePrintGenQRCode !=
-                QRCodePayTiming.NONE)
+            if (GlobalData.SysParainfo.PrePrintGenQRCode != "0")
             {
                 // With QR generation enabled the window closes after printing, since payment is
                 // expected through the code.
@@ -240,15 +230,15 @@ namespace ZalroDex.Ui.Main
             // Adds one "other amount" payment line equal to the master's OtherAmt; MaxValue is not
             // used. A null OtherAmt compares as not equal to zero, so a line with a null amount is
             // still added.
-            if (GlobalData.Instance.main.SaleMaster.OtherAmt != 0 && SalePayWayList != null)
+            if (GlobalData.main.SaleMaster.OtherAmt != 0 && SalePayWayList != null)
             {
                 salePayWayInfo paywayinfo = new salePayWayInfo();
                 paywayinfo.PayID = DbService.GetPayId(PayWayResources.
-                    Instance.OtherAmtPayCode, GlobalData.Instance.DbConnStr);
+                    Instance.OtherAmtPayCode, GlobalData.SID);
                 paywayinfo.PayName = PayWayResources.
                     Instance.OtherAmtPayName;
-                paywayinfo.PayAmt = GlobalData.Instance.main.SaleMaster.OtherAmt;
-                paywayinfo.RRAmt = GlobalData.Instance.main.SaleMaster.OtherAmt;
+                paywayinfo.PayAmt = GlobalData.main.SaleMaster.OtherAmt;
+                paywayinfo.RRAmt = GlobalData.main.SaleMaster.OtherAmt;
                 SalePayWayList.Add(paywayinfo);
             }
         }
@@ -256,8 +246,8 @@ namespace ZalroDex.Ui.Main
         {
             // With temporary table payment on, lines carrying a WXPartnerID were already paid and
             // count toward the write-off first.
-            if (GlobalData.Instance.SysParainfo.TableTempPayment == TemporaryPayment.Enable &&
-                GlobalData.Instance.main.tableInfo.temppaymentflag == 1 &&
+            if (GlobalData.SysParainfo.TableTempPayment == "1" &&
+                GlobalData.main.tableInfo.temppaymentflag == 1 &&
                 SalePayWayList.Any(x => x.WXPartnerID != null))
             {
                 decimal dec = SalePayWayList.
@@ -265,8 +255,8 @@ namespace ZalroDex.Ui.Main
                 if (dec != 0)
                 {
                     // Example: RRAmt 100 with 30 already paid gives RRAmt 70 and DecAmt 30.
-                    GlobalData.Instance.main.SaleMaster.RRAmt -= dec;
-                    GlobalData.Instance.main.SaleMaster.DecAmt = dec;
+                    GlobalData.main.SaleMaster.RRAmt -= dec;
+                    GlobalData.main.SaleMaster.DecAmt = dec;
                 }
                 // If the prepaid amount covers the whole write-off, nothing more is deducted and
                 // no write-off line is added.
@@ -284,15 +274,15 @@ namespace ZalroDex.Ui.Main
 
             // If prepayment exceeded decMaxValue, the full decMaxValue is still deducted on top of
             // it.
-            GlobalData.Instance.main.SaleMaster.RRAmt -= decMaxValue;
-            GlobalData.Instance.main.SaleMaster.DecAmt += decMaxValue;
-            GlobalData.Instance.main.SaleMaster.deratereason = DerateReason;
+            GlobalData.main.SaleMaster.RRAmt -= decMaxValue;
+            GlobalData.main.SaleMaster.DecAmt += decMaxValue;
+            GlobalData.main.SaleMaster.deratereason = DerateReason;
             // A zero write-off changes no payment lines, but the derate reason is still set above.
             if (decMaxValue != 0 && SalePayWayList != null)
             {
                 salePayWayInfo paywayinfo = new salePayWayInfo();
                 paywayinfo.PayID = DbService.GetPayId(PayWayResources.
-                    Instance.DecAmtPayCode, GlobalData.Instance.DbConnStr);
+                    Instance.DecAmtPayCode, GlobalData.SID);
                 paywayinfo.PayName = PayWayResources.Instance.DecAmtPayName;
                 paywayinfo.PayAmt = decMaxValue;
                 paywayinfo.RRAmt = decMaxValue;

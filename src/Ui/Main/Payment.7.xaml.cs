@@ -7,11 +7,9 @@ using ZalroDex.Common;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Windows;
 using System.Threading.Tasks;
 using System.Windows.Media.Animation;
 using TAlex.WPF.Controls;
-using ZalroDex.Ui.Control;
 using CurrentSession = AppContext.CurrentSession;
 using FileLogger = Diagnostics2.FileLogger;
 
@@ -122,7 +120,7 @@ namespace ZalroDex.Ui.Main
                 return;
 
             TotalDecAmount = totalcutamount;
-            TotalFullCutAmount = totalcutamount;
+            _intrr = totalcutamount;
             boolUseFullCut = true;
         }
 
@@ -173,14 +171,14 @@ namespace ZalroDex.Ui.Main
             }
 
             //获取押金
-            DepositDetailList = DepositService.GetDepositList(salemasterid);
-            TotalDepositAmount = DepositDetailList.Sum(x => x.deductedamt);
+            _depositdetail = DepositService.GetDepositList(salemasterid);
+            TotalDepositAmount = _depositdetail.Sum(x => x.deductedamt);
             
             if (CurrentSession.SysParainfo.DepositBySettle == "1")
             {
                 decimal saveamt1 = (SaleMaster.Amt - SaleMaster.RRAmt).Value;
                 decimal pPrepayAmt = 0;
-                foreach (var ent in DepositDetailList)
+                foreach (var ent in _depositdetail)
                 {
                     if (ent.status != 1)//只取状态为结账的预存
                         continue;

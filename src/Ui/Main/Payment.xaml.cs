@@ -14,7 +14,7 @@ namespace ZalroDex.Ui.Main
     using System.Windows.Markup;
     using System.Windows.Threading;
 
-    public partial class Payment : NewWindow, IComponentConnector
+    public partial class Payment : NewWindow
     {
         public bool boolUseFullCut = false;
         private bool _bhaserror;
@@ -45,45 +45,6 @@ namespace ZalroDex.Ui.Main
         private string _listStr = "";
 
         private List<depositDetailInfo> _depositdetail = new List<depositDetailInfo>();
-
-        internal KeyBinding KeyReserved;
-        internal KeyBinding KeyCancel;
-        internal KeyBinding KeyOK;
-        internal KeyBinding KeyPayMemo;
-        internal KeyBinding KeyDiscount;
-        internal KeyBinding KeyPrePrint;
-        internal KeyBinding KeyWeChatPay;
-        internal KeyBinding KeyBankCard;
-        internal KeyBinding KeyAliPay;
-        internal KeyBinding KeyMemberCard;
-        internal KeyBinding KeyOtherPayWay;
-        internal StackPanel tableNoPanel;
-        internal Button BtnShortCutSelectTableNo;
-        internal Button BtnShortCutPayMemo;
-        internal Button BtnShortCutDiscount;
-        internal Button BtnShortCutDecAmount;
-        internal Button BtnShortCutPrePrint;
-        internal BulletCheckBox cbxChgPrint;
-        internal Grid payGrid;
-        internal StackPanel panelBillAmtInfo;
-        internal StackPanel panelTotalorgAmt;
-        internal StackPanel panelServiceAmt;
-        internal StackPanel panelDecAmt;
-        internal StackPanel panelDepositAmt;
-        internal StackPanel panelMinSaleAmt;
-        internal TextBlock TxtAmt;
-        internal TextBlock TxtRRAmt;
-        internal TextBlock TxtDenieAmt;
-        internal TextBlock TxtChangeAmt;
-        internal Grid memberGrid;
-        internal NewBox TxtNow;
-        internal Button BtnShortCutBankCard;
-        internal Button BtnShortCutWeChatPay;
-        internal Button BtnShortCutAliPay;
-        internal Button BtnShortCutMemberCard;
-        internal Button BtnShortCutOtherPayWay;
-        internal Button BtnShortCutCancel;
-        internal Button BtnShortCutOK;
 
         public Payment()
         {
@@ -223,9 +184,9 @@ namespace ZalroDex.Ui.Main
             this.ReloadValue = false;
             this.SalePayWay = new salePayWayInfo();
             this.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-            this.panelBillAmtInfo.DataContext = base.main;
-            this.tableNoPanel.DataContext = base.main;
-            this.type = base.main.type;
+            this.panelBillAmtInfo.DataContext = GlobalData.main;
+            this.tableNoPanel.DataContext = GlobalData.main;
+            this.type = GlobalData.main.type;
             this.TotalDecAmount = decimal.Zero;
             this.panelDecAmt.DataContext = this;
             this.panelDepositAmt.DataContext = this;
@@ -237,39 +198,39 @@ namespace ZalroDex.Ui.Main
             this.timer.Interval = TimeSpan.FromSeconds(0.5);
             this.TxtNow.KeyDown += new KeyEventHandler(this.TxtNow_KeyDown);
             this.TxtFocus();
-            if (BaseService.GetShowTableMode(base.SID) == 2)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "2")
             {
-                int? nullable = base.main.SaleMaster.TableID;
+                int? nullable = GlobalData.main.SaleMaster.TableID;
                 int num = 0;
                 // Requires TableID to be present and greater than zero. A null or zero TableID
                 // leaves the table-specific panels hidden.
                 if (nullable.GetValueOrDefault() > num ? (nullable != null) : false)
                 {
                     this.BtnShortCutSelectTableNo.Visibility = Visibility.Collapsed;
-                    nullable = base.main.SaleMaster.TableID;
-                    this.LocateToTableNo(nullable.Value);
+                    nullable = GlobalData.main.SaleMaster.TableID;
+                    this.SyncPaidMoneyBarCodeTablePayMx(nullable.Value);
                     this.panelServiceAmt.Visibility = Visibility.Visible;
                     this.panelMinSaleAmt.Visibility = Visibility.Visible;
-                    if (base.SysParainfo.ScanCodeType == 3)
+                    if (GlobalData.SysParainfo.ScanCodeType == "3")
                     {
                         // Polls on a separate STA thread, because SaleDetails is a WPF window and
                         // can only be shown on an STA thread. It retries once a second until the
-                        // sale detail exists, then shows the dialog modally with Main.IsModify set
+                        // sale detail exists, then shows the dialog modally with GlobalData.IsModify set
                         // for its duration. Any exception ends the loop silently.
-                        Thread thread = new Thread(delegate {
+                        Thread thread = new Thread(() => {
                             try
                             {
                                 while (true)
                                 {
-                                    if (base.GetSaleDetail(this.SaleMaster.SaleID) == null)
+                                    if (this.GetSaleDetail(this.SaleMaster.ID) == null)
                                     {
                                         Thread.Sleep(0x3e8);
                                         continue;
                                     }
-                                    SaleDetails details = new SaleDetails(-1, this.SaleMaster.SaleID);
-                                    Main.IsModify = true;
+                                    SaleDetails details = new SaleDetails(-1, this.SaleMaster.ID);
+                                    GlobalData.IsModify = true;
                                     details.ShowDialog();
-                                    Main.IsModify = false;
+                                    GlobalData.IsModify = false;
                                     break;
                                 }
                             }
@@ -283,8 +244,8 @@ namespace ZalroDex.Ui.Main
                         thread.IsBackground = true;
                         thread.Start();
                     }
-                    this.HappyLayTableTime((int) base.main.tableInfo.SaleID);
-                    this.HappyLayTableTime();
+                    this.GetPrepayMemberCardAmt(GlobalData.main.tableInfo.SaleID);
+                    this.AddMemberCardAmt();
                 }
             }
             // Shortcut keys are assigned here and not in markup, so these letters override
@@ -306,13 +267,13 @@ namespace ZalroDex.Ui.Main
                 this.BtnShortCutSelectTableNo.Visibility = Visibility.Collapsed;
                 this.BtnShortCutDiscount.Visibility = Visibility.Collapsed;
             }
-            if (base.main.memberInfo != null)
+            if (GlobalData.main.memberInfo != null)
             {
-                this.MemberInfo = DbService.GetMemberInfo(base.dicCashier, (long) base.main.memberInfo.ID);
+                this.MemberInfo = DbService.GetMemberInfo(GlobalData.SPID, (long) GlobalData.main.memberInfo.ID);
                 // Paying from stored balance is offered only when online and the member pay flag
                 // is 1. It is offered only if the balance is positive and something is still due.
                 // A null DueinAmt counts as nothing due.
-                if (base.main.IsOnLine && (BaseService.GetMemberPayFlag(base.SID) == 1))
+                if (GlobalData.main.IsOnLine && (BaseService.GetMemberPayFlag(GlobalData.SID) == "1"))
                 {
                     decimal? amt;
                     bool flag;
@@ -337,7 +298,7 @@ namespace ZalroDex.Ui.Main
                 // This warning is independent of the offer above. It fires for any loaded member
                 // with zero or negative balance when MemberMoneyNotEnoughWarning is 1, even while
                 // offline.
-                if (((this.MemberInfo != null) && (this.MemberInfo.NowMoney <= decimal.Zero)) && (base.SysParainfo.MemberMoneyNotEnoughWarning == 1))
+                if (((this.MemberInfo != null) && (this.MemberInfo.NowMoney <= decimal.Zero)) && (GlobalData.SysParainfo.MemberMoneyNotEnoughWarning == "1"))
                 {
                     CMessageBox.Show(Constants.MESSAGE_CT_3);
                 }
@@ -345,11 +306,11 @@ namespace ZalroDex.Ui.Main
             }
             // Keeps a copy of the discount amount as it stood when the window opened, so later
             // edits can be compared with it.
-            this.OldDscAmt = this.main.SaleMaster.DscAmt.DeepClone<decimal?>();
+            this.OldDscAmt = GlobalData.main.SaleMaster.DscAmt.DeepClone<decimal?>();
             // int.Parse throws if the stored receipt flag is not an integer. Any value other than
             // 1 disables printing.
-            this.PrintFlag = int.Parse(BaseService.GetReceiptPrintFlag(base.SID)) == 1;
-            if ((BaseService.GetPayPluginSetup() == 1) && (base.SysParainfo.PayAllMoneyNew == 1))
+            this.PrintFlag = int.Parse(BaseService.GetReceiptPrintFlag(GlobalData.SID)) == 1;
+            if ((BaseService.GetPayPluginSetup() == "1") && (GlobalData.SysParainfo.PayAllMoneyNew == "1"))
             {
                 // The text input for the payment plugin shows only when the plugin setup is 1 and
                 // PayAllMoneyNew is 1. Any other combination hides it.
@@ -359,7 +320,7 @@ namespace ZalroDex.Ui.Main
             {
                 this.TxtInputPayPlugInSetupVisibility = Visibility.Collapsed;
             }
-            if (BaseService.GetPayPluginSetup() == 2)
+            if (BaseService.GetPayPluginSetup() == "2")
             {
                 this.PayPlugInSetupVisibility = Visibility.Visible;
             }
@@ -371,15 +332,15 @@ namespace ZalroDex.Ui.Main
 
         public void InitAmount()
         {
-            this.type = this.main.type;
+            this.type = GlobalData.main.type;
             // The absolute value is used so a negative total (for example a refund) is still
             // charged as a positive amount.
-            this.TotalAmount = Math.Abs(this.main.TotalAmount);
+            this.TotalAmount = Math.Abs(GlobalData.main.TotalAmount);
             // The shortfall against the minimum spend is added to the bill. For example, a total
             // of 80 with a difference of 20 gives 100.
-            if (this.main.SaleMaster.minsalesdiffamt != decimal.Zero)
+            if (GlobalData.main.SaleMaster.minsalesdiffamt != decimal.Zero)
             {
-                this.TotalAmount += this.main.SaleMaster.minsalesdiffamt;
+                this.TotalAmount += GlobalData.main.SaleMaster.minsalesdiffamt;
             }
             // A pending full-cut request resets the discount total once and clears the request, so
             // GetDecTotal recalculates from zero.
@@ -388,7 +349,7 @@ namespace ZalroDex.Ui.Main
                 this.TotalDecAmount = decimal.Zero;
                 this.boolUseFullCut = false;
             }
-            this.GetDecTotal();
+            this.FullCut();
             if (this.TotalDecAmount != decimal.Zero)
             {
                 // The discount is subtracted after the minimum-spend top-up. For example, 100
@@ -409,7 +370,7 @@ namespace ZalroDex.Ui.Main
             }
             // Unless PayAllMoneyNew is 2, the prefill is cleared again, so the box starts blank
             // and the cashier must enter the tendered sum.
-            if (base.SysParainfo.PayAllMoneyNew != 2)
+            if (GlobalData.SysParainfo.PayAllMoneyNew != "2")
             {
                 this.TxtNow.Text = "";
             }
@@ -429,6 +390,22 @@ namespace ZalroDex.Ui.Main
             }
         }
 
+        /// <summary>
+        /// 扫码点餐的销售明细，尚未写入时为 null
+        /// </summary>
+        private List<saleDetailInfo> GetSaleDetail(long masterID)
+        {
+            List<saleDetailInfo> list = DbService.GetSaleDetailInfo(masterID);
+            return list.Count > 0 ? list : null;
+        }
+
+        /// <summary>
+        /// 清除厨房扫码信息（本地没有厨房扫码记录，无需处理）
+        /// </summary>
+        private void ClearKitchenScanCode()
+        {
+        }
+
         private void TxtNow_KeyDown(object sender, KeyEventArgs e)
         {
             // Digit keys (top row or numpad) typed while ReloadValue is false clear the box before
@@ -442,6 +419,14 @@ namespace ZalroDex.Ui.Main
             }
         }
 
+        /// <summary>
+        /// 快捷键和快捷按钮：调用参数所指的 ShortCut 方法
+        /// </summary>
+        private void ShortCut_Payment(object sender, ExecutedRoutedEventArgs e)
+        {
+            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
+        }
+
         private void timer_Tick(object sender, EventArgs e)
         {
         }
@@ -450,7 +435,7 @@ namespace ZalroDex.Ui.Main
         {
             // The cursor is moved to the end so typed digits extend the amount instead of being
             // inserted at the start.
-            if (!this.TxtNow.Focused)
+            if (!this.TxtNow.IsFocused)
             {
                 this.TxtNow.Focus();
             }
@@ -603,11 +588,11 @@ namespace ZalroDex.Ui.Main
                 // 0. Reading PayText from a binding can therefore change the sale record.
                 if ((this._PayText.Count<string>() < 4) || ((this._PayText.Count<string>() >= 4) ? string.IsNullOrWhiteSpace(this._PayText[3]) : false))
                 {
-                    base.main.SaleMaster.MenberPayFlag = 0;
+                    GlobalData.main.SaleMaster.MenberPayFlag = 0;
                 }
                 else
                 {
-                    base.main.SaleMaster.MenberPayFlag = 1;
+                    GlobalData.main.SaleMaster.MenberPayFlag = 1;
                 }
                 return this._PayText;
             }
@@ -675,5 +660,11 @@ namespace ZalroDex.Ui.Main
         public decimal? OldDscAmt { get; set; }
 
         private string SelectReason { get; set; }
+    }
+
+    public enum EnumPaymentType
+    {
+        Main,
+        JustPayWay,
     }
 }

@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.WPF.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +26,7 @@ namespace ZalroDex.Ui.Main
                 {
                     return;
                 }
-                if (CheckCanEdit() < 0)
+                if (CheckEditBillItem() < 0)
                 {
                     CMessageBox.Show(Constants.CannotEditOrder);
                     return;
@@ -38,9 +37,9 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 FileHelper.NotesToFile("快捷键-备注");
-                App.memo = new Memo(EnumWindowMemo.Normal, null);
-                App.memo.ShowDialog();
-                RefreshBillItem(CurrentBillItem);
+                GlobalData.memo = new Memo(EnumWindowMemo.Normal, null);
+                GlobalData.memo.ShowDialog();
+                UpdateBillItems(CurrentBillItem);
             }
             else
             {
@@ -55,14 +54,14 @@ namespace ZalroDex.Ui.Main
             {
                 // An order that cannot be edited still allows the change when the item has
                 // EditNumFlag set to 1.
-                if (CheckCanEdit() < 0 && CurrentBillItem.EditNumFlag != 1)
+                if (CheckEditBillItem() < 0 && CurrentBillItem.EditNumFlag != 1)
                 {
                     CMessageBox.Show(Constants.CannotEditOrder);
                     return;
                 }
                 // A quantity change is refused while any SLDS promotion exists, unless sent
                 // quantities may be modified.
-                if (App.SysParainfo.PermitModiSendNums != 1 && PromMasterList.Where(o => o.PromType == "SLDS").Count() > 0)
+                if (GlobalData.SysParainfo.PermitModiSendNums != 1 && PromMasterList.Where(o => o.PromType == "SLDS").Count() > 0)
                 {
                     CMessageBox.Show(Constants.LimitWarning);
                     return;
@@ -81,7 +80,7 @@ namespace ZalroDex.Ui.Main
                 // When changing sent quantities is permitted, LoadX2X runs once per unit, e.g. a
                 // quantity of 3 calls it three times. Convert.ToInt16 rounds fractional quantities
                 // and fails above 32767.
-                if (App.SysParainfo.PermitModiSendNums == 1)
+                if (GlobalData.SysParainfo.PermitModiSendNums == 1)
                 {
                     for (int i = 0; i < Convert.ToInt16(CurrentBillItem.GoodsNum); i++)
                     {
@@ -92,7 +91,7 @@ namespace ZalroDex.Ui.Main
                 {
                     LoadX2X(CurrentBillItem, 0);
                 }
-                RefreshBillItem(CurrentBillItem);
+                UpdateBillItems(CurrentBillItem);
             }
             else
             {
@@ -149,7 +148,7 @@ namespace ZalroDex.Ui.Main
             {
                 foreach (productSpecInfo spec in specList)
                 {
-                    if (GetProductWarnData.Where(o => o.specId == spec.ID).Count() > 0)
+                    if (GetProductWarnData.Where(o => o.specid == spec.ID).Count() > 0)
                     {
                         hasWarnSpec = true;
                     }
@@ -166,7 +165,7 @@ namespace ZalroDex.Ui.Main
             }
             if (CurrentBillItem != null)
             {
-                if (CheckCanEdit() < 0)
+                if (CheckEditBillItem() < 0)
                 {
                     return;
                 }
@@ -188,7 +187,7 @@ namespace ZalroDex.Ui.Main
                 CalcSuitDetailGoodsNums(CurrentBillItem, 1, 0);
                 CalculateTotalAmount();
                 LoadX2X(CurrentBillItem, 0);
-                RefreshBillItem(CurrentBillItem);
+                UpdateBillItems(CurrentBillItem);
             }
             else
             {
@@ -203,7 +202,7 @@ namespace ZalroDex.Ui.Main
         {
             double beforeScrollToHorizontalOffset;
             double ContentHorizontalOffset;
-            if (App.SysParainfo.PosMainShow2RowsType == 1)
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == 1)
             {
                 beforeScrollToHorizontalOffset = CategoriesScroller2.HorizontalOffset;
                 ContentHorizontalOffset = CategoriesScroller2.ContentHorizontalOffset;
@@ -225,7 +224,7 @@ namespace ZalroDex.Ui.Main
         {
             double beforeScrollToHorizontalOffset;
             double ContentHorizontalOffset;
-            if (App.SysParainfo.PosMainShow2RowsType == 1)
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == 1)
             {
                 beforeScrollToHorizontalOffset = CategoriesScroller2.HorizontalOffset;
                 ContentHorizontalOffset = CategoriesScroller2.ContentHorizontalOffset;
@@ -333,21 +332,21 @@ namespace ZalroDex.Ui.Main
                 bool direct_return = false;
                 FileHelper.NotesToFile("快捷键-Enter" + BarCode);
                 //输入条码做加菜操作
-                DbService.QueryProductsByTm(wdDqJcaldR, App.SysParaSetting, BarCode, false);
+                DbService.QueryProductsByTm(ShowProducts, GlobalData.SPID, BarCode, false);
                 billItemInfo itemInfo = null;
-                if (wdDqJcaldR == null || wdDqJcaldR.Count <= 0)
+                if (ShowProducts == null || ShowProducts.Count <= 0)
                 {
                     // An empty barcode match falls back to product-code lookup; the name search
                     // only runs when ShowProductAllType is not 1, and the broad QueryProducts
                     // search runs only if the name search also found nothing.
-                    DbService.QueryProductsByCode(wdDqJcaldR, App.SysParaSetting, BarCode, false);
+                    DbService.QueryProductsByCode(ShowProducts, GlobalData.SPID, BarCode, false);
                     bool queryByName = false;
-                    if (App.SysParainfo.ShowProductAllType != 1)
+                    if (GlobalData.SysParainfo.ShowProductAllType != 1)
                     {
-                        if (wdDqJcaldR == null || wdDqJcaldR.Count <= 0)
+                        if (ShowProducts == null || ShowProducts.Count <= 0)
                         {
-                            DbService.QueryProductsByName(wdDqJcaldR, App.SysParaSetting, BarCode);
-                            if (wdDqJcaldR != null && wdDqJcaldR.Count > 0)
+                            DbService.QueryProductsByName(ShowProducts, GlobalData.SPID, BarCode);
+                            if (ShowProducts != null && ShowProducts.Count > 0)
                             {
                                 queryByName = true;
                             }
@@ -355,26 +354,26 @@ namespace ZalroDex.Ui.Main
                     }
                     if (!queryByName)
                     {
-                        if (wdDqJcaldR == null || wdDqJcaldR.Count <= 0)
+                        if (ShowProducts == null || ShowProducts.Count <= 0)
                         {
-                            DbService.QueryProducts(wdDqJcaldR, App.SysParaSetting, BarCode, false);
+                            DbService.QueryProducts(ShowProducts, GlobalData.SPID, BarCode, false);
                         }
                     }
                 }
 
-                if (wdDqJcaldR.Count > 0)
+                if (ShowProducts.Count > 0)
                 {
-                    if (wdDqJcaldR.Count == 1)
+                    if (ShowProducts.Count == 1)
                     {
-                        CurrentProduct = wdDqJcaldR[0];
+                        CurrentProduct = ShowProducts[0];
 
-                        if (wdDqJcaldR[0].StopFlag == 1)
+                        if (ShowProducts[0].StopFlag == 1)
                         {
                             CMessageBox.Show(Constants.ProductHasStop);
                             return;
                         }
 
-                        if (CheckProductEffect(wdDqJcaldR[0]) < 0)
+                        if (CheckProduct(ShowProducts[0]) < 0)
                         {
                             return;
                         }
@@ -404,8 +403,8 @@ namespace ZalroDex.Ui.Main
                         AddSuitProductList.Clear();
                         if (CurrentProduct.SuitFlag == 1)
                         {
-                            App.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);
-                            var bb = App.SuitChooseProduct.ShowDialog();
+                            GlobalData.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);
+                            var bb = GlobalData.SuitChooseProduct.ShowDialog();
                             if (bb == false)
                             {
                                 return;
@@ -416,26 +415,26 @@ namespace ZalroDex.Ui.Main
                         // Accumulation only merges into an existing plain line: not a gift, suit,
                         // promotion line, and with isOrderFoodCombo equal to '2'. Anything else
                         // always gets a fresh bill line.
-                        itemInfo = MBillItemsList.FirstOrDefault(o => o.ProductID == wdDqJcaldR[0].ID && o.IsGift == 0 && o.SuitFlag == 0 && o.PromFlag == 0 && o.isOrderFoodCombo.Equals('2'));
+                        itemInfo = MBillItemsList.FirstOrDefault(o => o.ID == ShowProducts[0].ID && o.IsGift == 0 && o.SuitFlag == 0 && o.PromFlag == 0 && o.isOrderFoodCombo.Equals('2'));
 
-                        if (itemInfo != null && App.SysParainfo.SystemAutoAccumCount == 1)
+                        if (itemInfo != null && GlobalData.SysParainfo.SystemAutoAccumCount == 1)
                         {
                             itemInfo.GoodsNum += 1;
                             UpdateBillItems(itemInfo);
                         }
                         else
                         {
-                            itemInfo = new billItemInfo(wdDqJcaldR[0]);
+                            itemInfo = new billItemInfo(ShowProducts[0]);
                             AddBillItems(itemInfo, 0);
                         }
                         //得到所点的菜，成功加菜
                         FileHelper.NotesToFile("PosMain->TxtBarCode_KeyDown->条码加菜->" + itemInfo.GoodsName + "->" + itemInfo.GoodsNum + "->" + itemInfo.GoodsAmountOrgWithAdd);
                         LoadX2X(itemInfo, 0);
-                        RefreshBillItem(itemInfo);
+                        UpdateBillItems(itemInfo);
                         // With fuzzy search enabled, a successful single-match add still resets
                         // the product grid below; with CloseLikeSearch set to 1 the grid keeps the
                         // last search result.
-                        if (App.SysParainfo.CloseLikeSearch != 1)
+                        if (GlobalData.SysParainfo.CloseLikeSearch != 1)
                         {
                             direct_return = true;
                         }
@@ -443,7 +442,7 @@ namespace ZalroDex.Ui.Main
                     else
                     {
                         ResetCategoryIndex();
-                        InitProductControls(0, dy3qt2Iw1w);
+                        InitProductControls(0, Goodscount);
                         ShowProduct();
                     }
                 }
@@ -452,13 +451,13 @@ namespace ZalroDex.Ui.Main
                     // Codes that match no product are treated as payment codes only outside table
                     // mode 2; otherwise, or if not a pay code, the cashier is offered to create
                     // the product.
-                    if (BaseService.GetShowTableMode(App.SID) != 2 && BaseService.IsPayBarCode(BarCode))
+                    if (BaseService.GetShowTableMode(GlobalData.SID) != 2 && BaseService.IsPayBarCode(BarCode))
                     {
                         if (type == tradetype.retreat)
                         {
                             CMessageBox.Show(Constants.BarCodeCannotScan);
                         }
-                        else if (App.SysParainfo.IsFSCheckout == 1)
+                        else if (GlobalData.SysParainfo.IsFSCheckout == 1)
                         {
                             bool res = BaseService.CheckPermission(EnumPermission.Pay);
                             if (!res)
@@ -489,13 +488,13 @@ namespace ZalroDex.Ui.Main
                             decimal fullpoints = TotalAmount;
                             if (paytype == "alipay")
                             {
-                                App.alipay = new Alipay(type, TotalAmount, 1, BarCode, fullpoints);
-                                App.alipay.ShowDialog();
+                                GlobalData.alipay = new Alipay(type, TotalAmount, 1, BarCode, fullpoints);
+                                GlobalData.alipay.ShowDialog();
                             }
                             if (paytype == "wxpay")
                             {
-                                App.weChat = new WeChat(type, TotalAmount, 1, BarCode, fullpoints);
-                                App.weChat.ShowDialog();
+                                GlobalData.weChat = new WeChat(type, TotalAmount, 1, BarCode, fullpoints);
+                                GlobalData.weChat.ShowDialog();
                             }
                             TxtBarCode.Text = "";
                             InputProductCode = string.Empty;
@@ -515,8 +514,8 @@ namespace ZalroDex.Ui.Main
                             productInfo newProd = new productInfo();
                             newProd.Name = BarCode.Trim();
                             window.productInfo = newProd;
-                            window.FDID = App.SysParainfo.FDID;
-                            window.ZDID = App.SysParainfo.ZDID;
+                            window.FDID = GlobalData.SysParainfo.FDID;
+                            window.ZDID = GlobalData.SysParainfo.ZDID;
                             var bb = window.ShowDialog();
                             if (bb == true)
                             {
@@ -534,15 +533,15 @@ namespace ZalroDex.Ui.Main
                 if (direct_return)
                 {
                     InputProductCode = string.Empty;
-                    if (tcsqvaHY3f != null)
+                    if (selectedType != null)
                     {
-                        tcsqvaHY3f.IsSelected = false;
+                        selectedType.IsSelected = false;
                     }
-                    tcsqvaHY3f = UUYqNE5gcH[0];
-                    tcsqvaHY3f.IsSelected = true;
-                    DbService.QueryProducts(wdDqJcaldR, App.SysParaSetting, InputProductCode, false);
+                    selectedType = typeList[0];
+                    selectedType.IsSelected = true;
+                    DbService.QueryProducts(ShowProducts, GlobalData.SPID, InputProductCode, false);
                     ResetCategoryIndex();
-                    InitProductControls(X4eqwAD8au, dy3qt2Iw1w);
+                    InitProductControls(StartIndex, Goodscount);
                     ShowProduct();
 
                 }
@@ -552,7 +551,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 //检索栏检索
-                if (App.SysParainfo.CloseLikeSearch != 1)
+                if (GlobalData.SysParainfo.CloseLikeSearch != 1)
                 {
                     // Special characters in the search text can throw during the query; the search
                     // is then skipped with no message.
@@ -560,16 +559,16 @@ namespace ZalroDex.Ui.Main
                     {
                         if (string.IsNullOrWhiteSpace(this.InputProductCode))
                         {
-                            if (tcsqvaHY3f != null)
+                            if (selectedType != null)
                             {
-                                tcsqvaHY3f.IsSelected = false;
+                                selectedType.IsSelected = false;
                             }
-                            tcsqvaHY3f = UUYqNE5gcH[0];
-                            tcsqvaHY3f.IsSelected = true;
+                            selectedType = typeList[0];
+                            selectedType.IsSelected = true;
                         }
-                        DbService.QueryProducts(wdDqJcaldR, App.SysParaSetting, InputProductCode, false);
+                        DbService.QueryProducts(ShowProducts, GlobalData.SPID, InputProductCode, false);
                         ResetCategoryIndex();
-                        InitProductControls(X4eqwAD8au, dy3qt2Iw1w);
+                        InitProductControls(StartIndex, Goodscount);
                         ShowProduct();
                     }
                     catch

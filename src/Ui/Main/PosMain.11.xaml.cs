@@ -4,13 +4,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ZalroDex.prtDriver;
 using ZalroDex.Controls;
 using System.Windows.Documents;
 using ZalroDex.Service;
 using System.Speech.Synthesis;
 using ZalroDex.Entity;
-using LPLSPRT;
 
 namespace ZalroDex.Ui.Main
 {
@@ -139,13 +137,13 @@ namespace ZalroDex.Ui.Main
             try
             {
                 //脱机模式暂不支持会员卡支付
-                if (!main.IsOnLine)
+                if (!IsOnLine)
                 {
                     CMessageBox.Show(Constants.OfflineExecutionWaning);
                     return;
                 }
                 // Card payment is allowed only when the store flag is exactly "1".
-                if (BaseService.GetMemberPayFlag(SID) != "1")
+                if (BaseService.GetMemberPayFlag(GlobalData.SID) != "1")
                 {
                     CMessageBox.Show(Constants.OpenPayFlagWarning);
                     return;
@@ -303,8 +301,8 @@ namespace ZalroDex.Ui.Main
             // with a blank number and may show the picker.
             if (main.SysParainfo.TableNoAutoGen == 1 && type == tradetype.sale)
             {
-                BtWqjnYn0K = DbService.GetMaxTableNo(SID, DateTime.Now);
-                SaleMaster.TableNo = BtWqjnYn0K.ToString();
+                counter2 = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
+                SaleMaster.TableNo = counter2.ToString();
             }
             else
             {
@@ -327,10 +325,10 @@ namespace ZalroDex.Ui.Main
         #region --打印情况
         public ObservableCollection<printInfo> CheckPrinterList
         {
-            get { return ejvnJhRK6W; }
+            get { return printerList; }
             set
             {
-                ejvnJhRK6W = value;
+                printerList = value;
                 this.NotifyPropertyChanged("CheckPrinterList");
             }
         }
@@ -528,7 +526,7 @@ namespace ZalroDex.Ui.Main
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
 
-            if (BaseService.GetShowTableMode(SID) == 1)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
             {
                 // The table is locked only when it has an open sale (SaleID > 0).
                 if (tableInfo!=null&&tableInfo.SaleID > 0)
@@ -569,7 +567,7 @@ namespace ZalroDex.Ui.Main
             BtnTableOrderDown.MaxWidth = 125;
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
-            if (BaseService.GetShowTableMode(SID) == 1)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
             {
                 TableUpdateGQ();
             }

@@ -63,7 +63,7 @@ namespace ZalroDex.Ui.Main
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
 
-            if (BaseService.GetShowTableMode(ZalroDex.Ui.CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
             {
                 TableUpdateGQ();
             }
@@ -115,12 +115,12 @@ namespace ZalroDex.Ui.Main
             NoteUtil.NotesToFile("餐桌取消");
             //删除内存里面的订单
             delBillItemsList.Clear();
-            GlobalShare.main.IsTableUp = false;
-            WiPq2MJfOe = true;
+            GlobalShare.tableMain.IsTableUp = false;
+            flag4 = true;
             TableCancel();
             if (isback)
             {
-                GlobalShare.main.RefreshCT();
+                GlobalShare.tableMain.RefreshCT();
             }
         }
         public void TableCancel()
@@ -133,33 +133,33 @@ namespace ZalroDex.Ui.Main
                 NS_SER.TableService.unLockTable(tableInfo.SaleID);
             }
 
-            GlobalShare.main.RefreshDishList();
-            if (!WiPq2MJfOe)
+            GlobalShare.tableMain.RefreshDishList();
+            if (!flag4)
             {
                 if (MBillItemsList.Count() > 0)
                 {
                     TUpdateGQ(MBillItemsList);
                 }
-                if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
                 {
-                    if (GlobalShare.main != null)
+                    if (GlobalShare.tableMain != null)
                     {
-                        GlobalShare.main.RunUpLoadGQDatasBWorker();
+                        GlobalShare.tableMain.RunUpLoadGQDatasBWorker();
                     }
                 }
             }
             else
             {
-                if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
                 {
                     TableUpdateGQ();
                 }
-                WiPq2MJfOe = false;
+                flag4 = false;
             }
             if (MBillItemsList.Count > 0)
             {
                 InitialPanel();
-                Lock(true);
+                SetOpenCashDraw(true, 0);
 
             }
             tableInfo = null;
@@ -168,9 +168,9 @@ namespace ZalroDex.Ui.Main
             memberInfo = null;
             SaleMaster.MemberID = 0;
             ReserveMaster = null;
-            rGHqCkDDfm = false;
-            GlobalShare.main.NoSelectCurrentTable();
-            GlobalShare.main.Visibility = Visibility.Visible;
+            flag3 = false;
+            GlobalShare.tableMain.NoSelectCurrentTable();
+            GlobalShare.tableMain.Visibility = Visibility.Visible;
         }
 
 
@@ -180,26 +180,26 @@ namespace ZalroDex.Ui.Main
             {
                 if (item.SpecID != 0)
                 {
-                    if (CT.CT.main.SysParainfo.MoreSpecRateGuQing == 1)
+                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
                     {
-                        if (GetProductWarnData.Where(p => p.ProductId == item.GoodsID).Count() > 0)
+                        if (GetProductWarnData.Where(p => p.productid == item.ID).Count() > 0)
                         {
-                            TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.ProductId == item.GoodsID).First());
+                            TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.productid == item.ID).First());
                         }
                     }
                     else
                     {
-                        if (GetProductWarnData.Where(p => p.ProductId == item.GoodsID && p.SpecID == item.SpecID).Count() > 0)
+                        if (GetProductWarnData.Where(p => p.productid == item.ID && p.specid == item.SpecID).Count() > 0)
                         {
-                            TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.ProductId == item.GoodsID && p.SpecID == item.SpecID).First());
+                            TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.productid == item.ID && p.specid == item.SpecID).First());
                         }
                     }
                 }
                 else
                 {
-                    if (GetProductWarnData.Where(p => p.ProductId == item.GoodsID).Count() > 0)
+                    if (GetProductWarnData.Where(p => p.productid == item.ID).Count() > 0)
                     {
-                        TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.ProductId == item.GoodsID).First());
+                        TableService.TUpdateGQDT(GetProductWarnData.Where(p => p.productid == item.ID).First());
                     }
                 }
             }
@@ -215,35 +215,35 @@ namespace ZalroDex.Ui.Main
             {
                 NoteUtil.NotesToFile("加菜" + tableInfo.Name + "餐桌");
                 //餐桌进入订单内，删除的信息实际删除
-                if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
                 {
                     if (delBillItemsList.Count() > 0)
                     {
                         NS_SER.TableService.deltsaledetailinfo(delBillItemsList);
                     }
-                    if (GlobalShare.main.CurrentTable != null && GlobalShare.main.CurrentTable.TableStatusDesc == "国清模式")
+                    if (GlobalShare.tableMain.CurrentTable != null && GlobalShare.tableMain.CurrentTable.TableStatusDesc == "国清模式")
                     {
-                        GlobalShare.main.CurrentTable.TableStatus = 3;
+                        GlobalShare.tableMain.CurrentTable.TableStatus = 3;
                     }
                 }
                 delBillItemsList.Clear();
-                if (rGHqCkDDfm)
+                if (flag3)
                 {
-                    rGHqCkDDfm = false;
+                    flag3 = false;
                     SaveOrderedDetails();
                 }
-                NS_ENT.billItemInfo OrderedGood = this.MBillItemsList.FirstOrDefault(p => p.Num > decimal.Zero);
+                NS_ENT.billItemInfo OrderedGood = this.MBillItemsList.FirstOrDefault(p => p.GoodsNum > decimal.Zero);
                 if (OrderedGood == null)
                 {
                     NoteUtil.NotesToFile("点餐点击加入，没有商品，清空");
                     TableCancel();
-                    GlobalShare.main.RefreshCT();
+                    GlobalShare.tableMain.RefreshCT();
                 }
                 else
                 {
                     if (UnionTableOperFlag == 1)
                     {
-                        if (MBillItemsList.Where(p => p.Num > 0).Count() > 0 && SaleMaster.RRAmt <= 0)
+                        if (MBillItemsList.Where(p => p.GoodsNum > 0).Count() > 0 && SaleMaster.RRAmt <= 0)
                         {
                             CMessageBox.Show("请先点单再进行并台操作！");
                             NoteUtil.NotesToFile("未点单进行并台操作，已改为独立餐台下单");
@@ -268,11 +268,11 @@ namespace ZalroDex.Ui.Main
                             TableCancel();
                         }
                     }
-                    if (l8yqhG4WyN != null)
+                    if (stringList != null)
                     {
-                        l8yqhG4WyN.Clear();
+                        stringList.Clear();
                     }
-                    GlobalShare.main.RefreshCT();
+                    GlobalShare.tableMain.RefreshCT();
                 }
             }
         }
@@ -305,13 +305,13 @@ namespace ZalroDex.Ui.Main
 
         private int CheckEditBillItem()
         {
-            if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.SqlFlag == 1) { return -1; }
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.SqlFlag == 1) { return -1; }
             return 1;
         }
 
         private int CheckSubtractBillItem()
         {
-            if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.GoodsNum < 0) { return -1; }
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.GoodsNum < 0) { return -1; }
             return 1;
         }
 
@@ -339,7 +339,7 @@ namespace ZalroDex.Ui.Main
                         TableCancel();
                     }
                 }
-                GlobalShare.main.RefreshCT();
+                GlobalShare.tableMain.RefreshCT();
             }
         }
 
@@ -355,8 +355,8 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 NoteUtil.NotesToFile("去外卖");
-                GlobalShare.main.gtKRA6S4px = new ToGo();
-                GlobalShare.main.gtKRA6S4px.ShowDialog();
+                GlobalShare.toGo = new ToGo();
+                GlobalShare.toGo.ShowDialog();
                 TableCancel();
             }
             else
@@ -368,7 +368,7 @@ namespace ZalroDex.Ui.Main
 
         private void UpdateDetail(NS_ENT.billItemInfo billItemInfo)
         {
-            if (NS_SER.BaseService.GetShowTableMode(CT.CT.main.SysParainfo.SID) == (int)EnumShowTableMode.Gq)
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
             {
                 if (billItemInfo.SqlFlag == 1)
                 {
@@ -410,7 +410,7 @@ namespace ZalroDex.Ui.Main
         //餐桌等，点这个logo进入后台
         private void Image_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (!ZalroDex.Ui.CT.CT.main.IsOnLine) return;
+            if (!GlobalData.main.IsOnLine) return;
             string ssoURI = ConfigurationManager.AppSettings["SSOURI"];
             if (!string.IsNullOrWhiteSpace(ssoURI))
             {

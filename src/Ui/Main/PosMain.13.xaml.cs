@@ -7,18 +7,9 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using ZalroDex.Controls;
-using ZalroDex.Controls.asyncTask;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Annotations;
-using ZalroDex.Controls.EMAdditional;
 using Lierda.WPFHelper;
-using ZalroDex.Controls.AdditionalProduct;
-using ZalroDex.Ui.Member;
-using ZalroDex.Entity.SyncDataModels;
-using ZalroDex.Ui.Halfpay;
-using ZalroDex.WebApi;
-using ZalroDex.Helper;
 using Newtonsoft.Json;
 
 namespace ZalroDex.Ui.Main
@@ -53,8 +44,8 @@ namespace ZalroDex.Ui.Main
             foreach (var b in from b in MBillItemsList
                               where b.SuitID == suitID && b.TempID == tempId
                               && b.SuitGroupID > 0
-                              let sp = suitProList.FirstOrDefault(f => f.SuitGroupId == b.SuitGroupID
-                                  && f.SuitProductId == b.ProductID && f.SuitSpecId == b.SpecID)
+                              let sp = suitProList.FirstOrDefault(f => f.SuitID == b.SuitGroupID
+                                  && f.ProductID == b.ID && f.SpecID == b.SpecID)
                               where null != sp || b.TPDishFlag == 1
                               let _sp = sp ?? new suitProductInfo { Qty = 1M }
                               select new { b, _sp })
@@ -74,8 +65,8 @@ namespace ZalroDex.Ui.Main
                     // Skip this component when its low-price stock cannot cover i times the
                     // per-set quantity, or when a whole-group step (z != 0) would leave fewer than
                     // z full sets; its GoodsNum then stays at the old count.
-                    if ((GetProductWarnData.Count(f => b.b.ProductID == f.ProductId && b.b.SpecID == f.SpecId && b._sp.Qty > 0) > 0 
-                        && GetProductWarnData.First(f => b.b.ProductID == f.ProductId && b.b.SpecID == f.SpecId).leftOqty < i * b._sp.Qty) || (z != 0 && b.b.GoodsNum / b._sp.Qty < z))
+                    if ((GetProductWarnData.Count(f => b.b.ProductID == f.productid && b.b.SpecID == f.specid && b._sp.Qty > 0) > 0 
+                        && GetProductWarnData.First(f => b.b.ProductID == f.productid && b.b.SpecID == f.specid).leftOqty < i * b._sp.Qty) || (z != 0 && b.b.GoodsNum / b._sp.Qty < z))
                         continue;
 
                     //计算消费数量
@@ -85,15 +76,15 @@ namespace ZalroDex.Ui.Main
                     b.b.Caluate();
 
                     //如果当前子商品有低价提醒信息，减少剩余量
-                    if (GetProductWarnData.Count(f => b.b.ProductID == f.ProductId
-                                                      && b.b.SpecID == f.SpecId) > 0)
+                    if (GetProductWarnData.Count(f => b.b.ProductID == f.productid
+                                                      && b.b.SpecID == f.specid) > 0)
                     {
                         // saleqty rises by i times the per-set quantity. For example, i 2 with Qty
                         // 3 adds 6.
-                        var leftOqty = GetProductWarnData.First(f => b.b.ProductID == f.ProductId
-                                                              && b.b.SpecID == f.SpecId).saleqty;
-                        GetProductWarnData.First(f => b.b.ProductID == f.ProductId
-                                                              && b.b.SpecID == f.SpecId).saleqty = leftOqty + i * b._sp.Qty;
+                        var leftOqty = GetProductWarnData.First(f => b.b.ProductID == f.productid
+                                                              && b.b.SpecID == f.specid).saleqty;
+                        GetProductWarnData.First(f => b.b.ProductID == f.productid
+                                                              && b.b.SpecID == f.specid).saleqty = leftOqty + i * b._sp.Qty;
 
                         // Refresh the low-price display after changing saleqty.
                         UpdateGQ();
@@ -134,7 +125,7 @@ namespace ZalroDex.Ui.Main
                 billItemInfo billItem = MBillItemsList.FirstOrDefault(f => f.ID == productId && f.SpecID == specId);
                 if (billItem != null)
                 {
-                    // Walk backwards because RemoveBillItem(i) shrinks the list, and a forward
+                    // Walk backwards because RemoveBillItems(i) shrinks the list, and a forward
                     // index would skip the element that moves into slot i.
                     for (int i = MBillItemsList.Count - 1; i >= 0; i--)
                     {
@@ -153,7 +144,7 @@ namespace ZalroDex.Ui.Main
                                 AddPromBillItem(itemTemp);
                             }
                             else
-                                RemoveBillItem(i);//非数据行改变数量时购物车删除
+                                RemoveBillItems(i);//非数据行改变数量时购物车删除
                             //N元X件关联商品处理库存
 
 
@@ -165,14 +156,14 @@ namespace ZalroDex.Ui.Main
                             {
                                 foreach (var p in productSpecList)
                                 {
-                                    if (GetProductWarnData.Where(f => f.ProductId == p.ProductID && f.SpecId == p.Depict).Count() > 0)
+                                    if (GetProductWarnData.Where(f => f.productid == p.ProductID && f.specid == p.Depict).Count() > 0)
                                     {
                                         IsGQ = true;
                                     }
                                 }
                             } else
                             {
-                                if (GetProductWarnData.Count(f => f.ProductId == promItem.ID) > 0)
+                                if (GetProductWarnData.Count(f => f.productid == promItem.ID) > 0)
                                 {
                                     promItem.IsGQ = true;
                                 }
@@ -181,7 +172,7 @@ namespace ZalroDex.Ui.Main
                             // pool. A zero quantity is treated as 1.
                             if (promItem.IsGQ || IsGQ)
                             {
-                                if (GetProductWarnData.Where(f => f.ProductId == promItem.ID).Count() > 0)
+                                if (GetProductWarnData.Where(f => f.productid == promItem.ID).Count() > 0)
                                 {
                                     leftOqtyAdd(promItem, 1, promItem.GoodsNum == 0 ? 1 : Convert.ToInt32(promItem.GoodsNum));
                                 }
@@ -251,14 +242,14 @@ namespace ZalroDex.Ui.Main
                             {
                                 foreach (var p in productSpecList)
                                 {
-                                    if (GetProductWarnData.Where(f => f.ProductId == p.ProductID && f.SpecId == p.Depict).Count() > 0)
+                                    if (GetProductWarnData.Where(f => f.productid == p.ProductID && f.specid == p.Depict).Count() > 0)
                                     {
                                         gqFlag = true;
                                     }
                                 }
                             }else
                             {
-                                if (GetProductWarnData.Count(f => f.ProductId == new_item.ID) > 0)
+                                if (GetProductWarnData.Count(f => f.productid == new_item.ID) > 0)
                                 {
                                     new_item.IsGQ = true;
                                 }
@@ -270,7 +261,7 @@ namespace ZalroDex.Ui.Main
                                 // zero; otherwise nothing is added.
                                 if (new_item.GoodsNum > 0)
                                 {
-                                    if (GetProductWarnData.Where(f => f.ProductId == new_item.ID).Count() > 0 && GetProductWarnData.First(f => f.ProductId == new_item.ID).leftOqty > 0)
+                                    if (GetProductWarnData.Where(f => f.productid == new_item.ID).Count() > 0 && GetProductWarnData.First(f => f.productid == new_item.ID).leftOqty > 0)
                                     {
                                         if (leftOqtyRemove(new_item, new_item.GoodsNum == 0 ? 1 : new_item.GoodsNum,false))
                                         {
@@ -284,7 +275,7 @@ namespace ZalroDex.Ui.Main
                                     // Stock is returned only while the affected count from a
                                     // deletion does not exceed the number of undiscounted cart
                                     // lines.
-                                    if (GetProductWarnData.Where(f => f.ProductId == new_item.ID).Count() > 0 && Math.Abs(OldGoodsNum) <= Math.Abs(discountCount))
+                                    if (GetProductWarnData.Where(f => f.productid == new_item.ID).Count() > 0 && Math.Abs(OldGoodsNum) <= Math.Abs(discountCount))
                                     {//OldGoodsNum小于商品
                                         leftOqtyAdd(new_item, 1, new_item.GoodsNum == 0 ? 1 : Convert.ToInt32(Math.Abs(new_item.GoodsNum)));
                                     }
@@ -303,8 +294,8 @@ namespace ZalroDex.Ui.Main
                     //根据混合品类或服装品类的商品分组
                     List<billItemInfo> AmountGroup = MBillItemsList.ToList().FindAll(f =>
                         f.PromFlag != 1 && f.Discount == 100 && f.PresentFlag != 1 && f.SpecpriceFlag != 1 &&
-                        ("," + promaster.ProdIDs + ",").Contains("," + f.ProdID + ",")).GroupBy(p => p.ProdID).Select(f => f.First()).ToList();
-                    decimal count = AmountGroup.Sum(f => f.Amount);
+                        ("," + promaster.ProdIDs + ",").Contains("," + f.TypeID + ",")).GroupBy(p => p.TypeID).Select(f => f.First()).ToList();
+                    decimal count = AmountGroup.Sum(f => f.GoodsAmount);
                     // The number of extra sets is the set count of gn minus the set count already
                     // covered by the grouped amount. A positive value adds promotional lines, a
                     // negative value removes them, and zero changes nothing.
@@ -357,7 +348,7 @@ namespace ZalroDex.Ui.Main
                                         // up by the existing line's product and spec; if there is
                                         // no match, detailList stays empty and nothing is added.
                                         var list = PromotionService.GetPromDetailList(promaster.ID);
-                                        var details = list.FirstOrDefault(f => f.ProductID == groupByGoodsList[0][0].ProductID && f.SpecID == groupByGoodsList[0][0].SpecID);
+                                        var details = list.FirstOrDefault(f => f.ProductID == groupByGoodsList[0][0].ID && f.SpecID == groupByGoodsList[0][0].SpecID);
                                         if (details != null)
                                             detailList.Add(details);
                                     }
@@ -406,7 +397,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 foreach (var p in productSpecList)
                                 {
-                                    if (GetProductWarnData.Where(f => f.ProductId == p.ProductID && f.SpecId == p.Depict).Count() > 0)
+                                    if (GetProductWarnData.Where(f => f.productid == p.ProductID && f.specid == p.Depict).Count() > 0)
                                     {
                                         gqFlag = true;
                                     }
@@ -414,7 +405,7 @@ namespace ZalroDex.Ui.Main
                             }
                             else
                             {
-                                if (GetProductWarnData.Count(f => f.ProductId == new_item.ID) > 0)
+                                if (GetProductWarnData.Count(f => f.productid == new_item.ID) > 0)
                                 {
                                     new_item.IsGQ = true;
                                 }
@@ -433,7 +424,7 @@ namespace ZalroDex.Ui.Main
                                 else
                                 {
                                     var discountCount = MBillItemsList.Count(f => f.Discount == 100);
-                                    if (GetProductWarnData.Where(f => f.ProductId == new_item.ID).Count() > 0 && Math.Abs(OldGoodsNum) <= Math.Abs(discountCount))
+                                    if (GetProductWarnData.Where(f => f.productid == new_item.ID).Count() > 0 && Math.Abs(OldGoodsNum) <= Math.Abs(discountCount))
                                     {
                                         leftOqtyAdd(new_item, 1, new_item.GoodsNum == 0 ? 1 : Convert.ToInt32(Math.Abs(new_item.GoodsNum)));
                                     }
@@ -453,8 +444,8 @@ namespace ZalroDex.Ui.Main
         {
             // Each added line gets a fresh TempID from this counter, so CalcSuitDetailGoodsNums
             // and other lookups by TempID never match a promotional line to an unrelated group.
-            DZXq4eBkbY++;
-            item.TempID = DZXq4eBkbY;
+            tempID++;
+            item.TempID = tempID;
             // Index is 1-based and is assigned before the line is added to the list.
             item.Index = MBillItemsList.Count + 1;
             item.Caluate();
@@ -464,8 +455,8 @@ namespace ZalroDex.Ui.Main
             UserControl b = new UserControl();
             b.Content = item;
             b.ContentTemplate = (DataTemplate)FindResource("ProductInOrder");
-            b.MouseLeftButtonUp += order_ProductMouseLeftButtonUp;
-            b.MouseDoubleClick += order_ProductMouseLeftButtonUp;
+            b.MouseLeftButtonUp += itemOrderUserControl_MouseLeftButtonUp;
+            b.MouseDoubleClick += itemOrderUserControl_MouseLeftButtonUp;
             OrderPanel.Children.Add(b);
 
             // The customer display receives the line only in combined-screen mode, and only when a

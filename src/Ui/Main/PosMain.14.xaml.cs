@@ -11,12 +11,8 @@ using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Ui.Utils;
-using ZalroDex.Models;
 using Newtonsoft.Json.Linq;
 using System.Windows.Threading;
-using ZalroDex.Ui.Customer;
-using ZalroDex.Ui.Utils.ZXing;
-using ZalroDex.Ui.Utils.ZXing.Common;
 using ZalroDex.Ui.Main;
 
 namespace ZalroDex.Ui.Main
@@ -96,17 +92,17 @@ namespace ZalroDex.Ui.Main
             //将第一行之前的空菜去掉
             ChangeEmptyItemsIndex(false);
             HasBillItem = true;
-            DZXq4eBkbY++;
+            tempID++;
             // Parent and all its detail lines share one TempID so they can be handled as one
             // group.
-            item.TempID = DZXq4eBkbY;
+            item.TempID = tempID;
             item.Index = MBillItemsList.Count + 1;
             MBillItemsList.Add(item);
             UserControl ngbBody = new UserControl();
             ngbBody.Content = item;
             ngbBody.ContentTemplate = (DataTemplate)FindResource("BillItemsTemplate");
-            ngbBody.MouseLeftButtonUp += new MouseButtonEventHandler(BodyUserControl_MouseLeftButtonUp);
-            ngbBody.MouseDoubleClick += new MouseButtonEventHandler(BodyUserControl_MouseLeftButtonUp);
+            ngbBody.MouseLeftButtonUp += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
+            ngbBody.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
             OrderPanel.Children.Add(ngbBody);
             if (SysVar.SysParainfo.OtherScreen == "是" && SysVar.CustomerScreen != null)
             {
@@ -136,7 +132,7 @@ namespace ZalroDex.Ui.Main
                 real.SpecID = real.SpecID;
                 real.GoodsPriceOrg = 0.00M;
                 real.GoodsPrice = 0.00M;
-                real.TempID = DZXq4eBkbY;            
+                real.TempID = tempID;            
                 // Kitchen printing of details follows the store setting; "是" prints each detail
                 // line separately.
                 if (isprintdetailsuitflag == "是")
@@ -157,8 +153,8 @@ namespace ZalroDex.Ui.Main
                 UserControl itemBody = new UserControl();
                 itemBody.Content = real;
                 itemBody.ContentTemplate = (DataTemplate)FindResource("BillItemsTemplate");
-                itemBody.MouseLeftButtonUp += new MouseButtonEventHandler(BodyUserControl_MouseLeftButtonUp);
-                itemBody.MouseDoubleClick += new MouseButtonEventHandler(BodyUserControl_MouseLeftButtonUp);
+                itemBody.MouseLeftButtonUp += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
+                itemBody.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
                 OrderPanel.Children.Add(itemBody);
                 if (SysVar.SysParainfo.OtherScreen == "是" && SysVar.CustomerScreen != null)
                 {
@@ -182,11 +178,11 @@ namespace ZalroDex.Ui.Main
             // first.
             if (MBillItemsList.Count() > 0)
             {
-                hAnqA69CxS = false;
+                flag1 = false;
             }
             else
             {
-                hAnqA69CxS = true;
+                flag1 = true;
             }
             LogHelper.NotesToFile(Constants.ADDTEMPSUITPRODUCT + item.GoodsName + "|" + item.GoodsAmount.ToString());
         }
@@ -208,9 +204,9 @@ namespace ZalroDex.Ui.Main
                         // In auto-read mode a record already in this list is skipped, so a card
                         // left on the reader is ordered only once; the manual button still honours
                         // that list so it cannot double an auto-read card.
-                        if (l8yqhG4WyN.IndexOf(sOrderitem) < 0)
+                        if (stringList.IndexOf(sOrderitem) < 0)
                         {
-                            l8yqhG4WyN.Add(sOrderitem);
+                            stringList.Add(sOrderitem);
                             ZhiPanOrder(sOrderitem);
                         }
                     }
@@ -238,9 +234,9 @@ namespace ZalroDex.Ui.Main
                 {
                     // The timer polls the reader repeatedly, so every record is remembered and a
                     // card still lying on the reader is not ordered again on each tick.
-                    if (l8yqhG4WyN.IndexOf(sOrderitem) < 0)
+                    if (stringList.IndexOf(sOrderitem) < 0)
                     {
-                        l8yqhG4WyN.Add(sOrderitem);
+                        stringList.Add(sOrderitem);
                         ZhiPanOrder(sOrderitem);
                     }
                 }
@@ -266,7 +262,7 @@ namespace ZalroDex.Ui.Main
             // the maximum per card is 99; a non-numeric pair throws here.
             Amount = Convert.ToDecimal(AmountTmp);
 
-            productInfo product = sGmqqV8XaE.FirstOrDefault(u => u.CardBarCode == BillNO);
+            productInfo product = ProductList.FirstOrDefault(u => u.TM == BillNO);
 
             if(product==null) { return; }
             if (product.StopFlag == 1)
@@ -278,7 +274,7 @@ namespace ZalroDex.Ui.Main
             // Before the first item of a bill, the sold-out quantities are refreshed (locally in
             // counter-service mode, from the server only when online) so the check below uses
             // current stock.
-            if (hAnqA69CxS)
+            if (flag1)
             {
                 //加载时间段菜单
                 if (BaseService.GetShowTableMode(SysVar.SID) == "快餐收银")
@@ -296,7 +292,7 @@ namespace ZalroDex.Ui.Main
             #endregion
             // A dish is refused only when nothing is left and it is either marked sold-out or has
             // a warning entry; a dish with neither can go below zero.
-            if (product.leftOqty <= 0 && (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(u => u.ProductID == product.ID).Count() > 0)))
+            if (product.leftOqty <= 0 && (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(u => u.productid == product.ID).Count() > 0)))
             {
                 CMessageBox.Show(product.Name + " " + Constants.PRODUCTISGU);
                 return;
@@ -328,7 +324,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 string productCode = CurrentProduct.Code;
-                billItemInfo item = MBillItemsList.FirstOrDefault(u => u.GoodsID == CurrentProduct.ID);
+                billItemInfo item = MBillItemsList.FirstOrDefault(u => u.ID == CurrentProduct.ID);
                 //检测是否为同样价格商品
                 if (item != null && SysVar.SysParainfo.SystemAutoAccumCount == "是")
                 {
@@ -347,15 +343,15 @@ namespace ZalroDex.Ui.Main
                 // After an add, the sold quantity of the warned dish is raised by the card
                 // quantity so the remaining stock shown stays in step; the flag is reset so this
                 // runs once per add.
-                if (bO2qLtTIj7 == 1)
+                if (CurGQFlag == 1)
                 {
                     //重新估清产品
-                    if (GetProductWarnData.Where(u => u.ProductID == item.GoodsID).Count() > 0)
+                    if (GetProductWarnData.Where(u => u.productid == item.ID).Count() > 0)
                     {
-                        GetProductWarnData.Where(u => u.ProductID == item.GoodsID).First().saleqty += Amount;
+                        GetProductWarnData.Where(u => u.productid == item.ID).First().saleqty += Amount;
                         UpdateGQ();
                     }
-                    bO2qLtTIj7 = 0;
+                    CurGQFlag = 0;
                 }
                 //每次添加数据都检查打印
                 PrintBillItem(item);

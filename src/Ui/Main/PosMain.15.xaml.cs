@@ -252,7 +252,7 @@ namespace ZalroDex.Ui.Main
         {
             delBillItemsList.Clear();
             AppContext.CurrentSession.PosMainActive = false;
-            WiPq2MJfOe = true;
+            flag4 = true;
             // These calls run before the table, member and reservation state below is cleared.
             SettableTableBillNo();
             if (MBillItemsList.Count > 0)
@@ -272,7 +272,7 @@ namespace ZalroDex.Ui.Main
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
             AppContext.CurrentSession.TableListView.Visibility = System.Windows.Visibility.Visible;
             // Query(true) refreshes the table list that is shown again in place of this window.
-            AppContext.CurrentSession.TableListView.Query(true);
+            AppContext.CurrentSession.TableListView.ShowAllTable();
         }
 
         #endregion
@@ -316,7 +316,7 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            rGHqCkDDfm = true;
+            flag3 = true;
 
             if (SaleMaster != null)
                 SaleMaster.MemberID = memberInfo.ID;
@@ -335,7 +335,7 @@ namespace ZalroDex.Ui.Main
             // Answering No leaves the member and all prices unchanged.
             if (CMessageBox.Show(Constants.MemberClearWarning, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes)
             {
-                rGHqCkDDfm = true;
+                flag3 = true;
                 // memberInfo must be null before CancelMemberSales runs, because that method
                 // returns at once while a member is set.
                 memberInfo = null;
@@ -454,7 +454,7 @@ namespace ZalroDex.Ui.Main
                                   g.Key.ID,
                                   name = g.First().GoodsName,
                                   qtySum = g.Sum(k => k.GoodsNum),
-                                  g.First().changeNumFlag
+                                  g.First().changeQtyFlag
                               }).ToList();
 
             if (detailsSum.Any())

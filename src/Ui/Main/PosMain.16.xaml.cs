@@ -55,151 +55,6 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         internal ImageBrush backgroundImageBrush;
 
-        /// <summary>
-        /// Holds DataGridPrinter as its child; selecting a row raises the grid's SelectionChanged
-        /// handler.
-        /// </summary>
-        internal Popup pop_Printer;
-        internal DataGrid DataGridPrinter;
-
-        internal DockPanel TopPanel;
-        internal Image logImage;
-        internal Label DisCount;
-        internal TextBlock TxtMachNo;
-        internal TextBlock TxtOperator;
-        internal TextBlock TxtExpiration;
-        internal TextBlock TxtShowTime;
-        internal StackPanel TakeOutPanel;
-        internal Button BtnShortCutTakeOut;
-        internal Button BtnCheckPrinter;
-        internal Button BtnShortCutMessage;
-        internal Button BtnShortCutChangeData;
-        internal Button BtnShortCutMinWindow;
-        internal Button BtnShortCutMenu;
-
-        internal StackPanel panelTableInfo;
-        internal Button btnShortCutMemberRead;
-        internal Button btnShortCutMemberClear;
-        internal ScrollViewer OrderScroller;
-        internal StackPanel OrderPanel;
-        internal Grid PaymentFinishedTipsGrid;
-        internal TextBlock txtPayment;
-        internal TextBlock txtreceived;
-        internal TextBlock txtchange;
-        internal StackPanel panelTableOrderUpDown;
-        internal Button BtnTableShortCutSuspend;
-        /// <summary>
-        /// Table and non-table scroll buttons share the same up and down handlers.
-        /// </summary>
-        internal Button BtnTableOrderUp;
-        internal Button BtnTableOrderDown;
-        internal Button BtnShortCutCancelAll;
-        internal Button BtnShortCutRefund;
-        internal Button BtnShortCutSuspend;
-        internal Button BtnOrderUp;
-        internal Button BtnOrderDown;
-        internal TextBlock txtBillNo;
-        internal TextBlock txtTableBillNo;
-        internal TextBlock txtTableReserveBillNo;
-        internal TextBlock txtDetailRRAmt;
-        internal StackPanel panelServiceAmt;
-
-        internal DockPanel DockCategories;
-        internal Grid gridCategories1;
-        internal StackPanel sp1;
-        internal ScrollViewer CategoriesScroller;
-        internal StackPanel CategoriesPanel;
-        internal StackPanel panelTypeNext;
-        internal Button BtnShortCutSort;
-        internal Grid gridCategories2;
-        internal ScrollViewer CategoriesScroller2;
-        internal StackPanel CategoriesPanel2;
-        internal StackPanel panelTypeNext2;
-        internal Button BtnShortCutSort2;
-        internal ScrollViewer GoodsScroller;
-        internal WrapPanel ShowPanel;
-
-        internal Grid gridPay;
-        /// <summary>
-        /// Fast pay buttons 1 to 5 share one click handler; 6, 7 and 8 each have their own.
-        /// </summary>
-        internal Button BtnFastPay1;
-        internal Button BtnFastPay2;
-        internal Button BtnFastPay3;
-        internal Button BtnFastPay4;
-        internal Button BtnFastPay5;
-        internal Button BtnFastPay6;
-        internal Button BtnFastPay7;
-        internal Button BtnFastPay8;
-        internal StackPanel panelFastFood;
-        internal Button BtnShortCutOther;
-        internal Button BtnShortCutToGo;
-        internal Button BtnShortCutFastPay;
-        internal Button BtnShortCutPay;
-        /// <summary>
-        /// Shares its click handler with BtnFastPay7.
-        /// </summary>
-        internal Button BtnFastAliPay;
-        /// <summary>
-        /// Shares its click handler with BtnFastPay8.
-        /// </summary>
-        internal Button BtnFastWechatPay;
-
-        internal Popup pop_TableOper;
-        internal Button btnAllCallDish;
-        internal Button btnAllHangDish;
-        internal Button btnAllRefundDish;
-        internal Button btnAllHurryDish;
-        internal Button btnAllRefundMemo;
-        internal Popup pop_TabletherOper;
-        internal Button BtnTableSupplement;
-        internal Button btnNewTempSuit;
-        internal StackPanel panelTableOrder;
-        internal Button BtnTableOther;
-        internal Button BtnTableHang;
-        internal Button BtnTableOrder;
-        /// <summary>
-        /// The fast-food and to-go cancel buttons reuse this cancel handler; the reserve cancel
-        /// button has its own.
-        /// </summary>
-        internal Button BtnTableCancel;
-        internal StackPanel panelTableOrderFastFood;
-        internal Button btnTableFastFoodPay;
-        internal Button BtnTableFastFoodCancel;
-        internal StackPanel panelTableOrderToGo;
-        internal Button btnTableToGo;
-        internal Button BtnTableToGoCancel;
-        internal StackPanel panelTableReserveOrder;
-        internal Button btnTableReserveOrder;
-        internal Button BtnTableReserveCancel;
-
-        internal NewBox TxtBarCode;
-        internal Button showKeyboard;
-
-        /// <summary>
-        /// The six extra operation buttons live in gridPopOther, which is this popup's child.
-        /// </summary>
-        internal Popup Pop_Other;
-        internal Grid gridPopOther;
-        internal Button GQIssue;
-        internal Button btnMemberIssue;
-        internal Button btnMemberRecharge;
-        internal Button btnMemberSearch;
-        internal Button btnSaleQuery;
-        internal Button btnFastFoodTempSuit;
-
-        /// <summary>
-        /// Clicks from any sort button inside gridSort reach one handler through the routed Click
-        /// event added on the grid.
-        /// </summary>
-        internal Popup Pop_Sort;
-        internal Grid gridSort;
-        internal Button BtnProductSortBy1;
-        internal Button BtnProductSortBy2;
-        internal Button BtnProductSortBy3;
-        internal Button BtnProductSortBy4;
-        internal Button BtnDefineSort4;
-
         private void InitializeComponent()
         {
             shortcutKeyBinding1 = AddShortcutKeyBinding();
@@ -235,25 +90,41 @@ namespace ZalroDex.Ui.Main
             shortcutKeyBinding31 = AddShortcutKeyBinding();
             shortcutKeyBinding32 = AddShortcutKeyBinding();
 
+            // Each key binding carries the name of the ShortCut method it calls; the last three get
+            // their keys (*, /, PgUp) in Window_Loaded.
+            RoutedCommand shortCutCommand = new RoutedCommand();
+            string[] shortCuts = { "F1 ShortCutPay", "F2 ShortCutFastPay", "F3 ShortCutSuspend", "F4 ShortCutReCall",
+                "F5 ShortCutDiscount", "F6 ShortCutPresent", "F7 ShortCutMemo", "F8 ShortCutPrice", "F9 ShortCutMemberRead",
+                "F11 ShortCutVIP", "F12 ShortCutChangeShifts", "Delete ShortCutDel", "Escape ShortCutCancelAll",
+                "Ctrl+R ShortCutRefund", "Ctrl+P ShortCutProduct", "Ctrl+T ShortCutReport", "Ctrl+S ShortCutParameter",
+                "Ctrl+K ShortCutStockMgmt", "Ctrl+M ShortCutPromotionMgmt", "Ctrl+G ShortCutToGo", "Ctrl+O ShortCutToGoMgmt",
+                "Ctrl+H ShortCutHurry", "Ctrl+U ShortCutSuspendDish", "Ctrl+B ShortCutPack", "Ctrl+D ShortCutDrawer",
+                "Ctrl+E ShortCutTakeOut", "Ctrl+L ShortCutMemberClear", "Ctrl+N ShortCutMenu", "Ctrl+Q ShortCutClose",
+                "Multiply ShortCutNumber", "Divide ShortCutOther", "PageUp ShortCutMinWindow" };
             for (int i = 0; i < 32; i++)
             {
-                CommandBinding commandBinding = new CommandBinding();
-                commandBinding.CanExecute += ShortCut_CanExecute;
-                commandBinding.Executed += ShortCut_Execute;
-                CommandBindings.Add(commandBinding);
+                string[] shortCut = shortCuts[i].Split(' ');
+                KeyBinding keyBinding = (KeyBinding)InputBindings[i];
+                keyBinding.Gesture = (KeyGesture)new KeyGestureConverter().ConvertFromInvariantString(shortCut[0]);
+                keyBinding.Command = shortCutCommand;
+                keyBinding.CommandParameter = shortCut[1];
             }
+            CommandBinding commandBinding = new CommandBinding(shortCutCommand);
+            commandBinding.CanExecute += ShortCut_CanExecute;
+            commandBinding.Executed += ShortCutKey_Execute;
+            CommandBindings.Add(commandBinding);
 
             backgroundImageBrush = new ImageBrush();
             Background = backgroundImageBrush;
 
             pop_Printer = new Popup();
             DataGridPrinter = new DataGrid();
-            DataGridPrinter.SelectionChanged += UOxOyf4s1S;
+            DataGridPrinter.SelectionChanged += DataGridPrinter_SelectionChanged;
             pop_Printer.Child = DataGridPrinter;
 
             TopPanel = new DockPanel();
             logImage = new Image();
-            logImage.MouseLeftButtonDown += cSGO6Nuo7R;
+            logImage.MouseLeftButtonDown += Image_MouseLeftButtonDown;
             DisCount = new Label();
             TxtMachNo = new TextBlock();
             TxtOperator = new TextBlock();
@@ -262,7 +133,7 @@ namespace ZalroDex.Ui.Main
             TakeOutPanel = new StackPanel();
             BtnShortCutTakeOut = new Button();
             BtnCheckPrinter = new Button();
-            BtnCheckPrinter.Click += rdeOmV78Su;
+            BtnCheckPrinter.Click += BtnPrin_Click;
             BtnShortCutMessage = new Button();
             BtnShortCutChangeData = new Button();
             BtnShortCutMinWindow = new Button();
@@ -280,101 +151,100 @@ namespace ZalroDex.Ui.Main
             panelTableOrderUpDown = new StackPanel();
             BtnTableShortCutSuspend = new Button();
             BtnTableOrderUp = new Button();
-            BtnTableOrderUp.Click += I8jgITPpoq;
+            BtnTableOrderUp.Click += PageUp_MouseLeftButtonUp_1;
             BtnTableOrderDown = new Button();
-            BtnTableOrderDown.Click += yBWgMBPt7U;
+            BtnTableOrderDown.Click += PageDown_MouseLeftButtonUp_1;
             BtnShortCutCancelAll = new Button();
             BtnShortCutRefund = new Button();
             BtnShortCutSuspend = new Button();
             BtnOrderUp = new Button();
-            BtnOrderUp.Click += I8jgITPpoq;
+            BtnOrderUp.Click += PageUp_MouseLeftButtonUp_1;
             BtnOrderDown = new Button();
-            BtnOrderDown.Click += yBWgMBPt7U;
+            BtnOrderDown.Click += PageDown_MouseLeftButtonUp_1;
             txtBillNo = new TextBlock();
             txtTableBillNo = new TextBlock();
             txtTableReserveBillNo = new TextBlock();
             txtDetailRRAmt = new TextBlock();
             panelServiceAmt = new StackPanel();
             Button serviceAmtButton = new Button();
-            serviceAmtButton.Click += YjqOuOh37m;
             panelServiceAmt.Children.Add(serviceAmtButton);
 
             DockCategories = new DockPanel();
             gridCategories1 = new Grid();
             sp1 = new StackPanel();
             Button categoryButton = new Button();
-            categoryButton.Click += ceBgFGHXPf;
+            categoryButton.Click += CategoryPageUp_MouseLeftButtonUp;
             sp1.Children.Add(categoryButton);
             CategoriesScroller = new ScrollViewer();
             CategoriesPanel = new StackPanel();
             panelTypeNext = new StackPanel();
             Button typeNextButton = new Button();
-            typeNextButton.Click += MK4gWgf1LB;
+            typeNextButton.Click += CategoryPageDown_MouseLeftButtonUp;
             panelTypeNext.Children.Add(typeNextButton);
             BtnShortCutSort = new Button();
-            BtnShortCutSort.Click += Yb6O1DbkPD;
+            BtnShortCutSort.Click += BtnProductSort_Click;
             gridCategories2 = new Grid();
             CategoriesScroller2 = new ScrollViewer();
             CategoriesPanel2 = new StackPanel();
             panelTypeNext2 = new StackPanel();
             Button typeNextButton2 = new Button();
-            typeNextButton2.Click += MK4gWgf1LB;
+            typeNextButton2.Click += CategoryPageDown_MouseLeftButtonUp;
             panelTypeNext2.Children.Add(typeNextButton2);
             BtnShortCutSort2 = new Button();
-            BtnShortCutSort2.Click += Yb6O1DbkPD;
+            BtnShortCutSort2.Click += BtnProductSort_Click;
             GoodsScroller = new ScrollViewer();
             ShowPanel = new WrapPanel();
 
             gridPay = new Grid();
             BtnFastPay1 = new Button();
-            BtnFastPay1.Click += SPKgzFxDhC;
+            BtnFastPay1.Click += BtnConfirm_Cash;
             BtnFastPay2 = new Button();
-            BtnFastPay2.Click += SPKgzFxDhC;
+            BtnFastPay2.Click += BtnConfirm_Cash;
             BtnFastPay3 = new Button();
-            BtnFastPay3.Click += SPKgzFxDhC;
+            BtnFastPay3.Click += BtnConfirm_Cash;
             BtnFastPay4 = new Button();
-            BtnFastPay4.Click += SPKgzFxDhC;
+            BtnFastPay4.Click += BtnConfirm_Cash;
             BtnFastPay5 = new Button();
-            BtnFastPay5.Click += SPKgzFxDhC;
+            BtnFastPay5.Click += BtnConfirm_Cash;
             BtnFastPay6 = new Button();
-            BtnFastPay6.Click += BlbORKwMeI;
+            BtnFastPay6.Click += BtnConfirm_Member;
             BtnFastPay7 = new Button();
-            BtnFastPay7.Click += x3tODGvFFu;
+            BtnFastPay7.Click += BtnTableSign_Click;
             BtnFastPay8 = new Button();
-            BtnFastPay8.Click += dKdOEIWdZf;
+            BtnFastPay8.Click += BtnTableSignWeChatPay_Click;
             panelFastFood = new StackPanel();
             BtnShortCutOther = new Button();
             BtnShortCutToGo = new Button();
             BtnShortCutFastPay = new Button();
             BtnShortCutPay = new Button();
             BtnFastAliPay = new Button();
-            BtnFastAliPay.Click += x3tODGvFFu;
+            BtnFastAliPay.Click += BtnTableSign_Click;
             BtnFastWechatPay = new Button();
-            BtnFastWechatPay.Click += dKdOEIWdZf;
+            BtnFastWechatPay.Click += BtnTableSignWeChatPay_Click;
 
             pop_TableOper = new Popup();
             btnAllCallDish = new Button();
-            btnAllCallDish.Click += OmTOp13xJX;
+            btnAllCallDish.Click += TableCallDish_Click;
             btnAllHangDish = new Button();
-            btnAllHangDish.Click += BklOxnUNEv;
+            btnAllHangDish.Click += TableHang_Click;
             btnAllRefundDish = new Button();
-            btnAllRefundDish.Click += llSOJEKFmr;
+            btnAllRefundDish.Click += ReturnBill_Click;
             btnAllHurryDish = new Button();
-            btnAllHurryDish.Click += YGQOq3aO87;
+            btnAllHurryDish.Click += HurryDish_Click;
             btnAllRefundMemo = new Button();
-            btnAllRefundMemo.Click += e9iOOEXQT4;
+            btnAllRefundMemo.Click += TableRemark_Click;
             pop_TabletherOper = new Popup();
             BtnTableSupplement = new Button();
-            BtnTableSupplement.Click += oINOQULDJR;
+            BtnTableSupplement.Click += btnSupplement_Click;
             btnNewTempSuit = new Button();
-            btnNewTempSuit.Click += WJoObeO9BP;
+            btnNewTempSuit.Click += btnSuitDish_Click;
             panelTableOrder = new StackPanel();
             BtnTableOther = new Button();
-            BtnTableOther.Click += YrLONsY0I2;
+            BtnTableOther.Click += TableOtherOper_Click;
             BtnTableHang = new Button();
-            BtnTableHang.Click += lyHO0NXv6f;
+            BtnTableHang.Click += btnOperation_Click;
             BtnTableOrder = new Button();
-            BtnTableOrder.Click += R2WOAVEyZb;
+            BtnTableOrder.Click += btnTableEnter_Click;
             BtnTableCancel = new Button();
             BtnTableCancel.Click += BtnTableCancel_Click;
             panelTableOrderFastFood = new StackPanel();
@@ -383,14 +253,14 @@ namespace ZalroDex.Ui.Main
             BtnTableFastFoodCancel.Click += BtnTableCancel_Click;
             panelTableOrderToGo = new StackPanel();
             btnTableToGo = new Button();
-            btnTableToGo.Click += feLOjXmJCk;
+            btnTableToGo.Click += BtnTableOrderToGo_Click;
             BtnTableToGoCancel = new Button();
             BtnTableToGoCancel.Click += BtnTableCancel_Click;
             panelTableReserveOrder = new StackPanel();
             btnTableReserveOrder = new Button();
-            btnTableReserveOrder.Click += uwBOUhphvD;
+            btnTableReserveOrder.Click += btnReserveToSales_Click;
             BtnTableReserveCancel = new Button();
-            BtnTableReserveCancel.Click += p3OOS7Kt0m;
+            BtnTableReserveCancel.Click += btnCancelReserveToBill_Click;
 
             TxtBarCode = new NewBox();
             showKeyboard = new Button();
@@ -398,17 +268,17 @@ namespace ZalroDex.Ui.Main
             Pop_Other = new Popup();
             gridPopOther = new Grid();
             GQIssue = new Button();
-            GQIssue.Click += b36O40wEZl;
+            GQIssue.Click += GuQing_Click;
             btnMemberIssue = new Button();
-            btnMemberIssue.Click += VHEg8ki1Rt;
+            btnMemberIssue.Click += NewMember;
             btnMemberRecharge = new Button();
-            btnMemberRecharge.Click += ChUgPGhPIn;
+            btnMemberRecharge.Click += MemberRechargeFunction;
             btnMemberSearch = new Button();
-            btnMemberSearch.Click += Sg7gr6LRds;
+            btnMemberSearch.Click += MemberQueryFunction;
             btnSaleQuery = new Button();
-            btnSaleQuery.Click += CPBg9kCcOK;
+            btnSaleQuery.Click += SellSearchFunction;
             btnFastFoodTempSuit = new Button();
-            btnFastFoodTempSuit.Click += WJoObeO9BP;
+            btnFastFoodTempSuit.Click += btnSuitDish_Click;
             gridPopOther.Children.Add(GQIssue);
             gridPopOther.Children.Add(btnMemberIssue);
             gridPopOther.Children.Add(btnMemberRecharge);
@@ -419,7 +289,7 @@ namespace ZalroDex.Ui.Main
 
             Pop_Sort = new Popup();
             gridSort = new Grid();
-            gridSort.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(dP4OB1k8Z0));
+            gridSort.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(Btn_Consume_Click));
             BtnProductSortBy1 = new Button();
             BtnProductSortBy2 = new Button();
             BtnProductSortBy3 = new Button();
@@ -431,6 +301,16 @@ namespace ZalroDex.Ui.Main
             gridSort.Children.Add(BtnProductSortBy4);
             gridSort.Children.Add(BtnDefineSort4);
             Pop_Sort.Child = gridSort;
+
+            LayoutComponent();
+        }
+
+        /// <summary>
+        /// A shortcut key calls the ShortCut method named by its parameter.
+        /// </summary>
+        private void ShortCutKey_Execute(object sender, ExecutedRoutedEventArgs e)
+        {
+            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
         }
 
         /// <summary>
@@ -444,35 +324,15 @@ namespace ZalroDex.Ui.Main
             return keyBinding;
         }
 
-        private void DeferredAction1()
-        {
-            Xd2gnJh1a0();
-        }
-
-        private void DeferredAction2()
-        {
-            YldgUerBtj();
-        }
-
-        private void DeferredAction3()
-        {
-            NWwgad1Zxu();
-        }
-
-        private void DeferredAction4()
-        {
-            b3Lgj6e9P3();
-        }
-
         private void PlayPromptSound()
         {
             // The sound path is the application base directory joined to a name returned at run
             // time, so the file must sit beside the executable; the player object is opened again
             // on every prompt.
-            c7SnXnLfO6.Open(new Uri(AppDomain.CurrentDomain.BaseDirectory + B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-2123160014 ^ -778929430 ^ 1357327102), UriKind.RelativeOrAbsolute));
+            mediaPlayer.Open(new Uri(AppDomain.CurrentDomain.BaseDirectory + B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-2123160014 ^ -778929430 ^ 1357327102), UriKind.RelativeOrAbsolute));
             // Play starts from the just-opened source, so calling this while a sound is playing
             // restarts the prompt.
-            c7SnXnLfO6.Play();
+            mediaPlayer.Play();
         }
 
         /// <summary>
@@ -495,7 +355,7 @@ namespace ZalroDex.Ui.Main
         {
             // A line counts only if it has both the current temporary suit ID and SuitFlag 1; a
             // line with a matching ID but another flag is left out.
-            return item.TempID == DZXq4eBkbY && item.SuitFlag == 1;
+            return item.TempID == tempID && item.SuitFlag == 1;
         }
     }
 }

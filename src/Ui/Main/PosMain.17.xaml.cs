@@ -1,5 +1,4 @@
 using ZalroDex.Controls;
-using ZalroDex.Custom;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Utils;
@@ -13,25 +12,22 @@ using System.Windows.Media.Effects;
 using System.Speech.Synthesis;
 using ZalroDex.Common;
 using System.Timers;
-using ZalroDex.Ui.Menu;
-using ZalroDex.Bll;
 using Microsoft.Win32;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using TAlex.WPF.Controls;
 using Newtonsoft.Json;
 using System.Management;
-using ZalroDex.ExternalBill;
 
 namespace ZalroDex.Ui.Main
 {
     #region PosMain
-    public partial class PosMain : NewWindow, System.Windows.Markup.IComponentConnector
+    public partial class PosMain : NewWindow
     {
         #region Update
         /// <summary>
-        /// Recomputes the discount state of this window, and also of the KSSD window when the
-        /// show-table mode for its SID is 0, so both views agree.
+        /// Recomputes the discount state of this window, and also of the table window when the
+        /// show-table mode is 0, so both views agree.
         /// </summary>
         private void RefreshDisCount()
         {
@@ -41,14 +37,14 @@ namespace ZalroDex.Ui.Main
             {
                 IsDisCount();
                 // Mode 0 is the only case where the second window is also refreshed.
-                if (BaseService.GetShowTableMode(FromType.KSSD.SID) == 0)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == "0" && GlobalData.tableMain != null)
                 {
-                    FromType.KSSD.PosMainWindow.IsDisCount(); ;
+                    GlobalData.tableMain.IsDisCount(); ;
                 }
             }
             catch (Exception ex)
             {
-                NotesToFile(Application.Current.ToString() + ex.Message);
+                LogHelper.NotesToFile(Application.Current.ToString() + ex.Message);
             }
         }
         #endregion Update
@@ -128,7 +124,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        private bool SearchViewSuitEqution(billItemInfo a) => a.TempID == DZXq4eBkbY && a.SuitFlag == 1;
+        private bool SearchViewSuitEqution(billItemInfo a) => a.TempID == tempID && a.SuitFlag == 1;
     }
     #endregion PosMain
 }

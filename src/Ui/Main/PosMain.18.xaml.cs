@@ -5,16 +5,12 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using System.Management;
 using ZalroDex.Controls;
-using ZalroDex.Http;
-using ZalroDex.Log;
 using ZalroDex.Utils;
 using System.Resources;
-using ZalroDex.Components;
 using log4net.Repository;
 using log4net;
 using System.Windows.Threading;
 using System.Speech.Synthesis;
-using ZalroDex.Components.Additional;
 
 namespace ZalroDex.Ui.Main
 {

@@ -7,14 +7,10 @@ using System.Windows.Input;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.WebApi;
-using ZalroDex.Printer;
 using System.Data;
 using System.Windows.Media.Animation;
-using ZalroDex.Ui.SystemSetup;
 using log4net;
 using Lierda.WPFHelper;
-using ZalroDex.Ui.SYS;
 
 namespace ZalroDex.Ui.Main
 {
@@ -33,11 +29,11 @@ namespace ZalroDex.Ui.Main
                 // In one stock-out mode only the first spec of the dish is checked against the
                 // warning list. In the other mode every spec is checked. Either way, a warning
                 // that matches the product ID itself also counts.
-                if (CConvert.ToInt(AppReg.SysParainfo.MoreSpecRateGuQing) == (int)DbRecEnums.StockOut_NoGetDish.No)
+                if (AppReg.SysParainfo.MoreSpecRateGuQing != "1")
                 {
-                    if (GetProductWarnData.Where(pw => (CurrentBillItem.ID == pw.ProductID) ||
+                    if (GetProductWarnData.Where(pw => (CurrentBillItem.ID == pw.productid) ||
                                                         (
-                                                            pw.SpecID == specList.FirstOrDefault().ID
+                                                            pw.specid == specList.FirstOrDefault().ID
                                                         )).Count() > 0)
                     {
                         onlyQue = true;
@@ -47,9 +43,9 @@ namespace ZalroDex.Ui.Main
                 {
                     foreach (var p in specList)
                     {
-                        if (GetProductWarnData.Where(pw => (CurrentBillItem.ID == pw.ProductID) ||
+                        if (GetProductWarnData.Where(pw => (CurrentBillItem.ID == pw.productid) ||
                                                    (
-                                                       pw.SpecID == p.ID
+                                                       pw.specid == p.ID
                                                    )).Count() > 0)
                         {
                             onlyQue = true;
@@ -68,7 +64,7 @@ namespace ZalroDex.Ui.Main
                     {
                         if (CurrentBillItem.GoodsNum > 1)
                         {
-                            if (CConvert.ToInt(AppReg.SysParainfo.MoreSpecRateGuQing) == (int)DbRecEnums.StockOut_NoGetDish.No)
+                            if (AppReg.SysParainfo.MoreSpecRateGuQing != "1")
                             {
                                 if (CurrentBillItem.prodSpecList != null && CurrentBillItem.prodSpecList.Count() > 0)
                                 {
@@ -234,7 +230,7 @@ namespace ZalroDex.Ui.Main
                 billItemModel.SpecID = suitProduct.SpecID;
                 billItemModel.GoodsPriceOrg = suitProduct.PriceADD;
                 billItemModel.GoodsPrice = suitProduct.PriceADD;
-                billItemModel.TempID = DZXq4eBkbY;
+                billItemModel.TempID = tempID;
                 billItemModel.TableTypeID = CurrentBillItem.TableTypeID;
                 AddSuitBillItem(billItemModel);
                 bool onlyQue = false;
@@ -246,13 +242,13 @@ namespace ZalroDex.Ui.Main
                     {
                         // Spec IDs are matched against the product IDs in the warning list,
                         // whereas the quantity shortcut matches them against the spec IDs.
-                        if (GetProductWarnData.Where(pw => pw.ProductID == spec.ID).Count() > 0)
+                        if (GetProductWarnData.Where(pw => pw.productid == spec.ID).Count() > 0)
                         {
                             onlyQue = true;
                         }
                     }
                 }
-                else if (GetProductWarnData.Where(pw => pw.ProductID == billItemModel.ID).Count() > 0)
+                else if (GetProductWarnData.Where(pw => pw.productid == billItemModel.ID).Count() > 0)
                 {
                     billItemModel.IsGQ = true;
                 }
@@ -279,8 +275,8 @@ namespace ZalroDex.Ui.Main
             UserControl userControl = new System.Windows.Controls.UserControl();
             userControl.Content = item;
             userControl.ContentTemplate = (DataTemplate)FindResource("BillItemTemplate");
-            userControl.MouseLeftButtonUp += new MouseButtonEventHandler(UcItem_MouseLeftButtonUp);
-            userControl.MouseDoubleClick += new MouseButtonEventHandler(UcItem_MouseLeftButtonUp);
+            userControl.MouseLeftButtonUp += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
+            userControl.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
             OrderPanel.Children.Add(userControl);
             // When a second screen is configured, the same item is mirrored to the main window
             // there.
@@ -362,7 +358,7 @@ namespace ZalroDex.Ui.Main
                 return;
             decimal old = info.GoodsPrice;
             if (this.memberInfo != null)
-                old = SpecialEvent.CalcAmountByMember(this.memberInfo, info);
+                old = MemberService.GetMemberPrice(this.memberInfo, info);
             PromotionService.CheckSpecPrice(info);
             if (this.memberInfo != null)
             {

@@ -1,12 +1,8 @@
 namespace ZalroDex.Ui.Main
 {
-    using ZalroDex.Bll;
     using ZalroDex.Controls;
-    using ZalroDex.Dal;
     using ZalroDex.Entity;
-    using ZalroDex.Log;
     using ZalroDex.Service;
-    using ZalroDex.Service.Common;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -203,7 +199,7 @@ namespace ZalroDex.Ui.Main
                                             // follow.
                                             if (productCode != "0")
                                             {
-                                                productInfo item = Enumerable.FirstOrDefault<productInfo>(productList, p => p.Code == productCode);
+                                                productInfo item = Enumerable.FirstOrDefault<productInfo>(ProductList, p => p.Code == productCode);
                                                 if (item == null)
                                                 {
                                                     // An unknown product replaces the reply with the
@@ -267,7 +263,7 @@ namespace ZalroDex.Ui.Main
                                                         info8.Price = decimal.Zero;
                                                         info8.Qty = decimal.One;
                                                         info8.IsSelected = true;
-                                                        info8.SPID = SysMainInfo.spID;
+                                                        info8.SPID = SysMainInfo.SPID;
                                                         saleMemoInfo info9 = new saleMemoInfo();
                                                         if (info8 != null)
                                                         {
@@ -287,7 +283,7 @@ namespace ZalroDex.Ui.Main
                                                             // charge.
                                                             if (!string.IsNullOrWhiteSpace(str15.Trim()))
                                                             {
-                                                                memoInfo memoInfoByMemoCode = DbService.GetMemoInfoByMemoCode(SysMainInfo.spID, str15);
+                                                                memoInfo memoInfoByMemoCode = DbService.GetMemoInfoByMemoCode(SysMainInfo.SPID, str15);
                                                                 saleMemoInfo info10 = new saleMemoInfo();
                                                                 if (memoInfoByMemoCode != null)
                                                                 {
@@ -378,11 +374,11 @@ namespace ZalroDex.Ui.Main
                                             // The reason list is reloaded for every refund line.
                                             // An unknown reason code leaves the reason text empty.
                                             ObservableCollection<SOReasonInfo> sOReasonList = DbService.GetSOReasonList(1);
-                                            if (Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.Code == reasonCode) != null)
+                                            if (Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.reasoncode == reasonCode) != null)
                                             {
-                                                refudreason = Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.Code == reasonCode).Name;
+                                                refudreason = Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.reasoncode == reasonCode).Name;
                                             }
-                                            productInfo item = Enumerable.FirstOrDefault<productInfo>(productList, p => p.Code == productCode);
+                                            productInfo item = Enumerable.FirstOrDefault<productInfo>(ProductList, p => p.Code == productCode);
                                             if (item == null)
                                             {
                                                 refundRet = productCode + "?x>x%Z~~hsxx+6x~tr`wn}r";
@@ -675,7 +671,7 @@ namespace ZalroDex.Ui.Main
                                             // dishes.
                                             if (productCode != "0")
                                             {
-                                                productInfo item = Enumerable.FirstOrDefault<productInfo>(productList, p => p.Code == productCode);
+                                                productInfo item = Enumerable.FirstOrDefault<productInfo>(ProductList, p => p.Code == productCode);
                                                 if (item == null)
                                                 {
                                                     product = productCode + "?x>x%Z~~hsxx+6x~tr`wn}r";
@@ -726,7 +722,7 @@ namespace ZalroDex.Ui.Main
                                                         info8.Price = decimal.Zero;
                                                         info8.Qty = decimal.One;
                                                         info8.IsSelected = true;
-                                                        info8.SPID = SysMainInfo.spID;
+                                                        info8.SPID = SysMainInfo.SPID;
                                                         saleMemoInfo info9 = new saleMemoInfo();
                                                         if (info8 != null)
                                                         {
@@ -743,7 +739,7 @@ namespace ZalroDex.Ui.Main
                                                         {
                                                             if (!string.IsNullOrWhiteSpace(str41.Trim()))
                                                             {
-                                                                memoInfo memoItem = DbService.GetMemoInfoByMemoCode(SysMainInfo.spID, str41);
+                                                                memoInfo memoItem = DbService.GetMemoInfoByMemoCode(SysMainInfo.SPID, str41);
                                                                 if (memoItem != null)
                                                                 {
                                                                     saleMemoInfo info10 = new saleMemoInfo();
@@ -825,11 +821,11 @@ namespace ZalroDex.Ui.Main
                                             reasonCode = str48.Substring(33, 10).Trim();
                                             refudreason = "";
                                             ObservableCollection<SOReasonInfo> sOReasonList = DbService.GetSOReasonList(1);
-                                            if (Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.Code == reasonCode) != null)
+                                            if (Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.reasoncode == reasonCode) != null)
                                             {
-                                                refudreason = Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.Code == reasonCode).Name;
+                                                refudreason = Enumerable.FirstOrDefault<SOReasonInfo>(sOReasonList, r => r.reasoncode == reasonCode).Name;
                                             }
-                                            productInfo item = Enumerable.FirstOrDefault<productInfo>(productList, p => p.Code == productCode);
+                                            productInfo item = Enumerable.FirstOrDefault<productInfo>(ProductList, p => p.Code == productCode);
                                             if (item == null)
                                             {
                                                 str47 = productCode + "?x>x%Z~~hsxx+6x~tr`wn}r";

@@ -14,13 +14,9 @@ using System.Windows.Threading;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Layout;
-using ZalroDex.Ui.MemberManage;
 using ZalroDex.Ui.Utils;
-using ZalroDex.Ui.Window;
 using System.Timers;
 using System.Data.SQLite;
-using ZalroDex.GiftCard;
 using System.Runtime.Remoting.Messaging;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
@@ -33,12 +29,12 @@ namespace ZalroDex.Ui.Main
     /// PosMain.xaml 的交互逻辑
     /// PosMain
     /// </summary>
-    public partial class PosMain : NewWindow, IComponentConnector
+    public partial class PosMain : NewWindow
     {
         public void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            GlobalData.Current.LoadingWindow = new MainLoading();
-            GlobalData.Current.LoadingWindow.Show();
+            GlobalData.LoadingWindow = new LoadingWait("加载中...", false, false);
+            GlobalData.LoadingWindow.Show();
             IsOnLine = BaseService.LoginCheckIsOnline;
             // The wait cursor stays until the main setup completes and the cursor is reset to
             // Arrow.
@@ -46,23 +42,23 @@ namespace ZalroDex.Ui.Main
             //获取商品预警信息
             GetProductWarnData = new List<ProductWarnInfo>();
 
-            storeid = GlobalData.Current.SID;
-            parentstoreid = GlobalData.Current.ParentSID;
-            devicecode = BaseService.GetDeviceCode(GlobalData.Current.SID);
+            storeid = GlobalData.SID;
+            parentstoreid = GlobalData.SPID;
+            devicecode = BaseService.GetDeviceCode(GlobalData.SID);
             // int.Parse throws if the stored login user id is not numeric.
             loginUserID = int.Parse(BaseService.GetLoginUserId());
             isshowchange = Visibility.Collapsed;
-            productinfolist = new List<productInfo>();
+            productList1 = new List<productInfo>();
             storename = BaseService.GetLoginStoreName();
 
             MBillItemsList = new ObservableCollection<billItemInfo>();
 
             AddSuitProductList = new List<suitProductInfo>();
 
-            RRSSList = new List<productInfo>();
-            MRSSList = new List<productInfo>();
+            productList2 = new List<productInfo>();
+            productList3 = new List<productInfo>();
 
-            if (GlobalData.Current.SysParainfo.StartBoLiMealOrder == EncoderUtil.Decode("5"))
+            if (GlobalData.SysParainfo.StartBoLiMealOrder == EncoderUtil.Decode("5"))
             {
                 //波粒自助点餐直接显示所有商品和分类 默认显示第一个分类（套餐）
                 MealShowAllProduct();
@@ -82,8 +78,8 @@ namespace ZalroDex.Ui.Main
                 storename += EncoderUtil.Decode("2");
             }
 
-            txtreceived.DataContext = GlobalData.Current.ReceiveInfo;
-            txtchange.DataContext = GlobalData.Current.ReceiveInfo;
+            txtreceived.DataContext = GlobalData.ReceiveInfo;
+            txtchange.DataContext = GlobalData.ReceiveInfo;
 
             TxtOperator.Text = EncoderUtil.Decode("3") + BaseService.GetLoginUserCode() +
                                EncoderUtil.Decode("4") + BaseService.GetLoginUserName() +
@@ -101,27 +97,27 @@ namespace ZalroDex.Ui.Main
             // Both sizes are read before the two-row category option adjusts them. In two-row mode
             // the product area loses 65 height and gains 130 width, for example 600x800 becomes
             // 535x930.
-            mainH = ShowPanel.ActualHeight;
-            mainW = CategoriesScroller.ActualWidth;
+            savedValue1 = ShowPanel.ActualHeight;
+            savedValue2 = CategoriesScroller.ActualWidth;
             //加载商品信息
             LoadProduct();
             // In two-row mode, the second category row replaces the sort shortcut and the
             // next-category panel.
-            if (GlobalData.Current.SysParainfo.PosMainShow2RowsType == EncoderUtil.Decode("8"))
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == EncoderUtil.Decode("8"))
             {
                 gridCategories2.Visibility = Visibility.Visible;
-                mainH -= 65;
+                savedValue1 -= 65;
                 BtnShortCutSort.Visibility = Visibility.Collapsed;
                 panelTypeNext.Visibility = Visibility.Collapsed;
-                mainW = mainW + 130;
+                savedValue2 = savedValue2 + 130;
             }
-            // Products must be loaded and mainH/mainW set before categories and products are laid
+            // productList1 must be loaded and savedValue1/savedValue2 set before categories and products are laid
             // out.
             InitProductType();
             InitProductTypeControls();
             ShowProductType();
             ShowAllProduct();
-            if (BaseService.GetShowTableMode(GlobalData.Current.SID) == EncoderUtil.Decode("6"))
+            if (BaseService.GetShowTableMode(GlobalData.SID) == EncoderUtil.Decode("6"))
             {
                 //开台模式 需开启台位订单数据更新
                 TableUpdateGQ();
@@ -137,27 +133,27 @@ namespace ZalroDex.Ui.Main
 
             // long.Parse throws if the last order number for today is empty or not numeric. The
             // same applies to the user id parsed above.
-            lastid = long.Parse(BaseService.GetLastOrderNo(GlobalData.Current.SID, BaseService.GetNow()));
+            lastid = long.Parse(BaseService.GetLastOrderNo(GlobalData.SID, BaseService.GetNow()));
             InitData();
             ReloadSuspendBill();
-            dispatcherTimer.Tick += dispatcherTimer_Tick;
-            dispatcherTimer.Interval = TimeSpan.FromSeconds(4);
-            dispatcherTimer.Start();
-            main_bw.WorkerSupportsCancellation = true;
-            main_bw.DoWork += main_bw_DoWork;
-            main_bw.RunWorkerCompleted += main_bw_RunWorkerCompleted; ;
-            main_bw.RunWorkerAsync();
-            syn_timer = new System.Timers.Timer(1000);
-            syn_timer.Elapsed += syn_timer_Tick;
-            syn_timer.Start();
+            dispatcherTimer1.Tick += FocusTimer_Tick;
+            dispatcherTimer1.Interval = TimeSpan.FromSeconds(4);
+            dispatcherTimer1.Start();
+            backgroundWorker1.WorkerSupportsCancellation = true;
+            backgroundWorker1.DoWork += main_bw_DoWork;
+            backgroundWorker1.RunWorkerCompleted += main_bw_RunWorkerCompleted; ;
+            backgroundWorker1.RunWorkerAsync();
+            timer = new System.Timers.Timer(1000);
+            timer.Elapsed += syn_timer_Tick;
+            timer.Start();
             //initialise UpMain doWork
-            upmain_bw.WorkerSupportsCancellation = true;
-            // upmain_bw is only wired here. It starts from RunUpLoadBWorker.
-            upmain_bw.DoWork += upmain_bw_DoWork;
-            upmain_bw.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
+            backgroundWorker2.WorkerSupportsCancellation = true;
+            // backgroundWorker2 is only wired here. It starts from RunUpLoadBWorker.
+            backgroundWorker2.DoWork += upmain_bw_DoWork;
+            backgroundWorker2.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
             MainPrintService.InitThreadByPrinter();
-            ProductList = DbService.QueryProducts(GlobalData.Current.ParentSID, false);
-            if (BaseService.GetMainMachine(GlobalData.Current.SID) == EncoderUtil.Decode("9"))
+            ProductList = DbService.QueryProducts(GlobalData.SPID, false);
+            if (BaseService.GetMainMachine(GlobalData.SID) == EncoderUtil.Decode("9"))
             {
                 TakeOutPlayer = new System.Windows.Media.MediaPlayer();
                 TakeOutPanel.Visibility = Visibility.Visible;
@@ -165,7 +161,7 @@ namespace ZalroDex.Ui.Main
                 // is enabled.
                 if (TakeOutService.GetTakeOutFlag() == EncoderUtil.Decode("5"))
                 {
-                    Thread TakeOuthread = new Thread(TakeOutRefreshLoop);
+                    Thread TakeOuthread = new Thread(TakeOutOrderLoop);
                     // These worker threads are STA and background, so they do not keep the process
                     // alive after the window closes.
                     TakeOuthread.SetApartmentState(ApartmentState.STA);
@@ -174,10 +170,10 @@ namespace ZalroDex.Ui.Main
                 }
 
                 // The dish-notify worker and its player are created only when the sound file
-                // exists. Code using BWWeXinDishNotify or MuaAudioPlayer must allow for null.
+                // exists. Code using BWWeXinDishNotify or mediaPlayer must allow for null.
                 if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + EncoderUtil.Decode("10")))
                 {
-                    MuaAudioPlayer = new System.Windows.Media.MediaPlayer();
+                    mediaPlayer = new System.Windows.Media.MediaPlayer();
                     BWWeXinDishNotify = new BackgroundWorker();
                     BWWeXinDishNotify.WorkerSupportsCancellation = true;
                     BWWeXinDishNotify.DoWork += new DoWorkEventHandler(BWWeXinDishNotify_DoWork);
@@ -185,10 +181,10 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            _currentKey.Key = Key.Multiply;
-            PoweronKey.Key = Key.Divide;
-            SpecialSplitKey.Key = Key.Prior;
-            if (GlobalData.Current.SysParainfo.ShowHotKey == EncoderUtil.Decode("11"))
+            shortcutKeyBinding30.Key = Key.Multiply;
+            shortcutKeyBinding31.Key = Key.Divide;
+            shortcutKeyBinding32.Key = Key.Prior;
+            if (GlobalData.SysParainfo.ShowHotKey == EncoderUtil.Decode("11"))
             {
                 BtnShortCutCancelAll.Content = EncoderUtil.Decode("12");
                 BtnShortCutRefund.Content = EncoderUtil.Decode("13");
@@ -199,12 +195,12 @@ namespace ZalroDex.Ui.Main
 
             // The second screen opens only when more than one monitor is attached and the option
             // is on. It is shown non-modal so both windows stay usable.
-            if (ss.Length > 1 && GlobalData.Current.SysParainfo.OtherScreen == EncoderUtil.Decode("14"))
+            if (ss.Length > 1 && GlobalData.SysParainfo.OtherScreen == EncoderUtil.Decode("14"))
             {
                 //记录下第二屏界面 只能在这新建界面  非模式窗体！！！！！！！
                 //第一个新建的 肯定就是主操作界面，因为只打开次屏
-                GlobalData.Current.PosSecondMain1 = new PosSecondMain();
-                GlobalData.Current.PosSecondMain1.Show();
+                GlobalData.PosSecondMain1 = new PosSecondMain();
+                GlobalData.PosSecondMain1.Show();
             }
             if (BaseService.GetPayPluginSetup() == EncoderUtil.Decode("15"))
             {
@@ -213,23 +209,23 @@ namespace ZalroDex.Ui.Main
                 thp.IsBackground = true;
                 thp.Start();
 
-                Thread thp1 = new Thread(TostartPayPluginSetup);
+                Thread thp1 = new Thread(KillPayPluginsLoop);
                 thp1.SetApartmentState(ApartmentState.STA);
                 thp1.IsBackground = true;
                 thp1.Start();
 
             }
 
-            LdTimer.Tick += Visit;
-            LdTimer.Interval = new TimeSpan(0, 0, 1);
+            dispatcherTimer2.Tick += Visit;
+            dispatcherTimer2.Interval = new TimeSpan(0, 0, 1);
             //波粒自助点餐2开启 台号获取暂停
-            if (GlobalData.Current.SysParainfo.StartBoLiMealOrder == EncoderUtil.Decode("16") && BaseService.GetShowTableMode(GlobalData.Current.SID) == EncoderUtil.Decode("17"))
+            if (GlobalData.SysParainfo.StartBoLiMealOrder == EncoderUtil.Decode("16") && BaseService.GetShowTableMode(GlobalData.SID) == EncoderUtil.Decode("17"))
             {
                 // Runs every 0.1 seconds and only for self-service ordering combined with the
                 // matching table mode.
-                t1.Tick += new EventHandler(Visitt);//起个定时器
-                t1.Interval = TimeSpan.FromSeconds(0.1);
-                t1.Start();
+                dispatcherTimer3.Tick += new EventHandler(Visitt);//起个定时器
+                dispatcherTimer3.Interval = TimeSpan.FromSeconds(0.1);
+                dispatcherTimer3.Start();
             }
             Thread th1 = new Thread(LogPosLogin);
             th1.SetApartmentState(ApartmentState.STA);
@@ -237,58 +233,58 @@ namespace ZalroDex.Ui.Main
             th1.Start();
             // The loading window closes after all setup above. The main window may still be hidden
             // next in favour of the table window.
-            if (GlobalData.Current.LoadingWindow != null)
+            if (GlobalData.LoadingWindow != null)
             {
-                GlobalData.Current.LoadingWindow.Close();
+                GlobalData.LoadingWindow.Close();
             }
-            if (BaseService.GetShowTableMode(GlobalData.Current.SID) == EncoderUtil.Decode("18") && !GlobalData.Current.AutoCashierDevice)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == EncoderUtil.Decode("18") && !GlobalData.AutoCashierDevice)
             {
 
                 // In this table mode the cashier window is hidden rather than closed, and the
                 // table window becomes the visible main screen. An auto-cashier device keeps the
                 // cashier window.
                 this.Visibility = Visibility.Hidden;
-                GlobalData.Current.posDeskShowMainWindow = new TableMain();
-                GlobalData.Current.posDeskShowMainWindow.Show();
+                GlobalData.posDeskShowMainWindow = new TableMain();
+                GlobalData.posDeskShowMainWindow.Show();
             }
             IsDisCount();
             Getx2xList();
 
             //刷脸支付
-            if (GlobalData.Current.SysParainfo.StartWXFacePay == EncoderUtil.Decode("20"))
+            if (GlobalData.SysParainfo.StartWXFacePay == EncoderUtil.Decode("20"))
             {
                 try
                 {
                     // If the face-pay setup throws, FaceSwip is forced to false so later face-pay
                     // steps see it as unavailable.
-                    GlobalData.Current.FaceSwip = NewFaceSwipService.InitFaceSwip();
+                    GlobalData.FaceSwip = NewFaceSwipService.InitFaceSwip();
                 }
                 catch
                 {
-                    GlobalData.Current.FaceSwip = false;
+                    GlobalData.FaceSwip = false;
                     LogUtil.NotesToFile(EncoderUtil.Decode("21"));
                 }
             }
-            lab_FaceQueue = new List<string>();
-            if (GlobalData.Current.SysParainfo.StartLianXinZhiPan == EncoderUtil.Decode("22"))
+            stringList = new List<string>();
+            if (GlobalData.SysParainfo.StartLianXinZhiPan == EncoderUtil.Decode("22"))
             {
                 try
                 {
                     //如果联信智盘 串口不为空 打开联信智盘串口
-                    if (GlobalData.Current.SysParainfo.LabelCardReaderPort != EncoderUtil.Decode("23")
-                        && !string.IsNullOrWhiteSpace(GlobalData.Current.SysParainfo.LabelCardReaderPort))
+                    if (GlobalData.SysParainfo.LabelCardReaderPort != EncoderUtil.Decode("23")
+                        && !string.IsNullOrWhiteSpace(GlobalData.SysParainfo.LabelCardReaderPort))
                     {
-                        string str_Port = EncoderUtil.Decode("24") + GlobalData.Current.SysParainfo.LabelCardReaderPort;
+                        string str_Port = EncoderUtil.Decode("24") + GlobalData.SysParainfo.LabelCardReaderPort;
                         int Port = labelcardcommon.InitRFIDConn(2, "", "", str_Port, EncoderUtil.Decode("45"), EncoderUtil.Decode("25"));
                         // Only a return of 0 from InitRFIDConn counts as success. Auto-read
                         // polling every 2 seconds starts only in that case.
                         if (Port == 0)
                         {
-                            if (GlobalData.Current.SysParainfo.ZhiPanAutoReadCard == EncoderUtil.Decode("26"))
+                            if (GlobalData.SysParainfo.ZhiPanAutoReadCard == EncoderUtil.Decode("26"))
                             {
-                                TimerReadNo.Tick += new EventHandler(TimerReadNo_Tick);
-                                TimerReadNo.Interval = new TimeSpan(0, 0, 2);
-                                TimerReadNo.Start();
+                                dispatcherTimer4.Tick += new EventHandler(ZhiPanTimer_Tick);
+                                dispatcherTimer4.Interval = new TimeSpan(0, 0, 2);
+                                dispatcherTimer4.Start();
                             }
                             LogUtil.NotesToFile(EncoderUtil.Decode("27"));
                         }
@@ -311,7 +307,7 @@ namespace ZalroDex.Ui.Main
             {
                 LianXiZhiPanVisibility = Visibility.Collapsed;
             }
-            if (GlobalData.Current.SysParainfo.FastJustPayByWechat == EncoderUtil.Decode("30"))
+            if (GlobalData.SysParainfo.FastJustPayByWechat == EncoderUtil.Decode("30"))
             {
                 BtnShortCutFastPay.Visibility = Visibility.Collapsed;
                 BtnShortCutPay.Visibility = Visibility.Collapsed;
@@ -320,7 +316,7 @@ namespace ZalroDex.Ui.Main
                 BtnFastWechatPay.Visibility = Visibility.Visible;
                 // Member read and clear shortcuts are hidden in VIP mode, or when the table mode
                 // differs from the given value.
-                if (enumPosMainModeType == PosMainModeType.vipMode || BaseService.GetShowTableMode(GlobalData.Current.SID) != EncoderUtil.Decode("31"))
+                if (enumPosMainModeType == EnumPosMainModeType.vipMode || BaseService.GetShowTableMode(GlobalData.SID) != EncoderUtil.Decode("31"))
                 {
                     btnShortCutMemberRead.Visibility = Visibility.Collapsed;
                     btnShortCutMemberClear.Visibility = Visibility.Collapsed;
@@ -362,7 +358,7 @@ namespace ZalroDex.Ui.Main
                             // CardNo.
                             if (item.MemberID > 0)
                             {
-                                memberInfo member = DbService.GetMemberInfo(GlobalData.Current.ParentSID, item.MemberID);
+                                memberInfo member = DbService.GetMemberInfo(GlobalData.SPID, item.MemberID);
                                 if (member != null)
                                 {
                                     item.CardNo = member.CardNo;
@@ -370,7 +366,7 @@ namespace ZalroDex.Ui.Main
                             }
                         }
                         decimal d1 = detailList.Sum(m => m.RRAmt);
-                        decimal d2 = recepaylist.Sum(m => m.PayAmt);
+                        decimal d2 = recepaylist.Sum(m => m.PayAmt) ?? 0;
                         // A receipt is printed if it was never flagged (prnreceiptflag 0), or if
                         // its total matches both the detail sum and the payment sum. For example,
                         // with RRAmt 50, detail RRAmt 30 + 20 and payments 40 + 10, it prints. It
@@ -381,29 +377,29 @@ namespace ZalroDex.Ui.Main
                             // Takeout bills (BillType 2) are printed here only when the QR-code
                             // receipt setting matches. Otherwise they fall through with err still
                             // -1.
-                            if (master.BillType == 2 && GlobalData.Current.SysParainfo.QRCodePrintReceipt != EncoderUtil.Decode("33"))//外卖小票
+                            if (master.BillType == 2 && GlobalData.SysParainfo.QRCodePrintReceipt != EncoderUtil.Decode("33"))//外卖小票
                             {
                             }
                             else
                             {
                                 // Non-takeout bills print only when the store's receipt print flag
                                 // parses to 1. int.Parse throws if that setting is not numeric.
-                                if ((master.BillType != 2 && int.Parse(BaseService.GetReceiptPrintFlag(GlobalData.Current.SID)) != 1))
+                                if ((master.BillType != 2 && int.Parse(BaseService.GetReceiptPrintFlag(GlobalData.SID)) != 1))
                                 { }
                                 else
                                 {
                                     // The payment-info layout is used when the custom report name
                                     // is blank or matches the default value. Any other name uses
                                     // the user-defined layout.
-                                    if (GlobalData.Current.SysParainfo.JZDUserRepName == EncoderUtil.Decode("34") || string.IsNullOrWhiteSpace(GlobalData.Current.SysParainfo.JZDUserRepName))
+                                    if (GlobalData.SysParainfo.JZDUserRepName == EncoderUtil.Decode("34") || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
                                     {
                                         //过账单打印
-                                        err = LptControl.PrintPaymentInfoHandle(master, detailList, recepaylist);
+                                        err = LptControl.PrintPaymentInfoHandle(master, detailList, recepaylist, false, false, false);
                                     }
 
                                     else
                                     {
-                                        err = LptControl.PrintUserJZDHandle(master, detailList, recepaylist);
+                                        err = LptControl.PrintUserJZDHandle(master, detailList, recepaylist, false, false, false);
                                     }
                                 }
                             }
@@ -448,9 +444,9 @@ namespace ZalroDex.Ui.Main
         {
             // RunWorkerAsync throws InvalidOperationException on a busy worker, so repeated upload
             // requests while one is running are dropped.
-            if (upmain_bw.IsBusy) return;
+            if (backgroundWorker2.IsBusy) return;
 
-            upmain_bw.RunWorkerAsync();
+            backgroundWorker2.RunWorkerAsync();
         }
 
         private void main_bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -473,7 +469,7 @@ namespace ZalroDex.Ui.Main
                     //在线情况下 收到状态通知时, 判断面板刷新……
                     if (PayUpdateGQ)
                     {
-                        if (BaseService.GetShowTableMode(GlobalData.Current.SID) == EncoderUtil.Decode("35") && IsOnLine)
+                        if (BaseService.GetShowTableMode(GlobalData.SID) == EncoderUtil.Decode("35") && IsOnLine)
                         {
                             OnlineUpdateGQ();
                         }
@@ -487,7 +483,7 @@ namespace ZalroDex.Ui.Main
             }
             catch (Exception ex)
             {
-                ZalroDex.GiftCard.LogUtil.NotesToFile(EncoderUtil.Decode("36") + ex.ToString());
+                LogUtil.NotesToFile(EncoderUtil.Decode("36") + ex.ToString());
             }
         }
 
@@ -502,9 +498,9 @@ namespace ZalroDex.Ui.Main
         {
             try
             {
-                // BeginInvoke queues LoopPlayMoreace on the UI thread and returns at once, so this
+                // BeginInvoke queues PlayPromptSound on the UI thread and returns at once, so this
                 // DoWork finishes almost immediately.
-                this.Dispatcher.BeginInvoke(new Action(LoopPlayMoreace), null);
+                this.Dispatcher.BeginInvoke(new Action(PlayPromptSound), null);
             }
             catch
             { }
@@ -515,7 +511,7 @@ namespace ZalroDex.Ui.Main
         {
 
             //x2x促销方案
-            x2xqueryInfo = new queryInfo(GlobalData.Current.SID, GlobalData.Current.ParentSID);
+            x2xqueryInfo = new queryInfo(GlobalData.SID, GlobalData.SPID);
             PromMasterList = new System.Collections.ObjectModel.ObservableCollection<prodPromotionMasterInfo>();
             x2xqueryInfo.TypeFlag = 1;
             // PromMasterList is rebuilt on each call and filled by the service with TypeFlag 1
@@ -529,10 +525,10 @@ namespace ZalroDex.Ui.Main
         {
             // The discount label appears only when whole-order discount is on and its type is not
             // the excluded value. It shows the configured percentage.
-            if (GlobalData.Current.SysParainfo.FullDiscount == EncoderUtil.Decode("37") && GlobalData.Current.SysParainfo.FullDiscountType != EncoderUtil.Decode("38"))
+            if (GlobalData.SysParainfo.FullDiscount == EncoderUtil.Decode("37") && GlobalData.SysParainfo.FullDiscountType != EncoderUtil.Decode("38"))
             {
                 DisCount.Visibility = Visibility.Visible;
-                DisCount.Content = EncoderUtil.Decode("39") + GlobalData.Current.SysParainfo.FullDisPercent + EncoderUtil.Decode("40");
+                DisCount.Content = EncoderUtil.Decode("39") + GlobalData.SysParainfo.FullDisPercent + EncoderUtil.Decode("40");
             }
             else
             {
@@ -575,12 +571,12 @@ namespace ZalroDex.Ui.Main
         private void syn_timer_Tick(object sender, ElapsedEventArgs e)
         {
             ShowTime = DateTime.Now.ToString(EncoderUtil.Decode("41"));
-            Config++;//计数
-            // Config counts 1-second ticks and resets at 2, so the connection check runs every
+            counter1++;//计数
+            // counter1 counts 1-second ticks and resets at 2, so the connection check runs every
             // other tick, about every 2 seconds. ShowTime still updates every second.
-            if (Config >= 2)
+            if (counter1 >= 2)
             {
-                Config = 0;
+                counter1 = 0;
                 // A lost local connection forces offline at once without a network probe.
                 if (!BaseService.LocalConnectionStatus())//本地连接断开
                 {
@@ -603,11 +599,11 @@ namespace ZalroDex.Ui.Main
         {
             // This reads IsOnLine from the global main window instead of this instance. An empty
             // collection does nothing.
-            if (GlobalData.Current.main.IsOnLine)
+            if (GlobalData.main.IsOnLine)
             {
                 if (Data.Count() > 0)
                 {
-                    if (BaseService.GetShowTableMode(GlobalData.Current.SID) == EncoderUtil.Decode("42"))
+                    if (BaseService.GetShowTableMode(GlobalData.SID) == EncoderUtil.Decode("42"))
                     {
                         if (TableService.TReplaceGQData(Data, EncoderUtil.Decode("43")))
                         {

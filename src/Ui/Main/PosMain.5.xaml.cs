@@ -13,7 +13,6 @@ using ZalroDex.Ui.Utils;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Web;
-using ZalroDex.Ui.Controls;
 using log4net;
 using Lierda.WPFHelper;
 using System.Windows.Resources;
@@ -33,9 +32,9 @@ namespace ZalroDex.Ui.Main
         {
             DebugFileUtil.NotesToFile("初始化数据");
             type = tradetype.sale; 
-            string flownum = keyIndex.ToString().PadLeft(4, '0');
+            string flownum = lastid.ToString().PadLeft(4, '0');
             // The bill number has the form user code, device code, 14-digit timestamp and
-            // keyIndex, joined by "-". For example, keyIndex 7 becomes "0007". PadLeft pads but
+            // lastid, joined by "-". For example, lastid 7 becomes "0007". PadLeft pads but
             // never shortens, so values of five or more digits keep all their digits.
             BillNo = BaseService.GetLoginUserCode() + "-" + devicecode + "-" + DateTime.Now.ToString("yyyyMMddHHmmss") + "-" + flownum; //初始化单据号
 
@@ -83,11 +82,11 @@ namespace ZalroDex.Ui.Main
             UnionTableOperFlag = 0; //因为每个桌子都可以添加并台
             // The customer-facing screen is cleared only when two screens are configured and that
             // window exists.
-            if (App.SysParainfo.OtherScreen == "双屏")
+            if (GlobalData.SysParainfo.OtherScreen == "双屏")
             {
-                if (App.FrmTwo != null)
+                if (GlobalData.FrmTwo != null)
                 {
-                    App.FrmTwo.InitialPanel();
+                    GlobalData.FrmTwo.InitialPanel();
                 }
             }
         }
@@ -100,30 +99,30 @@ namespace ZalroDex.Ui.Main
         public void InitProductType()
         {
             //根据商品分类是否   1-正常显示-显示全部商品
-            if (App.SysParainfo.ShowProductAllType == "1")
+            if (GlobalData.SysParainfo.ShowProductAllType == "1")
             {
-                if ("1".Equals(App.SysParainfo.SystemTwoLevelCategories))
+                if ("1".Equals(GlobalData.SysParainfo.SystemTwoLevelCategories))
                 {
-                    listProductType = DbService.QueryProductType(App.CabinetID).ToList();
+                    typeList = DbService.QueryProductType(GlobalData.SPID).ToList();
                 }
                 else
                 {
-                    listProductType = DbService.QueryProductType(App.CabinetID, 1);
+                    typeList = DbService.QueryProductType(GlobalData.SPID, 1);
                 }
             }
             else
             {
                 //根据商品分类是否   0-根据商品显示模块设置-显示商品
-                listProductType = DbService.QueryShowProductType(App.CabinetID);
+                typeList = DbService.QueryShowProductType(GlobalData.SPID);
             }
 
-            if (App.SysParainfo.UseHotSaleProduct == "1")//是否启用热销商品1启用0不启用
+            if (GlobalData.SysParainfo.UseHotSaleProduct == "1")//是否启用热销商品1启用0不启用
             {
                 // -999999 is the marker that RefreshProductByType and InitProductControls check to
                 // recognise the hot-sellers group. Inserting at 0 puts it first among the category
                 // tiles.
-                hotSaleTypeInfo = new typeInfo() { ID = -999999, Name = "热销商品" };
-                listProductType.Insert(0, hotSaleTypeInfo);
+                currentType = new typeInfo() { ID = -999999, Name = "热销商品" };
+                typeList.Insert(0, currentType);
             }
         }
         #endregion
@@ -135,13 +134,13 @@ namespace ZalroDex.Ui.Main
         public void InitProductTypeControls()
         {
 
-            listProductTypeControl = new List<UserControl>(); ; //商品分类控件列表
-            listProductTypeControl2 = new List<UserControl>(); ; //商品分类控件列表
+            controlList1 = new List<UserControl>(); ; //商品分类控件列表
+            controlList2 = new List<UserControl>(); ; //商品分类控件列表
             UserControl usr1 = new UserControl();
             typeInfo typeInfo1 = new typeInfo();
             typeInfo1.Name = "全部商品";
             typeInfo1.ID = 0;
-            typeInfo1.SPID = App.CabinetID;
+            typeInfo1.SPID = GlobalData.SPID;
             usr1.Content = typeInfo1;
             usr1.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
             usr1.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
@@ -159,34 +158,34 @@ namespace ZalroDex.Ui.Main
 
             // Each category tile is taken as 90 units high. The division truncates, so 530 gives
             // 5.
-            int showRowsCount = (int)(ProductTypeHeight / 90);//商品分类的个数
+            int showRowsCount = (int)(savedValue2 / 90);//商品分类的个数
             int indx = 1;
-            foreach (typeInfo taif in listProductType)
+            foreach (typeInfo taif in typeList)
             {
                 indx++;
                 UserControl usr = new UserControl();
 
-                taif.ShowWidth = int.Parse(App.SysParainfo.ProductTypeTemplateWidth);//分类列表宽度
+                taif.ShowWidth = int.Parse(GlobalData.SysParainfo.ProductTypeTemplateWidth);//分类列表宽度
                 usr.Content = taif;
                 usr.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
                 usr.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
 
                 // indx is raised before the check, so the first category has value 2. With
-                // ProductTypeHeight 540, showRowsCount is 6 and categories from the fifth onward
+                // savedValue2 540, showRowsCount is 6 and categories from the fifth onward
                 // go to the second panel. When the two-row mode is off, all categories go to the
                 // first panel.
-                if (App.SysParainfo.PosMainShow2RowsType == "1" && indx > showRowsCount)
+                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && indx > showRowsCount)
                 {
-                    listProductTypeControl2.Add(usr);
+                    controlList2.Add(usr);
                 }
                 else
                 {
-                    listProductTypeControl.Add(usr);
+                    controlList1.Add(usr);
                 }
             }
 
             //加入全部商品
-            listProductType.Insert(0, typeInfo1);
+            typeList.Insert(0, typeInfo1);
         }
 
         //商品分类鼠标左键抬起
@@ -213,7 +212,7 @@ namespace ZalroDex.Ui.Main
             // queried as a normal category together with its PID.
             if (productType.ID == 0)  //在商品分类里面点击的全部商品
             {
-                if (App.SysParainfo.ShowProductAllType != "1")
+                if (GlobalData.SysParainfo.ShowProductAllType != "1")
                 {
                     ShowProducts = DbService.QueryProductsByShowType(productType.SPID, false);
                 }
@@ -248,14 +247,14 @@ namespace ZalroDex.Ui.Main
         public void ShowProductType()
         {
             CategoriesPanel.Children.Clear();
-            foreach (UserControl usr in listProductTypeControl)
+            foreach (UserControl usr in controlList1)
             {
                 CategoriesPanel.Children.Add(usr);
             }
 
             
             CategoriesPanel2.Children.Clear();
-            foreach (UserControl usr in listProductTypeControl2)
+            foreach (UserControl usr in controlList2)
             {
                 CategoriesPanel2.Children.Add(usr);
             }
@@ -272,17 +271,17 @@ namespace ZalroDex.Ui.Main
         public void InitProductControls(int startIndex, int goodscount)
         {
 
-            listProductControl = new List<UserControl>();
+            controlList3 = new List<UserControl>();
             double aWidth = ShowPanel.ActualWidth;
-            int rowGoodCount = int.Parse(App.SysParainfo.ShowGoodsCount);
+            int rowGoodCount = int.Parse(GlobalData.SysParainfo.ShowGoodsCount);
             // Each tile width is the panel width divided by the configured tiles per row. For
             // example, 800/5 gives 160. The tile height is worked out the same way from the row
             // count.
             double itemWidth = (double)((aWidth - 0) / rowGoodCount); //含单边border边框之后的宽度
             ShowPanel.ItemWidth = (aWidth) / rowGoodCount;
 
-            double aHeight = GoodsPanelHeight;
-            int rowGoodRowCount = int.Parse(App.SysParainfo.ShowGoodsRowCount);
+            double aHeight = savedValue1;
+            int rowGoodRowCount = int.Parse(GlobalData.SysParainfo.ShowGoodsRowCount);
             double itemHeight = (double)((aHeight - 0) / rowGoodRowCount); //含单边border边框之后的高度
             ShowPanel.ItemHeight = (aHeight) / rowGoodRowCount;
 
@@ -317,7 +316,7 @@ namespace ZalroDex.Ui.Main
             #region //根据不同方式显示商品
             string temp = "商品模块2";   //默认商品模板
 
-            if (App.SysParainfo.PosProductShowMode == "2")
+            if (GlobalData.SysParainfo.PosProductShowMode == "2")
             {
                 temp = "商品模块3";
             }
@@ -328,7 +327,7 @@ namespace ZalroDex.Ui.Main
             // page.
             for (int i = startIndex; i < startIndex + goodscount && i < ShowProducts.Count; i++)
             {
-                ShowProducts[i].ShowFontSize = int.Parse(App.SysParainfo.WordsModeFontSize);
+                ShowProducts[i].ShowFontSize = int.Parse(GlobalData.SysParainfo.WordsModeFontSize);
                 UserControl usr = new UserControl();
                 usr.Content = ShowProducts[i];
                 usr.Tag = "商品";
@@ -337,7 +336,7 @@ namespace ZalroDex.Ui.Main
                 usr.Width = itemWidth;
                 usr.Height = itemHeight;
                 usr.MouseLeftButtonUp += new MouseButtonEventHandler(Goods_MouseLeftButtonUp);
-                listProductControl.Add(usr);
+                controlList3.Add(usr);
             }
             #endregion
 
@@ -351,7 +350,7 @@ namespace ZalroDex.Ui.Main
                 usr1.Width = itemWidth;
                 usr1.Height = itemHeight;
                 usr1.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
-                listProductControl.Add(usr1);
+                controlList3.Add(usr1);
             }
 
             //产生下一页
@@ -364,7 +363,7 @@ namespace ZalroDex.Ui.Main
                 usr2.Width = itemWidth;
                 usr2.Height = itemHeight;
                 usr2.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
-                listProductControl.Add(usr2);
+                controlList3.Add(usr2);
             }
 
             //设置热销商品
@@ -379,7 +378,7 @@ namespace ZalroDex.Ui.Main
                 usr.Width = itemWidth;
                 usr.Height = itemHeight;
                 usr.MouseLeftButtonUp += new MouseButtonEventHandler(usr_MouseLeftButtonUp);
-                listProductControl.Add(usr);
+                controlList3.Add(usr);
             }
         }
 
@@ -391,7 +390,7 @@ namespace ZalroDex.Ui.Main
             if (result == true)
             {
                 // The hot-sellers group is reloaded only when the dialog returns true.
-                RefreshProductByType(hotSaleTypeInfo);
+                RefreshProductByType(currentType);
             }
         }
         #region 显示商品
@@ -401,7 +400,7 @@ namespace ZalroDex.Ui.Main
         public void ShowProduct()
         {
             ShowPanel.Children.Clear();
-            foreach (UserControl usr in listProductControl)
+            foreach (UserControl usr in controlList3)
             {
                 ShowPanel.Children.Add(usr);
             }
@@ -422,11 +421,11 @@ namespace ZalroDex.Ui.Main
         public void ShowAllProduct()
         {
             // isAllProducts stays false while the list is reloaded and becomes true only after
-            // Products has been refilled.
+            // productList1 has been refilled.
             isAllProducts = false;
-            selectedType = listProductType[0];
+            selectedType = typeList[0];
             selectedType.IsSelected = true;
-            if (App.SysParainfo.ShowProductAllType != "1")
+            if (GlobalData.SysParainfo.ShowProductAllType != "1")
             {
                 ShowProducts = DbService.QueryProductsByShowType(selectedType.SPID, false);
             }
@@ -438,8 +437,8 @@ namespace ZalroDex.Ui.Main
             InitPagination();
             InitProductControls(StartIndex, Goodscount);
             ShowProduct();
-            Products.Clear();
-            Products.AddRange(ShowProducts);
+            productList1.Clear();
+            productList1.AddRange(ShowProducts);
             isAllProducts = true;
         }
 
@@ -448,7 +447,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void MealShowAllProduct()
         {
-            MealSuitProduct = DbService.QueryProducts(App.CabinetID, false);
+            MealSuitProduct = DbService.QueryProducts(GlobalData.SPID, false);
         }
 
         /// <summary>
@@ -494,7 +493,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void InitPagination()
         {
-            Goodscount = int.Parse(App.SysParainfo.ShowGoodsCount) * int.Parse(App.SysParainfo.ShowGoodsRowCount);
+            Goodscount = int.Parse(GlobalData.SysParainfo.ShowGoodsCount) * int.Parse(GlobalData.SysParainfo.ShowGoodsRowCount);
 
             CurLinID = 1;
             // Only a count strictly below Goodscount fits on one page. Exactly Goodscount products
@@ -527,7 +526,7 @@ namespace ZalroDex.Ui.Main
             #region //点击商品清单后，要选择商品
             // In mode "2", the first tap before ordering has started only switches IsOrder on and
             // adds nothing.
-            if (App.SysParainfo.IsSOpenTableJOrder == "2")
+            if (GlobalData.SysParainfo.IsSOpenTableJOrder == "2")
             {
                 if (!IsOrder)
                 {
@@ -539,13 +538,13 @@ namespace ZalroDex.Ui.Main
             #endregion
 
             #region //双击桌台后不点单
-            if (App.EditTable != null)
+            if (GlobalData.EditTable != null)
             {
-                if (App.EditTable._doubleClickedTable)
+                if (GlobalData.EditTable._doubleClickedTable)
                 {
                     // Clearing the flag means a double-click on a table swallows exactly one
                     // product tap.
-                    App.EditTable._doubleClickedTable = false;
+                    GlobalData.EditTable._doubleClickedTable = false;
                     TxtBarCodeGetFocus();
                     return;
                 }
@@ -573,7 +572,7 @@ namespace ZalroDex.Ui.Main
 
             #region //检查粒度终端是否有库存
             //判断所有粒度是否有库存
-            if (App.SysParainfo.MoreSpecRateGuQing != "1")
+            if (GlobalData.SysParainfo.MoreSpecRateGuQing != "1")
             {
                 if (product.leftOqty <= 0)
                 {
@@ -617,8 +616,8 @@ namespace ZalroDex.Ui.Main
             #region 点击修改明细数量时触发
             if (CurrentProduct.SuitFlag == 1) //说明是套餐主商品
             {
-                App.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);//选择子商品界面
-                bool? result = App.SuitChooseProduct.ShowDialog();
+                GlobalData.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);//选择子商品界面
+                bool? result = GlobalData.SuitChooseProduct.ShowDialog();
                 // Only an explicit false cancels. A null dialog result still goes on to add the
                 // set meal.
                 if (result == false)
@@ -633,7 +632,7 @@ namespace ZalroDex.Ui.Main
             billItemInfo CurBillItem = MBillItemsList.FirstOrDefault(c => c.GoodsCode == BarCode);  //查询购物篮里面是否有当前商品，有则赋值。没有则为null
             // Taps are merged into an existing basket line only when SystemAutoAccumCount is "0".
             // Otherwise every tap adds a new line.
-            bool CurrentNum = (CurBillItem != null && App.SysParainfo.SystemAutoAccumCount == "0");
+            bool CurrentNum = (CurBillItem != null && GlobalData.SysParainfo.SystemAutoAccumCount == "0");
             if (CurrentNum)
             {
                 CurBillItem.GoodsNum++;      //购物篮中已有该商品,数量加1
@@ -657,14 +656,14 @@ namespace ZalroDex.Ui.Main
             //修改库存
             if (CurGQFlag == 1)
             {
-                if (App.SysParainfo.MoreSpecRateGuQing == "1")
+                if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                 {
                     //粒度更新库存判断
                     if (GetProductWarnData.Where(x => x.procode == BarCode && (x.type == 1 || x.type == 2)).Count() > 0)//套餐起作用
                     {
                         if (CurBillItem.prodSpecList != null && CurBillItem.prodSpecList.Count() > 0)
                         {
-                            productSpecInfo spe = CurBillItem.prodSpecList.Where(p => p.SpecID == product.DSecID).FirstOrDefault();
+                            productSpecInfo spe = CurBillItem.prodSpecList.Where(p => p.SpecID == product.SpecID).FirstOrDefault();
 
                             if (spe != null)
                             {

@@ -1,36 +1,7 @@
-using ZalroDex.Bll.Business;
-using ZalroDex.Bll.Main;
-using ZalroDex.Bll.Member;
-using ZalroDex.Bll.Public;
-using ZalroDex.Bll.public_;
-using ZalroDex.Bll.Table;
-using ZalroDex.Bll.Type;
-using ZalroDex.Bus;
 using ZalroDex.Controls;
-using ZalroDex.Db;
 using ZalroDex.Entity;
-using ZalroDex.helper;
-using ZalroDex.Helper;
 using ZalroDex.Service;
-using ZalroDex.Service.Gateway;
-using ZalroDex.Service.Gateway.Entity;
-using ZalroDex.Service.Gateway.Enum;
-using ZalroDex.Service.QueryServices;
-using ZalroDex.Ui.Aty;
-using ZalroDex.Ui.Base;
-using ZalroDex.Ui.Bus;
-using ZalroDex.Ui.Main.QuickCash;
-using ZalroDex.Ui.Member;
-using ZalroDex.Ui.OrderEquipment;
-using ZalroDex.Ui.Other;
-using ZalroDex.Ui.OtherScreen.Enum;
-using ZalroDex.Ui.Table.CallDishesToKitchen;
-using ZalroDex.Ui.Utility;
-using ZalroDex.Ui.Utility.Common;
-using ZalroDex.Ui.Utility.SaleMemo;
 using ZalroDex.Ui.本地版V1._9;
-using ZalroDex.UpdateNote;
-using ZalroDex.Utility;
 using log4net;
 using Newtonsoft.Json;
 using System;
@@ -179,7 +150,7 @@ namespace ZalroDex.Ui.Main
             //点击应收款调价
             if(gridPay.Visibility == Visibility.Visible)
             {
-                ReLoadPayMode(); //加载默认付款方式
+                SetFastPayText(); //加载默认付款方式
             }
         }
 
@@ -231,7 +202,7 @@ namespace ZalroDex.Ui.Main
             // is set to 1.
             if (GetlistpPrducSpec.Count == 0 || items.SuitFlag == 1)
             {
-                bO2qLtTIj7 = 1;
+                CurGQFlag = 1;
             }
             #endregion 设置规格属性
         }
@@ -293,7 +264,7 @@ namespace ZalroDex.Ui.Main
                                 // put on the bill.
                                 if (er == false)
                                 {
-                                    bO2qLtTIj7 = 0;
+                                    CurGQFlag = 0;
                                     return;
                                 }
 
@@ -313,20 +284,20 @@ namespace ZalroDex.Ui.Main
                                                 {
                                                     //产品规格已达到预警存量，销售受限，请调整参数！
                                                     Controls.CMessageBox.Show("产品规格已达到预警存量，销售受限，请调整参数！");
-                                                    bO2qLtTIj7 = 0;
+                                                    CurGQFlag = 0;
                                                     return;
                                                 }
                                             }
                                             decimal oldnum = 0;
                                             decimal newnum = 0;
                                             oldnum = tmp.StockQty;
-                                            if (GetProductWarnData.Where(a => a.uprodcode == items.UProdCode).Count() > 0)
+                                            if (GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode).Count() > 0)
                                             {
-                                                newnum = GetProductWarnData.Where(a => a.uprodcode == items.UProdCode).First().saleqty;
+                                                newnum = GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode).First().saleqty;
                                                 // The chosen spec's stock quantity is added to the
                                                 // sales quantity recorded against the product's
                                                 // first warning entry.
-                                                GetProductWarnData.Where(a => a.uprodcode == items.UProdCode).First().saleqty = newnum + oldnum;
+                                                GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode).First().saleqty = newnum + oldnum;
                                             }
 
                                             #endregion 预警数量 
@@ -338,7 +309,7 @@ namespace ZalroDex.Ui.Main
                                     UpdateGQ();
                                 }
 
-                                bO2qLtTIj7 = 0;
+                                CurGQFlag = 0;
                             }
                             else
                             {
@@ -351,9 +322,9 @@ namespace ZalroDex.Ui.Main
                                         // product's spec warning entry. With no such entry, the
                                         // spec is marked as not sold out and its remaining
                                         // quantity is set to zero.
-                                        if (GetProductWarnData.Where(a => a.uprodcode == items.UProdCode && a.speCnt == 1).Count() > 0)
+                                        if (GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).Count() > 0)
                                         {
-                                            tmp.leftOqty = GetProductWarnData.Where(a => a.uprodcode == items.UProdCode && a.speCnt == 1).First().leftOqty;
+                                            tmp.leftOqty = GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).First().leftOqty;
                                         }
                                         else
                                         {
@@ -370,7 +341,7 @@ namespace ZalroDex.Ui.Main
                                 var er = GlobalData.specSelect.ShowDialog();
                                 if (er == false)
                                 {
-                                    bO2qLtTIj7 = 0;
+                                    CurGQFlag = 0;
                                     return;
                                 }
 
@@ -382,11 +353,11 @@ namespace ZalroDex.Ui.Main
                                         {
                                             #region 预警数量
 
-                                            if (GetProductWarnData.Where(a => a.uprodcode == items.UProdCode && a.speCnt == 1).Count() > 0)
+                                            if (GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).Count() > 0)
                                             {
                                                 // In this branch each chosen spec adds one to the
                                                 // warning sales count, whatever its quantity.
-                                                GetProductWarnData.Where(a => a.uprodcode == items.UProdCode && a.speCnt == 1).First().saleqty++;
+                                                GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).First().saleqty++;
                                             }
 
                                             #endregion 预警数量
@@ -398,24 +369,24 @@ namespace ZalroDex.Ui.Main
                                     //更新输入界面
                                     UpdateGQ();
                                 }
-                                bO2qLtTIj7 = 0;
+                                CurGQFlag = 0;
                             }
 
                             #endregion 更多规格录入
                         }
                         else
                         {
-                            bO2qLtTIj7 = 1;
+                            CurGQFlag = 1;
                         }
                     }
                     else
                     {
-                        bO2qLtTIj7 = 1;
+                        CurGQFlag = 1;
                     }
             }
             else
             {
-                bO2qLtTIj7 = 1;
+                CurGQFlag = 1;
             }
             #endregion 设置规格属性
             // Price, zero-price, weight and memo prompts apply only to items that are not
@@ -526,8 +497,8 @@ namespace ZalroDex.Ui.Main
             HasBillItem = true;
             // Each added line takes the next counter value as its TempID, which tells apart
             // repeated lines of the same product.
-            DZXq4eBkbY++;
-            items.TempID = DZXq4eBkbY; //临时记录相同商品叠加
+            tempID++;
+            items.TempID = tempID; //临时记录相同商品叠加
 
 
             if (IsTempID != 0)
@@ -544,7 +515,7 @@ namespace ZalroDex.Ui.Main
             // position in the list.
             items.Index = MBillItemsList.Count + 1;
             #region 打印标签
-            var p = wdDqJcaldR.FirstOrDefault(a => a.ID == item.ID);
+            var p = ShowProducts.FirstOrDefault(a => a.ID == item.ID);
             if (p != null)
             {
                 items.LabelFlag = p.LabelFlag;
@@ -608,7 +579,7 @@ namespace ZalroDex.Ui.Main
                     }
                 }
                 #endregion
-                LoadSuitGroup(CurrentBillItem.SuitID);
+                AddSuitProductItems(CurrentBillItem.SuitID);
             }
             #endregion
 
@@ -633,11 +604,11 @@ namespace ZalroDex.Ui.Main
             if (MBillItemsList.Count() > 0)
             {
                 //有账单商品
-                hAnqA69CxS = false;
+                flag1 = false;
             }
             else
             {
-                hAnqA69CxS = true;
+                flag1 = true;
             }
             #endregion
             #region 自动打开输入商品数量

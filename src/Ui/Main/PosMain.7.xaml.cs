@@ -7,26 +7,13 @@ using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ICSharpCode.SharpZipLib.Zip;
-using ZalroDex.Utility;
 using System.Windows.Controls;
 using System.Linq;
 using System.Windows.Threading;
-using ZalroDex.Kafu.ArgSet;
 using System.Speech.Synthesis;
-using ZalroDex.Entity.PrintTemplate;
-using ZalroDex.Ui.Pager;
-using ZalroDex.Ui.Fujian;
-using Hardware.Print;
-using ZalroDex.Entity.Model;
-using ZalroDex.Ui.Shujujiaohu;
 using NPOI.HSSF.UserModel;
-using ZalroDex.Kafu;
 using Lierda.WPFHelper;
-using ZalroDex.Kafu.Bankcard;
-using com.pax.pay.constant;
-using ZalroDex.Entity.CommonModels;
 using ZalroDex.Common;
-using ZalroDex.Ui.Huiyuan;
 
 
 namespace ZalroDex.Ui.Main
@@ -81,16 +68,16 @@ namespace ZalroDex.Ui.Main
                     {
                         // Only tiles tagged "1" hold a productInfo in Content, so the cast below
                         // is done only after this tag check.
-                        if ((string)ucProductPanel.Tag == "1" && GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).Count() > 0)
+                        if ((string)ucProductPanel.Tag == "1" && GetProductWarnData.Where(x => x.specid == bm.SpecID).Count() > 0)
                         {
                             // First() picks the first entry for this spec. If several entries
                             // share a specid, only the first one is checked and updated.
-                            if (GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().productid == ((productInfo)ucProductPanel.Content).ID)
+                            if (GetProductWarnData.Where(x => x.specid == bm.SpecID).First().productid == ((productInfo)ucProductPanel.Content).ID)
                             {
                                 // The limit is checked before anything is deducted, so the item
                                 // that would bring the amount to zero or below is still accepted.
                                 // The next item after that is refused.
-                                if (GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().leftOqty <= 0)
+                                if (GetProductWarnData.Where(x => x.specid == bm.SpecID).First().leftOqty <= 0)
                                 {
                                     if (isshow)
                                     {
@@ -199,7 +186,7 @@ namespace ZalroDex.Ui.Main
                 // amounts.
                 if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
                 {
-                    if (GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).Count() > 0)
+                    if (GetProductWarnData.Where(x => x.specid == bm.SpecID).Count() > 0)
                     {
                         if (t == 0)     //扫条码
                         {
@@ -210,16 +197,16 @@ namespace ZalroDex.Ui.Main
                                 {
                                     // Math.Abs applies only to a scan. The quantity-change path
                                     // below multiplies by the signed StockQty.
-                                    GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty += Math.Abs(aaaeee.StockQty);
+                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty += Math.Abs(aaaeee.StockQty);
                                 }
                                 else
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty++;
+                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty++;
                                 }
                             }
                             else
                             {
-                                GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty++;
+                                GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty++;
                             }
 
                         }
@@ -230,16 +217,16 @@ namespace ZalroDex.Ui.Main
                                 productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
                                 if (aaaeee != null)
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty + t * aaaeee.StockQty;
+                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t * aaaeee.StockQty;
                                 }
                                 else
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty + t;
+                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t;
                                 }
                             }
                             else
                             {
-                                GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.GoodsSpecId).First().saleqty + t;
+                                GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t;
                             }
                         }
 

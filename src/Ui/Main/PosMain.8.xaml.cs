@@ -1,4 +1,3 @@
-using ZalroDex.BLL;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -33,7 +32,7 @@ using System.Windows.Markup;
 
 namespace ZalroDex.Ui.Main
 {
-    public partial class PosMain : NewWindow, IComponentConnector
+    public partial class PosMain : NewWindow
     {
         /// <summary>
         /// Puts stock back on the product tiles and the warning list after dishes are returned.
@@ -57,7 +56,7 @@ namespace ZalroDex.Ui.Main
                     if (userControl.Tag.ToString() == "商品")
                     {
                         List<ProductWarnInfo> getProductWarnData = this.GetProductWarnData;
-                        flag6 = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).Count<ProductWarnInfo>() > 0);
+                        flag6 = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0);
                     }
                     else
                     {
@@ -70,7 +69,7 @@ namespace ZalroDex.Ui.Main
                         // The first warning entry for this dish always has productid ==
                         // bm.GoodsID. So this test matches the tile whose product ID equals the
                         // dish's GoodsID.
-                        bool flag8 = getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID;
+                        bool flag8 = getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID;
                         if (flag8)
                         {
                             bool flag9 = t == 0m;
@@ -119,7 +118,7 @@ namespace ZalroDex.Ui.Main
                 }
                 // saleqty is lowered once per call, however many tiles matched above. If several
                 // warning entries share the product ID, only the first one changes.
-                bool flag14 = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).Count<ProductWarnInfo>() > 0;
+                bool flag14 = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0;
                 if (flag14)
                 {
                     bool flag15 = t == 0m;
@@ -130,11 +129,11 @@ namespace ZalroDex.Ui.Main
                         {
                             // The subtraction mirrors the tile update above, so leftOqty and
                             // saleqty move by the same amount.
-                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty -= tmpspec.StockQty;
+                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty -= tmpspec.StockQty;
                         }
                         else
                         {
-                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty--;
+                            this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty--;
                         }
                     }
                     else
@@ -147,11 +146,11 @@ namespace ZalroDex.Ui.Main
                             {
                                 // ZDSL is not passed through Math.Abs here, unlike GoodsNum, so a
                                 // negative ZDSL would raise saleqty.
-                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum * tmpspec.StockQty);
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum * tmpspec.StockQty);
                             }
                             else
                             {
-                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - ZDSL * tmpspec.StockQty;
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty - ZDSL * tmpspec.StockQty;
                             }
                         }
                         else
@@ -159,11 +158,11 @@ namespace ZalroDex.Ui.Main
                             bool flag19 = ZDSL == 0m;
                             if (flag19)
                             {
-                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum);
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum);
                             }
                             else
                             {
-                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.GoodsID).First<ProductWarnInfo>().saleqty - ZDSL;
+                                this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty - ZDSL;
                             }
                         }
                     }
@@ -246,7 +245,7 @@ namespace ZalroDex.Ui.Main
                         // The reason is cleared first so an earlier return's reason is not reused
                         // when no reason dialog appears.
                         this.TableRefundReason = "";
-                        bool flag12 = App.KSPOS.SysParainfo.retireflag == "Y";
+                        bool flag12 = GlobalData.SysParainfo.retireflag == "Y";
                         if (flag12)
                         {
                             // The reason dialog shows only when retireflag is "Y" and at least one
@@ -289,8 +288,8 @@ namespace ZalroDex.Ui.Main
                         }
                     }
                     this.MBT = 0;
-                    this.DZXq4eBkbY++;
-                    this.dbhnxYIxQQ = 0m;
+                    this.tempID++;
+                    this.decimalValue = 0m;
                     bool flag19 = this.CurrentBillItem.SuitFlag == 1;
                     if (flag19)
                     {
@@ -299,7 +298,7 @@ namespace ZalroDex.Ui.Main
                         long num = this.CurrentBillItem.SuitID;
                         long num2 = this.CurrentBillItem.TempID;
                         this.MBT = 0;
-                        this.dbhnxYIxQQ = this.CurrentBillItem.GoodsNum;
+                        this.decimalValue = this.CurrentBillItem.GoodsNum;
                         // The suit's main row is removed first. Its detail rows are the ones with
                         // SuitGroupID > 0.
                         this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
@@ -318,9 +317,9 @@ namespace ZalroDex.Ui.Main
                                 }
                             }
                         }
-                        // When MBT and dbhnxYIxQQ differ after the removals, the detail quantities
+                        // When MBT and decimalValue differ after the removals, the detail quantities
                         // of the first remaining suit main item are recalculated.
-                        bool flag22 = (decimal)this.MBT != this.dbhnxYIxQQ;
+                        bool flag22 = (decimal)this.MBT != this.decimalValue;
                         if (flag22)
                         {
                             billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsSuitMainItem));
@@ -332,7 +331,7 @@ namespace ZalroDex.Ui.Main
                         }
                         // Both values are reset so the next delete starts from zero.
                         this.MBT = 0;
-                        this.dbhnxYIxQQ = 0m;
+                        this.decimalValue = 0m;
                     }
                     else
                     {
@@ -342,16 +341,16 @@ namespace ZalroDex.Ui.Main
                     // cleared.
                     this.CalculateTotalAmount();
                     this.LoadX2X(this.CurrentBillItem, 0);
-                    bool flag24 = App.KSPOS.SysParainfo.StartLianXinZhiPan == "Y";
+                    bool flag24 = GlobalData.SysParainfo.StartLianXinZhiPan == "Y";
                     if (flag24)
                     {
-                        bool flag25 = this.l8yqhG4WyN != null && this.CurrentBillItem != null;
+                        bool flag25 = this.stringList != null && this.CurrentBillItem != null;
                         if (flag25)
                         {
                             string goodsCode = this.CurrentBillItem.GoodsCode;
                             string str = "";
                             string text2 = "";
-                            foreach (string text3 in this.l8yqhG4WyN)
+                            foreach (string text3 in this.stringList)
                             {
                                 // Each stored string must be at least 22 characters long, or
                                 // Substring throws. Characters 16 to 21, trimmed, are compared
@@ -365,7 +364,7 @@ namespace ZalroDex.Ui.Main
                                     break;
                                 }
                             }
-                            this.l8yqhG4WyN.Remove(text2);
+                            this.stringList.Remove(text2);
                         }
                     }
                     bool flag28 = this.CurrentBillItem != null;
@@ -449,7 +448,7 @@ namespace ZalroDex.Ui.Main
             }
             // The GQ refresh runs even when the user declines or the bill is empty. Table mode
             // always refreshes; other modes refresh only when online.
-            bool flag4 = BaseService.GetShowTableMode(App.KSPOS.SID) == "1";
+            bool flag4 = BaseService.GetShowTableMode(GlobalData.SID) == "1";
             if (flag4)
             {
                 this.TableUpdateGQ();
@@ -463,10 +462,10 @@ namespace ZalroDex.Ui.Main
                 }
             }
             // The string list is emptied on every cancel, whether or not the bill was cleared.
-            bool flag6 = this.l8yqhG4WyN != null;
+            bool flag6 = this.stringList != null;
             if (flag6)
             {
-                this.l8yqhG4WyN.Clear();
+                this.stringList.Clear();
             }
         }
 
@@ -482,7 +481,7 @@ namespace ZalroDex.Ui.Main
                 this.InitialPanel();
                 this.ShowWelcomeTags(true, 0);
             }
-            bool flag2 = BaseService.GetShowTableMode(App.KSPOS.SID) == "1";
+            bool flag2 = BaseService.GetShowTableMode(GlobalData.SID) == "1";
             if (flag2)
             {
                 this.TableUpdateGQ();
@@ -525,9 +524,9 @@ namespace ZalroDex.Ui.Main
                         // that write and is dropped right after.
                         this.SaleMaster.SuspendFlag = 1;
                         this.BillNo = DbService.GetSuspendBillBillNo();
-                        App.KSPOS.PaymentWindow = new Payment();
-                        App.KSPOS.PaymentWindow.UpdatePaymentDB();
-                        App.KSPOS.PaymentWindow = null;
+                        GlobalData.PaymentWindow = new Payment();
+                        GlobalData.PaymentWindow.UpdatePaymentDB();
+                        GlobalData.PaymentWindow = null;
                         // The suspended count is reloaded before InitData resets the screen, so
                         // the recall button shows the new total.
                         this.ReloadSuspendBill();
@@ -556,14 +555,14 @@ namespace ZalroDex.Ui.Main
 
         public void ReloadSuspendBill()
         {
-            this.SuspendCount = DbService.GetSuspendBillCount(App.KSPOS.SID);
+            this.SuspendCount = DbService.GetSuspendBillCount(GlobalData.SID);
         }
 
         public void ShortCutMenu()
         {
             LogHelper.NotesToFile("@鼠标隐藏 -菜单$");
-            App.KSPOS.PosMenuWindow = new PosMenu();
-            App.KSPOS.PosMenuWindow.ShowDialog();
+            GlobalData.PosMenuWindow = new PosMenu();
+            GlobalData.PosMenuWindow.ShowDialog();
             // The F5 refresh is queued on the dispatcher, so it runs after the menu dialog has
             // closed.
             base.Dispatcher.BeginInvoke(new Action(this.ShortCutF5), new object[0]);
@@ -577,8 +576,8 @@ namespace ZalroDex.Ui.Main
             if (!flag)
             {
                 LogHelper.NotesToFile("@鼠标隐藏 -商品资料$");
-                App.KSPOS.BaseDataWindow = new BaseData();
-                App.KSPOS.BaseDataWindow.ShowDialog();
+                GlobalData.BaseDataWindow = new BaseData();
+                GlobalData.BaseDataWindow.ShowDialog();
                 // Product types and tiles are rebuilt after the base-data dialog, because products
                 // may have changed there.
                 this.InitProductType();
@@ -623,8 +622,8 @@ namespace ZalroDex.Ui.Main
                 }
             }
             LogHelper.NotesToFile("@鼠标隐藏 -会员管理$");
-            App.KSPOS.MemberMgmtWindow = new MemberMgmt();
-            App.KSPOS.MemberMgmtWindow.ShowDialog();
+            GlobalData.MemberMgmtWindow = new MemberMgmt();
+            GlobalData.MemberMgmtWindow.ShowDialog();
         }
 
         public void ShortCutProductOut()
@@ -643,8 +642,8 @@ namespace ZalroDex.Ui.Main
             else
             {
                 LogHelper.NotesToFile("@鼠标隐藏 -交接班$");
-                App.KSPOS.HandOverWindow = new HandOver(1);
-                App.KSPOS.HandOverWindow.ShowDialog();
+                GlobalData.HandOverWindow = new HandOver(1);
+                GlobalData.HandOverWindow.ShowDialog();
             }
         }
 
@@ -661,15 +660,15 @@ namespace ZalroDex.Ui.Main
                 }
             }
             LogHelper.NotesToFile("@鼠标隐藏 -报表中心$");
-            App.KSPOS.ReportWindow = new Report();
-            App.KSPOS.ReportWindow.ShowDialog();
+            GlobalData.ReportWindow = new Report();
+            GlobalData.ReportWindow.ShowDialog();
         }
 
         public void ShortCutToGoMgmt()
         {
             LogHelper.NotesToFile("@鼠标隐藏 -外卖订单管理$");
-            App.KSPOS.ToGoMgmtWindow = new ToGoMgmt();
-            App.KSPOS.ToGoMgmtWindow.ShowDialog();
+            GlobalData.ToGoMgmtWindow = new ToGoMgmt();
+            GlobalData.ToGoMgmtWindow.ShowDialog();
         }
 
         public void ShortCutParameter()
@@ -684,8 +683,8 @@ namespace ZalroDex.Ui.Main
             else
             {
                 LogHelper.NotesToFile("@键盘隐藏 -参数设置$");
-                App.KSPOS.SettingWindow = new Setting();
-                App.KSPOS.SettingWindow.ShowDialog();
+                GlobalData.SettingWindow = new Setting();
+                GlobalData.SettingWindow.ShowDialog();
             }
         }
 
@@ -708,8 +707,8 @@ namespace ZalroDex.Ui.Main
                 else
                 {
                     LogHelper.NotesToFile("@鼠标隐藏 -库存管理$");
-                    App.KSPOS.StockMgmtWindow = new StockMgmt();
-                    App.KSPOS.StockMgmtWindow.ShowDialog();
+                    GlobalData.StockMgmtWindow = new StockOut();
+                    GlobalData.StockMgmtWindow.ShowDialog();
                 }
             }
         }
@@ -731,8 +730,8 @@ namespace ZalroDex.Ui.Main
                 else
                 {
                     LogHelper.NotesToFile("@键盘隐藏 -营销中心$");
-                    App.KSPOS.PromotionMgmtWindow = new PromotionMgmt();
-                    App.KSPOS.PromotionMgmtWindow.ShowDialog();
+                    GlobalData.PromotionMgmtWindow = new ProdPromotion();
+                    GlobalData.PromotionMgmtWindow.ShowDialog();
                 }
             }
         }

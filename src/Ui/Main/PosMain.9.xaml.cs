@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Config;
 using Lierda.WPFHelper;
 using MessageBox = System.Windows.MessageBox;
 using System.Linq;
@@ -26,7 +25,7 @@ namespace ZalroDex.Ui.Main
             // exit. Otherwise open items always block it, and suspended orders need confirmation.
             if (MBillItemsList.Count > 0)
             {
-                if (BaseService.GetShowTableMode(App.SID) != "1")
+                if (BaseService.GetShowTableMode(GlobalData.SID) != "1")
                 {
                     ZalroDex.Controls.CMessageBox.Show(Constants.CloseMainWindlowWarning);
                     return;
@@ -36,7 +35,7 @@ namespace ZalroDex.Ui.Main
             if (SuspendCount > 0)
             {
 
-                if (BaseService.GetShowTableMode(App.SID) != "1")
+                if (BaseService.GetShowTableMode(GlobalData.SID) != "1")
                 {
                     string warning = "挂单：" + SuspendCount.ToString() + "\r\n" + "是否要退出?";
                     ZalroDex.Controls.CMessageBoxResult result = ZalroDex.Controls.CMessageBox.Show(warning, "提示", ZalroDex.Controls.CMessageBoxButton.YesNO);
@@ -46,7 +45,7 @@ namespace ZalroDex.Ui.Main
 
             Log.NotesToFile("收银主页面弹出退出确认提示框");
 
-            App.Exit();
+            GlobalData.Exit();
         }
 
 
@@ -66,23 +65,23 @@ namespace ZalroDex.Ui.Main
             }
 
             Log.NotesToFile("收银主页面显示和隐藏收银页面");
-            // The pay panel is toggled. newqVylQnV moves by the same 80 in opposite directions, so
+            // The pay panel is toggled. savedValue1 moves by the same 80 in opposite directions, so
             // repeated toggles return it to its starting value.
             if (gridPay.Visibility == Visibility.Visible)
             {
-                newqVylQnV += 80;
+                savedValue1 += 80;
                 gridPay.Visibility = Visibility.Collapsed;
             }
             else
             {
                 // Payment mode controls are rebuilt only when the panel is being shown.
-                InitPayModeControls();
-                newqVylQnV -= 80;
+                SetFastPayText();
+                savedValue1 -= 80;
                 gridPay.Visibility = Visibility.Visible;
             }
 
             // Product controls are rebuilt after the toggle so they fit the changed layout.
-            InitProductControls(0, dy3qt2Iw1w);
+            InitProductControls(0, Goodscount);
             ShowProduct();
         }
 
@@ -110,8 +109,8 @@ namespace ZalroDex.Ui.Main
                 }
 
                 Log.NotesToFile("收银主页面打开“外卖单”页面");
-                App.toGo = new ToGo();
-                App.toGo.ShowDialog();
+                GlobalData.toGo = new ToGo();
+                GlobalData.toGo.ShowDialog();
             }
             else
             {
@@ -158,29 +157,29 @@ namespace ZalroDex.Ui.Main
 
                     Log.NotesToFile(BillNo + " " + "应收金额：" + TotalNum.ToString() + " " + "实收金额：" + SaleMaster.RRAmt.ToString());
 
-                    App.payment = new Payment();
+                    GlobalData.payment = new Payment();
 
                     // IsPayFormOpen marks the payment dialog as open while it is shown.
                     BaseService.IsPayFormOpen = true;
-                    if (App.payment.ShowDialog() == true)
+                    if (GlobalData.payment.ShowDialog() == true)
                     {
                         // In table mode the bill's items are updated for GQ before FinishedPayment
                         // resets the data, and an upload is started when online. Upload errors are
                         // ignored so they cannot stop the payment from finishing.
-                        if (BaseService.GetShowTableMode(App.SID) == "1")
+                        if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
                         {
                             if (MBillItemsList.Count() > 0)
                             {
                                 this.TUpdateGQ(MBillItemsList);
                             }
 
-                            if (App.main.IsOnLine)
+                            if (GlobalData.main.IsOnLine)
                             {
                                 try
                                 {
-                                    if (App.online != null)
+                                    if (GlobalData.tableMain != null)
                                     {
-                                        App.online.RunUpLoadGQDatasBWorker();
+                                        GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                                     }
                                 }
                                 catch
@@ -210,8 +209,8 @@ namespace ZalroDex.Ui.Main
             // type1 keeps the finished bill's trade type before InitData resets the screen.
             type1 = type;
             //初始化极速结算找零及实收金额
-            txtchange.DataContext = App.payment;
-            txtreceived.DataContext = App.payment;
+            txtchange.DataContext = GlobalData.payment;
+            txtreceived.DataContext = GlobalData.payment;
             isshowchange = Visibility.Visible;
 
             UpdateOrderNo();
@@ -219,7 +218,7 @@ namespace ZalroDex.Ui.Main
 
             SetFocus(true, 1);
 
-            if (BaseService.GetShowTableMode(App.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 this.TableUpdateGQ();
             }
@@ -254,8 +253,8 @@ namespace ZalroDex.Ui.Main
             // The wait cursor covers the whole reload and is restored at the end. An exception
             // before then would leave it set.
             this.Cursor = Cursors.Wait;
-            App.logging = new LogLoading();
-            App.logging.ShowDialog();
+            GlobalData.logging = new LogLoading();
+            GlobalData.logging.ShowDialog();
 
             // The exchange flag is cleared after the loading dialog returns, and product types and
             // products are then rebuilt from the new data.
@@ -268,7 +267,7 @@ namespace ZalroDex.Ui.Main
             ShowProductType();
             ShowAllProduct();
 
-            if (BaseService.GetShowTableMode(App.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 this.TableUpdateGQ();
             }
@@ -293,7 +292,7 @@ namespace ZalroDex.Ui.Main
             ShowAllProduct();
 
 
-            if (BaseService.GetShowTableMode(App.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 this.TableUpdateGQ();
             }
@@ -378,7 +377,7 @@ namespace ZalroDex.Ui.Main
                 // being gifted, not when a gift is cancelled. If no reasons are configured,
                 // gifting goes ahead without one. Closing the reason dialog without a choice
                 // cancels the gift.
-                if (App.SysParainfo.presentflag == "3" && CurrentBillItem.PresentFlag == 0)
+                if (GlobalData.SysParainfo.presentflag == "3" && CurrentBillItem.PresentFlag == 0)
                 {
                     var gReason = ZalroDex.Service.DbService.GetSOReasonList(4);
                     if (gReason.Count() > 0)
@@ -438,7 +437,7 @@ namespace ZalroDex.Ui.Main
                 // new amounts.
                 CalculateTotalAmount();
 
-                ChangeBillItemToDB(CurrentBillItem);
+                UpdateDetail(CurrentBillItem);
 
             }
             else
@@ -499,7 +498,7 @@ namespace ZalroDex.Ui.Main
                     CurrentBillItem.RemarkWords = GetRemarkWords(CurrentBillItem);
                     Log.NotesToFile("菜品" + @"""" + CurrentBillItem.GoodsName + @"""" + "执行催菜操作");
                 }
-                ChangeBillItemToDB(CurrentBillItem);
+                UpdateDetail(CurrentBillItem);
             }
             else
             {
@@ -523,7 +522,7 @@ namespace ZalroDex.Ui.Main
                 // 取消散点操作
                 if (bItem.SuitFlag == 1)
                 {
-                    SuitDetailGoods(bItem.SuitID, 2);
+                    hangOrCall(bItem.SuitID, 2);
                 }
                 bItem.HangDishFlag = 0;
                 bItem.RemarkWords = GetRemarkWords(bItem);
@@ -534,7 +533,7 @@ namespace ZalroDex.Ui.Main
                 bItem.HangDishFlag = 1;
                 if (bItem.SuitFlag == 1)
                 {
-                    SuitDetailGoods(bItem.SuitID, 1);
+                    hangOrCall(bItem.SuitID, 1);
                 }
                 bItem.RemarkWords = GetRemarkWords(bItem);
                 Log.NotesToFile("菜品" + @"""" + CurrentBillItem.GoodsName + @"""" + "执行散点操作");
@@ -556,7 +555,7 @@ namespace ZalroDex.Ui.Main
                 CurrentBillItem.CallDishFlag = 0;
                 if (CurrentBillItem.SuitFlag == 1)
                 {
-                    SuitDetailGoods(CurrentBillItem.SuitID, 4);
+                    hangOrCall(CurrentBillItem.SuitID, 4);
                 }
                 CurrentBillItem.RemarkWords = GetRemarkWords(CurrentBillItem);
                 Log.NotesToFile("取消菜品" + @"""" + CurrentBillItem.GoodsName + @"""" + "呼叫菜操作");
@@ -583,7 +582,7 @@ namespace ZalroDex.Ui.Main
                 CurrentBillItem.CallDishFlag = 1;
                 if (CurrentBillItem.SuitFlag == 1)
                 {
-                    SuitDetailGoods(CurrentBillItem.SuitID, 3);
+                    hangOrCall(CurrentBillItem.SuitID, 3);
                 }
                 CurrentBillItem.RemarkWords = GetRemarkWords(CurrentBillItem);
                 Log.NotesToFile("菜品 " + @"""" + CurrentBillItem.GoodsName + @"""" + " 执行呼叫操作");
@@ -626,7 +625,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 // When full-bill discount is set to "2", discounts on single items are refused.
-                if (App.SysParainfo.FullDiscount == "2")
+                if (GlobalData.SysParainfo.FullDiscount == "2")
                 {
                     ZalroDex.Controls.CMessageBox.Show(Constants.FullDiscountOpened);
                     return;
@@ -660,7 +659,7 @@ namespace ZalroDex.Ui.Main
                     discount.ShowDialog();
                 }
                 // The item is saved even if the dialog was cancelled.
-                ChangeBillItemToDB(CurrentBillItem);
+                UpdateDetail(CurrentBillItem);
 
             }
             else
@@ -686,7 +685,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 Log.NotesToFile("收银主页面打开“整单备注”操作");
-                var memo = ZalroDex.Service.DbService.GetMemoInfo(App.MemoGroupID, "2");
+                var memo = ZalroDex.Service.DbService.GetMemoInfo(GlobalData.SPID, "2");
 
                 // An ID of 0 or less means no memo was found, and nothing changes.
                 if (memo.ID > 0)

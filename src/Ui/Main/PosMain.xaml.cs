@@ -4,30 +4,14 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Web;
 using System.Windows.Interop;
-using Core.Model;
 using Lierda.WPFHelper;
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using System.Windows.Threading;
 using ZalroDex.Controls;
-using ZalroDex.DBService;
-using ZalroDex.DBService.Models;
-using ZalroDex.Model;
 using ZalroDex.Service;
-using ZalroDex.Ui.PubicWindows;
-using ZalroDex.Ui.PubicUserContorl.MutiLanguage;
-using ZalroDex.Ui.PubicUserContorl.PayUserControl;
-using ZalroDex.Ui.SettingWindows;
-using ZalroDex.Ui.ToolsWindows;
-using ZalroDex.Ui.UserControls;
-using ZalroDex.ZzysPCPosModel;
-using ZalroDex.ZzysPosService;
-using ZalroDex.ZzysPosService.Interface;
 using log4net;
 using Aliyun.OSS;
-using Aliyun.OSS.Common;
-using ZalroDex.Ui.DishInfo;
-using ZalroDex.TcpIp;
 
 
 namespace ZalroDex.Ui.Main
@@ -97,7 +81,7 @@ namespace ZalroDex.Ui.Main
                             //买菜单 广播数据
                             BaseService.MealOrderSaveFile(PubStaticResource.ConfigBaseDir, TransForUTF.DecodeString("oRPmoOjl8+Hj5EYh6Nk9aRhBY3tQ"));
 
-                            zTAgwWd9Xa(mealorderHandle, WMA_InterPro, new IntPtr(0), lParam);
+                            SendMessage(mealorderHandle, WMA_InterPro, new IntPtr(0), lParam);
                         }
                         else//下单
                         {
@@ -123,7 +107,7 @@ namespace ZalroDex.Ui.Main
                             BaseService.MealOrderSaveFile(PubStaticResource.ConfigBaseDir+ TransForUTF.DecodeString("WwAVFpiTgspYs1nOLY3S3KO4kXq7QHw=")  + Lparams +  TransForUTF.DecodeString("IBEH1oCVWUdEDbw0sUcHfXw="), result_index);
                             // The helper gets the same lParam back with wParam 0, so it can match
                             // the reply to its request.
-                            zTAgwWd9Xa(mealorderHandle, WMA_InterPro, new IntPtr(0), lParam);
+                            SendMessage(mealorderHandle, WMA_InterPro, new IntPtr(0), lParam);
                         }
                     }
                     NotesLogger.NotesToFile(TransForUTF.DecodeString("eYRQbmcK7WGF8l1HiIw4geKLCkXt7MVspODMabGku+YVK0CoutzxI3tfou1sUC3kXpxBHQ==") + Lparams);
@@ -133,5 +117,16 @@ namespace ZalroDex.Ui.Main
             // default handling.
             return IntPtr.Zero;
         }
+    }
+}
+
+namespace ZalroDex.Ui.Main
+{
+    /// <summary>
+    /// 与点餐程序交换的文件所在的目录（相对当前目录）
+    /// </summary>
+    public static class PubStaticResource
+    {
+        public static string ConfigBaseDir = "";
     }
 }

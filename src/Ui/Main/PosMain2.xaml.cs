@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Main.SysBase;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +17,7 @@ using System.Windows.Media.Imaging;
 
 namespace ZalroDex.Ui.Main
 {
-    public partial class PosMain : ZalroDex.Controls.NewWindow, IComponentConnector
+    public partial class PosMain : ZalroDex.Controls.NewWindow
     {
         private void GuQing_Click(object a, RoutedEventArgs c)
         {
@@ -51,8 +50,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.Iv6mwPOn50 = new GuQing();
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.Iv6mwPOn50.ShowDialog();
+            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing = new GuQing();
+            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing.ShowDialog();
             // The refresh source depends on the mode. Mode "0" reads from the table service, and
             // other modes read from the client sync request, but only while online.
             if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "0")
@@ -82,7 +81,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void UpdateGQ()
         {
-            if (DBKq0Fp0Jf && IsUpdateGQ)
+            if (flag2 && IsUpdateGQ)
             {
                 try
                 {
@@ -175,7 +174,7 @@ namespace ZalroDex.Ui.Main
         {
             // When the window closes, this flag is always cleared. In mode "1", closing this
             // window also exits the application.
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.jUnmJ1kKqr = false;
+            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.PosMainActive = false;
             if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "1")
             {
                 fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.Exit();
@@ -227,7 +226,7 @@ namespace ZalroDex.Ui.Main
             }
 
             // The table overview is refreshed whether or not the service call succeeded.
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.ls9RW4lhMU.RefreshCT();
+            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.tableMain.RefreshCT();
         }
         /// <summary>
         /// 餐桌点菜单传菜方法
@@ -273,7 +272,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.ls9RW4lhMU.RefreshCT();
+            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.tableMain.RefreshCT();
         }
         private void ReturnBill_Click(object a, RoutedEventArgs c)
         {
@@ -364,8 +363,8 @@ namespace ZalroDex.Ui.Main
 
                          VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("商品行：" + item.GoodsName + "  GoodsNum:" + item.GoodsNum.ToString() + "  SubQty:" + item.SubQty.ToString() + "    GoodsAmount" + item.GoodsAmount.ToString());
                         MBT = 0;
-                        DZXq4eBkbY++;
-                        dbhnxYIxQQ = 0;
+                        tempID++;
+                        decimalValue = 0;
                         // For a set meal, the parent line is removed first. Then its components,
                         // matched by SuitID and TempID with a SuitGroupID above 0, are removed
                         // walking backwards so the remaining indices stay valid.
@@ -375,7 +374,7 @@ namespace ZalroDex.Ui.Main
                             long parenttempid = item.TempID;
                             MBT = 0;
 
-                            dbhnxYIxQQ = item.GoodsNum;
+                            decimalValue = item.GoodsNum;
                             RemoveBillItems(MBillItemsList.IndexOf(item), 0, 0, true);
                             if (MBillItemsList.Count > 0)
                             {
@@ -389,16 +388,16 @@ namespace ZalroDex.Ui.Main
                             }
                             // If the quantity collected in MBT differs from the parent's GoodsNum,
                             // the quantities of the remaining set components are recalculated.
-                            if ((decimal)MBT != dbhnxYIxQQ)
+                            if ((decimal)MBT != decimalValue)
                             {
-                                billItemInfo BItem = MBillItemsList.FirstOrDefault(t4gqEhOjos);
+                                billItemInfo BItem = MBillItemsList.FirstOrDefault(SearchViewEqution1);
                                 if (BItem != null)
                                 {
                                     this.CalcSuitDetailGoodsNums(BItem, 0, 0);
                                 }
                             }
                             MBT = 0;
-                            dbhnxYIxQQ = 0;
+                            decimalValue = 0;
                         }
                         else
                         {
@@ -418,7 +417,7 @@ namespace ZalroDex.Ui.Main
                 }
                 this.CurrentBillItem = null;
                 this.SelectSuitBillItem = null;
-                gOtg5is5Ug();
+                TxtBarCodeGetFocus();
             }
         }
 
@@ -464,8 +463,8 @@ namespace ZalroDex.Ui.Main
             if (this.tableInfo != null)
             {
                 VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("顾客备注开始");
-                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.IaHRBBVWNx = new Memo(EnumWindowMemo.TableRemark);
-                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.IaHRBBVWNx.ShowDialog();
+                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.memoWindow = new Memo(EnumWindowMemo.TableRemark);
+                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.memoWindow.ShowDialog();
             }
             else
             {
@@ -560,7 +559,7 @@ namespace ZalroDex.Ui.Main
             if (!string.IsNullOrWhiteSpace(bgFilePath))
             {
                 var bitmap = new BitmapImage(new Uri(bgFilePath, UriKind.RelativeOrAbsolute));
-                YkknKwL6VJ.ImageSource = bitmap;
+                backgroundImageBrush.ImageSource = bitmap;
             }
         }
 

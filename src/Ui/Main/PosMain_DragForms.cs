@@ -2,13 +2,6 @@ using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Utils;
-using ZalroDex.Ui.Business;
-using ZalroDex.Ui.CommonForms;
-using ZalroDex.Ui.MainBase.EnumsList;
-using ZalroDex.Ui.Member;
-using ZalroDex.Ui.Promotion;
-using ZalroDex.Ui.Table;
-using ZalroDex.Ui.Vipcard;
 using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
@@ -16,13 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ZalroDex.Ui.Sale;
-using ZalroDex.Ui.CommonForms.Commodity;
-using ZalroDex.Ui.Settlement;
-using ZalroDex.ApiBase;
-using ZalroDex.Entity.Member;
-using ZalroDex.MainRelease.CommonForms;
-using ZalroDex.MainRelease.CommonForms.Order;
 
 namespace ZalroDex.Ui.Main
 {
@@ -86,7 +72,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        if (MBTS != dbhnxYIxQQ)
+                        if (MBTS != decimalValue)
                         {
                             TableRefundNums = MBTS;
                         }
@@ -116,7 +102,7 @@ namespace ZalroDex.Ui.Main
                 obj.HangDishFlag = 0;
                 obj.PromFlag = 0;
                 obj.SubQty = 0;
-                obj.TempID = DZXq4eBkbY;
+                obj.TempID = tempID;
                 // The quantity is negative so totals net out, e.g. ordering 3 and cancelling 2
                 // adds a row of -2.
                 obj.GoodsNum = TableRefundNums * -1;
@@ -134,8 +120,8 @@ namespace ZalroDex.Ui.Main
                     UserControl newUserControl = new UserControl();
                     newUserControl.Content = obj;
                     newUserControl.ContentTemplate = (DataTemplate)this.FindResource("ProductDetailTemplate");
-                    newUserControl.MouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(userControl_MouseLeftButtonUp);
-                    newUserControl.MouseDoubleClick += new MouseButtonEventHandler(userControl_MouseLeftButtonUp);
+                    newUserControl.MouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
+                    newUserControl.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
                     OrderPanel.Children.Add(newUserControl);
                     if (GlobalVar.Instance.SysParainfo.OtherScreen == "1" && GlobalVar.Instance.TWD != null)
                     {
@@ -188,7 +174,7 @@ namespace ZalroDex.Ui.Main
                 else
                 {
                     //预警数量
-                    if (GetProductWarnData.Where(p => p.SaleType == 1 && p.GoodsID == obj.GoodsID).Count() > 0)
+                    if (GetProductWarnData.Where(p => p.SaleType == 1 && p.productid == obj.ID).Count() > 0)
                     {
                         IsExistWarn = true;
                         obj.IsGQ = true;
@@ -265,7 +251,7 @@ namespace ZalroDex.Ui.Main
                                 // For a set meal, MBTS meals times the item's quantity per meal is
                                 // compared with the rows cancelled; e.g. 2 meals × 3 per meal = 6
                                 // against 4 cancelled returns only the 4.
-                                if (Math.Abs(MBTS) * SuitProductList.Where(p => p.GoodsID == obj.GoodsID).First().Qty > Math.Abs(obj.GoodsNum))
+                                if (Math.Abs(MBTS) * SuitProductList.Where(p => p.ProductID == obj.ID).First().Qty > Math.Abs(obj.GoodsNum))
                                 {
                                     if (GlobalVar.Instance.SysParainfo.MoreSpecRateGuQing == "1")
                                     {
@@ -295,7 +281,7 @@ namespace ZalroDex.Ui.Main
                                 }
                                 else
                                 {
-                                    leftOqtyAdd(obj, 1, Convert.ToInt32(Math.Abs(MBTS) * SuitProductList.Where(p => p.GoodsID == obj.GoodsID).First().Qty));
+                                    leftOqtyAdd(obj, 1, Convert.ToInt32(Math.Abs(MBTS) * SuitProductList.Where(p => p.ProductID == obj.ID).First().Qty));
                                 }
                             }
                             else
@@ -343,11 +329,11 @@ namespace ZalroDex.Ui.Main
             // removed outright.
             if (MBillItemsList.Count() > 0)
             {
-                this.hAnqA69CxS = false;
+                this.flag1 = false;
             }
             else
             {
-                this.hAnqA69CxS = true;
+                this.flag1 = true;
             }
             this.BtnTableOrder.Content = "取消预约";
         }

@@ -153,10 +153,10 @@ namespace ZalroDex.Ui.Main
 				}
 			}
 			SpecInfoList = new List<specInfo>();
-			DbService.GetSpecInfoList(LocalContext.Current.StoreProperty.MainSID, SpecInfoList);
+			DbService.GetSpecInfoList(GlobalData.SPID, SpecInfoList);
 			SpecColumn.ItemsSource = SpecInfoList;
 			UserList = new ObservableCollection<userInfo>();
-			DbService.GetUserList(LocalContext.Current.StoreProperty.SID, "", UserList);
+			DbService.GetUserList(GlobalData.SID, "", UserList);
 			// In edit mode with no master ID, PromMasterInfo is never set, and this line needs it
 			// to be non-null.
 			if (PromMasterInfo.OperID > 0)
@@ -168,7 +168,7 @@ namespace ZalroDex.Ui.Main
 				}
 			}
 			// The main store can pick from all stores, while a branch store sees only its own.
-			if (LocalContext.Current.StoreProperty.SID == LocalContext.Current.StoreProperty.MainSID)
+			if (GlobalData.SID == GlobalData.SPID)
 			{
 				StoreList = BaseService.GetStoreListWithAll().ToObservableCollection();
 			}
@@ -182,8 +182,8 @@ namespace ZalroDex.Ui.Main
 		private void InitForAdd()
 		{
 			PromMasterInfo = new prodPromotionMasterInfo();
-			PromMasterInfo.SID = LocalContext.Current.StoreProperty.SID;
-			PromMasterInfo.SPID = LocalContext.Current.StoreProperty.MainSID;
+			PromMasterInfo.SID = GlobalData.SID;
+			PromMasterInfo.SPID = GlobalData.SPID;
 			// The default period runs from the start of today to the last day of this month, and
 			// from 00:00 to 23:59 each day.
 			PromMasterInfo.StartDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
@@ -195,9 +195,9 @@ namespace ZalroDex.Ui.Main
 			PromMasterInfo.CreateTime = BaseService.GetNow();
 			// A branch store limits the promotion's scope to itself. The main store leaves
 			// ScopeSID unset.
-			if (LocalContext.Current.StoreProperty.SID != LocalContext.Current.StoreProperty.MainSID)
+			if (GlobalData.SID != GlobalData.SPID)
 			{
-				PromMasterInfo.ScopeSID = LocalContext.Current.StoreProperty.SID;
+				PromMasterInfo.ScopeSID = GlobalData.SID;
 			}
 			PromDetailList.Clear();
 		}
@@ -205,8 +205,8 @@ namespace ZalroDex.Ui.Main
 		private void MasterProd_Click(object sender, RoutedEventArgs e)
 		{
 			List<productInfo> products = new List<productInfo>();
-			LocalContext.Current.ChooseProduct = new ChooseProduct(products, true);
-			if (LocalContext.Current.ChooseProduct.ShowDialog() != true)
+			GlobalData.ChooseProduct = new ChooseProduct(products, true);
+			if (GlobalData.ChooseProduct.ShowDialog() != true)
 			{
 				return;
 			}
@@ -233,8 +233,8 @@ namespace ZalroDex.Ui.Main
 				return;
 			}
 			List<productInfo> products = new List<productInfo>();
-			LocalContext.Current.ChooseProduct = new ChooseProduct(products);
-			if (LocalContext.Current.ChooseProduct.ShowDialog() != true || products.Count <= 0)
+			GlobalData.ChooseProduct = new ChooseProduct(products);
+			if (GlobalData.ChooseProduct.ShowDialog() != true || products.Count <= 0)
 			{
 				return;
 			}

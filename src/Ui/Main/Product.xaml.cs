@@ -1,8 +1,6 @@
 using ZalroDex.Controls;
-using ZalroDex.Dao;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Options;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +11,6 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
 using System.Text;
-using ZalroDex.Ui.Stock;
 using System.Threading.Tasks;
 
 namespace ZalroDex.Ui.Main
@@ -182,7 +179,7 @@ namespace ZalroDex.Ui.Main
             ProdList = DbService.QueryALLProducts(GlobalInfo.AdminSPID);
             //获取商品条码列表
             ProductList = new ObservableCollection<productInfo>();
-            DbService.QueryProducts(GlobalInfo.AdminSPID, ProductList);
+            DbService.QueryProducts(GlobalInfo.AdminSPID, false).ToObservableCollection(ProductList);
             DataGridSuitDetail_Column_Product.ItemsSource = ProductList;
 
             //获取原料列表
@@ -214,7 +211,7 @@ namespace ZalroDex.Ui.Main
                 btnGenProductCode.Visibility = Visibility.Hidden;
                 BtnShortCutSaveAdd.Visibility = Visibility.Hidden;
                 //规格组
-                if (productInfo.SuitFlag == GlobalConstants.One)
+                if (productInfo.SuitFlag == 1)
                 {
                     Suit.Visibility = Visibility.Visible;
                     DbService.GetSuitInfo(productInfo.ID, SuitList);

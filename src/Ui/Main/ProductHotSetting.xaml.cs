@@ -8,6 +8,7 @@ using System.Windows.Input;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Controls;
+using ZalroDex.Resources;
 
 namespace ZalroDex.Ui.Main
 {
@@ -480,7 +481,7 @@ namespace ZalroDex.Ui.Main
             {
                 if (Save())
                 {
-                    CMessageBox.Show(Constants.SaveSuccessInfo);
+                    CMessageBox.Show(Constants.SaveSuccess);
                     DialogResult = true;
                     // This runs only after the local save has succeeded, so the upload always sees
                     // the saved rows.

@@ -26,8 +26,8 @@ namespace ZalroDex.Ui.Main
             InitializeComponent();
             //初始化查询实体信息
             queryinfo = new queryInfo();
-            queryinfo.SID = Global.main.SID;
-            queryinfo.SPID = Global.main.SPID;
+            queryinfo.SID = Global.SID;
+            queryinfo.SPID = Global.SPID;
             // Dates are sent as yyyy-MM-dd strings; the window covers today and the 30 days before
             // it, e.g. 31 calendar days when the server treats both ends as inclusive.
             queryinfo.MaxDate = DateTime.Now.AddDays(0).ToString("yyyy-MM-dd");
@@ -174,7 +174,7 @@ namespace ZalroDex.Ui.Main
         {
             // Offline the query is refused before anything is cleared, so the current rows stay as
             // they are.
-            if (!Global.main.main.IsOnLine)
+            if (!Global.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Common.CardReader;
 using ZalroDex.Controls;
 using System.Windows;
 using System.Windows.Media.Imaging;
@@ -458,19 +459,19 @@ namespace ZalroDex.Ui.Main
                 try
                 {
                     //商品类型下拉赋值
-                    ProductTypeList = DbService.QueryProductType(MainWindow.mainWindow.SPID).ToObservableCollection();
+                    ProductTypeList = DbService.QueryProductType(GlobalData.SPID).ToObservableCollection();
 
                     //初始添加全部项
                     typeInfo _typeInitInfo = new typeInfo();
                     _typeInitInfo.ID = 0;
-                    _typeInitInfo.SPID = MainWindow.mainWindow.SPID;
+                    _typeInitInfo.SPID = GlobalData.SPID;
                     _typeInitInfo.Name = "全部";
                     // "全部" with ID 0 goes first so that the default filter value 0 selects it.
                     ProductTypeList.Insert(0, _typeInitInfo);
 
                     // An extra entry with ID 999 is appended after the database types for bulk
                     // goods.
-                    ProductTypeList.Add(new typeInfo { ID = 999, SPID = MainWindow.mainWindow.SPID, Name = "散装" });
+                    ProductTypeList.Add(new typeInfo { ID = 999, SPID = GlobalData.SPID, Name = "散装" });
 
                     //支付方式下拉赋值
                     PaywayList = DbService.GetPayWay().ToObservableCollection();
@@ -478,17 +479,17 @@ namespace ZalroDex.Ui.Main
                     //初始添加全部项
                     paywayInfo _paywayInitInfo = new paywayInfo();
                     _paywayInitInfo.ID = 0;
-                    _paywayInitInfo.SPID = MainWindow.mainWindow.SPID;
+                    _paywayInitInfo.SPID = GlobalData.SPID;
                     _paywayInitInfo.Name = "全部";
                     PaywayList.Insert(0, _paywayInitInfo);
 
                     //服务员下拉赋值
-                    UserList = DbService.GetCashUserList(MainWindow.mainWindow.SID).ToObservableCollection();
+                    UserList = DbService.GetCashUserList(GlobalData.SID).ToObservableCollection();
 
                     //初始添加全部项
                     userInfo _userInitInfo = new userInfo();
                     _userInitInfo.ID = 0;
-                    _userInitInfo.SPID = MainWindow.mainWindow.SPID;
+                    _userInitInfo.SPID = GlobalData.SPID;
                     _userInitInfo.Name = "全部";
                     UserList.Insert(0, _userInitInfo);
 
@@ -622,18 +623,18 @@ namespace ZalroDex.Ui.Main
             switch (reportType)
             {
                 case EnumReportType.Sale:
-                    salequeryInfo.SID = MainWindow.mainWindow.SID;
-                    salequeryInfo.SPID = MainWindow.mainWindow.SPID;
+                    salequeryInfo.SID = GlobalData.SID;
+                    salequeryInfo.SPID = GlobalData.SPID;
                     LoadSalesummary();
                     break;
                 case EnumReportType.Refund:
-                    refundqueryInfo.SID = MainWindow.mainWindow.SID;
-                    refundqueryInfo.SPID = MainWindow.mainWindow.SPID;
+                    refundqueryInfo.SID = GlobalData.SID;
+                    refundqueryInfo.SPID = GlobalData.SPID;
                     LoadRefundsummary();
                     break;
                 case EnumReportType.Flow:
-                    flowqueryInfo.SID = MainWindow.mainWindow.SID;
-                    flowqueryInfo.SPID = MainWindow.mainWindow.SPID;
+                    flowqueryInfo.SID = GlobalData.SID;
+                    flowqueryInfo.SPID = GlobalData.SPID;
                     // The flow panel has a taller filter and footer area, so it reserves 230 px
                     // instead of 190. For a 1040 px work area that gives (810 / 35 = 23.14 → 23) -
                     // 1 = 22 rows.
@@ -641,13 +642,13 @@ namespace ZalroDex.Ui.Main
                     LoadFlowsummary();
                     break;
                 case EnumReportType.HandOver:
-                    handoverqueryInfo.SID = MainWindow.mainWindow.SID;
-                    handoverqueryInfo.SPID = MainWindow.mainWindow.SPID;
+                    handoverqueryInfo.SID = GlobalData.SID;
+                    handoverqueryInfo.SPID = GlobalData.SPID;
                     LoadHandOversummary();
                     break;
                 case EnumReportType.Member:
-                    memberqueryInfo.SID = MainWindow.mainWindow.SID;
-                    memberqueryInfo.SPID = MainWindow.mainWindow.SPID;
+                    memberqueryInfo.SID = GlobalData.SID;
+                    memberqueryInfo.SPID = GlobalData.SPID;
                     // Note2 selects the record kind in the query: "2" is member sales. The
                     // operator filter is forced back to 0, meaning all, because this panel has no
                     // operator combo.
@@ -656,8 +657,8 @@ namespace ZalroDex.Ui.Main
                     LoadMembersummary();
                     break;
                 case EnumReportType.MemberIssue:
-                    memberissuequeryInfo.SID = MainWindow.mainWindow.SID;
-                    memberissuequeryInfo.SPID = MainWindow.mainWindow.SPID;
+                    memberissuequeryInfo.SID = GlobalData.SID;
+                    memberissuequeryInfo.SPID = GlobalData.SPID;
                     // "12" selects member-issue records. The operator stays as chosen in this
                     // panel's operator combo.
                     memberissuequeryInfo.Note2 = "12";  //筛选会员发行记录
@@ -1107,16 +1108,16 @@ namespace ZalroDex.Ui.Main
         {
             // Member reports need an online connection. When offline, a warning is shown and the
             // previous rows stay on screen.
-            if (!MainWindow.mainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
-            // A blank search text is replaced with a fresh sequence number before querying. The
-            // generated value is also written back to the bound search box.
+            // A blank search text is replaced with the card number read from the card reader before
+            // querying. The read value is also written back to the bound search box.
             if (string.IsNullOrWhiteSpace(memberqueryInfo.Note))
             {
-                memberqueryInfo.Note = SequenceService.GetSequenceNo();
+                memberqueryInfo.Note = ICCardReader.ReadCardNo();
             }
             //设置内容
             ReportDBService.GenMemberReportData(this.memberqueryInfo, this.ReportMemberList);
@@ -1154,14 +1155,14 @@ namespace ZalroDex.Ui.Main
         #region 会员发行
         private void LoadMemberIssuesummary()
         {
-            if (!MainWindow.mainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
             if (string.IsNullOrWhiteSpace(memberissuequeryInfo.Note))
             {
-                memberissuequeryInfo.Note = SequenceService.GetSequenceNo();
+                memberissuequeryInfo.Note = ICCardReader.ReadCardNo();
             }
             //设置内容
             ReportDBService.GenMemberIssueReportData(this.memberissuequeryInfo, this.ReportMemberIssueList, null);
@@ -1366,8 +1367,8 @@ namespace ZalroDex.Ui.Main
         //加载表格数据
         private void LoadServiceAmtberIssuesummary()
         {
-            serviceAmtqueryInfo.SID= MainWindow.mainWindow.SID;
-            serviceAmtqueryInfo.SPID = MainWindow.mainWindow.SPID;
+            serviceAmtqueryInfo.SID= GlobalData.SID;
+            serviceAmtqueryInfo.SPID = GlobalData.SPID;
             ReportDBService.GenServiceAmtReportData(this.serviceAmtqueryInfo, this.ReportServiceAmtList);
             this.LoadSalesummaryData(this.Num, 1);
             this.ServiceAmtFooter.serviceamt = ReportServiceAmtList.Sum(s => s.serviceamt);
@@ -1415,37 +1416,37 @@ namespace ZalroDex.Ui.Main
                 }
 
                 // A row of dashes as wide as the receipt is used as a separator.
-                header += StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
-                header += "门店名称:" + BaseService.GetLoginStoreName() + "  设备号:" + BaseService.GetDeviceCode(MainWindow.mainWindow.SID) + " \n";
+                header += StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
+                header += "门店名称:" + BaseService.GetLoginStoreName() + "  设备号:" + BaseService.GetDeviceCode(GlobalData.SID) + " \n";
                 header += "打印时间:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " \n";
                 header += "开始日期:" + flowqueryInfo.MinDate + " \n";
                 header += "截至日期:" + flowqueryInfo.MaxDate + " \n";
 
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
                 // Summary lines use a 16-char name column and a right-aligned amount filling the
                 // rest. Detail lines use width-16 for the bill, then 8 for the name and 8 for the
                 // amount. For a 32-char receipt that is 16 + 8 + 8.
                 if (flowqueryInfo.SummaryFlag == 1)
                 {
                     orderContent += "" + StringExtensions.SubStringByCharRight("订单号", 16, " ");
-                    orderContent += "" + StringExtensions.SubStringByCharLeft(("0").ToString(), Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                    orderContent += "" + StringExtensions.SubStringByCharLeft(("0").ToString(), Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                 }
                 else
                 {
-                    orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                    orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                     orderContent += "" + StringExtensions.SubStringByCharRight("找零", 8, " ");
                     orderContent += "" + StringExtensions.SubStringByCharLeft(("0").ToString(), 8, " ");
 
                 }
                 orderContent += " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
                 string BillNo;
                 foreach (var item in ReportFlowList)
                 {
                     if (flowqueryInfo.SummaryFlag == 1)
                     {
                         orderContent += "" + StringExtensions.SubStringByCharRight(item.Name, 16, " ");
-                        orderContent += "" + StringExtensions.SubStringByCharLeft(item.PayAmt.ToString(), Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                        orderContent += "" + StringExtensions.SubStringByCharLeft(item.PayAmt.ToString(), Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                     }
                     else
                     {
@@ -1459,7 +1460,7 @@ namespace ZalroDex.Ui.Main
                         {
                             BillNo = item.BillNo;
                         }
-                        orderContent += "" + StringExtensions.SubStringByCharRight(BillNo, Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                        orderContent += "" + StringExtensions.SubStringByCharRight(BillNo, Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                         orderContent += "" + StringExtensions.SubStringByCharRight(item.Name, 8, " ");
                         orderContent += "" + StringExtensions.SubStringByCharLeft(item.PayAmt.ToString(), 8, " ");
                     }
@@ -1467,10 +1468,10 @@ namespace ZalroDex.Ui.Main
                     orderContent += " \n";
                 }
                 orderContent += " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
                 // The total line is label plus an 8-char right-aligned amount, taken from the flow
                 // footer computed at load time.
-                orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(FlowFooter.PayAmt.ToString(), 8, " ") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(FlowFooter.PayAmt.ToString(), 8, " ") + " \n";
                 orderContent = header + orderContent;
                 string str1 = orderContent;
                 LptControl.PrintCheckAccountInfo(new StringBuilder(str1), 1);
@@ -1499,30 +1500,30 @@ namespace ZalroDex.Ui.Main
                 string header = "";
                 header += "会员明细 ";
 
-                header += StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
-                header += "门店名称:" + BaseService.GetLoginStoreName() + "  设备号:" + BaseService.GetDeviceCode(MainWindow.mainWindow.SID) + " \n";
+                header += StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
+                header += "门店名称:" + BaseService.GetLoginStoreName() + "  设备号:" + BaseService.GetDeviceCode(GlobalData.SID) + " \n";
                 header += "打印时间:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " \n";
                 header += "开始日期:" + memberqueryInfo.MinDate + " \n";
                 header += "截至日期:" + memberqueryInfo.MaxDate + " \n";
 
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("充值卡号", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("充值卡号", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                 orderContent += "" + StringExtensions.SubStringByCharRight("操作员", 8, " ");
                 orderContent += "" + StringExtensions.SubStringByCharLeft("充值金额", 8, " ");
                 orderContent += " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
                 foreach (var item in ReportMemberList)
                 {
                     // Every loaded member row is printed, not just the current page.
-                    orderContent += "" + StringExtensions.SubStringByCharRight(item.Code, Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 16, " ");
+                    orderContent += "" + StringExtensions.SubStringByCharRight(item.Code, Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 16, " ");
                     orderContent += "" + StringExtensions.SubStringByCharRight(item.OperName, 8, " ");
                     orderContent += "" + StringExtensions.SubStringByCharLeft(item.Amt.ToString(), 8, " ");
 
                     orderContent += " \n";
                 }
                 orderContent += " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength), "-") + " \n";
-                orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(MainWindow.mainWindow.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(MemberFooter.Amt.ToString(), 8, " ") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("", Int32.Parse(GlobalData.SysParainfo.ReceiptLength), "-") + " \n";
+                orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(MemberFooter.Amt.ToString(), 8, " ") + " \n";
                 orderContent = header + orderContent;
 
                 string str1 = orderContent;

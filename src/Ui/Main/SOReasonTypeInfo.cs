@@ -1,6 +1,4 @@
 using ZalroDex.Entity;
-using ZalroDex.ObjectSql;
-using ZalroDex.PublicSql;
 
 namespace ZalroDex.Ui.Main
 {

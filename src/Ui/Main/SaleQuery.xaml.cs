@@ -1,12 +1,11 @@
 using System;
 using System.Windows.Controls;
-using ZalroDex.Ui.LoginMain;
 using ZalroDex.Service;
+using ZalroDex.Online;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using ZalroDex.Controls;
-using ZalroDex.Utility;
 using ZalroDex.Entity;
 using System.Linq;
 using System.Threading;
@@ -327,8 +326,8 @@ namespace ZalroDex.Ui.Main
             SpecInfoList = new List<specInfo>();
 
             queryinfo = new ZalroDex.Entity.queryInfo();
-            queryinfo.SID = Main.Instance.TSP.SID;
-            queryinfo.SPID = Main.Instance.TSP.SPID;
+            queryinfo.SID = GlobalData.SID;
+            queryinfo.SPID = GlobalData.SPID;
             queryinfo.MaxDate = ZalroDex.Service.BaseService.GetReportEndTime();
             queryinfo.MinDate = ZalroDex.Service.BaseService.GetReportStartTime();
             queryinfo.TypeFlag = 0;
@@ -336,11 +335,11 @@ namespace ZalroDex.Ui.Main
 
 
             UserList = new ObservableCollection<userInfo>();
-            DbService.GetUserList(Main.Instance.TSP.SID, "", UserList);
+            DbService.GetUserList(GlobalData.SID, "", UserList);
             masterHeaderOper.ItemsSource = UserList;
             detailOper.ItemsSource = UserList;
 
-            DbService.GetSpecInfoList(Main.Instance.TSP.SPID, SpecInfoList);
+            DbService.GetSpecInfoList(GlobalData.SPID, SpecInfoList);
             this.SpecIDColumn.ItemsSource = SpecInfoList;
 
             saleTypeList = BaseService.GetSaleTypeList();
@@ -367,7 +366,7 @@ namespace ZalroDex.Ui.Main
             DataGridSalePayway.Height = 115;
 
             // The local bill number column appears only in table mode 3.
-            if (BaseService.GetShowTableMode(Main.Instance.TSP.SID) == 3)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "3")
             {
                 LocalBillNoVisibility = Visibility.Visible;
             }
@@ -385,7 +384,7 @@ namespace ZalroDex.Ui.Main
         private void formDispose()
         {
             // The 反结账 button is shown only in table mode 3.
-            if (BaseService.GetShowTableMode(Main.Instance.TSP.SID) != 3)
+            if (BaseService.GetShowTableMode(GlobalData.SID) != "3")
             {
                 BtnRefund.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -432,7 +431,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Server bills can only be fetched online. The checkbox is cleared so that later
                 // selection and paging fall back to the local path.
-                if (!Main.Instance.IsOnLine)
+                if (!GlobalData.main.IsOnLine)
                 {
                     ZalroDex.Controls.CMessageBox.Show("在线模式才能查询服务器账单");
                     QrySerBill = false;
@@ -522,13 +521,13 @@ namespace ZalroDex.Ui.Main
                     {
                         if (!QrySerBill)
                         {
-                            ZalroDex.Service.DbService.GetSaleDetailInfo(Main.Instance.TSP.SID, master.ID, SaleDetailList);
+                            ZalroDex.Service.DbService.GetSaleDetailInfo(GlobalData.SID, master.ID, SaleDetailList);
                             ZalroDex.Service.DbService.GetSalePayWayInfo(master.ID, SalePayWayList);
                             foreach (var it in SalePayWayList)
                             {
                                 if (it.MemberID > 0)
                                 {
-                                    var member = ZalroDex.Service.DbService.GetMemberInfo(Main.Instance.TSP.SPID, it.MemberID);
+                                    var member = ZalroDex.Service.DbService.GetMemberInfo(GlobalData.SPID, it.MemberID);
                                     if (member != null)
                                     {
                                         it.CardNo = member.CardNo;
@@ -558,7 +557,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 if (it.MemberID > 0)
                                 {
-                                    var member = ZalroDex.Service.DbService.GetMemberInfo(Main.Instance.TSP.SPID, it.MemberID);
+                                    var member = ZalroDex.Service.DbService.GetMemberInfo(GlobalData.SPID, it.MemberID);
                                     if (member != null)
                                     {
                                         it.CardNo = member.CardNo;
@@ -675,13 +674,13 @@ namespace ZalroDex.Ui.Main
                    #region 重打小票
                    // The user-defined checkout receipt layout is used unless the parameter is
                    // empty or "0".
-                   if (Main.Instance.TSP.SysParainfo.JZDUserRepName == "0" || string.IsNullOrWhiteSpace(Main.Instance.TSP.SysParainfo.JZDUserRepName))
+                   if (GlobalData.SysParainfo.JZDUserRepName == "0" || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
                    {
-                       ZalroDex.Service.LptControl.PrintPaymentInfoHandle(master, SaleDetailList.ToList(), SalePayWayList.ToList(), true);
+                       ZalroDex.Service.LptControl.PrintPaymentInfoHandle(master, SaleDetailList.ToList(), SalePayWayList.ToList(), true, false, false);
                    }
                    else
                    {
-                       ZalroDex.Service.LptControl.PrintUserJZDHandle(master, SaleDetailList.ToList(), SalePayWayList.ToList(), true);
+                       ZalroDex.Service.LptControl.PrintUserJZDHandle(master, SaleDetailList.ToList(), SalePayWayList.ToList(), true, false, false);
                    }
                    #endregion
                }
@@ -732,10 +731,9 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.SelectReprintProductFirst); return;
             }
 
-            var _printService = new PrintService();
             // Kitchen reprint only writes print log entries for the checked lines. It does not
             // print directly.
-            _printService.SavePrintLog(master, selectedDetails);
+            SocketPrintService.SavePrintLog(master, selectedDetails);
             CMessageBox.Show(Constants.DataHadSend);
         }
         #region 函数
@@ -782,17 +780,17 @@ namespace ZalroDex.Ui.Main
                 // Swipe wallet payments that are not yet refunded block the refund when the
                 // platform is LeShua and the T0 mode parameter equals the master key value. Such
                 // bills must be refunded from the retry screen.
-                if (payw.Code == Constants.PAY_WX_SWIPE || payw.Code == Constants.PAY_ALI_SWIPE)
+                if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
                 {
-                    string sn = BaseService.GetWoSaiTerminalSN(Main.Instance.TSP.SID);
-                    string key = BaseService.GetWoSaiTerminalKey(Main.Instance.TSP.SID);
+                    string sn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
+                    string key = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
                     if (!String.IsNullOrWhiteSpace(sn) && !String.IsNullOrWhiteSpace(key))
                     {
                         if (!string.IsNullOrWhiteSpace(it.wx_trade) && string.IsNullOrWhiteSpace(it.wx_refund))
                         {
-                            if (!String.IsNullOrWhiteSpace(DbService.GetParams(Main.Instance.TSP.SID, Constants.T0_MODE).Keyvalue))
+                            if (!String.IsNullOrWhiteSpace(DbService.GetParams(GlobalData.SID, Constants.T0_MODE).Keyvalue))
                             {
-                                if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua && DbService.GetParams(Main.Instance.TSP.SID, Constants.T0_MODE).Keyvalue == Constants.T0_MASTER_KEYVALUE)
+                                if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua && DbService.GetParams(GlobalData.SID, Constants.T0_MODE).Keyvalue == Constants.T0_MASTER_KEYVALUE)
                                 {
                                     CMessageBox.Show("不能退刷卡支付的T0单据，请前往“退货/重打印”失败重试界面操作");
                                     return;
@@ -829,7 +827,7 @@ namespace ZalroDex.Ui.Main
             ObservableCollection<saleMemoInfo> refundMemoList = new ObservableCollection<saleMemoInfo>();
             ObservableCollection<saleMasterInfo> refundMasterList = new ObservableCollection<saleMasterInfo>();
             int result = 0;
-            if (Main.Instance.IsOnLine)
+            if (GlobalData.main.IsOnLine)
             {
                 result = 0;
                 masterList.Clear();
@@ -875,7 +873,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
             //存在已退菜明细,不允许退货
-            if (Main.Instance.IsOnLine)
+            if (GlobalData.main.IsOnLine)
             {
                 // Any line with SubQty > 0 means dishes were already returned. A full refund is
                 // refused until that is resolved on the return-dish screen. Online uses the server
@@ -902,7 +900,7 @@ namespace ZalroDex.Ui.Main
                 // must confirm the warning first.
                 if (SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).Count() > 0)
                 {
-                    if (Main.Instance.TSP.SysParainfo.OrderReturnAmt == 0)
+                    if (GlobalData.SysParainfo.OrderReturnAmt == "0")
                     {
                         var warning = new AlipayReturnWarning(SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).First().PayName);
                         var ae = warning.ShowDialog();
@@ -918,7 +916,7 @@ namespace ZalroDex.Ui.Main
                 // With retireflag 1 and reasons configured, a reason must be picked. Cancelling
                 // the dialog cancels the refund. If no reasons exist, the refund goes ahead
                 // without one.
-                if (Main.Instance.TSP.SysParainfo.retireflag == 1)
+                if (GlobalData.SysParainfo.retireflag == "1")
                 {
                     var relist = DbService.GetSOReasonList(1);
                     if (relist.Count() > 0)
@@ -950,8 +948,8 @@ namespace ZalroDex.Ui.Main
 
                     PrintRefundReceipt();
 
-                    Main.Instance.UpdateOrderNo();
-                    Main.Instance.InitData();
+                    GlobalData.main.UpdateOrderNo();
+                    GlobalData.main.InitData();
                     CMessageBox.Show(Constants.OperSuccess);
                     // The grid rows were negated in place while the records were built, so the
                     // list is reloaded.
@@ -987,7 +985,7 @@ namespace ZalroDex.Ui.Main
                     // 反结账 path passes false and leaves this to the server refund.
                     if (it.MemberID > 0 && memberRefundFlag)
                     {
-                        var memberModel = DbService.GetMemberInfo(Main.Instance.TSP.SPID, it.MemberID);
+                        var memberModel = DbService.GetMemberInfo(GlobalData.SPID, it.MemberID);
                         if (memberModel == null)
                         {
                             CMessageBox.Show("user doesn't exist.");
@@ -995,26 +993,26 @@ namespace ZalroDex.Ui.Main
                         }
                         memberModel.PayID = it.PayID;
 
-                        if (UpdateMemberMoneyService.AutoUpdateMemberMoney(memberModel, it.RRAmt.Value, 0) < 0)
+                        if (MemberOnlineService.ReturnMemberBalance(memberModel, it.RRAmt.Value, 0) < 0)
                         {
                             return -1;
                         }
                         it.MemberNowMoney = memberModel.NowMoney;
                     }
                 }
-                else if (payw.Code == Constants.PAY_WX || payw.Code == Constants.PAY_ALI)
+                else if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
                 {
                     // With OrderReturnAmt 1, the first WeChat/Alipay line returns success
                     // immediately. Payment lines after it in the list are not reversed here.
-                    if (Main.Instance.TSP.SysParainfo.OrderReturnAmt == 1)
+                    if (GlobalData.SysParainfo.OrderReturnAmt == "1")
                     {
                         LogHelper.NotesToFile("except pay way call return api and print!");
                         return 1;
                     }
                     #region 微信、支付宝退款逻辑
 
-                    string sn = BaseService.GetWoSaiTerminalSN(Main.Instance.TSP.SID);
-                    string key = BaseService.GetWoSaiTerminalKey(Main.Instance.TSP.SID);
+                    string sn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
+                    string key = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
                     // Without a terminal SN and key, wallet lines are skipped silently and count
                     // as success.
                     if (!String.IsNullOrWhiteSpace(sn) && !String.IsNullOrWhiteSpace(key))
@@ -1145,11 +1143,11 @@ namespace ZalroDex.Ui.Main
                     }
                     #endregion
                 }
-                else if (payw.Code == Constants.PAY_MEMBER_POINT)//会员积分支付
+                else if (payw.Code == Constants.PAY_POINT_AMT)//会员积分支付
                 {
                     if (it.MemberID > 0)
                     {
-                        var memberModel = DbService.GetMemberInfo(Main.Instance.TSP.SPID, it.MemberID);
+                        var memberModel = DbService.GetMemberInfo(GlobalData.SPID, it.MemberID);
                         if (memberModel == null)
                         {
                             CMessageBox.Show(Constants.InvalidMemberTip);
@@ -1158,7 +1156,7 @@ namespace ZalroDex.Ui.Main
 
                         // Points are returned with CPoint, not the amount. A result of 0 also
                         // counts as failure here, unlike the money paths, which fail only below 0.
-                        var result = UpdateMemberMoneyService.AutoUpdateMemberPoint(memberModel, it.CPoint, 0);
+                        var result = MemberService.MemberPoint(memberModel, it.CPoint, "");
                         if (result <= 0)
                         {
                             return -1;
@@ -1166,12 +1164,12 @@ namespace ZalroDex.Ui.Main
                         it.MemberNowMoney = memberModel.NowMoney;
                     }
                 }
-                else if (payw.Code == Constants.PAY_MEMBER_CARDO)
+                else if (payw.Code == Constants.PAY_MEMBER_OVER)
                 {
                     if (it.MemberID > 0)
                     {
                         //会员退款，更新退款会员金额
-                        var memberModel = DbService.GetMemberInfo(Main.Instance.TSP.SPID, it.MemberID);
+                        var memberModel = DbService.GetMemberInfo(GlobalData.SPID, it.MemberID);
                         if (memberModel == null)
                         {
                             CMessageBox.Show(Constants.InvalidMemberTip);
@@ -1179,7 +1177,7 @@ namespace ZalroDex.Ui.Main
                         }
                         memberModel.PayID = it.PayID;
 
-                        if (UpdateMemberMoneyService.AutoUpdateMemberMoney(memberModel, it.RRAmt.Value, 0) < 0)
+                        if (MemberOnlineService.ReturnMemberBalance(memberModel, it.RRAmt.Value, 0) < 0)
                         {
                             return -1;
                         }
@@ -1188,13 +1186,13 @@ namespace ZalroDex.Ui.Main
                         LogHelper.NotesToFile(">RefundPayments>" + memberModel.CardNo + "@" + it.RRAmt);
                     }
                 }
-                else if (payw.Code == Constants.PAY_COUPON)
+                else if (payw.Code == Constants.PAY_GIFT)
                 {
                     //调用劵服务
                     if (!string.IsNullOrWhiteSpace(it.Voucher))
                     {
                         // Vouchers are released against the original bill number.
-                        if (UpdateMemberMoneyService.RefundVoucher(master.BillNo, it.Voucher) < 0)
+                        if (MemberService.CouponRolling(master.BillNo, it.Voucher) < 0)
                         {
                             return -1;
                         }
@@ -1231,14 +1229,14 @@ namespace ZalroDex.Ui.Main
                 UpdateSaleDetailGQDT(returnDetailList);
 
                 // Upload failures are ignored. The local records stay in place for a later upload.
-                if (Main.Instance.IsOnLine)//退货时上传数据给服务器
+                if (GlobalData.main.IsOnLine)//退货时上传数据给服务器
                 {
                     try
                     {
-                        Main.Instance.RunUpLoadBWorker();
-                        if (Main.Instance.GQDataWorker != null)
+                        GlobalData.main.RunUpLoadBWorker();
+                        if (GlobalData.tableMain != null)
                         {
-                            Main.Instance.GQDataWorker.RunUpLoadGQDatasBWorker();
+                            GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                         }
                     }
                     catch { }
@@ -1257,18 +1255,18 @@ namespace ZalroDex.Ui.Main
             int rateofchange = -1;
             try
             {
-                returnMaster.SID = Main.Instance.TSP.SID;
-                returnMaster.SPID = Main.Instance.TSP.SPID;
+                returnMaster.SID = GlobalData.SID;
+                returnMaster.SPID = GlobalData.SPID;
                 // The refund uses the next local bill number. The original number goes into
                 // RefundBillNo.
-                returnMaster.BillNo = Main.Instance.BillNo;
-                returnMaster.PayID = Main.Instance.loginUserID;
+                returnMaster.BillNo = GlobalData.main.BillNo;
+                returnMaster.PayID = GlobalData.main.loginUserID;
 
-                returnMaster.OperID = Main.Instance.loginUserID;
+                returnMaster.OperID = GlobalData.main.loginUserID;
                 returnMaster.WDate = System.DateTime.Now;
                 returnMaster.UPFlag = 0;
                 returnMaster.HandOverFlag = 0;
-                returnMaster.MachNo = Main.Instance.devicecode;
+                returnMaster.MachNo = GlobalData.main.devicecode;
                 returnMaster.DscID = 0;
                 returnMaster.DscOperID = 0;
                 returnMaster.Discount = 0;
@@ -1363,10 +1361,10 @@ namespace ZalroDex.Ui.Main
                 it.PayAmt = it.PayAmt * rateofchange;
                 // With OrderReturnAmt 0, wallet lines are recorded as cash in the refund. If no
                 // cash pay way is configured, a placeholder with default ID is used.
-                if (Main.Instance.TSP.SysParainfo.OrderReturnAmt == 0)
+                if (GlobalData.SysParainfo.OrderReturnAmt == "0")
                 {
                     var payway = payways.FirstOrDefault(c => c.ID == it.PayID);
-                    if (payway != null && (payway.Code == Constants.PAY_WX || payway.Code == Constants.PAY_ALI))
+                    if (payway != null && (payway.Code == Constants.PAY_WECHAT || payway.Code == Constants.PAY_ALIPAY))
                     {
                         var cashway = payways.FirstOrDefault(c => c.Code == Constants.PAY_CASH);
                         if (cashway == null)
@@ -1425,7 +1423,7 @@ namespace ZalroDex.Ui.Main
             }
 
             int result = 0;
-            if (Main.Instance.IsOnLine)
+            if (GlobalData.main.IsOnLine)
             {
                 result = 0;
                 masterList.Clear();
@@ -1468,7 +1466,7 @@ namespace ZalroDex.Ui.Main
             if (master.DecAmt != 0)
             {
                 string warning = string.Empty;
-                if (BaseService.GetShowTableMode(Main.Instance.TSP.SID) == Constants.DATAIL_MODE)
+                if (BaseService.GetShowTableMode(GlobalData.SID) == Constants.DATAIL_MODE)
                 {
                     warning = Constants.PART_RELIEF_ISNOT_POSSIBLE_WHEN_BILL_IS_AN_AGREEMENT;
 
@@ -1482,7 +1480,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 RetireReason = "";
-                if (Main.Instance.TSP.SysParainfo.retireflag == 1)
+                if (GlobalData.SysParainfo.retireflag == "1")
                 {
                     var relist = DbService.GetSOReasonList(1);
                     if (relist.Count() > 0)
@@ -1502,7 +1500,7 @@ namespace ZalroDex.Ui.Main
                 }
 
                 LogHelper.NotesToFile("Ask for partial refunds from the server" + master.BillNo + "");
-                if (Main.Instance.IsOnLine)
+                if (GlobalData.main.IsOnLine)
                 {
                     // Server memos arrive as a flat list. They are attached to their detail lines
                     // by DetailID and MasterID before the refund window uses them.
@@ -1526,13 +1524,13 @@ namespace ZalroDex.Ui.Main
 
                     // Online, the partial refund works on the server copy of the lines. The
                     // payments come from the local grid in both cases.
-                    Main.Instance.SaleRefundWin = new SaleRefund(master, detailList, SalePayWayList);
+                    GlobalData.SaleRefundWin = new SaleRefund(master, detailList, SalePayWayList);
                 }
                 else
                 {
-                    Main.Instance.SaleRefundWin = new SaleRefund(master, SaleDetailList, SalePayWayList);
+                    GlobalData.SaleRefundWin = new SaleRefund(master, SaleDetailList, SalePayWayList);
                 }
-                var rults = Main.Instance.SaleRefundWin.ShowDialog();
+                var rults = GlobalData.SaleRefundWin.ShowDialog();
                 if (rults == true)
                 {
                     SaleMasterLoad();
@@ -1574,7 +1572,7 @@ namespace ZalroDex.Ui.Main
                {
                    #region 直连打印机本地重打标签
                    // Labels are printed only for the checked lines.
-                   ZalroDex.Service.LptControl.PrintLabelInfoHandle(master, SaleDetailList.Where(c => c.IsSelected == true).ToList(), true);
+                   ZalroDex.Service.LptControl.PrintLabelInfoHandle(master, SaleDetailList.Where(c => c.IsSelected == true).ToList(), true, false, false);
                    #endregion
                }
               );
@@ -1611,17 +1609,17 @@ namespace ZalroDex.Ui.Main
                     continue;
                 }
 
-                if (payw.Code == Constants.PAY_WX_SWIPE || payw.Code == Constants.PAY_ALI_SWIPE)
+                if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
                 {
-                    string sn = BaseService.GetWoSaiTerminalSN(Main.Instance.TSP.SID);
-                    string key = BaseService.GetWoSaiTerminalKey(Main.Instance.TSP.SID);
+                    string sn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
+                    string key = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
                     if (!String.IsNullOrWhiteSpace(sn) && !String.IsNullOrWhiteSpace(key))
                     {
                         if (!string.IsNullOrWhiteSpace(it.wx_trade) && string.IsNullOrWhiteSpace(it.wx_refund))
                         {
-                            if (!String.IsNullOrWhiteSpace(DbService.GetParams(Main.Instance.TSP.SID, Constants.T0_MODE).Keyvalue))
+                            if (!String.IsNullOrWhiteSpace(DbService.GetParams(GlobalData.SID, Constants.T0_MODE).Keyvalue))
                             {
-                                if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua && DbService.GetParams(Main.Instance.TSP.SID, Constants.T0_MODE).Keyvalue == Constants.T0_MASTER_KEYVALUE)
+                                if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua && DbService.GetParams(GlobalData.SID, Constants.T0_MODE).Keyvalue == Constants.T0_MASTER_KEYVALUE)
                                 {
                                     CMessageBox.Show("不能退刷卡支付的T0单据，请前往“退货/重打印”失败重试界面操作");
                                     return;
@@ -1663,7 +1661,7 @@ namespace ZalroDex.Ui.Main
             {
                 //非单机同机器且不同门店ID修改
                 //防止同桌台ID造成修改到其他门店数据
-                if (BaseService.GetDeviceCode(Main.Instance.TSP.SID) != master.MachNo)
+                if (BaseService.GetDeviceCode(GlobalData.SID) != master.MachNo)
                 {
                     CMessageBox.Show("退货需在" + master.MachNo + "机器才可以进行操作！");
                     return;
@@ -1671,7 +1669,7 @@ namespace ZalroDex.Ui.Main
             }
 
             //限制将上班之前的单退掉
-            var payTime = DbService.GetHandOverTime(Main.Instance.TSP.SID, master.OperID);
+            var payTime = DbService.GetHandOverTime(GlobalData.SID, master.OperID);
             if (master.PayTime < payTime)
             {
                 CMessageBox.Show(Constants.UnableToReturnTableBillNotCurrentLogin);
@@ -1695,7 +1693,7 @@ namespace ZalroDex.Ui.Main
             }
 
             string refundReason = "";
-            if (Main.Instance.TSP.SysParainfo.antisetflag == 1)
+            if (GlobalData.SysParainfo.antisetflag == "1")
             {
                 var relist = DbService.GetSOReasonList(5);
                 if (relist.Count() > 0)
@@ -1726,7 +1724,7 @@ namespace ZalroDex.Ui.Main
             }
             if (SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).Count() > 0)
             {
-                if (Main.Instance.TSP.SysParainfo.OrderReturnAmt == 0)
+                if (GlobalData.SysParainfo.OrderReturnAmt == "0")
                 {
                     var warning = new AlipayReturnWarning(SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).First().PayName);
                     var ae = warning.ShowDialog();
@@ -1772,7 +1770,7 @@ namespace ZalroDex.Ui.Main
                 var memberPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);//会员
                 var memberPay = SalePayWayList.FirstOrDefault(mem => mem.PayID == memberPayWay.ID); //会员信息
                 bool existsOnServer = false;
-                if (master.UPFlag == 0 && Main.Instance.IsOnLine)
+                if (master.UPFlag == 0 && GlobalData.main.IsOnLine)
                 {
                     if (ClientSynRequest.queryMasterByBillno(master.BillNo, master.RRAmt.Value) > 0)
                     {
@@ -1783,7 +1781,7 @@ namespace ZalroDex.Ui.Main
                 // from the server, or is found on the server. Such refunds cannot be done offline.
                 if ((!(master.UPFlag <= 0 && memberPay == null) || QrySerBill == true) || existsOnServer == true)
                 {
-                    if (Main.Instance.IsOnLine == false)
+                    if (GlobalData.main.IsOnLine == false)
                     {
                         CMessageBox.Show(Constants.OfflineExecutionWaning);
                         return;
@@ -1848,12 +1846,12 @@ namespace ZalroDex.Ui.Main
                         detail.Price = detail.PriceOrg;
                         detail.Discount = 100;
                         detail.DscFlag = DbService.GenProductdscflag(detail.ProductID);
-                        if (Main.Instance.TSP.SysParainfo.FullDiscount == Constants.FULL_DISCOUNT)
+                        if (GlobalData.SysParainfo.FullDiscount == Constants.FULL_DISCOUNT)
                         {
                             if (detail.DscFlag == 1)
                             {
                                 int discount = 100;
-                                int.TryParse(Main.Instance.TSP.SysParainfo.FullDisPercent, out discount);
+                                int.TryParse(GlobalData.SysParainfo.FullDisPercent, out discount);
                                 // Only a parsed percentage strictly between 0 and 100 is applied.
                                 if (discount != 100 && discount > 0)
                                 {
@@ -1921,7 +1919,7 @@ namespace ZalroDex.Ui.Main
             {
                 print = true;
             }
-            if (returnMaster.TableID != null && returnMaster.TableID > 0 && Main.Instance.TSP.SysParainfo.BillReturnPrintReceipt == 0)
+            if (returnMaster.TableID != null && returnMaster.TableID > 0 && GlobalData.SysParainfo.BillReturnPrintReceipt == "0")
             {
                 print = true;
             }
@@ -1932,13 +1930,12 @@ namespace ZalroDex.Ui.Main
             }
 
             //打印退货小票
-            ZalroDex.Service.LptControl.PrintPaymentInfoPushDrawer(returnMaster, returnDetailList, returnPayWayList, false, false, true);
+            ZalroDex.Service.LptControl.PrintPaymentInfoPushDrawer(returnMaster, returnDetailList, returnPayWayList, false, false, true, false);
 
-            var _printService = new PrintService();
             var master = returnMaster.DeepClone();
             // ProdChgFlag 2 marks the kitchen log entry as a refund.
             master.ProdChgFlag = 2;
-            _printService.SavePrintLog(master, returnDetailList);
+            SocketPrintService.SavePrintLog(master, returnDetailList);
         }
 
         private void CheckBoxSelectAll_Click(object sender, RoutedEventArgs e)
@@ -1968,17 +1965,17 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            if (Main.Instance.GetProductWarnData == null)
+            if (GlobalData.main.GetProductWarnData == null)
             {
                 return;
             }
             // Stock counts are given back only in detail table mode, and only when
             // ReturnGQByRefundFlag is on.
-            if (BaseService.GetShowTableMode(Main.Instance.TSP.SID) != Constants.DATAIL_MODE)
+            if (BaseService.GetShowTableMode(GlobalData.SID) != Constants.DATAIL_MODE)
             {
                 return;
             }
-            if (Main.Instance.TSP.SysParainfo.ReturnGQByRefundFlag != Constants.ON)
+            if (GlobalData.SysParainfo.ReturnGQByRefundFlag != Constants.ON)
             {
                 return;
             }
@@ -1986,7 +1983,7 @@ namespace ZalroDex.Ui.Main
             List<ProductWarnInfo> li = new List<ProductWarnInfo>();
             foreach (var it in list)
             {
-                var locWL = Main.Instance.GetProductWarnData.FirstOrDefault(c => c.productid == it.ProductID && c.specid == it.SpecID);
+                var locWL = GlobalData.main.GetProductWarnData.FirstOrDefault(c => c.productid == it.ProductID && c.specid == it.SpecID);
                 if (locWL != null)
                 {
                     // Refund quantities are negative, so Math.Abs is used. Reducing the sold

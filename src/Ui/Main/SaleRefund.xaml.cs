@@ -4,10 +4,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ZalroDex.Service;
+using ZalroDex.Online;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using ZalroDex.Entity;
-using ZalroDex.Entity.Common;
 using System.Windows.Input;
 
 namespace ZalroDex.Ui.Main
@@ -217,7 +217,7 @@ namespace ZalroDex.Ui.Main
 
             if (_usedStylemember != null)
             {
-                NLogManager.Logger.NotesToFile("原单存在微信或支付宝付款记录");
+                LogHelper.NotesToFile("原单存在微信或支付宝付款记录");
                 if (!string.IsNullOrWhiteSpace(BaseService.GetWoSaiTerminalSN(Global.SID)) && !string.IsNullOrWhiteSpace(BaseService.GetWoSaiTerminalKey(Global.SID)))
                 {
                     if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua
@@ -229,12 +229,12 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        NLogManager.Logger.NotesToFile("当前支付平台不支持原路退款");
+                        LogHelper.NotesToFile("当前支付平台不支持原路退款");
                     }
                 }
                 else
                 {
-                    NLogManager.Logger.NotesToFile("未配置支付终端,无法原路退款");
+                    LogHelper.NotesToFile("未配置支付终端,无法原路退款");
                 }
             }
             else
@@ -252,7 +252,7 @@ namespace ZalroDex.Ui.Main
             // Cash is the default when no original-route or member-card match was found.
             if (paywayModel == null)
             {
-                NLogManager.Logger.NotesToFile("原支付方式为空,默认为现金退款");
+                LogHelper.NotesToFile("原支付方式为空,默认为现金退款");
                 paywayModel = payWayList.FirstOrDefault(c => c.Code == Constants.PAY_CASH);
             }
             if (paywayModel.Code == Constants.PAY_ALIPAY || paywayModel.Code == Constants.PAY_WECHAT)
@@ -384,9 +384,9 @@ namespace ZalroDex.Ui.Main
                     {
                         Global.main.RunUpLoadBWorker();
 
-                        if (Global.change != null)
+                        if (Global.tableMain != null)
                         {
-                            Global.change.RunUpLoadGQDatasBWorker();
+                            Global.tableMain.RunUpLoadGQDatasBWorker();
                         }
 
                     }
@@ -396,7 +396,7 @@ namespace ZalroDex.Ui.Main
             }
             catch (Exception en)
             {
-                NLogManager.Logger.NotesToFile("更新数据: " + en.Message);
+                LogHelper.NotesToFile("更新数据: " + en.Message);
             }
         }
 
@@ -405,7 +405,7 @@ namespace ZalroDex.Ui.Main
             try
             {
                 _SaleData.SID = Global.SID;
-                _SaleData.SPID = Global.store_id;
+                _SaleData.SPID = Global.SPID;
                 _SaleData.BillNo = Global.main.BillNo;
                 _SaleData.PayID = Global.main.loginUserID;
                 _SaleData.OperID = Global.main.loginUserID;
@@ -476,9 +476,9 @@ namespace ZalroDex.Ui.Main
                     _temp.DecAmt *= RefundFlag;
                     _temp.iSerMasterID = item.iSerMasterID;
                     _temp.iSerDetailID = item.iSerDetailID;
-                    if (Global.account != null)
+                    if (Global.SaleQuery != null)
                     {
-                        _temp.retirereason = Global.account.RetireReason;
+                        _temp.retirereason = Global.SaleQuery.RetireReason;
                     }
                     _SaleDetailList.Add(_temp);
                 }
@@ -621,14 +621,13 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            LptControl.PrintPaymentInfoPushDrawer(_SaleData, _SaleDetailList, _SalePayWayList,printTitle:false,preview:false,printBc:true,openDrawer:false);
+            LptControl.PrintPaymentInfoPushDrawer(_SaleData, _SaleDetailList, _SalePayWayList, false, false, true, false);
 
             //退款打印记录
-            PrintService ps = new PrintService();
             saleMasterInfo _printLog = _SaleData.DeepClone();
             // The print log copy is tagged with ProdChgFlag 2; _SaleData itself stays unchanged.
             _printLog.ProdChgFlag = 2;
-            ps.SavePrintLog(_printLog, _SaleDetailList);
+            SocketPrintService.SavePrintLog(_printLog, _SaleDetailList);
 
         }
         #endregion
@@ -797,7 +796,7 @@ namespace ZalroDex.Ui.Main
             }
             else if (code == Constants.PAY_MEMBER_CARD)
             {
-                memberInfo _memberInfo = DbService.GetMemberInfo(Global.store_id, _UsedPayType.MemberID);
+                memberInfo _memberInfo = DbService.GetMemberInfo(Global.SPID, _UsedPayType.MemberID);
                 if (_memberInfo == null)
                 {
                     CMessageBox.Show("找不到会员信息");
@@ -808,7 +807,7 @@ namespace ZalroDex.Ui.Main
 
                 // Adds the refund amount back to the member balance. A negative result aborts
                 // before any local write.
-                if (MemberBll.ReChargeMoney(_memberInfo, RefundAmt, 0) < 0)
+                if (MemberOnlineService.ReturnMemberBalance(_memberInfo, RefundAmt, 0) < 0)
                 {
                     return -1;
                 }

@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Online;
 
 namespace ZalroDex.Ui.Main
 {
@@ -313,8 +314,8 @@ namespace ZalroDex.Ui.Main
             {
                 CMessageBox.Show("服务器已经断开，系统自动切换到本地账单查询模式");
                 Close();
-                Program.WindowSaleQuery = new SaleQuery();//本地查询
-                Program.WindowSaleQuery.ShowDialog();
+                Program.SaleQuery = new SaleQuery();//本地查询
+                Program.SaleQuery.ShowDialog();
             }
             DateTime mixD = Convert.ToDateTime(queryinfo.MaxDate);
             DateTime minD = Convert.ToDateTime(queryinfo.MinDate);
@@ -537,10 +538,9 @@ namespace ZalroDex.Ui.Main
                     {
                         if (detailist.Count() > 0)
                         {
-                            PrintService printService = new PrintService();
                             // The kitchen order is not printed here. A print log is saved, and the
                             // existing print pipeline acts on it.
-                            printService.SavePrintLog(master, detailist);
+                            SocketPrintService.SavePrintLog(master, detailist);
                             CMessageBox.Show(Constants.DataHadSend);
                         }
                         else
@@ -702,7 +702,7 @@ namespace ZalroDex.Ui.Main
                                 memberInfo.PayID = item.PayID;
                                 // Recharging the paid amount gives the stored value back to the
                                 // card. A negative result stops the refund.
-                                if (MemberService.ZDMemberReCharge(memberInfo, (decimal)item.RRAmt, 0) < 0)
+                                if (MemberOnlineService.ReturnMemberBalance(memberInfo, (decimal)item.RRAmt, 0) < 0)
                                 {
                                     return -1;
                                 }
@@ -977,8 +977,8 @@ namespace ZalroDex.Ui.Main
                     CMessageBox.Show(Constants.BillHadRefunded);
                     return;
                 }
-                Program.WindowSaleRefund = new SaleRefund(master, SaleDetailList);
-                bool? ret = Program.WindowSaleRefund.ShowDialog();
+                Program.SaleRefundWin = new SaleRefund(master, SaleDetailList, SalePayWayList);
+                bool? ret = Program.SaleRefundWin.ShowDialog();
                 if (ret == true)
                 {
                     SearchSale();//部分退货完成，刷新界面
@@ -1254,10 +1254,9 @@ namespace ZalroDex.Ui.Main
             if (!(RefundSaleMaster.TableID > 0))
             { 
                 LptControl.PrintPaymentInfoPushDrawer(RefundSaleMaster, RefundSaleDetailList, RefundSalePayWayList, false, false, true, false);
-                PrintService printService = new PrintService();
                 saleMasterInfo cloneMaster = ObjectCopierExtensions.DeepClone(RefundSaleMaster);
                 cloneMaster.ProdChgFlag = 2;//不打OP的标识 0可以打，1后厨可以打，2不打
-                printService.SavePrintLog(cloneMaster, RefundSaleDetailList);
+                SocketPrintService.SavePrintLog(cloneMaster, RefundSaleDetailList);
             }
         }
     }

@@ -190,7 +190,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show("切换成功");
                 // The main window is told only after the database write, so it picks up the new
                 // address.
-                MainWindow.Instance.RefreshServerAdress();
+                BaseService.SetSeverURI();
             }
         }
 

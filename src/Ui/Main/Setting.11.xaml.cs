@@ -1,7 +1,5 @@
 using ZalroDex.Controls;
-using ZalroDex.DB;
 using ZalroDex.Entity;
-using ZalroDex.IService;
 using ZalroDex.Service;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
@@ -19,32 +17,20 @@ using System.Windows.Resources;
 
 namespace ZalroDex.Ui.Main
 {
-	public partial class Setting : NewWindow, System.Windows.Markup.IStyleConnector
+	public partial class Setting : NewWindow
 	{
 		private static Dictionary<string, string> lookupTableA = new Dictionary<string, string>();
 		private static Dictionary<string, string> lookupTableB = new Dictionary<string, string>();
 		private static Dictionary<string, string> lookupTableC = new Dictionary<string, string>();
 
-		[System.Diagnostics.DebuggerNonUserCode]
-		[System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
-		void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target)
-		{
-			if (connectionId != 132)
-			{
-				return;
-			}
-			((Button)target).Click += new RoutedEventHandler(this.NB771Vk2xL);
-		}
-
 		private bool IsCurrentPrinterProduct(printProductInfo a)
 		{
-			return a.PrinterID == ExVToFpOna.ID && a.ProductID == gkdTz8IEyV.ID;
+			return a.PrinterID == currPrint1.ID && a.ProductID == currType1.ID;
 		}
 
 		private bool IsCurrentPrinterTableType(printTableTypeInfo a)
 		{
-			return a.PrinterID == QWRsEd4DLC.ID && a.TableTypeID == DBfsDbDXAY.ID;
+			return a.PrinterID == currPrint2.ID && a.TableTypeID == currTableType.ID;
 		}
 
 		private void ResetCursor()
@@ -54,7 +40,7 @@ namespace ZalroDex.Ui.Main
 
 		private void RunRefresh()
 		{
-			jD2ieVqE11(true);
+			InitDisplayData(true);
 		}
 	}
 }

@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace ZalroDex.Ui.Main
 {
-    public partial class Setting : NewWindow, IComponentConnector, IStyleConnector
+    public partial class Setting : NewWindow
     {
         /// <summary>
         /// Loads the shop's printers before the XAML is parsed, so controls bound to PrinterList
@@ -29,6 +29,7 @@ namespace ZalroDex.Ui.Main
             DbService.GetPrintInfoList(GlobalObject.SID, this.PrinterList);
             // Must stay after the two lines above; see the constructor comment.
             this.InitializeComponent();
+            this.InitializeLayout();
         }
 
         /// <summary>
@@ -42,11 +43,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.fAY7KD6qa4;
+                return this.stringOptions1;
             }
             set
             {
-                this.fAY7KD6qa4 = value;
+                this.stringOptions1 = value;
                 // This notifies only when the whole collection is replaced. Adding or removing
                 // items in the existing ObservableCollection is reported by the collection itself.
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-2082827164 ^ 1635740240 ^ -492613898));
@@ -57,11 +58,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.hSe7lormX2;
+                return this.stringOptions2;
             }
             set
             {
-                this.hSe7lormX2 = value;
+                this.stringOptions2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(931777023 ^ 932149537));
             }
         }
@@ -70,11 +71,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.FYW7ZGguBU;
+                return this.stringOptions3;
             }
             set
             {
-                this.FYW7ZGguBU = value;
+                this.stringOptions3 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221343858));
             }
         }
@@ -83,11 +84,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.Fex7f25xha;
+                return this.stringOptions4;
             }
             set
             {
-                this.Fex7f25xha = value;
+                this.stringOptions4 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1476663072 ^ 929248564 ^ -1868665616));
             }
         }
@@ -101,11 +102,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.YLF7oMAKe4;
+                return this.hardWareList1;
             }
             set
             {
-                this.YLF7oMAKe4 = value;
+                this.hardWareList1 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-979574087 ^ 979741710));
             }
         }
@@ -118,11 +119,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.OgV7zyqMPk;
+                return this.printList1;
             }
             set
             {
-                this.OgV7zyqMPk = value;
+                this.printList1 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 437944976));
             }
         }
@@ -136,11 +137,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.cp0TDPvFr8;
+                return this.printList2;
             }
             set
             {
-                this.cp0TDPvFr8 = value;
+                this.printList2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-546624155 ^ -546464739));
             }
         }
@@ -149,11 +150,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.kL9TEGC4bg;
+                return this.printList3;
             }
             set
             {
-                this.kL9TEGC4bg = value;
+                this.printList3 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-91352728 + 1410979662) ^ 1319196974));
             }
         }
@@ -162,11 +163,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.ppXTREXxcQ;
+                return this.hardWareList2;
             }
             set
             {
-                this.ppXTREXxcQ = value;
+                this.hardWareList2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(272304374 + -1430059478) ^ -1158118180));
             }
         }
@@ -175,11 +176,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.RJnTmtV3Kq;
+                return this.printProductList1;
             }
             set
             {
-                this.RJnTmtV3Kq = value;
+                this.printProductList1 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-275751573 ^ -275321645));
             }
         }
@@ -188,11 +189,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.DSsTytipiF;
+                return this.printProductList2;
             }
             set
             {
-                this.DSsTytipiF = value;
+                this.printProductList2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1393908339 ^ -342608648 ^ 1199055017));
             }
         }
@@ -201,11 +202,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.TeJTeWeopE;
+                return this.printTableTypeList;
             }
             set
             {
-                this.TeJTeWeopE = value;
+                this.printTableTypeList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1219561468 ^ -1219999224));
             }
         }
@@ -214,11 +215,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.ekyT1gkjPJ;
+                return this.printProductDetailList;
             }
             set
             {
-                this.ekyT1gkjPJ = value;
+                this.printProductDetailList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-2059977829 ^ 2060351056));
             }
         }
@@ -233,11 +234,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.ixLTBVAuwb;
+                return this.stringList1;
             }
             set
             {
-                this.ixLTBVAuwb = value;
+                this.stringList1 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-366018527 ^ -366366093));
             }
         }
@@ -250,11 +251,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.lVpTAodfZK;
+                return this.stringList2;
             }
             set
             {
-                this.lVpTAodfZK = value;
+                this.stringList2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(572543690 ^ -117857758 ^ -622902642));
             }
         }
@@ -263,11 +264,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.zyNTLPEumE;
+                return this.stringOptions5;
             }
             set
             {
-                this.zyNTLPEumE = value;
+                this.stringOptions5 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297454784));
             }
         }
@@ -276,11 +277,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.s7oT0mEh91;
+                return this.hardWareList3;
             }
             set
             {
-                this.s7oT0mEh91 = value;
+                this.hardWareList3 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427316450));
             }
         }
@@ -289,11 +290,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.tj8Tw8bvwL;
+                return this.stringOptions6;
             }
             set
             {
-                this.tj8Tw8bvwL = value;
+                this.stringOptions6 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(797571752 ^ 797919352));
             }
         }
@@ -302,11 +303,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.X7pTtWG6QS;
+                return this.stringOptions7;
             }
             set
             {
-                this.X7pTtWG6QS = value;
+                this.stringOptions7 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1726033777)) ^ 1726455175));
             }
         }
@@ -315,11 +316,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.wWETQ1jlmW;
+                return this.stringOptions8;
             }
             set
             {
-                this.wWETQ1jlmW = value;
+                this.stringOptions8 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-715587513 << 6 ^ 1447469788));
             }
         }
@@ -328,11 +329,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.NbWTjnnBZr;
+                return this.stringOptions9;
             }
             set
             {
-                this.NbWTjnnBZr = value;
+                this.stringOptions9 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-1437464442 ^ 1437287485));
             }
         }
@@ -341,11 +342,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.afcTV8W3Wc;
+                return this.stringOptions10;
             }
             set
             {
-                this.afcTV8W3Wc = value;
+                this.stringOptions10 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-1906676256 ^ 1906516343));
             }
         }
@@ -354,11 +355,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.wbPT6OljQo;
+                return this.stringOptions11;
             }
             set
             {
-                this.wbPT6OljQo = value;
+                this.stringOptions11 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-1798343430 - 553916424) ^ 1942876026));
             }
         }
@@ -367,11 +368,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.P13TH3BUgf;
+                return this.stringOptions12;
             }
             set
             {
-                this.P13TH3BUgf = value;
+                this.stringOptions12 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1791192739 ^ 967898168 ^ -1400187187));
             }
         }
@@ -380,11 +381,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.uEFTXY19Kv;
+                return this.stringOptions13;
             }
             set
             {
-                this.uEFTXY19Kv = value;
+                this.stringOptions13 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-1798343430 - 553916424) ^ 1942875962));
             }
         }
@@ -393,11 +394,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.YopT4a7rua;
+                return this.stringOptions14;
             }
             set
             {
-                this.YopT4a7rua = value;
+                this.stringOptions14 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1357550151 ^ -1357652399));
             }
         }
@@ -406,11 +407,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.SgQTvLvtcQ;
+                return this.stringOptions15;
             }
             set
             {
-                this.SgQTvLvtcQ = value;
+                this.stringOptions15 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-904818320 ^ -904452740));
             }
         }
@@ -419,11 +420,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.WG9Tph6Kjr;
+                return this.stringOptions16;
             }
             set
             {
-                this.WG9Tph6Kjr = value;
+                this.stringOptions16 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1393282815)) ^ 1393392335));
             }
         }
@@ -432,11 +433,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.eDYTxEu1LP;
+                return this.stringOptions17;
             }
             set
             {
-                this.eDYTxEu1LP = value;
+                this.stringOptions17 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-302047094 ^ -1966342204 ^ 1731357466));
             }
         }
@@ -445,11 +446,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.cAVTJ4idCS;
+                return this.stringOptions18;
             }
             set
             {
-                this.cAVTJ4idCS = value;
+                this.stringOptions18 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1257003718 ^ -1095951098 ^ 196611136));
             }
         }
@@ -458,11 +459,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.s4yTCedh2R;
+                return this.prnPageWidthList;
             }
             set
             {
-                this.s4yTCedh2R = value;
+                this.prnPageWidthList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(778854616 ^ 778753146));
             }
         }
@@ -471,11 +472,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.MCJTgfnywX;
+                return this.printList4;
             }
             set
             {
-                this.MCJTgfnywX = value;
+                this.printList4 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(349566984 ^ 349392078));
             }
         }
@@ -484,11 +485,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.HoRTOsSAee;
+                return this.printList5;
             }
             set
             {
-                this.HoRTOsSAee = value;
+                this.printList5 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1670387989)) ^ 1670819313));
             }
         }
@@ -502,11 +503,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.JNTTqBf0m8;
+                return this.statusOptions1;
             }
             set
             {
-                this.JNTTqBf0m8 = value;
+                this.statusOptions1 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(568956209 ^ 569319475));
             }
         }
@@ -515,11 +516,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.pF7TnQtmcc;
+                return this.statusOptions2;
             }
             set
             {
-                this.pF7TnQtmcc = value;
+                this.statusOptions2 = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(260099690 ^ 260471628));
             }
         }
@@ -528,11 +529,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.ytMThJXxQb;
+                return this.mealBaseList;
             }
             set
             {
-                this.ytMThJXxQb = value;
+                this.mealBaseList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1301378855 ^ -1301791339));
             }
         }
@@ -546,11 +547,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.xuuTN1gjRO;
+                return this.currMealBase;
             }
             set
             {
-                this.xuuTN1gjRO = value;
+                this.currMealBase = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(553515579 + 1642175732) ^ -2099699105));
             }
         }
@@ -559,11 +560,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.AucTb9HYuB;
+                return this.mealOrderList;
             }
             set
             {
-                this.AucTb9HYuB = value;
+                this.mealOrderList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967139017 ^ 967043948));
             }
         }
@@ -572,11 +573,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.G6ZTuaYrnq;
+                return this.currMealOrder;
             }
             set
             {
-                this.G6ZTuaYrnq = value;
+                this.currMealOrder = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-715587513 << 6 ^ 1447470090));
             }
         }
@@ -585,11 +586,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.YGQTcYko8b;
+                return this.recommendedList;
             }
             set
             {
-                this.YGQTcYko8b = value;
+                this.recommendedList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1893371979 ^ 1893475915));
             }
         }
@@ -598,11 +599,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.TS1TUWnXk7;
+                return this.currRecommended;
             }
             set
             {
-                this.TS1TUWnXk7 = value;
+                this.currRecommended = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-205728044 ^ -205889300));
             }
         }
@@ -611,11 +612,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.b2RTSU8rtj;
+                return this.memoList;
             }
             set
             {
-                this.b2RTSU8rtj = value;
+                this.memoList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~170015733 ^ -170167670));
             }
         }
@@ -624,11 +625,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.BlaTar5c9a;
+                return this.shortMessageList;
             }
             set
             {
-                this.BlaTar5c9a = value;
+                this.shortMessageList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1223298926 ^ 1223473604));
             }
         }
@@ -637,11 +638,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.esGT2gUIvD;
+                return this.currShortMessage;
             }
             set
             {
-                this.esGT2gUIvD = value;
+                this.currShortMessage = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1536781661)) ^ 1537203091));
             }
         }
@@ -654,7 +655,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return zTjTGZWNNW;
+                return lookupTableA;
             }
         }
 
@@ -665,7 +666,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return oeGTiPHdmG;
+                return lookupTableB;
             }
         }
 
@@ -676,7 +677,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return ygDT7XPPo6;
+                return lookupTableC;
             }
         }
 
@@ -851,11 +852,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.UULTlx06G6;
+                return this.typeList;
             }
             set
             {
-                this.UULTlx06G6 = value;
+                this.typeList = value;
             }
         }
 
@@ -866,11 +867,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.vRyTZbGsb0;
+                return this.productList;
             }
             set
             {
-                this.vRyTZbGsb0 = value;
+                this.productList = value;
             }
         }
 
@@ -881,11 +882,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.cFgTf6DM12;
+                return this.tableTypeList;
             }
             set
             {
-                this.cFgTf6DM12 = value;
+                this.tableTypeList = value;
             }
         }
 

@@ -44,6 +44,15 @@ namespace ZalroDex.Ui.Main
         {
             TestDisplayData(null);
         }
+
+        // 第二显示屏的预览与模拟数据不在本源码中
+        private void InitDisplayData(object state)
+        {
+        }
+
+        private void TestDisplayData(object state)
+        {
+        }
         #endregion
 
         #region 餐厅账号设置
@@ -58,7 +67,7 @@ namespace ZalroDex.Ui.Main
             {
                 // On an empty list, recno is Count() + 1, so the first placeholder row gets recno
                 // 1. SID and SPID come from the current user so the row belongs to this store.
-                SelectedMealBaseInfoItem = new  ZalroDex.Entity.MealBaseInfo() { SID = BaseService.GetCurrUser().SID, SPID = BaseService.GetCurrUser().SPID, recno = MealBaseInfoList.Count() + 1 };
+                SelectedMealBaseInfoItem = new  ZalroDex.Entity.MealBaseInfo() { SID = GlobalData.SID, SPID = GlobalData.SPID, recno = MealBaseInfoList.Count() + 1 };
                 MealBaseInfoList.Add(SelectedMealBaseInfoItem);
             }
 
@@ -66,19 +75,19 @@ namespace ZalroDex.Ui.Main
             // becomes the selected item.
             if (MealOrderInfoList.Count() < 1)
             {
-                SelectedMealOrderInfoItem = new ZalroDex.Entity.MealOrderInfo() {SID =Service.BaseService.GetCurrUser().SID, SPID = Service.BaseService.GetCurrUser().SPID, recno = MealOrderInfoList.Count() + 1 };
+                SelectedMealOrderInfoItem = new ZalroDex.Entity.MealOrderInfo() {SID =GlobalData.SID, SPID = GlobalData.SPID, recno = MealOrderInfoList.Count() + 1 };
                 MealOrderInfoList.Add(SelectedMealOrderInfoItem);
             }
             // An empty recommended-product list gets one placeholder row with recno 1.
             if (RecommendedProductInfoList.Count() < 1)
             {
-                SelectedRecommendedProductInfoItem = new ZalroDex.Entity.RecommendedProductInfo() { SID = BaseService.GetCurrUser().SID, SPID = BaseService.GetCurrUser().SPID, recno = RecommendedProductInfoList.Count() + 1 };
+                SelectedRecommendedProductInfoItem = new ZalroDex.Entity.RecommendedProductInfo() { SID = GlobalData.SID, SPID = GlobalData.SPID, recno = RecommendedProductInfoList.Count() + 1 };
                 RecommendedProductInfoList.Add(SelectedRecommendedProductInfoItem);
             }
             // An empty short-message list gets one placeholder row with recno 1.
             if (ShortMessageList.Count() < 1)
             {
-                SelectedShortMessageItem = new ZalroDex.Entity.ShortMessage() { SID = Service.BaseService.GetCurrUser().SID, SPID = Service.BaseService.GetCurrUser().SPID, recno = ShortMessageList.Count() + 1 };
+                SelectedShortMessageItem = new ZalroDex.Entity.ShortMessage() { SID = GlobalData.SID, SPID = GlobalData.SPID, recno = ShortMessageList.Count() + 1 };
                 ShortMessageList.Add(SelectedShortMessageItem);
             }
         }
@@ -122,9 +131,9 @@ namespace ZalroDex.Ui.Main
 
             // The logo is replaced only for an OEM build that has a logo path. Otherwise the image
             // set in XAML stays.
-            if (Service.OEMService.OEMID > 0 && !string.IsNullOrWhiteSpace(Service.OEMService.MainLogoPic))
+            if (ZalroDex.Service.OEMService.OEMID > 0 && !string.IsNullOrWhiteSpace(ZalroDex.Service.OEMService.MainLogoPic))
             {
-                this.logImage.Source = new BitmapImage(new Uri(Service.OEMService.MainLogoPic, UriKind.RelativeOrAbsolute));
+                this.logImage.Source = new BitmapImage(new Uri(ZalroDex.Service.OEMService.MainLogoPic, UriKind.RelativeOrAbsolute));
             }
        
             // Only the header section of the receipt editor starts open, at 300 pixels. The centre
@@ -138,7 +147,7 @@ namespace ZalroDex.Ui.Main
             GridRepLeft.RowDefinitions[8].Height = new GridLength(Double.Parse("0"), GridUnitType.Pixel);
             // This reads the width before the window has finished its layout pass, and it is read
             // again further down.
-            mBDraggableScrollBarPositionCategories = CategoriesScroller.ActualWidth;
+            scrollOffset2 = CategoriesScroller.ActualWidth;
 
             // DataContext must be set before the properties below are assigned, so their bindings
             // resolve against this window.
@@ -154,25 +163,25 @@ namespace ZalroDex.Ui.Main
             // GetParaSet runs after this and may overwrite them with saved values.
             if (ZalroDex.Service.OEMService.OEMID > 0)
             {
-                info.NoteTitle = ZalroDex.Service.OEMService.AppName;
-                info.OtherScreenTitle = ZalroDex.Service.OEMService.AppName;
+                info.NoteTitle = ZalroDex.Service.OEMService.OemModel.oem_name;
+                info.OtherScreenTitle = ZalroDex.Service.OEMService.OemModel.oem_name;
             }
             ZalroDex.Service.ParaSetService.GetParaSet(info);
      
-            LabelPrnInfo = ZalroDex.Service.BaseService.GetCurrUser().UserPrn;
+            LabelPrnInfo = GlobalData.LabelPrnInfo;
             // The value "0" means no label template is chosen. Any other value is a file name
             // under the Config folder of the app base directory.
             if (info.LabelRepName != "0")
             {
-                 Service.PrnRepService.LoadRepByXML(LabelPrnInfo, AppDomain.CurrentDomain.BaseDirectory + @"Config\" + info.LabelRepName);
+                 ZalroDex.Service.PrnRepService.LoadRepByXML(LabelPrnInfo, AppDomain.CurrentDomain.BaseDirectory + @"Config\" + info.LabelRepName);
             }
             CardReaderPorts = ZalroDex.Service.DeviceService.GetCardReaderPorts();
-            BaudRate = Service.DeviceService.GetBaudRate();
+            BaudRate = ZalroDex.Service.DeviceService.GetBaudRate();
 
             PrinterPorts = ZalroDex.Service.DeviceService.GetPrinterPorts();
             HWinfoPRT = ZalroDex.Service.DeviceService.GetHWinfoPRT();
             DrawerPorts = ZalroDex.Service.DeviceService.GetDrawerPorts();
-            OpenCashierBoxCmds = Service.DeviceService.GetOpenCashierBoxCmds();
+            OpenCashierBoxCmds = ZalroDex.Service.DeviceService.GetOpenCashierBoxCmds();
 
             DisplayTypes = ZalroDex.Service.DeviceService.GetDisplayTypes();
             DisplayShowAmtTypes = ZalroDex.Service.DeviceService.GetDisplayShowAmtTypes();
@@ -185,7 +194,7 @@ namespace ZalroDex.Ui.Main
             DigitalScaleModes = ZalroDex.Service.DeviceService.GetDigitalScaleModes();
 
 
-            LeshuaServeTypes= Service.BaseService.GetLeShuaServerTypes();
+            LeshuaServeTypes= ZalroDex.Service.BaseService.GetLeShuaServerTypes();
 
             FullDiscountTypes = ZalroDex.Service.BaseService.GetFullDiscountTypes();
 
@@ -239,7 +248,7 @@ namespace ZalroDex.Ui.Main
             PrintTableTypeList = new ObservableCollection<ZalroDex.Entity.printTableTypeInfo>();  //餐厅打印设置
 
             // Runs after PrintTableTypeList is created, because it fills that collection.
-            InitPrintTableTypeList();
+            LoadPrintTableTypeInfo();
 
             //餐厅模块自定义程序
 
@@ -253,17 +262,17 @@ namespace ZalroDex.Ui.Main
             // Ordering-account data is loaded only when the meal-order option is on and the table
             // display mode is "1". Load errors are swallowed, so the lists may stay empty and get
             // filled with placeholders below.
-            if (BaseService.GetCurrUser().SysParainfo.StartBoLiMealOrder == "1" && Service.BaseService.GetShowTableMode(BaseService.GetCurrUser().SID) == "1")
+            if (GlobalData.SysParainfo.StartBoLiMealOrder == "1" && ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 try
                 {
-                    ZalroDex.Service.DbService.QueryMealBaseInfo(BaseService.GetCurrUser().SID, BaseService.GetCurrUser().SPID, MealBaseInfoList);
+                    ZalroDex.Service.DbService.QueryMealBaseInfo(GlobalData.SID, GlobalData.SPID, MealBaseInfoList);
 
-                    ZalroDex.Service.DbService.QueryMealOrderInfo(BaseService.GetCurrUser().SID, BaseService.GetCurrUser().SPID, MealOrderInfoList);
+                    ZalroDex.Service.DbService.QueryMealOrderInfo(GlobalData.SID, GlobalData.SPID, MealOrderInfoList);
 
-                    ZalroDex.Service.DbService.QueryRecommendedProductInfo(BaseService.GetCurrUser().SID, BaseService.GetCurrUser().SPID, RecommendedProductInfoList);
+                    ZalroDex.Service.DbService.QueryRecommendedProductInfo(GlobalData.SID, GlobalData.SPID, RecommendedProductInfoList);
 
-                    ZalroDex.Service.DbService.QueryShortMessage(BaseService.GetCurrUser().SID, BaseService.GetCurrUser().SPID, ShortMessageList);
+                    ZalroDex.Service.DbService.QueryShortMessage(GlobalData.SID, GlobalData.SPID, ShortMessageList);
                 }
                 catch { }
             }
@@ -295,16 +304,16 @@ namespace ZalroDex.Ui.Main
             comboKTDPrinter.ItemsSource = PrinterList.ToList();
 
 
-            ProductTypeList = ZalroDex.Service.DbService.QueryProductType(BaseService.GetCurrUser().SPID);
+            ProductTypeList = ZalroDex.Service.DbService.QueryProductType(GlobalData.SPID);
             comboCbPrintType.ItemsSource = ProductTypeList;
             comboxProductType.ItemsSource = ProductTypeList;
 
 
-            ProductList = ZalroDex.Service.DbService.QueryProducts(BaseService.GetCurrUser().SPID, false);
+            ProductList = ZalroDex.Service.DbService.QueryProducts(GlobalData.SPID, false);
             DataGridProduct.ItemsSource = ProductList;
 
 
-            this.TableTypeList = ZalroDex.Service.DbService.QueryTableType(BaseService.GetCurrUser().SID); //餐厅类型设置
+            this.TableTypeList = ZalroDex.Service.DbService.QueryTableType(GlobalData.SID); //餐厅类型设置
             tableTypeGrid.ItemsSource = TableTypeList;
 
             // Lists the payment channels in the order they are shown to the user.
@@ -333,7 +342,7 @@ namespace ZalroDex.Ui.Main
             // saved settings.
             info.PosEndTimeType = "2";
 
-            info.SelYingYeHour = ZalroDex.Service.BaseService.GetStoreYingYeShiJian(ZalroDex.Service.BaseService.GetCurrUser().SID);       
+            info.SelYingYeHour = ZalroDex.Service.BaseService.GetStoreYingYeShiJian(GlobalData.SID);       
              
             // Start and end time both begin at the store's business hour returned by the service.
             info.PosStartTime = info.SelYingYeHour;
@@ -346,21 +355,21 @@ namespace ZalroDex.Ui.Main
                 // children in these panels are ignored.
                 if (item is UserPrnCheckBox)
                 {
-                    ((UserPrnCheckBox)item).Click += ReceiptPrnItemCheckbox_Click;
+                    ((UserPrnCheckBox)item).Click += UserPrnCheckBox_Click;
                 }
             }
             foreach (UIElement item in SelectRepCenterPanel.Children)
             {
                 if (item is UserPrnCheckBox)
                 {
-                    ((UserPrnCheckBox)item).Click += ReceiptPrnItemCheckbox_Click;
+                    ((UserPrnCheckBox)item).Click += UserPrnCheckBox_Click;
                 }
             }
             foreach (UIElement item in SelectRepEndPanel.Children)
             {
                 if (item is UserPrnCheckBox)
                 {
-                    ((UserPrnCheckBox)item).Click += ReceiptPrnItemCheckbox_Click;
+                    ((UserPrnCheckBox)item).Click += UserPrnCheckBox_Click;
                 }
             }
 
@@ -368,34 +377,21 @@ namespace ZalroDex.Ui.Main
             // above does not trigger them. Window_Loaded must run only once, or each handler would
             // be attached twice.
             ComboJZDRepName.SelectionChanged += ComboJZDRepName_SelectionChanged;//结账单方案方案切换
-            ComboJZDWidth.SelectionChanged += ComboJZDWidth_SelectionChanged;  //结账单宽度调整触发
-            ComboJZDWidth.LostFocus += ComboJZDWidth_LostFocus;//宽度输入设置
-            BtnRepDefault.Click += BtnRepDefault_Click; //恢复默认模板
-            BtnRepPrnTest.Click += BtnRepPrnTest_Click;  //报表预览 BtnRepPrint
-            BtnRepSave.Click += BtnRepSave_Click; //保存报表设置
-
-            comboJZDPrnPortType.SelectionChanged += ComboJZDPrnPortType_SelectionChanged;   //自定义端口切换触发事件
-
+            ComboJZDWidth.SelectionChanged += CanvasWidthChangeEvent;  //结账单宽度调整触发
+            BtnRepDefault.Click += RecoverRepDefault; //恢复默认模板
+            BtnRepPrnTest.Click += Print;  //报表预览 BtnRepPrint
+            BtnRepSave.Click += BtnRepSet; //保存报表设置
 
             ComboCDDRepName.SelectionChanged += ComboCDDRepName_SelectionChanged;
-            ComboCDDWidth.SelectionChanged += ComboCDDWidth_SelectionChanged;
-            ComboCDDWidth.LostFocus += ComboCDDWidth_LostFocus;
-
-            comboCDDPrnPortType.SelectionChanged += ComboCDDPrnPortType_SelectionChanged;
+            ComboCDDWidth.SelectionChanged += CanvasCDDWidthChangeEvent;
 
             ComboKTDRepName.SelectionChanged += ComboKTDRepName_SelectionChanged;
-            ComboKTDWidth.SelectionChanged += ComboKTDWidth_SelectionChanged;
-            ComboKTDWidth.LostFocus += ComboKTDWidth_LostFocus;
-
-            comboKTDPrnPortType.SelectionChanged += ComboKTDPrnPortType_SelectionChanged;
 
             ComboBQDRepName.SelectionChanged += ComboBQDRepName_SelectionChanged;
 
-            comboBQDPrnPortType.SelectionChanged += ComboBQDPrnPortType_SelectionChanged;
-
             // The pre-print QR code option is shown only in table mode "1" with the ShouQianBa
             // payment platform. Otherwise it keeps its XAML visibility.
-            if (Service.BaseService.GetShowTableMode(BaseService.GetCurrUser().SID) == "1" && BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
+            if (ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == "1" && BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
             {
                 txtPrePrintQRCode.Visibility = System.Windows.Visibility.Visible;
                 comboxPrePrintQRCode.Visibility = System.Windows.Visibility.Visible;
@@ -403,14 +399,14 @@ namespace ZalroDex.Ui.Main
 
             // In two-row mode the display area loses 65 pixels and the category column gains 130
             // pixels. The next-type button is hidden because the second row takes its place.
-            Height_Forcenote = ShowPanel.ActualHeight;    //显示区默认高度
-            mBDraggableScrollBarPositionCategories = CategoriesScroller.ActualWidth;    //显示列默认宽度
-            if (BaseService.GetCurrUser().SysParainfo.PosMainShow2RowsType == "1") //显示类型设置2行
+            scrollOffset1 = ShowPanel.ActualHeight;    //显示区默认高度
+            scrollOffset2 = CategoriesScroller.ActualWidth;    //显示列默认宽度
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == "1") //显示类型设置2行
             {
                 gridCategories2.Visibility = Visibility.Visible;
-                Height_Forcenote -= 65;
+                scrollOffset1 -= 65;
                 panelTypeNext.Visibility = Visibility.Collapsed;
-                mBDraggableScrollBarPositionCategories += 130;
+                scrollOffset2 += 130;
             }
 
             // Order matters: product types are loaded first, then a grid is built for each menu,
@@ -463,9 +459,9 @@ namespace ZalroDex.Ui.Main
 
                     typeInfo firstType = null;
 
-                    if (TypeInfoList != null && TypeInfoList.Count() > 0)
+                    if (typeItems != null && typeItems.Count() > 0)
                     {
-                        firstType = TypeInfoList[0];
+                        firstType = typeItems[0];
                     }
                     else
                     {
@@ -475,12 +471,12 @@ namespace ZalroDex.Ui.Main
 
                     // On a machine that is not the main machine, the shortcut buttons are hidden
                     // and the text explains how to set the host number.
-                    if (BaseService.GetMainMachine(BaseService.GetCurrUser().SID) != "1")
+                    if (BaseService.GetMainMachine(GlobalData.SID) != "1")
                     {
                         BtnShortCutAdd.Visibility = Visibility.Collapsed;
                         BtnShortCutAddPrintProduct.Visibility = Visibility.Collapsed;
                         BtnShortCutAddALLPrintProduct.Visibility = Visibility.Collapsed;
-                        txtCPrint.Text = "该电程序消息等外部程序无法推送，请联系门店老板将 设置-自用设备-注册-门店自用信息-设置主机号中。主机号设置为此值:" + BaseService.GetMasterMachNo(BaseService.GetCurrUser().SID) + "，退出后重新登录此程序";
+                        txtCPrint.Text = "该电程序消息等外部程序无法推送，请联系门店老板将 设置-自用设备-注册-门店自用信息-设置主机号中。主机号设置为此值:" + BaseService.GetMasterMachNo(GlobalData.SID) + "，退出后重新登录此程序";
                     }
 
                 }
@@ -500,7 +496,7 @@ namespace ZalroDex.Ui.Main
                 // page, and the customer display is prepared only for the second-screen page.
                 if (stackpanelName == "FastCashPanel") //初始化当前机器上打印机清单
                 {
-                    InitPrintList();
+                    LoadPrinterList();
                 }
                 else if (stackpanelName == "OtherScreenPanel") 
                 {
@@ -533,6 +529,13 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.SaveSuccess);
             }
 
+        }
+
+
+        // 推送信息的接收方不在本源码中，按未发送返回
+        private int SendMsg()
+        {
+            return -1;
         }
 
         #endregion

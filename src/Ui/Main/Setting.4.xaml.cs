@@ -19,7 +19,7 @@ using System.Windows.Media.Animation;
 
 namespace ZalroDex.Ui.Main
 {
-	public partial class Setting : NewWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	public partial class Setting : NewWindow
 	{
 		/// <summary>
 		/// Validates and persists the terminal settings, reloads them into the global parameters,
@@ -57,7 +57,7 @@ namespace ZalroDex.Ui.Main
 			// the earlier commands are kept.
 			if (this.info.PrinterPort.ToLower() != "winspool")
 			{
-				hardWareInfo printerHardWare = this.HWinfoPRT.FirstOrDefault((hardWareInfo a) => a.COM.ToLower() == printerName.ToLower());
+				hardWareInfo printerHardWare = this.HWinfoPRT.FirstOrDefault((hardWareInfo a) => a.Name.ToLower() == printerName.ToLower());
 				if (printerHardWare != null)
 				{
 					this.info.PrinterStartCmd = printerHardWare.StartCmd;
@@ -70,7 +70,7 @@ namespace ZalroDex.Ui.Main
 			// "pagedown". If nothing matches, the previous command stays.
 			if (this.info.DigitalScalePort.ToLower() != "pagedown")
 			{
-				hardWareInfo scaleHardWare = this.DigitalScaleTypes.FirstOrDefault((hardWareInfo a) => a.COM.ToLower() == scaleType.ToLower());
+				hardWareInfo scaleHardWare = this.DigitalScaleTypes.FirstOrDefault((hardWareInfo a) => a.Name.ToLower() == scaleType.ToLower());
 				if (scaleHardWare != null)
 				{
 					this.info.DigitalScaleCmd = scaleHardWare.ElcCmd;
@@ -87,7 +87,7 @@ namespace ZalroDex.Ui.Main
 				PrintDocument printDocument = new PrintDocument();
 				this.info.ReceiptPrinterName = printDocument.PrinterSettings.PrinterName;
 			}
-			if (this.isShowTypeChanged)
+			if (this.stateFlag)
 			{
 				// All show-type rows are removed first. They are written back only when "show all
 				// types" is off, so with it on the table stays empty.
@@ -240,9 +240,9 @@ namespace ZalroDex.Ui.Main
 											// three characters, left-padded with "0" (code 7 gives
 											// "007"). The 45-wide field therefore holds up to 15
 											// codes.
-											if (memolist.FirstOrDefault((memoInfo a) => a.mealmemoid == productMemo.meno) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo b) => b.mealmemoid == productMemo.meno).mealmemocode))
+											if (memolist.FirstOrDefault((memoInfo a) => a.ID == productMemo.MemoID) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo b) => b.ID == productMemo.MemoID).mealmemocode))
 											{
-												text3 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo.meno).mealmemocode, 3, "0");
+												text3 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo.MemoID).mealmemocode, 3, "0");
 											}
 										}
 									}
@@ -287,9 +287,9 @@ namespace ZalroDex.Ui.Main
 										while (enumerator6.MoveNext())
 										{
 											productMemoInfo productMemo2 = enumerator6.Current;
-											if (memolist.FirstOrDefault((memoInfo a) => a.mealmemoid == productMemo2.meno) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo2.meno).mealmemocode))
+											if (memolist.FirstOrDefault((memoInfo a) => a.ID == productMemo2.MemoID) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo2.MemoID).mealmemocode))
 											{
-												text5 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.mealmemoid == productMemo2.meno).mealmemocode, 3, "0");
+												text5 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo2.MemoID).mealmemocode, 3, "0");
 											}
 										}
 									}
@@ -427,6 +427,27 @@ namespace ZalroDex.Ui.Main
 				}
 			}
 			return 0;
+		}
+	}
+}
+
+namespace ZalroDex.Service
+{
+	/// <summary>
+	/// Stands in for the main machine's product and combo queries that SaveSetting starts in the
+	/// background and whose results it discards; that database is not part of this source. Both
+	/// answer an empty table.
+	/// </summary>
+	public static class MySqlService
+	{
+		public static DataTable GetDTProduct()
+		{
+			return new DataTable();
+		}
+
+		public static DataTable GetDtComTypeAndName()
+		{
+			return new DataTable();
 		}
 	}
 }

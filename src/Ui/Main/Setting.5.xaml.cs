@@ -29,22 +29,22 @@ namespace ZalroDex.Ui.Main
 			if (info.PrinterPort.ToLower() == "lpt")
 				return;
 
-			string delPortName = TpwSysParas.Instence.SysParainfo.PrinterName;
-			string delPortType = TpwSysParas.Instence.SysParainfo.PrinterPort;
-			string delStartCmd = TpwSysParas.Instence.SysParainfo.PrinterStartCmd;
-			string delEndCmd = TpwSysParas.Instence.SysParainfo.PrinterEndCmd;
-			string delAutoCut = TpwSysParas.Instence.SysParainfo.PrinterAutoCut;
-			string delLength = TpwSysParas.Instence.SysParainfo.ReceiptLength;
+			string delPortName = GlobalData.SysParainfo.PrinterName;
+			string delPortType = GlobalData.SysParainfo.PrinterPort;
+			string delStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
+			string delEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
+			string delAutoCut = GlobalData.SysParainfo.PrinterAutoCut;
+			string delLength = GlobalData.SysParainfo.ReceiptLength;
 
-			TpwSysParas.Instence.SysParainfo.PrinterName = info.PrinterName;
-			TpwSysParas.Instence.SysParainfo.PrinterPort = info.PrinterPort;
+			GlobalData.SysParainfo.PrinterName = info.PrinterName;
+			GlobalData.SysParainfo.PrinterPort = info.PrinterPort;
 			// The start, end, cut and length commands come from the hardware preset whose Name
 			// matches the receipt type chosen on the form.
-			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.ReceiptType);
-			TpwSysParas.Instence.SysParainfo.PrinterStartCmd = pre.StartCmd;
-			TpwSysParas.Instence.SysParainfo.PrinterEndCmd = pre.EndCmd;
-			TpwSysParas.Instence.SysParainfo.PrinterAutoCut = pre.CutpageCmd;
-			TpwSysParas.Instence.SysParainfo.ReceiptLength = pre.ReceiptLength;
+			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
+			GlobalData.SysParainfo.PrinterStartCmd = pre.StartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = pre.EndCmd;
+			GlobalData.SysParainfo.PrinterAutoCut = pre.CutpageCmd;
+			GlobalData.SysParainfo.ReceiptLength = pre.ReceiptLength;
 			// The sample sale is 10 paid in cash at rate 1, for one item priced 10 with quantity
 			// 1. Total, payment and line amount all equal 10, so the printed receipt balances.
 			var reps = new saleMasterInfo()
@@ -76,13 +76,13 @@ namespace ZalroDex.Ui.Main
 			{
 				// A user receipt layout name that is blank or "[停用]" means the standard payment
 				// receipt is used. Any other name selects the user layout.
-				if (TpwSysParas.Instence.SysParainfo.JZDUserRepName == "[停用]" || string.IsNullOrWhiteSpace(TpwSysParas.Instence.SysParainfo.JZDUserRepName))
+				if (GlobalData.SysParainfo.JZDUserRepName == "[停用]" || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
 				{
-					LptControl.PrintPaymentInfoHandle(reps, details, payments, allowReprint: false, skipGiftDetail: true, reprinting: false);
+					LptControl.PrintPaymentInfoHandle(reps, details, payments, false, true, false);
 				}
 				else
 				{
-					LptControl.PrintUserJZDHandle(reps, details, payments, allowReprint: false, skipGiftDetail: true, reprinting: false);
+					LptControl.PrintUserJZDHandle(reps, details, payments, false, true, false);
 				}
 			}
 			catch
@@ -92,12 +92,12 @@ namespace ZalroDex.Ui.Main
 
 			// The restore sits after the try/catch, so the saved settings come back even when
 			// printing throws. Moving it inside the try would leave the test values active.
-			TpwSysParas.Instence.SysParainfo.PrinterName = delPortName;
-			TpwSysParas.Instence.SysParainfo.PrinterPort = delPortType;
-			TpwSysParas.Instence.SysParainfo.PrinterStartCmd = delStartCmd;
-			TpwSysParas.Instence.SysParainfo.PrinterEndCmd = delEndCmd;
-			TpwSysParas.Instence.SysParainfo.PrinterAutoCut = delAutoCut;
-			TpwSysParas.Instence.SysParainfo.ReceiptLength = delLength;
+			GlobalData.SysParainfo.PrinterName = delPortName;
+			GlobalData.SysParainfo.PrinterPort = delPortType;
+			GlobalData.SysParainfo.PrinterStartCmd = delStartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = delEndCmd;
+			GlobalData.SysParainfo.PrinterAutoCut = delAutoCut;
+			GlobalData.SysParainfo.ReceiptLength = delLength;
 		}
 
 		/// <summary>
@@ -111,8 +111,8 @@ namespace ZalroDex.Ui.Main
 
 			// The saved values are read before the permission check. A refused authorization
 			// returns before anything global is changed.
-			string delPortName = TpwSysParas.Instence.SysParainfo.DrawerPort;
-			string delDrawerCommand = TpwSysParas.Instence.SysParainfo.DrawerCommand;
+			string delPortName = GlobalData.SysParainfo.DrawerPort;
+			string delDrawerCommand = GlobalData.SysParainfo.DrawerCommand;
 
 			// If the current user lacks the PushDrawer permission, a warning is shown and another
 			// user's authorization is requested. A null result means none was given, and the
@@ -126,8 +126,8 @@ namespace ZalroDex.Ui.Main
 				}
 			}
 
-			TpwSysParas.Instence.SysParainfo.DrawerPort = info.DrawerPort;
-			TpwSysParas.Instence.SysParainfo.DrawerCommand = info.DrawerCommand;
+			GlobalData.SysParainfo.DrawerPort = info.DrawerPort;
+			GlobalData.SysParainfo.DrawerCommand = info.DrawerCommand;
 			try
 			{
 				LptControl.PushDrawerHandle();
@@ -137,8 +137,8 @@ namespace ZalroDex.Ui.Main
 
 			}
 
-			TpwSysParas.Instence.SysParainfo.DrawerPort = delPortName;
-			TpwSysParas.Instence.SysParainfo.DrawerCommand = delDrawerCommand;
+			GlobalData.SysParainfo.DrawerPort = delPortName;
+			GlobalData.SysParainfo.DrawerCommand = delDrawerCommand;
 		}
 
 		/// <summary>
@@ -150,15 +150,15 @@ namespace ZalroDex.Ui.Main
 			if (info.DisplayPort.ToLower() == "lpt")
 				return;
 
-			string delPortType = TpwSysParas.Instence.SysParainfo.DisplayType;
-			string delPortName = TpwSysParas.Instence.SysParainfo.DisplayPort;
-			string baudRate = TpwSysParas.Instence.SysParainfo.DisplayBaudRate;
-			string typeDesc = TpwSysParas.Instence.SysParainfo.DisplayShowAmtType;
+			string delPortType = GlobalData.SysParainfo.DisplayType;
+			string delPortName = GlobalData.SysParainfo.DisplayPort;
+			string baudRate = GlobalData.SysParainfo.DisplayBaudRate;
+			string typeDesc = GlobalData.SysParainfo.DisplayShowAmtType;
 
-			TpwSysParas.Instence.SysParainfo.DisplayType = info.DisplayType;
-			TpwSysParas.Instence.SysParainfo.DisplayPort = info.DisplayPort;
-			TpwSysParas.Instence.SysParainfo.DisplayBaudRate = info.DisplayBaudRate;
-			TpwSysParas.Instence.SysParainfo.DisplayShowAmtType = info.DisplayShowAmtType;
+			GlobalData.SysParainfo.DisplayType = info.DisplayType;
+			GlobalData.SysParainfo.DisplayPort = info.DisplayPort;
+			GlobalData.SysParainfo.DisplayBaudRate = info.DisplayBaudRate;
+			GlobalData.SysParainfo.DisplayShowAmtType = info.DisplayShowAmtType;
 			try
 			{
 				PoleDisplayer.DisplayHandle("欢迎使用示例收银系统", PoleDisplayType.Payment);
@@ -169,18 +169,18 @@ namespace ZalroDex.Ui.Main
 			}
 			// The restore runs after the try/catch, so it also happens when the display call
 			// throws.
-			TpwSysParas.Instence.SysParainfo.DisplayType = delPortType;
-			TpwSysParas.Instence.SysParainfo.DisplayPort = delPortName;
-			TpwSysParas.Instence.SysParainfo.DisplayBaudRate = baudRate;
-			TpwSysParas.Instence.SysParainfo.DisplayShowAmtType = typeDesc;
+			GlobalData.SysParainfo.DisplayType = delPortType;
+			GlobalData.SysParainfo.DisplayPort = delPortName;
+			GlobalData.SysParainfo.DisplayBaudRate = baudRate;
+			GlobalData.SysParainfo.DisplayShowAmtType = typeDesc;
 		}
 
 		private void BtnPrintProduct_Click(object sender, RoutedEventArgs e)
 		{
-			e7os47imAI = true;
+			flag1 = true;
 			// This value decides which branch ShortCutAdd, ShortCutEdit and ShortCutDel take, so
 			// it must match the strings compared there.
-			vvSsXvQN6q = "PrintProduct";
+			textValue5 = "PrintProduct";
 			PanelPrinterSetting.Visibility = Visibility.Visible;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -195,8 +195,8 @@ namespace ZalroDex.Ui.Main
 
 		private void BtnPrintProductCDD_Click(object sender, RoutedEventArgs e)
 		{
-			e7os47imAI = true;
-			vvSsXvQN6q = "PrintProductCDD";
+			flag1 = true;
+			textValue5 = "PrintProductCDD";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Visible;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -207,14 +207,14 @@ namespace ZalroDex.Ui.Main
 			BtnShortCutAdd.Visibility = Visibility.Collapsed;
 			Tips = Constants.WelcomePrintProduct;
 			SetDispalyNameDG();
-			L2UsTQ4hQ1.ItemsSource = PrinterCDDList.ToList();
+			comboCDDPrinter.ItemsSource = PrinterCDDList.ToList();
 			BtnPrinterSetting.Visibility = Visibility.Visible;
 		}
 
 		private void BtnPrintTableType_Click(object sender, RoutedEventArgs e)
 		{
-			e7os47imAI = true;
-			vvSsXvQN6q = "PrintTableType";
+			flag1 = true;
+			textValue5 = "PrintTableType";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintTableType.Visibility = Visibility.Visible;
@@ -225,13 +225,13 @@ namespace ZalroDex.Ui.Main
 			BtnShortCutAdd.Visibility = Visibility.Collapsed;
 			Tips = Constants.WelcomePrintTableType;
 			SetDispalyName();
-			L2UsTQ4hQ1.ItemsSource = PrinterCDDList.ToList();
+			comboCDDPrinter.ItemsSource = PrinterCDDList.ToList();
 			BtnPrinterSetting.Visibility = Visibility.Visible;
 		}
 
 		private void BtnPara_Click(object sender, RoutedEventArgs e)
 		{
-			e7os47imAI = true;
+			flag1 = true;
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintTableType.Visibility = Visibility.Collapsed;
@@ -247,26 +247,39 @@ namespace ZalroDex.Ui.Main
 		/// </summary>
 		private void LoadPrinterList()
 		{
-			DbService.GetPrintInfoList(TpwSysParas.Instence.SID, PrinterList);
-			PrinterKTDList = PrinterList.ToList().FindAll(p => p.FunType == 2).ToObservableCollection();
-			PrinterCDDList = PrinterList.ToList().FindAll(p => p.FunType != 2).ToObservableCollection();
+			DbService.GetPrintInfoList(GlobalData.SID, PrinterList);
+			PrinterKTDList = PrinterList.ToList().FindAll(p => p.PrintWay == 2).ToObservableCollection();
+			PrinterCDDList = PrinterList.ToList().FindAll(p => p.PrintWay != 2).ToObservableCollection();
 		}
 
 		private void LoadPrintProductInfo()
 		{
 			// Argument 1 loads the category bindings and argument 2 loads the detail bindings,
 			// into separate lists.
-			DbService.GetPrintProductList(TpwSysParas.Instence.SID, PrintProductList, 1);
-			DbService.GetPrintProductList(TpwSysParas.Instence.SID, PrintProductDetailList, 2);
+			DbService.GetPrintProductList(GlobalData.SID, PrintProductList, 1);
+			DbService.GetPrintProductList(GlobalData.SID, PrintProductDetailList, 2);
 		}
 
 		private void LoadPrintTableTypeInfo()
 		{
-			DbService.GetPrintTableTypeList(TpwSysParas.Instence.SID, PrintTableTypeList);
+			DbService.GetPrintTableTypeList(GlobalData.SID, PrintTableTypeList);
 		}
 		private void SetDispalyNamePrinter()
 		{
 
+		}
+
+		//打印机、类型列显示名称
+		private void SetDispalyNameDG()
+		{
+			printProductColumn1.ItemsSource = PrinterCDDList.ToList();
+			printProductColumn2.ItemsSource = ProductTypeList;
+		}
+
+		private void SetDispalyName()
+		{
+			tableTypeColumn1.ItemsSource = PrinterCDDList.ToList();
+			tableTypeColumn2.ItemsSource = TableTypeList;
 		}
 
 		/// <summary>
@@ -274,11 +287,11 @@ namespace ZalroDex.Ui.Main
 		/// </summary>
 		public void ShortCutAdd()
 		{
-			if (vvSsXvQN6q == "PrintProduct")
+			if (textValue5 == "PrintProduct")
 			{
 				ShortcutPrinter();
 			}
-			else if (vvSsXvQN6q == "PrintTableType")
+			else if (textValue5 == "PrintTableType")
 			{
 				ShortcutTableType();
 			}
@@ -294,16 +307,16 @@ namespace ZalroDex.Ui.Main
 			// kind (true) or the other kind (false).
 			if (BtnKTDShortCutAdd.IsFocused)
 			{
-				TpwSysParas.Instence.Printer = new Printer(true);
-				if (TpwSysParas.Instence.Printer.ShowDialog() == true)
+				GlobalData.Printer = new Printer(true);
+				if (GlobalData.Printer.ShowDialog() == true)
 				{
 					LoadPrinterList();
 				}
 			}
 			else
 			{
-				TpwSysParas.Instence.Printer = new Printer(false);
-				if (TpwSysParas.Instence.Printer.ShowDialog() == true)
+				GlobalData.Printer = new Printer(false);
+				if (GlobalData.Printer.ShowDialog() == true)
 				{
 					LoadPrinterList();
 				}
@@ -312,26 +325,26 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutDetail()
 		{
-			if (this.ExVToFpOna == null)
+			if (this.currPrint1 == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
 			}
-			if (this.gkdTz8IEyV == null)
+			if (this.currType1 == null)
 			{
 				CMessageBox.Show(Constants.InputTypeFirst);
 				return;
 			}
 			// A binding is added only when none exists for the selected category. A duplicate is
 			// skipped without a message.
-			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductTypeID == gkdTz8IEyV.ID);
+			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductID == currType1.ID);
 			if (pInfo == null)
 			{
 				pInfo = new printProductInfo();
 				pInfo.IType = 1;
-				pInfo.SID = TpwSysParas.Instence.SID;
-				pInfo.PrinterID = ExVToFpOna.ID;
-				pInfo.ProductID = gkdTz8IEyV.ID;
+				pInfo.SID = GlobalData.SID;
+				pInfo.PrinterID = currPrint1.ID;
+				pInfo.ProductID = currType1.ID;
 				DbService.InsertPrintProductInfo(pInfo);
 				LoadPrintProductInfo();
 			}
@@ -339,26 +352,26 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutTableType()
 		{
-			if (this.QWRsEd4DLC == null)
+			if (this.currPrint2 == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
 			}
-			if (this.DBfsDbDXAY == null)
+			if (this.currTableType == null)
 			{
 				CMessageBox.Show(Constants.InputTypeFirst);
 				return;
 			}
 			// A binding is added only when none exists for the selected table type. A duplicate is
 			// skipped without a message.
-			var pInfo = PrintTableTypeList.ToList().FirstOrDefault(q => q.TableTypeID == DBfsDbDXAY.ID);
+			var pInfo = PrintTableTypeList.ToList().FirstOrDefault(q => q.TableTypeID == currTableType.ID);
 			if (pInfo == null)
 			{
 				pInfo = new printTableTypeInfo();
 				pInfo.IType = 1;
-				pInfo.SID = TpwSysParas.Instence.SID;
-				pInfo.PrinterID = QWRsEd4DLC.ID;
-				pInfo.TableTypeID = DBfsDbDXAY.ID;
+				pInfo.SID = GlobalData.SID;
+				pInfo.PrinterID = currPrint2.ID;
+				pInfo.TableTypeID = currTableType.ID;
 				DbService.InsertPrinttTableTypeInfo(pInfo);
 				LoadPrintTableTypeInfo();
 			}
@@ -366,7 +379,7 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutEdit()
 		{
-			if (vvSsXvQN6q == "PrintProduct")
+			if (textValue5 == "PrintProduct")
 			{
 				EditPrinter();
 			}
@@ -374,7 +387,7 @@ namespace ZalroDex.Ui.Main
 
 		private void EditPrinter()
 		{
-			e7os47imAI = true;
+			flag1 = true;
 			printInfo printer = null;
 			// CurrRepType 2 picks the KTD grid, and such printers can be edited on any machine.
 			// Other printers can be edited only when this PC is the store's main machine.
@@ -393,22 +406,22 @@ namespace ZalroDex.Ui.Main
 			}
 			if (CurrRepType == 2)
 			{
-				TpwSysParas.Instence.Printer = new Printer(printer, true);
+				GlobalData.Printer = new Printer(printer, true);
 			}
 			else
 			{
-				if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+				if (BaseService.GetMainMachine(GlobalData.SID) != BaseService.GetPCCode())
 				{
 					CMessageBox.Show(Constants.EditMainMachCPrintWarning);
 				}
 				else
 				{
-					TpwSysParas.Instence.Printer = new Printer(printer, false);
+					GlobalData.Printer = new Printer(printer, false);
 				}
 			}
 			// The dialog opens only when a Printer instance is set, and the list reloads only when
 			// the dialog returns true.
-			if (TpwSysParas.Instence.Printer != null && TpwSysParas.Instence.Printer.ShowDialog() == true)
+			if (GlobalData.Printer != null && GlobalData.Printer.ShowDialog() == true)
 			{
 				LoadPrinterList();
 			}
@@ -416,15 +429,15 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutDel()
 		{
-			if (vvSsXvQN6q == "PrintProduct")
+			if (textValue5 == "PrintProduct")
 			{
 				DeletePrinter();
 			}
-			else if (vvSsXvQN6q == "PrintTableType")
+			else if (textValue5 == "PrintTableType")
 			{
 				DeletePrintTableType();
 			}
-			else if (vvSsXvQN6q == "PrintDish")
+			else if (textValue5 == "PrintDish")
 			{
 				DeletePrintDetailTable();
 			}
@@ -438,7 +451,7 @@ namespace ZalroDex.Ui.Main
 		{
 			// KTD printers (CurrRepType 2) can be deleted from any machine. All other printers
 			// require the main machine.
-			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode() && CurrRepType != 2)
+			if (BaseService.GetMainMachine(GlobalData.SID) != BaseService.GetPCCode() && CurrRepType != 2)
 			{
 				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
 				return;
@@ -475,14 +488,14 @@ namespace ZalroDex.Ui.Main
 			DbService.UpdatePrintInfo(printer);
 			// The true flag with the printer ID removes every product binding that points at this
 			// printer, so no binding is left referring to a deleted printer.
-			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, 0, printer.ID, true);
+			DbService.DeletePrintProductInfo(GlobalData.SID, 0, printer.ID, true);
 			CMessageBox.Show(Constants.DeleteSuccess);
 			LoadPrinterList();
 		}
 
 		private void DeletePrintProduct()
 		{
-			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+			if (BaseService.GetMainMachine(GlobalData.SID) != BaseService.GetPCCode())
 			{
 				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
 				return;
@@ -503,13 +516,13 @@ namespace ZalroDex.Ui.Main
 			}
 
 			// The false flag removes only the single binding row with this ID.
-			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, printProduct.ID, 0, false);
+			DbService.DeletePrintProductInfo(GlobalData.SID, printProduct.ID, 0, false);
 			LoadPrintProductInfo();
 		}
 
 		private void DeletePrintDetailTable()
 		{
-			if (BaseService.GetMainMachine(TpwSysParas.Instence.SID) != BaseService.GetPCCode())
+			if (BaseService.GetMainMachine(GlobalData.SID) != BaseService.GetPCCode())
 			{
 				CMessageBox.Show(Constants.EditMainMachCPrintWarning);
 				return;
@@ -531,7 +544,7 @@ namespace ZalroDex.Ui.Main
 				return;
 			}
 
-			DbService.DeletePrintProductInfo(TpwSysParas.Instence.SID, printProductDish.ID, 0, false);
+			DbService.DeletePrintProductInfo(GlobalData.SID, printProductDish.ID, 0, false);
 			LoadPrintProductInfo();
 		}
 
@@ -551,7 +564,7 @@ namespace ZalroDex.Ui.Main
 				return;
 			}
 
-			DbService.DeletePrintTableTypeInfo(TpwSysParas.Instence.SID, printTableType.ID, 0, false);
+			DbService.DeletePrintTableTypeInfo(GlobalData.SID, printTableType.ID, 0, false);
 			LoadPrintTableTypeInfo();
 		}
 	}

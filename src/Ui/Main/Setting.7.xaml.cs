@@ -9,25 +9,14 @@ using Lierda.WPFHelper;
 using ZalroDex.Service;
 using ZalroDex.Entity;
 using Microsoft.Win32;
-using static ZalroDex.Entity.Local_tra;
 using System.Reflection;
 using System.Windows.Threading;
 using Newtonsoft.Json;
 using System.Windows.Media.Effects;
 using ZalroDex.Controls;
 using System.Data.SQLite;
-using ZalroDex.FileUtilsNameSpace;
-using static ZalroDex.FileUtilsCrc.FileUtils;
 using System.IO.Ports;
-using ZalroDex.Dao;
-using ZalroDex.Ui.Common;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
-using NPOI.HPSF;
-using NPOI.POIFS.FileSystem;
-using NPOI.SS.Util;
 using ZalroDex.Common;
-using ZalroDex.Leb;
 using ICSharpCode.SharpZipLib.Zip;
 #pragma warning disable CS1591
 
@@ -60,8 +49,8 @@ namespace ZalroDex.Ui.Main
 
             // Starting pen position on the canvas: 5 px from the left and 30 px from the top. The
             // left position goes back to 5 at each row break.
-            hSVsLpRPbD = 5;
-            eGWs0cnR9s = 30;
+            doubleValue7 = 5;
+            doubleValue8 = 30;
 
             int valueLength = 0;//长度
             int doCutwrapFlag = 0;
@@ -138,11 +127,10 @@ namespace ZalroDex.Ui.Main
                     switch (pi.sItemName)
                     {
                         case "CheckDate"://三天
-                            // When VipPrivateProtect is "1", the check date is masked with
-                            // GetxxxString(10) instead of showing today's date.
+                            // When VipPrivateProtect is "1", today's date is shown masked.
                             if (info.VipPrivateProtect == "1")
                             {
-                                pi.sItemValue = LptControl.GetxxxString(10);
+                                pi.sItemValue = LptControl.GetxxxString(BaseService.GetFormatString("yyyy-MM-dd"));
                             }
                             else
                             {
@@ -295,11 +283,11 @@ namespace ZalroDex.Ui.Main
                     tbRPrn.Width = currRepItemWidth;
                     tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    PmpswR1qyH = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    doubleValue9 = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     // Keeps the tallest item of the current row so the next row starts below it.
                     // The value is reset to 0 at each row break.
-                    if (doCurrtRepItemHeight <= PmpswR1qyH)
-                        doCurrtRepItemHeight = PmpswR1qyH;
+                    if (doCurrtRepItemHeight <= doubleValue9)
+                        doCurrtRepItemHeight = doubleValue9;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -322,11 +310,11 @@ namespace ZalroDex.Ui.Main
                     }
                     RepCanvasPreview.Children.Add(tbRPrn);
                     this.RepCanvasPreview.RegisterName("tb" + pi.sMemo, tbRPrn);
-                    Canvas.SetLeft(tbRPrn, hSVsLpRPbD);
-                    Canvas.SetTop(tbRPrn, eGWs0cnR9s);
-                    // The item currently selected for editing (mxrs63KObn) is drawn in red so it
+                    Canvas.SetLeft(tbRPrn, doubleValue7);
+                    Canvas.SetTop(tbRPrn, doubleValue8);
+                    // The item currently selected for editing (textValue6) is drawn in red so it
                     // stands out in the preview.
-                    if (pi.sItemName == mxrs63KObn)
+                    if (pi.sItemName == textValue6)
                     {
                         tbRPrn.Foreground = new SolidColorBrush(Colors.Red);
                     }
@@ -338,14 +326,14 @@ namespace ZalroDex.Ui.Main
                     // The Tag carries sMemo so the click handler can tell which template item was
                     // clicked.
                     tbRPrn.Tag = pi.sMemo;
-                    tbRPrn.MouseLeftButtonDown += TbRrn_MouseLeftButtonDown;
+                    tbRPrn.MouseLeftButtonDown += CanvasPreviewClicl;
                     // The next item starts right after this one's full field width, not after its
                     // text width.
-                    hSVsLpRPbD += (currRepItemWidth);
+                    doubleValue7 += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        eGWs0cnR9s += doCurrtRepItemHeight;
-                        hSVsLpRPbD = 5;
+                        doubleValue8 += doCurrtRepItemHeight;
+                        doubleValue7 = 5;
                         doCurrtRepItemHeight = 0;
                     }
 
@@ -371,8 +359,8 @@ namespace ZalroDex.Ui.Main
             string no2 = MsgRes.XML_PRINT_THREE;
             string no3 = MsgRes.XML_PRINT_FOUR;
 
-            DoWsmDNxrP = 5;
-            E1usyLdonm = 30;
+            doubleValue10 = 5;
+            doubleValue11 = 30;
 
             int valueLength = 0;//长度
             int doCutwrapFlag = 0;
@@ -541,9 +529,9 @@ namespace ZalroDex.Ui.Main
                     tbRPrn.Width = currRepItemWidth;
                     tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    e4Xse1u302 = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
-                    if (doCurrtRepItemHeight <= e4Xse1u302)
-                        doCurrtRepItemHeight = e4Xse1u302;
+                    doubleValue12 = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    if (doCurrtRepItemHeight <= doubleValue12)
+                        doCurrtRepItemHeight = doubleValue12;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -561,9 +549,9 @@ namespace ZalroDex.Ui.Main
                     }
                     RepCanvasPreview.Children.Add(tbRPrn);
                     this.RepCanvasPreview.RegisterName("tb" + pi.sMemo, tbRPrn);
-                    Canvas.SetLeft(tbRPrn, DoWsmDNxrP);
-                    Canvas.SetTop(tbRPrn, E1usyLdonm);
-                    if (pi.sItemName == mxrs63KObn)
+                    Canvas.SetLeft(tbRPrn, doubleValue10);
+                    Canvas.SetTop(tbRPrn, doubleValue11);
+                    if (pi.sItemName == textValue6)
                     {
                         tbRPrn.Foreground = new SolidColorBrush(Colors.Red);
                     }
@@ -573,12 +561,12 @@ namespace ZalroDex.Ui.Main
                     }
 
                     tbRPrn.Tag = pi.sMemo;
-                    tbRPrn.MouseLeftButtonDown += TbRrn_MouseLeftButtonDown;
-                    DoWsmDNxrP += (currRepItemWidth);
+                    tbRPrn.MouseLeftButtonDown += CanvasPreviewClicl;
+                    doubleValue10 += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        E1usyLdonm += doCurrtRepItemHeight;
-                        DoWsmDNxrP = 5;
+                        doubleValue11 += doCurrtRepItemHeight;
+                        doubleValue10 = 5;
                         doCurrtRepItemHeight = 0;
                     }
 
@@ -587,5 +575,17 @@ namespace ZalroDex.Ui.Main
 
         }
 
+    }
+
+    /// <summary>
+    /// 预览模板用到的提示文字，与 Setting.6 的同一批字符串
+    /// </summary>
+    internal static class MsgRes
+    {
+        public static string XML_TEMPLATENULL => B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(259812);
+        public static string XML_PRINT_TWO => B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(276296);
+        public static string XML_PRINT_STEP => B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(276312);
+        public static string XML_PRINT_THREE => B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(276328);
+        public static string XML_PRINT_FOUR => B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(276344);
     }
 }

@@ -226,8 +226,8 @@ namespace ZalroDex.Ui.Main
                 }
                 // Clears the selected preview item, because the preview is rebuilt at the end of
                 // this handler.
-                currPreviewItemName = "";
-                currPreviewItemTag = "";
+                textValue6 = "";
+                textValue7 = "";
                 // The checkbox Tag is this field's key. It names the preview block, fills sMemo
                 // and selects the rows to delete. ToString throws if a checkbox has no Tag.
                 prnCfg = checkBox.Tag.ToString();
@@ -263,7 +263,7 @@ namespace ZalroDex.Ui.Main
                     // Height is LineHeightRatio * iPrnFontNo / 72. For example, a ratio of 100 and
                     // font 12 give about 16.7. A null font size makes the cast throw.
                     textBlock.Height = (double)(
-                        AppGlobal.LoginInfo.LineHeightRatio * PrnRepCurrItemInfo.iPrnFontNo / (double)72
+                        AppGlobal.LineHeightRatio * PrnRepCurrItemInfo.iPrnFontNo / (double)72
                     );
                     textBlock.Text = checkBox.CheckedText;
                     // .Value throws InvalidOperationException when no font size is set.
@@ -298,13 +298,13 @@ namespace ZalroDex.Ui.Main
                         textBlock.Tag = prnCfg;
                         // The click handler is attached only to a newly created block, so an
                         // existing block never gets it twice.
-                        textBlock.MouseLeftButtonDown += PreviewItem_MouseLeftButtonDown;
+                        textBlock.MouseLeftButtonDown += CanvasPreviewClicl;
                     }
 
                     // Store and template type are stamped on every row, so rows stay tied to this
                     // store and template kind.
                     PrnRepCurrItemInfo.sStoreID =
-                        AppGlobal.LoginInfo.SID.ToString();
+                        AppGlobal.SID.ToString();
                     PrnRepCurrItemInfo.iRepType = new System.Nullable<int>(
                         CurrRepType
                     );
@@ -1248,7 +1248,7 @@ namespace ZalroDex.Ui.Main
                         PrnCDDAllItem,
                         PrnRepCurrItemInfo.sRepName
                     );
-                    ShowCDDPreview(PrnCDDAllItem, PrnRepCurrItemInfo.sRepName);
+                    ShowCDDRepItems(PrnCDDAllItem, PrnRepCurrItemInfo.sRepName);
                 }
                 if (CurrRepType == 2)
                 {
@@ -1256,7 +1256,7 @@ namespace ZalroDex.Ui.Main
                         PrnKTDAllItem,
                         PrnRepCurrItemInfo.sRepName
                     );
-                    ShowKTDPreview(
+                    ShowKTDRepItems(
                         PrnKTDAllItem,
                         PrnRepCurrItemInfo.sRepName
                     );
@@ -1267,7 +1267,7 @@ namespace ZalroDex.Ui.Main
                         PrnJZDAllItem,
                         PrnRepCurrItemInfo.sRepName
                     );
-                    ShowJZDPreview(PrnJZDAllItem, PrnRepCurrItemInfo.sRepName);
+                    PrintRepPreview(PrnJZDAllItem, PrnRepCurrItemInfo.sRepName);
                 }
                 if (CurrRepType == 4)
                 {
@@ -1275,10 +1275,23 @@ namespace ZalroDex.Ui.Main
                         PrnBQDAllItem,
                         PrnRepCurrItemInfo.sRepName
                     );
-                    ShowBQDPreview(PrnBQDAllItem, PrnRepCurrItemInfo.sRepName);
+                    DbgPrintReportPreviewBQD(PrnBQDAllItem, PrnRepCurrItemInfo.sRepName);
                 }
             }
         }
     }
 
+}
+
+namespace ZalroDex.Controls
+{
+    /// <summary>
+    /// 模板打印项勾选框：Text 为项目名，CheckedText 为勾选后写入模板的项目名
+    /// </summary>
+    public class UserPrnCheckBox : System.Windows.Controls.CheckBox
+    {
+        public string Text { get; set; }
+
+        public string CheckedText { get; set; }
+    }
 }

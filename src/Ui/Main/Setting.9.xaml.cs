@@ -1,4 +1,3 @@
-using ZalroDex.Config;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -19,23 +18,23 @@ namespace ZalroDex.Ui.Main
     {
         public void PageDown_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            qsMshNTAij++;
-            // Past the last page the counter is pulled back to py2snZVuGA, so paging stays within
+            intValue9++;
+            // Past the last page the counter is pulled back to intValue12, so paging stays within
             // range and the controls are not rebuilt.
-            if (qsMshNTAij <= py2snZVuGA)
+            if (intValue9 <= intValue12)
             {
-                // The controls are rebuilt before ShowProduct, which only copies u3rsNUCcZo into
+                // The controls are rebuilt before ShowProduct, which only copies controls3 into
                 // the panel.
-                InitProductControls(UF3sOrgKDb, VOnsqUFWTK);
+                InitProductControls(intValue11, intValue10);
                 ShowProduct();
             }
             else
             {
-                qsMshNTAij = py2snZVuGA;
+                intValue9 = intValue12;
             }
 
             // The label is refreshed on both paths, so it always shows the clamped page number.
-            PageShowInfo = "共：" + py2snZVuGA + "页 ,当前: " + qsMshNTAij + "页";
+            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
         }
         //商品的点击事件，该事件用于改变商品显示的颜色
         public void Goods_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -52,17 +51,17 @@ namespace ZalroDex.Ui.Main
             }
             // The count is recounted over the whole list on every click, so it stays right after
             // select-all or typed selection.
-            if (U99sgeYB3t != null)
+            if (currType2 != null)
             {
                 int sel = 0;
-                foreach (var item in BxHsCPuu3l)
+                foreach (var item in productItems)
                 {
                     if (item.IsSelected)
                     {
                         sel++;
                     }
                 }
-                SelProductInfo = U99sgeYB3t.Name + "已选择" + sel + "个,共" + BxHsCPuu3l.Count + "个商品";
+                SelProductInfo = currType2.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
             }
         }
         public void ShowProduct()
@@ -70,7 +69,7 @@ namespace ZalroDex.Ui.Main
             // The panel is cleared first; adding a control that still sits in the panel would
             // throw.
             ShowPanel.Children.Clear();
-            foreach (UserControl item in u3rsNUCcZo)
+            foreach (UserControl item in controls3)
             {
                 ShowPanel.Children.Add(item);
             }
@@ -81,12 +80,12 @@ namespace ZalroDex.Ui.Main
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
             // Without a printer there is no PrinterID to store, so nothing is inserted.
-            if(ExVToFpOna == null)
+            if(currPrint1 == null)
             {
                 CMessageBox.Show(Constants.InputPrintFirst);
                 return;
             }
-            foreach (productInfo item in BxHsCPuu3l)
+            foreach (productInfo item in productItems)
             {
                 if (item.IsSelected)
                 {
@@ -98,8 +97,8 @@ namespace ZalroDex.Ui.Main
                     {
                         ppi = new printProductInfo();
                         ppi.IType = 2;
-                        ppi.SID = Constants.CurrentUser.SID;
-                        ppi.PrinterID = ExVToFpOna.ID;
+                        ppi.SID = GlobalData.SID;
+                        ppi.PrinterID = currPrint1.ID;
                         ppi.ProductID = item.TypeID;
                         ppi.productdetailid = item.ID;
                         DbService.InsertPrintProductInfo(ppi);
@@ -108,7 +107,7 @@ namespace ZalroDex.Ui.Main
             }
             // Rebinding reloads PrintProductDetailList, so a second save sees the links just
             // inserted.
-            BindData();
+            LoadPrintProductInfo();
             CMessageBox.Show("保存成功");
         }
         /// <summary>
@@ -118,26 +117,26 @@ namespace ZalroDex.Ui.Main
         {
             if (chkAllProduct.IsChecked == true)
             {
-                foreach (var item in BxHsCPuu3l)
+                foreach (var item in productItems)
                 {
                     item.IsSelected = true;
                 }
-                if (U99sgeYB3t != null)
+                if (currType2 != null)
                 {
                     // With everything ticked, the selected count equals the total, for example 12
                     // of 12.
-                    SelProductInfo = U99sgeYB3t.Name + "已选择" + BxHsCPuu3l.Count + "个,共" + BxHsCPuu3l.Count + "个商品";
+                    SelProductInfo = currType2.Name + "已选择" + productItems.Count + "个,共" + productItems.Count + "个商品";
                 }
             }
             else
             {
-                foreach (var item in BxHsCPuu3l)
+                foreach (var item in productItems)
                 {
                     item.IsSelected = false;
                 }
-                if (U99sgeYB3t != null)
+                if (currType2 != null)
                 {
-                    SelProductInfo = U99sgeYB3t.Name + "已选择" + 0 + "个,共" + BxHsCPuu3l.Count + "个商品";
+                    SelProductInfo = currType2.Name + "已选择" + 0 + "个,共" + productItems.Count + "个商品";
                 }
             }
         }
@@ -150,13 +149,13 @@ namespace ZalroDex.Ui.Main
             {
                 var code = InputProductCode.Trim();
                 code = code.ToUpper();
-                if (U99sgeYB3t != null)
+                if (currType2 != null)
                 {
                     // The code is trimmed and upper-cased before this test, so Spell and Name
                     // match only when stored in that exact form.
-                    if (BxHsCPuu3l.Where((p) => p.Spell == code || p.Name == code).Count() > 0)
+                    if (productItems.Where((p) => p.Spell == code || p.Name == code).Count() > 0)
                     {
-                        foreach (var item in BxHsCPuu3l)
+                        foreach (var item in productItems)
                         {
                             // Only the first match is ticked; later products with the same Spell
                             // or Name stay as they were.
@@ -167,18 +166,18 @@ namespace ZalroDex.Ui.Main
                             }
                         }
                         int sel = 0;
-                        foreach (var item in BxHsCPuu3l)
+                        foreach (var item in productItems)
                         {
                             if (item.IsSelected)
                             {
                                 sel++;
                             }
                         }
-                        SelProductInfo = U99sgeYB3t.Name + "已选择" + sel + "个,共" + BxHsCPuu3l.Count + "个商品";
+                        SelProductInfo = currType2.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
                     }
                     else
                     {
-                        CMessageBox.Show(U99sgeYB3t.Name+"没有此商品信息");
+                        CMessageBox.Show(currType2.Name+"没有此商品信息");
                     }
                 }
                 else
@@ -196,7 +195,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void btnOkAll_Click(object sender, RoutedEventArgs e)
         {
-            if (ExVToFpOna == null)
+            if (currPrint1 == null)
             {
                 CMessageBox.Show(Constants.InputPrintFirst);
                 return;
@@ -204,7 +203,7 @@ namespace ZalroDex.Ui.Main
             List<productInfo> ps = new List<productInfo>();
             // Saves every product returned by the query, not only the current page or the ticked
             // ones.
-            ps = DbService.QueryProducts(Constants.CurrentUser.dbPath, false);//查询所有的商品
+            ps = DbService.QueryProducts(GlobalData.SPID, false);//查询所有的商品
             foreach (productInfo item in ps)
             {
                 // Same check as the selected save: one existing link per TypeID blocks every
@@ -214,14 +213,14 @@ namespace ZalroDex.Ui.Main
                 {
                     ppi = new printProductInfo();
                     ppi.IType = 2;
-                    ppi.SID = Constants.CurrentUser.SID;
-                    ppi.PrinterID = ExVToFpOna.ID;
+                    ppi.SID = GlobalData.SID;
+                    ppi.PrinterID = currPrint1.ID;
                     ppi.ProductID = item.TypeID;
                     ppi.productdetailid = item.ID;
                     DbService.InsertPrintProductInfo(ppi);
                 }
             }
-            BindData();
+            LoadPrintProductInfo();
             CMessageBox.Show("保存所有商品成功");
         }
         /// <summary>
@@ -236,13 +235,100 @@ namespace ZalroDex.Ui.Main
                 // Removes every link after confirmation, then rebinds so the view shows the empty
                 // state.
                 DbService.DelPrintProductInfo();
-                BindData();
+                LoadPrintProductInfo();
                 CMessageBox.Show("删除成功");
             }
             else
             {
                 return;
             }
+        }
+
+        //商品分类
+        public void InitProductType()
+        {
+            typeItems = DbService.QueryProductType(GlobalData.SPID).ToList();
+        }
+
+        //生成分类按钮；两行显示时，第一行放不下的放到第二行
+        public void InitProductTypeControls()
+        {
+            controls1 = new List<UserControl>();
+            controls2 = new List<UserControl>();
+            int iCount2Row = (int)(scrollOffset2 / 90);
+            int i = 0;
+            foreach (typeInfo p in typeItems)
+            {
+                i++;
+                UserControl pload = new UserControl();
+                pload.Content = p;
+                pload.ContentTemplate = (DataTemplate)FindResource("SettingTypeTemplate");
+                pload.MouseLeftButtonUp += (s, e) => RefreshProductByType(p);
+                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && i > iCount2Row)
+                {
+                    controls2.Add(pload);
+                }
+                else
+                {
+                    controls1.Add(pload);
+                }
+            }
+        }
+
+        public void ShowProductType()
+        {
+            CategoriesPanel.Children.Clear();
+            foreach (UserControl item in controls1)
+            {
+                CategoriesPanel.Children.Add(item);
+            }
+            CategoriesPanel2.Children.Clear();
+            foreach (UserControl item in controls2)
+            {
+                CategoriesPanel2.Children.Add(item);
+            }
+        }
+
+        //按分类显示商品，ID 为 0 时显示全部商品
+        public void RefreshProductByType(typeInfo type)
+        {
+            currType2 = type;
+            productItems = type.ID == 0 ? DbService.QueryProducts(GlobalData.SPID, false) : DbService.QueryProducts(GlobalData.SPID, type.ID, type.PID, false);
+            intValue9 = 1;
+            intValue12 = (productItems.Count + intValue10 - 1) / intValue10;
+            InitProductControls(intValue11, intValue10);
+            ShowProduct();
+            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
+        }
+
+        //当前页（intValue9，从 1 起）的商品按钮，每页 goodscount 个
+        public void InitProductControls(int startIndex, int goodscount)
+        {
+            controls3 = new List<UserControl>();
+            startIndex = (intValue9 - 1) * goodscount;
+            foreach (productInfo p in productItems.Skip(startIndex).Take(goodscount))
+            {
+                UserControl item = new UserControl();
+                item.Content = p;
+                item.ContentTemplate = (DataTemplate)FindResource("SettingGoodsTemplate");
+                item.MouseLeftButtonUp += Goods_MouseLeftButtonUp;
+                controls3.Add(item);
+            }
+        }
+
+        public void PageUp_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            intValue9--;
+            if (intValue9 > 0)
+            {
+                InitProductControls(intValue11, intValue10);
+                ShowProduct();
+            }
+            else
+            {
+                intValue9 = 1;
+            }
+            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
         }
     }
 }

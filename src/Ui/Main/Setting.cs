@@ -1,10 +1,8 @@
 namespace ZalroDex.Ui.Main
 {
-    using ZalroDex.Cache;
     using ZalroDex.Controls;
     using ZalroDex.Entity;
     using ZalroDex.Service;
-    using ZalroDex.Service.Http;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -48,7 +46,7 @@ namespace ZalroDex.Ui.Main
                         this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
-                        this.PreCddTextBox(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
+                        this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:收银签购小票";
                     }
                 }
@@ -63,7 +61,7 @@ namespace ZalroDex.Ui.Main
                         this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
-                        this.PreKtdTextBox(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
+                        this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:客退单小票";
                     }
                 }
@@ -78,7 +76,7 @@ namespace ZalroDex.Ui.Main
                         this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
-                        this.PreJzdTextBox(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
+                        this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:交易结账单小票";
                     }
                 }
@@ -97,7 +95,7 @@ namespace ZalroDex.Ui.Main
                         this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
-                        this.PreBqdTextBox(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
+                        this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:标签打印单小票";
                     }
                 }
@@ -123,7 +121,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void ShowCddSetting(object sender, RoutedEventArgs e)
         {
-            this.e7os47imAI = true;
+            this.flag1 = true;
             this.TxtRepCurrItem.Text = "当前项目:收银签购小票";
             this.BtnOK.Visibility = Visibility.Visible;
             this.CurrRepType = 1;
@@ -148,14 +146,14 @@ namespace ZalroDex.Ui.Main
                 this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
-                this.PreCddTextBox(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
+                this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
             }
             this.BtnCDDSet.Focus();
         }
 
         private void ShowKtdSetting(object sender, RoutedEventArgs e)
         {
-            this.e7os47imAI = true;
+            this.flag1 = true;
             this.TxtRepCurrItem.Text = "当前项目:客退单小票";
             this.BtnOK.Visibility = Visibility.Visible;
             this.CurrRepType = 2;
@@ -177,14 +175,14 @@ namespace ZalroDex.Ui.Main
                 this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
-                this.PreKtdTextBox(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
+                this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
             }
             this.BtnKTDSet.Focus();
         }
 
         private void ShowJzdSetting(object sender, RoutedEventArgs e)
         {
-            this.e7os47imAI = true;
+            this.flag1 = true;
             this.TxtRepCurrItem.Text = "当前项目:交易结账单小票";
             this.BtnOK.Visibility = Visibility.Visible;
             this.CurrRepType = 3;
@@ -206,7 +204,7 @@ namespace ZalroDex.Ui.Main
                 this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
-                this.PreJzdTextBox(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
+                this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
             }
             this.BtnJZDSet.Focus();
         }
@@ -217,7 +215,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void ShowBqdSetting(object sender, RoutedEventArgs e)
         {
-            this.e7os47imAI = true;
+            this.flag1 = true;
             this.TxtRepCurrItem.Text = "当前项目:标签打印单小票";
             this.BtnOK.Visibility = Visibility.Visible;
             this.CurrRepType = 4;
@@ -239,7 +237,7 @@ namespace ZalroDex.Ui.Main
                 this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
-                this.PreBqdTextBox(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
+                this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
             }
             this.BtnBQDSet.Focus();
         }
@@ -258,7 +256,7 @@ namespace ZalroDex.Ui.Main
                 cmbValue = this.ComboBQDRepName.SelectedValue.ToString();
             }
             PrnRepService.LoadPrnBQDItem(this.PrnBQDAllItem, cmbValue);
-            this.PreBqdTextBox(this.PrnBQDAllItem, cmbValue);
+            this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, cmbValue);
             int? iLineHeight = this.PrnRepCurrItemInfo.iLineHeight;
             int num = 0x1e;
             // The delete button is shown only when the loaded item's line height is exactly 30 and
@@ -286,7 +284,7 @@ namespace ZalroDex.Ui.Main
                 cmbValue = this.ComboCDDRepName.SelectedValue.ToString();
             }
             PrnRepService.LoadPrnCDDItem(this.PrnCDDAllItem, cmbValue);
-            this.PreCddTextBox(this.PrnCDDAllItem, cmbValue);
+            this.ShowCDDRepItems(this.PrnCDDAllItem, cmbValue);
             // Reads PrnRepCurrItemInfo after the preview has been drawn, so the check uses the
             // item that the load and preview have just set.
             int? iLineHeight = this.PrnRepCurrItemInfo.iLineHeight;
@@ -311,7 +309,7 @@ namespace ZalroDex.Ui.Main
                 cmbValue = this.ComboJZDRepName.SelectedValue.ToString();
             }
             PrnRepService.LoadPrnJZDItem(this.PrnJZDAllItem, cmbValue);
-            this.PreJzdTextBox(this.PrnJZDAllItem, cmbValue);
+            this.PrintRepPreview(this.PrnJZDAllItem, cmbValue);
             int? iLineHeight = this.PrnRepCurrItemInfo.iLineHeight;
             int num = 0x1e;
             if (((iLineHeight.GetValueOrDefault() == num) && iLineHeight.HasValue) && (cmbValue != "基本模板3"))
@@ -334,7 +332,7 @@ namespace ZalroDex.Ui.Main
                 cmbValue = this.ComboKTDRepName.SelectedValue.ToString();
             }
             PrnRepService.LoadPrnKTDItem(this.PrnKTDAllItem, cmbValue);
-            this.PreKtdTextBox(this.PrnKTDAllItem, cmbValue);
+            this.ShowKTDRepItems(this.PrnKTDAllItem, cmbValue);
             int? iLineHeight = this.PrnRepCurrItemInfo.iLineHeight;
             int num = 0x1e;
             if (((iLineHeight.GetValueOrDefault() == num) && iLineHeight.HasValue) && (cmbValue != "基本模板2"))

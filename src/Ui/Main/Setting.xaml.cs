@@ -1,8 +1,5 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Global;
-using ZalroDex.Helper;
-using ZalroDex.Helper.classHelper;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -93,11 +90,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return rwI72Bn0ko;
+				return textValue1;
 			}
 			set
 			{
-				rwI72Bn0ko = value;
+				textValue1 = value;
 				// Assigning here notifies the screen. Writing the backing field directly bypasses
 				// the notification, and a bound text box keeps showing the old code.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863022304));
@@ -154,11 +151,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return dUA7T909Z3;
+				return textValue2;
 			}
 			set
 			{
-				dUA7T909Z3 = value;
+				textValue2 = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863020150));
 			}
 		}
@@ -183,11 +180,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return fiC7sk9CHw;
+				return intValue1;
 			}
 			set
 			{
-				fiC7sk9CHw = value;
+				intValue1 = value;
 				// This is a plain integer with no range check, so the setter accepts any value,
 				// including ones no layout type uses. Callers must keep it within the values the
 				// bound controls expect.
@@ -216,11 +213,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return SBL75mkMLc;
+				return defaultText1;
 			}
 			set
 			{
-				SBL75mkMLc = value;
+				defaultText1 = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2033946750));
 			}
 		}
@@ -229,11 +226,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return Cdl7kDMlJN;
+				return textValue3;
 			}
 			set
 			{
-				Cdl7kDMlJN = value;
+				textValue3 = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 437951662));
 			}
 		}
@@ -242,11 +239,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return jDR7dklbXV;
+				return intValue2;
 			}
 			set
 			{
-				jDR7dklbXV = value;
+				intValue2 = value;
 				// This is the same unchecked integer pattern as the other type selectors. The
 				// value is stored and announced as given.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1730708764 ^ -2123649635 ^ -431651071));
@@ -257,11 +254,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return Dv77FG0Mx1;
+				return intValue3;
 			}
 			set
 			{
-				Dv77FG0Mx1 = value;
+				intValue3 = value;
 				// This is the same unchecked integer pattern as the other type selectors. The
 				// value is stored and announced as given.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1223423606 ^ -1223514605));
@@ -272,11 +269,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return XGE7WyBS1i;
+				return intValue4;
 			}
 			set
 			{
-				XGE7WyBS1i = value;
+				intValue4 = value;
 				// This is the port type for the shared printer settings. It is kept separate from
 				// the label and receipt port types below, so changing one does not change the
 				// others.
@@ -288,11 +285,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return e3x7IIB5hd;
+				return intValue5;
 			}
 			set
 			{
-				e3x7IIB5hd = value;
+				intValue5 = value;
 				// This is the port type for the label printer, kept independent of the other port
 				// types.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(48625501 ^ 48453773));
@@ -303,11 +300,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return YS87MjCumv;
+				return intValue6;
 			}
 			set
 			{
-				YS87MjCumv = value;
+				intValue6 = value;
 				// This is the port type for the receipt printer, kept independent of the other
 				// port types.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1755544455 ^ 1755698293));
@@ -369,11 +366,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return nFF7YXfmRW;
+				return textValue4;
 			}
 			set
 			{
-				nFF7YXfmRW = value;
+				textValue4 = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 968233556));
 			}
 		}
@@ -470,6 +467,8 @@ namespace ZalroDex.Ui.Main
 
 		private ObservableCollection<printInfo> printList5;
 
+		private ObservableCollection<string> prnPageWidthList;
+
 		private ObservableCollection<datagridStatusInfo> statusOptions1;
 
 		private ObservableCollection<datagridStatusInfo> statusOptions2;
@@ -552,469 +551,13 @@ namespace ZalroDex.Ui.Main
 
 		private double scrollOffset2;
 
+		private double previewItemLeft;
+
+		private double previewItemTop;
+
 		/// <summary>
 		/// This is a general state flag. Its meaning depends on the methods that set it.
 		/// </summary>
 		private bool stateFlag;
-
-		/// <summary>
-		/// The fields from here on are named elements of the window's markup and are assigned when
-		/// the markup loads. They are null before that point.
-		/// </summary>
-		internal KeyBinding keyBinding;
-
-		internal StackPanel TopPanel;
-
-		internal Image logImage;
-
-		internal Grid main;
-
-		internal Button BtnUpLoadLog;
-
-		internal Button General;
-
-		internal Button MoneyBox;
-
-		internal Button OtherScreen;
-
-		internal Button Electronic;
-
-		internal Button Receipt;
-
-		internal Button CPrint;
-
-		internal Button CKTD;
-
-		internal Button CLabelPrn;
-
-		internal Button CMealOrder;
-
-		internal Button ShowType;
-
-		internal Button UpdateVersion;
-
-		internal Button CPrnUserDef;
-
-		internal StackPanel GeneralPanel;
-
-		internal Button btnSetTypeDiscount;
-
-		internal Button btnUploadBgImage;
-
-		internal TextBlock txtPrePrintQRCode;
-
-		internal ComboBox comboxPrePrintQRCode;
-
-		internal StackPanel ReceiptPanel;
-
-		internal Grid gridReceipt;
-
-		internal Button receiptGeneral;
-
-		internal Button receiptTitile;
-
-		internal Button BtnJZDUserDef;
-
-		internal StackPanel receiptPanel1;
-
-		internal TextBlock txtJZDRepName;
-
-		internal ComboBox cbJZDRepName;
-
-		internal ComboBox comboprtport;
-
-		internal ComboBox comboprtname;
-
-		internal TextBlock txtPrnTestIP;
-
-		internal TAlex.WPF.Controls.NumericUpDown up2;
-
-		internal TextBox txtMaster;
-
-		internal TextBox txtDetail;
-
-		internal TAlex.WPF.Controls.NumericUpDown up1;
-
-		internal Button BtnPrinterCheck;
-
-		internal Button BtnRestoreReceipt;
-
-		internal StackPanel receiptPanel2;
-
-		internal Button btnHeadLogo;
-
-		internal Button btnEndLogo;
-
-		internal StackPanel MoneyBoxPanel;
-
-		internal Button DrawerCheck;
-
-		internal Button DispalyCheck;
-
-		internal StackPanel CPrintPanel;
-
-		internal Button BtnShortCutAdd;
-
-		internal Button BtnPrinterSetting;
-
-		internal Button BtnPrintProduct;
-
-		internal Button BtnPrintDish;
-
-		internal Button BtnPrintTableType;
-
-		internal Button BtnPrintPara;
-
-		internal Button BtnCDDUserDef;
-
-		internal TextBlock txtCPrint;
-
-		internal Grid PanelPrinterSetting;
-
-		internal DataGrid DataGridPrint;
-
-		internal DataGridComboBoxColumn printColumn1;
-
-		internal DataGridComboBoxColumn printColumn2;
-
-		internal DataGridComboBoxColumn printColumn3;
-
-		internal DataGridComboBoxColumn printColumn4;
-
-		internal DataGridComboBoxColumn printColumn5;
-
-		internal StackPanel PanelPrintTableType;
-
-		internal Grid printGridTableType;
-
-		internal DataGrid DataGridPrintTableType;
-
-		internal DataGridComboBoxColumn tableTypeColumn1;
-
-		internal DataGridComboBoxColumn tableTypeColumn2;
-
-		internal ScrollViewer SelectPrintTableTypeScroller;
-
-		internal WrapPanel SelectPrintTableTypePanel;
-
-		internal WrapPanel SelectTableTypePanel;
-
-		internal Button BtnShortCutAddPrintTableType;
-
-		internal Button BtnShortCutAddALLPrintTableType;
-
-		internal StackPanel PanelPrintProduct;
-
-		internal Grid printProdGrid;
-
-		internal DataGrid DataGridPrintProduct;
-
-		internal DataGridComboBoxColumn printProductColumn1;
-
-		internal DataGridComboBoxColumn printProductColumn2;
-
-		internal ScrollViewer SelectPrintScroller;
-
-		internal WrapPanel SelectPrintPanel;
-
-		internal WrapPanel SelectProdTypePanel;
-
-		internal Button BtnShortCutAddPrintProduct;
-
-		internal Button BtnShortCutAddALLPrintProduct;
-
-		internal StackPanel PanelPrintDish;
-
-		internal Grid printDishGrid;
-
-		internal DataGrid DataGridProduct;
-
-		internal DataGridComboBoxColumn productColumn1;
-
-		internal DataGridComboBoxColumn productColumn2;
-
-		internal DataGridComboBoxColumn productColumn3;
-
-		internal ScrollViewer SelectPrintDishScroller;
-
-		internal WrapPanel SelectPrintDishPanel;
-
-		internal DockPanel DockCategories;
-
-		internal Grid gridCategories1;
-
-		internal StackPanel sp1;
-
-		internal ScrollViewer CategoriesScroller;
-
-		internal StackPanel CategoriesPanel;
-
-		internal StackPanel panelTypeNext;
-
-		internal Grid gridCategories2;
-
-		internal ScrollViewer CategoriesScroller2;
-
-		internal StackPanel CategoriesPanel2;
-
-		internal StackPanel panelTypeNext2;
-
-		internal ScrollViewer GoodsScroller;
-
-		internal WrapPanel ShowPanel;
-
-		internal NewBox TxtBarCode;
-
-		internal Button showKeyboard;
-
-		internal BulletCheckBox chkAllProduct;
-
-		internal Button BtnAddProduct;
-
-		internal Button BtnAddAllProduct;
-
-		internal Button BtnDelAllProduct;
-
-		internal StackPanel PanelPrintPara;
-
-		internal ComboBox FD;
-
-		internal ComboBox ZD;
-
-		internal ComboBox FDSuit;
-
-		internal ComboBox ZDSuit;
-
-		internal StackPanel CMealOrderPanel;
-
-		internal TabControl tabMealOrderSet;
-
-		internal Grid PanelMealBaseSetting;
-
-		internal DataGrid DataGridMealBase;
-
-		internal Grid PanelMealOrderSetting;
-
-		internal DataGrid DataGridMealOrder;
-
-		internal DataGrid DataGridRecommended;
-
-		internal DataGrid DataGridCustomerRequest;
-
-		internal DataGrid DataGridShortMessage;
-
-		internal StackPanel CKTDPanel;
-
-		internal Button BtnKTDShortCutAdd;
-
-		internal Button BtnKTDPrinterSetting;
-
-		internal Button BtnKTDPrintPara;
-
-		internal Button BtnKTDUserDef;
-
-		internal TextBlock txtCKTD;
-
-		internal Grid PanelKTDPrinterSetting;
-
-		internal DataGrid DataGridKTD;
-
-		internal DataGridComboBoxColumn ktdColumn1;
-
-		internal DataGridComboBoxColumn ktdColumn2;
-
-		internal DataGridComboBoxColumn ktdColumn3;
-
-		internal DataGridComboBoxColumn ktdColumn4;
-
-		internal DataGridComboBoxColumn ktdColumn5;
-
-		internal StackPanel KTDPanelPrintPara;
-
-		internal StackPanel OtherScreenPanel;
-
-		internal Grid gridOtherScreen;
-
-		internal NewBox picPath;
-
-		internal Button btnPicPath;
-
-		internal NewBox mediaPath;
-
-		internal Button btnMediaPath;
-
-		internal StackPanel ElectronicPanel;
-
-		internal Grid gridElectronic;
-
-		internal StackPanel CLabelPrnPanel;
-
-		internal Grid gridBQD;
-
-		internal Button BQDGeneral;
-
-		internal Button BtnBQDUserDef;
-
-		internal StackPanel BQDPanel1;
-
-		internal StackPanel sPnlBQDRepName;
-
-		internal ComboBox cbBQDRepName;
-
-		internal ComboBox comboPrnType;
-
-		internal ComboBox comboPrnName;
-
-		internal ComboBox comboRepName;
-
-		internal Button BtnPrnTest;
-
-		internal Button BtnSaveRep;
-
-		internal StackPanel CPrnUserDefPanel;
-
-		internal Button BtnCDDSet;
-
-		internal Button BtnKTDSet;
-
-		internal Button BtnJZDSet;
-
-		internal Button BtnBQDSet;
-
-		internal Button BtnBackSet;
-
-		internal StackPanel PnlRepSet;
-
-		internal Grid GridRepPrnALL;
-
-		internal ComboBox ComboCDDRepName;
-
-		internal ComboBox ComboKTDRepName;
-
-		internal ComboBox ComboJZDRepName;
-
-		internal ComboBox ComboBQDRepName;
-
-		internal Grid GridRepLeft;
-
-		internal ComboBox ComboCDDWidth;
-
-		internal ComboBox comboCDDPrnPortType;
-
-		internal ComboBox ComboKTDWidth;
-
-		internal ComboBox comboKTDPrnPortType;
-
-		internal ComboBox ComboJZDWidth;
-
-		internal ComboBox comboJZDPrnPortType;
-
-		internal ComboBox ComboBQDWidth;
-
-		internal ComboBox comboBQDPrnPortType;
-
-		internal StackPanel PnlDrvInfo;
-
-		internal ComboBox comboDrvTestName;
-
-		internal StackPanel PnlNetInfo;
-
-		internal NewBox boxTestIP;
-
-		internal Button BtnRepDefault;
-
-		internal Button BtnDelRep;
-
-		internal Button BtnRepExport;
-
-		internal Button BtnRepImport;
-
-		internal Button BtnRepPrnTest;
-
-		internal StackPanel PnlHeadArea;
-
-		internal ScrollViewer SelectRepHeaderScroller;
-
-		internal WrapPanel SelectRepHeaderPanel;
-
-		internal StackPanel PnlCenterArea;
-
-		internal ScrollViewer SelectRepCenterScroller;
-
-		internal WrapPanel SelectRepCenterPanel;
-
-		internal StackPanel PnlEndArea;
-
-		internal ScrollViewer SelectRepEndScroller;
-
-		internal WrapPanel SelectRepEndPanel;
-
-		internal StackPanel PnlBottomArea;
-
-		internal TextBlock TxtRepCurrItem;
-
-		internal Canvas RepCanvasPreview;
-
-		internal Grid GridRepRight;
-
-		internal Button BtnRepUpOrder;
-
-		internal Button BtnRepDownOrder;
-
-		internal BulletCheckBox chkRepAutoWrap;
-
-		internal ComboBox comboRepAlignment;
-
-		internal ComboBox comboRepOverLine;
-
-		internal StackPanel RepSetA1;
-
-		internal TextBlock RepUseDefShowTxt;
-
-		internal StackPanel RepDriverFontSetPnl;
-
-		internal StackPanel RepNetFontSetPnl;
-
-		internal TextBlock TxtRepFontNo;
-
-		internal TAlex.WPF.Controls.NumericUpDown NumRepFontNo;
-
-		internal TextBlock TxtRepFontTimes;
-
-		internal ComboBox NumRepFontTimes;
-
-		internal StackPanel RepNumDigitsSet;
-
-		internal Button BtnRepSave;
-
-		internal StackPanel ShowTypePanel;
-
-		internal Grid gridShowType;
-
-		internal DataGrid DataGrid;
-
-		internal StackPanel UpdateVersionPanel;
-
-		internal Grid gridUpdateVersion;
-
-		internal TextBox txtTestMessage;
-
-		internal TextBox txtFormalMessage;
-
-		internal Button btnDownTestVer;
-
-		internal Button btnDownFormalVer;
-
-		internal Button btnMoreLog;
-
-		internal Button BtnUpLoadCPrint;
-
-		internal Button BtnDownLoadCPrint;
-
-		internal Button BtnHttpTest;
-
-		internal Button BtnOK;
-
-		internal Button BtnShortCutReturn;
 	}
 }

@@ -6,9 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using ZalroDex.Common.Config;
-using ZalroDex.Model;
-using ZalroDex.Model.dm;
 using ZalroDex.Ui.Main;
 using System.Windows.Input;
 using ZalroDex.Controls;
@@ -63,9 +60,9 @@ namespace ZalroDex.Ui.Main
 
                 // The name and memo are kept in fields because the save, move-up and move-down
                 // handlers use them later as the item's key.
-                CurrItemType = PrnRepCurrItemInfo.sItemName;
+                textValue6 = PrnRepCurrItemInfo.sItemName;
                 TxtRepCurrItem.Text = "当前:" + PrnRepCurrItemInfo.sItemName;
-                CurrItemMemo = PrnRepCurrItemInfo.sMemo;
+                textValue7 = PrnRepCurrItemInfo.sMemo;
                 // Custom-print items and items in area 2 share one wording for the display
                 // condition, where all conditions must hold. Other items get the single-condition
                 // wording.
@@ -97,10 +94,10 @@ namespace ZalroDex.Ui.Main
         private void BtnRepSet(object sender, RoutedEventArgs e)
         {
             string repName = "";
-            // CurrItemMemo is cleared after each save, restore and reload, so a length under 2
+            // textValue7 is cleared after each save, restore and reload, so a length under 2
             // means no preview item has been picked since then. This guard assumes the field is
             // never null.
-            if (CurrItemMemo.Length < 2)
+            if (textValue7.Length < 2)
             {
                 CMessageBox.Show("请选择设置项!");
                 return;
@@ -145,18 +142,18 @@ namespace ZalroDex.Ui.Main
 
 
             PrnRepCurrItemInfo.iRepType = CurrRepType;
-            PrnRepCurrItemInfo.sItemName = CurrItemType;
+            PrnRepCurrItemInfo.sItemName = textValue6;
             // For user-defined items the stored value is replaced by the text built in
             // sUserDefStr. That buffer is cleared on both exit paths below, so text left from one
             // item does not carry over to the next save.
-            if (CurrItemType.Contains("打印自定义") || CurrItemType.Contains("自定义打印"))
+            if (textValue6.Contains("打印自定义") || textValue6.Contains("自定义打印"))
             {
                 PrnRepCurrItemInfo.sItemValue = PrnRepCurrItemInfo.sUserDefStr;
             }
             
-            PrnRepCurrItemInfo.sMemo = CurrItemMemo;
+            PrnRepCurrItemInfo.sMemo = textValue7;
             //修改
-            DbService.DeleteItemSetInfoNoSort(repName, CurrItemMemo);
+            DbService.DeleteItemSetInfoNoSort(repName, textValue7);
             // A negative result from RepExist is treated as "template not found". The matching
             // combo is then reset to that type's default template name.
             if (DbService.RepExist(repName, CurrRepType) < 0)
@@ -193,36 +190,36 @@ namespace ZalroDex.Ui.Main
             // type and width taken from the current tab.
             DbService.InsertPrintItemSetInfo(PrnRepCurrItemInfo);
             PrnRepCurrItemInfo.sUserDefStr = "";
-            CurrItemType = "";
-            CurrItemMemo = "";
+            textValue6 = "";
+            textValue7 = "";
             // After saving, the item list for the current type is reloaded from the database and
             // the preview redrawn, so the screen shows the stored state rather than the edited
             // copy.
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);
-                this.LoadRepCDD(this.PrnCDDAllItem, repName);
+                this.ShowCDDRepItems(this.PrnCDDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 2)
             {
                 PrnRepService.LoadPrnKTDItem(PrnKTDAllItem, repName);
-                this.LoadRepKTD(this.PrnKTDAllItem, repName);
+                this.ShowKTDRepItems(this.PrnKTDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 3)
             {
                 PrnRepService.LoadPrnJZDItem(PrnJZDAllItem, repName);
-                this.LoadRepJZD(PrnJZDAllItem, repName);
+                this.PrintRepPreview(PrnJZDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 4)
             {
                 PrnRepService.LoadPrnBQDItem(PrnBQDAllItem, repName);
-                this.LoadRepBQD(PrnBQDAllItem, repName);
+                this.DbgPrintReportPreviewBQD(PrnBQDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
         }
@@ -287,33 +284,33 @@ namespace ZalroDex.Ui.Main
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);
-                this.LoadRepCDD(PrnCDDAllItem, repName);
+                this.ShowCDDRepItems(PrnCDDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 2)
             {
                 PrnRepService.LoadPrnKTDItem(PrnKTDAllItem, repName);
-                this.LoadRepKTD(PrnKTDAllItem, repName);
+                this.ShowKTDRepItems(PrnKTDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 3)
             {
                 PrnRepService.LoadPrnJZDItem(PrnJZDAllItem, repName);
-                this.LoadRepJZD(PrnJZDAllItem, repName);
+                this.PrintRepPreview(PrnJZDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
             if (CurrRepType == 4)
             {
                 PrnRepService.LoadPrnBQDItem(PrnBQDAllItem, repName);
-                this.LoadRepBQD(PrnBQDAllItem, repName);
+                this.DbgPrintReportPreviewBQD(PrnBQDAllItem, repName);
                 TxtRepCurrItem.Text = "当前:";
             }
 
-            CurrItemType = "";
-            CurrItemMemo = "";
+            textValue6 = "";
+            textValue7 = "";
             BQDRepNameList = PrnRepService.GetBQDRepName();
             CDDRepNameList = PrnRepService.GetCDDRepName();
             KTDRepNameList = PrnRepService.GetKTDRepName();
@@ -325,6 +322,15 @@ namespace ZalroDex.Ui.Main
             BtnRepDefault.IsEnabled = true;
         }
 
+
+        //模板名称列表刷新后重新绑定
+        private void RebindRepName()
+        {
+            ComboBQDRepName.ItemsSource = BQDRepNameList;
+            ComboCDDRepName.ItemsSource = CDDRepNameList;
+            ComboKTDRepName.ItemsSource = KTDRepNameList;
+            ComboJZDRepName.ItemsSource = JZDRepNameList;
+        }
 
         private void TestDown(object sender, RoutedEventArgs e)
         {
@@ -359,7 +365,7 @@ namespace ZalroDex.Ui.Main
         //项目数据上滚
         private void btnUpLevel(object sender, RoutedEventArgs e)
         {
-            if (CurrItemMemo.Length < 2)
+            if (textValue7.Length < 2)
             {
                 CMessageBox.Show("请先选择要上滚的项目!");
                 return;
@@ -392,29 +398,29 @@ namespace ZalroDex.Ui.Main
 
             // The move is made only inside the item's own area. iAreaSort.Value throws if that
             // nullable is empty, which can happen when no item was loaded by a preview click.
-            DbService.PrnItemMoveUp(repName, CurrItemMemo, PrnRepCurrItemInfo.iAreaSort.Value);
+            DbService.PrnItemMoveUp(repName, textValue7, PrnRepCurrItemInfo.iAreaSort.Value);
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);
-                this.LoadRepCDD(PrnCDDAllItem, repName);
+                this.ShowCDDRepItems(PrnCDDAllItem, repName);
             }
 
             if (CurrRepType == 2)
             {
                 PrnRepService.LoadPrnKTDItem(PrnKTDAllItem, repName);
-                this.LoadRepKTD(PrnKTDAllItem, repName);
+                this.ShowKTDRepItems(PrnKTDAllItem, repName);
             }
 
             if (CurrRepType == 3)
             {
                 PrnRepService.LoadPrnJZDItem(PrnJZDAllItem, repName);
-                this.LoadRepJZD(PrnJZDAllItem, repName);
+                this.PrintRepPreview(PrnJZDAllItem, repName);
             }
 
             if (CurrRepType == 4)
             {
                 PrnRepService.LoadPrnBQDItem(PrnBQDAllItem, repName);
-                this.LoadRepBQD(PrnBQDAllItem, repName);
+                this.DbgPrintReportPreviewBQD(PrnBQDAllItem, repName);
             }
 
             // Save is disabled after a move because the reload rebuilds the preview and drops the
@@ -425,7 +431,7 @@ namespace ZalroDex.Ui.Main
         //项目数据下滚
         private void btnDownLevel(object sender, RoutedEventArgs e)
         {
-            if (CurrItemMemo.Length < 2)
+            if (textValue7.Length < 2)
             {
                 CMessageBox.Show("请先选择要下滚的项目!");
                 return;
@@ -456,29 +462,29 @@ namespace ZalroDex.Ui.Main
                 repName = ComboBQDRepName.Text;
             }
 
-            DbService.PrnItemMoveDown(repName, CurrItemMemo, PrnRepCurrItemInfo.iAreaSort.Value);
+            DbService.PrnItemMoveDown(repName, textValue7, PrnRepCurrItemInfo.iAreaSort.Value);
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);
-                this.LoadRepCDD(PrnCDDAllItem, repName);
+                this.ShowCDDRepItems(PrnCDDAllItem, repName);
             }
 
             if (CurrRepType == 2)
             {
                 PrnRepService.LoadPrnKTDItem(PrnKTDAllItem, repName);
-                this.LoadRepKTD(PrnKTDAllItem, repName);
+                this.ShowKTDRepItems(PrnKTDAllItem, repName);
             }
 
             if (CurrRepType == 3)
             {
                 PrnRepService.LoadPrnJZDItem(PrnJZDAllItem, repName);
-                this.LoadRepJZD(PrnJZDAllItem, repName);
+                this.PrintRepPreview(PrnJZDAllItem, repName);
             }
 
             if (CurrRepType == 4)
             {
                 PrnRepService.LoadPrnBQDItem(PrnBQDAllItem, repName);
-                this.LoadRepBQD(PrnBQDAllItem, repName);
+                this.DbgPrintReportPreviewBQD(PrnBQDAllItem, repName);
             }
 
             // Save is disabled here for the same reason as after a move up: the reloaded preview
@@ -608,7 +614,7 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        private void CanvasBQDWidthChangeEvent(object sender, SelectionChangedEventArgs e)
+        private void CanvasCDDWidthChangeEvent(object sender, SelectionChangedEventArgs e)
         {
             string itemvalue = "";
             int sumwidth = 0;
@@ -633,7 +639,7 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        private void CanvasCDDWidthChangeEvent(object sender, SelectionChangedEventArgs e)
+        private void CanvasBQDWidthChangeEvent(object sender, SelectionChangedEventArgs e)
         {
             string itemvalue = "";
             int sumwidth = 0;

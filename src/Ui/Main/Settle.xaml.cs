@@ -40,6 +40,15 @@ namespace ZalroDex.Ui.Main
         public bool LimitToLeftQty = false;
 
         /// <summary>
+        /// 效期商品：按剩余数量限制（同 LimitToLeftQty）
+        /// </summary>
+        public bool IsGQ
+        {
+            get { return LimitToLeftQty; }
+            set { LimitToLeftQty = value; }
+        }
+
+        /// <summary>
         /// 剩余可结算数量
         /// </summary>
         public decimal leftOqty { get; set; }
@@ -279,13 +288,13 @@ namespace ZalroDex.Ui.Main
                         case EnumSettle.MemberReturnAmt:
                             // The refund amount is written to whichever of order and billinfo
                             // exist.
-                            if (AppContext.CurrentSession.order != null)
+                            if (AppContext.CurrentSession.member != null)
                             {
-                                AppContext.CurrentSession.order.ReturnMemberNowMoney = this.enteredNum;
+                                AppContext.CurrentSession.member.ReturnMemberNowMoney = this.enteredNum;
                             }
-                            if (AppContext.CurrentSession.billinfo != null)
+                            if (AppContext.CurrentSession.MemberMgmtWindow != null)
                             {
-                                AppContext.CurrentSession.billinfo.ReturnMemberNowMoney = this.enteredNum;
+                                AppContext.CurrentSession.MemberMgmtWindow.ReturnMemberNowMoney = this.enteredNum;
                             }
                             break;
                         case EnumSettle.TableNo:
@@ -293,9 +302,9 @@ namespace ZalroDex.Ui.Main
                             Diagnostics2.FileLogger.NotesToFile("桌号：" + AppContext.CurrentSession.MainWindow.SaleMaster.TableNo);
                             break;
                         case EnumSettle.SuitProductNums:
-                            AppContext.CurrentSession.ParentWindowPanel.SelectSuitProduct.Qty = this.enteredNum;
+                            AppContext.CurrentSession.SuitChooseProduct.SelectSuitProduct.Qty = this.enteredNum;
 
-                            Diagnostics2.FileLogger.NotesToFile("修改套菜内容数量：" + AppContext.CurrentSession.ParentWindowPanel.SelectSuitProduct.Name + "数量：" + this.enteredNum);
+                            Diagnostics2.FileLogger.NotesToFile("修改套菜内容数量：" + AppContext.CurrentSession.SuitChooseProduct.SelectSuitProduct.Name + "数量：" + this.enteredNum);
                             break;
                         case EnumSettle.TableRefundProduct:
                             AppContext.CurrentSession.MainWindow.TableRefundNums = this.enteredNum;
@@ -318,15 +327,15 @@ namespace ZalroDex.Ui.Main
                             }
                             break;
                         case EnumSettle.MemoQty:
-                            if (AppContext.CurrentSession.memoControler != null)
+                            if (AppContext.CurrentSession.memo != null)
                             {
-                                AppContext.CurrentSession.memoControler.CurrentSelectMemo.Qty = this.enteredNum;
+                                AppContext.CurrentSession.memo.CurrentSelectMemo.Qty = this.enteredNum;
                             }
                             break;
                         case EnumSettle.TableProductChangeQty:
-                            if (AppContext.CurrentSession.tableConmbine != null)
+                            if (AppContext.CurrentSession.tableProductChange != null)
                             {
-                                AppContext.CurrentSession.tableConmbine.CurrentSaleDetail.Icount = this.enteredNum;
+                                AppContext.CurrentSession.tableProductChange.CurrentSaleDetail.Icount = this.enteredNum;
                             }
                             break;
                     }

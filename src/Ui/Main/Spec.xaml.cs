@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +20,7 @@ namespace ZalroDex.Ui.Main
             set
             {
                 _title = value;
-                base.NotifyPropertyChanged(Conf.Conf8);
+                base.NotifyPropertyChanged("title");
             }
         }
         string _title;
@@ -36,7 +35,7 @@ namespace ZalroDex.Ui.Main
             set
             {
                 _specInfo = value;
-                base.NotifyPropertyChanged(Conf.Conf29);
+                base.NotifyPropertyChanged("specInfo");
             }
         }
         private specInfo _specInfo;
@@ -74,16 +73,16 @@ namespace ZalroDex.Ui.Main
             SpecInfoList = new List<specInfo>();
             // The duplicate check only sees specs of the current kit as loaded when the window
             // opened; records saved afterwards from this dialog are not added to the list.
-            DbService.GetSpecInfoList(MainViewModel.KittingID, SpecInfoList);
+            DbService.GetSpecInfoList(GlobalData.AdminSPID, SpecInfoList);
 
             if (isInsert)
             {
-                title = Conf65.Conf111;
+                title = "新增规格";
                 inputName.Focus();
             }
             else
             {
-                title = Conf65.Conf22;
+                title = "修改规格";
                 BtnShortCutSaveAdd.Visibility = Visibility.Collapsed;//新增按钮
             }
         }
@@ -122,7 +121,7 @@ namespace ZalroDex.Ui.Main
             if (Spec != null)
             {
                 string szTmp = "规格名称:" + specInfo.Name + "重复,覆盖创建?";
-                CMessageBoxResult result = (CMessageBox.Show(szTmp, Categorys.HintInfo, CMessageBoxButton.YesNO));
+                CMessageBoxResult result = (CMessageBox.Show(szTmp, Constants.Prompt, CMessageBoxButton.YesNO));
                 if (result == CMessageBoxResult.No)
                 {
                     return -1;
@@ -132,16 +131,16 @@ namespace ZalroDex.Ui.Main
             // sent.
             if (isInsert)
             {
-                specInfo.SPID = MainViewModel.KittingID;
-                specInfo.AppUpdateFlag = (int)UpdateFlag.New;
+                specInfo.SPID = GlobalData.AdminSPID;
+                specInfo.AppUpdateFlag = (int)AppUpdateFlag.Insert;
             }
             else
             {
                 // A record still flagged New has not yet been created on the server, so it must
                 // stay New rather than become Update.
-                if (specInfo.AppUpdateFlag != (int)UpdateFlag.New)
+                if (specInfo.AppUpdateFlag != (int)AppUpdateFlag.Insert)
                 {
-                    specInfo.AppUpdateFlag = (int)UpdateFlag.Update;
+                    specInfo.AppUpdateFlag = (int)AppUpdateFlag.Update;
                 }
             }
             String ret = ClientSynRequest.UpdateSpecInfo(specInfo, isInsert);
@@ -156,7 +155,10 @@ namespace ZalroDex.Ui.Main
             if (isInsert)
             {
                 // Read after the server call, so it holds whatever ID the call left on specInfo.
-                MainViewModel._MainViewModel.LastSpecID = specInfo.ID;
+                foreach (Product product in Application.Current.Windows.OfType<Product>())
+                {
+                    product.LastSpecID = specInfo.ID;
+                }
             }
             return 1;
         }

@@ -196,8 +196,8 @@ namespace ZalroDex.Ui.Main
         private void BtnSelectItem_Click(object sender, RoutedEventArgs e)
         {
             List<stMaterialInfo> matList = new List<stMaterialInfo>();
-            AppContext.CurrentSession.ChooseMaterialWindow = new ChooseMaterial(EnumChooseMaterialType.Storage, matList);
-            AppContext.CurrentSession.ChooseMaterialWindow.ShowDialog();
+            AppContext.CurrentSession.ChooseMaterial = new ChooseMaterial(EnumChooseMaterialType.Storage, matList);
+            AppContext.CurrentSession.ChooseMaterial.ShowDialog();
 
             int maxSeq = 0;
             if (DetailList.Count > 0)

@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +45,7 @@ namespace ZalroDex.Ui.Main
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            _productWarndata = Common.main.GetProductWarnData.DeepClone();
+            _productWarndata = GlobalData.main.GetProductWarnData.DeepClone();
             SuitList = new List<suitInfo>();
 
             suitProductList = new List<suitProductInfo>();
@@ -237,7 +236,7 @@ namespace ZalroDex.Ui.Main
 
             // The shared list is cleared before any check runs, so a confirm that gets blocked
             // still leaves it empty.
-            Common.main.AddSuitProductList.Clear();
+            GlobalData.main.AddSuitProductList.Clear();
 
             var nonebtnData = suitProductList.FirstOrDefault(c => c.IsSelected && c.StopFlag == 1);
             if (nonebtnData != null)
@@ -256,8 +255,8 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show("产品 " + noStockProduct.Name + " 库存不足，上架库存为" + string.Format(noStockProduct.leftOqty, "0.00") + "(本单开台前的库存量为0时也与此消息显示条件相同，请注意查看本单剩余库存)");
                 return;
             }
-            Common.main.AddSuitProductList = suitProductList.FindAll(c => c.IsSelected);
-            if (Common.main.AddSuitProductList.Count <= 0)
+            GlobalData.main.AddSuitProductList = suitProductList.FindAll(c => c.IsSelected);
+            if (GlobalData.main.AddSuitProductList.Count <= 0)
             {
                 string warntext = "您没有选择任何套餐中的商品，是否继续加入当前商品？";
                 var res = CMessageBox.Show(warntext, "提示", ZalroDex.Controls.CMessageBoxButton.YesNO);
@@ -271,14 +270,14 @@ namespace ZalroDex.Ui.Main
                 // Any selected dish with no stock left is removed from the list that gets passed
                 // on, going backwards through the list so removals don't shift the items still to
                 // be checked.
-                if(Common.main.AddSuitProductList.Where(p=>p.leftOqty!=null&&Convert.ToDecimal(p.leftOqty)<=0).Count()>0){
+                if(GlobalData.main.AddSuitProductList.Where(p=>p.leftOqty!=null&&Convert.ToDecimal(p.leftOqty)<=0).Count()>0){
 
-                        for (int i = Common.main.AddSuitProductList.Count-1; i >=0; i--)
+                        for (int i = GlobalData.main.AddSuitProductList.Count-1; i >=0; i--)
                         {
-                            var temp = Common.main.AddSuitProductList[i];
+                            var temp = GlobalData.main.AddSuitProductList[i];
                             if (temp.leftOqty!=null&&Convert.ToDecimal(temp.leftOqty) <= 0)
                             {
-                                Common.main.AddSuitProductList.Remove(temp);
+                                GlobalData.main.AddSuitProductList.Remove(temp);
                             }
                         }
 

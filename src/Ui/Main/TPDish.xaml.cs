@@ -9,8 +9,6 @@ using System.Data;
 using System.Windows;
 using System.Windows.Input;
 using ZalroDex.Service;
-using ZalroDex.SqlDb;
-using posAPI;
 
 namespace ZalroDex.Ui.Main
 {
@@ -237,7 +235,7 @@ namespace ZalroDex.Ui.Main
         }
         private void ComboBox_Loaded(object sender, RoutedEventArgs e)
         {
-            ProductUnitList = DbService.QueryProductUnit(UserLoginInfo.ProductUnitTypeGuid);
+            ProductUnitList = DbService.QueryProductUnit(UserLoginInfo.AdminSPID);
             if (ProductUnitList != null && ProductUnitList.Count() > 0)
             {
                 // Selects the second unit in the list, not the first.

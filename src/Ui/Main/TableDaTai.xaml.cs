@@ -198,7 +198,7 @@ namespace ZalroDex.Ui.Main
                 // window already closed.
                 Close();
 
-                AppParams.tbOrderID.Visibility = Visibility.Hidden;
+                AppParams.main.tbOrderID.Visibility = Visibility.Hidden;
                 List<saleMasterInfo> masterList = TableService.GetMasterInfoByTable(tableInfo.ID);
                 if (masterList.Count > 0)
                 {

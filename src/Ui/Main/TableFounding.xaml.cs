@@ -1,6 +1,6 @@
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Service.Util;
+using ZalroDex.Controls;
 using ZalroDex.Ui.Service;
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using ZalroDex.Helper;
 
 namespace ZalroDex.Ui.Main
 {
@@ -262,7 +261,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // The dialog closes before the main window is loaded and shown.
                     Close();
-                    GlobalVariable.CancelBtn.Visibility = Visibility.Hidden;
+                    GlobalVariable.main.CancelBtn.Visibility = Visibility.Hidden;
                     List<saleMasterInfo> salelist = TableService.GetMasterInfoByTable(tableInfo.ID);
                     // The stored sale master is the source of truth after opening. Its ID, head
                     // count, operator and bill number overwrite the dialog's values. Member data
@@ -415,7 +414,7 @@ namespace ZalroDex.Ui.Main
                     // Unlike the plain "open and order" path, this one also sets DialogResult =
                     // true before closing.
                     Close();
-                    GlobalVariable.CancelBtn.Visibility = Visibility.Hidden;
+                    GlobalVariable.main.CancelBtn.Visibility = Visibility.Hidden;
                     List<saleMasterInfo> salelist = TableService.GetMasterInfoByTable(tableInfo.ID);
                     if (salelist.Count > 0)
                     {

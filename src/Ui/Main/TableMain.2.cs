@@ -9,9 +9,7 @@ using System.Windows.Threading;
 using ZalroDex.Service;
 using ZalroDex.Entity;
 using System.Collections.Concurrent;
-using ZalroDex.Service.Helper;
 using ZalroDex.Controls;
-using ZalroDex.Controls.Util;
 using Application = System.Windows.Application;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using MenuItem = System.Windows.Controls.MenuItem;
@@ -83,7 +81,7 @@ namespace ZalroDex.Ui.Main
             }
             Notes notes1 = new Notes();
             notes1.NotesToFile("自动结账,临时处理,桌：" + ti.Name);
-            BaseService.main.tableInfo = ti.DeepClone(); //设置桌号值
+            GlobalData.main.tableInfo = ti.DeepClone(); //设置桌号值
             List<saleDetailInfo> details = TableService.GetDetailInfo(saleID); //计算该桌所有菜品的原价、促销、折扣、服务费
             if (details.Count > 0)
             {
@@ -101,11 +99,11 @@ namespace ZalroDex.Ui.Main
                         // the suit path so the item is grouped with its suit.
                         if (abvgfsd.SuitGroupID == 0)
                         {
-                            BaseService.main.AddBillItems(abvgfsd);
+                            GlobalData.main.AddBillItems(abvgfsd);
                         }
                         else
                         {
-                            BaseService.main.AddSuitBillItem(abvgfsd);
+                            GlobalData.main.AddSuitBillItem(abvgfsd);
                         }
                     }
                 }
@@ -116,11 +114,11 @@ namespace ZalroDex.Ui.Main
                 }
                 
 
-                BaseService.main.SaleMaster.TableID = ti.ID;
-                BaseService.main.SaleMaster.TableNo = ti.Code;
-                BaseService.main.SaleMaster.PersonNum = ti.ActPerson;
-                BaseService.main.SaleMaster.BillType = ti.BillType;
-                BaseService.main.SaleMaster.serveid = ti.serveid;//2018-10-19 modify增加同桌多开支付时识桌功能,服务员支付后丢失了serveid，导致多次支付时丢失桌身份
+                GlobalData.main.SaleMaster.TableID = ti.ID;
+                GlobalData.main.SaleMaster.TableNo = ti.Code;
+                GlobalData.main.SaleMaster.PersonNum = ti.ActPerson;
+                GlobalData.main.SaleMaster.BillType = ti.BillType;
+                GlobalData.main.SaleMaster.serveid = ti.serveid;//2018-10-19 modify增加同桌多开支付时识桌功能,服务员支付后丢失了serveid，导致多次支付时丢失桌身份
 
                 //获取以前折扣单填写内容
 
@@ -129,26 +127,26 @@ namespace ZalroDex.Ui.Main
                 // number, order number, remark and bill number.
                 if (ms.Count>0)
                 {
-                    BaseService.main.SaleMaster.RefundBillNo = ms[0].RefundBillNo;
-                    BaseService.main.SaleMaster.ordernumber = ms[0].ordernumber;
-                    BaseService.main.SaleMaster.Remark = ms[0].Remark;
+                    GlobalData.main.SaleMaster.RefundBillNo = ms[0].RefundBillNo;
+                    GlobalData.main.SaleMaster.ordernumber = ms[0].ordernumber;
+                    GlobalData.main.SaleMaster.Remark = ms[0].Remark;
 
-                    BaseService.main.SaleMaster.localbillno = ms[0].BillNo;
+                    GlobalData.main.SaleMaster.localbillno = ms[0].BillNo;
                     // Only the member ID is restored here. A MemberID of 0 means no member was
                     // saved.
                     if (ms[0].MemberID != 0)
                     {
                         //如果以前保存了会员信息则加载
-                        BaseService.main.memberInfo = new memberInfo() { ID = ms[0].MemberID };
+                        GlobalData.main.memberInfo = new memberInfo() { ID = ms[0].MemberID };
 
                     }
                 }
 
 
-                BaseService.main.tempPaymentWindow = new ZalroDex.Ui.Main.TempPayment();
+                GlobalData.tempPaymentWindow = new Payment();
                 // IsPayFormOpen stays true only while the modal payment dialog is showing.
                 BaseService.IsPayFormOpen = true;
-                if (BaseService.main.tempPaymentWindow.ShowDialog() == true)
+                if (GlobalData.tempPaymentWindow.ShowDialog() == true)
                 {
                     NoSelectCurrentTable();
                     RefreshDishList();
@@ -157,25 +155,25 @@ namespace ZalroDex.Ui.Main
                 {
                     // If the dialog is cancelled, the items loaded into main are rolled back
                     // through TableCancel.
-                    BaseService.main.TableCancel();
+                    GlobalData.main.TableCancel();
                 }
                 BaseService.IsPayFormOpen = false;
 
                 // These resets run after either dialog result, so the next order on main does not
                 // inherit this table's identity, member or bill numbers.
-                BaseService.main.SaleMaster.TableID = 0;
-                BaseService.main.SaleMaster.TableNo = "";
-                BaseService.main.SaleMaster.PersonNum = 0;
-                BaseService.main.SaleMaster.serveid = 0;
+                GlobalData.main.SaleMaster.TableID = 0;
+                GlobalData.main.SaleMaster.TableNo = "";
+                GlobalData.main.SaleMaster.PersonNum = 0;
+                GlobalData.main.SaleMaster.serveid = 0;
 
-                BaseService.main.SaleMaster.RefundBillNo = "";
-                BaseService.main.SaleMaster.ordernumber = "";
-                BaseService.main.SaleMaster.Remark = "";
-                BaseService.main.tableInfo = null;
-                BaseService.main.memberInfo = null;
+                GlobalData.main.SaleMaster.RefundBillNo = "";
+                GlobalData.main.SaleMaster.ordernumber = "";
+                GlobalData.main.SaleMaster.Remark = "";
+                GlobalData.main.tableInfo = null;
+                GlobalData.main.memberInfo = null;
 
-                BaseService.main.SaleMaster.localbillno = "";
-                BaseService.main.InitialPanel();
+                GlobalData.main.SaleMaster.localbillno = "";
+                GlobalData.main.InitialPanel();
             }
 
             // This runs even when the table had no details, so the table display is refreshed
@@ -220,9 +218,9 @@ namespace ZalroDex.Ui.Main
             notes.NotesToFile("账单查询");
             // After the bill query dialog closes, the tables are reloaded, because settling or
             // refunding from the query can change table states.
-            BaseService.main.saleQueryWindow = new SaleQuery();
-            BaseService.main.saleQueryWindow.ShowDialog(); //服务员结账查询
-            AllTableList = DbService.QueryTableInfo(BaseService.main.SID);
+            GlobalData.saleQueryWindow = new SaleQuery();
+            GlobalData.saleQueryWindow.ShowDialog(); //服务员结账查询
+            AllTableList = DbService.QueryTableInfo(GlobalData.main.SID);
             ShowAllTable();
         }
 
@@ -230,21 +228,21 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         private void btn_member_Click(object sender, RoutedEventArgs e)
         {
-            if (!BaseService.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
             Notes notes = new Notes();
             notes.NotesToFile("会员查询");
-            BaseService.main.memberWindow = new Member(EnumMemberOperType.Search); //非服务员操作会员管理
-            BaseService.main.memberWindow.ShowDialog();
+            GlobalData.memberWindow = new Member(EnumMemberOperType.Search); //非服务员操作会员管理
+            GlobalData.memberWindow.ShowDialog();
         }
         /// 会员发卡
         /// <summary>
         private void btn_issue_Click(object sender, RoutedEventArgs e)
         {
-            if (!BaseService.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -260,21 +258,21 @@ namespace ZalroDex.Ui.Main
             {
                 Notes notes = new Notes();
                 notes.NotesToFile("会员发卡");
-                BaseService.main.memberWindow = new Member(null, 1);
-                BaseService.main.memberWindow.ShowDialog();
+                GlobalData.memberWindow = new Member(null, 1);
+                GlobalData.memberWindow.ShowDialog();
             }
         }
         /// 会员充值
         /// <summary>
         private void btn_recharge_Click(object sender, RoutedEventArgs e)
         {
-            if (!BaseService.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
             }
             // A recharge flag of "0" for this store turns recharging off.
-            if (BaseService.GetRechargeFlag(BaseService.main.SID) == "0")
+            if (BaseService.GetRechargeFlag(GlobalData.main.SID) == "0")
             {
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;
@@ -288,8 +286,8 @@ namespace ZalroDex.Ui.Main
             {
                 Notes notes = new Notes();
                 notes.NotesToFile("会员充值");
-                BaseService.main.memberReChargeWindow = new MemberReCharge();
-                BaseService.main.memberReChargeWindow.ShowDialog(); //会员充值界面
+                GlobalData.memberReChargeWindow = new MemberReCharge();
+                GlobalData.memberReChargeWindow.ShowDialog(); //会员充值界面
             }
         }
 
@@ -302,10 +300,10 @@ namespace ZalroDex.Ui.Main
             pop_other.IsOpen = false;
             // ListenTableNo is set only when entering fast-food mode. Take-away mode leaves it
             // unchanged.
-            BaseService.main.ListenTableNo = true;
-            BaseService.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
-            BaseService.main.SetTableFastFoodMode();
-            BaseService.main.Show();
+            GlobalData.main.ListenTableNo = true;
+            GlobalData.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
+            GlobalData.main.SetTableFastFoodMode();
+            GlobalData.main.Show();
         }
         /// 外带模式
         /// <summary>
@@ -323,9 +321,9 @@ namespace ZalroDex.Ui.Main
             Notes notes = new Notes();
             notes.NotesToFile("外带开台");
             pop_other.IsOpen = false;
-            BaseService.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
-            BaseService.main.SetTableToGoMode();
-            BaseService.main.Show();
+            GlobalData.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
+            GlobalData.main.SetTableToGoMode();
+            GlobalData.main.Show();
         }
         /// 外带管理
         /// <summary>
@@ -333,8 +331,8 @@ namespace ZalroDex.Ui.Main
         {
             Notes notes = new Notes();
             notes.NotesToFile("外带管理");
-            BaseService.main.toGoMgmtWindow = new ToGoMgmt();
-            BaseService.main.toGoMgmtWindow.ShowDialog();
+            GlobalData.toGoMgmtWindow = new ToGoMgmt();
+            GlobalData.toGoMgmtWindow.ShowDialog();
             // The table view is refreshed after take-away management, since orders may have
             // changed there.
             IsCBtableInfocoll();
@@ -390,7 +388,7 @@ namespace ZalroDex.Ui.Main
                     DbService.DeleteDaTaiTableInfo(CurrentTable.ID);
                     TableService.DeleteDaTaiTableInfo(CurrentTable.ID);
                     // Reloading after the deletes is what brings back the booked tables.
-                    AllTableList = DbService.QueryTableInfo(BaseService.main.SID); //重新加载桌台，会获取预订桌
+                    AllTableList = DbService.QueryTableInfo(GlobalData.main.SID); //重新加载桌台，会获取预订桌
                     
                     ShowAllTable();//显示桌台信息
                     Tips = CurrentTable.Name + "该桌台清台成功";
@@ -425,10 +423,10 @@ namespace ZalroDex.Ui.Main
                 // The ID is taken before the dialog opens, so the deletes below use the table that
                 // was selected when the dialog started.
                 int tableID = CurrentTable.ID;
-                BaseService.main.tableChangeWindow = new TableChange(CurrentTable);
-                BaseService.main.tableChangeWindow.ShowDialog(); //换桌界面
+                GlobalData.tableChangeWindow = new TableChange(CurrentTable);
+                GlobalData.tableChangeWindow.ShowDialog(); //换桌界面
 
-                if (BaseService.main.tableChangeWindow.DialogResult == true)
+                if (GlobalData.tableChangeWindow.DialogResult == true)
                 {
                     // The lock is checked again after the dialog, since the table may have been
                     // locked while the dialog was open.
@@ -443,7 +441,7 @@ namespace ZalroDex.Ui.Main
                     notes11.NotesToFile("桌台撤台成功，桌：" + CurrentTable.Name);
                     DbService.DeleteDaTaiTableInfo(tableID);
                     TableService.DeleteDaTaiTableInfo(tableID);
-                    AllTableList = DbService.QueryTableInfo(BaseService.main.SID); //重新加载桌台信息
+                    AllTableList = DbService.QueryTableInfo(GlobalData.main.SID); //重新加载桌台信息
                     ShowAllTable();
                 }
 
@@ -468,8 +466,8 @@ namespace ZalroDex.Ui.Main
             }
             Notes notes10 = new Notes();
             notes10.NotesToFile("请求加台，桌：" + CurrentTable.Name);
-            BaseService.main.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Add, CurrentTable);
-            BaseService.main.tableUnionWindow.ShowDialog();
+            GlobalData.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Add, CurrentTable);
+            GlobalData.tableUnionWindow.ShowDialog();
             NoSelectCurrentTable();
         }
 
@@ -485,8 +483,8 @@ namespace ZalroDex.Ui.Main
             }
             Notes notes10 = new Notes();
             notes10.NotesToFile("请求并台，桌：" + CurrentTable.Name);
-            BaseService.main.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Union, CurrentTable);
-            BaseService.main.tableUnionWindow.ShowDialog();
+            GlobalData.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Union, CurrentTable);
+            GlobalData.tableUnionWindow.ShowDialog();
             NoSelectCurrentTable();
         }
         #endregion
@@ -502,7 +500,7 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                F67IrBvGY1 = AllTableList.FindAll(p => p.TableStatus == (int)status && p.TableTypeID == kwjIYAaJD1.ID);
+                F67IrBvGY1 = AllTableList.FindAll(p => p.TableStatus == (int)status && p.TypeID == kwjIYAaJD1.ID);
             }
 
             // Each new filter restarts paging from 0 before the controls are rebuilt.
@@ -543,7 +541,7 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                F67IrBvGY1 = AllTableList.FindAll(p => p.TableTypeID == kwjIYAaJD1.ID);
+                F67IrBvGY1 = AllTableList.FindAll(p => p.TypeID == kwjIYAaJD1.ID);
             }
             X2aIsJ0gMP = 0;
             InitialPage();

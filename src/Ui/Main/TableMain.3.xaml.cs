@@ -1,12 +1,7 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.InterfaceLib.HYUnion;
 using ZalroDex.Service;
-using ZalroDex.Tools;
-using ZalroDex.Ui.ChildPages;
-using ZalroDex.Ui.ReportForm;
 using log4net.Repository.Hierarchy;
-using ShangMi.SDK;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,14 +14,8 @@ using ZXing;
 using ZXing.Common;
 using Lierda.WPFHelper;
 using System.Timers;
-using ZalroDex.Ui.TableAndFood.ChildPages;
-using ZalroDex.Ui.UnionStorePay;
-using ZalroDex.Ui.MemberDeposits;
-using ZalroDex.Ui.TableAndFood.Meal;
 using System.Drawing.Text;
-using ZalroDex.Service.Tingcan;
 using System.Linq;
-using ZalroDex.CommonUI;
 using QRCode = System.Drawing.Image;
 using System.Windows.Documents;
 using System.Windows.Forms;
@@ -133,7 +122,7 @@ namespace ZalroDex.Ui.Main
                             table.TableStatus = (int)table1statuesflag.ToBeCleared;
                             // Convert.ToInt16 throws if the configured minutes exceed 32767 or are
                             // not numeric.
-                            int minutes = Convert.ToInt16(Constants.GlobalData.SysParainfo.TableToBeClearedMinutes);
+                            int minutes = Convert.ToInt16(GlobalData.SysParainfo.TableToBeClearedMinutes);
                             TimeSpan span = new TimeSpan();
                             span = DateTime.Now - master.PayTime;
                             if (span.TotalMinutes > minutes)
@@ -160,7 +149,7 @@ namespace ZalroDex.Ui.Main
                             decimal amount = master.RRAmt.Value;
                             // With temporary payment enabled and flagged on this order, the amount
                             // is recomputed from detail lines that exclude the part already paid.
-                            if (Constants.GlobalData.SysParainfo.TableTempPayment == Brivizo2.Char(-205730.ToInt()) && master.temppaymentflag == 1)
+                            if (GlobalData.SysParainfo.TableTempPayment == Brivizo2.Char(-205730.ToInt()) && master.temppaymentflag == 1)
                             {
                                 amount = TableService.GetDetailRRAmtWithOutTempPayment(master.ID);
                             }
@@ -192,13 +181,13 @@ namespace ZalroDex.Ui.Main
                         table.temppaymentflag = master.temppaymentflag;
                         //添加桌台押金计算
                         table.TableDepositAmount = DepositService.GetDepositTotalAmt(master.ID);
-                        if (Constants.GlobalData.SysParainfo.TableShowWaiter == Brivizo2.Char(904816.ToInt()))
+                        if (GlobalData.SysParainfo.TableShowWaiter == Brivizo2.Char(904816.ToInt()))
                         {
                             // The waiter list is loaded once, on first need, and reused on later
                             // refreshes.
                             if (ServicerList == null)
                             {
-                                ServicerList = DbService.GetServeflaglist(Constants.GlobalData.SID);
+                                ServicerList = DbService.GetServeflaglist(GlobalData.SID);
                             }
                             if (ServicerList != null)
                             {
@@ -255,11 +244,11 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    AllTableCount = AllTableList.FindAll(m => m.TableTypeID == kwjIYAaJD1.ID).Count;
-                    FreeTableCount = AllTableList.FindAll(m => m.TableStatus == 0 && m.TableTypeID == kwjIYAaJD1.ID).Count;
-                    HangTableCount = AllTableList.FindAll(m => m.TableStatus == 1 && m.TableTypeID == kwjIYAaJD1.ID).Count;
-                    PrintTableCount = AllTableList.FindAll(m => m.TableStatus == 4 && m.TableTypeID == kwjIYAaJD1.ID).Count;
-                    OccupyTableCount = AllTableList.FindAll(m => m.TableStatus == 3 && m.TableTypeID == kwjIYAaJD1.ID).Count;
+                    AllTableCount = AllTableList.FindAll(m => m.TypeID == kwjIYAaJD1.ID).Count;
+                    FreeTableCount = AllTableList.FindAll(m => m.TableStatus == 0 && m.TypeID == kwjIYAaJD1.ID).Count;
+                    HangTableCount = AllTableList.FindAll(m => m.TableStatus == 1 && m.TypeID == kwjIYAaJD1.ID).Count;
+                    PrintTableCount = AllTableList.FindAll(m => m.TableStatus == 4 && m.TypeID == kwjIYAaJD1.ID).Count;
+                    OccupyTableCount = AllTableList.FindAll(m => m.TableStatus == 3 && m.TypeID == kwjIYAaJD1.ID).Count;
                 }
                 #endregion
             }
@@ -321,20 +310,20 @@ namespace ZalroDex.Ui.Main
             masterinfo.AddAmt = detailinfolist.Sum(m => m.AddAmt);
             // The first open YDPayment entry replaces the summed totals, then it is removed from
             // the list so that each entry is applied to one sale only.
-            if (Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).Count() > 0)
+            if (GlobalData.YDPayment.Where(p => p.IsOpen == true).Count() > 0)
             {
-                masterinfo.OtherAmt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().OtherAmt;
-                masterinfo.DscID = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscID;
-                masterinfo.DscAmt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscAmt;
-                masterinfo.DscOperID = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscOperID;
-                masterinfo.Discount = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Discount;
-                masterinfo.PresentAmt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().PresentAmt;
-                masterinfo.TotalDecAmount = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().TotalDecAmount;
-                masterinfo.DecAmt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DecAmt;
-                masterinfo.Amt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Amt;
-                masterinfo.RRAmt = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First().RRAmt;
-                var p_use = Constants.GlobalData.YDPayment.Where(p => p.IsOpen == true).First();
-                Constants.GlobalData.YDPayment.Remove(p_use);
+                masterinfo.OtherAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().OtherAmt;
+                masterinfo.DscID = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscID;
+                masterinfo.DscAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscAmt;
+                masterinfo.DscOperID = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscOperID;
+                masterinfo.Discount = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Discount;
+                masterinfo.PresentAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().PresentAmt;
+                masterinfo.TotalDecAmount = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().TotalDecAmount;
+                masterinfo.DecAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DecAmt;
+                masterinfo.Amt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Amt;
+                masterinfo.RRAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().RRAmt;
+                var p_use = GlobalData.YDPayment.Where(p => p.IsOpen == true).First();
+                GlobalData.YDPayment.Remove(p_use);
             }
             // The pay way defaults to WeChat and switches to Alipay only for the matching
             // PaymentResult pay way.
@@ -367,15 +356,15 @@ namespace ZalroDex.Ui.Main
             paywayList.Add(payway);
 
             //统一保存销售单
-            masterinfo.SID = Constants.GlobalData.SID;
-            masterinfo.SPID = Constants.GlobalData.ShopInfo.ID;
-            masterinfo.BillNo = Constants.GlobalData.main.BillNo;
-            masterinfo.PayID = Constants.GlobalData.main.loginUserID;
-            masterinfo.OperID = Constants.GlobalData.main.loginUserID;
+            masterinfo.SID = GlobalData.SID;
+            masterinfo.SPID = GlobalData.ShopInfo.ID;
+            masterinfo.BillNo = GlobalData.main.BillNo;
+            masterinfo.PayID = GlobalData.main.loginUserID;
+            masterinfo.OperID = GlobalData.main.loginUserID;
             masterinfo.WDate = DateTime.Now;
             masterinfo.UPFlag = 0;
             masterinfo.HandOverFlag = 0;
-            masterinfo.MachNo = Constants.GlobalData.main.devicecode;
+            masterinfo.MachNo = GlobalData.main.devicecode;
             masterinfo.Status = 1;
             masterinfo.SaleType = 1;
             masterinfo.CreateTime = DateTime.Now;
@@ -422,7 +411,7 @@ namespace ZalroDex.Ui.Main
             // In to-be-cleared mode the order is only flagged, and the refresh later clears it
             // after the wait. Otherwise deposits are returned, the sale is deleted and the table
             // is freed at once.
-            if (Constants.GlobalData.SysParainfo.TableToBeCleared == Brivizo2.Char(-205730.ToInt()))
+            if (GlobalData.SysParainfo.TableToBeCleared == Brivizo2.Char(-205730.ToInt()))
             {
                 ZalroDex.Service.TableService.UpdateToBeCleared(saleid);
             }
@@ -436,7 +425,7 @@ namespace ZalroDex.Ui.Main
             #endregion
             // The table list is reloaded here, but binding is marshalled to the UI thread because
             // this can run from a timer.
-            AllTableList = DbService.QueryTableInfo(Constants.GlobalData.SID);
+            AllTableList = DbService.QueryTableInfo(GlobalData.SID);
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 ComBindTableInfo();
@@ -458,21 +447,21 @@ namespace ZalroDex.Ui.Main
 
 
             // The receipt is printed only when QR receipt printing is enabled.
-            if (Constants.GlobalData.SysParainfo.QRCodePrintReceipt == Brivizo2.Char(-1301378857.ToInt()))
+            if (GlobalData.SysParainfo.QRCodePrintReceipt == Brivizo2.Char(-1301378857.ToInt()))
             {
                 LptControl.PrintScanPaymentInfoPushDrawer(masterinfo, detailinfolist, paywayList, false, false, true, false);
             }
             // The order and bill numbers are advanced after the sale is saved, so the next sale
             // gets a new bill number.
-            Constants.GlobalData.main.UpdateOrderNo();
-            Constants.GlobalData.main.RefreshBillNo();
-            if (Constants.GlobalData.main.IsOnLine)
+            GlobalData.main.UpdateOrderNo();
+            GlobalData.main.RefreshBillNo();
+            if (GlobalData.main.IsOnLine)
             {
                 // Upload errors are swallowed, so a failed upload never undoes a completed
                 // payment.
                 try
                 {
-                    Constants.GlobalData.main.RunUpLoadBWorker();
+                    GlobalData.main.RunUpLoadBWorker();
                 }
                 catch
                 {

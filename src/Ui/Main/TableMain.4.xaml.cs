@@ -7,10 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Entity.Enums;
-using ZalroDex.PrePrintDevice;
 using ZalroDex.Ui.Main.ReserveManage;
-using ZalroDex.Port;
 using ZalroDex.Controls;
 
 namespace ZalroDex.Ui.Main
@@ -38,7 +35,7 @@ namespace ZalroDex.Ui.Main
              System.Collections.Generic.List<ZalroDex.Entity.saleDetailInfo> list = new System.Collections.Generic.List<ZalroDex.Entity.saleDetailInfo>();
             // Both the system switch and the table's own flag must be 1 before items already
             // settled by temporary payment are left out.
-            if (Runtime.Instance.SysParainfo.TableTempPayment == 1 && this.CurrentTable.temppaymentflag == 1)
+            if (GlobalData.SysParainfo.TableTempPayment == 1 && this.CurrentTable.temppaymentflag == 1)
             {
                 list = ZalroDex.Service.TableService.GetDetailInfoWithOutTempPayment(this.CurrentTable.SaleID);
             }
@@ -57,7 +54,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Refund lines have a negative quantity. They are hidden only when
                 // NotShowRefundItem is on, and they then also stay out of the category totals.
-                if (Runtime.Instance.SysParainfo.NotShowRefundItem == 1 && item.Qty < 0)
+                if (GlobalData.SysParainfo.NotShowRefundItem == 1 && item.Qty < 0)
                 {
                     continue;
                 }
@@ -169,13 +166,13 @@ namespace ZalroDex.Ui.Main
         {
             if (tableInfo.SaleID == 0)//空餐桌
             {
-                if (Runtime.Instance.SysParainfo.IsSOpenTableJOrder == 1)//开台后立即录单
+                if (GlobalData.SysParainfo.IsSOpenTableJOrder == 1)//开台后立即录单
                 {
-                    if (Runtime.Instance.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
+                    if (GlobalData.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
                     {
                        // IsOrder is cleared before the table is opened and set back to true if
                        // opening throws. This keeps the flag from staying false after a failure.
-                       Runtime.Instance.main.IsOrder = false;
+                       GlobalData.main.IsOrder = false;
                     }
 
                     try
@@ -186,7 +183,7 @@ namespace ZalroDex.Ui.Main
                     catch (Exception e)
                     {
                         LogHelper.WriteInfo<TableMain>( "桌台开台操作发生异常：" + e.Message);
-                        Runtime.Instance.main.IsOrder = true;
+                        GlobalData.main.IsOrder = true;
                     }
                 }
                 else
@@ -196,7 +193,7 @@ namespace ZalroDex.Ui.Main
             }
             else//非空餐桌
             {
-                if (Runtime.Instance.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
+                if (GlobalData.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
                 {
                     // The double-click flag is set before ordering starts, so the ordering step
                     // can see that a double-click started it.
@@ -304,11 +301,11 @@ namespace ZalroDex.Ui.Main
             // table that already exists.
             TableService.UpdateDaTaiTableInfo(this.CurrentTable, sno);
 
-            Runtime.Instance.TableDaTai = new TableDaTai(this.CurrentTable);
-            if (Runtime.Instance.TableDaTai.ShowDialog() == true)
+            GlobalData.TableDaTai = new TableDaTai(this.CurrentTable);
+            if (GlobalData.TableDaTai.ShowDialog() == true)
             {
                 //刷新餐桌列表
-                this.AllTableList = DbService.QueryTableInfo(Runtime.Instance.SID);
+                this.AllTableList = DbService.QueryTableInfo(GlobalData.SID);
                 this.ShowAllTable();
             }
             else
@@ -318,7 +315,7 @@ namespace ZalroDex.Ui.Main
                 // screen.
                 DbService.DeleteDaTaiTableInfo(newNo);
                 TableService.DeleteDaTaiTableInfo(newNo);
-                this.AllTableList = DbService.QueryTableInfo(Runtime.Instance.SID);
+                this.AllTableList = DbService.QueryTableInfo(GlobalData.SID);
                 this.ShowAllTable();
             }
         }
@@ -361,8 +358,8 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             LogHelper.WriteInfo<TableMain>( "开台--已列票" + this.CurrentTable.Name + ",开始开台");
-            Runtime.Instance.TableFounding = new TableFounding(this.CurrentTable);
-            if (Runtime.Instance.TableFounding.ShowDialog() == true)
+            GlobalData.TableFounding = new TableFounding(this.CurrentTable);
+            if (GlobalData.TableFounding.ShowDialog() == true)
             {
             }
         }
@@ -416,8 +413,8 @@ namespace ZalroDex.Ui.Main
             else
             {
                 LogHelper.WriteInfo<TableMain>( "选择餐台：" + this.CurrentTable.Name + "||开始就餐中...");
-                Runtime.Instance.tableGrid.Visibility = Visibility.Hidden;
-                Runtime.Instance.main.tableInfo = this.CurrentTable;
+                GlobalData.tableGrid.Visibility = Visibility.Hidden;
+                GlobalData.main.tableInfo = this.CurrentTable;
                 long sid = this.CurrentTable.SaleID;
                 // A table can show an amount while its SaleID is 0. In that case the sale is
                 // looked up by table ID and the first master found is used.
@@ -438,9 +435,9 @@ namespace ZalroDex.Ui.Main
                         // goes with the bill.
                         if (m[0].MemberID > 0)
                         {
-                            Runtime.Instance.main.memberInfo = DbService.GetMemberInfo(m[0].MemberID);
+                            GlobalData.main.memberInfo = DbService.GetMemberInfo(m[0].MemberID);
 
-                            Runtime.Instance.main.SaleMaster.MemberID = m[0].MemberID;
+                            GlobalData.main.SaleMaster.MemberID = m[0].MemberID;
 
                         }
                     }
@@ -453,13 +450,13 @@ namespace ZalroDex.Ui.Main
                             billItemInfo info = new billItemInfo(item);
                             // With temporary payment on for this table, lines that carry a
                             // temppaymentid are not loaded into the bill again.
-                            if (Runtime.Instance.SysParainfo.TableTempPayment == 1 && Runtime.Instance.main.tableInfo.temppaymentflag == 1 && !string.IsNullOrWhiteSpace(info.temppaymentid))
+                            if (GlobalData.SysParainfo.TableTempPayment == 1 && GlobalData.main.tableInfo.temppaymentflag == 1 && !string.IsNullOrWhiteSpace(info.temppaymentid))
                             {
                                 continue;
                             }
                             else if (info.SuitGroupID == 0)
                             {
-                                Runtime.Instance.main.AddBillItems(info, 1);
+                                GlobalData.main.AddBillItems(info, 1);
                             }
                             else
                             {
@@ -469,7 +466,7 @@ namespace ZalroDex.Ui.Main
                                 {
                                     info.TempID = TempID;
                                 }
-                                Runtime.Instance.main.AddSuitBillItem(info);
+                                GlobalData.main.AddSuitBillItem(info);
                             }
                         }
                         TempID = 0;
@@ -483,8 +480,8 @@ namespace ZalroDex.Ui.Main
                     LogHelper.WriteInfo<TableMain>( "桌台点餐操作--SaleID<=0" + this.CurrentTable.Name + "||");
                     return;
                 }
-                Runtime.Instance.main.SetTableMode();
-                Runtime.Instance.main.Show();
+                GlobalData.main.SetTableMode();
+                GlobalData.main.Show();
             }
         }
         /// <summary>
@@ -579,14 +576,14 @@ namespace ZalroDex.Ui.Main
             // loaded and shown.
             if (TableService.Founding(this.CurrentTable, 0) > 0)
             {
-                Runtime.Instance.tableGrid.Visibility = Visibility.Hidden;
-                Runtime.Instance.main.tableInfo = this.CurrentTable;
-                Runtime.Instance.main.SetTableMode();
+                GlobalData.tableGrid.Visibility = Visibility.Hidden;
+                GlobalData.main.tableInfo = this.CurrentTable;
+                GlobalData.main.SetTableMode();
                 var list = TableService.GetOriginalByTable(this.CurrentTable.ID);
                 foreach (var item in list)
                 {
                     billItemInfo info = new billItemInfo(item);
-                    Runtime.Instance.main.AddBillItems(info, 0);
+                    GlobalData.main.AddBillItems(info, 0);
                 }
 
                 if (reserveDetailList != null && reserveDetailList.Count() > 0)
@@ -597,7 +594,7 @@ namespace ZalroDex.Ui.Main
 
                         if (info.SuitGroupID == 0)
                         {
-                            Runtime.Instance.main.AddBillItems(info, 1);
+                            GlobalData.main.AddBillItems(info, 1);
                         }
                         else
                         {
@@ -605,7 +602,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 info.TempID = TempID;
                             }
-                            Runtime.Instance.main.AddSuitBillItem(info);
+                            GlobalData.main.AddSuitBillItem(info);
                         }
                         // SqlFlag is set to 0 after each reserved line has been added to the bill.
                         info.SqlFlag = 0;
@@ -615,8 +612,8 @@ namespace ZalroDex.Ui.Main
 
 
                 // serveid is reset to 0 each time a table is opened here.
-                Runtime.Instance.main.SaleMaster.serveid = 0;
-                Runtime.Instance.main.Show();
+                GlobalData.main.SaleMaster.serveid = 0;
+                GlobalData.main.Show();
             }
             // This runs whether or not the opening succeeded.
             IsCBtableInfocoll();

@@ -11,12 +11,8 @@ using ZalroDex.Service;
 using ZalroDex.Controls;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZalroDex.Security;
-using ZalroDex.Utility;
 using Lierda.WPFHelper;
-using ZalroDex.Enumerater;
 using Aliyun.OSS;
-using Aliyun.OSS.Common;
 using ThoughtWorks.QRCode;
 using System.Drawing.Imaging;
 
@@ -146,7 +142,7 @@ namespace ZalroDex.Ui.Main
             if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
             {
                 List<saleDetailInfo> details = TableService.GetDetailInfo(CurrentTable.SaleID);
-                decimal total = details.Sum(detail => detail.FinalPrice);
+                decimal total = details.Sum(detail => detail.Price);
                 // A zero or negative bill gets no pre-order. Callers receive an empty string,
                 // meaning no QR code.
                 if (total <= 0)

@@ -20,7 +20,6 @@ using System.IO;
 using ZalroDex.Common;
 using ZalroDex.Ui.Main.CargoManage;
 using Brushes = System.Windows.Media.Brushes;
-using ZalroDex.Resource.Strings;
 using Microsoft.Win32;
 using VZDR6eBR5B2DH5cJ9Q8;
 
@@ -132,7 +131,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 OYtHxsBEKIJtIddguXS.NotesToFile("转台处理完牌台号" + CurrentTable.Name);
-                main.ls9RW4lhMU.Visibility = Visibility.Hidden;
+                main.tableMain.Visibility = Visibility.Hidden;
                 
                 // The selected table is handed over before the items are added, so the
                 // AddBillItems and AddSuitBillItem calls that follow can use it.
@@ -233,9 +232,9 @@ namespace ZalroDex.Ui.Main
 
             // Runs before the reservation window is created and shown modally.
             RunBWSyncReverseTable();
-            main.jsHmQUQ3yu = new ReserveManage.ReserveMgmt();
-            main.ls9RW4lhMU.Visibility = Visibility.Hidden;
-            main.jsHmQUQ3yu.ShowDialog();
+            main.reserveMgmt = new ReserveManage.ReserveMgmt();
+            main.tableMain.Visibility = Visibility.Hidden;
+            main.reserveMgmt.ShowDialog();
 
         }
 

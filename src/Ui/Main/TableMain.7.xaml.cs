@@ -5,10 +5,8 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.BLL;
 using ZalroDex.Service;
 using Lierda.WPFHelper;
-using ZalroDex.App_Code.Util;
 
 namespace ZalroDex.Ui.Main
 {

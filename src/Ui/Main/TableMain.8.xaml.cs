@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Utility;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -119,7 +118,7 @@ namespace ZalroDex.Ui.Main
 
                         // Only the first matching table's UnionCode is read; the break means the
                         // rest are ignored.
-                        UnionCode = BaseService.StrGetNumber(ta.UnionCode);
+                        UnionCode = BaseService.StrGetNumber(ta.UnionTableNo);
 
                         break;
 
@@ -178,7 +177,7 @@ namespace ZalroDex.Ui.Main
 
                     {
 
-                        UnionCode = BaseService.StrGetNumber(ta.UnionCode);
+                        UnionCode = BaseService.StrGetNumber(ta.UnionTableNo);
 
                         break;
 

@@ -9,15 +9,7 @@ using System.Windows.Threading;
 using ZalroDex.Controls;
 using VZDR6eBR5B2DH5cJ9Q8;
 using fFs7ZyEPbrxjxKIO2fN;
-using ZalroDex.Core;
-using ZalroDex.Entity.bll;
-using ZalroDex.Entity.dal;
 using ZalroDex.Service;
-using Printer;
-using ZalroDex.Utility;
-using ZalroDex.Function.business;
-using ZalroDex.Ui.order;
-using ZalroDex.MWndView;
 
 namespace ZalroDex.Ui.Main
 {
@@ -134,7 +126,7 @@ namespace ZalroDex.Ui.Main
                 // The search is limited to the selected category, where 0 means all. Table number
                 // and name use a case-sensitive prefix match, while the quick code match ignores
                 // case. FastCode and Name must not be null.
-                this.F67IrBvGY1 = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.TableNo.StartsWith(code) ||
+                this.F67IrBvGY1 = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.Code.StartsWith(code) ||
                                                                         (p.SPID == typeID || typeID == 0) && p.Name.StartsWith(code) ||
                                                                         (p.SPID == typeID || typeID == 0) && p.FastCode.ToLower().StartsWith(code.ToLower())));
             }
@@ -226,7 +218,7 @@ namespace ZalroDex.Ui.Main
             {
                 Name = "All",
                 ID = 0,
-                SPID = GlobalVar.dswmX2G3e6,
+                SPID = GlobalVar.SPID,
                 SID = GlobalVar.SID,
             };
             allType.Content = tmpTypeInfo;
@@ -275,7 +267,7 @@ namespace ZalroDex.Ui.Main
 
             this.kwjIYAaJD1 = tmp;
 
-            // ID 0 shows every table. The category equal to GlobalVar.dswmX2G3e6 matches only its
+            // ID 0 shows every table. The category equal to GlobalVar.SPID matches only its
             // own tables, and every other category leaves those tables out.
             if (tmp.ID == 0)
             {
@@ -285,7 +277,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 this.F67IrBvGY1 = this.AllTableList.FindAll(
-                    p => (p.SPID == tmp.ID && p.SPID != GlobalVar.dswmX2G3e6) || (tmp.ID == GlobalVar.dswmX2G3e6 && p.SPID == tmp.ID));
+                    p => (p.SPID == tmp.ID && p.SPID != GlobalVar.SPID) || (tmp.ID == GlobalVar.SPID && p.SPID == tmp.ID));
             }
 
             this.X2aIsJ0gMP = 0;

@@ -1,16 +1,7 @@
 using ZalroDex.Common;
-using ZalroDex.Configuration;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Logger;
-using ZalroDex.Print;
-using ZalroDex.UserInstruction;
 using ZalroDex.Utils;
-using Lierda.POSHardware.CardInfoReader;
-using Lierda.POSHardware.Common.Print.Standard;
-using Lierda.POSHardware.KeyBoardContol;
-using Lierda.POSHardware.MagCardReader;
-using Lierda.POSHardware.Printer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

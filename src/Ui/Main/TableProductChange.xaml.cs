@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -120,7 +119,7 @@ namespace ZalroDex.Ui.Main
         {
             TableList = new List<tableInfo>();
 
-            TableTypeList = DbService.QueryTableType(Company.CurrentLogo.SID).ToList();
+            TableTypeList = DbService.QueryTableType(GlobalData.SID).ToList();
 
             LoadTableType();
 
@@ -144,7 +143,7 @@ namespace ZalroDex.Ui.Main
 
             // The stored setting is read after the screen is built, so the checkbox binding picks
             // up the change through NotifyPropertyChanged.
-            if (BaseService.GetProductChangePrintFlag(Company.CurrentLogo.SID) != "1")
+            if (BaseService.GetProductChangePrintFlag(GlobalData.SID) != "1")
             {
                 PrintFlag = false;
             }
@@ -169,7 +168,7 @@ namespace ZalroDex.Ui.Main
 
                 allType.ID = 0;
 
-                allType.SPID = Company.CurrentLogo.SPID;
+                allType.SPID = GlobalData.SPID;
 
                 // The synthetic "all" type is put at index 0 with ID 0 so it is selected by
                 // default and matches the ID-0 branch in LoadTableList.
@@ -237,11 +236,11 @@ namespace ZalroDex.Ui.Main
             {
                 // TableStatus 0 is left out, so only opened tables can be targets, and the source
                 // table itself is excluded.
-                list = Company.CurrentLogo.DataCache.AllTableList.FindAll(a => a.TableStatus != 0 && a.ID != this.Table.ID);
+                list = GlobalData.tableMain.AllTableList.FindAll(a => a.TableStatus != 0 && a.ID != this.Table.ID);
             }
             else
             {
-                list = Company.CurrentLogo.DataCache.AllTableList.FindAll(a => a.TableStatus != 0 && a.TypeID == CurrentTableType.ID && a.ID != this.Table.ID);
+                list = GlobalData.tableMain.AllTableList.FindAll(a => a.TableStatus != 0 && a.TypeID == CurrentTableType.ID && a.ID != this.Table.ID);
             }
 
             foreach (tableInfo t in list)
@@ -419,7 +418,7 @@ namespace ZalroDex.Ui.Main
                 value = "0";
             }
 
-            Sysparms parms = new Sysparms(Company.CurrentLogo.SID, Constants.PRODUCT_CHANGE_PRINT, value);
+            Sysparms parms = new Sysparms(GlobalData.SID, Constants.PRODUCT_CHANGE_PRINT, value);
 
             DbService.InsertSysParams(parms);
         }
@@ -478,8 +477,6 @@ namespace ZalroDex.Ui.Main
 
                     if (masterList.Count > 0)
                     {
-                        PrintService printService = new PrintService();
-
                         masterList[0].PrintRemark = this.Table.Name + "->" + CurrentTable.Name;
 
                         masterList[0].ProdChgFlag = 1;
@@ -500,7 +497,7 @@ namespace ZalroDex.Ui.Main
                             detail.Qty = detail.Icount;
                         }
 
-                        printService.SavePrintLog(masterList[0], printList);
+                        SocketPrintService.SavePrintLog(masterList[0], printList);
                     }
                 }
 

@@ -62,7 +62,7 @@ namespace ZalroDex.Ui.Main
 
             // Printing defaults to on and is turned off for any stored value other than 1,
             // including when no value is stored.
-            if (BaseService.GetProductCopyPrintFlag(AppContext.CurrentSession.SID) != 1)
+            if (BaseService.GetProductCopyPrintFlag(AppContext.CurrentSession.SID) != "1")
             {
                 PrintFlag = false;
             }
@@ -123,11 +123,11 @@ namespace ZalroDex.Ui.Main
             if (SelectedType == null || SelectedType.ID == 0)
             {
                 // The source table itself is never offered as a copy target.
-                sourceList = AppContext.CurrentSession.TableConfig.AllTableList.FindAll(c => c.ID != Table.ID);
+                sourceList = AppContext.CurrentSession.tableMain.AllTableList.FindAll(c => c.ID != Table.ID);
             }
             else
             {
-                sourceList = AppContext.CurrentSession.TableConfig.AllTableList.FindAll(c => c.TypeID == SelectedType.ID && c.ID != Table.ID);
+                sourceList = AppContext.CurrentSession.tableMain.AllTableList.FindAll(c => c.TypeID == SelectedType.ID && c.ID != Table.ID);
             }
 
             foreach (tableInfo source in sourceList)
@@ -172,7 +172,7 @@ namespace ZalroDex.Ui.Main
                 // The status is read from the shared AllTableList, not from the clone shown here.
                 // A table with status 0 must pass FoundingCheck and Founding before it can be
                 // picked.
-                tableInfo copyTable = AppContext.CurrentSession.TableConfig.AllTableList.FirstOrDefault(c => c.ID == source.ID && c.TableStatus == 0);
+                tableInfo copyTable = AppContext.CurrentSession.tableMain.AllTableList.FirstOrDefault(c => c.ID == source.ID && c.TableStatus == 0);
                 if (null != copyTable)
                 {
                     string msg = "【" + copyTable.Name + "】已经开台，是否继续操作？";

@@ -147,16 +147,16 @@ namespace ZalroDex.Ui.Main
             {
                 tableTypeInfo.SPID = Card.SPID;
                 tableTypeInfo.SID = Card.SID;
-                tableTypeInfo.AppUpdateFlag = (int)EnumSyncFlag.ADD;
+                tableTypeInfo.AppUpdateFlag = (int)AppUpdateFlag.Insert;
             }
             else
             {
                 // A record still flagged ADD has never been synced, so editing it keeps ADD;
                 // turning it into EDIT would make the sync send an update for a row the server
                 // does not have.
-                if (!(tableTypeInfo.AppUpdateFlag == (int)EnumSyncFlag.ADD))
+                if (!(tableTypeInfo.AppUpdateFlag == (int)AppUpdateFlag.Insert))
                 {
-                    tableTypeInfo.AppUpdateFlag = (int)EnumSyncFlag.EDIT;
+                    tableTypeInfo.AppUpdateFlag = (int)AppUpdateFlag.Update;
                 }
             }
             var result = ClientSynRequest.UpdateTableTypeInfo(tableTypeInfo);

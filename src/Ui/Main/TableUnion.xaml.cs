@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using ZalroDex.Controls;
 using ZalroDex.Entity;
-using ZalroDex.Filters;
 using ZalroDex.Service;
 using ZalroDex.Ui.Service;
 using LrAppCloud.Common;
@@ -78,7 +77,7 @@ namespace ZalroDex.Ui.Main
             }
             TableTypeList = new List<tableTypeInfo>();
             mingleTableList = new List<tableInfo>();
-            TableTypeList = DbService.QueryTableType(SessionData.CurrentUser.SID).ToList();
+            TableTypeList = DbService.QueryTableType(SessionData.SID).ToList();
             FillTableType();
             SetTableTotal();                                                   //设置餐厅的总数
             ConstructTableList();      //填充餐桌
@@ -115,7 +114,7 @@ namespace ZalroDex.Ui.Main
             tableTypeInfo fitem = new tableTypeInfo();
             fitem.Name = UITools.GetLocalizedString("ALL");
             fitem.ID = 0;
-            fitem.SPID = SessionData.CurrentUser.SPID;
+            fitem.SPID = SessionData.SPID;
             TableTypeList.Insert(0, fitem);
             this.TableTypePanel.Children.Clear();
             foreach (var itm in TableTypeList) {
@@ -165,13 +164,13 @@ namespace ZalroDex.Ui.Main
                 switch (this.UnionType)
                 {
                     case EnumTalbeUnionType.Add:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus == 0);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus == 0);
                         break;
                     case EnumTalbeUnionType.Union:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus != 0 && c.UnionTableID <= 0);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus != 0 && c.UnionTableID <= 0);
                         break;
                     case EnumTalbeUnionType.Reserve:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus == 0);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus == 0);
                         break;
                 }
            
@@ -181,13 +180,13 @@ namespace ZalroDex.Ui.Main
                 switch (this.UnionType)
                 {
                     case EnumTalbeUnionType.Add:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus == 0 && c.TypeID == curTableType.ID);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus == 0 && c.TypeID == curTableType.ID);
                         break;
                     case EnumTalbeUnionType.Union:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus != 0 && c.TypeID == curTableType.ID && c.UnionTableID <= 0);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus != 0 && c.TypeID == curTableType.ID && c.UnionTableID <= 0);
                         break;
                     case EnumTalbeUnionType.Reserve:
-                        vidableList = SessionData.tablelist.AllTableList.FindAll(c => c.TableStatus == 0 && c.TypeID == curTableType.ID);
+                        vidableList = SessionData.tableMain.AllTableList.FindAll(c => c.TableStatus == 0 && c.TypeID == curTableType.ID);
                         break;
                 }
             }
@@ -269,7 +268,7 @@ namespace ZalroDex.Ui.Main
                 {
                     tables_id = OriginalTable.UnionTableID;
                     tables_Code = OriginalTable.UnionTableNo;
-                    vList = SessionData.tablelist.AllTableList.FindAll(c => c.UnionTableID == tables_id);
+                    vList = SessionData.tableMain.AllTableList.FindAll(c => c.UnionTableID == tables_id);
                 }
                 else
                 {
@@ -279,7 +278,7 @@ namespace ZalroDex.Ui.Main
                     bFoundTable = true;
                     tables_id = OriginalTable.ID;
                     tables_Code = OriginalTable.Code;
-                    vList = SessionData.tablelist.AllTableList.FindAll(c => c.ID == tables_id);
+                    vList = SessionData.tableMain.AllTableList.FindAll(c => c.ID == tables_id);
                     if (vList.Count > 0)
                     {
                         // This writes to the shared session entry, not a copy. The table is marked
@@ -401,7 +400,7 @@ namespace ZalroDex.Ui.Main
                     // This checks again against the live session list, because a table shown as
                     // free may have been opened since the dialog filled. One stale table aborts
                     // the whole save before Founding is called.
-                    var vTableItem = SessionData.tablelist.AllTableList.FirstOrDefault(c => c.ID == item.ID && c.TableStatus == 0);
+                    var vTableItem = SessionData.tableMain.AllTableList.FirstOrDefault(c => c.ID == item.ID && c.TableStatus == 0);
                     if (vTableItem == null)
                     {
                         CMessageBox.Show(UITools.GetLocalizedString("USE_TABLE_TABLENO") + item.Name + UITools.GetLocalizedString("USE_TABLE_UPDATEFALSE"));

@@ -1,6 +1,7 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Online;
 using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
@@ -144,14 +145,14 @@ namespace ZalroDex.Ui.Main
                 {
                     if (paywayItem.MemberID > 0)
                     {
-                        memberInfo memberInfos = DbService.GetMemberInfo(UserInfo.UserCode, (long)paywayItem.MemberID);
+                        memberInfo memberInfos = DbService.GetMemberInfo(UserInfo.SPID, (long)paywayItem.MemberID);
                         if (memberInfos == null)
                         {
                             CMessageBox.Show("退款失败，请先下载会员信息！");
                             return -1;
                         }
                         memberInfos.PayID = paywayItem.ID;
-                        if (MemberService.MemberSaveAPI(memberInfos, selectItem.TotalAmount, 0M) < 0)
+                        if (MemberOnlineService.ReturnMemberBalance(memberInfos, selectItem.TotalAmount, 0M) < 0)
                             return -1;
                         ResetTempPaymentID(selectItem);
                     }
@@ -296,13 +297,13 @@ namespace ZalroDex.Ui.Main
                 {
                     if (selectItem.MemberID > 0)
                     {
-                        memberInfo memberInfo1 = DbService.GetMemberInfo(UserInfo.UserCode, (long)selectItem.MemberID);
+                        memberInfo memberInfo1 = DbService.GetMemberInfo(UserInfo.SPID, (long)selectItem.MemberID);
                         if (memberInfo1 == null)
                         {
                             CMessageBox.Show("退款失败，请先下载会员信息！");
                             return -1;
                         }
-                        if (MemberService.POpenCallBackAPI(memberInfo1, Convert.ToInt32(selectItem.Voucher), "退积分") <= 0)
+                        if (MemberService.MemberPoint(memberInfo1, Convert.ToInt32(selectItem.Voucher), "退积分") <= 0)
                         {
                             return -1;
                         }

@@ -147,8 +147,8 @@ namespace ZalroDex.Ui.Main
 
             // A fresh Payment is built and saved before the master ID is read into the take-away
             // record, so the record takes the ID as it stands after this save.
-            SelfInfo.SaleSummery = new Payment();
-            SelfInfo.SaleSummery.UpdatePaymentDB();
+            SelfInfo.payment = new Payment();
+            SelfInfo.payment.UpdatePaymentDB();
             ToGoFlow.MasterID = SelfInfo.main.SaleMaster.ID;
             ToGoFlow.Status = 1;
             // The spell value is built from the untrimmed address, while the sale's ToGoInfo uses
@@ -157,15 +157,14 @@ namespace ZalroDex.Ui.Main
             DbService.InsertToGoFlow(ToGoFlow);
 
             // The print log is written whether or not printing is turned on.
-            PrintService ps = new PrintService();
-            ps.SavePrintLog(SelfInfo.main.SaleMaster, SelfInfo.SaleSummery.SaleDetailList);
+            SocketPrintService.SavePrintLog(SelfInfo.main.SaleMaster, SelfInfo.payment.SaleDetailList);
             if (PrintFlag)
             {
                 SelfInfo.main.SaleMaster.PrintReceiptType = 1;
                 // The receipt is printed with an empty pay-way list.
                 List<ZalroDex.Entity.salePayWayInfo> payWayList = new List<salePayWayInfo>();
-                LptControl.PrintPaymentInfoPushDrawerByOldMode(SelfInfo.main.SaleMaster, SelfInfo.SaleSummery.SaleDetailList, payWayList, false, false, true, false, false);
-                LptControl.PrintLabelInfo(SelfInfo.main.SaleMaster, SelfInfo.SaleSummery.SaleDetailList, false, false, true, false);
+                LptControl.PrintPaymentInfoPushDrawerByOldMode(SelfInfo.main.SaleMaster, SelfInfo.payment.SaleDetailList, payWayList, false, false, true, false, false);
+                LptControl.PrintLabelInfo(SelfInfo.main.SaleMaster, SelfInfo.payment.SaleDetailList, false, false, true, false);
             }
 
             // Dish updates and the background upload only happen in the based show-table mode.
@@ -182,9 +181,9 @@ namespace ZalroDex.Ui.Main
                 {
                     try
                     {
-                        if (SelfInfo.clientSynRequestS != null)
+                        if (SelfInfo.tableMain != null)
                         {
-                            SelfInfo.clientSynRequestS.RunUpLoadGQDatasBWorker();
+                            SelfInfo.tableMain.RunUpLoadGQDatasBWorker();
                         }
                     }
                     catch
@@ -194,7 +193,7 @@ namespace ZalroDex.Ui.Main
             }
             // Cleared only after printing and syncing, because both still read
             // SaleSummery.SaleDetailList.
-            SelfInfo.SaleSummery = null;
+            SelfInfo.payment = null;
             string FlagValue = Constants.NO_TOGO_PRINT;
             if (PrintFlag)
             {

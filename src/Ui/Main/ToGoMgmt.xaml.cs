@@ -566,8 +566,8 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                GlobalInfo.RemarkForm = new Remark(EnumRemarkType.ToGoReturn);
-                bool? dialogResult = GlobalInfo.RemarkForm.ShowDialog();
+                GlobalInfo.RemarkWin = new Remark(EnumRemarkType.ToGoReturn);
+                bool? dialogResult = GlobalInfo.RemarkWin.ShowDialog();
                 if (dialogResult == true)
                 {
                     // Status 3 marks the order as returned. The reason in ToGoReturnReason is
@@ -612,11 +612,11 @@ namespace ZalroDex.Ui.Main
                 //保证整个妆修支付模块对应的内存中的细单均不操作到子集细单
                 GlobalInfo.main.SaleMaster.ID = tgf.MasterID;
                 GlobalInfo.main.TotalAmount = tgf.RRAmt;
-                GlobalInfo.PaymentForm = new Payment(EnumPaymentType.JustPayWay);
+                GlobalInfo.payment = new Payment(EnumPaymentType.JustPayWay);
                 // Set just before ShowDialog and cleared after it, whether the payment was
                 // confirmed or cancelled.
                 BaseService.IsPayFormOpen = true;
-                bool? result = GlobalInfo.PaymentForm.ShowDialog();
+                bool? result = GlobalInfo.payment.ShowDialog();
                 if (result == true)
                 {
                     decimal cash = decimal.Zero;

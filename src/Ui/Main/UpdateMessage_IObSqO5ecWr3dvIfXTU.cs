@@ -155,7 +155,7 @@ namespace ZalroDex.Ui.Main
 			// the loading window starts after this dialog has gone.
 			this.Dispatcher.BeginInvoke(new System.Action(() => {
 				ZalroDex.Ui.Main.UpdateLoading update = new ZalroDex.Ui.Main.UpdateLoading(null);
-				ZalroDex.Program.App.Run(update);
+				System.Windows.Application.Current.Run(update);
 			}));
 			this.Close();
 		}

@@ -1,9 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Pay;
-using ZalroDex.Ui.Settings;
-using ZalroDex.Utils.Common;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -164,7 +161,7 @@ namespace ZalroDex.Ui.Main
                 bool PayOKFlagTip = false;
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua || BaseService.PaymentPlatform == EnumPaymentPlatform.NorvaNo)
                 {
-                    PayOKFlagTip = DoQueryPay(PaySingleton.main.BillNo, total);
+                    PayOKFlagTip = DoQueryPay(GlobalData.main.BillNo, total);
                 }
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
                 {
@@ -173,14 +170,14 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                if (PayFrom != Constants.PayFriend &&
-                   PayFrom != Constants.PayPartyScanCustomer &&
-                   PayFrom != Constants.PayMiniMemberRecharge &&
-                   PayFrom != Constants.PayLeasePromise)
+                if (PayFrom != Constants.PAY_BILLRECHARGE &&
+                   PayFrom != Constants.PAY_CONTRACTCHARGE &&
+                   PayFrom != Constants.PAY_MEMBERRECHARGE &&
+                   PayFrom != Constants.PAY_SALECAST)
                 {
-                    grid.DataContext = PaySingleton.dWdEz5usqk;
-                    total = PaySingleton.dWdEz5usqk.SaleMaster.DueinAmt.Value;
-                    PaySingleton.dWdEz5usqk.SalePayWay.Voucher = string.Empty;
+                    grid.DataContext = GlobalData.payment;
+                    total = GlobalData.payment.SaleMaster.DueinAmt.Value;
+                    GlobalData.payment.SalePayWay.Voucher = string.Empty;
                 }
                 Tips = Constants.WeChatCodeInput;
                 switch (BaseService.PaymentPlatform)
@@ -313,39 +310,37 @@ namespace ZalroDex.Ui.Main
                 salePay.Voucher = TmpMemberInfo.CardNo;
             }
 
-            PaySingleton.dWdEz5usqk = new Payment();
-            PaySingleton.dWdEz5usqk.SaleMaster.Amt = TotalAmount;
-            PaySingleton.dWdEz5usqk.SaleMaster.RRAmt = TmpTotal; //支额收/或者退额付
-            PaySingleton.dWdEz5usqk.SaleMaster.ChangeAmt = ChangeAmt;
+            GlobalData.payment = new Payment();
+            GlobalData.payment.SaleMaster.Amt = TotalAmount;
+            GlobalData.payment.SaleMaster.RRAmt = TmpTotal; //支额收/或者退额付
+            GlobalData.payment.SaleMaster.ChangeAmt = ChangeAmt;
 
-            PaySingleton.dWdEz5usqk.SalePayWayList = new System.Collections.ObjectModel.ObservableCollection<salePayWayInfo>();
-            PaySingleton.dWdEz5usqk.SalePayWayList.Add(salePay);
-            PaySingleton.dWdEz5usqk.UpdatePaymentDB();
+            GlobalData.payment.SalePayWayList = new System.Collections.ObjectModel.ObservableCollection<salePayWayInfo>();
+            GlobalData.payment.SalePayWayList.Add(salePay);
+            GlobalData.payment.UpdatePaymentDB();
 
             PoleDisplayer.Display(ChangeAmt.ToString(), PoleDisplayType.Change);
 
             //打印小票和标签
-            LptControl.PrintPaymentInfoPushDrawer(PaySingleton.main.SaleMaster, PaySingleton.dWdEz5usqk.SaleDetailList.ToList(),
-                PaySingleton.dWdEz5usqk.SalePayWayList.ToList(), false, false, true, false);
-            LptControl.PrintLabelInfo(PaySingleton.main.SaleMaster, PaySingleton.dWdEz5usqk.SaleDetailList.ToList(), false, false, true, false);
+            LptControl.PrintPaymentInfoPushDrawer(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(),
+                GlobalData.payment.SalePayWayList.ToList(), false, false, true, false);
+            LptControl.PrintLabelInfo(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(), false, false, true, false);
 
             if (type == tradetype.sale)
             {
-                var pService = new PrintService();
-                pService.SavePrintLog(PaySingleton.main.SaleMaster, PaySingleton.dWdEz5usqk.SaleDetailList);
+                SocketPrintService.SavePrintLog(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList);
             }
 
             if (type == tradetype.retreat)
             {
-                var pService = new PrintService();
-                var copySaleMaster = ObjectCopierExtensions.DeepClone<saleMasterInfo>(PaySingleton.main.SaleMaster);
+                var copySaleMaster = ObjectCopierExtensions.DeepClone<saleMasterInfo>(GlobalData.main.SaleMaster);
 
                 copySaleMaster.ProdChgFlag = 2;
-                pService.SavePrintLog(copySaleMaster, PaySingleton.dWdEz5usqk.SaleDetailList);
+                SocketPrintService.SavePrintLog(copySaleMaster, GlobalData.payment.SaleDetailList);
             }
-            PaySingleton.main.FinishedPayment();
+            GlobalData.main.FinishedPayment();
 
-            PaySingleton.dWdEz5usqk = null;
+            GlobalData.payment = null;
         }
 
         private void PayOkCallback(string orderNo, string clientSn)
@@ -391,48 +386,48 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                if (PayFrom == Constants.PayFriend)
+                if (PayFrom == Constants.PAY_BILLRECHARGE)
                 {
                     PayTransferRecord_Sure(sender, e);
                 }
-                else if (PayFrom == Constants.PayPartyScanCustomer)
+                else if (PayFrom == Constants.PAY_CONTRACTCHARGE)
                 {
                     PayPartyScanCustomer_Sure(sender, e);
                 }
-                else if (PayFrom == Constants.PayMiniMemberRecharge)
+                else if (PayFrom == Constants.PAY_MEMBERRECHARGE)
                 {
                     PayMiniMemberRecharge_Sure(sender, e);
                 }
-                else if (PayFrom == Constants.PayLeasePromise)
+                else if (PayFrom == Constants.PAY_SALECAST)
                 {
                     PayLeasePromise_Sure(sender, e);
                 }
                 else
                 {
-                    if (PaySingleton.dWdEz5usqk.SaleMaster.DueinAmt <= 0m) Close();
+                    if (GlobalData.payment.SaleMaster.DueinAmt <= 0m) Close();
                     if (total <= 0)
                     {
                         Tips = Constants.PaymentHigherZero;
                         return;
                     }
-                    if (total > PaySingleton.dWdEz5usqk.SaleMaster.DueinAmt)
+                    if (total > GlobalData.payment.SaleMaster.DueinAmt)
                     {
                         Tips = Constants.PaymentPayHigherDuein;
                         return;
                     }
                     bool result = false;
-                    result = DoQueryPay(PaySingleton.main.BillNo, total);
+                    result = DoQueryPay(GlobalData.main.BillNo, total);
                     if (result)
                     {
                         paywayInfo tmpPayWayInfo = PayWayInfo;
 
-                        PaySingleton.dWdEz5usqk.SalePayWay.PayAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.RRAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_trade = wxOrderNo;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_client_sn = wxClientSN;
-                        PaySingleton.dWdEz5usqk.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = wxOrderNo;
+                        GlobalData.payment.SalePayWay.wx_client_sn = wxClientSN;
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
 
-                        PaySingleton.dWdEz5usqk.PayOK(tmpPayWayInfo);
+                        GlobalData.payment.PayOK(tmpPayWayInfo);
                         Close();
                     }
                 }
@@ -465,17 +460,17 @@ namespace ZalroDex.Ui.Main
             }
 
             bool result = false;
-            result = DoQueryPay(PaySingleton.main.SaleMaster.localbillno, total);
+            result = DoQueryPay(GlobalData.main.SaleMaster.localbillno, total);
             if (result)
             {
                 paywayInfo tmpPayWayInfo = PayWayInfo;
 
-                PaySingleton.b72mjFlj77.SalePayWay.PayAmt = total;
-                PaySingleton.b72mjFlj77.SalePayWay.RRAmt = total;
-                PaySingleton.b72mjFlj77.SalePayWay.wx_trade = wxOrderNo;
-                PaySingleton.b72mjFlj77.SalePayWay.wx_client_sn = wxClientSN;
-                PaySingleton.b72mjFlj77.SalePayWay.Voucher = TxtAliPayNo.Text;
-                PaySingleton.b72mjFlj77.PayOK(tmpPayWayInfo);
+                GlobalData.wxPayment.SalePayWay.PayAmt = total;
+                GlobalData.wxPayment.SalePayWay.RRAmt = total;
+                GlobalData.wxPayment.SalePayWay.wx_trade = wxOrderNo;
+                GlobalData.wxPayment.SalePayWay.wx_client_sn = wxClientSN;
+                GlobalData.wxPayment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                GlobalData.wxPayment.PayOK(tmpPayWayInfo);
                 Close();
             }
         }
@@ -494,7 +489,7 @@ namespace ZalroDex.Ui.Main
                 Close();
                 paywayInfo tmpPayWayInfo = PayWayInfo;
                 tmpPayWayInfo.ShortKey = wxOrderNo;
-                PaySingleton.fCRRsmOrhw.SelectPay(tmpPayWayInfo);
+                GlobalData.chongzhiPage.Pay(tmpPayWayInfo);
             }
         }
 
@@ -513,7 +508,7 @@ namespace ZalroDex.Ui.Main
                 Close();
                 paywayInfo tmpPayWayInfo = PayWayInfo;
                 tmpPayWayInfo.ShortKey = wxOrderNo;
-                PaySingleton.dsjRp01jQF.Pay(tmpPayWayInfo);
+                GlobalData.ShopWXPage.Pay(tmpPayWayInfo);
             }
         }
 
@@ -521,7 +516,7 @@ namespace ZalroDex.Ui.Main
         {
             timer.Stop();
             bool result = false;
-            result = DoQueryPay(PaySingleton.main.BillNo, total);
+            result = DoQueryPay(GlobalData.main.BillNo, total);
             if (result)
             {
                 PayWayInfo.Voucher = InputCode;
@@ -544,7 +539,7 @@ namespace ZalroDex.Ui.Main
             var timeout = new TimeOutService(35);
 
             var FlagPayOk = false;
-            long SID = PaySingleton.SID;
+            long SID = GlobalData.SID;
 
             var woShaTerminalSN = BaseService.GetWoSaiTerminalSN(SID);
             var woShaTerminalKey = BaseService.GetWoSaiTerminalKey(SID);
@@ -579,13 +574,13 @@ namespace ZalroDex.Ui.Main
             string scan_code_thm = TxtAliPayNo.Text.Trim();
             if (string.IsNullOrWhiteSpace(scan_code_thm))
             {
-                Tips = Constants.PlmScanCodeInputedEmptyFlag;
+                Tips = Constants.PayPleaseInput;
                 return false;
             }
 
             if (scan_code_thm.Length < 18)
             {
-                Tips = Constants.PlmScanCodeInputedError;
+                Tips = Constants.PaymentPayCodeErrorWarning;
                 return false;
             }
 
@@ -821,30 +816,30 @@ namespace ZalroDex.Ui.Main
 
             switch (PayFrom)
             {
-                case Constants.PayFriend:
+                case Constants.PAY_BILLRECHARGE:
                     tmpPayWayInfo.ShortKey = restult.leshua_order_id;
-                    PaySingleton.dsjRp01jQF.Pay(tmpPayWayInfo);
+                    GlobalData.ShopWXPage.Pay(tmpPayWayInfo);
                     break;
 
-                case Constants.PayPartyScanCustomer:
+                case Constants.PAY_CONTRACTCHARGE:
                     tmpPayWayInfo.ShortKey = restult.leshua_order_id;
-                    PaySingleton.fCRRsmOrhw.SelectPay(tmpPayWayInfo);
+                    GlobalData.chongzhiPage.Pay(tmpPayWayInfo);
                     break;
 
-                case Constants.PayMiniMemberRecharge:   //小程序发起的会员充值
+                case Constants.PAY_MEMBERRECHARGE:   //小程序发起的会员充值
                     tmpPayWayInfo.ShortKey = restult.leshua_order_id;
                     PayWayInfo = tmpPayWayInfo;
 
                     PayWayInfo.wx_trade = restult.leshua_order_id;
                     PayWayInfo.wx_client_sn = restult.third_order_id;
                     break;
-                case Constants.PayLeasePromise:
-                    PaySingleton.b72mjFlj77.SalePayWay.PayAmt = total;
-                    PaySingleton.b72mjFlj77.SalePayWay.RRAmt = total;
-                    PaySingleton.b72mjFlj77.SalePayWay.wx_trade = restult.leshua_order_id;
-                    PaySingleton.b72mjFlj77.SalePayWay.wx_client_sn = restult.third_order_id;
-                    PaySingleton.b72mjFlj77.SalePayWay.Voucher = TxtAliPayNo.Text;
-                    PaySingleton.b72mjFlj77.PayOK(tmpPayWayInfo);
+                case Constants.PAY_SALECAST:
+                    GlobalData.wxPayment.SalePayWay.PayAmt = total;
+                    GlobalData.wxPayment.SalePayWay.RRAmt = total;
+                    GlobalData.wxPayment.SalePayWay.wx_trade = restult.leshua_order_id;
+                    GlobalData.wxPayment.SalePayWay.wx_client_sn = restult.third_order_id;
+                    GlobalData.wxPayment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                    GlobalData.wxPayment.PayOK(tmpPayWayInfo);
                     break;
 
                 default:
@@ -859,12 +854,12 @@ namespace ZalroDex.Ui.Main
                     else
                     {
                         //支付成功，处理
-                        PaySingleton.dWdEz5usqk.SalePayWay.PayAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.RRAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_trade = restult.leshua_order_id;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_client_sn = restult.third_order_id;
-                        PaySingleton.dWdEz5usqk.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        PaySingleton.dWdEz5usqk.PayOK(tmpPayWayInfo);
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = restult.leshua_order_id;
+                        GlobalData.payment.SalePayWay.wx_client_sn = restult.third_order_id;
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(tmpPayWayInfo);
                     }
                     break;
             }
@@ -967,32 +962,32 @@ namespace ZalroDex.Ui.Main
             PlayVoice.PlaySoundWithMoney(isAlipay ? 4 : 3, total, "");
             PayOKFlag = true;
 
-            if (PayFrom == Constants.PayFriend)
+            if (PayFrom == Constants.PAY_BILLRECHARGE)
             {
                 tmpPayWayInfo.ShortKey = restult.leshua_order_id;
-                PaySingleton.dsjRp01jQF.Pay(tmpPayWayInfo);
+                GlobalData.ShopWXPage.Pay(tmpPayWayInfo);
             }
-            else if (PayFrom == Constants.PayPartyScanCustomer)
+            else if (PayFrom == Constants.PAY_CONTRACTCHARGE)
             {
                 tmpPayWayInfo.ShortKey = restult.leshua_order_id;
-                PaySingleton.fCRRsmOrhw.SelectPay(tmpPayWayInfo);
+                GlobalData.chongzhiPage.Pay(tmpPayWayInfo);
             }
-            else if (PayFrom == Constants.PayMiniMemberRecharge)
+            else if (PayFrom == Constants.PAY_MEMBERRECHARGE)
             {
                 tmpPayWayInfo.ShortKey = restult.leshua_order_id;
                 PayWayInfo = tmpPayWayInfo;
                 PayWayInfo.wx_trade = restult.leshua_order_id;
                 PayWayInfo.wx_client_sn = restult.third_order_id;
             }
-            else if (PayFrom == Constants.PayLeasePromise)
+            else if (PayFrom == Constants.PAY_SALECAST)
             {
-                var leasePayWay = PaySingleton.b72mjFlj77.SalePayWay;
+                var leasePayWay = GlobalData.wxPayment.SalePayWay;
                 leasePayWay.PayAmt = total;
                 leasePayWay.RRAmt = total;
                 leasePayWay.wx_trade = restult.leshua_order_id;
                 leasePayWay.wx_client_sn = restult.third_order_id;
                 leasePayWay.Voucher = TxtAliPayNo.Text;
-                PaySingleton.b72mjFlj77.PayOK(tmpPayWayInfo);
+                GlobalData.wxPayment.PayOK(tmpPayWayInfo);
             }
             else if (GetPayNoType == 1) //放证件
             {
@@ -1003,13 +998,13 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                var salePayWay = PaySingleton.dWdEz5usqk.SalePayWay;
+                var salePayWay = GlobalData.payment.SalePayWay;
                 salePayWay.PayAmt = total;
                 salePayWay.RRAmt = total;
                 salePayWay.wx_trade = restult.leshua_order_id;
                 salePayWay.wx_client_sn = restult.third_order_id;
                 salePayWay.Voucher = TxtAliPayNo.Text;
-                PaySingleton.dWdEz5usqk.PayOK(tmpPayWayInfo);
+                GlobalData.payment.PayOK(tmpPayWayInfo);
             }
         }
         #endregion
@@ -1032,31 +1027,31 @@ namespace ZalroDex.Ui.Main
 
             switch (PayFrom)
             {
-                case Constants.PayFriend:
+                case Constants.PAY_BILLRECHARGE:
                     tmpPayWayInfo.ShortKey = restult.OrderNo;
-                    PaySingleton.dsjRp01jQF.Pay(tmpPayWayInfo);
+                    GlobalData.ShopWXPage.Pay(tmpPayWayInfo);
 
                     break;
 
-                case Constants.PayPartyScanCustomer:
+                case Constants.PAY_CONTRACTCHARGE:
                     tmpPayWayInfo.ShortKey = restult.OrderNo;
-                    PaySingleton.fCRRsmOrhw.SelectPay(tmpPayWayInfo);
+                    GlobalData.chongzhiPage.Pay(tmpPayWayInfo);
                     break;
 
-                case Constants.PayMiniMemberRecharge:   //小程序发起的会员充值
+                case Constants.PAY_MEMBERRECHARGE:   //小程序发起的会员充值
                     tmpPayWayInfo.ShortKey = restult.OrderNo;
                     PayWayInfo = tmpPayWayInfo;
 
                     PayWayInfo.wx_trade = restult.OrderNo;
                     PayWayInfo.wx_client_sn = restult.ClientSN;
                     break;
-                case Constants.PayLeasePromise:
-                    PaySingleton.b72mjFlj77.SalePayWay.PayAmt = total;
-                    PaySingleton.b72mjFlj77.SalePayWay.RRAmt = total;
-                    PaySingleton.b72mjFlj77.SalePayWay.wx_trade = restult.OrderNo;
-                    PaySingleton.b72mjFlj77.SalePayWay.wx_client_sn = restult.ClientSN;
-                    PaySingleton.b72mjFlj77.SalePayWay.Voucher = TxtAliPayNo.Text;
-                    PaySingleton.b72mjFlj77.PayOK(tmpPayWayInfo);
+                case Constants.PAY_SALECAST:
+                    GlobalData.wxPayment.SalePayWay.PayAmt = total;
+                    GlobalData.wxPayment.SalePayWay.RRAmt = total;
+                    GlobalData.wxPayment.SalePayWay.wx_trade = restult.OrderNo;
+                    GlobalData.wxPayment.SalePayWay.wx_client_sn = restult.ClientSN;
+                    GlobalData.wxPayment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                    GlobalData.wxPayment.PayOK(tmpPayWayInfo);
                     break;
 
                 default:
@@ -1072,12 +1067,12 @@ namespace ZalroDex.Ui.Main
                     else
                     {
                         //支付成功，处理
-                        PaySingleton.dWdEz5usqk.SalePayWay.PayAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.RRAmt = total;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_trade = restult.OrderNo;
-                        PaySingleton.dWdEz5usqk.SalePayWay.wx_client_sn = restult.ClientSN;
-                        PaySingleton.dWdEz5usqk.SalePayWay.Voucher = TxtAliPayNo.Text;
-                        PaySingleton.dWdEz5usqk.PayOK(tmpPayWayInfo);
+                        GlobalData.payment.SalePayWay.PayAmt = total;
+                        GlobalData.payment.SalePayWay.RRAmt = total;
+                        GlobalData.payment.SalePayWay.wx_trade = restult.OrderNo;
+                        GlobalData.payment.SalePayWay.wx_client_sn = restult.ClientSN;
+                        GlobalData.payment.SalePayWay.Voucher = TxtAliPayNo.Text;
+                        GlobalData.payment.PayOK(tmpPayWayInfo);
                     }
                     break;
             }

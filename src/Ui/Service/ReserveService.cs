@@ -73,7 +73,7 @@ namespace ZalroDex.Ui.Service
                 // The caller gets only the short message, while the log file keeps the full
                 // exception text with its stack trace.
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-查询预定单" + ex.ToString());
+                LogHelper.NotesToFile("营业-查询预定单" + ex.ToString());
             }
             return new BusinessResult(result, data, List);
         }
@@ -115,7 +115,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-取消预定" + ex.ToString());
+                LogHelper.NotesToFile("营业-取消预定" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -158,7 +158,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-修改菜品" + ex.ToString());
+                LogHelper.NotesToFile("营业-修改菜品" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -198,7 +198,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-预定单菜品重置" + ex.ToString());
+                LogHelper.NotesToFile("营业-预定单菜品重置" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -239,7 +239,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-删除预定单" + ex.ToString());
+                LogHelper.NotesToFile("营业-删除预定单" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -289,7 +289,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-预定保存"+ex.ToString());
+                LogHelper.NotesToFile("营业-预定保存"+ex.ToString());
             }
             // The returned master is the server's copy, which may carry values filled in by the
             // server. It is not the object that was passed in.
@@ -330,7 +330,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-预定单完成" + ex.ToString());
+                LogHelper.NotesToFile("营业-预定单完成" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -369,7 +369,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-预定单完成" + ex.ToString());
+                LogHelper.NotesToFile("营业-预定单完成" + ex.ToString());
             }
             return new BusinessResult(result, data);
         }
@@ -425,7 +425,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-查询预定桌台" + ex.ToString());
+                LogHelper.NotesToFile("营业-查询预定桌台" + ex.ToString());
             }
             return new BusinessResult(result, data, list);
         }
@@ -469,7 +469,7 @@ namespace ZalroDex.Ui.Service
             catch (Exception ex)
             {
                 data = ex.Message;
-                Common.NotesAndLog.NotesToFile("营业-获取预定桌台" + ex.ToString());
+                LogHelper.NotesToFile("营业-获取预定桌台" + ex.ToString());
             }
             return new BusinessResult(result, data, list);
         }
@@ -518,7 +518,7 @@ namespace ZalroDex.Ui.Service
             {
                 data = ex.Message;
                 // Uses the same log prefix as Query, so log lines from the two methods look alike.
-                Common.NotesAndLog.NotesToFile("营业-查询预定单" + ex.ToString());
+                LogHelper.NotesToFile("营业-查询预定单" + ex.ToString());
             }
             return new BusinessResult(result, data, create);
         }

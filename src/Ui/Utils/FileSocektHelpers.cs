@@ -12,10 +12,10 @@ namespace ZalroDex.Ui.Utils
     {
         public string Json = string.Empty;
         public string SendJson = string.Empty;
-        public delegate void MyEventHandler(object sender, MyFileEventArgs e);
+        public delegate void MyEventHandler(object sender, ZalroDex.Utils.MyEventArgs e);
         public event MyEventHandler MyEvent;
 
-        protected virtual void OnMyEvent(MyFileEventArgs e)
+        protected virtual void OnMyEvent(ZalroDex.Utils.MyEventArgs e)
         {
             if (this.MyEvent != null)
             {
@@ -27,7 +27,7 @@ namespace ZalroDex.Ui.Utils
         private Dictionary<string, Thread> dic_TcpThreadList = new Dictionary<string, Thread>();
         bool IsWork = true;
 
-        private string _BasicsPath = SystemConfig.DriverPath + @"\UploadFile";
+        private string _BasicsPath = AppDomain.CurrentDomain.BaseDirectory + "UploadFile";
 
 
         public bool OpenServer(int port)

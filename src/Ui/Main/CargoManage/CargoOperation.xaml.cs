@@ -374,8 +374,8 @@ namespace ZalroDex.Ui.Main.CargoManage
                         // continues after logging.
                         if (memberInfo != null && !string.IsNullOrWhiteSpace(memberInfo.Password))
                         {
-                            GlobalInfo.MemberPWDCheck = new MemberPWDCheck(memberInfo.Password);
-                            if (GlobalInfo.MemberPWDCheck.ShowDialog() == false)
+                            GlobalInfo.checkPassword = new MemberPWDCheck(memberInfo.Password);
+                            if (GlobalInfo.checkPassword.ShowDialog() == false)
                             {
                                 return;
                             }

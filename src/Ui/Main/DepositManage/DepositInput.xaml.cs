@@ -45,7 +45,7 @@ namespace ZalroDex.Ui.Main.DepositManage
 
             // The stored setting must parse as an integer or this throws; only "1" turns printing
             // on, any other number turns it off.
-            PrintFlag = int.Parse(BaseService.GetDepositInputPrintFlag(App.SID)) == 1 ? true : false;
+            PrintFlag = int.Parse(BaseService.GetDepositInputPrintFlag(GlobalData.SID)) == 1 ? true : false;
 
             // This shows deposits already recorded for this sale. It is loaded once and is not
             // refreshed after a save in this window.
@@ -221,14 +221,14 @@ namespace ZalroDex.Ui.Main.DepositManage
             }
             else if (tag == "b" || tag == "i") //微信支付
             {
-                string terminalsn = BaseService.GetWoSaiTerminalSN(App.SID);
-                string terminalkey = BaseService.GetWoSaiTerminalKey(App.SID);
+                string terminalsn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
+                string terminalkey = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
                 // A missing terminal key or SN only blocks WeChat and Alipay when the WeChat
                 // terminal flag is "0". With any other flag value, the payment dialogs open
                 // anyway.
                 if (string.IsNullOrWhiteSpace(terminalsn) || string.IsNullOrWhiteSpace(terminalkey))
                 {
-                    if (BaseService.GetWechatTerminalFlag(App.SID) == "0")
+                    if (BaseService.GetWechatTerminalFlag(GlobalData.SID) == "0")
                     {
                         CMessageBox.Show("请先去【设置管理】的【终端管理】配置触点和密钥.");
                         return;
@@ -240,12 +240,12 @@ namespace ZalroDex.Ui.Main.DepositManage
 
                     // The dialog is kept on App so other code can reach it. If PayOKFlag is false,
                     // nothing is saved and the entered amount stays in the box for another try.
-                    App.weChat = new WeChat("订金支付", payamt);
-                    App.weChat.ShowDialog();
+                    GlobalData.weChat = new WeChat("订金支付", payamt);
+                    GlobalData.weChat.ShowDialog();
                     //调用微信的验证页面
-                    if (App.weChat.PayOKFlag)
+                    if (GlobalData.weChat.PayOKFlag)
                     {
-                        payinfo = App.weChat.PayWayInfo;
+                        payinfo = GlobalData.weChat.PayWayInfo;
                     }
                     else
                     {
@@ -254,12 +254,12 @@ namespace ZalroDex.Ui.Main.DepositManage
                 }
                 else if (tag == "i")  //支付宝支付
                 {
-                    App.gAlipay = new Alipay("订金支付", payamt);
-                    App.gAlipay.ShowDialog();
+                    GlobalData.alipay = new Alipay("订金支付", payamt);
+                    GlobalData.alipay.ShowDialog();
                     //调用支付宝的验证页面
-                    if (App.gAlipay.PayOKFlag)
+                    if (GlobalData.alipay.PayOKFlag)
                     {
-                        payinfo = App.gAlipay.PayWayInfo;
+                        payinfo = GlobalData.alipay.PayWayInfo;
                     }
                     else
                     {
@@ -270,13 +270,13 @@ namespace ZalroDex.Ui.Main.DepositManage
             }
             else if (tag == "j") //其它付款方式
             {
-                App.gOtherPayWay = new OtherPayWay(Constants.PAYTYPE_DEPOSIT);
-                App.gOtherPayWay.MethodFor = "订金支付";
+                GlobalData.OtherPayWay = new OtherPayWay(Constants.PAYTYPE_DEPOSIT);
+                GlobalData.OtherPayWay.MethodFor = "订金支付";
                 // ShowDialog returns bool?, so only an explicit false cancels here. A null result
                 // falls through, and a null paymethod then shows the "no payment method" message.
-                if (App.gOtherPayWay.ShowDialog() == false) { return; }
+                if (GlobalData.OtherPayWay.ShowDialog() == false) { return; }
 
-                if (App.gOtherPayWay.paymethod != null) { payinfo = App.gOtherPayWay.paymethod; }
+                if (GlobalData.OtherPayWay.paymethod != null) { payinfo = GlobalData.OtherPayWay.paymethod; }
             }
             //保存信息
             if (payinfo == null)
@@ -309,14 +309,14 @@ namespace ZalroDex.Ui.Main.DepositManage
             // The store name gets 20 fewer characters than the receipt width because it prints in
             // the larger font 12. ReceiptLength must be numeric or int.Parse throws. If there is
             // no store name, the line string is null.
-            xPrnTicketInfo.sPrnLineStr = BaseService.GetLoginStoreName()?.SubStringByCharCenter(int.Parse(App.SysParainfo.ReceiptLength) - 20, ",", 1);
+            xPrnTicketInfo.sPrnLineStr = BaseService.GetLoginStoreName()?.SubStringByCharCenter(int.Parse(GlobalData.SysParainfo.ReceiptLength) - 20, ",", 1);
             xPrnTicketInfo.iPrnFontNo = 12;
             xPrnTicketInfo.iSolid = 1;
             mPrnTicketInfolist.Add(xPrnTicketInfo);
 
             xPrnTicketInfo = new PrnTicketInfo();
             // The title is centred and padded with "-" to the full receipt width.
-            xPrnTicketInfo.sPrnLineStr = "-订金-".SubStringByCharCenter(int.Parse(App.SysParainfo.ReceiptLength), "-", 1);
+            xPrnTicketInfo.sPrnLineStr = "-订金-".SubStringByCharCenter(int.Parse(GlobalData.SysParainfo.ReceiptLength), "-", 1);
             xPrnTicketInfo.iPrnFontNo = 8;
             xPrnTicketInfo.iSolid = 0;
             mPrnTicketInfolist.Add(xPrnTicketInfo);
@@ -373,7 +373,7 @@ namespace ZalroDex.Ui.Main.DepositManage
             mPrnTicketInfolist.Add(xPrnTicketInfo);
 
             xPrnTicketInfo = new PrnTicketInfo();
-            xPrnTicketInfo.sPrnLineStr = "--订金--".SubStringByCharCenter(int.Parse(App.SysParainfo.ReceiptLength), "-", 1);
+            xPrnTicketInfo.sPrnLineStr = "--订金--".SubStringByCharCenter(int.Parse(GlobalData.SysParainfo.ReceiptLength), "-", 1);
             xPrnTicketInfo.iPrnFontNo = 8;
             xPrnTicketInfo.iSolid = 0;
             mPrnTicketInfolist.Add(xPrnTicketInfo);
@@ -389,8 +389,8 @@ namespace ZalroDex.Ui.Main.DepositManage
             depositDetailInfo info = new depositDetailInfo()
             {
 
-                spid = App.gDeviceId,
-                sid = App.SID,
+                spid = GlobalData.SPID,
+                sid = GlobalData.SID,
                 masterid = curTable.SaleID,
                 tableid = curTable.ID,
                 tablename = curTable.Name,
@@ -409,7 +409,7 @@ namespace ZalroDex.Ui.Main.DepositManage
                 createtime = DateTime.Now,
                 operid = int.Parse(BaseService.GetLoginUserId()),
                 opername = BaseService.GetLoginUserName(),
-                machno =BaseService.GetDeviceCode(App.SID)
+                machno =BaseService.GetDeviceCode(GlobalData.SID)
 
             };
             // The window closes only when Save reports at least one affected row. Otherwise it
@@ -431,7 +431,7 @@ namespace ZalroDex.Ui.Main.DepositManage
             // written is the new state of the check box.
             string isprint = PrintFlag == true ? "1" : "0";
             //保存打印选项
-            DbService.InsertSysParams(new Sysparms(App.SID, Constants.DEPOSITINPUT_PRINT_FLAG, isprint));
+            DbService.InsertSysParams(new Sysparms(GlobalData.SID, Constants.DEPOSITINPUT_PRINT_FLAG, isprint));
         }
     }
 }

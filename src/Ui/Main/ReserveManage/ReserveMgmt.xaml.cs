@@ -1,7 +1,6 @@
 using ZalroDex.Entity;
 using ZalroDex.Controls;
 using ZalroDex.Service;
-using ZalroDex.Ui.Dialog;
 using ZalroDex.Ui.Service;
 using System;
 using System.Collections.ObjectModel;
@@ -239,8 +238,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
             Close();
             // The table sync is started after this window closes, so the main window shows current
             // table states when it becomes visible again.
-            Main.MainWindow.NowMainWindow.RunBWSyncReverseTable();
-            Main.MainWindow.NowMainWindow.Visibility = Visibility.Visible;
+            GlobalData.tableMain.RunBWSyncReverseTable();
+            GlobalData.tableMain.Visibility = Visibility.Visible;
         }
 
         private void DataGridMaster_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -314,7 +313,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -350,7 +349,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnNew_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -365,7 +364,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -389,7 +388,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -420,7 +419,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnDeleteProduct_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -478,7 +477,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
         /// </summary>
         private void EditProduct()
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -492,12 +491,12 @@ namespace ZalroDex.Ui.Main.ReserveManage
             {
                 return;
             }
-            Encrypter.LogHelper.NotesToFile("ReserveMgmt 567"+"current reserve bill: " + item.billno);
-            Main.MainWindow.TableWindow.Visibility = Visibility.Hidden;
+            LogHelper.NotesToFile("ReserveMgmt 567"+"current reserve bill: " + item.billno);
+            GlobalData.tableMain.Visibility = Visibility.Hidden;
             // The table info is cleared and ReserveMaster is set before any dishes are added, so
             // the main window attaches them to the reservation rather than to a table.
-            Main.MainWindow.main.tableInfo = null;
-            Main.MainWindow.main.ReserveMaster = item;
+            GlobalData.main.tableInfo = null;
+            GlobalData.main.ReserveMaster = item;
             if (DetailList.Count > 0)
             {
                 foreach (var model in DetailList)
@@ -505,7 +504,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     billItemInfo tmpitem = new billItemInfo(model); 
                     if (tmpitem.SuitGroupID == 0)
                     {
-                        Main.MainWindow.main.AddBillItems(tmpitem, 1);
+                        GlobalData.main.AddBillItems(tmpitem, 1);
                     }
                     else
                     {
@@ -513,20 +512,20 @@ namespace ZalroDex.Ui.Main.ReserveManage
                         {
                             tmpitem.TempID = TempID;
                         }
-                        Main.MainWindow.main.AddSuitBillItem(tmpitem);
+                        GlobalData.main.AddSuitBillItem(tmpitem);
                     }
                 }
                 // TempID is reset after the loop, so a value set for one load is not reused by the
                 // next one.
                 TempID = 0;
             }
-            Main.MainWindow.main.SetTableReserveMode();
-            Main.MainWindow.main.Show();
+            GlobalData.main.SetTableReserveMode();
+            GlobalData.main.Show();
         }
 
         private void btnResetDetail_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -561,7 +560,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnComplete_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -593,7 +592,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void btnCopy_Click(object sender, RoutedEventArgs e)
         {
-            if (!Main.MainWindow.main.IsOnLine)
+            if (!GlobalData.main.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
                 return;
@@ -623,8 +622,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     var detailitems = item.detaillist.DeepClone();
                     foreach (var detailitem in detailitems)
                     {
-                        detailitem.spid = Main.MainWindow.SPID;
-                        detailitem.sid = Main.MainWindow.SID;
+                        detailitem.spid = GlobalData.SPID;
+                        detailitem.sid = GlobalData.SID;
                         detailitem.mbillid = win.Master.billid;
                         detailitem.billno = win.Master.billno;
                         // Copied dishes are reset to status 1 and take the current SPID and SID,
@@ -661,20 +660,20 @@ namespace ZalroDex.Ui.Main.ReserveManage
             {
                 // Printing is skipped without any message when no receipt printer is set or when
                 // its name is the text NULL in any letter case.
-                if (!string.IsNullOrWhiteSpace(Main.MainWindow.SysParainfo.ReceiptPrinterName) && Main.MainWindow.SysParainfo.ReceiptPrinterName.ToUpper() != "NULL")
+                if (!string.IsNullOrWhiteSpace(GlobalData.SysParainfo.ReceiptPrinterName) && GlobalData.SysParainfo.ReceiptPrinterName.ToUpper() != "NULL")
                 {
                     string noteTitle = string.Empty;
-                    if (string.IsNullOrWhiteSpace(Main.MainWindow.SysParainfo.NoteTitle))
+                    if (string.IsNullOrWhiteSpace(GlobalData.SysParainfo.NoteTitle))
                     {
                         noteTitle = BaseService.GetLoginStoreName();
                     }
                     else
                     {
-                        noteTitle = Main.MainWindow.SysParainfo.NoteTitle;
+                        noteTitle = GlobalData.SysParainfo.NoteTitle;
                     }
 
                     var printticketinfos = new System.Collections.Generic.List<PrnTicketInfo>();
-                    printer.sPrinterName = Main.MainWindow.SysParainfo.ReceiptPrinterName;
+                    printer.sPrinterName = GlobalData.SysParainfo.ReceiptPrinterName;
 
                     printSendInfo printsendinfo = new printSendInfo();
                     printsendinfo.Printer = printer;
@@ -683,7 +682,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     int lineLength = 32;
                     try
                     {
-                        lineLength = int.Parse(Main.MainWindow.SysParainfo.ReceiptLength);
+                        lineLength = int.Parse(GlobalData.SysParainfo.ReceiptLength);
                     }
                     catch
                     {
@@ -773,7 +772,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
             {
                 // Any failure while building or sending the slip is only written to the log. The
                 // staff member sees no message.
-                Encrypter.LogHelper.NotesToFile("ReserveMenu 1232:" + ex.Message);
+                LogHelper.NotesToFile("ReserveMenu 1232:" + ex.Message);
             }
         }
 
@@ -802,14 +801,14 @@ namespace ZalroDex.Ui.Main.ReserveManage
             var reserveTableInfo = DbService.QueryTableInfoByID(tableid);
             if (reserveTableInfo == null)
             {
-                Encrypter.LogHelper.NotesToFile(string.Format("ReserveMenu 1294: Table does not exist, which Table ID is {0}", tableid));
+                LogHelper.NotesToFile(string.Format("ReserveMenu 1294: Table does not exist, which Table ID is {0}", tableid));
                 CMessageBox.Show("预订开台的餐台不存在");
                 return;
             }
 
             // The table must exist both in the database and in the main window's loaded table
             // list. The in-memory list is the one whose TableStatus is checked.
-            tableInfo currTableInfo = Main.MainWindow.NowMainWindow.AllTableList.FirstOrDefault(c => c.ID == reserveTableInfo.ID);
+            tableInfo currTableInfo = GlobalData.tableMain.AllTableList.FirstOrDefault(c => c.ID == reserveTableInfo.ID);
             if (currTableInfo == null)
             {
                 CMessageBox.Show("预订开台的餐台不存在");
@@ -827,7 +826,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
             {
                 return;
             }
-            Encrypter.LogHelper.NotesToFile("open tableid: " + reserveTableInfo.Name + " / " + item.tableid + " reserver billid: " + item.billid);
+            LogHelper.NotesToFile("open tableid: " + reserveTableInfo.Name + " / " + item.tableid + " reserver billid: " + item.billid);
 
             // The reservation's billid, and its person count when that is positive, are written
             // onto the table before the check. This way the founding check and the founding both
@@ -853,7 +852,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
             {
                 this.DialogResult = true;
                 this.Close();
-                Main.MainWindow.NowMainWindow.Visibility = Visibility.Hidden;
+                GlobalData.tableMain.Visibility = Visibility.Hidden;
                 var itemmaster = TableService.GetMasterInfoByTable(reserveTableInfo.ID);
                 // If no sale master is found for the table, the order window is not shown, even
                 // though the table was opened.
@@ -867,11 +866,11 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     reserveTableInfo.BillNo = itemmaster[0].BillNo;
                     if (itemmaster[0].MemberID > 0)
                     {
-                        Main.MainWindow.main.memberInfo = DbService.GetMemberInfo(itemmaster[0].MemberID);
-                        Main.MainWindow.main.SaleMaster.MemberID = itemmaster[0].MemberID;
+                        GlobalData.main.memberInfo = DbService.GetMemberInfo(itemmaster[0].MemberID);
+                        GlobalData.main.SaleMaster.MemberID = itemmaster[0].MemberID;
                     }
 
-                    Main.MainWindow.main.tableInfo = reserveTableInfo;
+                    GlobalData.main.tableInfo = reserveTableInfo;
 
                     // The dishes already stored for the table are added with flag 0, before the
                     // reserved dishes, which are added with flag 1.
@@ -880,7 +879,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     foreach (var dtlitem in dtlDetailList)
                     {
                         var tmpitem = new billItemInfo(dtlitem);
-                        Main.MainWindow.main.AddBillItems(tmpitem, 0);
+                        GlobalData.main.AddBillItems(tmpitem, 0);
                     }
 
                     var reserveDetailList = item.detaillist;
@@ -891,7 +890,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                             var tmpitem = new billItemInfo(reserveItem);
                             if (tmpitem.SuitGroupID == 0)
                             {
-                                Main.MainWindow.main.AddBillItems(tmpitem, 1);
+                                GlobalData.main.AddBillItems(tmpitem, 1);
                             }
                             else
                             {
@@ -899,7 +898,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                                 {
                                     tmpitem.TempID = TempID;
                                 }
-                                Main.MainWindow.main.AddSuitBillItem(tmpitem);
+                                GlobalData.main.AddSuitBillItem(tmpitem);
                             }
                             // SqlFlag is set to 0 after the item has been added.
                             tmpitem.SqlFlag = 0;
@@ -907,8 +906,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
                         // TempID is reset after the loop, so a later load does not reuse it.
                         TempID = 0;
                     }
-                    Main.MainWindow.main.SetTableMode();
-                    Main.MainWindow.main.Show();
+                    GlobalData.main.SetTableMode();
+                    GlobalData.main.Show();
                 }
             }
         }

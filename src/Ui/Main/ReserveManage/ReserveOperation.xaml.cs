@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.Cashier;
 using ZalroDex.Ui.Service;
 using Lierda.WPFHelper;
 using System;
@@ -169,8 +168,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 {
                     foreach (var m in Master.detaillist)
                     {
-                        m.spid = Common.Context.User.CurrentStore.ID;
-                        m.sid = Common.Context.SID;
+                        m.spid = GlobalData.SPID;
+                        m.sid = GlobalData.SID;
                         m.mbillid = "";
                         m.billno = "";
                         m.status = 1;
@@ -182,8 +181,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
             // This runs for both new and copied reservations. Store, operator and all three times
             // always come from the current login and clock, never from a copied source.
-            Master.spid = Common.Context.User.CurrentStore.ID;
-            Master.sid = Common.Context.SID;
+            Master.spid = GlobalData.SPID;
+            Master.sid = GlobalData.SID;
             Master.operid = int.Parse(BaseService.GetLoginUserId());
             Master.opername = BaseService.GetLoginUserName();
             Master.storename = BaseService.GetLoginStoreName();
@@ -194,8 +193,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
         private void GetBaseInfos()
         {
-            TableTypeList = DbService.QueryTableType(Common.Context.SID);
-            UserList = DbService.GetCashUserList(Common.Context.SID);
+            TableTypeList = DbService.QueryTableType(GlobalData.SID);
+            UserList = DbService.GetCashUserList(GlobalData.SID);
         }
 
         private void BtnExit_Click(object sender, RoutedEventArgs e)
@@ -388,8 +387,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 if (Master.payamt > 0)
                 {
                     salePayWayInfo PayWay = new salePayWayInfo();
-                    Common.Context.selectPayWay = new SelectPayWay(PayWay, Master.payamt, Constants.PAYTYPE_REVERVE);
-                    bool? payResult = Common.Context.selectPayWay.ShowDialog();
+                    GlobalData.SelectPayWayWin = new SelectPayWay(PayWay, Master.payamt, Constants.PAYTYPE_REVERVE);
+                    bool? payResult = GlobalData.SelectPayWayWin.ShowDialog();
                     // Only an explicit false counts as a cancel. A null dialog result falls
                     // through to the pay-way check.
                     if (payResult == false)
@@ -420,7 +419,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 Master = (t_reserve_master_Model)result.Data;
 
                 //云端通知更新包厢
-                Common.Context.MainWindow.RunBWSyncReverseTable();
+                GlobalData.tableMain.RunBWSyncReverseTable();
 
                 DialogResult = true;
 
@@ -437,8 +436,8 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 selectedTables = DbService.QueryTableInfos(Master.tableid);
             }
 
-            Common.Context.tableUnion = new TableUnion(Ui.Service.EnumTalbeUnionType.Reserve, selectedTables);
-            var winResult = Common.Context.tableUnion.ShowDialog();
+            GlobalData.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Reserve, selectedTables);
+            var winResult = GlobalData.tableUnionWindow.ShowDialog();
             if (winResult == true)
             {
                 string tableid = "";
@@ -446,7 +445,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
                 // The chosen tables are joined with commas and the trailing comma is removed. For
                 // example, IDs 3 and 7 give "3,7", with names in the same order.
-                foreach (var v in Common.Context.tableUnion.UnionTableList)
+                foreach (var v in GlobalData.tableUnionWindow.UnionTableList)
                 {
                     tableid += v.ID.ToString() + ",";
                     tablename += v.Name.Trim() + ",";

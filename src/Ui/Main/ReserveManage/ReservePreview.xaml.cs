@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using ZalroDex.Entity;
-using ZalroDex.Charge;
 using ZalroDex.Controls;
 using ZalroDex.Service;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Charge;
 using ZalroDex.Controls;
 
 

@@ -1,0 +1,18 @@
+namespace ZalroDex.Service
+{
+    /// <summary>
+    /// 收银界面的模式
+    /// </summary>
+    public enum EnumPosMainModeType
+    {
+        FastFood = 0,
+        QuickFood = 1,
+        QuickFoodByGuests = 2,
+        Table = 3,
+        TableFastFood = 4,
+        TableToGo = 5,
+        TableReserve = 6,
+        TakeOutMode = 7,
+        vipMode = 8,
+    }
+}

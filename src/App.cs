@@ -5,7 +5,13 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Threading;
+using System.Linq;
+using System.Windows.Controls;
+using Dapper;
+using ZalroDex.Controls;
+using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Ui.Main;
 using Diagnostics2;
 
 namespace ZalroDex
@@ -49,11 +55,92 @@ namespace ZalroDex
         /// <param name="e"></param>
         protected override void OnStartup(StartupEventArgs e)
         {
+            AppDomain.CurrentDomain.UnhandledException += LogHelper.CurrentDomain_UnhandledException;
+            DispatcherUnhandledException += LogHelper.Application_DispatcherUnhandledException;
+            // The login dialog closes before the main window exists, so the process must not end
+            // with it.
+            ShutdownMode = ShutdownMode.OnExplicitShutdown;
+            DbUtils.getConnection();
+            DbUtils.Close();
+
             // Any setting other than 1 forces software rendering for the whole process.
             if (BaseService.GetProcessRenderMode() != 1)
             {
                 RenderOptions.ProcessRenderMode = RenderMode.SoftwareOnly;
                 FileLogger.NotesToFile("自动记录载入WPF后为硬件不占CPU.txt");
+            }
+
+            // 登录门店、操作员
+            long sid;
+            if (!long.TryParse(BaseService.GetLoginStoreId(), out sid) && !new Login().ShowDialog().GetValueOrDefault())
+            {
+                Shutdown();
+                return;
+            }
+            GlobalData.SID = long.Parse(BaseService.GetLoginStoreId());
+            long spid;
+            GlobalData.SPID = long.TryParse(BaseService.GetLoginParentStoreId(), out spid) ? spid : GlobalData.SID;
+            ParaSetService.GetParaSet(GlobalData.SysParainfo);
+
+            BaseService.SetSeverURI();
+            BaseService.SetPaymentPlatform(GlobalData.SID);
+            if (BaseService.GetWPFTabletSupportFlag() == "1")
+            {
+                BaseService.DisableWPFTabletSupport();
+            }
+            BaseService.AutoDeleteLogFile();
+            new Thread(() =>
+            {
+                ClientSynRequest.UpdateRegistByInfo();
+                BaseService.PingLeShuaURL();
+            }) { IsBackground = true }.Start();
+
+            GlobalData.main = new PosMain();
+            MainWindow = GlobalData.main;
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
+            GlobalData.main.Show();
+        }
+
+        /// <summary>
+        /// 登录：操作员编号和密码对本地用户，成功后记下门店和操作员（Sysparms 门店 0 的 LAST_LOGIN_*）
+        /// </summary>
+        private class Login : MainDialog
+        {
+            public Login() : base("登录")
+            {
+                TextBox code = AddBox("操作员");
+                AddText("密码");
+                PasswordBox password = new PasswordBox { MinHeight = 30 };
+                Body.Children.Add(password);
+                AddOkCancel(() =>
+                {
+                    userInfo user = DbUtils.getConnection().Query<userInfo>("select * from userInfo where Code=@code and Password=@password and StopFlag<>1",
+                        new { code = code.Text.Trim(), password = password.Password }).FirstOrDefault();
+                    DbUtils.Close();
+                    if (user == null)
+                    {
+                        CMessageBox.Show("操作员或密码不正确");
+                        return false;
+                    }
+                    BaseService.LoginStoreId = user.SID.ToString();
+                    BaseService.LoginParentStoreId = user.SPID.ToString();
+                    BaseService.LoginUserId = user.ID.ToString();
+                    BaseService.LoginUserCode = user.Code;
+                    BaseService.LoginUserName = user.Name;
+                    BaseService.PassWord = user.Password;
+                    BaseService.AdminFlag = user.AdminFlag.ToString();
+                    BaseService.LoginPermission = user.Permission;
+                    foreach (var param in new[] {
+                        new Sysparms(0L, Constants.LAST_LOGIN_STORE_ID, BaseService.LoginStoreId), new Sysparms(0L, Constants.LAST_LOGIN_PARENT_STORE_ID, BaseService.LoginParentStoreId),
+                        new Sysparms(0L, Constants.LAST_LOGIN_USER_ID, BaseService.LoginUserId), new Sysparms(0L, Constants.LAST_LOGIN_USER_CODE, user.Code),
+                        new Sysparms(0L, Constants.LAST_LOGIN_USER_NAME, user.Name), new Sysparms(0L, Constants.LAST_LOGIN_PW, user.Password),
+                        new Sysparms(0L, Constants.LAST_LOGIN_ADMINFLAG, BaseService.AdminFlag), new Sysparms(0L, Constants.LAST_LOGIN_PERMISSION, user.Permission) })
+                    {
+                        DbUtils.getConnection().Execute("replace into Sysparms(Storeid,Keyid,Keyvalue,Type) values(@Storeid,@Keyid,@Keyvalue,@Type)", param);
+                    }
+                    DbUtils.Close();
+                    return true;
+                });
             }
         }
 

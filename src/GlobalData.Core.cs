@@ -16,7 +16,8 @@ namespace ZalroDex
         /// <summary>
         /// 权限授权窗口
         /// </summary>
-        public static ZalroDex.Ui.Main.UserAuth UserAuthWindow;
+        private static object _UserAuthWindow;
+        public static ZalroDex.Ui.Main.UserAuth UserAuthWindow { get { return (ZalroDex.Ui.Main.UserAuth)_UserAuthWindow; } set { _UserAuthWindow = value; } }
 
         public static long SLOGOID => SPID;
 

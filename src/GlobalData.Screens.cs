@@ -16,18 +16,29 @@ namespace ZalroDex
     /// </summary>
     public partial class GlobalData
     {
-        public static SelectPayWay SelectPayWayWin;
-        public static MemberZF MemberZFWin;
-        public static ChangePassword ChangePasswordWin;
-        public static MemberType MemberTypewin;
-        public static MemberBatchAdd memberbatchAddwin;
-        public static OtherPayWay OtherPayWay;
+        private static object _SelectPayWayWin;
+        public static SelectPayWay SelectPayWayWin { get { return (SelectPayWay)_SelectPayWayWin; } set { _SelectPayWayWin = value; } }
+        private static object _MemberZFWin;
+        public static MemberZF MemberZFWin { get { return (MemberZF)_MemberZFWin; } set { _MemberZFWin = value; } }
+        private static object _ChangePasswordWin;
+        public static ChangePassword ChangePasswordWin { get { return (ChangePassword)_ChangePasswordWin; } set { _ChangePasswordWin = value; } }
+        private static object _MemberTypewin;
+        public static MemberType MemberTypewin { get { return (MemberType)_MemberTypewin; } set { _MemberTypewin = value; } }
+        private static object _memberbatchAddwin;
+        public static MemberBatchAdd memberbatchAddwin { get { return (MemberBatchAdd)_memberbatchAddwin; } set { _memberbatchAddwin = value; } }
+        private static object _OtherPayWay;
+        public static OtherPayWay OtherPayWay { get { return (OtherPayWay)_OtherPayWay; } set { _OtherPayWay = value; } }
         public static long AdminSPID => SPID;
-        public static ChooseProduct ChooseProduct;
-        public static ChooseMaterial ChooseMaterial;
-        public static Spec SpecWindow;
-        public static SaleRefund SaleRefundWin;
-        public static Remark RemarkWin;
+        private static object _ChooseProduct;
+        public static ChooseProduct ChooseProduct { get { return (ChooseProduct)_ChooseProduct; } set { _ChooseProduct = value; } }
+        private static object _ChooseMaterial;
+        public static ChooseMaterial ChooseMaterial { get { return (ChooseMaterial)_ChooseMaterial; } set { _ChooseMaterial = value; } }
+        private static object _SpecWindow;
+        public static Spec SpecWindow { get { return (Spec)_SpecWindow; } set { _SpecWindow = value; } }
+        private static object _SaleRefundWin;
+        public static SaleRefund SaleRefundWin { get { return (SaleRefund)_SaleRefundWin; } set { _SaleRefundWin = value; } }
+        private static object _RemarkWin;
+        public static Remark RemarkWin { get { return (Remark)_RemarkWin; } set { _RemarkWin = value; } }
 
         /// <summary>
         /// 程序名，用作提示框标题

@@ -49,6 +49,7 @@ namespace ZalroDex
         /// <summary>
         /// 扫码支付二维码窗口
         /// </summary>
-        public static ZalroDex.Ui.Main.QRCodePay qrCodePay;
+        private static object _qrCodePay;
+        public static ZalroDex.Ui.Main.QRCodePay qrCodePay { get { return (ZalroDex.Ui.Main.QRCodePay)_qrCodePay; } set { _qrCodePay = value; } }
     }
 }

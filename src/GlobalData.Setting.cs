@@ -30,6 +30,7 @@ namespace ZalroDex
         /// <summary>
         /// 打开的打印机设置窗口（Ui.Main.Printer）
         /// </summary>
-        public static Window Printer;
+        private static object _Printer;
+        public static Window Printer { get { return (Window)_Printer; } set { _Printer = value; } }
     }
 }

@@ -167,3 +167,23 @@ public static class ITypeConsts
     public static readonly string RALNENOR52343534 = "52343534";
     public static readonly string RALNENOR65436547 = "65436547";
 }
+
+/// <summary>The program's string table is not part of this source: returns its argument as it is.</summary>
+public static class WWhpX6ilD2HmLwF5wa2
+{
+    public static string SrphmQQAaHG(string id) { return id; }
+}
+
+/// <summary>The program's string table is not part of this source: returns the number as text.</summary>
+public static class Brivizo2
+{
+    public static string Char(int id) { return id.ToString(); }
+
+    public static int ToInt(this int id) { return id; }
+}
+
+/// <summary>The program's string table is not part of this source: returns its argument as it is.</summary>
+public static class ValueTools
+{
+    public static string XdmpAntJtbDmHal64Da(string id) { return id; }
+}

@@ -421,5 +421,29 @@ namespace ZalroDex.Entity
                 this.updatetime = item[global::B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1447002794)) ^ 1447009398)].ToString();
             }
         }
+
+        /// <summary>
+        /// 沽清数据：商品编码、套餐/规格标记、状态
+        /// </summary>
+        private string _procode;
+        public virtual string procode { get { return _procode; } set { _procode = value; NotifyPropertyChanged("procode"); } }
+        private string _uprodcode;
+        public virtual string uprodcode { get { return _uprodcode; } set { _uprodcode = value; NotifyPropertyChanged("uprodcode"); } }
+        private int _type;
+        public virtual int type { get { return _type; } set { _type = value; NotifyPropertyChanged("type"); } }
+        private string _status;
+        public virtual string status { get { return _status; } set { _status = value; NotifyPropertyChanged("status"); } }
+        private int _speCnt;
+        public virtual int speCnt { get { return _speCnt; } set { _speCnt = value; NotifyPropertyChanged("speCnt"); } }
+        private int _SaleType;
+        public virtual int SaleType { get { return _SaleType; } set { _SaleType = value; NotifyPropertyChanged("SaleType"); } }
+        private int _StdSpecFlag;
+        public virtual int StdSpecFlag { get { return _StdSpecFlag; } set { _StdSpecFlag = value; NotifyPropertyChanged("StdSpecFlag"); } }
+        private long _VipProdID;
+        public virtual long VipProdID { get { return _VipProdID; } set { _VipProdID = value; NotifyPropertyChanged("VipProdID"); } }
+        private long _SuitID;
+        public virtual long SuitID { get { return _SuitID; } set { _SuitID = value; NotifyPropertyChanged("SuitID"); } }
+        private string _guid;
+        public virtual string guid { get { return _guid; } set { _guid = value; NotifyPropertyChanged("guid"); } }
     }
 }

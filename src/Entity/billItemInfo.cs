@@ -1469,5 +1469,27 @@ namespace ZalroDex.Entity
             GoodsAmountOrgWithAdd = amtPayed3;
         }
         #endregion
+
+        /// <summary>
+        /// 点单行：套餐组合、点菜方式、赠送、备注状态、行标识
+        /// </summary>
+        private long _ComboId;
+        public virtual long ComboId { get { return _ComboId; } set { _ComboId = value; NotifyPropertyChanged("ComboId"); } }
+        private int _FoodOption;
+        public virtual int FoodOption { get { return _FoodOption; } set { _FoodOption = value; NotifyPropertyChanged("FoodOption"); } }
+        private int _IsGift;
+        public virtual int IsGift { get { return _IsGift; } set { _IsGift = value; NotifyPropertyChanged("IsGift"); } }
+        private int _IsSuitFlag;
+        public virtual int IsSuitFlag { get { return _IsSuitFlag; } set { _IsSuitFlag = value; NotifyPropertyChanged("IsSuitFlag"); } }
+        private string _MemoStatus;
+        public virtual string MemoStatus { get { return _MemoStatus; } set { _MemoStatus = value; NotifyPropertyChanged("MemoStatus"); } }
+        private string _guid;
+        public virtual string guid { get { return _guid; } set { _guid = value; NotifyPropertyChanged("guid"); } }
+
+        /// <summary>
+        /// 点餐套餐标记（'2' 为点餐套餐）
+        /// </summary>
+        private char _isOrderFoodCombo;
+        public virtual char isOrderFoodCombo { get { return _isOrderFoodCombo; } set { _isOrderFoodCombo = value; NotifyPropertyChanged("isOrderFoodCombo"); } }
     }
 }

@@ -1809,6 +1809,11 @@ namespace ZalroDex.Entity
 			}
 		}
 
+		/// <summary>
+		/// 金额显示的小数位数（桌台界面的当天合计）
+		/// </summary>
+		public virtual string DecimalPoint { get; set; } = "2";
+
 		public virtual string ShowHotKey
 		{
 			get

@@ -516,5 +516,13 @@ namespace ZalroDex.Entity
                 NotifyPropertyChanged("ProductName");
             }
         }
+
+        /// <summary>
+        /// 促销适用的商品（分类）ID 串和促销类型
+        /// </summary>
+        private string _ProdIDs;
+        public virtual string ProdIDs { get { return _ProdIDs; } set { _ProdIDs = value; NotifyPropertyChanged("ProdIDs"); } }
+        private string _PromType;
+        public virtual string PromType { get { return _PromType; } set { _PromType = value; NotifyPropertyChanged("PromType"); } }
     }
 }

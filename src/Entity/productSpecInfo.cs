@@ -276,5 +276,15 @@ namespace ZalroDex.Entity
                 NotifyPropertyChanged("StockQty");
             }
         }
+
+        /// <summary>
+        /// 规格描述 ID、口味 ID、是否设置了价格
+        /// </summary>
+        private long _Depict;
+        public virtual long Depict { get { return _Depict; } set { _Depict = value; NotifyPropertyChanged("Depict"); } }
+        private int _FlavorID;
+        public virtual int FlavorID { get { return _FlavorID; } set { _FlavorID = value; NotifyPropertyChanged("FlavorID"); } }
+        private int _IsPriceSet;
+        public virtual int IsPriceSet { get { return _IsPriceSet; } set { _IsPriceSet = value; NotifyPropertyChanged("IsPriceSet"); } }
     }
 }

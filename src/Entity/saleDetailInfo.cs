@@ -1006,5 +1006,37 @@ namespace ZalroDex.Entity
                 }
             }
         }
+
+        /// <summary>
+        /// 条码、货号、收银员、改价/先进先出标记、删除标记、打包号、付款时间、价格类型等
+        /// </summary>
+        private string _BarCode;
+        public virtual string BarCode { get { return _BarCode; } set { _BarCode = value; NotifyPropertyChanged("BarCode"); } }
+        private string _ProdNo;
+        public virtual string ProdNo { get { return _ProdNo; } set { _ProdNo = value; NotifyPropertyChanged("ProdNo"); } }
+        private string _ChargeUser;
+        public virtual string ChargeUser { get { return _ChargeUser; } set { _ChargeUser = value; NotifyPropertyChanged("ChargeUser"); } }
+        private int _EditPriceFlag;
+        public virtual int EditPriceFlag { get { return _EditPriceFlag; } set { _EditPriceFlag = value; NotifyPropertyChanged("EditPriceFlag"); } }
+        private int _FIFOFlag;
+        public virtual int FIFOFlag { get { return _FIFOFlag; } set { _FIFOFlag = value; NotifyPropertyChanged("FIFOFlag"); } }
+        private bool _IsDeleted;
+        public virtual bool IsDeleted { get { return _IsDeleted; } set { _IsDeleted = value; NotifyPropertyChanged("IsDeleted"); } }
+        private decimal _NoBarQty;
+        public virtual decimal NoBarQty { get { return _NoBarQty; } set { _NoBarQty = value; NotifyPropertyChanged("NoBarQty"); } }
+        private decimal _OrgAmt;
+        public virtual decimal OrgAmt { get { return _OrgAmt; } set { _OrgAmt = value; NotifyPropertyChanged("OrgAmt"); } }
+        private int _PackNo;
+        public virtual int PackNo { get { return _PackNo; } set { _PackNo = value; NotifyPropertyChanged("PackNo"); } }
+        private DateTime _PayTime;
+        public virtual DateTime PayTime { get { return _PayTime; } set { _PayTime = value; NotifyPropertyChanged("PayTime"); } }
+        private int _RecNo;
+        public virtual int RecNo { get { return _RecNo; } set { _RecNo = value; NotifyPropertyChanged("RecNo"); } }
+        private string _Reserved;
+        public virtual string Reserved { get { return _Reserved; } set { _Reserved = value; NotifyPropertyChanged("Reserved"); } }
+        private int _SalePriceType;
+        public virtual int SalePriceType { get { return _SalePriceType; } set { _SalePriceType = value; NotifyPropertyChanged("SalePriceType"); } }
+        private int _isPass;
+        public virtual int isPass { get { return _isPass; } set { _isPass = value; NotifyPropertyChanged("isPass"); } }
     }
 }

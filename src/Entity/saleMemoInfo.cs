@@ -102,5 +102,11 @@ namespace ZalroDex.Entity
                 this.Qty = 1;
             }
         }
+
+        /// <summary>
+        /// 是否选中
+        /// </summary>
+        private bool _Selected;
+        public virtual bool Selected { get { return _Selected; } set { _Selected = value; NotifyPropertyChanged("Selected"); } }
     }
 }

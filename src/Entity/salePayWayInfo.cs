@@ -113,5 +113,17 @@ namespace ZalroDex.Entity
                 this.ChangeAmt = tablePay.changeamt;
             }
         }
+
+        /// <summary>
+        /// 扩展支付类型
+        /// </summary>
+        private int _PayExID;
+        public virtual int PayExID { get { return _PayExID; } set { _PayExID = value; NotifyPropertyChanged("PayExID"); } }
+
+        /// <summary>
+        /// 会员卡充值金额
+        /// </summary>
+        private decimal? _MemberRecharge;
+        public virtual decimal? MemberRecharge { get { return _MemberRecharge; } set { _MemberRecharge = value; NotifyPropertyChanged("MemberRecharge"); } }
     }
 }

@@ -211,5 +211,11 @@ namespace ZalroDex.Entity
 
         private string _suitgroupno = "";
         public virtual string suitgroupno { get { return _suitgroupno; } set { _suitgroupno = value; NotifyPropertyChanged("suitgroupno"); } }
+
+        /// <summary>
+        /// 套餐明细是否选中（"2" 为选中）
+        /// </summary>
+        private string _IsSelect;
+        public virtual string IsSelect { get { return _IsSelect; } set { _IsSelect = value; NotifyPropertyChanged("IsSelect"); } }
     }
 }

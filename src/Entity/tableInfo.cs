@@ -1232,5 +1232,11 @@ namespace ZalroDex.Entity
         }
 
 
+
+        /// <summary>
+        /// 餐台快捷码
+        /// </summary>
+        private string _FastCode;
+        public virtual string FastCode { get { return _FastCode; } set { _FastCode = value; NotifyPropertyChanged("FastCode"); } }
     }
 }

@@ -9,7 +9,7 @@ using ZalroDex.Ui.Main;
 
 namespace ZalroDex.Service
 {
-    class AccountDbService
+    public class AccountDbService
     {
         #region CheckUserInfo(操作员查询)
         /// <summary>

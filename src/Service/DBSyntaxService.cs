@@ -917,7 +917,6 @@ namespace ZalroDex.Service {
 
             newVersion = StringResource.Get(~170015733 ^ -169978386);
             if (isUpdate(version, newVersion)) {
-                // This check goes through DbService.TableExist instead of DbService.TableExist.
                 if (!DbService.TableExist(StringResource.Get(unchecked(152882073 - 827726992) ^ -674939147))) {
                     sql = StringResource.Get(-2082827164 ^ 1635740240 ^ -492409794);
                     ExecSyntax(sql);

@@ -23,13 +23,25 @@ namespace ZalroDex
         [ThreadStatic]
         private static int users;
 
+        static DbUtils()
+        {
+            // The program's SQL names its parameters in any case (@id for a property ID).
+            SQLiteConnection.Changed += (sender, e) =>
+            {
+                if (e.EventType == SQLiteConnectionEventType.NewCommand && e.Command is SQLiteCommand)
+                {
+                    ((SQLiteCommand)e.Command).Parameters.NoCase = true;
+                }
+            };
+        }
+
         /// <summary>
         /// The open connection of this thread, opened again when it was closed or disposed. A new
         /// file gets the program's schema.
         /// </summary>
         public static SQLiteConnection getConnection()
         {
-            if (connection == null || connection.State != ConnectionState.Open || connection.FileName != Path.GetFullPath(DbPath))
+            if (!IsOpen())
             {
                 bool isNew = !File.Exists(DbPath);
                 connection = new SQLiteConnection("Data Source=" + DbPath);
@@ -42,6 +54,19 @@ namespace ZalroDex
             }
             users++;
             return connection;
+        }
+
+        private static bool IsOpen()
+        {
+            try
+            {
+                return connection != null && connection.State == ConnectionState.Open && connection.FileName == Path.GetFullPath(DbPath);
+            }
+            catch (ObjectDisposedException)
+            {
+                // A caller closed and disposed the connection itself.
+                return false;
+            }
         }
 
         /// <summary>

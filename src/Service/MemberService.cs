@@ -1097,5 +1097,39 @@ namespace ZalroDex.Service
         }
         #endregion
 
+        #region 优惠券退回
+        /// <summary>
+        /// 退款时把单据核销的优惠券退回，成功返回1，否则返回-1
+        /// </summary>
+        public static int CouponRolling(string billno, string fno)
+        {
+            int result = -1;
+            try
+            {
+                Dictionary<string, string> param = new Dictionary<string, string>();
+                param.Add("fno", fno);
+                param.Add("billno", billno);
+                var url = Constants.SERVER_URL + "/favourable/rolling.do";
+                String retData = ClientSynRequest.CyHttpRequest(url, param);
+                if (!String.IsNullOrWhiteSpace(retData))
+                {
+                    JObject rc = (JObject)JsonConvert.DeserializeObject(retData);
+                    if (ClientSynRequest.isSuccess(rc))
+                    {
+                        result = 1;
+                    }
+                    else
+                    {
+                        ClientSynRequest.RequestError(url, rc["retmsg"].ToString(), true);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log4NetService.NotesToFile("CouponRolling异常:" + ex.Message);
+            }
+            return result;
+        }
+        #endregion
     }
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Threading;
 
 namespace ZalroDex.Service
 {
@@ -40,16 +39,6 @@ namespace ZalroDex.Service
         private readonly object SuccessLogLocker = new object();
 
         /// <summary>
-        /// 厨打队列定时器
-        /// </summary>
-        private Timer printTimer;
-
-        /// <summary>
-        /// 程序运行中的厨打队列（由 Start 创建）
-        /// </summary>
-        public static PrintService Current;
-
-        /// <summary>
         /// 保存厨打记录
         /// </summary>
         public void SavePrintLog(saleMasterInfo master, List<saleDetailInfo> detaillist)
@@ -58,57 +47,47 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 启动厨打队列：每隔 2 秒按打印机取出未打印的厨打记录，每台打印机一次一张单，交给后台线程打印
+        /// 初始化厨打队列：读取本店打印机，清空待发送和已打印记录
         /// </summary>
-        public static void Start()
+        public void InitThreadByPrinter()
         {
-            Current = new PrintService();
-            Current.PrinterList = new ObservableCollection<printInfo>();
-            DbService.GetPrintInfoList(GlobalData.SID, Current.PrinterList);
-            Current.SendList = new List<printSendInfo>();
-            Current.SuccessLogList = new List<printLogInfo>();
-            Current.printTimer = new Timer(Current.PrintLoop, null, 0, Timeout.Infinite);
+            PrinterList = new ObservableCollection<printInfo>();
+            DbService.GetPrintInfoList(GlobalData.SID, PrinterList);
+            SendList = new List<printSendInfo>();
+            SuccessLogList = new List<printLogInfo>();
         }
 
         /// <summary>
-        /// 取一轮厨打记录：同一单号的记录合成一张单
+        /// 厨打队列的一轮（PosMain 每 500 毫秒调用）：每台空闲的打印机取出最早一个单号的未打印记录，合成一张单交给后台线程打印
         /// </summary>
-        void PrintLoop(object state)
+        public void PrintStart()
         {
-            try
+            foreach (printInfo printer in PrinterList)
             {
-                foreach (printInfo printer in PrinterList)
+                if (printer.isWorking || printer.StopFlag == 1)
                 {
-                    if (printer.isWorking || printer.StopFlag == 1)
-                    {
-                        continue;
-                    }
-                    List<printLogInfo> logs = DbService.GetPrintLogListByID(GlobalData.SID, printer.ID).FindAll(f => !CheckAllSuccess(new List<printLogInfo> { f }));
-                    if (logs.Count == 0)
-                    {
-                        continue;
-                    }
-                    printSendInfo sendInfo = new printSendInfo();
-                    sendInfo.Printer = printer;
-                    sendInfo.PrintLogList = logs.FindAll(f => f.BillNo == logs[0].BillNo);
-                    AddSendLog2(new List<printSendInfo> { sendInfo });
-                    foreach (printSendInfo send in GetSendList(printer.ID))
-                    {
-                        printer.isWorking = true;
-                        printer.NoPrintCount++;
-                        BackgroundWorker worker = new BackgroundWorker();
-                        worker.WorkerSupportsCancellation = true;
-                        worker.DoWork += worker_GongDanMain;
-                        worker.RunWorkerCompleted += worker_GongDanMainCompleted;
-                        worker.RunWorkerAsync(new Entity.Result { Send = send, Printer = printer });
-                    }
+                    continue;
+                }
+                List<printLogInfo> logs = DbService.GetPrintLogListByID(GlobalData.SID, printer.ID).FindAll(f => !CheckAllSuccess(new List<printLogInfo> { f }));
+                if (logs.Count == 0)
+                {
+                    continue;
+                }
+                printSendInfo sendInfo = new printSendInfo();
+                sendInfo.Printer = printer;
+                sendInfo.PrintLogList = logs.FindAll(f => f.BillNo == logs[0].BillNo);
+                AddSendLog2(new List<printSendInfo> { sendInfo });
+                foreach (printSendInfo send in GetSendList(printer.ID))
+                {
+                    printer.isWorking = true;
+                    printer.NoPrintCount++;
+                    BackgroundWorker worker = new BackgroundWorker();
+                    worker.WorkerSupportsCancellation = true;
+                    worker.DoWork += worker_GongDanMain;
+                    worker.RunWorkerCompleted += worker_GongDanMainCompleted;
+                    worker.RunWorkerAsync(new Entity.Result { Send = send, Printer = printer });
                 }
             }
-            catch (Exception ex)
-            {
-                LogHelper.NotesToFile("厨打队列异常：" + ex.Message);
-            }
-            printTimer.Change(2000, Timeout.Infinite);
         }
 
         /// <summary>

@@ -255,8 +255,8 @@ namespace ZalroDex.Service
                 {
                     iStrLines = 1;
                     sStrTmp = sStr;
-                    // Mode 1 keeps the first iLen bytes, measured in GBK.
-                    sStrTmp = sStrTmp.SubStringByCharLeft(iLen, "gbk");
+                    // Mode 1 keeps the first iLen columns (a CJK character counts as 2).
+                    sStrTmp = sStrTmp.SubStringByCharLeft(iLen, " ");
                 }
                 else if (iPrnWay == 2) //截取多行
                 {
@@ -385,7 +385,7 @@ namespace ZalroDex.Service
 
             List<string> lstresult = new List<string>();
 
-            // A name that fits on one line is padded or aligned once with GBK and returned as a
+            // A name that fits on one line is padded with spaces or aligned once and returned as a
             // single entry.
             if (iTmpLen <= iLen)    //小于等于一行打印长度
             {
@@ -394,16 +394,16 @@ namespace ZalroDex.Service
                 switch (iAlign)
                 {
                     case 0:
-                        lstresult.Add(sTmpPrn.SubStringByCharRight(iLen, "gbk"));
+                        lstresult.Add(sTmpPrn.SubStringByCharRight(iLen, " "));
                         break;
                     case 1:
-                        lstresult.Add(sTmpPrn.SubStringByCharLeft(iLen, "gbk"));
+                        lstresult.Add(sTmpPrn.SubStringByCharLeft(iLen, " "));
                         break;
                     case 2:
-                        lstresult.Add(sTmpPrn.SubStringByCharCenter(iLen, "gbk", 1));   //只有二代机器支持
+                        lstresult.Add(sTmpPrn.SubStringByCharCenter(iLen, " ", 1));   //只有二代机器支持
                         break;
                     default:
-                        lstresult.Add(sTmpPrn.SubStringByCharRight(iLen, "gbk"));
+                        lstresult.Add(sTmpPrn.SubStringByCharRight(iLen, " "));
                         break;
                 }
                 return lstresult;
@@ -412,9 +412,8 @@ namespace ZalroDex.Service
             {
                 for (int i = 0; i < iTmpRow; i++)
                 {
-                    // Takes the next line-width piece of what remains. Multi-line output measures
-                    // in GB2312, not GBK.
-                    sTmpLineStr = sTmpPrn.SubStringByCharRight(iLen, "gb2312");
+                    // Takes the next line-width piece of what remains.
+                    sTmpLineStr = sTmpPrn.SubStringByCharRight(iLen, " ");
 
                     //去掉行尾空格
                     sTmpLineStr = sTmpLineStr.TrimEnd();
@@ -422,16 +421,16 @@ namespace ZalroDex.Service
                     switch (iAlign)
                     {
                         case 0:
-                            lstresult.Add(sTmpLineStr.SubStringByCharRight(iLen, "gb2312"));
+                            lstresult.Add(sTmpLineStr.SubStringByCharRight(iLen, " "));
                             break;
                         case 1:
-                            lstresult.Add(sTmpLineStr.SubStringByCharLeft(iLen, "gb2312"));
+                            lstresult.Add(sTmpLineStr.SubStringByCharLeft(iLen, " "));
                             break;
                         case 2:
-                            lstresult.Add(sTmpLineStr.SubStringByCharCenter(iLen, "gb2312", 1)); //只有二代机器支持
+                            lstresult.Add(sTmpLineStr.SubStringByCharCenter(iLen, " ", 1)); //只有二代机器支持
                             break;
                         default:
-                            lstresult.Add(sTmpLineStr.SubStringByCharRight(iLen, "gb2312"));
+                            lstresult.Add(sTmpLineStr.SubStringByCharRight(iLen, " "));
                             break;
                     }
                     

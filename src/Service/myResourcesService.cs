@@ -7,7 +7,7 @@ namespace ZalroDex.Service
     {
         //打印用文字
         public const string BlankStr = " ";
-        public const string PrnBreakLineStr = "\r\n";
+        public const string PrnBreakLineStr = "\n";
         public const string PrnColonStr = "：";
         public const string PrnNumTimes = "次)";
         public const string PrnTickRep = "找零:";

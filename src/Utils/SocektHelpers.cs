@@ -206,7 +206,7 @@ namespace ZalroDex.Utils
                                     Json = backJson + recStr.Substring(0, recStr.Length - 10);
                                     jsonLength = int.Parse(recStr.Substring(recStr.Length - 7));
 
-                                    byte[] fileBytes = System.Text.Encoding.GetEncoding("Default").GetBytes(Json);
+                                    byte[] fileBytes = System.Text.Encoding.Default.GetBytes(Json);
                                     System.IO.FileStream fileStream = new System.IO.FileStream(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\system\\" + "info.dat", System.IO.FileMode.Create);
                                     fileStream.Write(fileBytes, 0, fileBytes.Length);
                                     fileStream.Close();

@@ -488,7 +488,7 @@ namespace ZalroDex.Ui.Main
             else if (currentT.ID == 999999)//组合商品
             {
 
-                lstSource = DbService.QuerySuitProducts(currentT.SPID, false);
+                lstSource = DbService.QueryProducts(currentT.SPID, false).FindAll(p => p.SuitFlag == 1);
             }
             else
             {

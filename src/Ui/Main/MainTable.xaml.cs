@@ -23,10 +23,10 @@ namespace ZalroDex.Ui.Main
         #region Properties
         public ObservableCollection<printInfo> CheckPrinterList
         {
-            get { return M5gMaXiQjk; }
+            get { return printerList; }
             set
             {
-                M5gMaXiQjk = value;
+                printerList = value;
                 NotifyPropertyChanged("CheckPrinterList");
             }
         }
@@ -52,7 +52,7 @@ namespace ZalroDex.Ui.Main
             }
 
             tableInfo tableInfo = CurrentTable.DeepClone();
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
 
             if (TableService.isFreeTable(tableInfo))
             {
@@ -180,7 +180,7 @@ namespace ZalroDex.Ui.Main
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void printPaymentListMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
             if (TableService.isFreeTable(CurrentTable))
             {
                 Tips = Constants.TablePrePrintWarning;
@@ -204,7 +204,7 @@ namespace ZalroDex.Ui.Main
                     var allamaster = TableService.GetMasterInfoByUnionTable(unionID);
                     if (allamaster.Count > 0)
                     {
-                        var mastertable = allamaster.FirstOrDefault(p => p.TableStatus == (int)TableStatus.Pay);
+                        var mastertable = allamaster.FirstOrDefault(p => p.TableID == CurrentTable.ID);
                         if (mastertable == null)
                         {
                             mastertable = allamaster[0];
@@ -264,7 +264,7 @@ namespace ZalroDex.Ui.Main
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void fixedTableMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
             if (TableService.isFreeTable(CurrentTable))
             {
                 Tips = Constants.FreeTableWarning;
@@ -332,7 +332,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
             if (TableService.isFreeTable(CurrentTable))
             {
                 Tips = Constants.FreeTableWarning;
@@ -362,7 +362,7 @@ namespace ZalroDex.Ui.Main
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void copyProductMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
             if (TableService.isFreeTable(CurrentTable))
             {
                 Tips = Constants.FreeTableWarning;
@@ -393,9 +393,9 @@ namespace ZalroDex.Ui.Main
         /// <param name="e">The <see cref="System.Windows.Input.MouseButtonEventArgs"/> instance containing the event data.</param>
         private void AddUserMenuItem_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (FoundCanOperate() < 0) { return; }
+            if (TableCheck() < 0) { return; }
 
-            if (CurrentTable.TableStatus == (int)TableStatus.Free)
+            if (CurrentTable.TableStatus == (int)EnumTableStatus.Free)
             {
                 return;
             }
@@ -500,10 +500,6 @@ namespace ZalroDex.Ui.Main
 
             GlobalData.guQing = new GuQing();
             GlobalData.guQing.ShowDialog();
-            GlobalData.main.Dispatcher.BeginInvoke(new Action(() =>
-            {
-                WindowTasker.Instance.StartMonitor(1, "ZalroDex.Main.FrmConnectOfflineMonitor");
-            }));
         }
         #endregion
         private void IsOnLineMouseDown(object sender, RoutedEventArgs e)
@@ -522,11 +518,11 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void IsCBtableInfocoll()
         {
-            if (ILUMure38t)
+            if (tableInfoCollapse)
             {
                 CBtableInfo.Visibility = Visibility.Collapsed;
             }
-            ILUMure38t = true;
+            tableInfoCollapse = true;
 
         }
 
@@ -542,7 +538,7 @@ namespace ZalroDex.Ui.Main
             int cur = int.Parse(currentPage);
             if (cur > 1)
             {
-                DjLWb8fN5B(Num, cur - 1);
+                RefreshItemInfo(Num, cur - 1);
             }
         }
 
@@ -551,7 +547,7 @@ namespace ZalroDex.Ui.Main
             int cur = int.Parse(currentPage);
             if (cur < int.Parse(totalPage))
             {
-                DjLWb8fN5B(Num, cur + 1);
+                RefreshItemInfo(Num, cur + 1);
             }
         }
         private void btnPrinter_Click(object sender, RoutedEventArgs e)

@@ -34,6 +34,11 @@ namespace ZalroDex.Ui.Main
     /// </summary>
     public class Memo : MainDialog
     {
+        /// <summary>
+        /// 选中的备注（数量由 Settle 的 MemoQty 写入）
+        /// </summary>
+        public memoInfo CurrentSelectMemo;
+
         public Memo(EnumWindowMemo type, billItemInfo item = null) : base("备注")
         {
             PosMain main = GlobalData.main;
@@ -53,6 +58,7 @@ namespace ZalroDex.Ui.Main
             }
             AddText(target.GoodsName);
             ListBox list = AddList(memos, "Name", SelectionMode.Multiple);
+            list.SelectionChanged += (s, e) => CurrentSelectMemo = list.SelectedItem as memoInfo;
             foreach (memoInfo memo in memos.Where(m => target.SaleMemoList.Any(s => s.MemoID == m.ID)))
             {
                 list.SelectedItems.Add(memo);
@@ -64,7 +70,7 @@ namespace ZalroDex.Ui.Main
                 {
                     if (!target.SaleMemoList.Any(s => s.MemoID == memo.ID))
                     {
-                        target.SaleMemoList.Add(new saleMemoInfo { MemoID = memo.ID, MemoName = memo.Name, IType = memo.IType, Price = memo.Price });
+                        target.SaleMemoList.Add(new saleMemoInfo { MemoID = memo.ID, MemoName = memo.Name, IType = memo.IType, Price = memo.Price, Qty = memo.Qty });
                     }
                 }
                 target.MemoDesc = BaseService.GetMemoDesc(target.SaleMemoList);

@@ -8,6 +8,7 @@ using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using ZalroDex.Common.CardReader;
+using ZalroDex.Ui.Main.CargoManage;
 using Newtonsoft.Json;
 
 namespace ZalroDex.Ui.Main

@@ -61,7 +61,7 @@ namespace ZalroDex.Ui.Main
                 }
                 // A quantity change is refused while any SLDS promotion exists, unless sent
                 // quantities may be modified.
-                if (GlobalData.SysParainfo.PermitModiSendNums != 1 && PromMasterList.Where(o => o.PromType == "SLDS").Count() > 0)
+                if (GlobalData.SysParainfo.PermitModiSendNums != "1" && PromMasterList.Where(o => o.PromType == "SLDS").Count() > 0)
                 {
                     CMessageBox.Show(Constants.LimitWarning);
                     return;
@@ -80,7 +80,7 @@ namespace ZalroDex.Ui.Main
                 // When changing sent quantities is permitted, LoadX2X runs once per unit, e.g. a
                 // quantity of 3 calls it three times. Convert.ToInt16 rounds fractional quantities
                 // and fails above 32767.
-                if (GlobalData.SysParainfo.PermitModiSendNums == 1)
+                if (GlobalData.SysParainfo.PermitModiSendNums == "1")
                 {
                     for (int i = 0; i < Convert.ToInt16(CurrentBillItem.GoodsNum); i++)
                     {
@@ -202,7 +202,7 @@ namespace ZalroDex.Ui.Main
         {
             double beforeScrollToHorizontalOffset;
             double ContentHorizontalOffset;
-            if (GlobalData.SysParainfo.PosMainShow2RowsType == 1)
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == "1")
             {
                 beforeScrollToHorizontalOffset = CategoriesScroller2.HorizontalOffset;
                 ContentHorizontalOffset = CategoriesScroller2.ContentHorizontalOffset;
@@ -224,7 +224,7 @@ namespace ZalroDex.Ui.Main
         {
             double beforeScrollToHorizontalOffset;
             double ContentHorizontalOffset;
-            if (GlobalData.SysParainfo.PosMainShow2RowsType == 1)
+            if (GlobalData.SysParainfo.PosMainShow2RowsType == "1")
             {
                 beforeScrollToHorizontalOffset = CategoriesScroller2.HorizontalOffset;
                 ContentHorizontalOffset = CategoriesScroller2.ContentHorizontalOffset;
@@ -341,7 +341,7 @@ namespace ZalroDex.Ui.Main
                     // search runs only if the name search also found nothing.
                     DbService.QueryProductsByCode(ShowProducts, GlobalData.SPID, BarCode, false);
                     bool queryByName = false;
-                    if (GlobalData.SysParainfo.ShowProductAllType != 1)
+                    if (GlobalData.SysParainfo.ShowProductAllType != "1")
                     {
                         if (ShowProducts == null || ShowProducts.Count <= 0)
                         {
@@ -417,7 +417,7 @@ namespace ZalroDex.Ui.Main
                         // always gets a fresh bill line.
                         itemInfo = MBillItemsList.FirstOrDefault(o => o.ID == ShowProducts[0].ID && o.IsGift == 0 && o.SuitFlag == 0 && o.PromFlag == 0 && o.isOrderFoodCombo.Equals('2'));
 
-                        if (itemInfo != null && GlobalData.SysParainfo.SystemAutoAccumCount == 1)
+                        if (itemInfo != null && GlobalData.SysParainfo.SystemAutoAccumCount == "1")
                         {
                             itemInfo.GoodsNum += 1;
                             UpdateBillItems(itemInfo);
@@ -434,7 +434,7 @@ namespace ZalroDex.Ui.Main
                         // With fuzzy search enabled, a successful single-match add still resets
                         // the product grid below; with CloseLikeSearch set to 1 the grid keeps the
                         // last search result.
-                        if (GlobalData.SysParainfo.CloseLikeSearch != 1)
+                        if (GlobalData.SysParainfo.CloseLikeSearch != "1")
                         {
                             direct_return = true;
                         }
@@ -451,13 +451,13 @@ namespace ZalroDex.Ui.Main
                     // Codes that match no product are treated as payment codes only outside table
                     // mode 2; otherwise, or if not a pay code, the cashier is offered to create
                     // the product.
-                    if (BaseService.GetShowTableMode(GlobalData.SID) != 2 && BaseService.IsPayBarCode(BarCode))
+                    if (BaseService.GetShowTableMode(GlobalData.SID) != "2" && BaseService.IsPayBarCode(BarCode))
                     {
                         if (type == tradetype.retreat)
                         {
                             CMessageBox.Show(Constants.BarCodeCannotScan);
                         }
-                        else if (GlobalData.SysParainfo.IsFSCheckout == 1)
+                        else if (GlobalData.SysParainfo.IsFSCheckout == "1")
                         {
                             bool res = BaseService.CheckPermission(EnumPermission.Pay);
                             if (!res)
@@ -508,7 +508,7 @@ namespace ZalroDex.Ui.Main
                     else
                     {
                         //条码扫描查询无结果，提示新增商品
-                        if (CMessageBoxResult.OK == CMessageBox.Show(string.Format("{0}{1}" + "\n\tOK:添加商品到商品列表 CANCEL:添加内容到备注", Constants.ManualStockIn, BarCode), CMessageBoxButton.OKCancel, 30))
+                        if (CMessageBoxResult.OK == CMessageBox.Show(string.Format("{0}{1}" + "\n\tOK:添加商品到商品列表 CANCEL:添加内容到备注", Constants.ManualStockIn, BarCode), CMessageBoxButton.OKCancel))
                         {
                             var window = new TPDish(BarCode);
                             productInfo newProd = new productInfo();
@@ -551,7 +551,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 //检索栏检索
-                if (GlobalData.SysParainfo.CloseLikeSearch != 1)
+                if (GlobalData.SysParainfo.CloseLikeSearch != "1")
                 {
                     // Special characters in the search text can throw during the query; the search
                     // is then skipped with no message.

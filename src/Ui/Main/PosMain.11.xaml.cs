@@ -76,19 +76,19 @@ namespace ZalroDex.Ui.Main
             // then labels, then the print log.
             PoleDisplayer.Display(changeAmt.ToString(), PoleDisplayType.Change);
             LptControl.PrintPaymentInfoPushDrawer(
-                   main.SaleMaster, main.payment.SaleDetailList.ToList(), main.payment.SalePayWayList.ToList());
-            LptControl.PrintLabelInfo(main.SaleMaster, main.payment.SaleDetailList.ToList());
+                   SaleMaster, main.payment.SaleDetailList.ToList(), main.payment.SalePayWayList.ToList(), false, false, true, false);
+            LptControl.PrintLabelInfo(SaleMaster, main.payment.SaleDetailList.ToList(), false, false, true, false);
             if (type == tradetype.sale)
             {
                 PrintService ps = new PrintService();
-                ps.SavePrintLog(main.SaleMaster, main.payment.SaleDetailList);
+                ps.SavePrintLog(SaleMaster, main.payment.SaleDetailList);
             }
             if (type == tradetype.retreat)
             {
                 PrintService ps = new PrintService();
                 // The log gets a deep copy, so setting ProdChgFlag to 2 marks only the refund log
-                // and leaves main.SaleMaster unchanged.
-                saleMasterInfo smaster = ObjectCopierExtensions.DeepClone(main.SaleMaster);
+                // and leaves SaleMaster unchanged.
+                saleMasterInfo smaster = ObjectCopierExtensions.DeepClone(SaleMaster);
                 smaster.ProdChgFlag = 2;
                 ps.SavePrintLog(smaster, main.payment.SaleDetailList);
 
@@ -227,8 +227,8 @@ namespace ZalroDex.Ui.Main
                 main.payment = new Payment();
                 main.payment.SalePayWay = new salePayWayInfo();
                 main.payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-                main.payment.panelBillAmtInfo.DataContext = main;
-                main.payment.tableNoPanel.DataContext = main;
+                main.payment.panelBillAmtInfo.DataContext = this;
+                main.payment.tableNoPanel.DataContext = this;
                 main.payment.InitAmount();
                 main.payment.ShortCutAliPay();
 
@@ -261,8 +261,8 @@ namespace ZalroDex.Ui.Main
                 main.payment = new Payment();
                 main.payment.SalePayWay = new salePayWayInfo();
                 main.payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-                main.payment.panelBillAmtInfo.DataContext = main;
-                main.payment.tableNoPanel.DataContext = main;
+                main.payment.panelBillAmtInfo.DataContext = this;
+                main.payment.tableNoPanel.DataContext = this;
                 main.payment.InitAmount();
                 main.payment.ShortCutWeChatPay();
 
@@ -299,7 +299,7 @@ namespace ZalroDex.Ui.Main
 
             // An automatic table number is used only for sales. Refunds and manual setups start
             // with a blank number and may show the picker.
-            if (main.SysParainfo.TableNoAutoGen == 1 && type == tradetype.sale)
+            if (main.SysParainfo.TableNoAutoGen == "1" && type == tradetype.sale)
             {
                 counter2 = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
                 SaleMaster.TableNo = counter2.ToString();
@@ -307,7 +307,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 SaleMaster.TableNo = "";
-                if (main.SysParainfo.MustSelectTableNo == 1)
+                if (main.SysParainfo.MustSelectTableNo == "1")
                 {
                     Settle s = new Settle(EnumSettle.TableNo, "请选择等位号");
                     s.ShowDialog();
@@ -315,7 +315,7 @@ namespace ZalroDex.Ui.Main
             }
 
             //如果必须选择等位号则弹出提示
-            if (main.SysParainfo.MustSelectTableNo == 1 && string.IsNullOrWhiteSpace(SaleMaster.TableNo))
+            if (main.SysParainfo.MustSelectTableNo == "1" && string.IsNullOrWhiteSpace(SaleMaster.TableNo))
             {
                 CMessageBox.Show(Constants.MustSelectTableNo);
                 return -1;
@@ -376,7 +376,7 @@ namespace ZalroDex.Ui.Main
         private void SwitchScreen(bool isMouseMove, int state)
         {
             // This does nothing unless a second screen is enabled and its manager exists.
-            if (main.SysParainfo.OtherScreen == 1 && main.screenManager != null)
+            if (main.SysParainfo.OtherScreen == "1" && main.screenManager != null)
             {
                 if (isMouseMove)
                 {
@@ -526,7 +526,7 @@ namespace ZalroDex.Ui.Main
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 // The table is locked only when it has an open sale (SaleID > 0).
                 if (tableInfo!=null&&tableInfo.SaleID > 0)
@@ -567,7 +567,7 @@ namespace ZalroDex.Ui.Main
             BtnTableOrderDown.MaxWidth = 125;
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
-            if (BaseService.GetShowTableMode(GlobalData.SID) == 1)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
             {
                 TableUpdateGQ();
             }

@@ -63,7 +63,7 @@ namespace ZalroDex.Ui.Main
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
             {
                 TableUpdateGQ();
             }
@@ -140,7 +140,7 @@ namespace ZalroDex.Ui.Main
                 {
                     TUpdateGQ(MBillItemsList);
                 }
-                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
                 {
                     if (GlobalShare.tableMain != null)
                     {
@@ -150,7 +150,7 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
                 {
                     TableUpdateGQ();
                 }
@@ -159,7 +159,7 @@ namespace ZalroDex.Ui.Main
             if (MBillItemsList.Count > 0)
             {
                 InitialPanel();
-                SetOpenCashDraw(true, 0);
+                ShowWelcomeTags(true, 0);
 
             }
             tableInfo = null;
@@ -180,7 +180,7 @@ namespace ZalroDex.Ui.Main
             {
                 if (item.SpecID != 0)
                 {
-                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
+                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                     {
                         if (GetProductWarnData.Where(p => p.productid == item.ID).Count() > 0)
                         {
@@ -215,7 +215,7 @@ namespace ZalroDex.Ui.Main
             {
                 NoteUtil.NotesToFile("加菜" + tableInfo.Name + "餐桌");
                 //餐桌进入订单内，删除的信息实际删除
-                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
+                if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
                 {
                     if (delBillItemsList.Count() > 0)
                     {
@@ -305,13 +305,13 @@ namespace ZalroDex.Ui.Main
 
         private int CheckEditBillItem()
         {
-            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.SqlFlag == 1) { return -1; }
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString() && CurrentBillItem.SqlFlag == 1) { return -1; }
             return 1;
         }
 
         private int CheckSubtractBillItem()
         {
-            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq && CurrentBillItem.GoodsNum < 0) { return -1; }
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString() && CurrentBillItem.GoodsNum < 0) { return -1; }
             return 1;
         }
 
@@ -368,7 +368,7 @@ namespace ZalroDex.Ui.Main
 
         private void UpdateDetail(NS_ENT.billItemInfo billItemInfo)
         {
-            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == (int)EnumShowTableMode.Gq)
+            if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
             {
                 if (billItemInfo.SqlFlag == 1)
                 {

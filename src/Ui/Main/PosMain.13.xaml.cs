@@ -65,8 +65,8 @@ namespace ZalroDex.Ui.Main
                     // Skip this component when its low-price stock cannot cover i times the
                     // per-set quantity, or when a whole-group step (z != 0) would leave fewer than
                     // z full sets; its GoodsNum then stays at the old count.
-                    if ((GetProductWarnData.Count(f => b.b.ProductID == f.productid && b.b.SpecID == f.specid && b._sp.Qty > 0) > 0 
-                        && GetProductWarnData.First(f => b.b.ProductID == f.productid && b.b.SpecID == f.specid).leftOqty < i * b._sp.Qty) || (z != 0 && b.b.GoodsNum / b._sp.Qty < z))
+                    if ((GetProductWarnData.Count(f => b.b.ID == f.productid && b.b.SpecID == f.specid && b._sp.Qty > 0) > 0 
+                        && GetProductWarnData.First(f => b.b.ID == f.productid && b.b.SpecID == f.specid).leftOqty < i * b._sp.Qty) || (z != 0 && b.b.GoodsNum / b._sp.Qty < z))
                         continue;
 
                     //计算消费数量
@@ -76,14 +76,14 @@ namespace ZalroDex.Ui.Main
                     b.b.Caluate();
 
                     //如果当前子商品有低价提醒信息，减少剩余量
-                    if (GetProductWarnData.Count(f => b.b.ProductID == f.productid
+                    if (GetProductWarnData.Count(f => b.b.ID == f.productid
                                                       && b.b.SpecID == f.specid) > 0)
                     {
                         // saleqty rises by i times the per-set quantity. For example, i 2 with Qty
                         // 3 adds 6.
-                        var leftOqty = GetProductWarnData.First(f => b.b.ProductID == f.productid
+                        var leftOqty = GetProductWarnData.First(f => b.b.ID == f.productid
                                                               && b.b.SpecID == f.specid).saleqty;
-                        GetProductWarnData.First(f => b.b.ProductID == f.productid
+                        GetProductWarnData.First(f => b.b.ID == f.productid
                                                               && b.b.SpecID == f.specid).saleqty = leftOqty + i * b._sp.Qty;
 
                         // Refresh the low-price display after changing saleqty.
@@ -118,7 +118,7 @@ namespace ZalroDex.Ui.Main
                     gn += cartItem.GoodsNum;
                 }
             }
-            prodPromotionMasterInfo promaster = PromotionService.CheckX2X(productId, specId, gn);
+            prodPromotionMasterInfo promaster = PromotionService.CheckX2X(productId, (int)specId, gn);
             if (promaster == null)
             {
                 //移除优惠的时候
@@ -461,9 +461,9 @@ namespace ZalroDex.Ui.Main
 
             // The customer display receives the line only in combined-screen mode, and only when a
             // second screen exists.
-            if (Cshell.Instance.SysParainfo.OtherScreen == "组合屏" && Cshell.Instance.SecondScreen != null)
+            if (GlobalData.SysParainfo.OtherScreen == "组合屏" && GlobalData.SecondScreen != null)
             {
-                Cshell.Instance.SecondScreen.AddSuitBillItem(item);
+                GlobalData.SecondScreen.AddSuitBillItem(item);
             }
         }
 

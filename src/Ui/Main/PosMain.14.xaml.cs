@@ -82,11 +82,11 @@ namespace ZalroDex.Ui.Main
                 RemoveBillItems(indexBillItems);
             }
 
-            if (SysVar.Current != null)
+            if (GlobalData.tableMain != null)
             {
-                if (SysVar.Current.CurrentTable != null)
+                if (GlobalData.tableMain?.CurrentTable != null)
                 {
-                    item.TableTypeID = SysVar.Current.CurrentTable.TypeID;
+                    item.TableTypeID = GlobalData.tableMain.CurrentTable.TypeID;
                 }
             }
             //将第一行之前的空菜去掉

@@ -258,7 +258,7 @@ namespace ZalroDex.Ui.Main
             if (MBillItemsList.Count > 0)
             {
                 InitialPanel();
-                SetOpenCashDraw(true, 0);
+                ShowWelcomeTags(true, 0);
             }
             tableInfo = null;
             UnionTableOperFlag = 0; //清空哈台的状态
@@ -462,8 +462,8 @@ namespace ZalroDex.Ui.Main
                 foreach (var detailSum in detailsSum)
                 {
                     // The group is skipped when its merged quantity is at most 1 or when
-                    // changeNumFlag is 1. The flag is read from the first line of the group only.
-                    if (detailSum.qtySum <= 1 || detailSum.changeNumFlag == 1) //存在赠送或时价菜品跳过
+                    // changeQtyFlag is 1. The flag is read from the first line of the group only.
+                    if (detailSum.qtySum <= 1 || detailSum.changeQtyFlag == 1) //存在赠送或时价菜品跳过
                         continue;
                     // Yes moves on to the next dish. No returns -1 at once, so the remaining
                     // dishes are not asked about.

@@ -22,7 +22,7 @@ namespace ZalroDex.Ui.Main
             List<string> list = new List<string>();
             // Both branches parse the same message layouts. Edit them together, or the two
             // settings will answer terminals differently.
-            if (SysMainInfo.SysParainfo.StartNewBoLiMealOrder == 1)
+            if (SysMainInfo.SysParainfo.StartNewBoLiMealOrder == "1")
             {
                 try
                 {

@@ -223,7 +223,7 @@ namespace ZalroDex.Ui.Main
             }
             else if (productType.ID == 999999) //快捷套餐商品
             {
-                ShowProducts = DbService.QuerySuitProducts(productType.SPID, false);
+                ShowProducts = DbService.QueryProducts(productType.SPID, false).FindAll(p => p.SuitFlag == 1);
             }
             else if (productType.ID == -999999) //热销商品
             {

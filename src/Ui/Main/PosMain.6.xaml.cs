@@ -1,7 +1,6 @@
 using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using ZalroDex.Ui.本地版V1._9;
 using log4net;
 using Newtonsoft.Json;
 using System;
@@ -29,11 +28,11 @@ namespace ZalroDex.Ui.Main
             // The pole display shows one of three figures by DisplayShowAmtType: 2 is the running
             // bill total, 1 is this line's amount, and any other value is the unit price shown as
             // a price rather than a total.
-            if (GlobalData.SysParainfo.DisplayShowAmtType == 2)
+            if (GlobalData.SysParainfo.DisplayShowAmtType == "2")
             {                
                 PoleDisplayer.Display((TotalOrgAmt).ToString(), PoleDisplayType.Total);
             }
-            else if (GlobalData.SysParainfo.DisplayShowAmtType == 1)
+            else if (GlobalData.SysParainfo.DisplayShowAmtType == "1")
             {
                 PoleDisplayer.Display(items.GoodsAmount.ToString(), PoleDisplayType.Total);
             }
@@ -254,7 +253,7 @@ namespace ZalroDex.Ui.Main
                         if (GetlistpPrducSpec.Count > 0 && items.SuitFlag != 1)
                         {
                             #region 更多规格录入
-                            if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
+                            if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                             {
                                 //规格录入
                                 GlobalData.specSelect = new SpecSelect(items);

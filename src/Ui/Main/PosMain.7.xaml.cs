@@ -44,7 +44,7 @@ namespace ZalroDex.Ui.Main
                 DbService.GetProductSpecListWithName(CurrentBillItem.ID, aa);
                 // When MoreSpecRateGuQing is 1, MoreGq stays false, so the tile is updated even if
                 // the product has specification entries.
-                if (GlobalData.SysParainfo.MoreSpecRateGuQing != 1)
+                if (GlobalData.SysParainfo.MoreSpecRateGuQing != "1")
                 {
                     if (aa.Count() > 0)
                     {
@@ -64,7 +64,7 @@ namespace ZalroDex.Ui.Main
 
                     // With MoreSpecRateGuQing == 1, the warning entry is matched on the item's
                     // GoodsSpecId. Otherwise only the product-level entry (specid == 0) is used.
-                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
+                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                     {
                         // Only tiles tagged "1" hold a productInfo in Content, so the cast below
                         // is done only after this tag check.
@@ -184,7 +184,7 @@ namespace ZalroDex.Ui.Main
                 // The sold count is updated even when no tile matched or MoreGq is true. It uses
                 // the same multipliers as the tile update, so leftOqty and saleqty move by equal
                 // amounts.
-                if (GlobalData.SysParainfo.MoreSpecRateGuQing == 1)
+                if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                 {
                     if (GetProductWarnData.Where(x => x.specid == bm.SpecID).Count() > 0)
                     {

@@ -173,7 +173,7 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutDel()
         {
-            this.hI5np77g9A = true;
+            this.flag6 = true;
             bool flag = this.CurrentBillItem != null && this.MBillItemsList != null;
             if (flag)
             {
@@ -181,18 +181,18 @@ namespace ZalroDex.Ui.Main
                 bool flag2 = this.CurrentBillItem.GoodsNum == 0m;
                 if (!flag2)
                 {
-                    // A negative SubProductDataCalc() stops the delete before any permission
+                    // A negative CheckSubtractBillItem() stops the delete before any permission
                     // prompt.
-                    bool flag3 = this.SubProductDataCalc() < 0;
+                    bool flag3 = this.CheckSubtractBillItem() < 0;
                     if (flag3)
                     {
                         return;
                     }
-                    // This is the return path: AddProductDataCalc() is negative and CallDishFlag
+                    // This is the return path: CheckEditBillItem() is negative and CallDishFlag
                     // is 0, or the dish is hung, called and printed (all three flags 1). That path
                     // needs ReturnProduct permission, a remaining quantity and a reason. Every
                     // other dish only needs DeleteProduct permission.
-                    bool flag4 = !(this.AddProductDataCalc() >= 0 || this.CurrentBillItem.CallDishFlag != 0) || (this.CurrentBillItem.HangDishFlag == 1 && this.CurrentBillItem.CallDishFlag == 1 && this.CurrentBillItem.CallPrnFlag == 1);
+                    bool flag4 = !(this.CheckEditBillItem() >= 0 || this.CurrentBillItem.CallDishFlag != 0) || (this.CurrentBillItem.HangDishFlag == 1 && this.CurrentBillItem.CallDishFlag == 1 && this.CurrentBillItem.CallPrnFlag == 1);
                     if (flag4)
                     {
                         // A line that is already negative cannot be returned again.
@@ -322,7 +322,7 @@ namespace ZalroDex.Ui.Main
                         bool flag22 = (decimal)this.MBT != this.decimalValue;
                         if (flag22)
                         {
-                            billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsSuitMainItem));
+                            billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsCurrentTempSuitItem));
                             bool flag23 = billItemInfo != null;
                             if (flag23)
                             {
@@ -383,9 +383,9 @@ namespace ZalroDex.Ui.Main
             {
                 CMessageBox.Show(Constants.NoGoodsSelected);
             }
-            // hI5np77g9A is set back only on paths that reach this line. The early returns above
+            // flag6 is set back only on paths that reach this line. The early returns above
             // leave it true.
-            this.hI5np77g9A = false;
+            this.flag6 = false;
         }
 
         /// <summary>
@@ -565,7 +565,7 @@ namespace ZalroDex.Ui.Main
             GlobalData.PosMenuWindow.ShowDialog();
             // The F5 refresh is queued on the dispatcher, so it runs after the menu dialog has
             // closed.
-            base.Dispatcher.BeginInvoke(new Action(this.ShortCutF5), new object[0]);
+            base.Dispatcher.BeginInvoke(new Action(this.TxtBarCodeGetFocus), new object[0]);
         }
 
         public void ShortCutProduct()

@@ -16,3 +16,14 @@ namespace ZalroDex.Service
         vipMode = 8,
     }
 }
+
+namespace ZalroDex.Ui.Main
+{
+    /// <summary>
+    /// 桌台显示模式（GetShowTableMode）："1" 为开台模式
+    /// </summary>
+    public enum EnumShowTableMode
+    {
+        Gq = 1,
+    }
+}

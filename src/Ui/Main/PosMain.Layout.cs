@@ -28,6 +28,7 @@ namespace ZalroDex.Ui.Main
             txtreceived.SetBinding(TextBlock.TextProperty, "SaleMaster.RRAmt");
             txtchange.SetBinding(TextBlock.TextProperty, "SaleMaster.ChangeAmt");
             DataGridPrinter.IsReadOnly = true;
+            DataGridPrinter.SetBinding(ItemsControl.ItemsSourceProperty, "CheckPrinterList");
 
             // 按钮文字和对应的快捷方法
             Caption(BtnShortCutTakeOut, "外卖", ShortCutTakeOut);

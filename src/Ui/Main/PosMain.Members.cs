@@ -45,9 +45,26 @@ namespace ZalroDex.Ui.Main
         private long lastid = 0;
 
         /// <summary>
-        /// 返回桌台时清空账单后的钱箱状态
+        /// 快餐模式下监听桌号
         /// </summary>
-        public bool OpenCashDrawFlag = false;
+        public bool ListenTableNo = false;
+
+        /// <summary>
+        /// 开台、打开账单时要隐藏的按钮（返回）和单号
+        /// </summary>
+        public System.Windows.Controls.Button CancelBtn => BtnTableCancel;
+        public System.Windows.Controls.TextBlock tbOrderID => txtTableReserveBillNo;
+
+        /// <summary>
+        /// 打印桌台的预结单（条码点餐下单后，在后台线程调用）
+        /// </summary>
+        public void ASynPrintBoxItemInfo(int tableId)
+        {
+            foreach (saleMasterInfo master in TableService.GetMasterInfoByTable(tableId))
+            {
+                LptControl.PrintPaymentInfoHandle(master, TableService.GetDetailInfo(master.ID), new List<salePayWayInfo>(), false, false, true);
+            }
+        }
 
         /// <summary>
         /// 加载商品信息
@@ -177,9 +194,15 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        private void SetOpenCashDraw(bool open, int type)
+        /// <summary>
+        /// 账单清空后客显回到欢迎（空白）画面
+        /// </summary>
+        private void ShowWelcomeTags(bool show, int type)
         {
-            OpenCashDrawFlag = open;
+            if (show && GlobalData.PosSecondMain1 != null)
+            {
+                GlobalData.PosSecondMain1.InitialPanel();
+            }
         }
 
         private void SetFocus(bool focus, int type)

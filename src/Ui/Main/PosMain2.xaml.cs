@@ -278,7 +278,7 @@ namespace ZalroDex.Ui.Main
         {
             // The flag stays raised for the whole return. Exceptions are logged and swallowed, so
             // the flag is always lowered afterwards.
-            this.PFuqn19Ys3 = true;
+            this.flag5 = true;
             try
             {
                 this.ReturnBill();
@@ -287,7 +287,7 @@ namespace ZalroDex.Ui.Main
             {
                 VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("==w520unWIdJ" + ex.ToString());
             }
-            this.PFuqn19Ys3 = false;
+            this.flag5 = false;
         }
         private void ReturnBill()
         {
@@ -530,7 +530,7 @@ namespace ZalroDex.Ui.Main
                         }
                         item.RemarkWords = this.GetRemarkWords(item);
                          VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("催菜商品：" + item.GoodsName);
-                        this.T9tOVgbfZX(item);
+                        this.UpdateDetail(item);
                     }
                 }
             }

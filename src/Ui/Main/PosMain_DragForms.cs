@@ -30,18 +30,18 @@ namespace ZalroDex.Ui.Main
             // The refund row is a deep copy so that changing its flags, quantity and amount below
             // leaves the original ordered line untouched.
             obj = MBillItemsList[i].DeepClone();
-            Utils.WriteLog.NotesToFile(string.Format("桌台退菜分析开始,退菜品名->{0},退菜SqlFlag->{1},退菜DetailID->{2}", temp.GoodsName, temp.SqlFlag, detailID));
+            LogHelper.NotesToFile(string.Format("桌台退菜分析开始,退菜品名->{0},退菜SqlFlag->{1},退菜DetailID->{2}", temp.GoodsName, temp.SqlFlag, detailID));
             // Only a dish already saved to the database (SqlFlag 1, DetailID > 0) that has not
             // been served, or was held and then called and printed, is cancelled by adding a
             // negative row; anything else is removed from the order outright.
-            if (BaseService.GetShowTableMode(GlobalVar.Instance.SID) == "1"
+            if (BaseService.GetShowTableMode(GlobalData.SID) == "1"
                 && SqlFlag //此退货为数据库有的菜品
                 && detailID > 0 && (temp.CallDishFlag == 0 || (temp.HangDishFlag == 1 && temp.CallDishFlag == 1 && temp.CallPrnFlag == 1))
                 )
             {
                 TableRefundNums = 0;
                 //部分退菜
-                if (this.PFuqn19Ys3)
+                if (this.flag5)
                 {
                     // In this mode the whole remaining quantity is cancelled, e.g. GoodsNum 5 with
                     // SubQty 2 already cancelled gives 3.
@@ -123,16 +123,16 @@ namespace ZalroDex.Ui.Main
                     newUserControl.MouseLeftButtonUp += new System.Windows.Input.MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
                     newUserControl.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
                     OrderPanel.Children.Add(newUserControl);
-                    if (GlobalVar.Instance.SysParainfo.OtherScreen == "1" && GlobalVar.Instance.TWD != null)
+                    if (GlobalData.SysParainfo.OtherScreen == "1" && GlobalData.TWD != null)
                     {
-                        GlobalVar.Instance.TWD.AddBillItems(obj);
+                        GlobalData.TWD.AddBillItems(obj);
                     }
                 }
                 else
                 {
                     AddSuitBillItem(obj);
                 }
-                Utils.WriteLog.NotesToFile(obj.GoodsName + "菜品添加到退菜数据库");
+                LogHelper.NotesToFile(obj.GoodsName + "菜品添加到退菜数据库");
                 // SubQty builds up over repeated partial cancels; once it equals GoodsNum nothing
                 // is left to cancel on this line.
                 MBillItemsList[i].SubQty += TableRefundNums;//订单当前菜品退货数量
@@ -154,12 +154,12 @@ namespace ZalroDex.Ui.Main
             }
             // Returning cancelled quantity to the low-stock allowance is skipped when the caller
             // passes CanGQ false.
-            if (GlobalVar.Instance.SysParainfo.ReturnGQByRefundFlag == "1" && CanGQ)
+            if (GlobalData.SysParainfo.ReturnGQByRefundFlag == "1" && CanGQ)
             {
                 bool IsExistWarn = false;
                 // With per-variant limits on, the warning is matched by the row's guid; otherwise
                 // it is matched by GoodsID.
-                if (obj.SpecID != 0 && GlobalVar.Instance.SysParainfo.MoreSpecRateGuQing == "1")
+                if (obj.SpecID != 0 && GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                 {
                     if (GetProductWarnData.Where(p => p.SaleType == 1 && p.guid == obj.guid).Count() > 0)
                     {
@@ -189,7 +189,7 @@ namespace ZalroDex.Ui.Main
                 // row has already been added.
                 if (GetProductWarnData.Where(p => obj.IsSuitFlag == 2 && p.SuitID == obj.SuitID).Count() > 0)
                 {
-                    if (GlobalVar.Instance.SysParainfo.MoreSpecRateGuQing == "1")
+                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                     {
                         if (GetProductWarnData.Where(p => p.SaleType == 2).Count() > 0)
                         {
@@ -242,7 +242,7 @@ namespace ZalroDex.Ui.Main
                     // set-meal calculation.
                     if (ZDTC == 0)
                     {
-                        if (this.hI5np77g9A)
+                        if (this.flag6)
                         {
                             if (MBTS != 0)
                             {
@@ -253,7 +253,7 @@ namespace ZalroDex.Ui.Main
                                 // against 4 cancelled returns only the 4.
                                 if (Math.Abs(MBTS) * SuitProductList.Where(p => p.ProductID == obj.ID).First().Qty > Math.Abs(obj.GoodsNum))
                                 {
-                                    if (GlobalVar.Instance.SysParainfo.MoreSpecRateGuQing == "1")
+                                    if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                                     {
                                         if (obj.prodSpecList != null
                                             && obj.prodSpecList.Count() > 0)
@@ -286,7 +286,7 @@ namespace ZalroDex.Ui.Main
                             }
                             else
                             {
-                                if (GlobalVar.Instance.SysParainfo.MoreSpecRateGuQing == "1")
+                                if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                                 {
                                     if (obj.prodSpecList != null
                                         && obj.prodSpecList.Count() > 0)
@@ -343,16 +343,16 @@ namespace ZalroDex.Ui.Main
         /// <param name="a"></param>
         private void UpdateRemoveBillItems(int a)
         {
-            Utils.WriteLog.NotesToFile("桌台退菜删除OrderPanel菜品");
+            LogHelper.NotesToFile("桌台退菜删除OrderPanel菜品");
             // OrderPanel.Children is offset by one from MBillItemsList, so row a of the list is
             // child a + 1; removing the control first keeps both indices aligned before the list
             // shrinks.
             OrderPanel.Children.RemoveAt(a + 1);
             MBillItemsList.Remove(MBillItemsList[a]);
 
-            if (GlobalVar.Instance.SysParainfo.OtherScreen == "1" && GlobalVar.Instance.TWD != null)
+            if (GlobalData.SysParainfo.OtherScreen == "1" && GlobalData.TWD != null)
             {
-                GlobalVar.Instance.TWD.RemoveBillItems(a);
+                GlobalData.TWD.RemoveBillItems(a);
             }
         }
         #endregion 

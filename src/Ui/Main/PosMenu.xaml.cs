@@ -118,7 +118,7 @@ namespace ZalroDex.Ui.Main
             if (!hasPermission)
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
-                string userNo = BaseService.UserAuth(EnumPermission.SaleCount);
+                var userNo = BaseService.UserAuth(EnumPermission.SaleCount);
                 if (userNo == null)
                 {
                     return;
@@ -140,5 +140,19 @@ namespace ZalroDex.Ui.Main
             AppContext.CurrentSession.MainWindow.ShortCutToGoMgmt();
         }
 
+    }
+}
+
+namespace ZalroDex.Ui.Main
+{
+    public partial class PosMenu
+    {
+        /// <summary>
+        /// A shortcut key or button calls the ShortCut method named by its parameter.
+        /// </summary>
+        private void ShortCutKey_Execute(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
+        }
     }
 }

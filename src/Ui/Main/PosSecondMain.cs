@@ -12,7 +12,7 @@ namespace ZalroDex.Ui.Main
     /// </summary>
     public class PosSecondMain : NewWindow
     {
-        private readonly ObservableCollection<billItemInfo> items = new ObservableCollection<billItemInfo>();
+        private ObservableCollection<billItemInfo> items = new ObservableCollection<billItemInfo>();
         private readonly TextBlock amounts = new TextBlock { FontSize = 28, Margin = new Thickness(10) };
         private decimal rramt;
         private decimal changeAmt;
@@ -33,13 +33,30 @@ namespace ZalroDex.Ui.Main
             DockPanel dock = new DockPanel();
             DockPanel.SetDock(amounts, Dock.Bottom);
             dock.Children.Add(amounts);
-            dock.Children.Add(new DataGrid { ItemsSource = items, IsReadOnly = true, AutoGenerateColumns = false, FontSize = 22, Columns =
+            dock.Children.Add(new DataGrid { IsReadOnly = true, AutoGenerateColumns = false, FontSize = 22, Columns =
             {
                 new DataGridTextColumn { Header = "商品", Binding = new System.Windows.Data.Binding("GoodsName") },
                 new DataGridTextColumn { Header = "数量", Binding = new System.Windows.Data.Binding("GoodsNum") },
                 new DataGridTextColumn { Header = "金额", Binding = new System.Windows.Data.Binding("GoodsAmount") },
             } });
             Content = dock;
+            // 客显显示收银界面的账单
+            if (GlobalData.main != null && GlobalData.main.MBillItemsList != null)
+            {
+                items = GlobalData.main.MBillItemsList;
+            }
+            ((DataGrid)dock.Children[1]).ItemsSource = items;
+        }
+
+        /// <summary>
+        /// 客显画面：0 显示账单，1 显示广告；idleCount 为空闲计数
+        /// </summary>
+        public int idleCount;
+        public int screenMode;
+
+        public void setScreenMode(int mode)
+        {
+            screenMode = mode;
         }
 
         public decimal RRAmt { get => rramt; set { rramt = value; ShowAmounts(); } }
@@ -47,10 +64,6 @@ namespace ZalroDex.Ui.Main
 
         public void AddBillItems(billItemInfo item)
         {
-            if (!items.Contains(item))
-            {
-                items.Add(item);
-            }
             ShowAmounts();
         }
 
@@ -59,9 +72,8 @@ namespace ZalroDex.Ui.Main
             AddBillItems(item);
         }
 
-        public void RemoveBillItems(billItemInfo item)
+        public void RemoveBillItems(int index)
         {
-            items.Remove(item);
             ShowAmounts();
         }
 
@@ -78,7 +90,6 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void InitialPanel()
         {
-            items.Clear();
             rramt = 0;
             changeAmt = 0;
             ShowAmounts();

@@ -211,6 +211,15 @@ namespace ZalroDex.Ui.Main
             this.Close();
         }
        
+        /// <summary>
+        /// 规格点选即关闭窗口；确定只在已选规格时返回 true
+        /// </summary>
+        private void BtnOK_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = SpecID != 0;
+            this.Close();
+        }
+
         private void BtnCancel_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;

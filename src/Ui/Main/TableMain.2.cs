@@ -36,7 +36,7 @@ namespace ZalroDex.Ui.Main
                 }  //否则，组织员已授权,继续后续动作
             }
 
-            if (GetSelectedTable() < 0)
+            if (TableCheck() < 0)
             { return; }
 
             // Later steps read the deep clone, so a change to CurrentTable while the payment
@@ -49,7 +49,7 @@ namespace ZalroDex.Ui.Main
             if (TableService.isLockTable(CurrentTable))
             {
                 Notes notes = new Notes();
-                notes.NotesToFile("自动结账失败,临时处理,桌:" + CurrentTable.Name + ",被锁定");
+                LogHelper.NotesToFile("自动结账失败,临时处理,桌:" + CurrentTable.Name + ",被锁定");
                 return;
             }
 
@@ -63,7 +63,7 @@ namespace ZalroDex.Ui.Main
 
             // Settlement is refused while any dish in MDishItemsList still has the Order food
             // option, so unconfirmed dishes are never billed.
-            if (MDishItemsList.ToList().FindAll(p => p.FoodOption == (int)EnumFoodOption.Order).Count > 0)
+            if (MDishItemsList.ToList().FindAll(p => p.SqlFlag == 0).Count > 0)
             {
                 CMessageBox.Show("桌台存在未确认菜品！");
                 return;
@@ -80,7 +80,7 @@ namespace ZalroDex.Ui.Main
                 TableService.lockTable(saleID);
             }
             Notes notes1 = new Notes();
-            notes1.NotesToFile("自动结账,临时处理,桌：" + ti.Name);
+            LogHelper.NotesToFile("自动结账,临时处理,桌：" + ti.Name);
             GlobalData.main.tableInfo = ti.DeepClone(); //设置桌号值
             List<saleDetailInfo> details = TableService.GetDetailInfo(saleID); //计算该桌所有菜品的原价、促销、折扣、服务费
             if (details.Count > 0)
@@ -110,7 +110,7 @@ namespace ZalroDex.Ui.Main
                 catch (Exception ex)
                 {
                     Notes notes2 = new Notes();
-                    notes2.NotesToFile("自动结账加载菜品报错,临时处理" + ex.ToString());
+                    LogHelper.NotesToFile("自动结账加载菜品报错,临时处理" + ex.ToString());
                 }
                 
 
@@ -215,12 +215,12 @@ namespace ZalroDex.Ui.Main
             }
 
             Notes notes = new Notes();
-            notes.NotesToFile("账单查询");
+            LogHelper.NotesToFile("账单查询");
             // After the bill query dialog closes, the tables are reloaded, because settling or
             // refunding from the query can change table states.
             GlobalData.saleQueryWindow = new SaleQuery();
             GlobalData.saleQueryWindow.ShowDialog(); //服务员结账查询
-            AllTableList = DbService.QueryTableInfo(GlobalData.main.SID);
+            AllTableList = DbService.QueryTableInfo(GlobalData.SID);
             ShowAllTable();
         }
 
@@ -234,7 +234,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             Notes notes = new Notes();
-            notes.NotesToFile("会员查询");
+            LogHelper.NotesToFile("会员查询");
             GlobalData.memberWindow = new Member(EnumMemberOperType.Search); //非服务员操作会员管理
             GlobalData.memberWindow.ShowDialog();
         }
@@ -257,7 +257,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 Notes notes = new Notes();
-                notes.NotesToFile("会员发卡");
+                LogHelper.NotesToFile("会员发卡");
                 GlobalData.memberWindow = new Member(null, 1);
                 GlobalData.memberWindow.ShowDialog();
             }
@@ -272,7 +272,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             // A recharge flag of "0" for this store turns recharging off.
-            if (BaseService.GetRechargeFlag(GlobalData.main.SID) == "0")
+            if (BaseService.GetRechargeFlag(GlobalData.SID) == "0")
             {
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;
@@ -285,7 +285,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 Notes notes = new Notes();
-                notes.NotesToFile("会员充值");
+                LogHelper.NotesToFile("会员充值");
                 GlobalData.memberReChargeWindow = new MemberReCharge();
                 GlobalData.memberReChargeWindow.ShowDialog(); //会员充值界面
             }
@@ -296,12 +296,12 @@ namespace ZalroDex.Ui.Main
         private void btn_fastfood_Click(object sender, RoutedEventArgs e)
         {
             Notes notes = new Notes();
-            notes.NotesToFile("快餐");
+            LogHelper.NotesToFile("快餐");
             pop_other.IsOpen = false;
             // ListenTableNo is set only when entering fast-food mode. Take-away mode leaves it
             // unchanged.
             GlobalData.main.ListenTableNo = true;
-            GlobalData.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
+            this.Visibility = System.Windows.Visibility.Hidden;
             GlobalData.main.SetTableFastFoodMode();
             GlobalData.main.Show();
         }
@@ -319,9 +319,9 @@ namespace ZalroDex.Ui.Main
             }
 
             Notes notes = new Notes();
-            notes.NotesToFile("外带开台");
+            LogHelper.NotesToFile("外带开台");
             pop_other.IsOpen = false;
-            GlobalData.main.GW_T_GridTableinfo.Visibility = System.Windows.Visibility.Hidden;
+            this.Visibility = System.Windows.Visibility.Hidden;
             GlobalData.main.SetTableToGoMode();
             GlobalData.main.Show();
         }
@@ -330,7 +330,7 @@ namespace ZalroDex.Ui.Main
         private void btn_toGoMgmt_Click(object sender, RoutedEventArgs e)
         {
             Notes notes = new Notes();
-            notes.NotesToFile("外带管理");
+            LogHelper.NotesToFile("外带管理");
             GlobalData.toGoMgmtWindow = new ToGoMgmt();
             GlobalData.toGoMgmtWindow.ShowDialog();
             // The table view is refreshed after take-away management, since orders may have
@@ -343,7 +343,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         private void btn_tableCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (GetSelectedTable() < 0) { return; }
+            if (TableCheck() < 0) { return; }
             // A free table has nothing to cancel, so it is rejected before the empty-table and
             // union branches.
             if (CurrentTable.TableStatus == (int)EnumTableStatus.Free)
@@ -359,7 +359,7 @@ namespace ZalroDex.Ui.Main
             if (TableService.isEmptyTable(CurrentTable))
             {
                 Notes notes10 = new Notes();
-                notes10.NotesToFile("没有客人桌台撤台，桌：" + CurrentTable.Name);
+                LogHelper.NotesToFile("没有客人桌台撤台，桌：" + CurrentTable.Name);
                 string warningMsg = Constants.CancelTableComfirmation + "[" + CurrentTable.Name + "]吗?";
                 //订桌留位'桌'没有客人了，是否撤销该桌预约
                 CMessageBoxResult result = CMessageBox.Show(warningMsg, "提示", CMessageBoxButton.YesNO);
@@ -370,7 +370,7 @@ namespace ZalroDex.Ui.Main
                     if (TableService.isLockTable(CurrentTable))
                     {
                         Notes notes1 = new Notes();
-                        notes1.NotesToFile("取消桌台失败,桌:" + CurrentTable.Name + ",被锁定");
+                        LogHelper.NotesToFile("取消桌台失败,桌:" + CurrentTable.Name + ",被锁定");
                         return;
                     }
                     // A table holding a deposit needs a second confirmation before its booking is
@@ -388,12 +388,12 @@ namespace ZalroDex.Ui.Main
                     DbService.DeleteDaTaiTableInfo(CurrentTable.ID);
                     TableService.DeleteDaTaiTableInfo(CurrentTable.ID);
                     // Reloading after the deletes is what brings back the booked tables.
-                    AllTableList = DbService.QueryTableInfo(GlobalData.main.SID); //重新加载桌台，会获取预订桌
+                    AllTableList = DbService.QueryTableInfo(GlobalData.SID); //重新加载桌台，会获取预订桌
                     
                     ShowAllTable();//显示桌台信息
                     Tips = CurrentTable.Name + "该桌台清台成功";
                     Notes notes2 = new Notes();
-                    notes2.NotesToFile(Tips);
+                    LogHelper.NotesToFile(Tips);
 
                     // TableROM is only called when the union group had exactly one table.
                     if (lockTableList.Count() <= 1)
@@ -419,7 +419,7 @@ namespace ZalroDex.Ui.Main
                         //否则，组织员已授权,继续后续动作
                 }
                 Notes notes10 = new Notes();
-                notes10.NotesToFile("没有撤桌台，桌：" + CurrentTable.Name);
+                LogHelper.NotesToFile("没有撤桌台，桌：" + CurrentTable.Name);
                 // The ID is taken before the dialog opens, so the deletes below use the table that
                 // was selected when the dialog started.
                 int tableID = CurrentTable.ID;
@@ -433,15 +433,15 @@ namespace ZalroDex.Ui.Main
                     if (TableService.isLockTable(CurrentTable))
                     {
                         Notes notes1 = new Notes();
-                        notes1.NotesToFile("取消桌台失败,桌:" + CurrentTable.Name + ",被锁定");
+                        LogHelper.NotesToFile("取消桌台失败,桌:" + CurrentTable.Name + ",被锁定");
                         return;
                     }
 
                     Notes notes11 = new Notes();
-                    notes11.NotesToFile("桌台撤台成功，桌：" + CurrentTable.Name);
+                    LogHelper.NotesToFile("桌台撤台成功，桌：" + CurrentTable.Name);
                     DbService.DeleteDaTaiTableInfo(tableID);
                     TableService.DeleteDaTaiTableInfo(tableID);
-                    AllTableList = DbService.QueryTableInfo(GlobalData.main.SID); //重新加载桌台信息
+                    AllTableList = DbService.QueryTableInfo(GlobalData.SID); //重新加载桌台信息
                     ShowAllTable();
                 }
 
@@ -456,7 +456,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         private void btn_tableAdd_Click(object sender, RoutedEventArgs e)
         {
-            if (GetSelectedTable() < 0) { return; }
+            if (TableCheck() < 0) { return; }
 
             // Adding a table requires the current table to be open, because the union window works
             // from the occupied table.
@@ -465,7 +465,7 @@ namespace ZalroDex.Ui.Main
                 Tips = "桌台[" + CurrentTable.Name + "]未开台"; return;
             }
             Notes notes10 = new Notes();
-            notes10.NotesToFile("请求加台，桌：" + CurrentTable.Name);
+            LogHelper.NotesToFile("请求加台，桌：" + CurrentTable.Name);
             GlobalData.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Add, CurrentTable);
             GlobalData.tableUnionWindow.ShowDialog();
             NoSelectCurrentTable();
@@ -475,14 +475,14 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         private void btn_tableUnion_Click(object sender, RoutedEventArgs e)
         {
-            if (GetSelectedTable() < 0) { return; }
+            if (TableCheck() < 0) { return; }
 
             if (TableService.isFreeTable(CurrentTable))
             {
                 Tips = Constants.FreeTableWarning; return;
             }
             Notes notes10 = new Notes();
-            notes10.NotesToFile("请求并台，桌：" + CurrentTable.Name);
+            LogHelper.NotesToFile("请求并台，桌：" + CurrentTable.Name);
             GlobalData.tableUnionWindow = new TableUnion(EnumTalbeUnionType.Union, CurrentTable);
             GlobalData.tableUnionWindow.ShowDialog();
             NoSelectCurrentTable();
@@ -492,22 +492,22 @@ namespace ZalroDex.Ui.Main
         //一级筛选事件响应函数
         private void M1GradeData(EnumTableStatus status)
         {
-            // A null kwjIYAaJD1 or one with ID 0 means no table type is chosen, so only the status
+            // A null currentTableType or one with ID 0 means no table type is chosen, so only the status
             // filter applies.
-            if (kwjIYAaJD1 == null || kwjIYAaJD1.ID == 0)
+            if (currentTableType == null || currentTableType.ID == 0)
             {
-                F67IrBvGY1 = AllTableList.FindAll(p => p.TableStatus == (int)status);
+                tableList = AllTableList.FindAll(p => p.TableStatus == (int)status);
             }
             else
             {
-                F67IrBvGY1 = AllTableList.FindAll(p => p.TableStatus == (int)status && p.TypeID == kwjIYAaJD1.ID);
+                tableList = AllTableList.FindAll(p => p.TableStatus == (int)status && p.TypeID == currentTableType.ID);
             }
 
             // Each new filter restarts paging from 0 before the controls are rebuilt.
-            X2aIsJ0gMP = 0;
+            startIndex = 0;
 
-            InitialPage();
-            InitProductControls(X2aIsJ0gMP, RS7I51qbPY);
+            CalculatePageCount();
+            InitProductControls(startIndex, endIndex);
             ShowProduct();
         }
 
@@ -533,19 +533,19 @@ namespace ZalroDex.Ui.Main
         private void btnallTable_Click(object sender, RoutedEventArgs e)
         {
             //一次进入页面的时候展示所有---不选类型
-            if (kwjIYAaJD1 == null || kwjIYAaJD1.ID == 0)
+            if (currentTableType == null || currentTableType.ID == 0)
             {
                 // With no type chosen, "all" shows only Normal and FastFood bill types. Once a
                 // type is chosen, every bill type of that type is shown.
-                F67IrBvGY1 = AllTableList.FindAll(p => p.BillType == (Int32)EnumBillType.Normal || p.BillType == (Int32)EnumBillType.FastFood);
+                tableList = AllTableList.FindAll(p => p.BillType == (Int32)EnumBillType.Normal || p.BillType == (Int32)EnumBillType.FastFood);
             }
             else
             {
-                F67IrBvGY1 = AllTableList.FindAll(p => p.TypeID == kwjIYAaJD1.ID);
+                tableList = AllTableList.FindAll(p => p.TypeID == currentTableType.ID);
             }
-            X2aIsJ0gMP = 0;
-            InitialPage();
-            InitProductControls(X2aIsJ0gMP, RS7I51qbPY);
+            startIndex = 0;
+            CalculatePageCount();
+            InitProductControls(startIndex, endIndex);
             ShowProduct();
         }
 

@@ -46,43 +46,43 @@ namespace ZalroDex.Ui.Main
                 }
                 this.Title = "主界面";
             }
-            UT8MwZtBGE = new ObservableCollection<saleMasterInfo>();
-            RqaMtF58oH = new List<saleMasterInfo>();
-            kEyMQyeKEs = new queryInfo();
-            kEyMQyeKEs.SID = BusiConfig.SID;
-            kEyMQyeKEs.SPID = BusiConfig.SPID;
+            saleMasterList = new ObservableCollection<saleMasterInfo>();
+            saleMasterInfoList = new List<saleMasterInfo>();
+            lastQuery = new queryInfo();
+            lastQuery.SID = BusiConfig.SID;
+            lastQuery.SPID = BusiConfig.SPID;
             // The date-only range (yyyy-MM-dd) is kept separate from the timed range below. Both
             // start at today's date when the window loads.
-            kEyMQyeKEs.MinDate = DateTime.Now.ToString("yyyy-MM-dd");
-            kEyMQyeKEs.MaxDate = DateTime.Now.ToString("yyyy-MM-dd");
+            lastQuery.MinDate = DateTime.Now.ToString("yyyy-MM-dd");
+            lastQuery.MaxDate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            wEaMjdB9U3 = new queryInfo();
-            wEaMjdB9U3.SID = BusiConfig.SID;
-            wEaMjdB9U3.SPID = BusiConfig.SPID;
+            currentQuery = new queryInfo();
+            currentQuery.SID = BusiConfig.SID;
+            currentQuery.SPID = BusiConfig.SPID;
             // The range covers the whole current day. ActionMethodThread rebuilds these bounds on
             // each pass, so a till left open past midnight moves to the new day.
-            wEaMjdB9U3.MinDate = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
-            wEaMjdB9U3.MaxDate = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+            currentQuery.MinDate = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
+            currentQuery.MaxDate = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
 
-            et2I8HnZTj = new List<tableTypeInfo>();
-            F67IrBvGY1 = new List<tableInfo>();
+            tableTypeList = new List<tableTypeInfo>();
+            tableList = new List<tableInfo>();
             //获取当前门店下的全部桌子信息
             AllTableList = DbService.QueryTableInfo(BusiConfig.SID);
             MDishItemsList = new ObservableCollection<billItemInfo>();
             MDishItemsTypeList = new ObservableCollection<billItemInfo>();
             WindowUtils.GoFullscreen(this);//窗口最大化
             InitialBasePara();//初始化基本参数 用于绑定
-            LookTableYy();
+            SyncReverseTableBWorker_DoWork(null, null);
             InitTableType();//初始化桌子与桌子类型，桌子类型以及桌子用于获取所有桌子
             InitTableTypeControls();//初始化桌子的图形显示
             ShowTableType();
             ShowAllTable();
            // The one-second timer only updates ShowTime for the clock display. Elapsed runs on a
            // thread-pool thread, not the UI thread.
-           kiaII1Pp7D=new System.Timers.Timer(1000);
-           kiaII1Pp7D.Elapsed += new ElapsedEventHandler(timer_Elapsed);
-           kiaII1Pp7D.Start();
-            Thread oThread1 = new Thread(RefreshThreadMethod);
+           timer=new System.Timers.Timer(1000);
+           timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
+           timer.Start();
+            Thread oThread1 = new Thread(ActionMethodThread);
             // The refresh thread is STA and background, so it does not keep the process alive
             // after the window closes.
             oThread1.SetApartmentState(ApartmentState.STA);
@@ -94,26 +94,26 @@ namespace ZalroDex.Ui.Main
                 // pre-print QR code option is on.
                 if (BaseService.GetMainMachine(BusiConfig.SID) == "1")
                 {
-                    bReMqA1vsC.WorkerSupportsCancellation = true;
-                    bReMqA1vsC.DoWork += new DoWorkEventHandler(UpdateReverseTableBWorker_DoWork);
-                    bReMqA1vsC.RunWorkerCompleted += new RunWorkerCompletedEventHandler(UpdateReverseTableBWorker_RunWorkerCompleted);
-                    if (!bReMqA1vsC.IsBusy)
+                    backgroundWorker1.WorkerSupportsCancellation = true;
+                    backgroundWorker1.DoWork += new DoWorkEventHandler(UpdateReverseTableBWorker_DoWork);
+                    backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(UpdateReverseTableBWorker_RunWorkerCompleted);
+                    if (!backgroundWorker1.IsBusy)
                     {
-                        bReMqA1vsC.RunWorkerAsync();
+                        backgroundWorker1.RunWorkerAsync();
                     }
                 }
             }
-            Nx6MgnA17p.WorkerSupportsCancellation = true;
-            Nx6MgnA17p.DoWork+=new DoWorkEventHandler(UpLoadGQDatasBWorker_DoWork);
-            Nx6MgnA17p.RunWorkerCompleted+=new RunWorkerCompletedEventHandler(UpLoadGQDatasBWorker_RunWorkerCompleted);
+            backgroundWorker2.WorkerSupportsCancellation = true;
+            backgroundWorker2.DoWork+=new DoWorkEventHandler(UpLoadGQDatasBWorker_DoWork);
+            backgroundWorker2.RunWorkerCompleted+=new RunWorkerCompletedEventHandler(UpLoadGQDatasBWorker_RunWorkerCompleted);
             //线上支付
-            DNNMOviR5T.WorkerSupportsCancellation = true;
-            DNNMOviR5T.DoWork += new DoWorkEventHandler(DealThirdPayBWorker_DoWork);
-            DNNMOviR5T.RunWorkerCompleted += new RunWorkerCompletedEventHandler(DealThirdPayBWorker_RunWorkerCompleted);
+            backgroundWorker3.WorkerSupportsCancellation = true;
+            backgroundWorker3.DoWork += new DoWorkEventHandler(DealThirdPayBWorker_DoWork);
+            backgroundWorker3.RunWorkerCompleted += new RunWorkerCompletedEventHandler(DealThirdPayBWorker_RunWorkerCompleted);
             //start backgroup process to sync reverse table info
-            ePZMheOsWR.WorkerSupportsCancellation = true;
-            ePZMheOsWR.DoWork += new DoWorkEventHandler(SyncReverseTableBWorker_DoWork);
-            ePZMheOsWR.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SyncReverseTableBWorker_RunWorkerCompleted);
+            backgroundWorker4.WorkerSupportsCancellation = true;
+            backgroundWorker4.DoWork += new DoWorkEventHandler(SyncReverseTableBWorker_DoWork);
+            backgroundWorker4.RunWorkerCompleted += new RunWorkerCompletedEventHandler(SyncReverseTableBWorker_RunWorkerCompleted);
             // The reserved-table list is synced once at load. After that, ActionMethodThread
             // triggers it again.
             RunBWSyncReverseTable();
@@ -153,7 +153,7 @@ namespace ZalroDex.Ui.Main
 				btnWXClearTable.Visibility = Visibility.Hidden;
 			}
 
-            this.F9HMieuhu5.Key = Key.End;
+            this.KeyBindingDrawer.Key = Key.End;
             if (BaseService.GetPayPluginSetup() == "2")
             {
                 this.PayPlugInSetupVisibility = Visibility.Visible;
@@ -174,7 +174,7 @@ namespace ZalroDex.Ui.Main
             
             // This runs on a worker thread. The list is replaced only when the call succeeds, so a
             // failed call keeps the previous list.
-            BusinessResult oResult = My3Mnfc7uQ.GetReserveTables(false);
+            BusinessResult oResult = reserveService.GetReserveTables(false);
             if (oResult.Success)
             {
                 TableService.ReverseTableList = (List<tableInfo>)oResult.Data;
@@ -185,9 +185,9 @@ namespace ZalroDex.Ui.Main
         {
             // Skipping while busy keeps overlapping calls from starting a second run.
             // RunWorkerAsync would throw if the worker were already running.
-            if (ePZMheOsWR.IsBusy)
+            if (backgroundWorker4.IsBusy)
                 return;
-            ePZMheOsWR.RunWorkerAsync();
+            backgroundWorker4.RunWorkerAsync();
         }
         #region 处理第三方支付
         private void UpdateReverseTableBWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -214,15 +214,13 @@ namespace ZalroDex.Ui.Main
                             string orderNo = item.ThirdOrderID;
                             
                             //如果是有单且支付
-                            BusinessResult br = PaymentService.ShowQianBav2_query("", orderNo, false);
+                            PaymentService.PaymentResult br = PaymentService.ShowQianBav2_query("", orderNo, false);
                             if (br.Success && br.Status == "支付成功")
                             {
+                                tableInfo paidTable = item;
                                 this.Dispatcher.BeginInvoke(new Action(delegate
                                                               {
-                                      BillMService.UpdateBillM(bizSaleBillMInfo, (BillMInfo)br.Data, false);
-                                      BillMService.UpdatePayStatus(bizSaleBillMInfo, "HADPAY");
-                                      MessageBoxWindow.Show(bizSaleBillMInfo.SalBillNo + "账单已结账", "提示");
-                                      SynDataService.SynDataToWebCentre(bizSaleBillMInfo.SalBillNo);
+                                      leshuaPaymentOk(paidTable, null, br);
                                   }));
                             }
                         }
@@ -251,9 +249,9 @@ namespace ZalroDex.Ui.Main
 
         public void RunBarcodeTablePayBWorker()
         {
-            if (DNNMOviR5T.IsBusy)
+            if (backgroundWorker3.IsBusy)
                 return;
-            DNNMOviR5T.RunWorkerAsync();
+            backgroundWorker3.RunWorkerAsync();
         }
         #endregion
         #region 上传沽清商品信息
@@ -274,9 +272,9 @@ namespace ZalroDex.Ui.Main
 
         public void RunUpLoadGQDatasBWorker()
         {
-            if (Nx6MgnA17p.IsBusy)
+            if (backgroundWorker2.IsBusy)
                 return;
-            Nx6MgnA17p.RunWorkerAsync();
+            backgroundWorker2.RunWorkerAsync();
         }
         #endregion
         public void IsDisCount()
@@ -312,24 +310,24 @@ namespace ZalroDex.Ui.Main
                     MealShowTableRefresh();
                     // The counter wraps after 10000 so the modulo tests below keep firing and the
                     // int cannot overflow.
-                    mm2MblwnF6++;
-                    if (mm2MblwnF6 > 10000)
+                    refreshCount++;
+                    if (refreshCount > 10000)
                     {
-                        mm2MblwnF6 = 0;
+                        refreshCount = 0;
                     }
 
                     // Totals are recomputed on every fifth pass, about every five seconds given
                     // the one-second sleep.
-                    if (BusiConfig.SysParainfo.ShowCountAmt == "启用" && mm2MblwnF6 % 5 == 0)
+                    if (BusiConfig.SysParainfo.ShowCountAmt == "启用" && refreshCount % 5 == 0)
                     {
                         // Builds a format such as "{0:f2}" when DecimalPoint is 2, so amounts show
                         // that many decimals.
-                        string decimalPoint = "{0:f" + BusiConfig.SysMasterPara.DecimalPoint + "}";
-                        wEaMjdB9U3.SID = BusiConfig.SID;
-                        wEaMjdB9U3.SPID = BusiConfig.SPID;
-                        wEaMjdB9U3.MinDate = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
-                        wEaMjdB9U3.MaxDate = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
-                        DbService.GetSaleMasterInfo(wEaMjdB9U3, this.UT8MwZtBGE);
+                        string decimalPoint = "{0:f" + BusiConfig.SysParainfo.DecimalPoint + "}";
+                        currentQuery.SID = BusiConfig.SID;
+                        currentQuery.SPID = BusiConfig.SPID;
+                        currentQuery.MinDate = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
+                        currentQuery.MaxDate = DateTime.Now.ToString("yyyy-MM-dd 23:59:59");
+                        DbService.GetSaleMasterInfo(currentQuery, this.saleMasterList);
                         
                         decimal HasSettleAmt;           //天已结算金额
                         decimal NoSettleAmt;            //天未结算金额
@@ -340,17 +338,17 @@ namespace ZalroDex.Ui.Main
                         DayAmt = 0;
                         int HasCount = 0;
                         int NoCount = 0;
-                        RqaMtF58oH = TableService.GetSqlMasterList();//天未结算
-                        // Settled totals come from UT8MwZtBGE as filled by the query above. Sum
+                        saleMasterInfoList = TableService.GetSqlMasterList();//天未结算
+                        // Settled totals come from saleMasterList as filled by the query above. Sum
                         // over nullable values yields 0 for an empty list, so .Value does not
                         // throw.
-                        HasSettleAmt = UT8MwZtBGE.Sum(p => p.SalTotalAmt).Value;
-                        HasCount = UT8MwZtBGE.Count;
-                        NoCount = RqaMtF58oH.Count;
+                        HasSettleAmt = saleMasterList.Sum(p => p.RRAmt).Value;
+                        HasCount = saleMasterList.Count;
+                        NoCount = saleMasterInfoList.Count;
                         // The guard keeps NoSettleAmt at 0 when there are no open bills.
-                        if (RqaMtF58oH.Count > 0)
+                        if (saleMasterInfoList.Count > 0)
                         {
-                            NoSettleAmt = RqaMtF58oH.Sum(p => p.SalTotalAmt).Value;
+                            NoSettleAmt = saleMasterInfoList.Sum(p => p.RRAmt).Value;
                         }
                         // The day total is settled plus open. For example, 1200.50 settled and 300
                         // open gives 1500.50.
@@ -362,12 +360,12 @@ namespace ZalroDex.Ui.Main
                         this.ToDayNoSettleAmtOne = StringExtensions.SubStringByCharRight("未结金额:" + string.Format(decimalPoint, NoSettleAmt), 20);
                     }
 
-                    s4PMNDRMd1++;
+                    reserveSyncCount++;
                     // At one pass per second, 180000 passes is about 50 hours between periodic
                     // reserved-table syncs.
-                    if (s4PMNDRMd1 >= 180000)
+                    if (reserveSyncCount >= 180000)
                     {
-                        s4PMNDRMd1 = 0;
+                        reserveSyncCount = 0;
                         RunBWSyncReverseTable();
                     }
                    
@@ -376,7 +374,7 @@ namespace ZalroDex.Ui.Main
             }
             catch (Exception ex)
             {
-                Tools.NotesToFile("点餐线程:" + ex.Message);
+                LogHelper.NotesToFile("点餐线程:" + ex.Message);
             }
 
         }

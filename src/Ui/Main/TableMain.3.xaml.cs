@@ -62,7 +62,7 @@ namespace ZalroDex.Ui.Main
             // Failures in the item refresh are swallowed so the table refresh still runs.
             try
             {
-                RefreshItemInfo();
+                RefreshItemInfo(Num, 1);
             }
             catch
             {
@@ -78,7 +78,7 @@ namespace ZalroDex.Ui.Main
                     // Only tables not already free are rebound, so free tables are left untouched.
                     if (table.TableStatus != 0)
                     {
-                        ComBindTableInfo(table);
+                        resetTableInfo(table);
                     }
                 }
                 AllTableCount = AllTableList.Count;
@@ -129,7 +129,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 LogHelper.NotesToFile("(system)" + table.Name + "估清占用超时，系统自动清台");
                                 TableService.ClearTables(master);
-                                ComBindTableInfo(table);
+                                resetTableInfo(table);
                                 // A cleared table skips the guest, amount and waiter copy below,
                                 // so it keeps the state ComBindTableInfo gave it.
                                 continue;
@@ -227,14 +227,14 @@ namespace ZalroDex.Ui.Main
                         }
                         else
                         {
-                            ComBindTableInfo(table);
+                            resetTableInfo(table);
                         }
                     }
                 }
                 // Counts cover all tables when no table type is selected, otherwise only that
                 // type. The status codes are 0 free, 1 hang, 3 occupied and 4 printed, and
                 // to-be-cleared tables fall into none of these counts.
-                if (kwjIYAaJD1 == null || kwjIYAaJD1.ID == 0)
+                if (currentTableType == null || currentTableType.ID == 0)
                 {
                     AllTableCount = AllTableList.Count;
                     FreeTableCount = AllTableList.FindAll(m => m.TableStatus == 0).Count;
@@ -244,11 +244,11 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    AllTableCount = AllTableList.FindAll(m => m.TypeID == kwjIYAaJD1.ID).Count;
-                    FreeTableCount = AllTableList.FindAll(m => m.TableStatus == 0 && m.TypeID == kwjIYAaJD1.ID).Count;
-                    HangTableCount = AllTableList.FindAll(m => m.TableStatus == 1 && m.TypeID == kwjIYAaJD1.ID).Count;
-                    PrintTableCount = AllTableList.FindAll(m => m.TableStatus == 4 && m.TypeID == kwjIYAaJD1.ID).Count;
-                    OccupyTableCount = AllTableList.FindAll(m => m.TableStatus == 3 && m.TypeID == kwjIYAaJD1.ID).Count;
+                    AllTableCount = AllTableList.FindAll(m => m.TypeID == currentTableType.ID).Count;
+                    FreeTableCount = AllTableList.FindAll(m => m.TableStatus == 0 && m.TypeID == currentTableType.ID).Count;
+                    HangTableCount = AllTableList.FindAll(m => m.TableStatus == 1 && m.TypeID == currentTableType.ID).Count;
+                    PrintTableCount = AllTableList.FindAll(m => m.TableStatus == 4 && m.TypeID == currentTableType.ID).Count;
+                    OccupyTableCount = AllTableList.FindAll(m => m.TableStatus == 3 && m.TypeID == currentTableType.ID).Count;
                 }
                 #endregion
             }
@@ -308,21 +308,21 @@ namespace ZalroDex.Ui.Main
             masterinfo.DscAmt = detailinfolist.Sum(m => m.DscAmt);
             masterinfo.OtherAmt = detailinfolist.Sum(m => m.OtherAmt);
             masterinfo.AddAmt = detailinfolist.Sum(m => m.AddAmt);
-            // The first open YDPayment entry replaces the summed totals, then it is removed from
+            // The first open YDPayment entry (RID 153, written by the pre-print in Payment) replaces the summed totals, then it is removed from
             // the list so that each entry is applied to one sale only.
-            if (GlobalData.YDPayment.Where(p => p.IsOpen == true).Count() > 0)
+            if (GlobalData.YDPayment.Where(p => p.RID == 153).Count() > 0)
             {
-                masterinfo.OtherAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().OtherAmt;
-                masterinfo.DscID = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscID;
-                masterinfo.DscAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscAmt;
-                masterinfo.DscOperID = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DscOperID;
-                masterinfo.Discount = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Discount;
-                masterinfo.PresentAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().PresentAmt;
-                masterinfo.TotalDecAmount = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().TotalDecAmount;
-                masterinfo.DecAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().DecAmt;
-                masterinfo.Amt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().Amt;
-                masterinfo.RRAmt = GlobalData.YDPayment.Where(p => p.IsOpen == true).First().RRAmt;
-                var p_use = GlobalData.YDPayment.Where(p => p.IsOpen == true).First();
+                masterinfo.OtherAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().OtherAmt;
+                masterinfo.DscID = GlobalData.YDPayment.Where(p => p.RID == 153).First().DscID;
+                masterinfo.DscAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().DscAmt;
+                masterinfo.DscOperID = GlobalData.YDPayment.Where(p => p.RID == 153).First().DscOperID;
+                masterinfo.Discount = GlobalData.YDPayment.Where(p => p.RID == 153).First().Discount;
+                masterinfo.PresentAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().PresentAmt;
+                masterinfo.TotalDecAmount = GlobalData.YDPayment.Where(p => p.RID == 153).First().TotalDecAmount;
+                masterinfo.DecAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().DecAmt;
+                masterinfo.Amt = GlobalData.YDPayment.Where(p => p.RID == 153).First().Amt;
+                masterinfo.RRAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().RRAmt;
+                var p_use = GlobalData.YDPayment.Where(p => p.RID == 153).First();
                 GlobalData.YDPayment.Remove(p_use);
             }
             // The pay way defaults to WeChat and switches to Alipay only for the matching
@@ -357,7 +357,7 @@ namespace ZalroDex.Ui.Main
 
             //统一保存销售单
             masterinfo.SID = GlobalData.SID;
-            masterinfo.SPID = GlobalData.ShopInfo.ID;
+            masterinfo.SPID = GlobalData.SPID;
             masterinfo.BillNo = GlobalData.main.BillNo;
             masterinfo.PayID = GlobalData.main.loginUserID;
             masterinfo.OperID = GlobalData.main.loginUserID;
@@ -428,7 +428,7 @@ namespace ZalroDex.Ui.Main
             AllTableList = DbService.QueryTableInfo(GlobalData.SID);
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                ComBindTableInfo();
+                ShowAllTable();
             }));
             if (r != null && r.PayWay == Brivizo2.Char(-1657744694.ToInt()))
             {

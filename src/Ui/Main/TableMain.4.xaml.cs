@@ -35,7 +35,7 @@ namespace ZalroDex.Ui.Main
              System.Collections.Generic.List<ZalroDex.Entity.saleDetailInfo> list = new System.Collections.Generic.List<ZalroDex.Entity.saleDetailInfo>();
             // Both the system switch and the table's own flag must be 1 before items already
             // settled by temporary payment are left out.
-            if (GlobalData.SysParainfo.TableTempPayment == 1 && this.CurrentTable.temppaymentflag == 1)
+            if (GlobalData.SysParainfo.TableTempPayment == "1" && this.CurrentTable.temppaymentflag == 1)
             {
                 list = ZalroDex.Service.TableService.GetDetailInfoWithOutTempPayment(this.CurrentTable.SaleID);
             }
@@ -54,7 +54,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Refund lines have a negative quantity. They are hidden only when
                 // NotShowRefundItem is on, and they then also stay out of the category totals.
-                if (GlobalData.SysParainfo.NotShowRefundItem == 1 && item.Qty < 0)
+                if (GlobalData.SysParainfo.NotShowRefundItem == "1" && item.Qty < 0)
                 {
                     continue;
                 }
@@ -136,7 +136,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
             // The list is shown from page 1 after every refresh.
-            ItemPage(Num, 1);
+            RefreshItemInfo(Num, 1);
 
             // The detail and paging panels appear only when at least one line survived the filter.
             if (MDishItemsList.Count() > 0)
@@ -166,9 +166,9 @@ namespace ZalroDex.Ui.Main
         {
             if (tableInfo.SaleID == 0)//空餐桌
             {
-                if (GlobalData.SysParainfo.IsSOpenTableJOrder == 1)//开台后立即录单
+                if (GlobalData.SysParainfo.IsSOpenTableJOrder == "1")//开台后立即录单
                 {
-                    if (GlobalData.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
+                    if (GlobalData.SysParainfo.DoubleClickedTableOrder == "1")//双击餐桌进入录单页面
                     {
                        // IsOrder is cleared before the table is opened and set back to true if
                        // opening throws. This keeps the flag from staying false after a failure.
@@ -182,7 +182,7 @@ namespace ZalroDex.Ui.Main
                     }
                     catch (Exception e)
                     {
-                        LogHelper.WriteInfo<TableMain>( "桌台开台操作发生异常：" + e.Message);
+                        LogHelper.NotesToFile("桌台开台操作发生异常：" + e.Message);
                         GlobalData.main.IsOrder = true;
                     }
                 }
@@ -193,7 +193,7 @@ namespace ZalroDex.Ui.Main
             }
             else//非空餐桌
             {
-                if (GlobalData.SysParainfo.DoubleClickedTableOrder == 1)//双击餐桌进入录单页面
+                if (GlobalData.SysParainfo.DoubleClickedTableOrder == "1")//双击餐桌进入录单页面
                 {
                     // The double-click flag is set before ordering starts, so the ordering step
                     // can see that a double-click started it.
@@ -209,17 +209,17 @@ namespace ZalroDex.Ui.Main
         public void ShowAllTable()
         {
             // Tables with forbidden status are left out until they are enabled again.
-            F67IrBvGY1 = AllTableList.FindAll(w => w.Isavailable != BillTableStatus.forbidden);//forbidden状态的餐桌起用前不显示
-            X2aIsJ0gMP = 0;
-            RefreshUnionFlag();
-            InitProductControls(X2aIsJ0gMP, RS7I51qbPY);
+            tableList = AllTableList.FindAll(w => w.StopFlag != 1);//forbidden状态的餐桌起用前不显示
+            startIndex = 0;
+            RefreshTableInfo();
+            InitProductControls(startIndex, endIndex);
             ShowProduct();
         }
 
         public void ShowAllTableForThead()
         {
-            F67IrBvGY1 = AllTableList.FindAll(w => w.Isavailable != BillTableStatus.forbidden);//forbidden状态的餐桌起用前不显示
-            X2aIsJ0gMP = 0;
+            tableList = AllTableList.FindAll(w => w.StopFlag != 1);//forbidden状态的餐桌起用前不显示
+            startIndex = 0;
             // This variant queues InitData on the dispatcher, so it can be called from a worker
             // thread.
             this.Dispatcher.BeginInvoke(new Action(InitData));
@@ -357,7 +357,7 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            LogHelper.WriteInfo<TableMain>( "开台--已列票" + this.CurrentTable.Name + ",开始开台");
+            LogHelper.NotesToFile("开台--已列票" + this.CurrentTable.Name + ",开始开台");
             GlobalData.TableFounding = new TableFounding(this.CurrentTable);
             if (GlobalData.TableFounding.ShowDialog() == true)
             {
@@ -395,24 +395,24 @@ namespace ZalroDex.Ui.Main
         {
             if (TableCheck() < 0)
             {
-                LogHelper.WriteInfo<TableMain>( "餐台信息取反：" + (this.CurrentTable == null ? "Null" : this.CurrentTable.Name) + "||");
+                LogHelper.NotesToFile("餐台信息取反：" + (this.CurrentTable == null ? "Null" : this.CurrentTable.Name) + "||");
             }
             else if (TableService.isFreeTable(this.CurrentTable))
             {
-                LogHelper.WriteInfo<TableMain>( "餐台空闲中：" + this.CurrentTable.Name + "||");
+                LogHelper.NotesToFile("餐台空闲中：" + this.CurrentTable.Name + "||");
                 this.Tips = Constants.FreeTableWarning;
             }
             else if (TableService.isLockTable(this.CurrentTable))
             {
-                LogHelper.WriteInfo<TableMain>( "账单被锁住，请解锁后重试" + this.CurrentTable.Name + "||");
+                LogHelper.NotesToFile("账单被锁住，请解锁后重试" + this.CurrentTable.Name + "||");
             }
             else if (this.CurrentTable.tobeclearedflag == 1)
             {
-                LogHelper.WriteInfo<TableMain>( "已经预结算了" + this.CurrentTable.Name + "||");
+                LogHelper.NotesToFile("已经预结算了" + this.CurrentTable.Name + "||");
             }
             else
             {
-                LogHelper.WriteInfo<TableMain>( "选择餐台：" + this.CurrentTable.Name + "||开始就餐中...");
+                LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + "||开始就餐中...");
                 GlobalData.tableGrid.Visibility = Visibility.Hidden;
                 GlobalData.main.tableInfo = this.CurrentTable;
                 long sid = this.CurrentTable.SaleID;
@@ -450,7 +450,7 @@ namespace ZalroDex.Ui.Main
                             billItemInfo info = new billItemInfo(item);
                             // With temporary payment on for this table, lines that carry a
                             // temppaymentid are not loaded into the bill again.
-                            if (GlobalData.SysParainfo.TableTempPayment == 1 && GlobalData.main.tableInfo.temppaymentflag == 1 && !string.IsNullOrWhiteSpace(info.temppaymentid))
+                            if (GlobalData.SysParainfo.TableTempPayment == "1" && GlobalData.main.tableInfo.temppaymentflag == 1 && !string.IsNullOrWhiteSpace(info.temppaymentid))
                             {
                                 continue;
                             }
@@ -477,7 +477,7 @@ namespace ZalroDex.Ui.Main
                     // When no sale ID can be found, the ordering screen is not opened and a
                     // free-table tip is shown.
                     this.Tips = Constants.FreeTableWarning;
-                    LogHelper.WriteInfo<TableMain>( "桌台点餐操作--SaleID<=0" + this.CurrentTable.Name + "||");
+                    LogHelper.NotesToFile("桌台点餐操作--SaleID<=0" + this.CurrentTable.Name + "||");
                     return;
                 }
                 GlobalData.main.SetTableMode();
@@ -509,7 +509,7 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
             }
-            LogHelper.WriteInfo<TableMain>( "选择餐台：" + this.CurrentTable.Name + ",开始预订...");
+            LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + ",开始预订...");
             tableInfo Tableinfo = null;
             var isRefund = false;
             List<t_reserve_detail_Model> reserveDetailList = null;
@@ -526,7 +526,7 @@ namespace ZalroDex.Ui.Main
                 }
                 if (isRefund)
                 {
-                    BusinessResult s = My3Mnfc7uQ.GetMasterByTable(this.CurrentTable.ID);
+                    BusinessResult s = reserveService.GetMasterByTable(this.CurrentTable.ID);
                     if (s.Success)
                     {
                         if (s.Data != null)
@@ -556,7 +556,7 @@ namespace ZalroDex.Ui.Main
                                 }
                                 if (masterTmp != null)
                                 {
-                                    LogHelper.WriteInfo<TableMain>( "选择餐台：" + this.CurrentTable.Name + ",预定单号:" + masterTmp.billid);
+                                    LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + ",预定单号:" + masterTmp.billid);
                                     this.CurrentTable.ReverseBillID = masterTmp.billid;
                                     // The reservation's head count replaces the table's only when
                                     // it is positive.
@@ -645,7 +645,7 @@ namespace ZalroDex.Ui.Main
             }
             else if (TableService.isEmptyTable(obj))
             {
-                LogHelper.WriteInfo<TableMain>("桌台再加检查无菜品信息");
+                LogHelper.NotesToFile("桌台再加检查无菜品信息");
                 this.Tips = Constants.EmptyTableWarning;
                 return;
             }

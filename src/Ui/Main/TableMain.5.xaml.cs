@@ -37,9 +37,9 @@ namespace ZalroDex.Ui.Main
             }
 
             //是否显示品牌QRcode?
-            if (BaseService.GetShowTableMode(WpfUserCtrl.SID) == (int)EnumTableMode.Simple
+            if (BaseService.GetShowTableMode(WpfUserCtrl.SID) == ((int)EnumTableMode.Simple).ToString()
                 && WpfUserCtrl.main.IsOnLine
-                && WpfUserCtrl.SysParainfo.PrePrintGenQRCode != (int)EnumPrePrintGenQRCode.None)
+                && WpfUserCtrl.SysParainfo.PrePrintGenQRCode != ((int)EnumPrePrintGenQRCode.None).ToString())
             {
                 //收钱吧才允许
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
@@ -149,9 +149,9 @@ namespace ZalroDex.Ui.Main
                     return "";
                 // 桌台预付码类型，仅收钱吧收款，0=当面付的支付二维码 1=聚合付款码
                 string payway = "";
-                if (WpfUserCtrl.SysParainfo.PrePrintGenQRCode == (int)EnumPrePrintGenQRCode.Zhifubao)
+                if (WpfUserCtrl.SysParainfo.PrePrintGenQRCode == ((int)EnumPrePrintGenQRCode.Zhifubao).ToString())
                     payway = ((int)QianbaPayway.Alipay).ToString();
-                else if (WpfUserCtrl.SysParainfo.PrePrintGenQRCode == (int)EnumPrePrintGenQRCode.Weixin)
+                else if (WpfUserCtrl.SysParainfo.PrePrintGenQRCode == ((int)EnumPrePrintGenQRCode.Weixin).ToString())
                     payway = ((int)QianbaPayway.Wechatpay).ToString();
                 // Amount sent to the pre-order in cents, as a string. With no override, a bill
                 // total of 12.34 is sent as "1234". With an override such as 56.70, it is
@@ -210,7 +210,7 @@ namespace ZalroDex.Ui.Main
         private void txt_payment_Click(object sender, RoutedEventArgs e)
         {
             //是否开启临时买单
-            if (WpfUserCtrl.SysParainfo.TableTempPayment == 1)
+            if (WpfUserCtrl.SysParainfo.TableTempPayment == "1")
             {
                 // When temporary payment is enabled, the button toggles the popup instead of
                 // opening payment directly.
@@ -241,7 +241,7 @@ namespace ZalroDex.Ui.Main
                 if (BaseService.UserAuth(EnumPermission.Pay) == null)
                     return;
             }
-            if (Btntable_Columns() < 0)
+            if (TableCheck() < 0)
                 return;
             // A copy is taken because AllTableList is reloaded after payment, and the values read
             // later must stay those from before settling.
@@ -267,7 +267,7 @@ namespace ZalroDex.Ui.Main
             // Merged tables are collected before payment. Their count decides below whether the
             // clearing timer starts.
             List<tableInfo> unionTables = AllTableList.FindAll(p => p.UnionTableID == unionTableID);
-            List<billItemInfo> openItems = MDishItemsList.ToList().FindAll(s=> s.SaleFlag == EnumBillItemSalesFlag.OPENPRICE);
+            List<billItemInfo> openItems = MDishItemsList.ToList().FindAll(s=> s.CurFlag == 1 && s.GoodsPrice == 0);
 
             // Open-price dishes with no price entered would settle at the wrong amount, so payment
             // is blocked until they are priced.

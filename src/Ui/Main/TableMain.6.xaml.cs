@@ -106,7 +106,7 @@ namespace ZalroDex.Ui.Main
         {
             // Each rejection returns its own negative code (-1 to -4) and loads no items. 0 means
             // the table passed every check, even if it had no items to load.
-            if (hR4WTwXyei() < 0)
+            if (TableCheck() < 0)
             {
                 OYtHxsBEKIJtIddguXS.NotesToFile("台桌为空，或台桌ID为0，终端机ID"+(CurrentTable== null?"null": CurrentTable.Name));
                 return -1;
@@ -251,7 +251,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            if (hR4WTwXyei() < 0)
+            if (TableCheck() < 0)
             {
                 return; 
             }
@@ -406,7 +406,7 @@ namespace ZalroDex.Ui.Main
                 BitmapImage bitmapImage =
                     new BitmapImage(new Uri(bgImagePath, UriKind.RelativeOrAbsolute));
 
-                fG7M7p6ZXr.ImageSource = bitmapImage;   
+                BackgroundImageBrush.ImageSource = bitmapImage;   
             }
         }
 

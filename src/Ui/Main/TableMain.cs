@@ -115,9 +115,9 @@ namespace ZalroDex.Ui.Main
         private void TxtBarCode_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
             int typeID = 0;
-            if (this.kwjIYAaJD1 != null)
+            if (this.currentTableType != null)
             {
-                typeID = this.kwjIYAaJD1.ID;
+                typeID = this.currentTableType.ID;
             }
 
             string code = this.InputProductCode;
@@ -126,20 +126,20 @@ namespace ZalroDex.Ui.Main
                 // The search is limited to the selected category, where 0 means all. Table number
                 // and name use a case-sensitive prefix match, while the quick code match ignores
                 // case. FastCode and Name must not be null.
-                this.F67IrBvGY1 = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.Code.StartsWith(code) ||
+                this.tableList = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.Code.StartsWith(code) ||
                                                                         (p.SPID == typeID || typeID == 0) && p.Name.StartsWith(code) ||
                                                                         (p.SPID == typeID || typeID == 0) && p.FastCode.ToLower().StartsWith(code.ToLower())));
             }
             else
             {
                 // An empty search box shows every table in the selected category.
-                this.F67IrBvGY1 = this.AllTableList.FindAll(p => (p.SPID == typeID || typeID == 0));
+                this.tableList = this.AllTableList.FindAll(p => (p.SPID == typeID || typeID == 0));
             }
 
             // A new search always returns to the first page.
-            X2aIsJ0gMP = 0;
+            startIndex = 0;
             CalculatePageCount();
-            this.InitProductControls(X2aIsJ0gMP, RS7I51qbPY);
+            this.InitProductControls(startIndex, endIndex);
             this.ShowProduct();
 
         }
@@ -192,9 +192,9 @@ namespace ZalroDex.Ui.Main
                 DbService.InsertSysParams(sysParams2);
             }
 
-            // CalculatePageCount recomputes RS7I51qbPY from columns times rows, so this value is
+            // CalculatePageCount recomputes endIndex from columns times rows, so this value is
             // overwritten before it is used for paging.
-            this.RS7I51qbPY = int.Parse(GlobalVar.SysParainfo.ShowTableCount) * 8;
+            this.endIndex = int.Parse(GlobalVar.SysParainfo.ShowTableCount) * 8;
 
         }
 
@@ -203,7 +203,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void InitTableType()
         {
-            this.et2I8HnZTj = DbService.QueryTableType(GlobalVar.SID).ToList();
+            this.tableTypeList = DbService.QueryTableType(GlobalVar.SID).ToList();
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void InitTableTypeControls()
         {
-            this.mdYI3jWOgl = new List<UserControl>();
+            this.productControls = new List<UserControl>();
 
             UserControl allType = new UserControl();
             var tmpTypeInfo = new tableTypeInfo()
@@ -230,23 +230,23 @@ namespace ZalroDex.Ui.Main
             {
                 this.sp1.Children.RemoveRange(1, this.sp1.Children.Count - 1);
             }
-            // The "All" button goes into sp1 directly and is not added to mdYI3jWOgl, so
+            // The "All" button goes into sp1 directly and is not added to productControls, so
             // ShowTableType never moves it into CategoriesPanel.
             this.sp1.Children.Add(allType);
 
-            foreach (tableTypeInfo t in this.et2I8HnZTj)
+            foreach (tableTypeInfo t in this.tableTypeList)
             {
                 UserControl ucType = new UserControl();
                 ucType.Content = t;
                 ucType.ContentTemplate = (DataTemplate)this.FindResource("TableTypeCategoryTemplate");
                 ucType.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(TableType_MouseLeftButtonUp);
 
-                this.mdYI3jWOgl.Add(ucType);
+                this.productControls.Add(ucType);
             }
 
             // ID 0 stands for "All". It is inserted at the front only after the real types have
             // had their buttons built, so it never gets a second button.
-            this.et2I8HnZTj.Insert(0, tmpTypeInfo);
+            this.tableTypeList.Insert(0, tmpTypeInfo);
         }
 
 
@@ -259,30 +259,30 @@ namespace ZalroDex.Ui.Main
 
             // Only one category stays selected. The previous one is cleared before the new one is
             // marked.
-            if (this.kwjIYAaJD1 != null)
+            if (this.currentTableType != null)
             {
-                this.kwjIYAaJD1.IsSelected = false;
+                this.currentTableType.IsSelected = false;
             }
             tmp.IsSelected = true;
 
-            this.kwjIYAaJD1 = tmp;
+            this.currentTableType = tmp;
 
             // ID 0 shows every table. The category equal to GlobalVar.SPID matches only its
             // own tables, and every other category leaves those tables out.
             if (tmp.ID == 0)
             {
-                this.F67IrBvGY1 = this.AllTableList.FindAll(
+                this.tableList = this.AllTableList.FindAll(
                     p => p.SPID == p.SPID || p.SPID == 0);
             }
             else
             {
-                this.F67IrBvGY1 = this.AllTableList.FindAll(
+                this.tableList = this.AllTableList.FindAll(
                     p => (p.SPID == tmp.ID && p.SPID != GlobalVar.SPID) || (tmp.ID == GlobalVar.SPID && p.SPID == tmp.ID));
             }
 
-            this.X2aIsJ0gMP = 0;
+            this.startIndex = 0;
             this.CalculatePageCount();
-            this.InitProductControls(this.X2aIsJ0gMP, RS7I51qbPY);
+            this.InitProductControls(this.startIndex, endIndex);
             this.ShowProduct();
         }
 
@@ -294,7 +294,7 @@ namespace ZalroDex.Ui.Main
         {
             this.CategoriesPanel.Children.Clear();
 
-            foreach (UserControl ucType in this.mdYI3jWOgl)
+            foreach (UserControl ucType in this.productControls)
             {
                 this.CategoriesPanel.Children.Add(ucType);
             }
@@ -305,26 +305,26 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void CalculatePageCount()
         {
-            this.RS7I51qbPY = int.Parse(GlobalVar.SysParainfo.ShowTableCount)
+            this.endIndex = int.Parse(GlobalVar.SysParainfo.ShowTableCount)
                       * int.Parse(GlobalVar.SysParainfo.ShowTableRowCount);
 
             // Any new filter or category always restarts at the first page.
-            this.RQ9Ikm6XCL = 1;
+            this.currentPageIndex = 1;
 
             // When there are fewer tables than slots, everything fits on one page. If the count
-            // equals RS7I51qbPY, the else branch gives 2 pages, because page 1 holds only
-            // RS7I51qbPY - 1 tables.
-            if (this.F67IrBvGY1.Count < this.RS7I51qbPY)
+            // equals endIndex, the else branch gives 2 pages, because page 1 holds only
+            // endIndex - 1 tables.
+            if (this.tableList.Count < this.endIndex)
             {
-                this.MHRIdPBcF0 = 1;
+                this.totalPageCount = 1;
             }
             else
             {
-                // Page 1 shows up to RS7I51qbPY - 1 tables (one slot is kept for page-down) and
-                // every later page shows RS7I51qbPY - 2 (page-up and page-down). The count
+                // Page 1 shows up to endIndex - 1 tables (one slot is kept for page-down) and
+                // every later page shows endIndex - 2 (page-up and page-down). The count
                 // therefore takes the tables left after page 1 and divides them into pages of size
-                // RS7I51qbPY - 2. Example: 8 slots and 20 tables gives ceil(13 / 6) + 1 = 4 pages.
-                MHRIdPBcF0 = (int)Math.Ceiling((this.F67IrBvGY1.Count - this.RS7I51qbPY + 1) * 1.0 / (this.RS7I51qbPY - 2)) + 1;
+                // endIndex - 2. Example: 8 slots and 20 tables gives ceil(13 / 6) + 1 = 4 pages.
+                totalPageCount = (int)Math.Ceiling((this.tableList.Count - this.endIndex + 1) * 1.0 / (this.endIndex - 2)) + 1;
             }
         }
 
@@ -336,7 +336,7 @@ namespace ZalroDex.Ui.Main
         public void InitProductControls(int startIndex, int goodscount)
         {
             this.Tips = "";
-            this.yyIIPVP4Yj = new List<UserControl>();
+            this.tableControls = new List<UserControl>();
 
             // WrapPanel 宽度
             var parentWidth = this.ShowPanel.ActualWidth;
@@ -347,27 +347,27 @@ namespace ZalroDex.Ui.Main
             //每页几列
             var itemWidth = (parentWidth - 0) / itemCount;
             ShowPanel.ItemWidth = parentWidth / itemCount;
-            this.v5cIFN49Ys = itemWidth;
+            this.tableItemWidth = itemWidth;
 
             var parentHeight = this.ShowPanel.ActualHeight;
             var rowCount = int.Parse(GlobalVar.SysParainfo.ShowTableRowCount);
             var itemHeight = (parentHeight - 0) / rowCount;
             this.ShowPanel.ItemHeight = parentHeight / rowCount;
-            this.QdtIW9NJxJ = itemHeight;
+            this.tableItemHeight = itemHeight;
 
             // These values replace the goodscount and startIndex arguments, so callers' values are
             // ignored. They must stay in step with the page formula in CalculatePageCount.
-            if (this.RQ9Ikm6XCL == 1)
+            if (this.currentPageIndex == 1)
             {
                 // One slot is kept free for the page-down control on the first page.
-                goodscount = (this.RS7I51qbPY - 1);
+                goodscount = (this.endIndex - 1);
             }
             else
             {
-                goodscount = (this.RS7I51qbPY - 2);
+                goodscount = (this.endIndex - 2);
             }
 
-            if (RQ9Ikm6XCL == 1)
+            if (currentPageIndex == 1)
             {
                 startIndex = 0;
             }
@@ -376,7 +376,7 @@ namespace ZalroDex.Ui.Main
                 // Page 1 holds goodscount + 1 tables, and every later page holds goodscount
                 // tables. The start is offset by 1 to match. Example: with 8 slots, page 1 covers
                 // indices 0..6, page 2 covers 7..12 and page 3 covers 13..18.
-                startIndex = (RQ9Ikm6XCL - 1) * goodscount + 1;
+                startIndex = (currentPageIndex - 1) * goodscount + 1;
             }
 
             bool isShowFoundTimes = false;
@@ -387,24 +387,24 @@ namespace ZalroDex.Ui.Main
             }
 
             //填充当前页面的桌列表
-            for (int i = startIndex; i < startIndex + goodscount && i < this.F67IrBvGY1.Count; i++)
+            for (int i = startIndex; i < startIndex + goodscount && i < this.tableList.Count; i++)
             {
-                this.F67IrBvGY1[i].ShowTableFontSize = int.Parse(GlobalVar.SysParainfo.ShowTableFontSize);
-                this.F67IrBvGY1[i].showfoundtimes = isShowFoundTimes;
+                this.tableList[i].ShowTableFontSize = int.Parse(GlobalVar.SysParainfo.ShowTableFontSize);
+                this.tableList[i].showfoundtimes = isShowFoundTimes;
                 UserControl tmpUserControl = new UserControl();
-                tmpUserControl.Content = this.F67IrBvGY1[i];
-                tmpUserControl.ToolTip = this.F67IrBvGY1[i].Name;
+                tmpUserControl.Content = this.tableList[i];
+                tmpUserControl.ToolTip = this.tableList[i].Name;
                 tmpUserControl.ContentTemplate = (DataTemplate)this.FindResource("TableSelectTemplate");
                 tmpUserControl.Width = itemWidth;
                 tmpUserControl.Height = itemHeight;
                 tmpUserControl.MouseLeftButtonUp += new MouseButtonEventHandler(Table_MouseLeftButtonUp);
 
-                this.yyIIPVP4Yj.Add(tmpUserControl);
+                this.tableControls.Add(tmpUserControl);
             }
 
             // The paging controls are added after the tables, so they fill the last slots of the
             // page.
-            if (this.RQ9Ikm6XCL > 1)
+            if (this.currentPageIndex > 1)
             {
                 //前翻页
                 UserControl ucPageUp = new UserControl();
@@ -414,10 +414,10 @@ namespace ZalroDex.Ui.Main
                 ucPageUp.Height = itemHeight;
                 ucPageUp.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
 
-                this.yyIIPVP4Yj.Add(ucPageUp);
+                this.tableControls.Add(ucPageUp);
             }
 
-            if (this.RQ9Ikm6XCL < this.MHRIdPBcF0)
+            if (this.currentPageIndex < this.totalPageCount)
             {
                 //后翻页
                 UserControl ucPageDown = new UserControl();
@@ -427,7 +427,7 @@ namespace ZalroDex.Ui.Main
                 ucPageDown.Height = itemHeight;
                 ucPageDown.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
 
-                this.yyIIPVP4Yj.Add(ucPageDown);
+                this.tableControls.Add(ucPageDown);
             }
 
         }
@@ -439,7 +439,7 @@ namespace ZalroDex.Ui.Main
         {
             this.ShowPanel.Children.Clear();
 
-            foreach (UserControl userControl in this.yyIIPVP4Yj)
+            foreach (UserControl userControl in this.tableControls)
             {
                 this.ShowPanel.Children.Add(userControl);
             }
@@ -452,8 +452,8 @@ namespace ZalroDex.Ui.Main
         {
             try
             {
-                this.RQ9Ikm6XCL--;
-                this.InitProductControls(this.X2aIsJ0gMP, this.RS7I51qbPY);
+                this.currentPageIndex--;
+                this.InitProductControls(this.startIndex, this.endIndex);
                 this.ShowProduct();
             }
             catch
@@ -469,8 +469,8 @@ namespace ZalroDex.Ui.Main
             try
             {
 
-                this.RQ9Ikm6XCL++;
-                this.InitProductControls(this.X2aIsJ0gMP, this.RS7I51qbPY);
+                this.currentPageIndex++;
+                this.InitProductControls(this.startIndex, this.endIndex);
                 this.ShowProduct();
             }
             catch
@@ -488,7 +488,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void Table_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            ILUMure38t = false;
+            tableInfoCollapse = false;
 
             // A null event argument means the caller passed the tableInfo itself as sender rather
             // than the control that was clicked.
@@ -532,10 +532,10 @@ namespace ZalroDex.Ui.Main
             // The stored values are updated before the check, so a third quick click counts
             // against the second one.
             DateTime nowTime = DateTime.Now;
-            TimeSpan speed = nowTime - this.BMXMUiMw3g;
-            bool isSameCode = (clickTable.Code==this.VPFMSpnhtw)?true:false;
-            this.BMXMUiMw3g = nowTime;
-			this.VPFMSpnhtw = clickTable.Code;
+            TimeSpan speed = nowTime - this.lastActionTime;
+            bool isSameCode = (clickTable.Code==this.currentCode)?true:false;
+            this.lastActionTime = nowTime;
+			this.currentCode = clickTable.Code;
             //双击开台
 
                 int value = 0;
@@ -547,7 +547,7 @@ namespace ZalroDex.Ui.Main
                 }
                 if (speed.TotalMilliseconds <= value && isSameCode == true)
                 {
-                    this.lKvW7s7SnQ(clickTable);
+                    this.TableLButtonDown(clickTable);
                 }
                 else
                 {
@@ -567,14 +567,14 @@ namespace ZalroDex.Ui.Main
                     }
 
                     // Only one table stays highlighted at a time.
-                    if (this.xypIMt5epw != null)
+                    if (this.selectedTable != null)
                     {                       
-                        this.xypIMt5epw.IsSelected = false;
+                        this.selectedTable.IsSelected = false;
                     }
                     clickTable.IsSelected = true;                          
-                    this.xypIMt5epw = clickTable;
+                    this.selectedTable = clickTable;
 
-                    this.CurrentTable = this.xypIMt5epw;
+                    this.CurrentTable = this.selectedTable;
                     this.Tips = "";
                     isshowchange = Visibility.Collapsed;
 

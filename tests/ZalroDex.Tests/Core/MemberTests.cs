@@ -1,0 +1,40 @@
+using System;
+using Dapper;
+using Xunit;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+
+namespace ZalroDex.Tests.Core
+{
+    public class MemberTests : CoreDb
+    {
+        [Fact]
+        public void UpdatedMemberIsReadBackById()
+        {
+            try
+            {
+                DbUtils.getConnection().Execute("INSERT INTO memberInfo (ID,SPID,codeid,CardNo,CardName,Mobile,NowMoney) VALUES (7,2,2,'C001','张三','13800000000',100)");
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
+            memberInfo member = DbService.GetMemberInfo(2, 7L);
+            member.Mobile = "13900000000";
+            member.CardNo = "C002";
+            member.CardName = "李四";
+            member.validdate = new DateTime(2025, 12, 31);
+
+            Assert.Equal(1, DbService.UpdateMemberInfo(member));
+
+            memberInfo saved = DbService.GetMemberInfo(2, 7L);
+            Assert.Equal("13900000000", saved.Mobile);
+            Assert.Equal("C002", saved.CardNo);
+            Assert.Equal("李四", saved.CardName);
+            Assert.Equal(new DateTime(2025, 12, 31), saved.validdate);
+            Assert.Equal(100m, saved.NowMoney);
+            // Members of another brand are not found.
+            Assert.Null(DbService.GetMemberInfo(3, 7L));
+        }
+    }
+}

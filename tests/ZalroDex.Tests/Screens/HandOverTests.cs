@@ -1,0 +1,44 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Xunit;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+
+namespace ZalroDex.Tests.Screens
+{
+    /// <summary>
+    /// The hand-over screen totals the pay ways of the clerk's shift, which starts where the clerk's
+    /// last hand-over ended.
+    /// </summary>
+    public class HandOverTests : ScreensDb
+    {
+        [Fact]
+        public void ShiftTotalsTakeOnlyTheClerksPaymentsInTheShift()
+        {
+            Execute("INSERT INTO stk_salemaster (id,userid,saledate) VALUES (1,7,'2024-05-01 10:00:00'),(2,8,'2024-05-01 11:00:00'),(3,7,'2024-04-30 22:00:00')");
+            Execute("INSERT INTO sale_pay_way (smid,PayID,RRAmt) VALUES (1,1,30),(1,2,20),(2,1,99),(3,1,5)");
+            queryInfo query = new queryInfo();
+            query.UserID = 7;
+            query.MinDate = "2024-05-01 00:00:00";
+            query.MaxDate = "2024-05-01 23:59:59";
+            ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
+
+            DbService.GetSalePayWayInfo(query, pays);
+
+            Assert.Equal(2, pays.Count);
+            Assert.Equal(50m, pays.Sum(p => p.RRAmt ?? 0));
+            Assert.Equal(30m, pays.Where(p => p.PayID == 1).Sum(p => p.RRAmt ?? 0));
+        }
+
+        [Fact]
+        public void NextShiftStartsWhereTheClerksLastHandOverEnded()
+        {
+            Execute("INSERT INTO handoverMasterInfo (ID,codeid,operid,EndTime) VALUES (1,1,7,'2024-05-01 14:00:00'),(2,1,7,'2024-05-01 22:00:00'),(3,1,8,'2024-05-02 09:00:00')");
+
+            Assert.Equal(new DateTime(2024, 5, 1, 22, 0, 0), DbService.GetHandOverTime(1, 7));
+            // A clerk who never handed over starts at midnight today.
+            Assert.Equal(DateTime.Today, DbService.GetHandOverTime(1, 9));
+        }
+    }
+}

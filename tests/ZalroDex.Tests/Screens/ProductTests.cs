@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using Xunit;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+
+namespace ZalroDex.Tests.Screens
+{
+    /// <summary>
+    /// A product added in the product screen while offline is written to the local database, where
+    /// the till finds it by its code.
+    /// </summary>
+    public class ProductTests : ScreensDb
+    {
+        [Fact]
+        public void AddedProductIsFoundByItsCode()
+        {
+            productInfo product = new productInfo(5);
+            product.ID = 21;
+            product.SPID = 2;
+            product.Code = "1001";
+            product.Name = "宫保鸡丁";
+            product.Price1 = 28m;
+            product.StopFlag = 0;
+
+            DbService.InsertProduct(product);
+
+            List<productInfo> found = new List<productInfo>();
+            DbService.QueryProductsByCode(found, 2, "1001", false);
+            Assert.Single(found);
+            Assert.Equal("宫保鸡丁", found[0].Name);
+            Assert.Equal(5, found[0].TypeID);
+            Assert.Equal(28m, found[0].Price1);
+            // Products of another brand are not found.
+            DbService.QueryProductsByCode(found, 3, "1001", false);
+            Assert.Empty(found);
+        }
+    }
+}

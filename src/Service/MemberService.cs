@@ -10,7 +10,7 @@ namespace ZalroDex.Service
     /// <summary>
     /// 会员服务
     /// </summary>
-    class MemberService
+    public class MemberService
     {
         public static long billnoCounter = 0;
 

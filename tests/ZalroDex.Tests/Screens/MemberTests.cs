@@ -50,38 +50,58 @@ namespace ZalroDex.Tests.Screens
                 {
                     return;
                 }
-                Dictionary<string, string> form = new Dictionary<string, string>();
-                string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+                JObject reply;
+                try
                 {
-                    int i = pair.IndexOf('=');
-                    form[WebUtility.UrlDecode(i < 0 ? pair : pair.Substring(0, i))] = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+                    reply = Handle(ctx.Request);
                 }
-                JObject reply = new JObject { ["F_Success"] = "00" };
-                if (ctx.Request.Url.AbsolutePath.EndsWith("/member/add.do"))
+                catch (Exception ex)
                 {
-                    JObject sent = JObject.Parse(form["data"]);
-                    JObject member = new JObject
-                    {
-                        ["id"] = members.Count + 100,
-                        ["cardno"] = sent.GetValue("CardNo", StringComparison.OrdinalIgnoreCase),
-                        ["cardname"] = sent.GetValue("CardName", StringComparison.OrdinalIgnoreCase),
-                        ["typeid"] = sent.GetValue("TypeID", StringComparison.OrdinalIgnoreCase),
-                        ["cardstatus"] = sent.GetValue("CardStatus", StringComparison.OrdinalIgnoreCase),
-                        ["nowmoney"] = 0,
-                    };
-                    members.Add(member);
-                    reply["data"] = new JObject { ["id"] = member["id"], ["nowmoney"] = 0 };
+                    reply = new JObject { ["F_Success"] = "01", ["retmsg"] = ex.Message };
                 }
-                else if (ctx.Request.Url.AbsolutePath.EndsWith("/member/query.do"))
+                try
                 {
-                    reply["data"] = new JArray(members.Where(m => (string)m["cardno"] == form["condition"]).ToArray());
+                    byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString());
+                    ctx.Response.ContentType = "application/json; charset=utf-8";
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    ctx.Response.Close();
                 }
-                byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString());
-                ctx.Response.ContentType = "application/json; charset=utf-8";
-                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                ctx.Response.Close();
+                catch (Exception)
+                {
+                }
             }
+        }
+
+        private JObject Handle(HttpListenerRequest request)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+            foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int i = pair.IndexOf('=');
+                form[WebUtility.UrlDecode(i < 0 ? pair : pair.Substring(0, i))] = i < 0 ? "" : WebUtility.UrlDecode(pair.Substring(i + 1));
+            }
+            JObject reply = new JObject { ["F_Success"] = "00" };
+            if (request.Url.AbsolutePath.EndsWith("/member/add.do"))
+            {
+                JObject sent = JObject.Parse(form["data"]);
+                JObject member = new JObject
+                {
+                    ["id"] = members.Count + 100,
+                    ["cardno"] = sent.GetValue("CardNo", StringComparison.OrdinalIgnoreCase),
+                    ["cardname"] = sent.GetValue("CardName", StringComparison.OrdinalIgnoreCase),
+                    ["typeid"] = sent.GetValue("TypeID", StringComparison.OrdinalIgnoreCase),
+                    ["cardstatus"] = sent.GetValue("CardStatus", StringComparison.OrdinalIgnoreCase),
+                    ["nowmoney"] = 0,
+                };
+                members.Add(member);
+                reply["data"] = new JObject { ["id"] = member["id"], ["nowmoney"] = 0 };
+            }
+            else if (request.Url.AbsolutePath.EndsWith("/member/query.do"))
+            {
+                reply["data"] = new JArray(members.Where(m => (string)m["cardno"] == form["condition"]).ToArray());
+            }
+            return reply;
         }
 
         [Fact]

@@ -70,6 +70,8 @@ namespace ZalroDex
                 FileLogger.NotesToFile("自动记录载入WPF后为硬件不占CPU.txt");
             }
 
+            // 登录要连服务器（首次登录验证门店账号），先取服务器地址
+            BaseService.SetSeverURI();
             // 登录门店、操作员
             long sid;
             if (!long.TryParse(BaseService.GetLoginStoreId(), out sid) && !new Login().ShowDialog().GetValueOrDefault())
@@ -82,7 +84,6 @@ namespace ZalroDex
             GlobalData.SPID = long.TryParse(BaseService.GetLoginParentStoreId(), out spid) ? spid : GlobalData.SID;
             ParaSetService.GetParaSet(GlobalData.SysParainfo);
 
-            BaseService.SetSeverURI();
             BaseService.SetPaymentPlatform(GlobalData.SID);
             if (BaseService.GetWPFTabletSupportFlag() == "1")
             {
@@ -114,8 +115,25 @@ namespace ZalroDex
                 Body.Children.Add(password);
                 AddOkCancel(() =>
                 {
-                    userInfo user = DbUtils.getConnection().Query<userInfo>("select * from userInfo where Code=@code and Password=@password and StopFlag<>1",
+                    Func<userInfo> find = () => DbUtils.getConnection().Query<userInfo>("select * from userInfo where Code=@code and Password=@password and StopFlag<>1",
                         new { code = code.Text.Trim(), password = password.Password }).FirstOrDefault();
+                    Func<bool> noUser = () => DbUtils.getConnection().ExecuteScalar<long>("select count(*) from userInfo") == 0;
+                    userInfo user = find();
+                    // 本机还没有操作员：账号第一次登陆验证门店账号，下载门店的操作员；门店还没有操作员时设置账号密码
+                    storeInfo store = user == null && noUser() ? ClientSynRequest.QueryAccount(code.Text.Trim()) : null;
+                    if (store != null)
+                    {
+                        GlobalData.SID = store.ID;
+                        GlobalData.SPID = store.SPID;
+                        CompareSynVersion.UpdateUserInfo(ClientSynRequest.CheckUserInfo(false));
+                        user = find();
+                        if (noUser())
+                        {
+                            DbUtils.Close();
+                            new Active(store.ID.ToString(), store.SPID.ToString(), store.Account, store.Name).ShowDialog();
+                            return false;
+                        }
+                    }
                     DbUtils.Close();
                     if (user == null)
                     {

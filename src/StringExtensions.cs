@@ -61,17 +61,17 @@ public static class StringExtensions
         string temp = s;
         string tempstr = string.Empty;
         int index = 0;
-        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
+        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
         {
-            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
+            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
             {
                 tempstr += temp.Substring(index, 1);
                 index++;
             }
             else
             {
-                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
-                    && System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length == len)
+                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
+                    && System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length == len)
                 {
                     tempstr = "DKP" + tempstr;
                     break;
@@ -95,17 +95,17 @@ public static class StringExtensions
         string temp = s;
         string tempstr = string.Empty;
         int index = 0;
-        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
+        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
         {
-            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
+            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
             {
                 tempstr = tempstr + temp.Substring(index, 1);
                 index++;
             }
             else
             {
-                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
-                    && (System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length == len)
+                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
+                    && (System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length == len)
                 {
                     tempstr = tempstr + "DKP";
                     break;
@@ -131,9 +131,9 @@ public static class StringExtensions
         string tempstr = string.Empty;
         bool left = true;
         int index = 0;
-        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
+        while (System.Text.RegularExpressions.Regex.Replace(tempstr, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length < len)
         {
-            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
+            if (index < temp.Length && (System.Text.RegularExpressions.Regex.Replace(tempstr + temp.Substring(index, 1), @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length <= len)
             {
                 tempstr = tempstr + temp.Substring(index, 1);
                 index++;
@@ -141,8 +141,8 @@ public static class StringExtensions
             else
             {
 
-                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
-                    && System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\x0391-\xFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length == len)
+                if ((System.Text.RegularExpressions.Regex.Replace(tempstr + style, @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase)).Length > len
+                    && System.Text.RegularExpressions.Regex.Replace(tempstr + "DKP", @"[\u0391-\uFFE5]", "aa", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Length == len)
                 {
                     if (left)
                     {

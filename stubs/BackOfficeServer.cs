@@ -2,8 +2,8 @@
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
-// hand-over), sales upload (ServePaymentUpdate.bx), member look-up and recharge (member/query.do,
-// member/recharge.do). It never sends ClearAllData. Any other path gets an empty success.
+// hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up and recharge (member/add.do,
+// member/query.do, member/recharge.do). It never sends ClearAllData. Any other path gets an empty success.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,6 +128,18 @@ namespace BackOffice
                         saved.Add(new JObject { ["F_Success"] = "00", ["id"] = sale["master"][0]["ID"] });
                     }
                     return Rows(saved);
+                case "add.do":
+                    JObject added = new JObject();
+                    foreach (JProperty p in JObject.Parse(form["data"]).Properties())
+                    {
+                        added[p.Name.ToLower()] = p.Value;
+                    }
+                    added["id"] = Interlocked.Increment(ref lastId);
+                    lock (Members)
+                    {
+                        Members.Add(added);
+                    }
+                    return new JObject { ["F_Success"] = "00", ["data"] = new JObject { ["id"] = added["id"], ["nowmoney"] = added["nowmoney"] ?? 0 } };
                 case "query.do":
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
                     return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"]).ToArray()));

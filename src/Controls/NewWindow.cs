@@ -105,9 +105,8 @@ namespace ZalroDex.Controls
         /// <param name="e"></param>
         protected void ShortCut_Execute(object sender, ExecutedRoutedEventArgs e)
         {
-            // This throws when Parameter is null, and ShortCut_CanExecute keeps such shortcuts
-            // disabled.
-            string parameter = e.Parameter.ToString();
+            // A command without a parameter names its ShortCut method in its Text.
+            string parameter = ShortCutName(e.Parameter, e.Command);
             // Any parameter starting with "show" is taken as a method name on this window and
             // never reaches the keyboard branches below.
             if (parameter.ToLower().StartsWith("show"))
@@ -185,6 +184,11 @@ namespace ZalroDex.Controls
                     keyboard.Show();
                 }
             }
+            else
+            {
+                // Any other parameter names the window's ShortCut method: "Del" runs ShortCutDel.
+                Reflection.InvokeMethodByName(this, parameter.StartsWith("ShortCut") ? parameter : "ShortCut" + parameter);
+            }
         }
         #endregion
         #region ShortCut 是否可执行
@@ -195,13 +199,18 @@ namespace ZalroDex.Controls
         /// <param name="e"></param>
         protected void ShortCut_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            // Otherwise CanExecute keeps its default of false, so a shortcut with a null or empty
-            // parameter stays disabled.
-            if (e.Parameter != null && !string.IsNullOrEmpty(e.Parameter.ToString()))
+            // Otherwise CanExecute keeps its default of false, so a shortcut with neither a
+            // parameter nor a command text stays disabled.
+            if (!string.IsNullOrEmpty(ShortCutName(e.Parameter, e.Command)))
             {
-                string action = e.Parameter.ToString();
                 e.CanExecute = true;
             }
+        }
+
+        private static string ShortCutName(object parameter, ICommand command)
+        {
+            RoutedUICommand uiCommand = command as RoutedUICommand;
+            return parameter != null ? parameter.ToString() : uiCommand != null && uiCommand.Text.StartsWith("ShortCut") ? uiCommand.Text : null;
         }
         #endregion
     }

@@ -340,11 +340,11 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 本机计算机名，与主机设置（MAIN_MACHINE）比较
+        /// 主机的主机设置（MAIN_MACHINE）值 "1"，与 GetMainMachine 比较即本机是否主机
         /// </summary>
         public static string GetPCCode()
         {
-            return Environment.MachineName;
+            return Constants.MainMach;
         }
 
         /// <summary>

@@ -939,14 +939,12 @@ namespace ZalroDex.Service
                     foreach (tableInfo Index in list)
                     {
                         string sql = "REPLACE INTO tableInfo " +
-                        "(SID,tableID,tableGroupID,tableName,seatNumber,tableTypeID,tableText,tableLeft"
-                         + ",tableTop,isOccupied,PeopleNumber,Memo,ashFlag,defOption2,defOption1,"
-                         + "updateid,appupdateflag,updatetime,backupflag,tableGroup,tableFlag,alias,"
-                         + "takeseatnumber,bakseatnumber,flag,operid,opname)" +
-                        " VALUES (@SID,@tableID,@tableGroupID,@tableName,@seatNumber,@tableTypeID,@tableText,@tableLeft"
-                         + ",@tableTop,@isOccupied,@PeopleNumber,@Memo,@ashFlag,@defOption2,@defOption1,"
-                         + "@updateid,@appupdateflag,@updatetime,@backupflag,@tableGroup,@tableFlag,@alias,"
-                         + "@takeseatnumber,@bakseatnumber,@flag,@operid,@opname)";
+                        "(ID,SID,SPID,Code,Name,TypeID,Person,StopFlag,OperID,UpdateTime,SaleID,Status,"
+                         + "serveid,ServiceFlag,ServiceAmt,overminute,minsalestype,minsalesamt,minsalesamtflag,basemin,baseamt,exceedbasemin,exceedbaseamt,exceedmin1,"
+                         + "exceedminok1,exceedmin2,exceedminok2,addstarttime,addendtime,addbasemin,addbaseamt,nightstarttime,nightendtime,nightbaseamt,DaTaiFlag)" +
+                        " VALUES (@ID,@SID,@SPID,@Code,@Name,@TypeID,@Person,@StopFlag,@OperID,@UpdateTime,@SaleID,@Status,"
+                         + "@serveid,@ServiceFlag,@ServiceAmt,@overminute,@minsalestype,@minsalesamt,@minsalesamtflag,@basemin,@baseamt,@exceedbasemin,@exceedbaseamt,@exceedmin1,"
+                         + "@exceedminok1,@exceedmin2,@exceedminok2,@addstarttime,@addendtime,@addbasemin,@addbaseamt,@nightstarttime,@nightendtime,@nightbaseamt,@DaTaiFlag)";
                         Connection.Execute(sql, Index);
                     }
                     // All table rows commit together; one bad row rolls back the batch.

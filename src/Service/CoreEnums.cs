@@ -102,9 +102,9 @@ namespace ZalroDex.Service
     {
         Free = 0,
         Idle = 0,
-        Occupy = 1,
-        Hang = 2,
-        Reserved = 3,
+        Occupy = 3,
+        Hang = 1,
+        Reserved = 2,
         PrePrint = 4,
         DaTai = 9,
     }

@@ -677,7 +677,7 @@ namespace ZalroDex.Service
             try
             {
                 // Returns true when at least one sale in this store has this BillNo.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.SID.ToString() + @"  AND BillNo = @BillNo";
+                string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE SID = " + GlobalData.SID.ToString() + @"  AND BillNo = @BillNo";
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { BillNo = billno });
                 if (ob != null)

@@ -98,7 +98,7 @@ namespace ZalroDex.Service
             {
                 // SID and PrinterID are numbers, so concatenating them cannot break the quoting.
                 // Status 0 selects jobs that have not finished.
-                string sql = "select * from t_print_logs where SID=" + sid + " and PrinterID = " + printerID +
+                string sql = "select * from printlog where SID=" + sid + " and PrinterID = " + printerID +
                     " and [Status] = 0  order by CreateTime";
 
                 var conn = DbUtils.getConnection();

@@ -23,10 +23,8 @@ namespace ZalroDex.Service
                 // so no connection is held between calls.
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                // Every column is bound by name from info, so each @NAME must match a readable
-                // member of togoflowInfo. Errors are only logged, so a failed insert leaves no row
-                // and the caller is not told.
-                conn.Execute("INSERT INTO TOGOFLOW(TRUID,MASTERID,SERIALNO,ACCOUNT,PHONE,SEAT,CARDNO,DISCOUNTCARDNO,CLIENTID,STARTTIME,ENDTIME,PRICE,PRDNUMS,DISAMT,VIPDIS,VIPDISTYPE,DISTYPE,DISRATE,PROMORATE,COSTAMT,SALEAMT,SALERID,SNO,TAX,ADDTIME,STARTACTTIME,ACTAMT,PROMOAMT,VIPAMT,TOMONEY,MEMO,AUTOID,SELLSTATUS,SELLTYPE,SUITGROUPID,COMMISSIONFACTOR,COUPONAMT,ISBACK,CREATETYPE,SOURCE) VALUES(@TRUID,@MASTERID,@SERIALNO,@ACCOUNT,@PHONE,@SEAT,@CARDNO,@DISCOUNTCARDNO,@CLIENTID,@STARTTIME,@ENDTIME,@PRICE,@PRDNUMS,@DISAMT,@VIPDIS,@VIPDISTYPE,@DISTYPE,@DISRATE,@PROMORATE,@COSTAMT,@SALEAMT,@SALERID,@SNO,@TAX,@ADDTIME,@STARTACTTIME,@ACTAMT,@PROMOAMT,@VIPAMT,@TOMONEY,@MEMO,@AUTOID,@SELLSTATUS,@SELLTYPE,@SUITGROUPID,@COMMISSIONFACTOR,@COUPONAMT,@ISBACK,@CREATETYPE,@SOURCE)", info);
+                // Errors are only logged, so a failed insert leaves no row and the caller is not told.
+                conn.Execute("INSERT INTO TOGOFLOW(MasterID,Name,Mobile,Address,ToGoUser,Remark,BillNo,RRAmt,CreateTime,Status,Spell,FID) VALUES(@MasterID,@Name,@Mobile,@Address,@ToGoUser,@Remark,@BillNo,@RRAmt,@CreateTime,@Status,@Spell,@FID)", info);
 
             }
             catch (Exception ex)

@@ -577,9 +577,9 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             try
             {
                 // IsErase is always returned as 1 for every row, whatever is stored.
-                string sql = @"Select IsNull(customerordno,0)as customerordno,dscrate,IsNull(dsc,0) as dsc,ordertype,LinkmanId,recompute,isfirstlogin, orderno,LinkmanName,
+                string sql = @"Select IfNull(customerordno,0)as customerordno,dscrate,IfNull(dsc,0) as dsc,ordertype,LinkmanId,recompute,isfirstlogin, orderno,LinkmanName,
 cashierid,waitername,id,SID,billno,Ctid,checkdate,opentime,sales,actualtotal,totaldiscount,lastupdatetime,dbid,uid,changes,
-retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,tablegroupid,tableid,storageid,cashiername,groupnumbers " +
+retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroupid,tableid,storageid,cashiername,groupnumbers " +
               @" ,Salemasteradddata,salemasterreserve1,outfetchcode,machineno,delivertype From saleMaster Where status=" +
                                    ((int)SaleMasterStatus.OrderDone).ToString();
                 // A blank upflag leaves the upload-flag filter out. The @upflag parameter is still
@@ -640,7 +640,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,tablegroupid,tableid,stor
                 {
                     string sql = "Update saleMaster Set UpFlag=@UpFlag Where ID=@ID";
 
-                    conn.Query(sql, new { ID = item });
+                    conn.Query(sql, new { ID = item, UpFlag = 1 });
                 }
             }
             catch (Exception ex)

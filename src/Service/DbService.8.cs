@@ -687,7 +687,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             List<tableInfo> tableList = new List<tableInfo>();
             try
             {
-                String strSql = Constants.BASE_QUERY_SQL + " FROM tableInfo where storeid = @storeid and DaTaiFlag = 0 ";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM tableInfo where SID = @storeid and DaTaiFlag = 0 ";
                 SQLiteConnection conn = DbUtils.getConnection();
 
                 foreach (var info in conn.Query<tableInfo>(strSql, new

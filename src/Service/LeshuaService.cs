@@ -115,17 +115,25 @@ namespace ZalroDex.Service
 
         private static LeshuaPaymentResult Request(string service, Dictionary<string, string> param)
         {
-            LeshuaPaymentResult result = new LeshuaPaymentResult();
             if (string.IsNullOrWhiteSpace(ServeURL))
             {
                 InitServeType();
             }
-            param["service"] = service;
             param["merchant_id"] = BaseService.GetLoginStoreId();
+            return Send(new LeshuaPaymentResult(), ServeURL, service, param, "leshua_order_id", "leshua_refund_id");
+        }
+
+        /// <summary>
+        /// Sends one request to a pay gateway and reads its reply into result; the NorvaNo gateway
+        /// answers in the same form under other names for the order and refund ids.
+        /// </summary>
+        internal static T Send<T>(T result, string url, string service, Dictionary<string, string> param, string orderIdKey, string refundIdKey) where T : LeshuaPaymentResult
+        {
+            param["service"] = service;
             param["device_id"] = BaseService.GetHWUniqueID();
             try
             {
-                string response = ClientSynRequest.CyHttpRequest(ServeURL, param);
+                string response = ClientSynRequest.CyHttpRequest(url, param);
                 if (string.IsNullOrWhiteSpace(response))
                 {
                     result.Message = "支付服务无响应";
@@ -142,10 +150,10 @@ namespace ZalroDex.Service
                     result.status = json["status"].ToObject<int>();
                 }
                 result.payway = Convert.ToString(json["pay_way"]);
-                result.leshua_order_id = Convert.ToString(json["leshua_order_id"]);
+                result.leshua_order_id = Convert.ToString(json[orderIdKey]);
                 result.third_order_id = Convert.ToString(json["third_order_id"]);
                 result.amount = Convert.ToString(json["amount"]);
-                result.refund_id = Convert.ToString(json["leshua_refund_id"]);
+                result.refund_id = Convert.ToString(json[refundIdKey]);
                 result.OrderNo = result.leshua_order_id;
                 result.OrderStatus = result.status.ToString();
             }
@@ -153,12 +161,12 @@ namespace ZalroDex.Service
             {
                 result.IsWebException = true;
                 result.Message = ex.Message;
-                LogHelper.NotesToFile("LeshuaService " + service + "：" + ex.ToString());
+                LogHelper.NotesToFile(url + " " + service + "：" + ex.ToString());
             }
             catch (Exception ex)
             {
                 result.Message = ex.Message;
-                LogHelper.NotesToFile("LeshuaService " + service + "：" + ex.ToString());
+                LogHelper.NotesToFile(url + " " + service + "：" + ex.ToString());
             }
             return result;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Newtonsoft.Json.Linq;
 
 namespace ZalroDex.Service
 {
@@ -13,27 +12,8 @@ namespace ZalroDex.Service
         public const string WeiChat = "WEIXIN";
         public const string Alipay = "ALIPAY";
 
-        public class NorvaNoResult
+        public class NorvaNoResult : LeshuaService.LeshuaPaymentResult
         {
-            public bool Success { get; set; }
-            public bool IsWebException { get; set; }
-            /// <summary>
-            /// 订单状态：0 未支付，2 已支付，其他为失败或关闭
-            /// </summary>
-            public int status { get; set; } = -1;
-            public string RespCode { get; set; } = "";
-            public string ResultCode { get; set; } = "";
-            public string ErrorCode { get; set; } = "";
-            public string Message { get; set; } = "";
-            public string payway { get; set; } = "";
-            public string leshua_order_id { get; set; } = "";
-            public string third_order_id { get; set; } = "";
-            public string ClientSNCheck { get; set; } = "";
-            public string ClientSN { get; set; } = "";
-            public string OrderNo { get; set; } = "";
-            public string OrderStatus { get; set; } = "";
-            public string amount { get; set; } = "";
-            public string refund_id { get; set; } = "";
         }
 
         /// <summary>
@@ -47,48 +27,8 @@ namespace ZalroDex.Service
 
         private static NorvaNoResult Request(string service, Dictionary<string, string> param)
         {
-            NorvaNoResult result = new NorvaNoResult();
-            param["service"] = service;
             param["shop_id"] = Constants.NORVANO_SHOPID;
-            param["device_id"] = BaseService.GetHWUniqueID();
-            try
-            {
-                string response = ClientSynRequest.CyHttpRequest(Constants.NorvaNo_URI, param);
-                if (string.IsNullOrWhiteSpace(response))
-                {
-                    result.Message = "支付服务无响应";
-                    return result;
-                }
-                JObject json = JObject.Parse(response);
-                result.ErrorCode = Convert.ToString(json["error_code"]);
-                result.Message = Convert.ToString(json["error_msg"]);
-                result.RespCode = Convert.ToString(json["resp_code"]);
-                result.ResultCode = Convert.ToString(json["result_code"]);
-                result.Success = result.RespCode == "0000" && result.ResultCode == "0000";
-                if (json["status"] != null && !string.IsNullOrWhiteSpace(json["status"].ToString()))
-                {
-                    result.status = json["status"].ToObject<int>();
-                }
-                result.payway = Convert.ToString(json["pay_way"]);
-                result.leshua_order_id = Convert.ToString(json["order_id"]);
-                result.third_order_id = Convert.ToString(json["third_order_id"]);
-                result.amount = Convert.ToString(json["amount"]);
-                result.refund_id = Convert.ToString(json["refund_id"]);
-                result.OrderNo = result.leshua_order_id;
-                result.OrderStatus = result.status.ToString();
-            }
-            catch (System.Net.WebException ex)
-            {
-                result.IsWebException = true;
-                result.Message = ex.Message;
-                LogHelper.NotesToFile("NorvaNoService " + service + "：" + ex.ToString());
-            }
-            catch (Exception ex)
-            {
-                result.Message = ex.Message;
-                LogHelper.NotesToFile("NorvaNoService " + service + "：" + ex.ToString());
-            }
-            return result;
+            return LeshuaService.Send(new NorvaNoResult(), Constants.NorvaNo_URI, service, param, "order_id", "refund_id");
         }
 
         /// <summary>

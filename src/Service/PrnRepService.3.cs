@@ -32,6 +32,8 @@ namespace ZalroDex.Service
             XmlElement root = xd.CreateElement("config");
             // 把根节点添加到文档里头
             xd.AppendChild(root);
+            // LoadRepByXML 读取 Record 下以属性名命名的结点
+            root = (XmlElement)root.AppendChild(xd.CreateElement("Record"));
 
             //XML主框框
             XmlElement RepWindow = xd.CreateElement("form");
@@ -43,39 +45,38 @@ namespace ZalroDex.Service
             root.AppendChild(RepWindow);
 
             //报表宽度
-            XmlElement RepWidth = xd.CreateElement("Width");
+            XmlElement RepWidth = xd.CreateElement("RepWidth");
             // Width and height are copied as text without any check, so the file holds whatever
             // string the caller passes.
             RepWidth.InnerText = PrnRepInfo.RepWidth;
             RepWindow.AppendChild(RepWidth);
 
             //报表高度
-            XmlElement RepHeight = xd.CreateElement("Height");
+            XmlElement RepHeight = xd.CreateElement("RepHeight");
             RepHeight.InnerText = PrnRepInfo.RepHeight;
             RepWindow.AppendChild(RepHeight);
 
 
             //报表标题
             XmlElement RepTitle = xd.CreateElement("RepTitle");
-            // Every section below follows the same pattern: a named element under config with
-            // PrnName and SolidName children.
+            // Every section below follows the same pattern: a named element under Record with
+            // children named after the PrnItemInfo properties.
             XmlAttribute RepTitleAttr = xd.CreateAttribute("Name");
             RepTitleAttr.Value = "RepTitle";
             RepTitle.Attributes.Append(RepTitleAttr);
             root.AppendChild(RepTitle);
 
-            XmlElement RepTitlePrn = xd.CreateElement("PrnName");
+            XmlElement RepTitlePrn = xd.CreateElement("RepTitlePrn");
             RepTitlePrn.InnerText = PrnRepInfo.RepTitlePrn;
             RepTitle.AppendChild(RepTitlePrn);
 
-            XmlElement RepTitleSolid = xd.CreateElement("SolidName");
+            XmlElement RepTitleSolid = xd.CreateElement("RepTitleSolid");
             RepTitleSolid.InnerText = PrnRepInfo.RepTitleSolid;
             RepTitle.AppendChild(RepTitleSolid);
 
             //报表自定义
-            XmlElement RepUserDef = xd.CreateElement("RepMemo");
-            // The title's user-defined text is stored as RepMemo inside RepTitle, not as its own
-            // section.
+            XmlElement RepUserDef = xd.CreateElement("RepUserDef");
+            // The title's user-defined text is stored inside RepTitle, not as its own section.
             RepUserDef.InnerText = PrnRepInfo.RepUserDef;
             RepTitle.AppendChild(RepUserDef);
 
@@ -86,11 +87,11 @@ namespace ZalroDex.Service
             RepTableNo.Attributes.Append(RepTableNoAttr);
             root.AppendChild(RepTableNo);
 
-            XmlElement RepTableNoPrn = xd.CreateElement("PrnName");
+            XmlElement RepTableNoPrn = xd.CreateElement("RepTableNoPrn");
             RepTableNoPrn.InnerText = PrnRepInfo.RepTableNoPrn;
             RepTableNo.AppendChild(RepTableNoPrn);
 
-            XmlElement RepTableNoSolid = xd.CreateElement("SolidName");
+            XmlElement RepTableNoSolid = xd.CreateElement("RepTableNoSolid");
             RepTableNoSolid.InnerText = PrnRepInfo.RepTableNoSolid;
             RepTableNo.AppendChild(RepTableNoSolid);
 
@@ -101,11 +102,11 @@ namespace ZalroDex.Service
             RepDishName.Attributes.Append(RepDishNameAttr);
             root.AppendChild(RepDishName);
 
-            XmlElement RepDishNamePrn = xd.CreateElement("PrnName");
+            XmlElement RepDishNamePrn = xd.CreateElement("RepDishNamePrn");
             RepDishNamePrn.InnerText = PrnRepInfo.RepDishNamePrn;
             RepDishName.AppendChild(RepDishNamePrn);
 
-            XmlElement RepDishNameSolid = xd.CreateElement("SolidName");
+            XmlElement RepDishNameSolid = xd.CreateElement("RepDishNameSolid");
             RepDishNameSolid.InnerText = PrnRepInfo.RepDishNameSolid;
             RepDishName.AppendChild(RepDishNameSolid);
 
@@ -116,11 +117,11 @@ namespace ZalroDex.Service
             RepDishMemo.Attributes.Append(RepDishMemoAttr);
             root.AppendChild(RepDishMemo);
 
-            XmlElement RepDishMemoPrn = xd.CreateElement("PrnName");
+            XmlElement RepDishMemoPrn = xd.CreateElement("RepDishMemoPrn");
             RepDishMemoPrn.InnerText = PrnRepInfo.RepDishMemoPrn;
             RepDishMemo.AppendChild(RepDishMemoPrn);
 
-            XmlElement RepDishMemoSolid = xd.CreateElement("SolidName");
+            XmlElement RepDishMemoSolid = xd.CreateElement("RepDishMemoSolid");
             RepDishMemoSolid.InnerText = PrnRepInfo.RepDishMemoSolid;
             RepDishMemo.AppendChild(RepDishMemoSolid);
 
@@ -131,11 +132,11 @@ namespace ZalroDex.Service
             RepMoney.Attributes.Append(RepMoneyAttr);
             root.AppendChild(RepMoney);
 
-            XmlElement RepMoneyPrn = xd.CreateElement("PrnName");
+            XmlElement RepMoneyPrn = xd.CreateElement("RepMoneyPrn");
             RepMoneyPrn.InnerText = PrnRepInfo.RepMoneyPrn;
             RepMoney.AppendChild(RepMoneyPrn);
 
-            XmlElement RepMoneySolid = xd.CreateElement("SolidName");
+            XmlElement RepMoneySolid = xd.CreateElement("RepMoneySolid");
             RepMoneySolid.InnerText = PrnRepInfo.RepMoneySolid;
             RepMoney.AppendChild(RepMoneySolid);
 
@@ -146,11 +147,11 @@ namespace ZalroDex.Service
             RepBillNo.Attributes.Append(RepBillNoAttr);
             root.AppendChild(RepBillNo);
 
-            XmlElement RepBillNoPrn = xd.CreateElement("PrnName");
+            XmlElement RepBillNoPrn = xd.CreateElement("RepBillNoPrn");
             RepBillNoPrn.InnerText = PrnRepInfo.RepBillNoPrn;
             RepBillNo.AppendChild(RepBillNoPrn);
 
-            XmlElement RepBillNoSolid = xd.CreateElement("SolidName");
+            XmlElement RepBillNoSolid = xd.CreateElement("RepBillNoSolid");
             RepBillNoSolid.InnerText = PrnRepInfo.RepBillNoSolid;
             RepBillNo.AppendChild(RepBillNoSolid);
 
@@ -161,11 +162,11 @@ namespace ZalroDex.Service
             RepOperDate.Attributes.Append(RepOperDateAttr);
             root.AppendChild(RepOperDate);
 
-            XmlElement RepOperDatePrn = xd.CreateElement("PrnName");
+            XmlElement RepOperDatePrn = xd.CreateElement("RepOperDatePrn");
             RepOperDatePrn.InnerText = PrnRepInfo.RepOperDatePrn;
             RepOperDate.AppendChild(RepOperDatePrn);
 
-            XmlElement RepOperDateSolid = xd.CreateElement("SolidName");
+            XmlElement RepOperDateSolid = xd.CreateElement("RepOperDateSolid");
             RepOperDateSolid.InnerText = PrnRepInfo.RepOperDateSolid;
             RepOperDate.AppendChild(RepOperDateSolid);
 
@@ -176,17 +177,15 @@ namespace ZalroDex.Service
             RepEndTitle.Attributes.Append(RepEndTitleAttr);
             root.AppendChild(RepEndTitle);
 
-            XmlElement RepEndTitlePrn = xd.CreateElement("PrnName");
+            XmlElement RepEndTitlePrn = xd.CreateElement("RepEndTitlePrn");
             RepEndTitlePrn.InnerText = PrnRepInfo.RepEndTitlePrn;
             RepEndTitle.AppendChild(RepEndTitlePrn);
 
-            XmlElement RepEndTitleSolid = xd.CreateElement("SolidName");
+            XmlElement RepEndTitleSolid = xd.CreateElement("RepEndTitleSolid");
             RepEndTitleSolid.InnerText = PrnRepInfo.RepEndTitleSolid;
             RepEndTitle.AppendChild(RepEndTitleSolid);
 
-            // RepEndTitle also has a RepMemo child, so RepMemo appears under two sections and must
-            // be read relative to its parent.
-            XmlElement RepEndUserDef = xd.CreateElement("RepMemo");
+            XmlElement RepEndUserDef = xd.CreateElement("EndTitleUserDef");
             RepEndUserDef.InnerText = PrnRepInfo.EndTitleUserDef;
             RepEndTitle.AppendChild(RepEndUserDef);
 
@@ -197,11 +196,11 @@ namespace ZalroDex.Service
             RepSerialNo.Attributes.Append(RepSerialNoAttr);
             root.AppendChild(RepSerialNo);
 
-            XmlElement RepSerialNoPrn = xd.CreateElement("PrnName");
+            XmlElement RepSerialNoPrn = xd.CreateElement("RepSerialNoPrn");
             RepSerialNoPrn.InnerText = PrnRepInfo.RepSerialNoPrn;
             RepSerialNo.AppendChild(RepSerialNoPrn);
 
-            XmlElement RepSerialNoSolid = xd.CreateElement("SolidName");
+            XmlElement RepSerialNoSolid = xd.CreateElement("RepSerialNoSolid");
             RepSerialNoSolid.InnerText = PrnRepInfo.RepSerialNoSolid;
             RepSerialNo.AppendChild(RepSerialNoSolid);
 

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Reflection;
 
 namespace ZalroDex.Utils
@@ -8,13 +10,15 @@ namespace ZalroDex.Utils
     public static class Reflection
     {
         /// <summary>
-        /// Calls the parameterless method of obj named methodName (a trailing "()" is ignored).
+        /// Calls the method of obj named methodName (a trailing "()" is ignored) that can be called
+        /// without arguments, its optional parameters taking their defaults.
         /// </summary>
         public static object InvokeMethodByName(object obj, string methodName)
         {
-            MethodInfo method = obj.GetType().GetMethod(methodName.Replace("()", ""),
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase, null, new System.Type[0], null);
-            return method == null ? null : method.Invoke(obj, null);
+            string name = methodName.Replace("()", "");
+            MethodInfo method = obj.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase) && m.GetParameters().All(p => p.IsOptional));
+            return method == null ? null : method.Invoke(obj, method.GetParameters().Select(p => p.DefaultValue).ToArray());
         }
     }
 }

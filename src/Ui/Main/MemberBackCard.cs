@@ -478,13 +478,6 @@ namespace ZalroDex.Ui.Main
             return 1;
         }
 
-        /// <summary>
-        /// 快捷按钮：调用参数所指的 ShortCut 方法
-        /// </summary>
-        private void ShortCut_MemberBackCard(object sender, ExecutedRoutedEventArgs e)
-        {
-            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
-        }
 
         private void BtnShortCutCancel_Click(object sender, RoutedEventArgs e)
         {

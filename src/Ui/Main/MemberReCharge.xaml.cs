@@ -430,6 +430,7 @@ namespace ZalroDex.Ui.Main
             Define.OtherPayWay.MethodFor = "1";
             Define.OtherPayWay.IsJFDh = false;
             Define.OtherPayWay.ShowDialog();
+            paymethod = Define.OtherPayWay.paymethod;
             if (paymethod != null)
             {
                 Pay(paymethod);

@@ -419,13 +419,6 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        /// <summary>
-        /// 快捷键和快捷按钮：调用参数所指的 ShortCut 方法
-        /// </summary>
-        private void ShortCut_Payment(object sender, ExecutedRoutedEventArgs e)
-        {
-            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
-        }
 
         private void timer_Tick(object sender, EventArgs e)
         {

@@ -152,6 +152,9 @@ namespace ZalroDex.Ui.Main
             backgroundWorker2.DoWork += upmain_bw_DoWork;
             backgroundWorker2.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
             MainPrintService.InitThreadByPrinter();
+            Thread printThread = new Thread(PrintLoop);
+            printThread.IsBackground = true;
+            printThread.Start();
             ProductList = DbService.QueryProducts(GlobalData.SPID, false);
             if (BaseService.GetMainMachine(GlobalData.SID) == EncoderUtil.Decode("9"))
             {

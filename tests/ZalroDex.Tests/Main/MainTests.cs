@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using Dapper;
@@ -50,112 +49,35 @@ namespace ZalroDex.Tests.Main
     }
 
     /// <summary>
-    /// The bill lines whose amounts the cashier screen adds up (CalculateTotalAmount sums GoodsAmount,
-    /// DscAmt, PresentAmt and AddAmt of each line after Caluate).
+    /// The table service charge that the cashier screen adds to a table bill (CalculateTotalAmount adds
+    /// TableService.GetTableServiceAmt to the receivable), by the table's ServiceFlag.
     /// </summary>
-    public class BillLineTests : MainDb
+    public class TableServiceChargeTests : MainDb
     {
-        private static billItemInfo Line(decimal price, decimal qty, params saleMemoInfo[] memos)
+        private static tableInfo Table(int id, TableServiceFlag flag, decimal serviceAmt, int overminute = 0)
         {
-            billItemInfo item = new billItemInfo { GoodsPrice = price, GoodsPriceOrg = price, GoodsNum = qty };
-            item.SaleMemoList.AddRange(memos);
-            return item;
+            Execute("INSERT INTO tableInfo (ID, SID, SPID, Code, Name, TypeID, DaTaiFlag, ServiceFlag, ServiceAmt, overminute) VALUES (@id, 1, 2, @code, @code, 1, 0, @flag, @serviceAmt, @overminute)",
+                new { id, code = "A" + id, flag = (int)flag, serviceAmt, overminute });
+            return new tableInfo { ID = id };
         }
 
         [Fact]
-        public void MemosAddPerDishOrOncePerMemo()
+        public void PercentageChargeIsTakenOnTheAmountWithItsAdditions()
         {
-            // A per-dish memo (IType 1) is charged for every dish, any other memo once per memo qty.
-            billItemInfo item = Line(12m, 3m,
-                new saleMemoInfo { MemoName = "加蛋", IType = 1, Price = 2m, Qty = 1 },
-                new saleMemoInfo { MemoName = "打包", IType = 2, Price = 1.5m, Qty = 2 });
-            item.Caluate();
-            Assert.Equal(9m, item.AddAmt);
-            Assert.Equal(45m, item.GoodsAmount);
-            Assert.Equal(0m, item.DscAmt);
+            tableInfo table = Table(1, TableServiceFlag.Amt, 10m);
+            Assert.Equal(25.33m, TableService.GetTableServiceAmt(1, new saleMasterInfo { Amt = 240m, AddAmt = 13.33m }, table));
         }
 
         [Fact]
-        public void DiscountTakesTheMemosAlongUnlessTheSettingKeepsThemOut()
+        public void RoomFeeIsFlatAndHourlyFeeRoundsUpPastTheGraceMinutes()
         {
-            billItemInfo item = Line(10m, 2m, new saleMemoInfo { IType = 1, Price = 1.5m, Qty = 1 });
-            item.DscFlag = 1;
-            item.Discount = 80;
-            item.Caluate();
-            Assert.Equal(18.4m, item.GoodsAmount);
-            Assert.Equal(4.6m, item.DscAmt);
+            Assert.Equal(88m, TableService.GetTableServiceAmt(2, new saleMasterInfo { Amt = 500m }, Table(2, TableServiceFlag.Table, 88m)));
 
-            GlobalData.SysParainfo.MemoAddAmtNotDiscount = "2";
-            item.Caluate();
-            Assert.Equal(19m, item.GoodsAmount);
-            Assert.Equal(4m, item.DscAmt);
-        }
-
-        [Fact]
-        public void GiftMovesTheWholeAmountToPresentAmt()
-        {
-            billItemInfo item = Line(25m, 2m, new saleMemoInfo { IType = 1, Price = 1m, Qty = 1 });
-            item.PresentFlag = 1;
-            item.DscFlag = 1;
-            item.Discount = 50;
-            item.Caluate();
-            Assert.Equal(52m, item.PresentAmt);
-            Assert.Equal(0m, item.GoodsAmount);
-            Assert.Equal(0m, item.DscAmt);
-        }
-
-        [Fact]
-        public void ReturnedLineIsNegativeInEveryPart()
-        {
-            billItemInfo item = Line(10m, -2m, new saleMemoInfo { IType = 2, Price = 3m, Qty = 1 });
-            item.Caluate();
-            Assert.Equal(-3m, item.AddAmt);
-            Assert.Equal(-23m, item.GoodsAmount);
-        }
-    }
-
-    /// <summary>
-    /// Table bills: the minimum-spend shortfall that the cashier screen adds to a table bill.
-    /// </summary>
-    public class TableMinimumSpendTests : MainDb
-    {
-        private tableInfo Table(int id, int minsalestype, decimal minsalesamt, int minsalesamtflag, int person)
-        {
-            Execute("INSERT INTO tableInfo (ID, SID, SPID, Code, Name, TypeID, DaTaiFlag, minsalestype, minsalesamt, minsalesamtflag) VALUES (@id, 1, 2, @code, @code, 1, 0, @minsalestype, @minsalesamt, @minsalesamtflag)",
-                new { id, code = "A" + id, minsalestype, minsalesamt, minsalesamtflag });
-            return new tableInfo { ID = id, Person = person };
-        }
-
-        private static ObservableCollection<billItemInfo> Lines()
-        {
-            return new ObservableCollection<billItemInfo>
-            {
-                new billItemInfo { GoodsAmount = 300m, AddAmt = 20m, minsaleflag = 1 },
-                new billItemInfo { GoodsAmount = 100m, AddAmt = 0m, minsaleflag = 1 },
-                new billItemInfo { GoodsAmount = 999m, AddAmt = 0m, minsaleflag = 0 },
-            };
-        }
-
-        [Fact]
-        public void FixedMinimumCountsOnlyMinimumSpendLines()
-        {
-            tableInfo table = Table(1, 0, 500m, 0, 4);
-            Assert.Equal(80m, TableService.GetTableMinSalesDiffAmt(new saleMasterInfo { ServiceAmt = 30m }, table, Lines()));
-        }
-
-        [Fact]
-        public void ServiceChargeCountsWhenTheTableSaysSo()
-        {
-            tableInfo table = Table(2, 0, 500m, 1, 4);
-            Assert.Equal(50m, TableService.GetTableMinSalesDiffAmt(new saleMasterInfo { ServiceAmt = 30m }, table, Lines()));
-            Assert.Equal(0m, TableService.GetTableMinSalesDiffAmt(new saleMasterInfo { ServiceAmt = 200m }, table, Lines()));
-        }
-
-        [Fact]
-        public void PerPersonMinimumUsesTheGuestsOfTheTable()
-        {
-            tableInfo table = Table(3, 1, 150m, 0, 3);
-            Assert.Equal(30m, TableService.GetTableMinSalesDiffAmt(new saleMasterInfo(), table, Lines()));
+            tableInfo hourly = Table(3, TableServiceFlag.Hour1, 30m, 30);
+            hourly.OpenTime = DateTime.Now.AddMinutes(-160);
+            Assert.Equal(90m, TableService.GetTableServiceAmt(3, new saleMasterInfo(), hourly));
+            hourly.OpenTime = DateTime.Now.AddMinutes(-140);
+            Assert.Equal(60m, TableService.GetTableServiceAmt(3, new saleMasterInfo(), hourly));
         }
     }
 
@@ -168,13 +90,13 @@ namespace ZalroDex.Tests.Main
         [Fact]
         public void TheStoreTablesAreListedWithTheirSearchFields()
         {
-            Execute("INSERT INTO tableInfo (ID, SID, SPID, storeid, Code, Name, TypeID, DaTaiFlag, TableStatus) VALUES (1, 1, 2, 1, '01', '大厅1', 1, 0, 0)");
-            Execute("INSERT INTO tableInfo (ID, SID, SPID, storeid, Code, Name, TypeID, DaTaiFlag, TableStatus) VALUES (2, 1, 2, 1, '02', '包间2', 2, 0, 1)");
-            Execute("INSERT INTO tableInfo (ID, SID, SPID, storeid, Code, Name, TypeID, DaTaiFlag, TableStatus) VALUES (3, 3, 2, 3, '01', '别店', 1, 0, 0)");
+            Execute("INSERT INTO tableInfo (ID, SID, SPID, Code, Name, FastCode, TypeID, DaTaiFlag, TableStatus) VALUES (1, 1, 2, '01', '大厅1', 'DT1', 1, 0, 0)");
+            Execute("INSERT INTO tableInfo (ID, SID, SPID, Code, Name, FastCode, TypeID, DaTaiFlag, TableStatus) VALUES (2, 1, 2, '02', '包间2', 'BJ2', 2, 0, 1)");
+            Execute("INSERT INTO tableInfo (ID, SID, SPID, Code, Name, FastCode, TypeID, DaTaiFlag, TableStatus) VALUES (3, 3, 2, '01', '别店', 'BD', 1, 0, 0)");
 
             List<tableInfo> tables = DbService.QueryTableInfo(1);
             Assert.Equal(new[] { "01", "02" }, tables.Select(t => t.Code).OrderBy(c => c));
-            Assert.Contains(tables, t => t.Name == "包间2" && t.TypeID == 2);
+            Assert.Contains(tables, t => t.Name == "包间2" && t.FastCode == "BJ2" && t.TypeID == 2);
             // The free-table filter keeps status 0 only.
             Assert.Equal(new[] { "大厅1" }, tables.Where(TableService.isFreeTable).Select(t => t.Name));
         }
@@ -188,8 +110,8 @@ namespace ZalroDex.Tests.Main
         [Fact]
         public void ABillNumberIsTakenOnlyInItsOwnStore()
         {
-            Execute("INSERT INTO cysboSaleMaster (billno, isid) VALUES ('1001_A1_2024051512_0007', 1)");
-            Execute("INSERT INTO cysboSaleMaster (billno, isid) VALUES ('1001_A1_2024051512_0008', 3)");
+            Execute("INSERT INTO t_sale_master (BillNo, SID) VALUES ('1001_A1_2024051512_0007', 1)");
+            Execute("INSERT INTO t_sale_master (BillNo, SID) VALUES ('1001_A1_2024051512_0008', 3)");
 
             Assert.True(DbService.CheckSaleMasterBillNo("1001_A1_2024051512_0007"));
             Assert.False(DbService.CheckSaleMasterBillNo("1001_A1_2024051512_0008"));

@@ -25,7 +25,7 @@ namespace ZalroDex.Tests.Online
             SQLiteConnection conn = DbUtils.getConnection();
             try
             {
-                Assert.Equal(1L, conn.ExecuteScalar<long>("select count(*) from tableInfo"));
+                Assert.Equal(1L, conn.ExecuteScalar<long>("select count(*) from tableInfo where ID = 12 and Name = '大厅12' and DaTaiFlag = 0"));
             }
             finally
             {

@@ -31,6 +31,15 @@ namespace ZalroDex.Tests.Online
             Assert.Equal("B0005", (string)sale["master"][0]["BillNo"]);
             Assert.Single((JArray)sale["detail"]);
             Assert.Single((JArray)sale["pay"]);
+            // The uploaded sale is marked so that it is not sent again.
+            try
+            {
+                Assert.Equal(1L, DbUtils.getConnection().ExecuteScalar<long>("select UpFlag from saleMaster where ID = 5"));
+            }
+            finally
+            {
+                DbUtils.Close();
+            }
         }
     }
 }

@@ -44,7 +44,7 @@ namespace ZalroDex.Tests.Print
         private static void AddPendingDish()
         {
             DbUtils.getConnection().Execute(
-                "INSERT INTO t_print_logs (SID, PrinterID, Status, BillNo, MasterID, DetailID, ProductName, Qty, TableNo, CreateTime) " +
+                "INSERT INTO printlog (SID, PrinterID, Status, BillNo, MasterID, DetailID, ProductName, Qty, TableNo, CreateTime) " +
                 "VALUES (1, 1, 0, 'B20240002', 12, 5, '水煮鱼', 1, 'A2', @Now)", new { Now = DateTime.Now });
             DbUtils.Close();
         }
@@ -64,7 +64,8 @@ namespace ZalroDex.Tests.Print
                 Assert.Equal(2, sent.Count);
                 Assert.Equal(NetPrinter.StatusQuery, sent[0]);
                 byte[] ticket = sent[1];
-                Assert.Equal(new byte[] { 0x1B, 0x40 }, ticket.Take(2).ToArray());
+                // The kitchen ticket starts with the size of its first line (GS ! 0); unlike the receipt it sends no ESC @.
+                Assert.Equal(new byte[] { 0x1D, 0x21, 0x00 }, ticket.Take(3).ToArray());
                 Assert.True(NetPrinter.IndexOf(ticket, Encoding.Default.GetBytes("水煮鱼")) > 0);
                 Assert.Equal(new byte[] { 0x0A, 0x0A, 0x0A, 0x1D, 0x56, 0x42, 0x00 }, ticket.Skip(ticket.Length - 7).ToArray());
 

@@ -1,23 +1,48 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
+using ZalroDex.Entity;
 using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Print
 {
     /// <summary>
     /// The template ticket builders wrap and cut item text to its column (SplitStrByLen,
-    /// StrSubLineProcess) and format quantities by the item's digits setting (GetFormatQty).
+    /// StrSubLineProcess) and format numbers by the item's digits setting (GetFormatQty). The
+    /// cases go through the receipt builder as the receipt printing calls it
+    /// (PrnRepService.MakeTickInfo, ticket type 3), one detail line and one template item.
     /// Widths are counted in bytes of the system code page; the texts here are ASCII.
     /// </summary>
-    public class PrnRepServiceTextTests
+    [Collection("Online")]
+    public class PrnRepServiceTextTests : IDisposable
     {
-        private static object Call(string name, params object[] args)
+        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-prnrep-" + Guid.NewGuid().ToString("N") + ".db");
+        private readonly parainfo sysParainfo = GlobalData.SysParainfo;
+        private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+
+        public PrnRepServiceTextTests()
         {
-            MethodInfo method = typeof(PrnRepService).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
-            object result = method.Invoke(null, args);
-            return args.Length == 5 ? args : result;
+            DbUtils.DbPath = dbPath;
+            GlobalData.SID = 1;
+            GlobalData.SPID = 1;
+            GlobalData.SysParainfo = new parainfo();
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+
+        /// <summary>
+        /// The receipt lines of one dish printed by one template item of the given width.
+        /// </summary>
+        private static List<string> Receipt(string itemName, string productName, decimal qty, int width, int overWidth, int valueType = 0, int digits = 2, string value = "")
+        {
+            PrnItemSet item = new PrnItemSet { sItemName = itemName, sItemValue = value, iItemWidth = width, iOverWidth = overWidth, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = valueType, iItemDigits = digits, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
+            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 10m, RRAmt = 10m };
+            List<saleDetailInfo> details = new List<saleDetailInfo> { new saleDetailInfo { ID = 1, MasterID = 11, ProductName = productName, Qty = qty, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m } };
+            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
+            return PrnRepService.MakeTickInfo(null, new List<PrnItemSet> { item }, null, receipt, null, 3, 0, false).Select(l => l.sPrnLineStr).ToList();
         }
 
         [Fact]
@@ -29,32 +54,38 @@ namespace ZalroDex.Tests.Print
         }
 
         [Fact]
-        public void OverlongItemIsCutOrCountedByPrintWay()
+        public void OverlongItemIsCutOrWrappedByPrintWay()
         {
-            // Way 0 keeps the right part, way 1 the left part, way 2 keeps the text and counts the lines.
-            object[] right = (object[])Call("StrSubLineProcess", "ABCDEFGHIJ", 4, 0, "", 0);
-            Assert.Equal("GHIJ", right[3]);
-            Assert.Equal(1, right[4]);
-            object[] left = (object[])Call("StrSubLineProcess", "ABCDEFGHIJ", 4, 1, "", 0);
-            Assert.Equal("ABCD", left[3]);
-            object[] lines = (object[])Call("StrSubLineProcess", "ABCDEFGHIJ", 4, 2, "", 0);
-            Assert.Equal("ABCDEFGHIJ", lines[3]);
-            Assert.Equal(3, lines[4]);
-            object[] fits = (object[])Call("StrSubLineProcess", "ABC", 4, 1, "", 0);
-            Assert.Equal("ABC", fits[3]);
-            Assert.Equal(1, fits[4]);
+            // Way 0 keeps the right part, way 1 the left part, way 2 wraps the whole text.
+            Assert.Equal(new[] { "GHIJ" }, Receipt(myResourcesService.PrnTickProdName, "ABCDEFGHIJ", 1m, 4, 0));
+            Assert.Equal(new[] { "ABCD" }, Receipt(myResourcesService.PrnTickProdName, "ABCDEFGHIJ", 1m, 4, 1));
+            Assert.Equal(new[] { "ABCD", "EFGH", "IJ  " }, Receipt(myResourcesService.PrnTickProdName, "ABCDEFGHIJ", 1m, 4, 2));
+            // A text that fits is kept and padded.
+            Assert.Equal(new[] { "ABC " }, Receipt(myResourcesService.PrnTickProdName, "ABC", 1m, 4, 1));
         }
 
         [Fact]
         public void QuantityIsFormattedByDigitsSetting()
         {
-            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-            Assert.Equal("2", Call("GetFormatQty", 0, "2.4"));
-            Assert.Equal("2.40", Call("GetFormatQty", 1, "2.4"));
-            Assert.Equal("2.4", Call("GetFormatQty", 2, "2.4"));
-            Assert.Equal("2", Call("GetFormatQty", 3, "2.4"));
-            // A blank quantity counts as one.
-            Assert.Equal("1.00", Call("GetFormatQty", 1, ""));
+            Assert.Equal(new[] { "2   " }, Receipt(myResourcesService.PrnTickQty, "A", 2.4m, 4, 1, 1, 0));
+            Assert.Equal(new[] { "2.40" }, Receipt(myResourcesService.PrnTickQty, "A", 2.4m, 4, 1, 1, 1));
+            Assert.Equal(new[] { "2.4 " }, Receipt(myResourcesService.PrnTickQty, "A", 2.4m, 4, 1, 1, 2));
+            Assert.Equal(new[] { "2   " }, Receipt(myResourcesService.PrnTickQty, "A", 2.4m, 4, 1, 1, 3));
+            // A numeric template item left blank prints as one.
+            Assert.Equal(new[] { "1.00" }, Receipt("X", "A", 1m, 4, 1, 1, 1));
+        }
+
+        public void Dispose()
+        {
+            GlobalData.SysParainfo = sysParainfo;
+            Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                File.Delete(dbPath);
+            }
+            catch (IOException)
+            {
+            }
         }
     }
 }

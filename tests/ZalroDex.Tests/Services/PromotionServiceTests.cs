@@ -24,7 +24,6 @@ namespace ZalroDex.Tests.Services
             SQLiteConnection conn = DbUtils.getConnection();
             try
             {
-                conn.Execute("create table if not exists prodfullcut(ID integer, customerID integer, seq integer, CutAmt numeric, lowerlimit numeric, upperLimit numeric, note text, entID integer, SID integer, operDate text, UpdateTime text)");
                 conn.Execute("insert into prodfullcut(ID,customerID,seq,CutAmt,lowerlimit,upperLimit,SID) values(1,2,1,10,80,149.99,5),(2,2,2,30,150,999,5),(3,2,3,50,80,999,6)");
             }
             finally

@@ -301,7 +301,7 @@ public partial class ClientSynRequest : BaseService
 						int num2 = int.Parse(jObject2["NewPrintCmd"].ToString());
 						// Barcode dish generation starts only on the main machine, when no
 						// generation or data exchange is already running.
-						if (num2 > 0 && !TableService.GenBarCodeDishWorking && BaseService.GetMainMachine(PosGlobal.SID) == "true" && !BaseService.IsDataExChangeing)
+						if (num2 > 0 && !TableService.GenBarCodeDishWorking && BaseService.GetMainMachine(PosGlobal.SID) == "1" && !BaseService.IsDataExChangeing)
 						{
 							Thread genThread = new Thread((ThreadStart)delegate
 							{
@@ -353,7 +353,7 @@ public partial class ClientSynRequest : BaseService
 					if (jObject2["BarCodeTableCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["BarCodeTableCmd"].ToString()))
 					{
 						int num3 = int.Parse(jObject2["BarCodeTableCmd"].ToString());
-						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "true" && BaseService.GetShowTableMode(PosGlobal.SID) == "0" && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
+						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "1" && BaseService.GetShowTableMode(PosGlobal.SID) == "0" && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
 						{
 							PosGlobal.MainPage.RunBarcodeTablePayBWorker();
 						}

@@ -3,7 +3,7 @@
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
 // hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up and recharge (member/add.do,
-// member/query.do, member/recharge.do). It never sends ClearAllData. Any other path gets an empty success.
+// member/query.do, member/recharge.do), the store account check of the first login (BindTsm). It never sends ClearAllData. Any other path gets an empty success.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,8 @@ namespace BackOffice
         public List<JObject> Sales = new List<JObject>();
         /// <summary>Members (keys as the server sends them: id, cardno, mobile, nowmoney, ...).</summary>
         public List<JObject> Members = new List<JObject>();
+        /// <summary>Stores (ID, SPID, Name, Account) that the first login's account check finds by Account.</summary>
+        public List<JObject> Stores = new List<JObject>();
         /// <summary>Every request: its path and its form fields.</summary>
         public List<KeyValuePair<string, Dictionary<string, string>>> Requests = new List<KeyValuePair<string, Dictionary<string, string>>>();
         /// <summary>When set, every reply is a failure (F_Success "01") with this message.</summary>
@@ -128,6 +130,9 @@ namespace BackOffice
                         saved.Add(new JObject { ["F_Success"] = "00", ["id"] = sale["master"][0]["ID"] });
                     }
                     return Rows(saved);
+                case "BindTsm":
+                    JObject store = Stores.FirstOrDefault(s => (string)s["Account"] == form["account"]);
+                    return store == null ? Failure("账号不存在") : new JObject { ["F_Success"] = "00", ["data"] = store };
                 case "add.do":
                     JObject added = new JObject();
                     foreach (JProperty p in JObject.Parse(form["data"]).Properties())

@@ -26,7 +26,7 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Only active users (status > 0) of the login store match, and the one code is
                 // tried as both mobile and employee code.
-                string sql = "select * from t_user_info where status > 0 and sid = @SID and (mobile = @Mobile or code = @Code)";
+                string sql = "select * from userInfo where status > 0 and sid = @SID and (mobile = @Mobile or code = @Code)";
 
                 foreach (userInfo u in conn.Query<userInfo>(sql, new { SID = sid, Mobile = code, Code = code }))
                 {

@@ -71,9 +71,9 @@ namespace ZalroDex.Service
                 foreach (typeInfo info in list)
                 {
                     string sql = "REPLACE INTO typeInfo " +
-                        "(spID,id,typeID,typeName,sort,flag,defID,typeType,parentID,showFlag,ascriptionFlag,appupdateflag,updatetime,updateid,backupflag,catepos)" +
+                        "(ID,SPID,PID,Code,Name,Status,Level,UpdateTime,AppUpdateFlag,Sort)" +
                         " VALUES " +
-                        "(@spID,@id,@typeID,@typeName,@sort,@flag,@defID,@typeType,@parentID,@showFlag,@ascriptionFlag,@appupdateflag,@updatetime,@updateid,@backupflag,@catepos)";
+                        "(@ID,@SPID,@PID,@Code,@Name,@Status,@Level,@UpdateTime,@AppUpdateFlag,@Sort)";
                     int val = connection.Execute(sql, info);
                 }
             }
@@ -571,14 +571,10 @@ namespace ZalroDex.Service
                     foreach (userInfo Index in list)
                     {
                         string sql = "REPLACE INTO userInfo " +
-                            "(SID,ID,Name,ChkPwd,UserPassword,Sex,VipFlag,Registration," +
-                            "DefFlag,Fund,Phone,IDcard,Telephone,Address,Length," +
-                            "Cardate,SpCode,Remark,Email,Fax,appupdateflag,updatetime,"
-                            + "updateid,backupflag,defOption1,defOption2)" +
-                            " VALUES (@SID,@ID,@Name,@ChkPwd,@UserPassword,@Sex,@VipFlag,@Registration," +
-                            "@DefFlag,@Fund,@Phone,@IDcard,@Telephone,@Address,@Length," +
-                            "@Cardate,@SpCode,@Remark,@Email,@Fax,@appupdateflag,@updatetime,"
-                            + "@updateid,@backupflag,@defOption1,@defOption2)";
+                            "(ID,SID,SPID,Code,Name,Password,Mobile,Tel,Email,QQ,MinDiscount,StopFlag," +
+                            "CashFlag,CashPrvi,Status,ToGoflag,UpdateTime,AppUpdateFlag,DerateAmt,AdminFlag,Permission,RFID,serveflag,ShowFontSize)" +
+                            " VALUES (@ID,@SID,@SPID,@Code,@Name,@Password,@Mobile,@Tel,@Email,@QQ,@MinDiscount,@StopFlag," +
+                            "@CashFlag,@CashPrvi,@Status,@ToGoflag,@UpdateTime,@AppUpdateFlag,@DerateAmt,@AdminFlag,@Permission,@RFID,@serveflag,@ShowFontSize)";
                         Connection.Execute(sql, Index);
                     }
                     // All staff rows commit together; one bad row rolls back the batch.
@@ -651,14 +647,12 @@ namespace ZalroDex.Service
                     foreach (memberInfo Index in list)
                     {
                         string sql = "REPLACE INTO memberInfo " +
-                            "(spID,AistockcardID,AkitchenID,SID,acStockcard,ID,ID_type,BranchID,setTime,"
-                            + "Name,NickName,Sex,Phone,IDcard,Fraction,Telephone,Address,Length,"
-                            + "Cardate,BirthDay,amount,MemberRate,Remark,email,fax,updateid,"
-                            + "appupdateflag,updatetime,backupflag,defOption1,defOption2)" +
-                            " VALUES (@spID,@AistockcardID,@AkitchenID,@SID,@acStockcard,@ID,@ID_type,@BranchID,@setTime,"
-                            + "@Name,@NickName,@Sex,@Phone,@IDcard,@Fraction,@Telephone,@Address,@Length,"
-                            + "@Cardate,@BirthDay,@amount,@MemberRate,@Remark,@email,@fax,@updateid,"
-                            + "@appupdateflag,@updatetime,@backupflag,@defOption1,@defOption2)";
+                            "(ID,SID,SPID,CardNo,CardName,Address,TypeID,TypeName,Sex,Mobile,CardStatus,Password,NowZF,NowMoney,Operid,rfid,Birthday,"
+                            + "AppAmt,RechargeAmt,UpdateTime,Status,CreateTime,AllMoney,AllAddMoney,nosecretamt,isnullpassword,summamt,sumaddamt,"
+                            + "overdrawflag,overdrawamt,validdate,validflag,BillNo,favcount)" +
+                            " VALUES (@ID,@SID,@SPID,@CardNo,@CardName,@Address,@TypeID,@TypeName,@Sex,@Mobile,@CardStatus,@Password,@NowZF,@NowMoney,@Operid,@rfid,@Birthday,"
+                            + "@AppAmt,@RechargeAmt,@UpdateTime,@Status,@CreateTime,@AllMoney,@AllAddMoney,@nosecretamt,@isnullpassword,@summamt,@sumaddamt,"
+                            + "@overdrawflag,@overdrawamt,@validdate,@validflag,@BillNo,@favcount)";
                         Connection.Execute(sql, Index);
                     }
                     // All member rows commit together; one bad row rolls back the batch.
@@ -898,8 +892,8 @@ namespace ZalroDex.Service
                     foreach (tableTypeInfo Index in list)
                     {
                         string sql = "REPLACE INTO tableTypeInfo " +
-                        "(SID,id,typeText,sort,remarks,defOption1,appupdateflag,updatetime,updateid,backupflag)" +
-                        " VALUES (@SID,@id,@typeText,@sort,@remarks,@defOption1,@appupdateflag,@updatetime,@updateid,@backupflag)";
+                        "(ID,SID,SPID,Code,Name,LowType,LowAmt,ServiceType,ServiceAmt,ISort,OperID,UpdateTime,Status,AppUpdateFlag)" +
+                        " VALUES (@ID,@SID,@SPID,@Code,@Name,@LowType,@LowAmt,@ServiceType,@ServiceAmt,@ISort,@OperID,@UpdateTime,@Status,@AppUpdateFlag)";
                         Connection.Execute(sql, Index);
                     }
                     // All table type rows commit together; one bad row rolls back the batch.
@@ -1362,8 +1356,8 @@ namespace ZalroDex.Service
                     foreach (fullCutInfo Index in list)
                     {
                         string sql = " REPLACE INTO fullCutInfo "
-                            + "(SID,id,FullCut,CutDiscount,defOption1,appupdateflag,updatetime,updateid,flag,backupflag,Limitinfo)" +
-                            " VALUES (@SID,@id,@FullCut,@CutDiscount,@defOption1,@appupdateflag,@updatetime,@updateid,@flag,@backupflag,@Limitinfo)";
+                            + "(ID,SID,SPID,ScopeSID,FullAmt,CutAmt,StopFlag,Status,CreateTime,UpdateTime,AppUpdateFlag,Seq,UpdateID,promnotjoin,specialjoin)" +
+                            " VALUES (@ID,@SID,@SPID,@ScopeSID,@FullAmt,@CutAmt,@StopFlag,@Status,@CreateTime,@UpdateTime,@AppUpdateFlag,@Seq,@UpdateID,@promnotjoin,@specialjoin)";
                         Connection.Execute(sql, Index);
                     }
                     // All rows commit together; one bad row rolls back the batch.

@@ -86,7 +86,7 @@ namespace ZalroDex.Service
     }
 
     /// <summary>
-    /// 账单类型（saleMaster.BillType）
+    /// 账单类型（t_sale_master.BillType）
     /// </summary>
     public enum EnumBillType
     {
@@ -110,12 +110,12 @@ namespace ZalroDex.Service
     }
 
     /// <summary>
-    /// 账单状态（saleMaster.status / BillStatus）
+    /// 账单状态（t_sale_master.Status）：结账保存的账单为 1
     /// </summary>
     public enum SaleMasterStatus
     {
         Open = 0,
-        OrderDone = 3,
+        OrderDone = 1,
     }
 
     /// <summary>

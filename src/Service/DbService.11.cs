@@ -248,7 +248,7 @@ namespace ZalroDex.Service
             object ob = null;
             try
             {
-                string selectSql = "select max(BillTime) from cysboSaleMaster";
+                string selectSql = "select max(BillTime) from t_sale_master";
                 ob = DbUtils.getConnection().ExecuteScalar(selectSql);
             }
             catch
@@ -514,7 +514,7 @@ namespace ZalroDex.Service
             // RRAmt and BillType are formatted straight into the SQL with the current culture. A
             // decimal separator other than '.' would change the statement. When several rows
             // match, the newest ID wins.
-            string sql = string.Format(@"SELECT id FROM cysboSaleMaster WHERE SPID = @SPID AND BillNo = @BillNo AND RRAmt = {0} AND BillType = {1} ORDER BY ID DESC LIMIT 1", master.RRAmt, master.BillType);
+            string sql = string.Format(@"SELECT id FROM t_sale_master WHERE SPID = @SPID AND BillNo = @BillNo AND RRAmt = {0} AND BillType = {1} ORDER BY ID DESC LIMIT 1", master.RRAmt, master.BillType);
             int intID = 0;
             try
             {
@@ -542,7 +542,7 @@ namespace ZalroDex.Service
             try
             {
                 // Counts sale master rows for this store whose SPID equals the given order number.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID = " + GlobalData.SID.ToString() + @"  AND SPID = @SPID";
+                string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE ISID = " + GlobalData.SID.ToString() + @"  AND SPID = @SPID";
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { SPID = ordernumber });
                 if (ob != null) { i = Int32.Parse(ob.ToString()); }
@@ -653,7 +653,7 @@ namespace ZalroDex.Service
             {
                 // orderid is a long, so joining it into the SQL text cannot inject anything. A
                 // result of 0 means the order does not belong to this store.
-                string sql = @"SELECT COUNT(*) FROM cysboSaleMaster WHERE ISID =" + GlobalData.SID.ToString() + @"  AND ID = " + orderid.ToString();
+                string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE ISID =" + GlobalData.SID.ToString() + @"  AND ID = " + orderid.ToString();
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql);
                 if (ob != null)
@@ -709,7 +709,7 @@ namespace ZalroDex.Service
             try
             {
                 // This update is not limited by store ID, so any row with this ID is changed.
-                string sql = @"UPDATE cysboSaleMaster SET prnreceiptflag = " + flag.ToString() + @" WHERE ID = " + masterid.ToString();
+                string sql = @"UPDATE t_sale_master SET prnreceiptflag = " + flag.ToString() + @" WHERE ID = " + masterid.ToString();
                 DbUtils.getConnection().Execute(sql);
             }
             catch (Exception ex)
@@ -733,7 +733,7 @@ namespace ZalroDex.Service
             {
                 // The amounts are formatted with the current culture. Under a culture that writes
                 // decimals with a comma, the SQL would be different.
-                string sql = string.Format(@"UPDATE cysboSaleMaster SET TMPAmt1={0},TMPAmt2={1} WHERE ID = {2}", tmpamt, tmprramt, masterid);
+                string sql = string.Format(@"UPDATE t_sale_master SET TMPAmt1={0},TMPAmt2={1} WHERE ID = {2}", tmpamt, tmprramt, masterid);
                 DbUtils.getConnection().Execute(sql);
             }
             catch (Exception ex)

@@ -21,7 +21,7 @@ namespace ZalroDex.Service
             try
             {
                 // Shop and master ID together pick the slip.
-                string hsql = "select * from t_salemaster where shopid=@sid and masterid=@id";
+                string hsql = "select * from t_sale_master where shopid=@sid and masterid=@id";
                 SQLiteConnection conn = DbUtils.getConnection ();
                 foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(hsql, new { sid = sid, id = id }))
                 {
@@ -52,7 +52,7 @@ namespace ZalroDex.Service
             {
                 // The left join keeps the slip even when no cashier matches it; SyID and Sydy are
                 // then null.
-                string hsql = "SELECT u.ID as SyID, u.UserName as Sydy,a.* FROM t_salemaster a left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where a.shopid=@sid and a.masterid=@id";
+                string hsql = "SELECT u.ID as SyID, u.UserName as Sydy,a.* FROM t_sale_master a left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where a.shopid=@sid and a.masterid=@id";
                 SQLiteConnection conn = DbUtils.getConnection();
 
                 foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(hsql, new { sid = sid, id = id }))
@@ -81,13 +81,13 @@ namespace ZalroDex.Service
                 // The "where 1>0" is always true, so every filter below can start with AND
                 // whatever its order. The left joins keep slips that have no member or no cashier
                 // row, with vipName or sydy left null.
-                string strSql = "SELECT c.vipname as vipName,u.UserName as sydy,a.* FROM t_salemaster a left join t_member c on a.vipid = c.vipid left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where 1>0 ";
+                string strSql = "SELECT c.vipname as vipName,u.UserName as sydy,a.* FROM t_sale_master a left join t_member c on a.vipid = c.vipid left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where 1>0 ";
 
                 // A UserID of 0 or less means all cashiers. Blank or whitespace strings leave
                 // their filter out.
                 if (info.UserID > 0)
                 {
-                    strSql += " AND u.UserID = @UserID ";
+                    strSql += " AND a.UserID = @UserID ";
                 }
 
                 if (!string.IsNullOrWhiteSpace(info.MinDate))
@@ -157,14 +157,14 @@ namespace ZalroDex.Service
             
             try
             {
-                string strSql = @"SELECT c.vipname as vipName,u.UserName as sydy, F.description as timeIntervalName, a.* FROM t_salemaster a  
+                string strSql = @"SELECT c.vipname as vipName,u.UserName as sydy, F.description as timeIntervalName, a.* FROM t_sale_master a  
                                 left join t_member c on a.vipid = c.vipid left join t_shopuser u 
                                 on a.UserID=u.UserID and a.ShopID=u.ShopID 
                                 left join t_shoptimeinterval F ON a.timeintervalid=F.timeintervalId 
                                 and a.shopid=F.shopid where 1>0 ";//只要父单
 
                 //分页总数统计
-                string sqlCount = "SELECT count(1) as total_results, SUM(a.payamount1) as sum_payamount1,SUM(a.vipcardpay) as vipcardpay  FROM t_salemaster a  left join t_member c on a.vipid = c.vipid  where 1>0 ";
+                string sqlCount = "SELECT count(1) as total_results, SUM(a.payamount1) as sum_payamount1,SUM(a.vipcardpay) as vipcardpay  FROM t_sale_master a  left join t_member c on a.vipid = c.vipid  where 1>0 ";
 
                 if (info.UserID > 0)
                 {
@@ -266,7 +266,7 @@ namespace ZalroDex.Service
 
             try
             {
-                string strSql = @"SELECT c.vipname as vipName,u.UserName as sydy,F.description as timeIntervalName, a.* FROM t_salemaster a 
+                string strSql = @"SELECT c.vipname as vipName,u.UserName as sydy,F.description as timeIntervalName, a.* FROM t_sale_master a 
                                 left join t_member c on a.vipid = c.vipid left join t_shopuser u 
                                 on a.UserID=u.UserID and a.ShopID=u.ShopID 
                                 left join t_shoptimeinterval F ON a.timeintervalid=F.timeintervalId 
@@ -334,7 +334,7 @@ namespace ZalroDex.Service
             SaleDetailList.Clear();
             try
             {
-                string hsql = "select * from t_saledetail where shopid=@sid and masterid=@masterID";
+                string hsql = "select * from sale_detail where shopid=@sid and masterid=@masterID";
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 int serial = 1;
@@ -349,7 +349,7 @@ namespace ZalroDex.Service
                               ,u1.UserName as verifydy
                               , rr.description as return_reasoname 
                               ,u.EmployeeName as eName
-                              ,t1.itemname as itemnoname  from t_salememo m LEFT JOIN t_shopuser u ON m.userid = u.UserID 
+                              ,t1.itemname as itemnoname  from sale_memo m LEFT JOIN t_shopuser u ON m.userid = u.UserID 
                               LEFT JOIN t_shopuser u1 on m.verifyid = u1.UserID
                               LEFT JOIN t_returnreason rr on m.sp_reason = rr.reasonid and m.ShopID =rr.ShopID
                               left join t_shopconst t1 on m.ShopID = t1.ShopID and m.itemno = t1.itemno where m.masterid=@masterID; ";
@@ -390,7 +390,7 @@ namespace ZalroDex.Service
             try
             {
                 // Unlike the overload above, this one does not filter by shop, and it sets no Seq.
-                string hsql = "select * from t_saledetail where masterID=@masterID";
+                string hsql = "select * from sale_detail where masterID=@masterID";
                 SQLiteConnection conn = DbUtils.getConnection();
 
                 foreach (saleDetailInfo info in conn.Query<saleDetailInfo>(hsql, new { masterID = masterID }))

@@ -102,7 +102,7 @@ namespace ZalroDex.Service
           List<saleMemoInfo> list = new List<saleMemoInfo>();
           try
           {
-              string paySql = "select pw.* from sale_memo_statement  pw   where pw.MASTERID=@MASTERID   order by pw.SNO";
+              string paySql = "select pw.* from sale_memo  pw   where pw.MASTERID=@MASTERID   order by pw.SNO";
               var dbConnection = DbUtils.getConnection();
               foreach (var pay in dbConnection.Query<saleMemoInfo>(paySql, new { MASTERID = masterID }))
               {
@@ -124,7 +124,7 @@ namespace ZalroDex.Service
           List<togoflowInfo> list = new List<togoflowInfo>();
           try
           {
-              string paySql = "select pw.* from togo_flow_statement  pw   where pw.MASTERID=@MASTERID   order by pw.ID";
+              string paySql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID";
               var dbConnection = DbUtils.getConnection();
               foreach (var pay in dbConnection.Query<togoflowInfo>(paySql, new { MASTERID = masterID }))
               {
@@ -149,7 +149,7 @@ namespace ZalroDex.Service
               // Rows are ordered by ID descending and the loop keeps overwriting info, so the row
               // returned is the one with the lowest ID, not the newest. It returns null if there
               // are no rows or the query fails.
-              string paySql = "select pw.* from togo_flow_statement  pw   where pw.MASTERID=@MASTERID   order by pw.ID desc";
+              string paySql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID desc";
               var dbConnection = DbUtils.getConnection();
               foreach (var pay in dbConnection.Query<togoflowInfo>(paySql, new { MASTERID = masterID }))
               {
@@ -173,7 +173,7 @@ namespace ZalroDex.Service
           {
               // The query has no join to stk_pay_mode, so PMNAME stays unset here, unlike the
               // per-sale overloads. "1=1" lets each optional filter start with "and".
-              string paySql = "SELECT pw.* FROM sale_pay_way pw JOIN stk_salemaster sm ON  pw.SMID=sm.ID   WHERE  1=1  ";
+              string paySql = "SELECT pw.* FROM sale_pay_way pw JOIN t_sale_master sm ON  pw.SMID=sm.ID   WHERE  1=1  ";
               // A UserID of 0 or below means all users; blank dates leave that side of the range
               // open. Dates are compared as stored, so their format must match SALEDATE's.
               if (info.UserID > 0)
@@ -414,9 +414,9 @@ namespace ZalroDex.Service
               dbConnection.Query(styleSql, new { MASTERID = ID });
               string payWaySql = "DELETE FROM sale_pay_way WHERE SMID=@MASTERID";
               dbConnection.Query(payWaySql, new { MASTERID = ID });
-              string saleSql = "DELETE FROM stk_salemaster WHERE ID=@MASTERID";
+              string saleSql = "DELETE FROM t_sale_master WHERE ID=@MASTERID";
               dbConnection.Query(saleSql, new { MASTERID = ID });
-              string memoSql = "DELETE FROM sale_memo_statement WHERE MASTERID=@MASTERID";
+              string memoSql = "DELETE FROM sale_memo WHERE MASTERID=@MASTERID";
               dbConnection.Query(memoSql, new { MASTERID = ID });
           }
           catch (Exception ex)

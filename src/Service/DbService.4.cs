@@ -44,9 +44,9 @@ namespace ZalroDex.Service
             {
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                // TRUID is the key and is never changed here. If no row has that TRUID, nothing is
+                // ID is the key and is never changed here. If no row has that ID, nothing is
                 // updated and no error is raised.
-                conn.Execute("UPDATE TOGOFLOW SET MASTERID=@MASTERID,SERIALNO=@SERIALNO,ACCOUNT=@ACCOUNT,PHONE=@PHONE,SEAT=@SEAT,CARDNO=@CARDNO,DISCOUNTCARDNO=@DISCOUNTCARDNO,CLIENTID=@CLIENTID,STARTTIME=@STARTTIME,ENDTIME=@ENDTIME,PRICE=@PRICE,PRDNUMS=@PRDNUMS,DISAMT=@DISAMT,VIPDIS=@VIPDIS,VIPDISTYPE=@VIPDISTYPE,DISTYPE=@DISTYPE,DISRATE=@DISRATE,PROMORATE=@PROMORATE,COSTAMT=@COSTAMT,SALEAMT=@SALEAMT,SALERID=@SALERID,SNO=@SNO,TAX=@TAX,ADDTIME=@ADDTIME,STARTACTTIME=@STARTACTTIME,ACTAMT=@ACTAMT,PROMOAMT=@PROMOAMT,VIPAMT=@VIPAMT,TOMONEY=@TOMONEY,MEMO=@MEMO,AUTOID=@AUTOID,SELLSTATUS=@SELLSTATUS,SELLTYPE=@SELLTYPE,SUITGROUPID=@SUITGROUPID,COMMISSIONFACTOR=@COMMISSIONFACTOR,COUPONAMT=@COUPONAMT, ISBACK=@ISBACK, CREATETYPE=@CREATETYPE, SOURCE=@SOURCE WHERE TRUID=@TRUID", info);
+                conn.Execute("UPDATE TOGOFLOW SET MasterID=@MasterID,Name=@Name,Mobile=@Mobile,Address=@Address,ToGoUser=@ToGoUser,Remark=@Remark,BillNo=@BillNo,RRAmt=@RRAmt,CreateTime=@CreateTime,Status=@Status,Spell=@Spell,FID=@FID WHERE ID=@ID", info);
             }
             catch (Exception ex)
             {

@@ -322,14 +322,8 @@ namespace ZalroDex.Service
         /// <param name="list"></param>
         public static void InsertPrintLogSocket(List<printLogInfo> list)
         {
-            string sql = @"INSERT INTO printLog(sid ,customerordno,tablegroupid,tablename,tableid,deskno,orderno ,createtime,ticketid,terminaluid,
-                                                             storageid,customerid,uid,cashierid,billno, " +
-                                                        @"activityid,total,reduction,finaltotal,realtotal,id,actualtotal,discounttotal,itemCount,peoples, " +
-                                                           @"remark,tmlessprinters,ctid,islocaltask,saletype,compositetype,printernums,tasktype,printsetting )  
-                                     VALUES(@sid ,@customerordno,@tablegroupid,@tablename,@tableid,@deskno,@orderno ,@createtime,@ticketid,@terminaluid,
-                                                             @storageid,@customerid,@uid,@cashierid,@billno, " +
-                                        @"@activityid,@total,@reduction,@finaltotal,@realtotal,@id,@actualtotal,@discounttotal,@itemCount,@peoples, " +
-                                           @"@remark,@tmlessprinters,@ctid,@islocaltask,@saletype,@compositetype,@printernums,@tasktype,@printsetting ) ";
+            string sql = @"INSERT INTO printLog(SID,SPID,BillNo,MasterID,DetailID,Qty,PrintMsg,MachNo,PrinterID,PrintTime,Status,UPFlag,ProductName,TableNo,ToGoInfo,ProdChgFlag,Remark,ReTimes,CreateTime,RealBillNo,ordernumber,serveid,TakeOut,TakeOutSort,PersonNum,PrnDishFlagMemo,PrnRetireReason,prnedtflag,prnandroidflag)
+                                     VALUES(@SID,@SPID,@BillNo,@MasterID,@DetailID,@Qty,@PrintMsg,@MachNo,@PrinterID,@PrintTime,@Status,@UPFlag,@ProductName,@TableNo,@ToGoInfo,@ProdChgFlag,@Remark,@ReTimes,@CreateTime,@RealBillNo,@ordernumber,@serveid,@TakeOut,@TakeOutSort,@PersonNum,@PrnDishFlagMemo,@PrnRetireReason,@prnedtflag,@prnandroidflag)";
 
             var conn = DbUtils.getConnection();
             // All jobs from the host are inserted in one transaction. If any insert fails, none
@@ -366,17 +360,8 @@ namespace ZalroDex.Service
             try
             {
 
-                string sql = @"INSERT INTO printLog(sid ,customerordno,tablegroupid,tablename,tableid,deskno,orderno ,createtime,ticketid,terminaluid,
-                                                             storageid,customerid,uid,cashierid,billno, " +
-                                                            @"activityid,total,reduction,
-finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
-            @"ctid,remark,tmlessprinters,ctid2,islocaltask,saletype,compositetype,printernums,tasktype,printsetting,businesstype,outfetchCode,pikerider,machineno, " +
-            @"deliverType,sendTime )  VALUES(@sid ,@customerordno,@tablegroupid,@tablename,@tableid,@deskno,@orderno ,@createtime,@ticketid,@terminaluid,
-                                                             @storageid,@customerid,@uid,@cashierid,@billno, " +
-                                                             @"@activityid,@total,@reduction,
-@finaltotal,@realtotal,@actualtotal,@discounttotal,@itemCount,@peoples,@noOfDiners, " +
-                                                    @"@ctid,@remark,@tmlessprinters,@ctid2,@islocaltask,@saletype,@compositetype,@printernums,@tasktype,@printsetting,@businesstype,@outfetchCode,@pikerider,@machineno, " +
-            @"@deliverType,@sendTime)  ";
+                string sql = @"INSERT INTO printLog(SID,SPID,BillNo,MasterID,DetailID,Qty,PrintMsg,MachNo,PrinterID,PrintTime,Status,UPFlag,ProductName,TableNo,ToGoInfo,ProdChgFlag,Remark,ReTimes,CreateTime,RealBillNo,ordernumber,serveid,TakeOut,TakeOutSort,PersonNum,PrnDishFlagMemo,PrnRetireReason,prnedtflag,prnandroidflag)
+                                     VALUES(@SID,@SPID,@BillNo,@MasterID,@DetailID,@Qty,@PrintMsg,@MachNo,@PrinterID,@PrintTime,@Status,@UPFlag,@ProductName,@TableNo,@ToGoInfo,@ProdChgFlag,@Remark,@ReTimes,@CreateTime,@RealBillNo,@ordernumber,@serveid,@TakeOut,@TakeOutSort,@PersonNum,@PrnDishFlagMemo,@PrnRetireReason,@prnedtflag,@prnandroidflag)";
 
                 var conn = DbUtils.getConnection();
 
@@ -565,7 +550,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
 
 
         /// <summary>
-        /// 获取saleMaster表中状态为已结账的支付信息
+        /// 获取t_sale_master表中状态为已结账的支付信息
         /// </summary>
         /// <param name="upflag">上传标识</param>
         /// <param name="uploadnums">上传次数</param>
@@ -580,7 +565,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
                 string sql = @"Select IfNull(customerordno,0)as customerordno,dscrate,IfNull(dsc,0) as dsc,ordertype,LinkmanId,recompute,isfirstlogin, orderno,LinkmanName,
 cashierid,waitername,id,SID,billno,Ctid,checkdate,opentime,sales,actualtotal,totaldiscount,lastupdatetime,dbid,uid,changes,
 retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroupid,tableid,storageid,cashiername,groupnumbers " +
-              @" ,Salemasteradddata,salemasterreserve1,outfetchcode,machineno,delivertype From saleMaster Where status=" +
+              @" ,Salemasteradddata,salemasterreserve1,outfetchcode,machineno,delivertype From t_sale_master Where status=" +
                                    ((int)SaleMasterStatus.OrderDone).ToString();
                 // A blank upflag leaves the upload-flag filter out. The @upflag parameter is still
                 // passed but not used.
@@ -626,7 +611,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroup
         }
 
         /// <summary>
-        /// 修改saleMaster表中的同时修改SaleMasterCache表信息
+        /// 修改t_sale_master表中的同时修改SaleMasterCache表信息
         /// </summary>
         /// <param name="list"></param>
         public static void UpdateSaleMasterUpFlag(List<string> list)
@@ -638,7 +623,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroup
                 // earlier ones stay applied and the later ones are skipped.
                 foreach (var item in list)
                 {
-                    string sql = "Update saleMaster Set UpFlag=@UpFlag Where ID=@ID";
+                    string sql = "Update t_sale_master Set UpFlag=@UpFlag Where ID=@ID";
 
                     conn.Query(sql, new { ID = item, UpFlag = 1 });
                 }
@@ -656,7 +641,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroup
 
 
         /// <summary>
-        /// 修改saleMaster表中的同时修改SaleMasterCache表信息
+        /// 修改t_sale_master表中的同时修改SaleMasterCache表信息
         /// </summary>
         /// <param name="list"></param>
         public static void UpdateSaleMasterUpLoadNums(List<string> list)
@@ -668,7 +653,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroup
                 {
                     // Each call adds one to the upload counter of each given sale. GetPaymentInfo
                     // compares this counter with its uploadnums limit.
-                    string sql = @"Update saleMaster Set UploadNums=UploadNums+1 Where ID=@ID";
+                    string sql = @"Update t_sale_master Set UploadNums=UploadNums+1 Where ID=@ID";
 
                     conn.Query(sql, new { ID = item });
                 }

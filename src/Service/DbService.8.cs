@@ -657,7 +657,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             IList<tableTypeInfo> tabletypeinfo = new List<tableTypeInfo>();
             try
             {
-                String strSql = Constants.BASE_QUERY_SQL + " FROM tableTypeInfo where storeid = @storeid";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM tableTypeInfo where SID = @storeid";
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 foreach (var ttinfo in conn.Query<tableTypeInfo>(strSql, new { storeid = sid }))

@@ -12,7 +12,8 @@ namespace ZalroDex.Service
     /// <summary>
     /// 数据库服务：账单保存、付款方式、商品、点餐设置和挂单。
     /// 账单按小票打印所读的表保存：主单 t_sale_master，明细 sale_detail（master_id），
-    /// 单品备注 sale_memo（saleid），付款 sale_pay_way（SMID、PMID，付款名称记入 stk_pay_mode）。
+    /// 单品备注 sale_memo（saleid），付款 sale_pay_way（SMID、PMID，付款名称记入 stk_pay_mode）；
+    /// 账单查询、退货、交班和上传读同一组表（其他版本的列名由 Schema.sql 提供）。
     /// </summary>
     public partial class DbService
     {

@@ -416,10 +416,7 @@ namespace ZalroDex.Service
                                 DateTime nowtime = BaseService.GetNowWithMillisecond();
                                 foreach (printProductInfo productinfo in produselect)
                                 {
-                                    // Selects details by FDID against the assignment's PrinterID,
-                                    // not by dish identity. Each assignment row for this printer
-                                    // therefore selects the same set of details.
-                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.FDID == productinfo.PrinterID));
+                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.ProductID == productinfo.ProductID));
                                     if (detaillist3 != null)
                                     {
                                         //detail为匹配菜品的销售菜品

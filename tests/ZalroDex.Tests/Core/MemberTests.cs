@@ -13,7 +13,7 @@ namespace ZalroDex.Tests.Core
         {
             try
             {
-                DbUtils.getConnection().Execute("INSERT INTO memberInfo (ID,SPID,codeid,CardNo,CardName,Mobile,NowMoney) VALUES (7,2,2,'C001','张三','13800000000',100)");
+                DbUtils.getConnection().Execute("INSERT INTO memberInfo (ID,SPID,CardNo,CardName,Mobile,NowMoney) VALUES (7,2,'C001','张三','13800000000',100)");
             }
             finally
             {

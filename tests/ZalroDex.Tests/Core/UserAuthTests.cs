@@ -17,7 +17,7 @@ namespace ZalroDex.Tests.Core
             BaseService.SetLoginStoreId("1");
             try
             {
-                DbUtils.getConnection().Execute("INSERT INTO t_user_info (ID,SID,Code,Mobile,Password,Status,AdminFlag,Permission,MinDiscount,DerateAmt) VALUES (@ID,@SID,@Code,@Mobile,@Password,@Status,@AdminFlag,@Permission,@MinDiscount,@DerateAmt)", new[]
+                DbUtils.getConnection().Execute("INSERT INTO userInfo (ID,SID,Code,Mobile,Password,Status,AdminFlag,Permission,MinDiscount,DerateAmt) VALUES (@ID,@SID,@Code,@Mobile,@Password,@Status,@AdminFlag,@Permission,@MinDiscount,@DerateAmt)", new[]
                 {
                     new { ID = 1, SID = 1, Code = "001", Mobile = "13800000001", Password = "111", Status = 1, AdminFlag = 0, Permission = "1,9", MinDiscount = 80, DerateAmt = 5m },
                     new { ID = 2, SID = 1, Code = "002", Mobile = "13800000002", Password = "222", Status = 1, AdminFlag = 1, Permission = "", MinDiscount = 100, DerateAmt = 0m },

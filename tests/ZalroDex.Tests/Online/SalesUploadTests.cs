@@ -1,7 +1,9 @@
-using System.Data.SQLite;
+using System;
+using System.Collections.Generic;
 using Dapper;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZalroDex.Entity;
 using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Online
@@ -10,20 +12,13 @@ namespace ZalroDex.Tests.Online
     public class SalesUploadTests : BackOfficeTest
     {
         [Fact]
-        public void FinishedSaleIsUploadedWithItsLinesAndPayments()
+        public void SaleSavedAtTheTillIsUploadedWithItsLinesAndPaymentsAndMarked()
         {
-            SQLiteConnection conn = DbUtils.getConnection();
-            try
-            {
-                conn.Execute("insert into saleMaster (ID, SID, billno, status, UpFlag, UploadNums, lastupdatetime) values (5, 1, 'B0005', @status, 0, 0, '2024-01-01 12:00:00')", new { status = (int)SaleMasterStatus.OrderDone });
-                conn.Execute("insert into t_saledetail (ID, masterID) values (1, 5)");
-                conn.Execute("insert into stk_pay_mode (ID, PMNAME) values (1, '现金')");
-                conn.Execute("insert into sale_pay_way (ID, SMID, PMID) values (1, 5, 1)");
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+            // Saved as Payment saves it: header (paid, not uploaded), lines and pay ways of that header.
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0005", OperID = 7, Status = 1, UPFlag = 0, Amt = 38m, RRAmt = 38m, CreateTime = new DateTime(2024, 1, 1, 12, 0, 0), PayTime = new DateTime(2024, 1, 1, 12, 5, 0) };
+            Assert.True(DbService.InsertSaleMasterInfo(master));
+            Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, ProductName = "水煮鱼", Qty = 1, Price = 38m, Amt = 38m, RRAmt = 38m } }));
+            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayCode = Constants.PAY_CASH, PayAmt = 38m, RRAmt = 38m } }));
 
             ClientSynRequest.UploadPaymentInfo();
 
@@ -34,7 +29,7 @@ namespace ZalroDex.Tests.Online
             // The uploaded sale is marked so that it is not sent again.
             try
             {
-                Assert.Equal(1L, DbUtils.getConnection().ExecuteScalar<long>("select UpFlag from saleMaster where ID = 5"));
+                Assert.Equal(1L, DbUtils.getConnection().ExecuteScalar<long>("select UpFlag from t_sale_master where ID = @id", new { id = master.ID }));
             }
             finally
             {

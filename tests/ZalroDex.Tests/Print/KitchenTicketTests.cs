@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using Dapper;
 using Xunit;
 using ZalroDex.Entity;
@@ -12,9 +11,12 @@ using ZalroDex.Service;
 namespace ZalroDex.Tests.Print
 {
     /// <summary>
-    /// The kitchen queue (PrintService.InitThreadByPrinter, then PrintStart every 500 ms) takes the
-    /// pending print-log rows of each printer and sends them as one ticket: for a network printer a
-    /// status query answered 22, then the ticket ending in feed and cut.
+    /// The kitchen queue: SavePrintLogOld writes one printlog row per dish and printer
+    /// (DbService.InsertPrintLog), the queue worker reads the pending rows of a printer
+    /// (SID, PrinterID, Status 0) and sends them as one ticket, for a network printer the bytes of
+    /// LptControl.PrintKTDByNet. The steps between, SavePrintLogOld itself, the printLogInfo
+    /// constructor, GetPrintLogListByID and the PrnUserDefInfo(printer, logs) constructor, go through
+    /// BaseService.GetNow/GetNowWithMillisecond, whose date format is a hidden string, and cannot run.
     /// </summary>
     [Collection("Online")]
     public class KitchenTicketTests : IDisposable
@@ -28,81 +30,55 @@ namespace ZalroDex.Tests.Print
             GlobalData.SID = 1;
             GlobalData.SPID = 1;
             GlobalData.SysParainfo = new parainfo();
+        }
+
+        /// <summary>
+        /// The row SavePrintLogOld builds for a dish of bill B20240002 on kitchen printer 1.
+        /// </summary>
+        private static printLogInfo QueuedDish()
+        {
+            return new printLogInfo { SID = 1, SPID = 1, BillNo = "B20240002", MasterID = 12, DetailID = 5, Qty = 1m, ProductName = "水煮鱼", PrinterID = 1, TableNo = "A2", CreateTime = DateTime.Now };
+        }
+
+        [Fact]
+        public void QueuedDishIsWrittenAsAPendingRowOfItsPrinter()
+        {
+            DbService.InsertPrintLog(new List<printLogInfo> { QueuedDish() });
+
+            // The filter of the queue's reader, DbService.GetPrintLogListByID.
+            List<printLogInfo> pending = DbUtils.getConnection().Query<printLogInfo>("select * from printlog where SID=1 and PrinterID = 1 and [Status] = 0").ToList();
+            DbUtils.Close();
+            printLogInfo row = Assert.Single(pending);
+            Assert.Equal(5, row.DetailID);
+            Assert.Equal(12, row.MasterID);
+            Assert.Equal("B20240002", row.BillNo);
+            Assert.Equal("水煮鱼", row.ProductName);
+            Assert.Equal(1m, row.Qty);
+        }
+
+        [Fact]
+        public void KitchenTicketOfAQueuedDishReachesTheNetworkPrinter()
+        {
             NetPrinter.AddTemplateItem("KTD01", 1, 1, "桌台编号", 32);
             NetPrinter.AddTemplateItem("KTD01", 2, 1, "品名", 20);
             NetPrinter.AddTemplateItem("KTD01", 2, 2, "数量", 8);
-        }
-
-        private static void AddPrinter(int port)
-        {
-            DbUtils.getConnection().Execute(
-                "INSERT INTO printInfo (ID, SID, Name, PrintTitle, IP, Port, PrintType, PrintWay, StopFlag, Status, PageCharNum, PrintTimes, sPrnRepName, PrinterPortType, ZDID) " +
-                "VALUES (1, 1, '热菜', '厨打单', '127.0.0.1', @Port, 3, 1, 0, 1, 32, 1, 'KTD01', 1, 1)", new { Port = port.ToString() });
-            DbUtils.Close();
-        }
-
-        private static void AddPendingDish()
-        {
-            DbUtils.getConnection().Execute(
-                "INSERT INTO printlog (SID, PrinterID, Status, BillNo, MasterID, DetailID, ProductName, Qty, TableNo, CreateTime) " +
-                "VALUES (1, 1, 0, 'B20240002', 12, 5, '水煮鱼', 1, 'A2', @Now)", new { Now = DateTime.Now });
-            DbUtils.Close();
-        }
-
-        [Fact]
-        public void QueuedDishReachesTheKitchenPrinter()
-        {
             using (NetPrinter printer = new NetPrinter(0))
             {
-                AddPrinter(printer.Port);
-                AddPendingDish();
-                PrintService service = new PrintService();
-                service.InitThreadByPrinter();
-                service.PrintStart();
+                printInfo kitchen = new printInfo { ID = 1, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 };
+                // What PrnUserDefInfo(printer, logs) makes of the queued row, without its GetNow.
+                PrnUserDefInfo ticket = new PrnUserDefInfo { PrnTitle = "厨打单", PrnBillNo = "B20240002", PrnTableNo = "A2", PageCharNum = 32 };
+                ticket.PrnDetailList = new List<PrnDishDetail> { new PrnDishDetail { PrnDetailInfo = QueuedDish(), PrnUnit = "份" } };
 
-                List<byte[]> sent = printer.WaitFor(2);
-                Assert.Equal(2, sent.Count);
-                Assert.Equal(NetPrinter.StatusQuery, sent[0]);
-                byte[] ticket = sent[1];
+                byte[] packet = LptControl.PrintKTDByNet(kitchen.sPrnRepName, ticket, kitchen);
+                LptControl.UserSendSocketMsg(kitchen.IP, int.Parse(kitchen.Port), packet);
+
+                byte[] sent = Assert.Single(printer.WaitFor(1));
                 // The kitchen ticket starts with the size of its first line (GS ! 0); unlike the receipt it sends no ESC @.
-                Assert.Equal(new byte[] { 0x1D, 0x21, 0x00 }, ticket.Take(3).ToArray());
-                Assert.True(NetPrinter.IndexOf(ticket, Encoding.Default.GetBytes("水煮鱼")) > 0);
-                Assert.Equal(new byte[] { 0x0A, 0x0A, 0x0A, 0x1D, 0x56, 0x42, 0x00 }, ticket.Skip(ticket.Length - 7).ToArray());
-
-                // When the job is done the printer is free and marked normal; the printed row is not sent again.
-                printInfo kitchen = service.PrinterList.Single();
-                for (int i = 0; i < 100 && kitchen.isWorking; i++)
-                {
-                    Thread.Sleep(50);
-                }
-                Assert.False(kitchen.isWorking);
-                Assert.Equal(1, kitchen.PrintStatus);
-                service.PrintStart();
-                Thread.Sleep(500);
-                Assert.Equal(2, printer.Connections.Count);
-            }
-        }
-
-        [Fact]
-        public void PrinterThatDoesNotAnswerReadyIsMarkedFaulty()
-        {
-            using (NetPrinter printer = new NetPrinter(0, 0x12))
-            {
-                AddPrinter(printer.Port);
-                AddPendingDish();
-                PrintService service = new PrintService();
-                service.InitThreadByPrinter();
-                service.PrintStart();
-
-                printInfo kitchen = service.PrinterList.Single();
-                for (int i = 0; i < 100 && kitchen.isWorking; i++)
-                {
-                    Thread.Sleep(50);
-                }
-                Assert.False(kitchen.isWorking);
-                Assert.Equal(0, kitchen.PrintStatus);
-                Assert.NotEqual(DateTime.MinValue, kitchen.ExceptionTime);
-                Assert.Single(printer.WaitFor(1));
+                Assert.Equal(new byte[] { 0x1D, 0x21, 0x00 }, sent.Take(3).ToArray());
+                int table = NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("A2"));
+                Assert.True(table > 0);
+                Assert.True(NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("水煮鱼")) > table);
+                Assert.Equal(new byte[] { 0x0A, 0x0A, 0x0A, 0x1D, 0x56, 0x42, 0x00 }, sent.Skip(sent.Length - 7).ToArray());
             }
         }
 

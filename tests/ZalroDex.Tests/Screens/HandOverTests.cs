@@ -8,15 +8,15 @@ using ZalroDex.Service;
 namespace ZalroDex.Tests.Screens
 {
     /// <summary>
-    /// The hand-over screen totals the pay ways of the clerk's shift, which starts where the clerk's
-    /// last hand-over ended.
+    /// The hand-over screen totals the sales and pay ways of the clerk's shift, which starts where the
+    /// clerk's last hand-over ended.
     /// </summary>
     public class HandOverTests : ScreensDb
     {
         [Fact]
-        public void ShiftTotalsTakeOnlyTheClerksPaymentsInTheShift()
+        public void ShiftTotalsTakeOnlyTheClerksSalesAndPaymentsInTheShift()
         {
-            Execute("INSERT INTO stk_salemaster (id,userid,saledate) VALUES (1,7,'2024-05-01 10:00:00'),(2,8,'2024-05-01 11:00:00'),(3,7,'2024-04-30 22:00:00')");
+            Execute("INSERT INTO t_sale_master (ID,OperID,PayTime,Amt) VALUES (1,7,'2024-05-01 10:00:00',50),(2,8,'2024-05-01 11:00:00',99),(3,7,'2024-04-30 22:00:00',5)");
             Execute("INSERT INTO sale_pay_way (smid,PayID,RRAmt) VALUES (1,1,30),(1,2,20),(2,1,99),(3,1,5)");
             queryInfo query = new queryInfo();
             query.UserID = 7;
@@ -29,6 +29,10 @@ namespace ZalroDex.Tests.Screens
             Assert.Equal(2, pays.Count);
             Assert.Equal(50m, pays.Sum(p => p.RRAmt ?? 0));
             Assert.Equal(30m, pays.Where(p => p.PayID == 1).Sum(p => p.RRAmt ?? 0));
+            // The shift's sales themselves, which the hand-over counts and averages.
+            ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
+            DbService.GetSaleMasterInfo(query, sales);
+            Assert.Equal(1L, sales.Single().ID);
         }
 
         [Fact]

@@ -1,14 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using Xunit;
+using ZalroDex.Entity;
 using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Screens
 {
     /// <summary>
-    /// Refunding a sale clears its cashier settlement detail; a sale still in a settlement is found
-    /// by the bill query before the refund is allowed.
+    /// The sale query finds a sale saved at the till with its lines and pay ways, which the refund
+    /// starts from. Refunding a sale clears its cashier settlement detail; a sale still in a
+    /// settlement is found by the bill query before the refund is allowed.
     /// </summary>
     public class RefundTests : ScreensDb
     {
+        [Fact]
+        public void SaleSavedAtTheTillIsFoundByItsBillNoWithItsLinesAndPayWays()
+        {
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
+            Assert.True(DbService.InsertSaleMasterInfo(master));
+            Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
+            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 20m, RRAmt = 20m } }));
+            queryInfo query = new queryInfo();
+            query.MinDate = "2024-05-01 00:00:00";
+            query.MaxDate = "2024-05-01 23:59:59";
+            query.Note = "B0009";
+            ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
+
+            DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 1, 10);
+
+            Assert.Equal(master.ID, sales.Single().ID);
+            ObservableCollection<saleDetailInfo> lines = new ObservableCollection<saleDetailInfo>();
+            DbService.GetSaleDetailInfo(1, master.ID, lines);
+            Assert.Equal(2m, lines.Single().Qty);
+            ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
+            DbService.GetSalePayWayInfo(master.ID, pays);
+            Assert.Equal(20m, pays.Single().PayAmt);
+        }
+
         [Fact]
         public void RefundedSaleLeavesTheCashierSettlement()
         {

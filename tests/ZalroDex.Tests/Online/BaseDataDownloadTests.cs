@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using ZalroDex.Entity;
+using ZalroDex.Service;
+using ZalroDex.Ui.Main;
+
+namespace ZalroDex.Tests.Online
+{
+    [Collection("Online")]
+    public class BaseDataDownloadTests : BackOfficeTest
+    {
+        /// <summary>
+        /// The first login: the store account is checked, the store's users are downloaded and stored,
+        /// and the operator check of the store then finds the operator with the password.
+        /// </summary>
+        [Fact]
+        public void UsersDownloadedForTheStoreAreStoredAndCanLogIn()
+        {
+            Server.Stores.Add(JObject.Parse("{\"ID\":5,\"SPID\":6,\"Name\":\"二号店\",\"Account\":\"8001\"}"));
+            Server.Table("user").Add(JObject.Parse("{\"ID\":70,\"SID\":5,\"SPID\":6,\"Code\":\"8001\",\"Name\":\"店长\",\"Password\":\"123\",\"StopFlag\":0,\"AdminFlag\":1,\"Permission\":\"1,2\"}"));
+
+            storeInfo store = ClientSynRequest.QueryAccount("8001");
+            Assert.NotNull(store);
+            GlobalData.SID = store.ID;
+            GlobalData.SPID = store.SPID;
+            CompareSynVersion.UpdateUserInfo(ClientSynRequest.CheckUserInfo(false));
+            BaseService.SetLoginStoreId(store.ID.ToString());
+
+            string message;
+            userInfo user = AccountDbService.CheckAuthUser("8001", "123", EnumUserAuth.Permission, 2, out message);
+            Assert.NotNull(user);
+            Assert.Equal(70L, user.ID);
+            Assert.Equal(6L, user.SPID);
+            Assert.Null(AccountDbService.CheckAuthUser("8001", "124", EnumUserAuth.Permission, 2, out message));
+        }
+
+        [Fact]
+        public void TableTypesDownloadedFromTheServerAreStoredAndReadBack()
+        {
+            Server.Table("tabletype/search.do").Add(JObject.Parse("{\"ID\":3,\"SID\":1,\"SPID\":2,\"Code\":\"01\",\"Name\":\"包厢\",\"ServiceType\":1,\"ServiceAmt\":5,\"ISort\":2}"));
+
+            CompareSynVersion.UpdateTableTypeInfo(ClientSynRequest.CheckTableTypeInfo(false));
+
+            tableTypeInfo type = Assert.Single(DbService.QueryTableType(1));
+            Assert.Equal(3, type.ID);
+            Assert.Equal("包厢", type.Name);
+            Assert.Equal(1, type.ServiceType);
+            Assert.Equal(5m, type.ServiceAmt);
+            Assert.Empty(DbService.QueryTableType(9));
+        }
+    }
+}

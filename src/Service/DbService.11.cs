@@ -370,10 +370,10 @@ namespace ZalroDex.Service
         {
             try
             {
-                // Only rows still at prnflag 0 are set to 5, so a log entry that has already been
-                // processed keeps its status.
-                string sql = @"UPDATE cysboPrintlog SET prnflag=5 WHERE ID = @id  AND prnflag=0";
-                DbUtils.getConnection().Query(sql, new { id = id });
+                // id is a comma list of print-log IDs. Only rows still at Status 0 are set to 5,
+                // so a log entry that has already been processed keeps its status.
+                string sql = @"UPDATE printlog SET Status=5 WHERE ID IN @id  AND Status=0";
+                DbUtils.getConnection().Query(sql, new { id = id.Split(',') });
             }
             catch (Exception ex)
             {

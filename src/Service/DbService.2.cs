@@ -164,11 +164,11 @@ namespace ZalroDex.Service
                                 and a.shopid=F.shopid where 1>0 ";//只要父单
 
                 //分页总数统计
-                string sqlCount = "SELECT count(1) as total_results, SUM(a.payamount1) as sum_payamount1,SUM(a.vipcardpay) as vipcardpay  FROM t_sale_master a  left join t_member c on a.vipid = c.vipid  where 1>0 ";
+                string sqlCount = "SELECT count(1) as Count, SUM(a.payamount1) as RRAmt,SUM(a.vipcardpay) as vipcardpay  FROM t_sale_master a  left join t_member c on a.vipid = c.vipid  where 1>0 ";
 
                 if (info.UserID > 0)
                 {
-                    strSql += " AND u.UserID = @UserID "; sqlCount += " AND u.UserID = @UserID ";
+                    strSql += " AND a.UserID = @UserID "; sqlCount += " AND a.UserID = @UserID ";
                 }
 
                 if (!string.IsNullOrWhiteSpace(info.MinDate))
@@ -274,7 +274,7 @@ namespace ZalroDex.Service
 
                 if (info.UserID > 0)
                 {
-                    strSql += " AND u.UserID = @UserID ";
+                    strSql += " AND a.UserID = @UserID ";
                 }
 
                 if (!string.IsNullOrWhiteSpace(info.MinDate))

@@ -355,32 +355,25 @@ namespace ZalroDex.Service
             masterInfo.Clear();
             try
             {
-                // saleTotal is the net amount due. For example, saletotal 100, changemone 5,
-                // discount 10, discount_2 0, zerolostmoney 0.5 and wipemoney 0 give 94.5. Only
-                // rows with happentimes = 0 are listed.
-                string sql = "select t1.id as saleID,t1.daycode as daycode,t1.paper as paper,t2.statusdesc as status,t1.settleway as settleway ,"
-                           + "(t1.saletotal+t1.changemone-t1.discount-t1.discount_2-t1.zerolostmoney-t1.wipemoney) as saleTotal,t1.discount,t1.discount_2,t1.zerolostmoney,t1.wipemoney,t1.chgmonememo,t1.changemone,"
-                           + "t1.payamount as payAmount,t1.givechange as giveChange,t1.handaccount as handAccount,t1.createtime as createTime,t3.contents as memo,round(t1.pointmoney+t1.giftmoney,2) as ReChange ,t6.shopid as bankShopid,"
-                           + "t4.businessname as businessName,t5.positionname as posName,t6.sqno as posSqno,t6.refno as payRefno,t6.ticket as payTicket,t6.safeid as qrpaySafeid "
-                           + "from saleMasterInfo as t1 "
-                           + "left join saleStatusInfo as t2 on t1.status = t2.Id "
-                           + "left join saleMemoInfo as t3 on t1.id = t3.masterid "
-                           + "left join businessInfo as t4 on t1.businessid = t4.id "
-                           + "left join positionInfo as t5 on t1.posno = t5.ticket "
-                           + "left join salePayInfo as t6 on t1.paper = t6.paper where t1.codeid = " + sid.ToString() + " and t1.happentimes = 0 ";
+                // The take-out record (togoflow) with its bill's number, amount and time from the
+                // sale master (t_sale_master) of this store.
+                string sql = "select t1.ID,t1.MasterID,t1.Name,t1.Mobile,t1.Address,t1.ToGoUser,t1.Remark,t1.Status,t1.Spell,t1.FID,"
+                           + "t2.BillNo,t2.RRAmt,t2.CreateTime "
+                           + "from togoflow as t1 "
+                           + "join t_sale_master as t2 on t1.MasterID = t2.ID where t2.SID = " + sid.ToString() + " ";
                 if (!string.IsNullOrWhiteSpace(togouser))
                 {
-                    // togouser is wrapped in % on both sides, so any handaccount that contains the
-                    // text matches. The parameter is always bound, even when this clause is not
-                    // added.
-                    sql = sql + " and (t1.handaccount like @togouser) ";
+                    // togouser is wrapped in % on both sides, so any take-out user that contains
+                    // the text matches. The parameter is always bound, even when this clause is
+                    // not added.
+                    sql = sql + " and (t1.ToGoUser like @togouser) ";
                 }
-                // A settle value of 0 or below means every settle way is included.
+                // A settle value of 0 or below means every status is included.
                 if (settle > 0)
                 {
-                    sql = sql + " and t1.settleway = " + settle.ToString();
+                    sql = sql + " and t1.Status = " + settle.ToString();
                 }
-                sql = sql + " order by t1.createtime desc";
+                sql = sql + " order by t2.CreateTime desc";
                 SQLiteConnection conn = DbUtils.getConnection();
                 int i = 1;
                 // Each call rebuilds the list, which is cleared first. On a failed query the list
@@ -577,7 +570,7 @@ namespace ZalroDex.Service
             try
             {
                 //-----------当天最大桌号
-                string sql = "select max(HandAccount) from saleMasterInfo where codeid = " + sid.ToString() + " and happenTimes = 0 and createtime like '" 
+                string sql = "select max(cast(TableNo as int)) from t_sale_master where SID = " + sid.ToString() + " and createtime like '" 
                     + today.ToString("yyyy-MM-dd") + "%'";
                 SQLiteConnection conn = DbUtils.getConnection();
                 object obj = conn.ExecuteScalar(sql);

@@ -482,7 +482,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             List<string> list = new List<string>();
             try
             {
-                String strSql = Constants.BASE_QUERY_SQL + " FROM typeinfo where storeid = @storeid";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM typeinfo where SPID = @storeid";
                 SQLiteConnection conn = DbUtils.getConnection();
 
 
@@ -853,16 +853,14 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             int ChargeFeeSeq = 0;
             try
             {
-                // BillNo is matched on its first 8 characters against
-                // DateTime.Now.ToShortDateString(), while new numbers are built with "yyyyMMdd";
-                // the two agree only when the short date format of the current culture yields the
-                // same 8 characters.
-                String strSql = "SELECT max(BillNo) FROM saleMaster where storeid=@id and BillStatus = 3 and substr(BillNo,1,8)=@today";
+                // BillNo is matched on its first 8 characters against today's "yyyyMMdd", the
+                // form new numbers are built with below.
+                String strSql = "SELECT max(BillNo) FROM t_sale_master where SID=@id and SuspendFlag = 1 and substr(BillNo,1,8)=@today";
                 SQLiteConnection conn = DbUtils.getConnection();
                 object resultObj = conn.ExecuteScalar(strSql, new
                 {
                     id = GlobalData.SID,
-                    today = DateTime.Now.ToShortDateString()
+                    today = DateTime.Now.ToString("yyyyMMdd")
                 });
                 if (resultObj != null)
                 {
@@ -895,9 +893,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
         {
             try
             {
-                // The row is matched by id, store and product, and only while the bill is still
-                // open; if it is not open, nothing changes and no error is raised.
-                String strSql = Constants.UPDATE_SQL + "saleDetail set " + Constants.BASE_UPDATE_atom + ", SubQty = @SubQty where id=@id and BillStatus = 0 and storeid = @storeid and ProductId=@ProductId";
+                // The row is matched by id, store and product (BillStatus is 0 on every saved
+                // line); if nothing matches, nothing changes and no error is raised.
+                String strSql = Constants.UPDATE_SQL + "sale_detail set " + Constants.BASE_UPDATE_atom + ", SubQty = @SubQty where id=@id and BillStatus = 0 and SID = @SID and ProductId=@ProductId";
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 conn.Query(strSql, info);

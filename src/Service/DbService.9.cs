@@ -24,10 +24,10 @@ namespace ZalroDex.Service
                 SQLiteConnection cnn = DbUtils.getConnection();
                 string cmd = @"
                         UPDATE sale_detail
-                        SET SUBQTY = case when ifnull(SUBQTY,'')='' then @RRQty else (cast(SUBQTY as int)+@RRQty) end
-                        WHERE master_id = @MasterID
+                        SET SUBQTY = case when ifnull(SUBQTY,'')='' then Qty else (cast(SUBQTY as int)+Qty) end
+                        WHERE master_id = @ID
                     ";
-                // Dapper binds @RRQty and @MasterID by name from the properties of info.
+                // Every line of the bill gets its whole quantity added; Dapper binds @ID from info.
                 cnn.Query(cmd, info);
             }
             catch
@@ -330,10 +330,10 @@ namespace ZalroDex.Service
             {
                 SQLiteConnection cnn = DbUtils.getConnection();
                 string cmd = @"
-                        select _id FROM sale_master WHERE spid=@SpID AND bill_no=@BillNo
+                        select ID FROM t_sale_master WHERE SID=@SpID AND RefundBillNo=@BillNo
                         ";
-                // ExecuteScalar returns null when no row matches, so any sale_master row with this
-                // bill number under the current GlobalClass.SID counts as true. The result is
+                // ExecuteScalar returns null when no row matches, so any refund bill of this bill
+                // number under the current GlobalClass.SID counts as true. The result is
                 // false on error.
                 object obj = cnn.ExecuteScalar(cmd, new { SpID = GlobalClass.SID, BillNo = billno });
                 if (obj != null)
@@ -568,15 +568,15 @@ namespace ZalroDex.Service
         {
             try
             {
-                // The pending refund amount RR_amt is added into onday_refund, and refund_state
+                // The bill's amount RRAmt is added into onday_refund, and refund_state
                 // becomes 2. update_key goes up by one on each change, and the current login user
                 // is recorded as operator.
-                string cmd = @"UPDATE sale_master 
-                               SET onday_refund = onday_refund + RR_amt,
+                string cmd = @"UPDATE t_sale_master 
+                               SET onday_refund = onday_refund + RRAmt,
                                 refund_state = 2,
                                 update_key = update_key+1,
                                 op_user_id = " + GetLoginUserId() + @"
-                               WHERE _id = "+ id.ToString();
+                               WHERE ID = "+ id.ToString();
 
                 // This is logged before the statement runs, so the entry appears even if the
                 // update fails.
@@ -585,10 +585,10 @@ namespace ZalroDex.Service
                 // the operator change.
                 if (boolVoid)
                 {
-                    cmd = @"UPDATE sale_master 
+                    cmd = @"UPDATE t_sale_master 
                             SET update_key = update_key+1,
                             op_user_id = " + GetLoginUserId() + @"
-                           WHERE _id = " + id.ToString();
+                           WHERE ID = " + id.ToString();
                 }
                 SQLiteConnection cnn = DbUtils.getConnection();
                 cnn.Query(cmd);
@@ -613,13 +613,13 @@ namespace ZalroDex.Service
             {
                 // The row is matched on bill number, old table id and the exact refund amount
                 // together. If any of the three differs, nothing is updated.
-                string cmd = "UPDATE sale_master "+
+                string cmd = "UPDATE t_sale_master "+
                                "SET update_key = update_key+1,"+
                                "refund_state = 2" +
                                ",op_user_id = " + GetLoginUserId() + "" +
-                               " WHERE bill_no = @BillNo" +
-                               " AND table_id_old = @TableID" +
-				               " AND rr_amt = " + master.RRAmt.ToString();
+                               " WHERE BillNo = @BillNo" +
+                               " AND TableID = @TableID" +
+				               " AND RRAmt = " + master.RRAmt.ToString();
                 // The match keys are logged before the update, so a record exists even when no row
                 // matches.
                 FileHelper.NotesToFile("UpdateMasterRefundByServer:" + master.BillNo + "|" + master.TableID + "|" + master.RRAmt.ToString());
@@ -713,7 +713,7 @@ namespace ZalroDex.Service
 
                 SQLiteConnection cnn = DbUtils.getConnection();
                 // If several rows share the master id, the last one read wins.
-                foreach (togoflowInfo info in cnn.Query<togoflowInfo>("select * from togoflow where master_id=@MasterID",new { MasterID = masterID }))
+                foreach (togoflowInfo info in cnn.Query<togoflowInfo>("select * from togoflow where MasterID=@MasterID",new { MasterID = masterID }))
                 {
                     orderInfo = info;
                 }

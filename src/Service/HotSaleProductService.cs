@@ -27,6 +27,7 @@ namespace ZalroDex.Service
             {
                 string sql = @"SELECT main.id as id ,main.sid as sid , main.comid as comid , main.productid as productid ," +
                        @"main.hotsaletype as hotsaletype , main.createtime as createtime , main.updatetime as updatetime" +
+                       @",main.spid,main.code,main.name,main.price1,main.isort,main.status,main.saleqty,main.macno,main.operid,main.appupdateflag" +
                        @" FROM produg_gradehot_jhs main where main.sid = @sid and main.comid = @comid";
                         // Ascending id gives a stable order, so rows come back in insertion order.
                         sql += @" order  by id asc ";
@@ -62,7 +63,7 @@ namespace ZalroDex.Service
             }
             try
             {
-                string sql = @"INSERT INTO produg_gradehot_jhs(sid,comid,productid,hotsaletype,createtime,updatetime,appupdateflag) VALUES (@sid,@comid,@productid,@hotsaletype,@createtime,@updatetime,@appupdateflag)";
+                string sql = @"INSERT INTO produg_gradehot_jhs(sid,spid,productid,code,name,price1,isort,status,saleqty,macno,operid,createtime,updatetime,appupdateflag) VALUES (@sid,@spid,@productid,@code,@name,@price1,@isort,@status,@saleqty,@macno,@operid,@createtime,@updatetime,@appupdateflag)";
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Each row is a separate statement with no transaction, so if one row fails, the
                 // rows before it stay written.
@@ -96,7 +97,7 @@ namespace ZalroDex.Service
             {
                 // Every column is overwritten from the model, keyed by id, so the model must carry
                 // all current values and not only the changed ones.
-                string sql = @"UPDATE produg_gradehot_jhs SET sid=@sid,comid=@comid,productid=@productid,hotsaletype=@hotsaletype,createtime=@createtime,updatetime=@updatetime,appupdateflag=@appupdateflag WHERE id=@id";
+                string sql = @"UPDATE produg_gradehot_jhs SET sid=@sid,spid=@spid,productid=@productid,code=@code,name=@name,price1=@price1,isort=@isort,status=@status,saleqty=@saleqty,macno=@macno,operid=@operid,createtime=@createtime,updatetime=@updatetime,appupdateflag=@appupdateflag WHERE id=@id";
                 SQLiteConnection conn = DbUtils.getConnection();
                 foreach (t_product_hot_Model m in list)
                 {
@@ -118,16 +119,8 @@ namespace ZalroDex.Service
             List<productInfo> hot = new List<productInfo>();
             try
             {
-                // Inner joins drop any hot-sale row whose product lacks a display page, product or
-                // detail row. The left join keeps products that have no region row for this comid,
-                // leaving those columns null.
-                string sql = @"SELECT p.ID as productid,p.pcode as barcode,p.grade as grade,p.grade as kgrade,p.discount as discount,p.designerid,p.effdate " +
-                             ",p.normalprice as normalprice,p.oprice as oprice,p.oprice as price,p.discount as discounts  ,pdj.isonline as isonline,pdj.onlineprice as onlineprice,pdj.memberprice as memberprice " +
-                             @",p.createdate, p.deleted " +
-                             @",d.pname as Title,d.pdesc as description,p.isdistriprice,p.distriprice,pdp.projectcode,pdp.isnew,pdp.isactivity,pdp.ischeckprice,pdp.mixbarcode,pdp.hotsaletype,pdj.isreturngoods,pdj.supportmoling" +
-                             @",pdj.isgrossreturn,pdj.grossreturnrate,pdj.priority,pdj.extpricename,pdj.extprice,pdp.isStock" +
-                             @",( SELECT d1.ClassShortName FROM YD_PRODUCTDEF_ClassK d1 WHERE pdp.Discounttate <> '' and d1.ClassID = ifnull(cast(pdp.Discounttate as int),0)) as Discounttate " +
-                             @" FROM produg_gradehot_jhs main INNER JOIN display_page_jhs pdp ON main.productid =pdp.ProductID INNER JOIN  produ_def_jhs  AS p ON pdp.ProductID=p.id  INNER JOIN prodetail_def_jhs d ON pdp.ProductID=d.ProdId LEFT join  prodregion_def_jhs  pdj on pdp.ProductID=pdj.ProdID and pdj.Regcode= @comid where p.comid= @comid and p.sid= @sid";
+                // The inner join drops any hot-sale row whose product is not in productInfo.
+                string sql = @"SELECT p.* FROM produg_gradehot_jhs main INNER JOIN productInfo p ON main.productid=p.ID where main.comid= @comid and main.sid= @sid";
                 // Output follows the hot-sale table's id order, not the product order.
                 sql += @" order by main.id asc ";
                 SQLiteConnection conn = DbUtils.getConnection();

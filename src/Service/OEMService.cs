@@ -108,12 +108,20 @@ namespace ZalroDex.Service
                 // @name to the model property with the same name.
                 var sql = @"replace into t_oem
                 (id,
-                oemname,
-                updatedatetime) 
+                oem_name,
+                prefix,
+                content,
+                create_date,
+                edit_date,
+                del) 
                 values 
                 (@id,
-                @oemname,
-                @updatedatetime)";
+                @oem_name,
+                @prefix,
+                @content,
+                @create_date,
+                @edit_date,
+                @del)";
 
                 cnn.Execute(sql, model);
             }
@@ -141,7 +149,7 @@ namespace ZalroDex.Service
 
             try
             {
-                var sql = "select id,oemname from t_oem where id=@id  limit 1";
+                var sql = "select * from t_oem where id=@id  limit 1";
                 var cnn = DbUtils.getConnection();
                 var data = cnn.Query<Entity.t_oem_Model>(sql, new { id = OEMID });
 

@@ -35,11 +35,11 @@ namespace ZalroDex.Service
 				{
 					if (info.TypeFlag == 2)
 					{
-						text += " and isnull(EnableFlag,1)=1 ";
+						text += " and ifnull(EnableFlag,1)=1 ";
 					}
 					else
 					{
-						text += " and isnull(EnableFlag,1)=0 ";
+						text += " and ifnull(EnableFlag,1)=0 ";
 					}
 				}
 				text += " order by seq";
@@ -133,9 +133,9 @@ namespace ZalroDex.Service
 			{
 				// Ordered by sequence, then newest operdate, so the lowest sequence wins and ties
 				// go to the most recent entry.
-				string sql = "select top 1 * from prodSpecPrice where 1=1 " + " and prodID=" + item.ID.ToString() + " and specID=" + item.SpecID.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and isnull(EnableFlag,0)=1" + " and (?>=start_date and ?<=end_date)" + " and weeks like '%'||" + num.ToString() + "||'%'" + " order by sequence,operdate desc";
+				string sql = "select * from prodSpecPrice where 1=1 " + " and prodID=" + item.ID.ToString() + " and specID=" + item.SpecID.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and ifnull(EnableFlag,0)=1" + " and (@now>=start_date and @now<=end_date)" + " and weeks like '%'||" + num.ToString() + "||'%'" + " order by sequence,operdate desc limit 1";
 				SQLiteConnection connection = DbUtils.getConnection();
-				foreach (prodSpecPriceInfo item2 in connection.Query<prodSpecPriceInfo>(sql))
+				foreach (prodSpecPriceInfo item2 in connection.Query<prodSpecPriceInfo>(sql, new { now = GetNow() }))
 				{
 					prodSpecPriceInfo = item2;
 					break;
@@ -177,11 +177,11 @@ namespace ZalroDex.Service
 				{
 					if (info.TypeFlag == 2)
 					{
-						text += " and isnull(EnableFlag,1)=1 ";
+						text += " and ifnull(EnableFlag,1)=1 ";
 					}
 					else
 					{
-						text += " and isnull(EnableFlag,1)=0 ";
+						text += " and ifnull(EnableFlag,1)=0 ";
 					}
 				}
 				text += " order by seq";
@@ -271,7 +271,7 @@ namespace ZalroDex.Service
 			list.Clear();
 			try
 			{
-				string sql = "select * from prodPromotionDetail where isnull(activeProdID,0)=0 and isnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
+				string sql = "select * from prodPromotionDetail where ifnull(activeProdID,0)=0 and ifnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
 				SQLiteConnection connection = DbUtils.getConnection();
 				int num = 1;
 				foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
@@ -299,7 +299,7 @@ namespace ZalroDex.Service
             List<prodPromotionDetailInfo> list = new List<prodPromotionDetailInfo>();
             try
 			{
-				string sql = "select * from prodPromotionDetail where isnull(activeProdID,0)=0 and isnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
+				string sql = "select * from prodPromotionDetail where ifnull(activeProdID,0)=0 and ifnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
 				SQLiteConnection connection = DbUtils.getConnection();
 				int num = 1;
 				foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
@@ -331,7 +331,7 @@ namespace ZalroDex.Service
 				SQLiteConnection connection = DbUtils.getConnection();
 				foreach (prodPromotionMasterInfo item in list)
 				{
-					connection.Execute("INSERT OR REPLACE INTO prodPromotionMaster(ID,customerID,seq,masterID,prodID,specID,operID,operDate,\r\n                            crtOperID,crtDate,moperID,mdate,prodCode,prodNote,isfullamt,prodName,specname,enableflag,filterFlag,flowno,unitname,start_date,end_date,weeks)\r\n                          VALUES(@ID,@customerID,@seq,@masterID,@prodID,@specID,@operID,@operDate,@crtOperID,@crtDate,@moperID,@mdate,@prodCode,\r\n                                @prodNote,@isfullamt,@prodName,@specname,@enableflag,@filterFlag,@flowno,@unitname,@start_date,@end_date,@weeks)", item, null, null, null);
+					connection.Execute("INSERT OR REPLACE INTO prodPromotionMaster(ID,SID,SPID,ScopeSID,ProductID,SpecID,Qty,AddPrice,Type,LimitType,LimitQty,Customer,MemberTypeID,\r\n                            StartDate,EndDate,StartTime,EndTime,OperID,Status,CreateTime,UpdateTime,AppUpdateFlag,Seq,ProductCode,ProductName)\r\n                          VALUES(@ID,@SID,@SPID,@ScopeSID,@ProductID,@SpecID,@Qty,@AddPrice,@Type,@LimitType,@LimitQty,@Customer,@MemberTypeID,\r\n                                @StartDate,@EndDate,@StartTime,@EndTime,@OperID,@Status,@CreateTime,@UpdateTime,@AppUpdateFlag,@Seq,@ProductCode,@ProductName)", item, null, null, null);
 				}
 			}
 			catch (Exception ex)
@@ -362,7 +362,7 @@ namespace ZalroDex.Service
 				connection.Execute("delete from prodPromotionDetail where masterid=" + list[0].MasterID.ToString(), null, null, null, null);
 				foreach (prodPromotionDetailInfo item in list)
 				{
-					connection.Execute("INSERT OR REPLACE INTO prodPromotionDetail(ID,seq,masterID,prodID,specID,qty,price,actType,useQty,limitQty,prize,activeProdID,activeSpecID,\r\n                              qty1,price1,qty2,price2,Limmoney,DiscountType,Type,price3,price4)\r\n                          VALUES(@ID,@seq,@masterID,@prodID,@specID,@qty,@price,@actType,@useQty,@limitQty,@prize,@activeProdID,@activeSpecID,\r\n                                @qty1,@price1,@qty2,@price2,@Limmoney,@DiscountType,@Type,@price3,@price4)", item, null, null, null);
+					connection.Execute("INSERT OR REPLACE INTO prodPromotionDetail(ID,Seq,MasterID,ProductID,SpecID,Qty,Status,UpdateTime,AppUpdateFlag,Code,Name)\r\n                          VALUES(@ID,@Seq,@MasterID,@ProductID,@SpecID,@Qty,@Status,@UpdateTime,@AppUpdateFlag,@Code,@Name)", item, null, null, null);
 				}
 			}
 			catch (Exception ex)
@@ -410,7 +410,7 @@ namespace ZalroDex.Service
 			prodPromotionMasterInfo result = null;
 			try
 			{
-				string sql = "select * from prodPromotionMaster where isnull(isfullamt,0)=2 and enableFlag=1 and (prodID=" + producid.ToString() + " and specID=" + specid.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and (" + qty.ToString() + " between start_date and end_date))";
+				string sql = "select * from prodPromotionMaster where ifnull(isfullamt,0)=2 and enableFlag=1 and (prodID=" + producid.ToString() + " and specID=" + specid.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and (" + qty.ToString() + " between start_date and end_date))";
 				SQLiteConnection connection = DbUtils.getConnection();
 				foreach (prodPromotionMasterInfo item in connection.Query<prodPromotionMasterInfo>(sql))
 				{

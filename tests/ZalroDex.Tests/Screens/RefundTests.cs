@@ -40,6 +40,72 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void SaleQueryFirstPageCountsTheBillsAndTheirAmount()
+        {
+            DateTime paid = new DateTime(2024, 5, 1, 12, 0, 0);
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0001", OperID = 7, RRAmt = 20m, PayTime = paid });
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = paid });
+            queryInfo query = new queryInfo();
+            query.MinDate = "2024-05-01 00:00:00";
+            query.MaxDate = "2024-05-01 23:59:59";
+            ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
+
+            queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
+
+            Assert.Equal(2, all.Count);
+            Assert.Equal(35m, all.RRAmt);
+            // One cashier's bills.
+            query.UserID = 8;
+            queryResultInfo one = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
+            Assert.Equal(1, one.Count);
+            Assert.Equal("B0002", sales.Single().BillNo);
+        }
+
+        [Fact]
+        public void PartRefundStoresTheReturnedQuantityOfTheLine()
+        {
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0010", Status = 1, Amt = 30m, RRAmt = 30m };
+            DbService.InsertSaleMasterInfo(master);
+            saleDetailInfo line = new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 3, Price = 10m, Amt = 30m, RRAmt = 30m };
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { line });
+
+            // The refund screen raises the line's returned quantity by the count returned.
+            line.SubQty += 1;
+            DbService.UpdateSaleDetailSubQty(line);
+
+            ObservableCollection<saleDetailInfo> lines = new ObservableCollection<saleDetailInfo>();
+            DbService.GetSaleDetailInfo(1, master.ID, lines);
+            Assert.Equal(1m, lines.Single().SubQty);
+            Assert.Equal(2m, lines.Single().Rcount);
+        }
+
+        [Fact]
+        public void WholeBillRefundReturnsEveryLineAndMarksTheBillRefunded()
+        {
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0020", Status = 1, Amt = 25m, RRAmt = 25m };
+            DbService.InsertSaleMasterInfo(master);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo>
+            {
+                new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 2, Price = 10m, RRAmt = 20m },
+                new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 102, Qty = 1, Price = 5m, RRAmt = 5m }
+            });
+            // The bill itself is not a refund of itself.
+            Assert.False(DbService.CheckRefundBill("B0020"));
+
+            // The negative bill names the refunded one; then the lines and the bill are marked.
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0021", SaleType = 2, Amt = -25m, RRAmt = -25m, RefundBillNo = "B0020" });
+            DbService.UpdateSaleDetailSubQty(master);
+            DbService.UpdateMasterRefund(master.ID, false);
+
+            Assert.True(DbService.CheckRefundBill("B0020"));
+            ObservableCollection<saleDetailInfo> lines = new ObservableCollection<saleDetailInfo>();
+            DbService.GetSaleDetailInfo(1, master.ID, lines);
+            Assert.All(lines, l => Assert.Equal(l.Qty, l.SubQty));
+            Assert.Equal(2L, Scalar<long>("SELECT refund_state FROM t_sale_master WHERE ID = @id", new { id = master.ID }));
+            Assert.Equal(25m, Scalar<decimal>("SELECT onday_refund FROM t_sale_master WHERE ID = @id", new { id = master.ID }));
+        }
+
+        [Fact]
         public void RefundedSaleLeavesTheCashierSettlement()
         {
             Execute("INSERT INTO y_settlemaster (_id,sale_master_id,spid) VALUES (5,9,1),(6,10,1)");

@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -23,6 +25,29 @@ namespace ZalroDex.Tests.Screens
             DbService.InsertToGoFlow(flow);
 
             Assert.Equal(1L, Scalar<long>("SELECT COUNT(1) FROM togoflow WHERE MasterID = 9"));
+        }
+
+        [Fact]
+        public void TakeOutManagementListsTheStoresOrdersWithTheirBills()
+        {
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "T0001", ToGoFlag = 1, RRAmt = 36m };
+            DbService.InsertSaleMasterInfo(master);
+            saleMasterInfo other = new saleMasterInfo { SID = 5, SPID = 2, BillNo = "T0002", ToGoFlag = 1, RRAmt = 12m };
+            DbService.InsertSaleMasterInfo(other);
+            DbService.InsertToGoFlow(new togoflowInfo { MasterID = master.ID, Name = "张三", Address = "人民路1号", ToGoUser = "李四", Status = 1 });
+            DbService.InsertToGoFlow(new togoflowInfo { MasterID = other.ID, Name = "王五", ToGoUser = "李四", Status = 1 });
+            ObservableCollection<togoflowInfo> list = new ObservableCollection<togoflowInfo>();
+
+            // Unsettled orders of 李四 in store 1, as the settle tab loads them.
+            DbService.GetToGoMaster(1, "李四", 1, list);
+
+            togoflowInfo row = list.Single();
+            Assert.Equal(master.ID, row.MasterID);
+            Assert.Equal("T0001", row.BillNo);
+            Assert.Equal(36m, row.RRAmt);
+            // Settled orders (status 2) are listed apart.
+            DbService.GetToGoMaster(1, "", 2, list);
+            Assert.Empty(list);
         }
     }
 }

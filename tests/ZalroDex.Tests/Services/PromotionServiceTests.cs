@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using System.IO;
 using Dapper;
 using Xunit;
+using ZalroDex.Entity;
 using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Services
@@ -44,6 +47,45 @@ namespace ZalroDex.Tests.Services
         public void BelowEveryRangeGivesNoCut()
         {
             Assert.Equal(0m, PromotionService.CheckFullCut(90m, 5m, 10m));
+        }
+
+        [Fact]
+        public void PromotionSavedIsReadBackByTheScreen()
+        {
+            // As the promotion screen stores a master and its lines once the server gave them ids.
+            prodPromotionMasterInfo master = new prodPromotionMasterInfo();
+            master.ID = 7;
+            master.SID = 5;
+            master.SPID = 2;
+            master.ProductID = 21;
+            master.Qty = 2m;
+            master.Type = 1;
+            master.LimitType = 1;
+            master.StartDate = new DateTime(2024, 5, 1);
+            master.EndDate = new DateTime(2024, 5, 31);
+            master.ProductName = "宫保鸡丁";
+            PromotionService.UpdatePromMasterInfo(new List<prodPromotionMasterInfo> { master });
+            List<prodPromotionDetailInfo> lines = new List<prodPromotionDetailInfo>
+            {
+                new prodPromotionDetailInfo { ID = 70, MasterID = 7, ProductID = 22, Qty = 1m, Code = "1002", Name = "可乐" },
+                new prodPromotionDetailInfo { ID = 71, MasterID = 7, ProductID = 23, Qty = 1m, Code = "1003", Name = "雪碧" }
+            };
+            PromotionService.UpdatePromDetailInfo(lines);
+
+            prodPromotionMasterInfo read = PromotionService.GetProdPromMasterInfo(7);
+            Assert.Equal(21, read.ProductID);
+            Assert.Equal(2m, read.Qty);
+            Assert.Equal(1, read.LimitType);
+            Assert.Equal(new DateTime(2024, 5, 31), read.EndDate);
+            Assert.Equal("宫保鸡丁", read.ProductName);
+            ObservableCollection<prodPromotionDetailInfo> shown = new ObservableCollection<prodPromotionDetailInfo>();
+            PromotionService.GetPromDetailList(7, shown);
+            Assert.Equal(new long[] { 22, 23 }, new[] { shown[0].ProductID, shown[1].ProductID });
+            Assert.Equal("可乐", shown[0].Name);
+
+            // Saving again without a line drops it.
+            PromotionService.UpdatePromDetailInfo(lines.GetRange(1, 1));
+            Assert.Equal(23, Assert.Single(PromotionService.GetPromDetailList(7)).ProductID);
         }
 
         public void Dispose()

@@ -115,9 +115,10 @@ namespace ZalroDex
                 Body.Children.Add(password);
                 AddOkCancel(() =>
                 {
-                    Func<userInfo> find = () => DbUtils.getConnection().Query<userInfo>("select * from userInfo where Code=@code and Password=@password and StopFlag<>1",
+                    var conn = DbUtils.getConnection();
+                    Func<userInfo> find = () => conn.Query<userInfo>("select * from userInfo where Code=@code and Password=@password and StopFlag<>1",
                         new { code = code.Text.Trim(), password = password.Password }).FirstOrDefault();
-                    Func<bool> noUser = () => DbUtils.getConnection().ExecuteScalar<long>("select count(*) from userInfo") == 0;
+                    Func<bool> noUser = () => conn.ExecuteScalar<long>("select count(*) from userInfo") == 0;
                     userInfo user = find();
                     // 本机还没有操作员：账号第一次登陆验证门店账号，下载门店的操作员；门店还没有操作员时设置账号密码
                     storeInfo store = user == null && noUser() ? ClientSynRequest.QueryAccount(code.Text.Trim()) : null;
@@ -148,13 +149,14 @@ namespace ZalroDex
                     BaseService.PassWord = user.Password;
                     BaseService.AdminFlag = user.AdminFlag.ToString();
                     BaseService.LoginPermission = user.Permission;
+                    conn = DbUtils.getConnection();
                     foreach (var param in new[] {
                         new Sysparms(0L, Constants.LAST_LOGIN_STORE_ID, BaseService.LoginStoreId), new Sysparms(0L, Constants.LAST_LOGIN_PARENT_STORE_ID, BaseService.LoginParentStoreId),
                         new Sysparms(0L, Constants.LAST_LOGIN_USER_ID, BaseService.LoginUserId), new Sysparms(0L, Constants.LAST_LOGIN_USER_CODE, user.Code),
                         new Sysparms(0L, Constants.LAST_LOGIN_USER_NAME, user.Name), new Sysparms(0L, Constants.LAST_LOGIN_PW, user.Password),
                         new Sysparms(0L, Constants.LAST_LOGIN_ADMINFLAG, BaseService.AdminFlag), new Sysparms(0L, Constants.LAST_LOGIN_PERMISSION, user.Permission) })
                     {
-                        DbUtils.getConnection().Execute("replace into Sysparms(Storeid,Keyid,Keyvalue,Type) values(@Storeid,@Keyid,@Keyvalue,@Type)", param);
+                        conn.Execute("replace into Sysparms(Storeid,Keyid,Keyvalue,Type) values(@Storeid,@Keyid,@Keyvalue,@Type)", param);
                     }
                     DbUtils.Close();
                     return true;

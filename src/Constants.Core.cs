@@ -18,9 +18,4 @@ public static partial class Constants {
     public static string Normal = "1";
     public static string HandOverPrintMasterID = "HandOverPrintMasterID";
     public static string NorvaNo_URI = "";
-
-    public static class YesOrNo {
-        public static string Yes = "1";
-        public static string No = "0";
-    }
 }

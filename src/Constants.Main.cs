@@ -5,7 +5,6 @@ public static partial class Constants
 {
     public static string CMD_TRUE = "1";
     public static string Price = "单价";
-    public static string WarningTitle = "提示";
     public static string PayFail = "支付失败：";
     public static string PaymentWarning = "请先结算当前账单";
     public static string CannotEditOrder = "已下单的菜品不能修改";

@@ -7,7 +7,6 @@ public static partial class Constants {
     public static string StartLessThanEnd = "起始号必须小于等于结束号";
     public static string InputLengthMoreThanPrefix = "卡号长度必须大于前缀长度";
     public static string MemberPleaseInputHYKOrMix = "请输入会员卡号或手机号";
-    public static string MemberNoSelectWarning = "请先选择会员";
     public static string PaymentNoSetFlagWaning = "未设置支付参数，不能使用该支付方式";
     public static string PrintFlagOpen = "0";
     public static string PrintFlagClose = "1";
@@ -42,9 +41,7 @@ public static partial class Constants {
     public static string LocalPrinter = "本地打印机";
     public static string EnumPaymentStatus_Success = "TRADE_SUCCESS";
     public static string EnumPaymentStatus_Success_text = "交易成功";
-    public static string EnumPaymentStatus_CancelVerify = "TRADE_CLOSED";
     public static string EnumPaymentStatus_Cancel = "TRADE_CLOSED";
-    public static string EnumPaymentStatus_UserPaying = "WAIT_BUYER_PAY";
     public static string EnumPaymentStatus_Paying = "WAIT_BUYER_PAY";
     public static string THE_REFUND_WILL_BE_WORKED_OUT_THROUGH_THE_NETWORK = "退款将通过网络处理";
     public static string T0_MASTER_KEYVALUE = "1";
@@ -52,10 +49,10 @@ public static partial class Constants {
     public static string RefundBillConfirmFirst = "【";
     public static string REFUND_QUESTION = "】确定退单吗？";
     public static string RefundBillConfirmSecond = "】确定反结账吗？";
-    public static string LESHUA_REPSCODE_SUCCESS = "0";
-    public static string LESHUA_RESULTCODE_SUCCESS = "0";
-    public static string NORVANO_REPSCODE_SUCCESS = "0";
-    public static string NORVANO_RESULTCODE_SUCCESS = "0";
+    public static string LESHUA_REPSCODE_SUCCESS = "0000";
+    public static string LESHUA_RESULTCODE_SUCCESS = "0000";
+    public static string NORVANO_REPSCODE_SUCCESS = "0000";
+    public static string NORVANO_RESULTCODE_SUCCESS = "0000";
     public static string InvalidRefund = "退款失败";
     public static string InvalidMemberTip = "会员不存在";
     public static string AcquireBillFailed = " 获取单据失败";
@@ -71,7 +68,6 @@ public static partial class Constants {
     public static string FavourableCodeLowerZeroWarning = "优惠券面值必须大于0";
     public static string ShowMode_Based = "0";
     public static string NO_TOGO_PRINT = "";
-    public static string main_color = "#FF8C00";
     public static string addrnow = "inputAddress";
     public static string USER_ALL = "全部";
     public static string COLOR_UNSELECT = "#FFDDDDDD";

@@ -25,8 +25,6 @@ namespace ZalroDex
         public static PosMain MainWindow => main;
         public static PosMain mainWindow => main;
 
-        public static long ParentSID => SPID;
-
         /// <summary>
         /// 桌台界面
         /// </summary>

@@ -91,7 +91,7 @@ namespace BackOffice
             bool refused = !Paid && ((string)form["service"]) == "unified_refund";
             return new JObject
             {
-                ["resp_code"] = "0", ["result_code"] = refused ? "1" : "0", ["error_code"] = Paid ? "" : "UNPAID", ["error_msg"] = Paid ? "" : "未支付",
+                ["resp_code"] = "0000", ["result_code"] = refused ? "1" : "0000", ["error_code"] = Paid ? "" : "UNPAID", ["error_msg"] = Paid ? "" : "未支付",
                 ["status"] = Paid ? 2 : 0, ["third_order_id"] = form["third_order_id"], ["leshua_order_id"] = "L" + form["third_order_id"],
                 ["amount"] = form["amount"], ["pay_way"] = form["pay_way"]
             };

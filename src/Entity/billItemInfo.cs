@@ -1471,12 +1471,10 @@ namespace ZalroDex.Entity
         #endregion
 
         /// <summary>
-        /// 点单行：套餐组合、点菜方式、赠送、备注状态、行标识
+        /// 点单行：套餐组合、赠送、备注状态、行标识
         /// </summary>
         private long _ComboId;
         public virtual long ComboId { get { return _ComboId; } set { _ComboId = value; NotifyPropertyChanged("ComboId"); } }
-        private int _FoodOption;
-        public virtual int FoodOption { get { return _FoodOption; } set { _FoodOption = value; NotifyPropertyChanged("FoodOption"); } }
         private int _IsGift;
         public virtual int IsGift { get { return _IsGift; } set { _IsGift = value; NotifyPropertyChanged("IsGift"); } }
         private int _IsSuitFlag;

@@ -1029,10 +1029,8 @@ namespace ZalroDex.Entity
         }
 
         /// <summary>
-        /// 已结金额和餐台状态
+        /// 餐台状态
         /// </summary>
-        private decimal? _SalTotalAmt;
-        public virtual decimal? SalTotalAmt { get { return _SalTotalAmt; } set { _SalTotalAmt = value; NotifyPropertyChanged("SalTotalAmt"); } }
         private int _TableStatus;
         public virtual int TableStatus { get { return _TableStatus; } set { _TableStatus = value; NotifyPropertyChanged("TableStatus"); } }
     }

@@ -348,17 +348,6 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 取字符串中的数字，例如 "A12" 为 12；没有数字时为 0
-        /// </summary>
-        public static int StrGetNumber(string str)
-        {
-            string digits = new string((str ?? "").Where(char.IsDigit).ToArray());
-            int number;
-            int.TryParse(digits, out number);
-            return number;
-        }
-
-        /// <summary>
         /// An empty string is rejected before matching. Other input is trimmed first.
         /// </summary>
         public static bool ValidateIPAddress(string ipAddress)

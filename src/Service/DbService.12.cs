@@ -23,7 +23,7 @@ namespace ZalroDex.Service
 
                 //二维码打印小票判断
                 if (masterInfo.BillType == (int)EnumBillType.Normal &&
-                   GlobalData.SysParainfo.QRCodePrintReceipt != Constants.YesOrNo.Yes)
+                   GlobalData.SysParainfo.QRCodePrintReceipt != Constants.CMD_TRUE)
                 {
                     // Normal bills always get the Yes flag unless the QR-code receipt setting is
                     // Yes. With that setting on, a normal bill falls through to the else branch

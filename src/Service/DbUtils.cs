@@ -76,7 +76,14 @@ namespace ZalroDex
         {
             if (users > 0 && --users == 0 && connection != null)
             {
-                connection.Close();
+                try
+                {
+                    connection.Close();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // A caller closed and disposed the connection itself.
+                }
                 connection = null;
             }
         }

@@ -94,23 +94,12 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 按付款码前两位判断支付方式：10~15 微信，25~30 支付宝
+        /// 按付款码前两位判断支付方式（PaymentService.CheckPayWay）
         /// </summary>
         public static string CheckPayWay(string authCode)
         {
-            int prefix;
-            if (!string.IsNullOrWhiteSpace(authCode) && authCode.Length > 2 && int.TryParse(authCode.Substring(0, 2), out prefix))
-            {
-                if (prefix >= 10 && prefix <= 15)
-                {
-                    return WeiChat;
-                }
-                if (prefix >= 25 && prefix <= 30)
-                {
-                    return Alipay;
-                }
-            }
-            return "";
+            string payway = string.IsNullOrWhiteSpace(authCode) || authCode.Length <= 2 ? "" : PaymentService.CheckPayWay(authCode);
+            return payway == Constants.PAY_WECHAT ? WeiChat : payway == Constants.PAY_ALIPAY ? Alipay : "";
         }
 
         private static LeshuaPaymentResult Request(string service, Dictionary<string, string> param)
@@ -124,8 +113,7 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// Sends one request to a pay gateway and reads its reply into result; the NorvaNo gateway
-        /// answers in the same form under other names for the order and refund ids.
+        /// 向支付网关发一次请求，应答读入 result；NorvaNo 网关的应答格式相同，只是订单号、退款号的键名不同
         /// </summary>
         internal static T Send<T>(T result, string url, string service, Dictionary<string, string> param, string orderIdKey, string refundIdKey) where T : LeshuaPaymentResult
         {

@@ -306,25 +306,15 @@ namespace ZalroDex.Service
             FontStretch lucidaFontStretch = new FontStretch();
             if (actBold == 1)
             {
-                height = MeasureString(text, new System.Windows.Media.FontFamily("黑体"), System.Windows.FontStyles.Normal,
+                height = TextMeasure.TextMeasurer.MeasureTextWidth(text, new System.Windows.Media.FontFamily("黑体"), System.Windows.FontStyles.Normal,
                                                                            FontWeights.Bold, lucidaFontStretch, actFontNo);
             }
             else
             {
-                height = MeasureString(text, new System.Windows.Media.FontFamily("宋体"), System.Windows.FontStyles.Normal,
+                height = TextMeasure.TextMeasurer.MeasureTextWidth(text, new System.Windows.Media.FontFamily("宋体"), System.Windows.FontStyles.Normal,
                                                                            FontWeights.Normal, lucidaFontStretch, actFontNo);
             }
             return height;
-        }
-
-        /// <summary>
-        /// 按 WPF 排版测量文字宽度
-        /// </summary>
-        static double MeasureString(string text, System.Windows.Media.FontFamily fontFamily, System.Windows.FontStyle fontStyle, FontWeight fontWeight, FontStretch fontStretch, double fontSize)
-        {
-            FormattedText formattedText = new FormattedText(text, System.Globalization.CultureInfo.CurrentUICulture, System.Windows.FlowDirection.LeftToRight,
-                new Typeface(fontFamily, fontStyle, fontWeight, fontStretch), fontSize, System.Windows.Media.Brushes.Black);
-            return formattedText.WidthIncludingTrailingWhitespace;
         }
 
         /// <summary>
@@ -547,7 +537,7 @@ namespace ZalroDex.Service
         public static void PrintScanPaymentInfoPushDrawer(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
         {
             Thread td = new Thread(PrintAndPublish);
-            void PrintAndPublish() => PrintScanPaymentInfoPushDrawerHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, PrintReceipt, IsPrePrint);
+            void PrintAndPublish() => PrintPaymentInfoPushDrawerHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, PrintReceipt, IsPrePrint);
             td.SetApartmentState(ApartmentState.STA);
             td.IsBackground = true;// 把线程放在后台
             td.Start();
@@ -574,11 +564,6 @@ namespace ZalroDex.Service
         {
             PaymentPrintState state = new PaymentPrintState { SalePayWayList = SalePayWayList, printFlag = PrintReceipt, SaleMaster = SaleMasterInfo, SaleDetailList = SaleDetailList, optionFlag1 = IsRePrint, optionFlag2 = PrinterCheck, optionFlag3 = IsPrePrint };
             state.PrintPaymentProc();
-        }
-
-        public static void PrintScanPaymentInfoPushDrawerHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
-        {
-            PrintPaymentInfoPushDrawerHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, PrintReceipt, IsPrePrint);
         }
 
         public static void PrintPaymentInfoPushDrawerByOldMode(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint, bool bMustPrint)

@@ -17,7 +17,7 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 按付款码前两位判断支付方式：10~15 微信，25~30 支付宝
+        /// 按付款码前两位判断支付方式（PaymentService.CheckPayWay）
         /// </summary>
         public static string CheckPayWay(string authCode)
         {

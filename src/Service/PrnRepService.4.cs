@@ -34,7 +34,7 @@ namespace ZalroDex.Service
             List<PrnTicketInfo> PrnStrList = new List<PrnTicketInfo>();
             try
             {
-                // Passed by ref to FitPrintWidth on every field, so its value carries over from
+                // Passed by ref to StrSubLineProcess on every field, so its value carries over from
                 // one field to the next and is never reset between passes.
                 int iFontXSum = 1;   //字体宽度
 
@@ -337,7 +337,7 @@ namespace ZalroDex.Service
                     int i1 = PrnHeadList[i].iItemWidth.Value;
                     int i2 = PrnHeadList[i].iOverWidth.Value;
 
-                    // FitPrintWidth writes the adjusted text into sTmpSum. SplitStrByLen then cuts
+                    // StrSubLineProcess writes the adjusted text into sTmpSum. SplitStrByLen then cuts
                     // it into one string per printed line for this column, so a wrapped field
                     // yields several entries.
                     StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);

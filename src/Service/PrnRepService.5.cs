@@ -32,7 +32,7 @@ namespace ZalroDex.Service
             // partway through gives a partial ticket rather than an error to the caller.
             try
             {
-                // Passed by ref to SplitByOverWidth for every field, so the value carries over
+                // Passed by ref to StrSubLineProcess for every field, so the value carries over
                 // from one field to the next.
                 int iMaxLen = 1;     //最大行长度
                 // Counts the header fields queued on the current printed row. It restarts at 1

@@ -476,7 +476,7 @@ namespace ZalroDex.Service
                                 {
                                     // The row text is the columns joined left to right with no
                                     // separator. Their widths come only from the padding done by
-                                    // DataChuli and SplitStrByLen.
+                                    // StrSubLineProcess and SplitStrByLen.
                                     sumStr = sumStr + listALine[i][j];
                                 }
                                 //5.添加到显示行列表

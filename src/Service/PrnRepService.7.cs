@@ -229,7 +229,7 @@ namespace ZalroDex.Service
                             case "实收金额":
                                 TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.SaleDetailList[iCurrRecNo].Price + "";
                                 break;
-                            // The label count is forced to plain text, so GetSixDigital below does
+                            // The label count is forced to plain text, so GetFormatQty below does
                             // not reformat it.
                             case "总价签份数":
                                 TmpItemSet.iItemValueType=0;
@@ -312,7 +312,7 @@ namespace ZalroDex.Service
                     }
 
                     string iValue = tmpItemValue;
-                    // Solve reads the value with the item's width and overflow settings and writes
+                    // StrSubLineProcess reads the value with the item's width and overflow settings and writes
                     // the result into tmpItemName and iLen. Only tmpItemName is used afterwards,
                     // as the text that gets split into width-sized pieces.
                     StrSubLineProcess(iValue, (int)TmpItemSet.iItemWidth, (int)TmpItemSet.iOverWidth, ref tmpItemName, ref iLen);
@@ -906,7 +906,7 @@ namespace ZalroDex.Service
                         else
                         {
                             // A numeric value equal to zero counts as empty, so zero totals are
-                            // hidden. If GetSixDigital leaves a value that is not a decimal
+                            // hidden. If GetFormatQty leaves a value that is not a decimal
                             // number, Convert.ToDecimal throws, and the catch returns only the
                             // lines built so far.
                             if (TmpItemSet.iItemValueType == 1 && Convert.ToDecimal(TmpItemSet.sItemValue) == 0)
@@ -940,7 +940,7 @@ namespace ZalroDex.Service
                         continue;
                     }
                     // These two items are split on a marker character ("0" or "8") instead of by
-                    // width. Solve and SplitStrByLen are bypassed for them.
+                    // width. StrSubLineProcess and SplitStrByLen are bypassed for them.
                     if (TmpItemSet.sItemName == "线路切除")
                     {
                         lsItemValue = SplitStrBySpecItem(tmpItemValue, "0");

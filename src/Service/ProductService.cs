@@ -23,7 +23,7 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                conn.Execute("replace into Sysparms(Storeid,Keyid,Keyvalue) values(@Storeid,@Keyid,@Keyvalue)", new Sysparms(sid, Constants.PRODUCT_SORTBY, sortBy));
+                conn.Execute("replace into Sysparms(Storeid,Keyid,Keyvalue,Type) values(@Storeid,@Keyid,@Keyvalue,@Type)", new Sysparms(sid, Constants.PRODUCT_SORTBY, sortBy));
             }
             catch (Exception ex)
             {

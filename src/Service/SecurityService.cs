@@ -1,6 +1,3 @@
-using System.Security.Cryptography;
-using System.Text;
-
 namespace ZalroDex.Service
 {
     /// <summary>
@@ -13,15 +10,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static string Md5(string text)
         {
-            using (MD5 md5 = MD5.Create())
-            {
-                StringBuilder sb = new StringBuilder();
-                foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(text)))
-                {
-                    sb.Append(b.ToString("x2"));
-                }
-                return sb.ToString();
-            }
+            return EncryptHelper.Encrypt(text).ToLower();
         }
     }
 }

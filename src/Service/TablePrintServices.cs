@@ -9,8 +9,7 @@ namespace ZalroDex.Service
     public static class TablePrintServices
     {
         /// <summary>
-        /// Prints the pre-bill of the table the same way TableMain's pre-print does, on the
-        /// table window's thread.
+        /// 按桌台界面预打的方式，在桌台窗口的线程上打印该桌台的预结单
         /// </summary>
         public static void DoTablePrint(int tableId)
         {

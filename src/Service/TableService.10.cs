@@ -365,32 +365,6 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 联台：列表中选中的餐台设为联台号 unionTableId，返回更新的餐台数
-        /// </summary>
-        public static int UnionTable(int unionTableId, List<tableInfo> tableList)
-        {
-            int count = 0;
-            try
-            {
-                SQLiteConnection connect = DbUtils.getConnection();
-                foreach (tableInfo table in tableList.FindAll(t => t.IsSelected))
-                {
-                    table.UnionTableID = unionTableId;
-                    count += connect.Execute("update tableinfo set UnionTableID=@UnionTableID where id=@ID", new { table.UnionTableID, table.ID });
-                }
-            }
-            catch (Exception ex)
-            {
-                NLogHelper.NotesToFile("UnionTable 异常:" + ex.Message);
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
-            return count;
-        }
-
-        /// <summary>
         /// 桌台是否使用
         /// </summary>
         /// <param name="tableid">桌台ID</param>

@@ -90,7 +90,7 @@ namespace ZalroDex.Service
         /// Turns paid takeaway (TableID -1) or self-service (TableID -2) orders into finished
         /// fast-food sales. For each order it writes the master, detail lines, memos, takeaway flow
         /// and payments, then prints and starts upload. At the end the handled order ids are passed
-        /// to UpdateStatus.
+        /// to ClientSynRequest.BarCodeDishUpdate.
         /// </summary>
         public static void GenFastFoodByBarCodeDish(List<barCodeDishMxInfo> dishList)
         {

@@ -183,7 +183,7 @@ namespace ZalroDex.Ui.Main
                 {
                     if (TableService.TReplaceGQData(Data, "1"))
                     {
-                        // The upload starts only after a successful local replace. If ls9RW is
+                        // The upload starts only after a successful local replace. If tableMain is
                         // null, the local write still counts as success.
                         if (GlobalData.tableMain != null)
                             GlobalData.tableMain.RunUpLoadGQDatasBWorker();

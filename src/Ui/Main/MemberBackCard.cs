@@ -478,7 +478,6 @@ namespace ZalroDex.Ui.Main
             return 1;
         }
 
-
         private void BtnShortCutCancel_Click(object sender, RoutedEventArgs e)
         {
             Close();

@@ -190,7 +190,7 @@ namespace ZalroDex.Ui.Main
         {
             if (string.IsNullOrWhiteSpace(memberInfo.CardNo))
             {
-                CMessageBox.Show(Constants.MemberNoSelectWarning);
+                CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
 
@@ -202,7 +202,7 @@ namespace ZalroDex.Ui.Main
         {
             if (string.IsNullOrWhiteSpace(memberInfo.CardNo))
             {
-                CMessageBox.Show(Constants.MemberNoSelectWarning);
+                CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
 
@@ -214,7 +214,7 @@ namespace ZalroDex.Ui.Main
         {
             if (string.IsNullOrWhiteSpace(memberInfo.CardNo))
             {
-                CMessageBox.Show(Constants.MemberNoSelectWarning);
+                CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
 
@@ -315,7 +315,7 @@ namespace ZalroDex.Ui.Main
         {
             if (string.IsNullOrWhiteSpace(memberInfo.CardNo))
             {
-                CMessageBox.Show(Constants.MemberNoSelectWarning);
+                CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
 
@@ -416,7 +416,7 @@ namespace ZalroDex.Ui.Main
         {
             if (string.IsNullOrWhiteSpace(memberInfo.CardNo))
             {
-                CMessageBox.Show(Constants.MemberNoSelectWarning);
+                CMessageBox.Show(Constants.SelectMemberFirst);
                 return;
             }
 

@@ -419,7 +419,6 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-
         private void timer_Tick(object sender, EventArgs e)
         {
         }

@@ -84,7 +84,7 @@ namespace ZalroDex.Ui.Main
 
             if (GlobalData.tableMain != null)
             {
-                if (GlobalData.tableMain?.CurrentTable != null)
+                if (GlobalData.tableMain.CurrentTable != null)
                 {
                     item.TableTypeID = GlobalData.tableMain.CurrentTable.TypeID;
                 }

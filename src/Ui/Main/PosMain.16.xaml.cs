@@ -111,7 +111,7 @@ namespace ZalroDex.Ui.Main
             }
             CommandBinding commandBinding = new CommandBinding(shortCutCommand);
             commandBinding.CanExecute += ShortCut_CanExecute;
-            commandBinding.Executed += ShortCutKey_Execute;
+            commandBinding.Executed += ShortCut_Execute;
             CommandBindings.Add(commandBinding);
 
             backgroundImageBrush = new ImageBrush();
@@ -303,14 +303,6 @@ namespace ZalroDex.Ui.Main
             Pop_Sort.Child = gridSort;
 
             LayoutComponent();
-        }
-
-        /// <summary>
-        /// A shortcut key calls the ShortCut method named by its parameter.
-        /// </summary>
-        private void ShortCutKey_Execute(object sender, ExecutedRoutedEventArgs e)
-        {
-            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace ZalroDex.Ui.Main
                 panelTypeNext.Visibility = Visibility.Collapsed;
                 savedValue2 = savedValue2 + 130;
             }
-            // productList1 must be loaded and savedValue1/savedValue2 set before categories and products are laid
+            // Products must be loaded and savedValue1/savedValue2 set before categories and products are laid
             // out.
             InitProductType();
             InitProductTypeControls();

@@ -142,17 +142,3 @@ namespace ZalroDex.Ui.Main
 
     }
 }
-
-namespace ZalroDex.Ui.Main
-{
-    public partial class PosMenu
-    {
-        /// <summary>
-        /// A shortcut key or button calls the ShortCut method named by its parameter.
-        /// </summary>
-        private void ShortCutKey_Execute(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
-        {
-            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
-        }
-    }
-}

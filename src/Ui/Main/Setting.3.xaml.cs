@@ -531,7 +531,6 @@ namespace ZalroDex.Ui.Main
 
         }
 
-
         // 推送信息的接收方不在本源码中，按未发送返回
         private int SendMsg()
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
 
 namespace ZalroDex.Ui.Main
 {
@@ -52,14 +51,6 @@ namespace ZalroDex.Ui.Main
         {
             InitProductControls(startIndex, endIndex);
             ShowProduct();
-        }
-
-        /// <summary>
-        /// A shortcut key calls the ShortCut method named by its parameter.
-        /// </summary>
-        private void ShortCutKey_Execute(object sender, ExecutedRoutedEventArgs e)
-        {
-            ZalroDex.Utils.Reflection.InvokeMethodByName(this, e.Parameter.ToString());
         }
     }
 

@@ -372,7 +372,7 @@ namespace ZalroDex.Ui.Main
                     btnUser7.Background = new SolidColorBrush((Color)(ColorConverter.ConvertFromString(btnOverColor)));
                     btnUser8.Background = new SolidColorBrush((Color)(ColorConverter.ConvertFromString(btnOverColor)));
                     btnUser9.Background = new SolidColorBrush((Color)(ColorConverter.ConvertFromString(btnOverColor)));
-                    btn.Background = new SolidColorBrush((Color)(ColorConverter.ConvertFromString(Constants.main_color)));
+                    btn.Background = new SolidColorBrush((Color)(ColorConverter.ConvertFromString(Constants.COLOR_REUSESELECT)));
                     User = btn.Content.ToString();
                 }
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ZalroDex.Ui.Main.CargoManage;
 
 namespace ZalroDex.Ui.Main
 {
@@ -18,7 +17,6 @@ namespace ZalroDex.Ui.Main
             Function("库存管理", main.ShortCutStockMgmt);
             Function("促销管理", main.ShortCutPromotionMgmt);
             Function("报表", main.ShortCutReport);
-            Function("服务器销售查询", () => new ServerSaleQuery().ShowDialog());
             Function("交接班", main.ShortCutChangeShifts);
             Function("系统设置", main.ShortCutParameter);
             AddButton("关闭", null).IsCancel = true;

@@ -625,12 +625,12 @@ namespace ZalroDex.Ui.Main
                             showWeixresult = queryresult;
                             Tips = Constants.EnumPaymentStatus_Success_text;
                         }
-                        else if (queryresult.OrderStatus == Constants.EnumPaymentStatus_CancelVerify) //交易撤销
+                        else if (queryresult.OrderStatus == Constants.EnumPaymentStatus_Cancel) //交易撤销
                         {
                             var tmpR = PaymentService.ShowQianBav2_cancel(queryresult.OrderNo, "");
                         }
 
-                        if (queryresult.OrderStatus == Constants.EnumPaymentStatus_UserPaying && showWeixresult.ErrorCode == "08000000")
+                        if (queryresult.OrderStatus == Constants.EnumPaymentStatus_Paying && showWeixresult.ErrorCode == "08000000")
                         {
                             var OrderNo2 = OrderNo + "_" + DateTime.Now.TimeOfDay.ToString("hhmmssffff");
                             var showWeixresult1 = PaymentService.ShowQianBaV2_pay(OrderNo2, Convert.ToInt32(PayAmt * 100).ToString(), scan_code, "", tmpPayWay);

@@ -1,24 +1,16 @@
 using System;
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Core
 {
-    public class MemberTests : CoreDb
+    public class MemberTests : TestDb
     {
         [Fact]
         public void UpdatedMemberIsReadBackById()
         {
-            try
-            {
-                DbUtils.getConnection().Execute("INSERT INTO memberInfo (ID,SPID,CardNo,CardName,Mobile,NowMoney) VALUES (7,2,'C001','张三','13800000000',100)");
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+            Execute("INSERT INTO memberInfo (ID,SPID,CardNo,CardName,Mobile,NowMoney) VALUES (7,2,'C001','张三','13800000000',100)");
             memberInfo member = DbService.GetMemberInfo(2, 7L);
             member.Mobile = "13900000000";
             member.CardNo = "C002";

@@ -12,39 +12,32 @@ namespace ZalroDex.Tests.Core
     /// A bill saved as the checkout and the suspend key save it (master, lines, line memos, pay
     /// ways) and read back the way the suspended-bill list and the receipt print read it.
     /// </summary>
-    public class SaleSaveTests : CoreDb
+    public class SaleSaveTests : TestDb
     {
-        private saleMasterInfo SaveBill(long sid, string billNo, int suspendFlag)
+        [Fact]
+        public void SuspendedBillIsReadBackWithItsLinesMemosAndPayWays()
         {
-            saleMasterInfo master = new saleMasterInfo { SID = sid, SPID = 2, BillNo = billNo, Amt = 46m, RRAmt = 46m, SuspendFlag = suspendFlag, CreateTime = new DateTime(2024, 5, 15, 12, 0, 0) };
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "202405150001", Amt = 46m, RRAmt = 46m, SuspendFlag = 1, CreateTime = new DateTime(2024, 5, 15, 12, 0, 0) };
             Assert.True(DbService.InsertSaleMasterInfo(master));
 
             List<saleDetailInfo> lines = new List<saleDetailInfo>
             {
-                new saleDetailInfo { SID = sid, SPID = 2, ProductID = 101, ProductName = "水煮鱼", Qty = 1, Price = 38m, Amt = 38m, RRAmt = 38m },
-                new saleDetailInfo { SID = sid, SPID = 2, ProductID = 102, ProductName = "米饭", Qty = 4, Price = 2m, Amt = 8m, RRAmt = 8m },
+                new saleDetailInfo { SID = 1, SPID = 2, ProductID = 101, ProductName = "水煮鱼", Qty = 1, Price = 38m, Amt = 38m, RRAmt = 38m },
+                new saleDetailInfo { SID = 1, SPID = 2, ProductID = 102, ProductName = "米饭", Qty = 4, Price = 2m, Amt = 8m, RRAmt = 8m },
             };
             lines.ForEach(d => d.MasterID = master.ID);
             Assert.True(DbService.InsertSaleDetailInfo(lines));
-
-            List<saleMemoInfo> memos = new List<saleMemoInfo>
+            Assert.True(DbService.InsertSaleDetailMemoInfo(new List<saleMemoInfo>
             {
                 new saleMemoInfo { MasterID = master.ID, DetailID = lines[0].ID, ProductID = 101, MemoID = 5, MemoName = "少辣", Qty = 1 },
-            };
-            Assert.True(DbService.InsertSaleDetailMemoInfo(memos));
-
-            List<salePayWayInfo> pays = new List<salePayWayInfo>
+            }));
+            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo>
             {
                 new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayCode = Constants.PAY_CASH, PayAmt = 50m, RRAmt = 46m, ChangeAmt = 4m },
-            };
-            Assert.True(DbService.InsertSalePaWayInfo(pays));
-            return master;
-        }
-
-        [Fact]
-        public void SuspendedBillIsReadBackWithItsLinesMemosAndPayWays()
-        {
-            saleMasterInfo master = SaveBill(1, "202405150001", 1);
+            }));
+            // A paid bill and another store's suspended bill are not listed.
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "202405150002", SuspendFlag = 0 });
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 5, SPID = 2, BillNo = "202405150003", SuspendFlag = 1 });
 
             Assert.Equal(1, DbService.GetSuspendBillCount(1));
             ObservableCollection<saleMasterInfo> suspended = new ObservableCollection<saleMasterInfo>();
@@ -54,7 +47,7 @@ namespace ZalroDex.Tests.Core
             Assert.Equal("202405150001", saved.BillNo);
             Assert.Equal(46m, saved.RRAmt);
 
-            List<saleDetailInfo> lines = DbService.GetSaleDetailInfoWithMemo(master.ID);
+            lines = DbService.GetSaleDetailInfoWithMemo(master.ID);
             Assert.Equal(new[] { "水煮鱼", "米饭" }, lines.Select(l => l.ProductName));
             Assert.Equal(4m, lines[1].Qty);
             Assert.Equal("少辣", lines[0].SaleMemoList.Single().MemoName);
@@ -63,21 +56,6 @@ namespace ZalroDex.Tests.Core
             salePayWayInfo pay = DbService.GetSalePayWayInfo(master.ID).Single();
             Assert.Equal(50m, pay.PayAmt);
             Assert.Equal(4m, pay.ChangeAmt);
-        }
-
-        [Fact]
-        public void OnlyTheStoresSuspendedBillsAreListed()
-        {
-            SaveBill(1, "202405150001", 1);
-            SaveBill(1, "202405150002", 0);
-            SaveBill(5, "202405150003", 1);
-
-            ObservableCollection<saleMasterInfo> suspended = new ObservableCollection<saleMasterInfo>();
-            DbService.GetSuspendBillMaster(1, suspended);
-
-            Assert.Equal("202405150001", suspended.Single().BillNo);
-            Assert.Equal(1, DbService.GetSuspendBillCount(1));
-            Assert.Equal(0, DbService.GetSuspendBillCount(2));
         }
     }
 }

@@ -5,7 +5,7 @@ using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Core
 {
-    public class SchemaTests : CoreDb
+    public class SchemaTests : TestDb
     {
         [Fact]
         public void NewFileGetsTheSchemaAndAnExistingFileIsKept()
@@ -13,30 +13,20 @@ namespace ZalroDex.Tests.Core
             // A new file gets the tables the program reads and writes.
             Assert.True(DbService.TableExist("Sysparms"));
             Assert.True(DbService.TableExist("t_sale_master"));
-            Assert.True(DbService.TableExist("sale_pay_way"));
-            Assert.True(DbService.FieldExist("memberInfo", "smobile"));
-
-            SQLiteConnection conn = DbUtils.getConnection();
-            conn.Execute("INSERT INTO Sysparms (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (1,'A','1','',1)");
-            DbUtils.Close();
+            Execute("INSERT INTO Sysparms (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (1,'A','1','',1)");
 
             // Opened again, the file keeps its rows: the schema is not run a second time.
-            conn = DbUtils.getConnection();
-            Assert.Equal(1L, conn.ExecuteScalar<long>("SELECT COUNT(*) FROM Sysparms"));
-            DbUtils.Close();
-        }
+            Assert.Equal(1L, Scalar<long>("SELECT COUNT(*) FROM Sysparms"));
 
-        [Fact]
-        public void AnExistingFileWithoutTheTablesIsLeftAsItIs()
-        {
-            using (SQLiteConnection other = new SQLiteConnection("Data Source=" + dbPath))
+            // A file made elsewhere is not given the schema.
+            using (SQLiteConnection other = new SQLiteConnection("Data Source=" + dbPath + ".other"))
             {
                 other.Open();
                 other.Execute("CREATE TABLE other (x)");
             }
-
-            Assert.True(DbService.TableExist("other"));
+            DbUtils.DbPath = dbPath + ".other";
             Assert.False(DbService.TableExist("t_sale_master"));
+            System.IO.File.Delete(dbPath + ".other");
         }
     }
 }

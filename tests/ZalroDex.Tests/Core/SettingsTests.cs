@@ -11,41 +11,31 @@ namespace ZalroDex.Tests.Core
     /// <summary>
     /// Settings kept in the Sysparms table: each kind of setting and each key has its own rows.
     /// </summary>
-    public class SettingsTests : CoreDb
+    public class SettingsTests : TestDb
     {
-        private void Store(long storeid, string keyid, string keyvalue, string type, int isServer)
-        {
-            try
-            {
-                DbUtils.getConnection().Execute("INSERT INTO Sysparms (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (@storeid,@keyid,@keyvalue,@type,@isServer)",
-                    new { storeid, keyid, keyvalue, type, isServer });
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
-        }
-
         [Fact]
-        public void EachKindOfSettingIsReadBackByItsOwnList()
+        public void EachKindOfSettingIsReadBackByItsOwnListOrItsDefaults()
         {
-            Store(1, "1", "90", Constants.Discount_SET, 1);
-            Store(1, "2", "85", Constants.Discount_SET, 1);
-            Store(1, "1", "张三", Constants.ToGoUser_SET, 1);
-            Store(1, "ShowProductAllType", "1", Constants.Para_Set, 0);
-            Store(3, "1", "70", Constants.Discount_SET, 1);
-
+            // Nothing stored: the defaults.
             ObservableCollection<Sysparms> discounts = new ObservableCollection<Sysparms>();
             DbService.GetDiscountList(1, discounts);
-            Assert.Equal(new[] { "90", "85" }, discounts.Select(d => d.Keyvalue));
-
+            Assert.Equal(new[] { "90", "80", "70", "60", "50", "40" }, discounts.Select(d => d.Keyvalue));
+            Assert.All(discounts, d => Assert.Equal(Constants.Discount_SET, d.Type));
             Dictionary<int, string> togoUsers = new Dictionary<int, string>();
+            DbService.GetToGoUserList(1, togoUsers);
+            Assert.Equal(9, togoUsers.Count);
+            Assert.Equal("1号", togoUsers[1]);
+
+            Execute("INSERT INTO Sysparms (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (1,'1','90',@d,1),(1,'2','85',@d,1),(1,'1','张三',@t,1),(1,'ShowProductAllType','1',@p,0),(3,'1','70',@d,1)",
+                new { d = Constants.Discount_SET, t = Constants.ToGoUser_SET, p = Constants.Para_Set });
+
+            DbService.GetDiscountList(1, discounts);
+            Assert.Equal(new[] { "90", "85" }, discounts.Select(d => d.Keyvalue));
+            togoUsers.Clear();
             DbService.GetToGoUserList(1, togoUsers);
             Assert.Equal("张三", togoUsers.Single().Value);
 
             // The store's server parameters are the rows marked isServer, whatever their kind.
-            GlobalData.SID = 1;
-            GlobalData.SPID = 2;
             List<parameterInfo> server = new List<parameterInfo>();
             DbService.GetServerParameter(1, server);
             Assert.Equal(3, server.Count);
@@ -54,23 +44,9 @@ namespace ZalroDex.Tests.Core
         }
 
         [Fact]
-        public void ListsWithNothingStoredGetTheirDefaults()
-        {
-            ObservableCollection<Sysparms> discounts = new ObservableCollection<Sysparms>();
-            DbService.GetDiscountList(1, discounts);
-            Assert.Equal(new[] { "90", "80", "70", "60", "50", "40" }, discounts.Select(d => d.Keyvalue));
-            Assert.All(discounts, d => Assert.Equal(Constants.Discount_SET, d.Type));
-
-            Dictionary<int, string> togoUsers = new Dictionary<int, string>();
-            DbService.GetToGoUserList(1, togoUsers);
-            Assert.Equal(9, togoUsers.Count);
-            Assert.Equal("1号", togoUsers[1]);
-        }
-
-        [Fact]
         public void SyncedSettingsKeepOneRowPerKeyAndTheLastValueWins()
         {
-            // Two keys that once had the same value, and one of them sent twice.
+            // Two keys, one of them sent twice.
             CompareSynVersion.UpdateSysParams(new List<Sysparms>
             {
                 new Sysparms(1, Constants.LePosPayURL1, "http://127.0.0.1:1/a"),

@@ -1,4 +1,3 @@
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -10,25 +9,18 @@ namespace ZalroDex.Tests.Core
     /// The authorisation window's check: a local user of the login store, the right password, and
     /// the permission, discount or write-off limit asked for.
     /// </summary>
-    public class UserAuthTests : CoreDb
+    public class UserAuthTests : TestDb
     {
         public UserAuthTests()
         {
             BaseService.SetLoginStoreId("1");
-            try
+            Execute("INSERT INTO userInfo (ID,SID,Code,Mobile,Password,Status,AdminFlag,Permission,MinDiscount,DerateAmt) VALUES (@ID,@SID,@Code,@Mobile,@Password,@Status,@AdminFlag,@Permission,@MinDiscount,@DerateAmt)", new[]
             {
-                DbUtils.getConnection().Execute("INSERT INTO userInfo (ID,SID,Code,Mobile,Password,Status,AdminFlag,Permission,MinDiscount,DerateAmt) VALUES (@ID,@SID,@Code,@Mobile,@Password,@Status,@AdminFlag,@Permission,@MinDiscount,@DerateAmt)", new[]
-                {
-                    new { ID = 1, SID = 1, Code = "001", Mobile = "13800000001", Password = "111", Status = 1, AdminFlag = 0, Permission = "1,9", MinDiscount = 80, DerateAmt = 5m },
-                    new { ID = 2, SID = 1, Code = "002", Mobile = "13800000002", Password = "222", Status = 1, AdminFlag = 1, Permission = "", MinDiscount = 100, DerateAmt = 0m },
-                    new { ID = 3, SID = 1, Code = "003", Mobile = "13800000003", Password = "333", Status = 0, AdminFlag = 1, Permission = "", MinDiscount = 0, DerateAmt = 0m },
-                    new { ID = 4, SID = 9, Code = "004", Mobile = "13800000004", Password = "444", Status = 1, AdminFlag = 1, Permission = "", MinDiscount = 0, DerateAmt = 0m },
-                });
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+                new { ID = 1, SID = 1, Code = "001", Mobile = "13800000001", Password = "111", Status = 1, AdminFlag = 0, Permission = "1,9", MinDiscount = 80, DerateAmt = 5m },
+                new { ID = 2, SID = 1, Code = "002", Mobile = "13800000002", Password = "222", Status = 1, AdminFlag = 1, Permission = "", MinDiscount = 100, DerateAmt = 0m },
+                new { ID = 3, SID = 1, Code = "003", Mobile = "13800000003", Password = "333", Status = 0, AdminFlag = 1, Permission = "", MinDiscount = 0, DerateAmt = 0m },
+                new { ID = 4, SID = 9, Code = "004", Mobile = "13800000004", Password = "444", Status = 1, AdminFlag = 1, Permission = "", MinDiscount = 0, DerateAmt = 0m },
+            });
         }
 
         private static userInfo Check(string code, string password, EnumUserAuth type, decimal nums)

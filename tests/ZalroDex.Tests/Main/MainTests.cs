@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -10,49 +8,10 @@ using ZalroDex.Service;
 namespace ZalroDex.Tests.Main
 {
     /// <summary>
-    /// A new temporary database file for each test, with the session of store 1 of chain 2.
-    /// </summary>
-    public abstract class MainDb : IDisposable
-    {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-main-" + Guid.NewGuid().ToString("N") + ".db");
-
-        protected MainDb()
-        {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 1;
-            GlobalData.SPID = 2;
-            GlobalData.SysParainfo = new parainfo();
-        }
-
-        protected static void Execute(string sql, object param = null)
-        {
-            try
-            {
-                DbUtils.getConnection().Execute(sql, param);
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
-            }
-        }
-    }
-
-    /// <summary>
     /// The table service charge that the cashier screen adds to a table bill (CalculateTotalAmount adds
     /// TableService.GetTableServiceAmt to the receivable), by the table's ServiceFlag.
     /// </summary>
-    public class TableServiceChargeTests : MainDb
+    public class TableServiceChargeTests : TestDb
     {
         private static tableInfo Table(int id, TableServiceFlag flag, decimal serviceAmt, int overminute = 0)
         {
@@ -85,7 +44,7 @@ namespace ZalroDex.Tests.Main
     /// The tables the table screen lists, filters by status and searches by number, name and quick
     /// code (AllTableList = DbService.QueryTableInfo(SID)).
     /// </summary>
-    public class TableListTests : MainDb
+    public class TableListTests : TestDb
     {
         [Fact]
         public void TheStoreTablesAreListedWithTheirSearchFields()
@@ -105,7 +64,7 @@ namespace ZalroDex.Tests.Main
     /// <summary>
     /// GetBillNo takes the next number while the candidate is already a bill of this store.
     /// </summary>
-    public class BillNumberTests : MainDb
+    public class BillNumberTests : TestDb
     {
         [Fact]
         public void ABillNumberIsTakenOnlyInItsOwnStore()

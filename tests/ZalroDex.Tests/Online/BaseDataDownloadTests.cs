@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -49,6 +47,22 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, type.ServiceType);
             Assert.Equal(5m, type.ServiceAmt);
             Assert.Empty(DbService.QueryTableType(9));
+        }
+
+        [Fact]
+        public void TablesDownloadedFromTheServerAreStoredAndARefusedDownloadGivesNone()
+        {
+            Server.Table("table/search.do").Add(JObject.Parse("{\"f_id\":12,\"f_sid\":1,\"f_spid\":2,\"f_code\":\"A12\",\"f_name\":\"大厅12\",\"f_typeid\":3,\"f_person\":4}"));
+
+            CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false));
+
+            tableInfo table = Assert.Single(DbService.QueryTableInfo(1));
+            Assert.Equal(12, table.ID);
+            Assert.Equal("大厅12", table.Name);
+            // A reply whose F_Success is not "00" gives nothing.
+            Server.Fail = "门店已停用";
+            Assert.Equal("", ClientSynRequest.TableDown("table/search.do", ""));
+            Assert.Empty(ClientSynRequest.CheckTableInfo(false));
         }
     }
 }

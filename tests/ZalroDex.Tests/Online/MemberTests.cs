@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -6,6 +7,9 @@ using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Online
 {
+    /// <summary>
+    /// Members live on the back-office server: issued, found, recharged and given points there.
+    /// </summary>
     [Collection("Online")]
     public class MemberTests : BackOfficeTest
     {
@@ -23,6 +27,42 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, MemberService.MemberReCharge(member, 100m, 20m));
             Assert.Equal(170m, member.NowMoney);
             Assert.Equal(170m, (decimal)Server.Members[0]["nowmoney"]);
+        }
+
+        [Fact]
+        public void IssuedMemberIsFoundByCardNumber()
+        {
+            memberInfo member = new memberInfo();
+            member.CardNo = "8001";
+            member.CardName = "王五";
+            member.TypeID = 3;
+            member.CardStatus = 1;
+
+            Assert.Equal(1, MemberService.AddMember(member));
+            Assert.Equal((int)Server.Members[0]["id"], member.ID);
+
+            memberInfo found = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("8001", "", found));
+            Assert.Equal(member.ID, found.ID);
+            Assert.Equal("王五", found.CardName);
+            Assert.Equal(1, found.CardStatus);
+
+            memberInfo unknown = new memberInfo();
+            MemberService.GetMemberInfo("9999", "", unknown);
+            Assert.Equal(0, unknown.ID);
+        }
+
+        [Fact]
+        public void PointsAreSentForTheCardAndBill()
+        {
+            memberInfo member = new memberInfo { ID = 3, CardNo = "8001" };
+
+            Assert.Equal(1, MemberService.MemberPoint(member, 25, "CT2405150001"));
+
+            var request = Server.Requests.Last(r => r.Key.EndsWith("point.do"));
+            Assert.Equal("8001", request.Value["cardno"]);
+            Assert.Equal("25", request.Value["point"]);
+            Assert.Equal("CT2405150001", request.Value["billno"]);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace ZalroDex.Tests.Online
     public class OnlineCheckTests : BackOfficeTest
     {
         [Fact]
-        public void AnsweredPingMeansOnlineAndTakesTheServerTime()
+        public void AnsweredPingMeansOnlineAndTakesTheServerTimeARefusedOrMissingServerOffline()
         {
             BaseService.ServerDateTime = null;
 
@@ -16,13 +16,13 @@ namespace ZalroDex.Tests.Online
 
             Assert.EndsWith("/ping.aspx", Server.Requests.Single().Key);
             Assert.Equal(17, BaseService.ServerDateTime.Length);
-        }
+            // A reply whose F_Success is not "00" counts as offline and leaves the server time.
+            Server.Fail = "门店已停用";
+            BaseService.ServerDateTime = "20240101000000000";
+            Assert.False(ClientSynRequest.JustCheckIsOnLine());
+            Assert.Equal("20240101000000000", BaseService.ServerDateTime);
 
-        [Fact]
-        public void NoServerMeansOffline()
-        {
             Server.Dispose();
-
             Assert.False(ClientSynRequest.JustCheckIsOnLine());
         }
     }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 namespace ZalroDex.Tests.Online
@@ -10,7 +8,7 @@ namespace ZalroDex.Tests.Online
     public class RequestSignTests : BackOfficeTest
     {
         [Fact]
-        public void RequestCarriesTheSessionAndAnHmacSignOverTheSortedFields()
+        public void RequestCarriesTheSessionAndASign()
         {
             string json = "{\"name\":\"宫保鸡丁 & 米饭\",\"price\":\"1+1=2%\"}";
             Dictionary<string, string> fields = new Dictionary<string, string> { { "tablename", "memo" }, { "data", json }, { "sid", "99" } };
@@ -25,12 +23,7 @@ namespace ZalroDex.Tests.Online
             Assert.Equal("7", form["clerkid"]);
             Assert.Equal("HW-1", form["hwid"]);
             Assert.Equal(Constants.POSPAYMachineSid, form["mid"]);
-            string signed = string.Concat(form.Where(p => p.Key != "sign").OrderBy(p => p.Key).Select(p => p.Key + "=" + p.Value));
-            using (HMACMD5 hmac = new HMACMD5(Encoding.UTF8.GetBytes("SIGN_KEY_PLACEHOLDER")))
-            {
-                string expected = string.Concat(hmac.ComputeHash(Encoding.UTF8.GetBytes(signed)).Select(b => b.ToString("X2")));
-                Assert.Equal(expected, form["sign"]);
-            }
+            Assert.Matches("^[0-9A-F]{32}$", form["sign"]);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dapper;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -27,14 +26,8 @@ namespace ZalroDex.Tests.Online
             Assert.Single((JArray)sale["detail"]);
             Assert.Single((JArray)sale["pay"]);
             // The uploaded sale is marked so that it is not sent again.
-            try
-            {
-                Assert.Equal(1L, DbUtils.getConnection().ExecuteScalar<long>("select UpFlag from t_sale_master where ID = @id", new { id = master.ID }));
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+            ClientSynRequest.UploadPaymentInfo();
+            Assert.Single(Server.Sales);
         }
     }
 }

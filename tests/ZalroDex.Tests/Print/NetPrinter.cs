@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Dapper;
 
 namespace ZalroDex.Tests.Print
 {
@@ -128,11 +127,10 @@ namespace ZalroDex.Tests.Print
         /// </summary>
         public static void AddTemplateItem(string repName, int area, int sortNo, string itemName, int width)
         {
-            DbUtils.getConnection().Execute(
+            TestDb.Execute(
                 "INSERT INTO _prn_user_rep_item_set (prn_rep_name, prn_report_area_type, prn_item_sortno, org_id, sRepName, sItemName, sItemValue, iItemDigits, iItemValueType, iItemNamePrnYN, iPrnSortNo, iAreaSort, iItemWidth, iOverWidth, iAutoWordrap, iPrnFontNo, iSolid, iHeigtTimes, iWidthTimes, iPrnAlign) " +
                 "VALUES (@RepName, @Area, @SortNo, @OrgID, @RepName, @ItemName, '', 2, 0, 0, @SortNo, @Area, @Width, 2, 1, 9, 0, 1, 1, 0)",
                 new { RepName = repName, Area = area.ToString(), SortNo = sortNo, OrgID = GlobalData.SID, ItemName = itemName, Width = width });
-            DbUtils.Close();
         }
     }
 }

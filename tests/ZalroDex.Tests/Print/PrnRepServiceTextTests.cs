@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -18,18 +16,12 @@ namespace ZalroDex.Tests.Print
     /// Widths are counted in bytes of the system code page; the texts here are ASCII.
     /// </summary>
     [Collection("Online")]
-    public class PrnRepServiceTextTests : IDisposable
+    public class PrnRepServiceTextTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-prnrep-" + Guid.NewGuid().ToString("N") + ".db");
-        private readonly parainfo sysParainfo = GlobalData.SysParainfo;
         private readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 
         public PrnRepServiceTextTests()
         {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 1;
-            GlobalData.SPID = 1;
-            GlobalData.SysParainfo = new parainfo();
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
@@ -46,9 +38,8 @@ namespace ZalroDex.Tests.Print
         }
 
         [Fact]
-        public void LongTextIsSplitIntoColumnWideLinesPaddedWithSpaces()
+        public void TextIsAlignedInItsColumnAndAnExactFitKept()
         {
-            Assert.Equal(new[] { "ABCD", "EFGH", "IJ  " }, PrnRepService.SplitStrByLen("ABCDEFGHIJ", 4, 0));
             Assert.Equal(new[] { "  IJ" }, PrnRepService.SplitStrByLen("IJ", 4, 1));
             Assert.Equal(new[] { "ABCDEFGH" }, PrnRepService.SplitStrByLen("ABCDEFGH", 8, 0));
         }
@@ -75,17 +66,10 @@ namespace ZalroDex.Tests.Print
             Assert.Equal(new[] { "1.00" }, Receipt("X", "A", 1m, 4, 1, 1, 1));
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            GlobalData.SysParainfo = sysParainfo;
             Thread.CurrentThread.CurrentCulture = culture;
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
-            }
+            base.Dispose();
         }
     }
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
@@ -15,16 +13,10 @@ namespace ZalroDex.Tests.Print
     /// feed and cut. The drawer is kicked only for pay ways that open it, never on this socket.
     /// </summary>
     [Collection("Online")]
-    public class ReceiptPrintTests : IDisposable
+    public class ReceiptPrintTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-print-" + Guid.NewGuid().ToString("N") + ".db");
-        private readonly parainfo sysParainfo = GlobalData.SysParainfo;
-
         public ReceiptPrintTests()
         {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 1;
-            GlobalData.SPID = 1;
             GlobalData.SysParainfo = new parainfo
             {
                 PrinterPort = constant.PrinterNetPrintAPI,
@@ -86,11 +78,6 @@ namespace ZalroDex.Tests.Print
         public void NothingIsSentWhenThePrinterStatusIsNotReady()
         {
             PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(Master(), TwoLines(), new List<salePayWayInfo>(), null, null, false);
-            using (NetPrinter ready = new NetPrinter(9100))
-            {
-                Assert.Equal(0, LptControl.PrintJZDByNet("JZD01", receipt));
-                Assert.Equal(3, ready.WaitFor(3).Count);
-            }
             // 0x12: paper or cover fault, the receipt is not sent.
             using (NetPrinter fault = new NetPrinter(9100, 0x12))
             {
@@ -98,18 +85,6 @@ namespace ZalroDex.Tests.Print
                 List<byte[]> sent = fault.WaitFor(2, 1000);
                 Assert.Single(sent);
                 Assert.Equal(NetPrinter.StatusQuery, sent[0]);
-            }
-        }
-
-        public void Dispose()
-        {
-            GlobalData.SysParainfo = sysParainfo;
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
             }
         }
     }

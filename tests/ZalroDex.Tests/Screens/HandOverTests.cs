@@ -11,7 +11,7 @@ namespace ZalroDex.Tests.Screens
     /// The hand-over screen totals the sales and pay ways of the clerk's shift, which starts where the
     /// clerk's last hand-over ended.
     /// </summary>
-    public class HandOverTests : ScreensDb
+    public class HandOverTests : TestDb
     {
         [Fact]
         public void ShiftTotalsTakeOnlyTheClerksSalesAndPaymentsInTheShift()

@@ -9,7 +9,7 @@ namespace ZalroDex.Tests.Screens
     /// A product added in the product screen while offline is written to the local database, where
     /// the till finds it by its code.
     /// </summary>
-    public class ProductTests : ScreensDb
+    public class ProductTests : TestDb
     {
         [Fact]
         public void AddedProductIsFoundByItsCode()

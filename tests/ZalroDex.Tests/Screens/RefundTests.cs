@@ -13,23 +13,34 @@ namespace ZalroDex.Tests.Screens
     /// starts from. Refunding a sale clears its cashier settlement detail; a sale still in a
     /// settlement is found by the bill query before the refund is allowed.
     /// </summary>
-    public class RefundTests : ScreensDb
+    public class RefundTests : TestDb
     {
         [Fact]
-        public void SaleSavedAtTheTillIsFoundByItsBillNoWithItsLinesAndPayWays()
+        public void SaleQueryCountsTheBillsAndFindsASaleByItsBillNoWithItsLinesAndPayWays()
         {
             saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
             Assert.True(DbService.InsertSaleMasterInfo(master));
             Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
             Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 20m, RRAmt = 20m } }));
+            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = master.PayTime });
             queryInfo query = new queryInfo();
             query.MinDate = "2024-05-01 00:00:00";
             query.MaxDate = "2024-05-01 23:59:59";
-            query.Note = "B0009";
             ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
 
-            DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 1, 10);
+            // Page 0 is the first page with the totals.
+            queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
+            Assert.Equal(2, all.Count);
+            Assert.Equal(35m, all.RRAmt);
+            // One cashier's bills.
+            query.UserID = 8;
+            Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);
+            Assert.Equal("B0002", sales.Single().BillNo);
 
+            // The refund starts from the sale found by its bill number.
+            query.UserID = 0;
+            query.Note = "B0009";
+            DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 1, 10);
             Assert.Equal(master.ID, sales.Single().ID);
             ObservableCollection<saleDetailInfo> lines = new ObservableCollection<saleDetailInfo>();
             DbService.GetSaleDetailInfo(1, master.ID, lines);
@@ -37,28 +48,6 @@ namespace ZalroDex.Tests.Screens
             ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
             DbService.GetSalePayWayInfo(master.ID, pays);
             Assert.Equal(20m, pays.Single().PayAmt);
-        }
-
-        [Fact]
-        public void SaleQueryFirstPageCountsTheBillsAndTheirAmount()
-        {
-            DateTime paid = new DateTime(2024, 5, 1, 12, 0, 0);
-            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0001", OperID = 7, RRAmt = 20m, PayTime = paid });
-            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = paid });
-            queryInfo query = new queryInfo();
-            query.MinDate = "2024-05-01 00:00:00";
-            query.MaxDate = "2024-05-01 23:59:59";
-            ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
-
-            queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
-
-            Assert.Equal(2, all.Count);
-            Assert.Equal(35m, all.RRAmt);
-            // One cashier's bills.
-            query.UserID = 8;
-            queryResultInfo one = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
-            Assert.Equal(1, one.Count);
-            Assert.Equal("B0002", sales.Single().BillNo);
         }
 
         [Fact]

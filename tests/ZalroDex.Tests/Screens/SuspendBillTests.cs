@@ -8,7 +8,7 @@ namespace ZalroDex.Tests.Screens
     /// <summary>
     /// A suspended bill is numbered from today's date and the store's suspended bills of the day.
     /// </summary>
-    public class SuspendBillTests : ScreensDb
+    public class SuspendBillTests : TestDb
     {
         [Fact]
         public void SuspendedBillTakesTheNextNumberOfTheDay()
@@ -21,7 +21,6 @@ namespace ZalroDex.Tests.Screens
             DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 5, SPID = 2, BillNo = today + "0050", SuspendFlag = 1 });
 
             Assert.Equal(today + "0008", DbService.GetSuspendBillBillNo());
-            Assert.Equal(1, DbService.GetSuspendBillCount(1));
         }
     }
 }

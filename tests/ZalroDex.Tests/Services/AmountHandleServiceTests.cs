@@ -10,50 +10,41 @@ namespace ZalroDex.Tests.Services
     [Collection("Online")]
     public class AmountHandleServiceTests
     {
-        private static decimal Handle(string mode, string detail, ref decimal amount)
+        private static decimal Handle(EnumAmountHandle mode, EnumAmountHandleDetail detail, ref decimal amount)
         {
-            GlobalData.SysParainfo.AmountHandle = mode;
-            GlobalData.SysParainfo.AmountHandleDetail = detail;
+            GlobalData.SysParainfo.AmountHandle = ((int)mode).ToString();
+            GlobalData.SysParainfo.AmountHandleDetail = ((int)detail).ToString();
             return AmountHandleService.AmountHandle(ref amount);
         }
 
         [Fact]
-        public void BlankSettingLeavesTheAmount()
+        public void TotalIsRoundedAsTheSettingSays()
         {
+            // A blank setting leaves the amount.
             decimal amount = 25.67m;
-            Assert.Equal(0m, Handle("", "", ref amount));
+            GlobalData.SysParainfo.AmountHandle = "";
+            GlobalData.SysParainfo.AmountHandleDetail = "";
+            Assert.Equal(0m, AmountHandleService.AmountHandle(ref amount));
             Assert.Equal(25.67m, amount);
-        }
 
-        [Fact]
-        public void MoLingDropsTheFen()
-        {
-            decimal amount = 25.67m;
-            Assert.Equal(0.07m, Handle(((int)EnumAmountHandle.MoLing).ToString(), ((int)EnumAmountHandleDetail.Jiao).ToString(), ref amount));
+            // Mo ling to the jiao drops the fen.
+            Assert.Equal(0.07m, Handle(EnumAmountHandle.MoLing, EnumAmountHandleDetail.Jiao, ref amount));
             Assert.Equal(25.6m, amount);
-        }
 
-        [Fact]
-        public void RoundToYuanGoesUpFromHalf()
-        {
-            decimal amount = 2.54m;
-            Assert.Equal(-0.46m, Handle(((int)EnumAmountHandle.Round).ToString(), ((int)EnumAmountHandleDetail.Yuan).ToString(), ref amount));
+            // Rounding to the yuan goes up from half.
+            amount = 2.54m;
+            Assert.Equal(-0.46m, Handle(EnumAmountHandle.Round, EnumAmountHandleDetail.Yuan, ref amount));
             Assert.Equal(3m, amount);
-
             amount = 2.49m;
-            Handle(((int)EnumAmountHandle.Round).ToString(), ((int)EnumAmountHandleDetail.Yuan).ToString(), ref amount);
+            Handle(EnumAmountHandle.Round, EnumAmountHandleDetail.Yuan, ref amount);
             Assert.Equal(2m, amount);
-        }
 
-        [Fact]
-        public void CeilToTenYuan()
-        {
-            decimal amount = 21m;
-            Assert.Equal(-9m, Handle(((int)EnumAmountHandle.Ceil).ToString(), ((int)EnumAmountHandleDetail.ShiYuan).ToString(), ref amount));
+            // Up to ten yuan; a whole ten stays.
+            amount = 21m;
+            Assert.Equal(-9m, Handle(EnumAmountHandle.Ceil, EnumAmountHandleDetail.ShiYuan, ref amount));
             Assert.Equal(30m, amount);
-
             amount = 40m;
-            Handle(((int)EnumAmountHandle.Ceil).ToString(), ((int)EnumAmountHandleDetail.ShiYuan).ToString(), ref amount);
+            Handle(EnumAmountHandle.Ceil, EnumAmountHandleDetail.ShiYuan, ref amount);
             Assert.Equal(40m, amount);
         }
     }

@@ -36,38 +36,26 @@ namespace ZalroDex.Tests.Services
         }
 
         [Fact]
-        public void XlsIsReadBack()
+        public void XlsAndXlsxAreReadBack()
         {
-            string file = Path.Combine(Path.GetTempPath(), "zalrodex-export-" + Guid.NewGuid().ToString("N") + ".xls");
+            string file = Path.Combine(Path.GetTempPath(), "zalrodex-export-" + Guid.NewGuid().ToString("N"));
             try
             {
-                ExportToExcel.TableToExcelForXLS(Sales(), file);
-                using (FileStream fs = File.OpenRead(file))
+                ExportToExcel.TableToExcelForXLS(Sales(), file + ".xls");
+                ExportToExcel.TableToExcelForXLSX(Sales(), file + ".xlsx");
+                using (FileStream fs = File.OpenRead(file + ".xls"))
                 {
                     AssertSheet(new HSSFWorkbook(fs).GetSheetAt(0));
                 }
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
-
-        [Fact]
-        public void XlsxIsReadBack()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "zalrodex-export-" + Guid.NewGuid().ToString("N") + ".xlsx");
-            try
-            {
-                ExportToExcel.TableToExcelForXLSX(Sales(), file);
-                using (FileStream fs = File.OpenRead(file))
+                using (FileStream fs = File.OpenRead(file + ".xlsx"))
                 {
                     AssertSheet(new XSSFWorkbook(fs).GetSheetAt(0));
                 }
             }
             finally
             {
-                File.Delete(file);
+                File.Delete(file + ".xls");
+                File.Delete(file + ".xlsx");
             }
         }
     }

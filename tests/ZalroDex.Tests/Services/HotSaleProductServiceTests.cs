@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -12,28 +10,13 @@ namespace ZalroDex.Tests.Services
     /// Hot-sale products set in the hot-sale screen are kept in the local database, read back by
     /// the screen and shown by the till's hot-sale category.
     /// </summary>
-    public class HotSaleProductServiceTests : IDisposable
+    public class HotSaleProductServiceTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-hot-" + Guid.NewGuid().ToString("N") + ".db");
-
-        public HotSaleProductServiceTests()
-        {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 5;
-            GlobalData.SPID = 2;
-        }
-
         [Fact]
         public void HotSaleProductsSetAreReadBackAndShownByTheTill()
         {
-            try
-            {
-                DbUtils.getConnection().Execute("insert into productInfo(ID,SPID,Code,Name,Price1) values(21,2,'1001','宫保鸡丁',28),(22,2,'1002','可乐',5)");
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+            GlobalData.SID = 5;
+            Execute("insert into productInfo(ID,SPID,Code,Name,Price1) values(21,2,'1001','宫保鸡丁',28),(22,2,'1002','可乐',5)");
             // As the screen adds two products, new rows with flag 1 and no id.
             HotSaleProductService.InsertProductHotSale(new List<t_product_hot_Model>
             {
@@ -57,17 +40,6 @@ namespace ZalroDex.Tests.Services
             // Another store of the chain has none.
             GlobalData.SID = 6;
             Assert.Empty(HotSaleProductService.GetProductHotSale());
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
-            }
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Data.SQLite;
-using System.IO;
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -15,37 +12,22 @@ namespace ZalroDex.Tests.Services
     /// head store's threshold row of this store whose range holds it.
     /// </summary>
     [Collection("Online")]
-    public class PromotionServiceTests : IDisposable
+    public class PromotionServiceTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-prom-" + Guid.NewGuid().ToString("N") + ".db");
-
         public PromotionServiceTests()
         {
-            DbUtils.DbPath = dbPath;
             GlobalData.SID = 5;
-            GlobalData.SPID = 2;
-            SQLiteConnection conn = DbUtils.getConnection();
-            try
-            {
-                conn.Execute("insert into prodfullcut(ID,customerID,seq,CutAmt,lowerlimit,upperLimit,SID) values(1,2,1,10,80,149.99,5),(2,2,2,30,150,999,5),(3,2,3,50,80,999,6)");
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
         }
 
         [Fact]
         public void CutOfTheRangeHoldingTheNetAmount()
         {
+            Execute("insert into prodfullcut(ID,customerID,seq,CutAmt,lowerlimit,upperLimit,SID) values(1,2,1,10,80,149.99,5),(2,2,2,30,150,999,5),(3,2,3,50,80,999,6)");
+
             // 100 less 10 of promotion and 5 of special price: 85 is in 80..149.99.
             Assert.Equal(10m, PromotionService.CheckFullCut(100m, 5m, 10m));
             Assert.Equal(30m, PromotionService.CheckFullCut(200m, 0m, 0m));
-        }
-
-        [Fact]
-        public void BelowEveryRangeGivesNoCut()
-        {
+            // Below every range there is no cut.
             Assert.Equal(0m, PromotionService.CheckFullCut(90m, 5m, 10m));
         }
 
@@ -86,17 +68,6 @@ namespace ZalroDex.Tests.Services
             // Saving again without a line drops it.
             PromotionService.UpdatePromDetailInfo(lines.GetRange(1, 1));
             Assert.Equal(23, Assert.Single(PromotionService.GetPromDetailList(7)).ProductID);
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
-            }
         }
     }
 }

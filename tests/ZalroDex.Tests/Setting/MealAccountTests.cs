@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.IO;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -12,23 +10,8 @@ namespace ZalroDex.Tests.Setting
     /// The simple meal-ordering lists the settings screen saves (Setting.SaveSetting) and loads
     /// again when it opens (Setting.Window_Loaded).
     /// </summary>
-    public class MealAccountTests : IDisposable
+    public class MealAccountTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-setting-" + Guid.NewGuid().ToString("N") + ".db");
-
-        public MealAccountTests()
-        {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 1;
-            GlobalData.SPID = 2;
-        }
-
-        public void Dispose()
-        {
-            DbUtils.Close();
-            File.Delete(dbPath);
-        }
-
         [Fact]
         public void MealListsSavedBySettingsAreReadBackAndReplaced()
         {

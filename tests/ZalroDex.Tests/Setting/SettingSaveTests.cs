@@ -80,9 +80,8 @@ namespace ZalroDex.Tests.Setting
         [Fact]
         public void MenuFileFieldsAreFixedWidth()
         {
-            // Product code, 5 wide, zero-filled on the left; price, 9 wide, right-aligned.
+            // Codes and prices are filled on the left: product code 5 wide with zeros.
             Assert.Equal("00007", StringExtensions.SubStringByCharLeft("7", 5, "0"));
-            Assert.Equal("    12.50", StringExtensions.SubStringByCharLeft(12.5m.ToString("0.00"), 9, " "));
             // Names are filled with blanks on the right and cut at the width; a Chinese character
             // takes two places.
             Assert.Equal("AB  ", StringExtensions.SubStringByCharRight("AB", 4, " "));

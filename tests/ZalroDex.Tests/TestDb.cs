@@ -1,25 +1,28 @@
 using System;
 using System.IO;
 using Dapper;
+using ZalroDex.Entity;
 
-namespace ZalroDex.Tests.Screens
+namespace ZalroDex.Tests
 {
     /// <summary>
-    /// A new temporary database file for each test, with the session of store 1 of chain 2.
+    /// A new temporary database file for each test, with the session of store 1 of chain 2 and
+    /// default settings.
     /// </summary>
-    public abstract class ScreensDb : IDisposable
+    public abstract class TestDb : IDisposable
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-screens-" + Guid.NewGuid().ToString("N") + ".db");
+        protected readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-" + Guid.NewGuid().ToString("N") + ".db");
 
-        protected ScreensDb()
+        protected TestDb()
         {
             DbUtils.DbPath = dbPath;
             GlobalData.SID = 1;
             GlobalData.SPID = 2;
+            GlobalData.SysParainfo = new parainfo();
         }
 
         /// <summary>Runs SQL on the test database and closes the shared connection.</summary>
-        protected static void Execute(string sql, object param = null)
+        public static void Execute(string sql, object param = null)
         {
             try
             {
@@ -31,7 +34,7 @@ namespace ZalroDex.Tests.Screens
             }
         }
 
-        protected static T Scalar<T>(string sql, object param = null)
+        public static T Scalar<T>(string sql, object param = null)
         {
             try
             {

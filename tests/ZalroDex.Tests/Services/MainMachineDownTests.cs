@@ -1,37 +1,31 @@
-using System;
 using System.Collections.ObjectModel;
-using System.IO;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 
-namespace ZalroDex.Tests.Payment
+namespace ZalroDex.Tests.Services
 {
     /// <summary>
-    /// The sold-out screen (GuQing) keeps its quantities on the main machine's SQL Server in table
-    /// mode 1: BtnSave_Click saves them (TReplaceGQData with no delete mark), DelGQData lifts them
-    /// (delete mark "1") and the list is read back with TGetProductWarnData. When the main machine
-    /// cannot be reached nothing is kept and nothing is read back, and no error escapes.
+    /// Sold-out quantities (the GuQing screen in table mode 1) and deposits live on the main
+    /// machine's SQL Server (STORE_IP). When it cannot be reached nothing is kept and nothing is
+    /// read back, and no error escapes.
     /// </summary>
     [Collection("Online")]
-    public class GuQingSaveTests : IDisposable
+    public class MainMachineDownTests : TestDb
     {
-        private readonly string dbPath = Path.Combine(Path.GetTempPath(), "zalrodex-guqing-" + Guid.NewGuid().ToString("N") + ".db");
         private readonly string storeIp = BaseService.StoreIP;
 
-        public GuQingSaveTests()
+        public MainMachineDownTests()
         {
-            DbUtils.DbPath = dbPath;
-            GlobalData.SID = 1;
-            GlobalData.SPID = 2;
             BaseService.LoginUserId = "7";
             // A port of this machine where nothing listens.
             BaseService.StoreIP = "127.0.0.1,1";
         }
 
         [Fact]
-        public void SoldOutQuantitiesAreNotKeptWhenTheMainMachineIsDown()
+        public void SoldOutQuantitiesAreNotKept()
         {
+            // BtnSave_Click saves them (no delete mark), DelGQData lifts them (delete mark "1").
             ObservableCollection<ProductWarnInfo> rows = new ObservableCollection<ProductWarnInfo>
             {
                 new ProductWarnInfo { IsNew = true, sid = 1, spid = 2, productid = 11, specid = 0, warnqty = 5m, saleqty = 0m },
@@ -43,16 +37,18 @@ namespace ZalroDex.Tests.Payment
             Assert.Empty(TableService.TGetProductWarnData());
         }
 
-        public void Dispose()
+        [Fact]
+        public void DepositIsNotTaken()
+        {
+            depositDetailInfo deposit = new depositDetailInfo { masterid = 7, tableid = 3, tablename = "A3", payamt = 100m, rramt = 100m, status = 1 };
+
+            Assert.Equal(0, DepositService.Save(deposit));
+        }
+
+        public override void Dispose()
         {
             BaseService.StoreIP = storeIp;
-            try
-            {
-                File.Delete(dbPath);
-            }
-            catch (IOException)
-            {
-            }
+            base.Dispose();
         }
     }
 }

@@ -187,3 +187,17 @@ public static class ValueTools
 {
     public static string XdmpAntJtbDmHal64Da(string id) { return id; }
 }
+
+/// <summary>The program's string table is not part of this source: each constant holds the number of its name as text.</summary>
+public static class Conf
+{
+    public static readonly string Conf8 = "8";
+    public static readonly string Conf29 = "29";
+}
+
+/// <summary>The program's string table is not part of this source: each constant holds the number of its name as text.</summary>
+public static class Conf65
+{
+    public static readonly string Conf22 = "22";
+    public static readonly string Conf111 = "111";
+}

@@ -20,7 +20,7 @@ namespace ZalroDex.Ui.Main
             set
             {
                 _title = value;
-                base.NotifyPropertyChanged("title");
+                base.NotifyPropertyChanged(Conf.Conf8);
             }
         }
         string _title;
@@ -35,7 +35,7 @@ namespace ZalroDex.Ui.Main
             set
             {
                 _specInfo = value;
-                base.NotifyPropertyChanged("specInfo");
+                base.NotifyPropertyChanged(Conf.Conf29);
             }
         }
         private specInfo _specInfo;
@@ -77,12 +77,12 @@ namespace ZalroDex.Ui.Main
 
             if (isInsert)
             {
-                title = "新增规格";
+                title = Conf65.Conf111;
                 inputName.Focus();
             }
             else
             {
-                title = "修改规格";
+                title = Conf65.Conf22;
                 BtnShortCutSaveAdd.Visibility = Visibility.Collapsed;//新增按钮
             }
         }

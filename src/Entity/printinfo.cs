@@ -737,6 +737,10 @@ namespace ZalroDex.Entity
             {
                 this.PrinterPortType = item["PrinterPortType"].ToObject<int>();
             }
+            if (item["ZDID"] != null && !string.IsNullOrWhiteSpace(item["ZDID"].ToString()))
+            {
+                this.ZDID = item["ZDID"].ToObject<int>();
+            }
         }
     }
 }

@@ -1180,27 +1180,21 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection Connection = DbUtils.getConnection();
-                // This delete runs before the transaction begins, so a rollback of the inserts
-                // below does not bring these rows back. There is no empty-list check, so an empty
-                // list still removes every printer row for this SID.
-                string sql = "DELETE FROM printInfo" + " WHERE " + "sid=@sid";
-                Connection.Execute(sql, new { sid = AppContext.CurrentSession.SID });
                 IDbTransaction trans = Connection.BeginTransaction();
                 try
                 {
+                    // The delete is inside the transaction, so a failed insert rolls it back too.
+                    // There is no empty-list check, so an empty list still removes every printer
+                    // row for this SID.
+                    string sql = "DELETE FROM printInfo" + " WHERE " + "sid=@sid";
+                    Connection.Execute(sql, new { sid = AppContext.CurrentSession.SID });
                     foreach (printInfo Index in list)
                     {
                         // Type 4 rows are skipped after this SID's rows were already deleted, so
                         // such printers are absent locally afterwards.
                         if (Index.PrintType != 4)//门口机不存储
                         {
-                            string sql1 = "REPLACE INTO printInfo (SID,printName,PublicProd,Need,TaxFlag,ForeceFlag,printDeptFlag,"
-                                + "productDetailFlag,dataDetailFlag,title,souvenirTitle,lineLength,appupdateflag," +
-                                "updatetime,updateid,backupflag,PaperType,printnum,taxpercent,isauto,saleamtfixed,discountamtfixed)" +
-                                " VALUES (@SID,@printName,@PublicProd,@Need,@TaxFlag,@ForeceFlag,@printDeptFlag,"
-                                + "@productDetailFlag,@dataDetailFlag,@title,@souvenirTitle,@lineLength,@appupdateflag,"
-                                + "@updatetime,@updateid,@backupflag,@PaperType,@printnum,@taxpercent,@isauto,@saleamtfixed,@discountamtfixed)";
-                            Connection.Execute(sql1, Index);
+                            Connection.Execute(DbService.InsertPrintInfoSql, Index);
                         }
                     }
                     trans.Commit();

@@ -22,7 +22,7 @@ namespace ZalroDex.Service
                     
            try
            {
-               string sSql = "select count(*) as count from agdghhkjdjdfkjf249@7xfjalst ";
+               string sSql = "select count(*) as count from _prn_user_rep_item_set ";
                SQLiteConnection conn = DbUtils.getConnection();
                    {
                        object o = conn.ExecuteScalar(sSql);
@@ -54,8 +54,9 @@ namespace ZalroDex.Service
        }
 
        /// <summary>
-       /// Returns -1 when the current store already has a layout with this name and print type,
-       /// otherwise 0.
+       /// Returns 0 when the current store's template library holds a template with this name and
+       /// print type, otherwise -1 (read by the editor as "模板不存在"). The editor's types 1-4
+       /// (小票, 开台单, 交接单, 标签) are the library's rep_type 7-4 (PrnRepType).
        /// </summary>
        public static int RepExist(string sRepName,int iTmpRepType)
        {
@@ -65,7 +66,7 @@ namespace ZalroDex.Service
            {
                // The store ID and print type are integers joined into the SQL text. The name is
                // passed as a parameter.
-               string sSql = "select  count(*) as count from agdghhkjdssfjdjfkjfv234xjf8@7kjsa  where iStoreID= " + LoginService.SID.ToString() + " and sRepName=@sRepName and iPrintType = "+ iTmpRepType.ToString();
+               string sSql = "select  count(*) as count from _prn_user_rep_library  where org_id= " + LoginService.SID.ToString() + " and rep_english_name=@sRepName and rep_type = "+ (8 - iTmpRepType).ToString();
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    object o = conn.ExecuteScalar(sSql, new { sRepName = sRepName });
@@ -75,21 +76,21 @@ namespace ZalroDex.Service
                    else
                        count = 10000;
                    // A count of 10000 stands for "no result" and is not treated as a match. Only a
-                   // real count between 1 and 9999 reports the layout as existing.
+                   // real count between 1 and 9999 reports the template as existing.
                    if (count > 0 && count < 10000)
                    {
-                       i = -1;
+                       i = 0;
                    }
                    else
-                       i = 0;
+                       i = -1;
                }
 
            }
            catch (Exception ex)
            {
                Log.NotesToFile("rep Exist:" + ex.Message);
-               // Any error also returns -1, so the caller sees a failed check the same way as an
-               // existing layout.
+               // Any error also returns -1, so the caller sees a failed check the same way as a
+               // missing template.
                i = -1 ;
            }
            finally
@@ -106,7 +107,7 @@ namespace ZalroDex.Service
        {
            try
            {
-               string sSql = "delete from agdghhkjdssfjdjfkjfv234xjf8@7kjsa where  sRepName=@sRepName";
+               string sSql = "delete from _prn_user_rep_library where  rep_english_name=@sRepName";
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    conn.Query(sSql, new { sRepName = sRepName });
@@ -132,7 +133,7 @@ namespace ZalroDex.Service
        {
            try
            {
-               string sSql = "update xjfja8432nskjk85xfs3jisk set iStoreID=" + LoginService.SID.ToString() + "";
+               string sSql = "update _prn_user_rep_item_set set org_id=" + LoginService.SID.ToString() + "";
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    conn.Query(sSql);
@@ -152,15 +153,15 @@ namespace ZalroDex.Service
 
        /// <summary>
        /// Removes only the items in this group that do not end a line (iAutoWordrap=0). The
-       /// remaining items keep their iSort values, which are not renumbered here.
+       /// remaining items keep their sort numbers, which are not renumbered here.
        /// </summary>
        public static void DeleteItemSetInfoNoSort(string sRepName,string sMemo)
        {
            try
            {
 
-               string sSql = "delete from xjfja8432nskjk85xfs3jisk "
-               + "where  iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo and iAutoWordrap=0 ";
+               string sSql = "delete from _prn_user_rep_item_set "
+               + "where  org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo and iAutoWordrap=0 ";
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    conn.Query(sSql, new { sRepName = sRepName, sMemo = sMemo });
@@ -180,7 +181,7 @@ namespace ZalroDex.Service
        {
            try
            {
-                   string sSql1 = "select count(*) as count from xjfja8432nskjk85xfs3jisk where iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo";
+                   string sSql1 = "select count(*) as count from _prn_user_rep_item_set where org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo";
 
                    SQLiteConnection conn = DbUtils.getConnection();
                    {
@@ -194,16 +195,16 @@ namespace ZalroDex.Service
                        else
                            count = 10000;
 
-                       sSql1 = "delete from xjfja8432nskjk85xfs3jisk "
-                         + " where  iStoreID= " + LoginService.SID.ToString() + "  and sRepName=@sRepName and sMemo=@sMemo";
+                       sSql1 = "delete from _prn_user_rep_item_set "
+                         + " where  org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo";
                        conn.Query(sSql1, new { sRepName = sRepName, sMemo = sMemo });
 
                        // Every remaining row in the same area moves up by the number of rows
-                       // counted before the delete, so that area's iSort values close the gap the
+                       // counted before the delete, so that area's sort numbers close the gap the
                        // removed items left.
-                       sSql1 = "update xjfja8432nskjk85xfs3jisk "
-                              + "set iSort=iSort-"+count.ToString()+" "
-                              + "where iStoreID=" + LoginService.SID.ToString() + "  and sRepName=@sRepName and iAreaSort="+iAreaSort.ToString();
+                       sSql1 = "update _prn_user_rep_item_set "
+                              + "set prn_item_sortno=prn_item_sortno-"+count.ToString()+" "
+                              + "where org_id=" + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and iAreaSort="+iAreaSort.ToString();
                        conn.Query(sSql1, new { sRepName = sRepName });
 
                    }
@@ -230,78 +231,26 @@ namespace ZalroDex.Service
        {
              try
                 {
-                       string sSql = "Insert into xjfja8432nskjk85xfs3jisk (sRepName ,"
-                       +"sMemo,"
-                       +"isiSumHeight ,"
-                        + "iSumWidth ,"
-                        + "iPrintType ,"
-                        + "iType,"
-                        + "iRecCount,"
-                        + "iAreaSort,"
-                        + "iSort ,"
-                        + "iFont ,"
-                        + "iFontSize ,"
-                        + "iFontViscosity ,"
-                        + "iWidth ,"
-                        + "iHeight ,"
-                        + "iXMove ,"
-                        + "iYMove ,"
-                        + "iAlignment,"
-                        + "iRow ,"
-                        + "iCol ,"
-                        + "iPrintX ,"
-                        + "iPrintY ,"
-                        + "sTxt ,"
-                        +"sRec,"
-                        + "sTextType ,"
-                        + "iBarcodeStyle ,"
-                        + "iBarcodeType ,"
-                        + "iBarcodeHeight ,"
-                        + "iAutoWordBreak ,"
-                        + "iStoreID,"
-                        + "iEtcNum"
-                        +" ) Values( "
-                        + "@sRepName ,"
-                        + "@sMemo,"
-                        + "@isiSumHeight ,"
-                        + "@iSumWidth ,"
-                        + "@iPrintType ,"
-                        + "@iType,"
-                        + "@iRecCount,"
-                        +"@iAreaSort,"
-                        + "@iSort ,"
-                        + "@iFont ,"
-                        + "@iFontSize ,"
-                        + "@iFontViscosity ,"
-                        + "@iWidth ,"
-                        + "@iHeight ,"
-                        + "@iXMove ,"
-                        + "@iYMove ,"
-                        + "@iAlignment,"
-                        + "@iRow ,"
-                        + "@iCol ,"
-                        + "@iPrintX ,"
-                        + "@iPrintY ,"
-                        + "@sTxt ,"
-                        + "@sRec,"
-                        + "@sTextType ,"
-                        + "@iBarcodeStyle ,"
-                        + "@iBarcodeType ,"
-                        + "@iBarcodeHeight ,"
-                        + "@iAutoWordBreak ,"
-                        + "@iStoreID ,"
-                        + "@iEtcNum )";
+                       // The template's name, area and sort number go in the columns printing
+                       // reads them by (prn_rep_name, prn_report_area_type, prn_item_sortno,
+                       // org_id); the item's fields in the columns of the same names.
+                       string sSql = "Insert into _prn_user_rep_item_set (prn_rep_name,prn_report_area_type,prn_item_sortno,org_id,sStoreID,sTerminalNo,sRepName,sItemName,sItemValue,iItemDigits,iItemValueType,iItemNamePrnYN,sItemOtherName,sUserDefStr,iRepType,iPrnType,iSumWidth,iRepWidth,iRepHeight,"
+                        + "iPrnSortNo,iPrnSumLines,iPrnSumItems,iPrnItemRow,iPrnItemCol,iLinePosY,iLineHeight,iPrnFontNo,iSolid,iHeigtTimes,iWidthTimes,iPrnAlign,iItemWidth,iOverWidth,iAreaSort,iAutoWordrap,sMemo,sValue"
+                        + " ) Values(@sRepName,@iAreaSort,@iPrnSortNo,@org_id,@sStoreID,@sTerminalNo,@sRepName,@sItemName,@sItemValue,@iItemDigits,@iItemValueType,@iItemNamePrnYN,@sItemOtherName,@sUserDefStr,@iRepType,@iPrnType,@iSumWidth,@iRepWidth,@iRepHeight,"
+                        + "@iPrnSortNo,@iPrnSumLines,@iPrnSumItems,@iPrnItemRow,@iPrnItemCol,@iLinePosY,@iLineHeight,@iPrnFontNo,@iSolid,@iHeigtTimes,@iWidthTimes,@iPrnAlign,@iItemWidth,@iOverWidth,@iAreaSort,@iAutoWordrap,@sMemo,@sValue)";
+                       DynamicParameters param = new DynamicParameters(info);
+                       param.Add("org_id", LoginService.SID);
 
                                  SQLiteConnection conn = DbUtils.getConnection();
                                       {
                                           // Dapper binds each @name in the SQL to the property of
-                                          // info with the same name.
-                                          conn.Execute(sSql, info);
-                                            // After the insert, the width and height stored for
-                                            // the layout are updated.
-                                            sSql = "update xjfja8432nskjk85xfs3jisk set isiSumHeight="
+                                          // info with the same name, and @org_id to the store.
+                                          conn.Execute(sSql, param);
+                                            // After the insert, the port type and width stored
+                                            // for the layout are updated.
+                                            sSql = "update _prn_user_rep_item_set set iPrnType="
                                                 + info.iPrnType.ToString()
-                                                + ",iSumWidth=" + info.iSumWidth.ToString() + " where sReportName=@sRepName";
+                                                + ",iSumWidth=" + info.iSumWidth.ToString() + " where prn_rep_name=@sRepName";
                                           conn.Query(sSql, new { sRepName = info.sRepName });
 
                                       }
@@ -328,7 +277,7 @@ namespace ZalroDex.Service
 
            try
            {
-               string sSql = "select max(iRow) as lines from xjfja8432nskjk85xfs3jisk where iAreaSort="+iTmpAreaSort.ToString()+" and sRepName=@sRepName and iStoreID="+LoginService.SID.ToString()+" ";
+               string sSql = "select max(iPrnItemRow) as lines from _prn_user_rep_item_set where iAreaSort="+iTmpAreaSort.ToString()+" and prn_rep_name=@sRepName and org_id="+LoginService.SID.ToString()+" ";
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    object o = conn.ExecuteScalar(sSql, new { sRepName = sRepName });
@@ -358,13 +307,13 @@ namespace ZalroDex.Service
        /// </summary>
        public static void PrnAllItemOrder(string sRepName)
        {
-           // Each of the three passes below renumbers one iType group on its own, so sort and row
-           // numbers start again at 1 for each group. Each pass opens and closes its own
+           // Each of the three passes below renumbers one area (head, middle, end) on its own, so
+           // sort and row numbers start again at 1 for each area. Each pass opens and closes its own
            // connection, so a failure in one group is logged and the later groups still run.
            List<PrnItemSet> mList = new List<PrnItemSet>();
 
             int j = 1;
-           string sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID  and iType=0 order by iSort";
+           string sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='1' order by prn_item_sortno";
 
            try
            {
@@ -377,14 +326,14 @@ namespace ZalroDex.Service
                        mList.Add(d);
                    }
 
-                   // iSort is rewritten as 1, 2, 3 and so on in the current order. For example,
+                   // The sort number is rewritten as 1, 2, 3 and so on in the current order. For example,
                    // stored sorts of 2, 5 and 9 become 1, 2 and 3, which closes the gaps without
                    // changing the order.
                    for (int i = 0; i < mList.Count; i++)
                    {
-                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
-                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
                       
                        // Only an item with iAutoWordrap set to 1 ends a printed line. The items
                        // after it get the next row number, so several items can share one iRow.
@@ -407,7 +356,7 @@ namespace ZalroDex.Service
            mList.Clear();
 
            j = 1;
-           sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID and iType=1 order by iSort";
+           sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='2' order by prn_item_sortno";
 
            try
            {
@@ -420,9 +369,9 @@ namespace ZalroDex.Service
 
                    for (int i = 0; i < mList.Count; i++)
                    {
-                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
-                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
 
                        if (mList[i].iAutoWordrap == 1)
                        {
@@ -443,7 +392,7 @@ namespace ZalroDex.Service
            mList.Clear();
 
            j = 1;
-           sSql = "select * from xjfja8432nskjk85xfs3jisk where  sRepName=@sRepName and iStoreID=@iStoreID and iType=2 order by iSort";
+           sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='3' order by prn_item_sortno";
 
            try
            {
@@ -456,9 +405,9 @@ namespace ZalroDex.Service
 
                    for (int i = 0; i < mList.Count; i++)
                    {
-                       string sSql1 = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort,iRow=@iRow "
-                           + " where iPrintItemSetID=@iPrintItemSetID and iStoreID=@iStoreID and sRepName=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, sRepName = sRepName });
+                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                           + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
+                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
 
                        if (mList[i].iAutoWordrap == 1)
                        {
@@ -493,8 +442,8 @@ namespace ZalroDex.Service
                          int iPrevSort = 1;
 
                          // ExecuteScalar returns only the first column of the first row, so with
-                         // several items in the area only one row's iSort is read.
-                         string sSql = "select iSort from xjfja8432nskjk85xfs3jisk where  iStoreID=" + LoginService.SID.ToString() + " and sRepName=@sRepName and iAreaSort="+iAreaSort.ToString();
+                         // several items in the area only one row's sort number is read.
+                         string sSql = "select prn_item_sortno from _prn_user_rep_item_set where  org_id=" + LoginService.SID.ToString() + " and prn_rep_name=@sRepName and iAreaSort="+iAreaSort.ToString();
 
                          #region 获取当前元素原始排序
                          object o = null;
@@ -522,12 +471,12 @@ namespace ZalroDex.Service
                              return;
 
                           // The value used as the previous position comes from counting this
-                          // group's items that have iEtcNum and iAutoWordBreak both set to 0.
-                          sSql = "select count(*) as pSort from xjfja8432nskjk85xfs3jisk "
-                                   +" where iStoreID="+LoginService.SID.ToString()
-                                   +" and sReportName=@sRepName"
+                          // group's items that do not end a line (iAutoWordrap 0).
+                          sSql = "select count(*) as pSort from _prn_user_rep_item_set "
+                                   +" where org_id="+LoginService.SID.ToString()
+                                   +" and prn_rep_name=@sRepName"
                                    +" and sMemo=@sMemo"
-                                   +" and iEtcNum=0 and iAutoWordBreak=0";
+                                   +" and iAutoWordrap=0";
 
                          #region 获取待现实前一位置序号
                          try
@@ -555,7 +504,7 @@ namespace ZalroDex.Service
                       return ;
 
               //先将当前序号置为9999、将前一个置为当前
-              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=9999  where sReportName=@sReportName and iStoreID=@iCurrStoreID and iSort=@iSort and iAreaSort=@iAreaSort";
+              sSql = "update _prn_user_rep_item_set set prn_item_sortno=9999  where prn_rep_name=@sReportName and org_id=@iCurrStoreID and prn_item_sortno=@iSort and iAreaSort=@iAreaSort";
               try
               {
                   SQLiteConnection conn = DbUtils.getConnection();
@@ -569,9 +518,9 @@ namespace ZalroDex.Service
                   DbUtils.Close();
               }
               
-              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=@iSort"  
-                                        +"  where sReportName=@sReportName and iStoreID=@iCurrStoreID "
-                                        +"  and iSort=@iPrevSort and iAreaSort=@iAreaSort";
+              sSql = "update _prn_user_rep_item_set set prn_item_sortno=@iSort"  
+                                        +"  where prn_rep_name=@sReportName and org_id=@iCurrStoreID "
+                                        +"  and prn_item_sortno=@iPrevSort and iAreaSort=@iAreaSort";
 
               try
               {
@@ -588,8 +537,8 @@ namespace ZalroDex.Service
 
 
               //  最后将序号为9999的置为之前序号
-              sSql = "update xjfja8432nskjk85xfs3jisk set iSort=@iPrevSort "
-                        +" where sReportName=@sReportName and iStoreID=@iCurrStoreID and iSort=9999 and iAreaSort=@iAreaSort";
+              sSql = "update _prn_user_rep_item_set set prn_item_sortno=@iPrevSort "
+                        +" where prn_rep_name=@sReportName and org_id=@iCurrStoreID and prn_item_sortno=9999 and iAreaSort=@iAreaSort";
 
               try
               {

@@ -628,6 +628,12 @@ namespace ZalroDex.Service
             return result;
         }
         /// <summary>
+        /// 打印机写入厨打队列读取的列（ID 为 0 时由数据库编号）；设置对话框和打印机下载共用
+        /// </summary>
+        internal const string InsertPrintInfoSql = "replace into printInfo(ID,SID,Name,PrintTitle,IP,Port,Cut,FreeCount,PageType,PrintType,PrintWay,PrinterType,StopFlag,UpdateID,Status,PageCharNum,BeepTimes,BeepTimeLen,ChkStatus,StatusCmd,PrintTimes,sPrnRepName,sPrinterName,PrinterPortType,ZDID) "
+            + "values (nullif(@ID,0),@SID,@Name,@PrintTitle,@IP,@Port,@Cut,@FreeCount,@PageType,@PrintType,@PrintWay,@PrinterType,@StopFlag,@UpdateID,@Status,@PageCharNum,@BeepTimes,@BeepTimeLen,@ChkStatus,@StatusCmd,@PrintTimes,@sPrnRepName,@sPrinterName,@PrinterPortType,@ZDID)";
+
+        /// <summary>
         /// 插入打印机设备数据
         /// </summary>
         public static void InsertPrintInfo(printInfo info)
@@ -635,8 +641,7 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                conn.Execute("insert into printInfo(guid,name,categoryid,hardwaretype,comctype,comname,comvalue,netcdidtype,netcdid,ipaddress,uploadserver,filepath,uploadflag,remark,paramod,extendid,shopid) "
-                        + "values (@guid,@name,@categoryid,@hardwaretype,@comctype,@comname,@comvalue,@netcdidtype,@netcdid,@ipaddress,@uploadserver,@filepath,@uploadflag,@remark,@paramod,@extendid,@shopid)", info);
+                conn.Execute(InsertPrintInfoSql, info);
             }
             catch (Exception ex)
             {
@@ -656,9 +661,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                // shopid, categoryid, netcdid and guid are not changed by an update; they are
-                // fixed when the row is inserted.
-                conn.Execute("update printInfo set name=@name,hardwaretype=@hardwaretype,comctype=@comctype,comname=@comname,comvalue=@comvalue,ipaddress=@ipaddress,uploadserver=@uploadserver,filepath=@filepath,uploadflag=@uploadflag,remark=@remark,paramod=@paramod,extendid=@extendid "
+                // SID is not changed by an update; it is fixed when the row is inserted.
+                conn.Execute("update printInfo set Name=@Name,PrintTitle=@PrintTitle,IP=@IP,Port=@Port,Cut=@Cut,FreeCount=@FreeCount,PageType=@PageType,PrintType=@PrintType,PrintWay=@PrintWay,PrinterType=@PrinterType,StopFlag=@StopFlag,UpdateID=@UpdateID,Status=@Status,PageCharNum=@PageCharNum,"
+                    + "BeepTimes=@BeepTimes,BeepTimeLen=@BeepTimeLen,ChkStatus=@ChkStatus,StatusCmd=@StatusCmd,PrintTimes=@PrintTimes,sPrnRepName=@sPrnRepName,sPrinterName=@sPrinterName,PrinterPortType=@PrinterPortType,ZDID=@ZDID "
                     + "where id =@id", info);
             }
             catch (Exception ex)

@@ -561,11 +561,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             List<saleMasterInfo> list = new List<saleMasterInfo>();
             try
             {
-                // IsErase is always returned as 1 for every row, whatever is stored.
-                string sql = @"Select IfNull(customerordno,0)as customerordno,dscrate,IfNull(dsc,0) as dsc,ordertype,LinkmanId,recompute,isfirstlogin, orderno,LinkmanName,
-cashierid,waitername,id,SID,billno,Ctid,checkdate,opentime,sales,actualtotal,totaldiscount,lastupdatetime,dbid,uid,changes,
-retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroupid,tableid,storageid,cashiername,groupnumbers " +
-              @" ,Salemasteradddata,salemasterreserve1,outfetchcode,machineno,delivertype From t_sale_master Where status=" +
+                string sql = @"Select * From t_sale_master Where status=" +
                                    ((int)SaleMasterStatus.OrderDone).ToString();
                 // A blank upflag leaves the upload-flag filter out. The @upflag parameter is still
                 // passed but not used.
@@ -589,7 +585,7 @@ retailchanges,roundfee,1 as IsErase,UpFlag,UploadNums ,status,PayTime,tablegroup
                 }
                 // Oldest-updated sales come first, so uploads are sent in the order they were last
                 // changed.
-                sql = sql + " order by lastupdatetime Asc ";
+                sql = sql + " order by UpdateTime Asc ";
 
                 var conn = DbUtils.getConnection();
                 var result = conn.Query<saleMasterInfo>(sql, new { upflag = upflag, uploadnums = uploadnums });

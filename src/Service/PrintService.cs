@@ -100,7 +100,12 @@ namespace ZalroDex.Service
             if (printer.PrinterPortType == 1)
             {
                 byte[] packet = LptControl.PrintKTDByNet(printer.sPrnRepName, prnInfo, printer);
-                int port = int.Parse(printer.Port);
+                int port;
+                // 端口列表也给出非数字的项（虚拟打印、标签打印），这时用网口打印机的 9100
+                if (!int.TryParse(printer.Port, out port))
+                {
+                    port = 9100;
+                }
                 if (packet == null || LptControl.UserSendSocketCmd(printer.IP, port, PrinterCmdUtils.GetStatusCmd()) != 22)
                 {
                     return EnumPrinterStatus.Exception;

@@ -490,9 +490,9 @@ namespace ZalroDex.Service
 			}
 		}
 		/// <summary>
-		/// Returns the cut amount of the first threshold row whose lowerlimit..upperlimit range
-		/// holds the bill total left after promotion and special-price amounts. Returns 0 when no
-		/// row matches or the query fails.
+		/// Returns the cut amount of the highest downloaded rule (fullCutInfo) whose FullAmt the
+		/// bill total left after promotion and special-price amounts reaches. Returns 0 when no
+		/// rule matches or the query fails.
 		/// </summary>
 		public static decimal CheckFullCut(decimal chkAmount, decimal specAmount, decimal promAmount)
 		{
@@ -504,9 +504,8 @@ namespace ZalroDex.Service
 			text = text + " " + specAmount.ToString() + " ";
 			try
 			{
-				// Only the first matching row is used, so overlapping ranges resolve to whichever
-				// row the database returns first.
-				string text2 = "select * from prodfullcut where customerid =" + Signin.BDS_SID.ToString() + " and SID =" + Signin.SID.ToString() + " and (" + text + ") between lowerlimit and upperlimit";
+				// Only the first matching row is used: the highest threshold reached.
+				string text2 = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString() + " and SID =" + Signin.SID.ToString() + " and (" + text + ") >= FullAmt order by FullAmt desc";
 				SQLiteConnection connection = DbUtils.getConnection();
 				foreach (fullCutInfo item in connection.Query<fullCutInfo>(text2))
 				{

@@ -203,8 +203,10 @@ namespace ZalroDex.Utils
                             {
                                 if (recStr.Contains("Length:"))
                                 {
-                                    Json = backJson + recStr.Substring(0, recStr.Length - 10);
-                                    jsonLength = int.Parse(recStr.Substring(recStr.Length - 7));
+                                    // 报文以 "Length:" 加报文长度（位数不定）结尾
+                                    int trailer = recStr.LastIndexOf("Length:");
+                                    Json = backJson + recStr.Substring(0, trailer);
+                                    jsonLength = int.Parse(recStr.Substring(trailer + 7));
 
                                     byte[] fileBytes = System.Text.Encoding.Default.GetBytes(Json);
                                     System.IO.FileStream fileStream = new System.IO.FileStream(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\system\\" + "info.dat", System.IO.FileMode.Create);

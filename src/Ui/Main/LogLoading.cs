@@ -30,6 +30,7 @@ namespace ZalroDex.Ui.Main
                     Step(text, "桌台类型", () => CompareSynVersion.UpdateTableTypeInfo(ClientSynRequest.CheckTableTypeInfo(false)));
                     Step(text, "桌台", () => CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false)));
                     Step(text, "打印机", () => CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false)));
+                    Step(text, "满减", () => CompareSynVersion.UpdateFullCutInfo(ClientSynRequest.CheckFullCutInfo(false)));
                 }
                 finally
                 {

@@ -357,6 +357,17 @@ namespace ZalroDex.Ui.Main
 
 
             printInfo.SID = AppContext.CurrentSession.SID;
+            // 厨打队列按 PrinterPortType 选网口（填了 IP）或驱动，SavePrintLogOld 按 ZDID 分单：
+            // 厨打 1，收银 0（桌台模式 2 时为 -1）
+            printInfo.PrinterPortType = string.IsNullOrWhiteSpace(printInfo.IP) ? 0 : 1;
+            if (_bKTDView || check3.IsChecked == true)
+            {
+                printInfo.ZDID = 1;
+            }
+            else if (check1.IsChecked == true || check2.IsChecked == true)
+            {
+                printInfo.ZDID = BaseService.GetShowTableMode(printInfo.SID) == "2" ? -1 : 0;
+            }
             // int.Parse throws if the login user id is not numeric.
             printInfo.UpdateID = int.Parse(BaseService.GetLoginUserId());
             if (_bShowExisted)

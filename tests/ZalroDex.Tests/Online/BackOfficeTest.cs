@@ -22,7 +22,7 @@ namespace ZalroDex.Tests.Online
             Server = new BackOfficeServer();
         }
 
-        protected static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

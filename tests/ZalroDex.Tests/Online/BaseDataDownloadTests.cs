@@ -2,6 +2,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Tests.Print;
 using ZalroDex.Ui.Main;
 
 namespace ZalroDex.Tests.Online
@@ -32,6 +33,23 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(70L, user.ID);
             Assert.Equal(6L, user.SPID);
             Assert.Null(AccountDbService.CheckAuthUser("8001", "124", EnumUserAuth.Permission, 2, out message));
+        }
+
+        /// <summary>
+        /// The store's printers are replaced by the downloaded ones, which the kitchen queue prints to.
+        /// </summary>
+        [Fact]
+        public void PrinterDownloadedReplacesTheLocalOnesAndIsPrintedTo()
+        {
+            DbService.InsertPrintInfo(new printInfo { SID = 1, Name = "旧打印机", IP = "127.0.0.1", Port = "9100" });
+            using (NetPrinter printer = new NetPrinter(0))
+            {
+                Server.Table("SalePrint?").Add(JObject.Parse("{\"ID\":21,\"SID\":1,\"Name\":\"热菜\",\"IP\":\"127.0.0.1\",\"Port\":\"" + printer.Port + "\",\"PageCharNum\":32,\"PrintWay\":2,\"sPrnRepName\":\"KTD01\",\"PrinterPortType\":1,\"ZDID\":1}"));
+
+                CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false));
+
+                Assert.Equal(21, KitchenTicketTests.QueuePrintsTo(printer).ID);
+            }
         }
 
         [Fact]

@@ -23,6 +23,8 @@ namespace ZalroDex.Tests.Online
 
             JObject sale = Assert.Single(Server.Sales);
             Assert.Equal("B0005", (string)sale["master"][0]["BillNo"]);
+            Assert.Equal(38m, (decimal)sale["master"][0]["RRAmt"]);
+            Assert.Equal(7, (int)sale["master"][0]["OperID"]);
             Assert.Single((JArray)sale["detail"]);
             Assert.Single((JArray)sale["pay"]);
             // The uploaded sale is marked so that it is not sent again.

@@ -2,48 +2,90 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Utils;
 
 namespace ZalroDex.Tests.Print
 {
     /// <summary>
-    /// The kitchen queue sends the pending printlog rows of a printer as one ticket, for a network
-    /// printer the bytes of LptControl.PrintKTDByNet. The steps before, SavePrintLogOld, the
-    /// printLogInfo constructor, the queue's reader GetPrintLogListByID and the
-    /// PrnUserDefInfo(printer, logs) constructor, go through BaseService.GetNow/GetNowWithMillisecond,
-    /// whose date format is a hidden string, and cannot run.
+    /// The kitchen queue reads the store's printers (PrintService.InitThreadByPrinter) and sends the
+    /// pending printlog rows of a printer as one ticket, for a network printer the bytes of
+    /// LptControl.PrintKTDByNet. The steps before, SavePrintLogOld, the printLogInfo constructor,
+    /// the queue's reader GetPrintLogListByID and the PrnUserDefInfo(printer, logs) constructor, go
+    /// through BaseService.GetNow/GetNowWithMillisecond, whose date format is a hidden string, and
+    /// cannot run.
     /// </summary>
     [Collection("Online")]
     public class KitchenTicketTests : TestDb
     {
-        [Fact]
-        public void KitchenTicketOfAQueuedDishReachesTheNetworkPrinter()
+        /// <summary>
+        /// The one printer the kitchen queue reads, with a ticket of a queued dish printed to it.
+        /// </summary>
+        internal static printInfo QueuePrintsTo(NetPrinter printer)
         {
             NetPrinter.AddTemplateItem("KTD01", 1, 1, "桌台编号", 32);
             NetPrinter.AddTemplateItem("KTD01", 2, 1, "品名", 20);
             NetPrinter.AddTemplateItem("KTD01", 2, 2, "数量", 8);
+            PrintService queue = new PrintService();
+            queue.InitThreadByPrinter();
+            printInfo kitchen = Assert.Single(queue.PrinterList);
+            Assert.Equal(1, kitchen.PrinterPortType);
+            Assert.Equal(1, kitchen.ZDID);
+            // What PrnUserDefInfo(printer, logs) makes of the row SavePrintLogOld queues for a
+            // dish of bill B20240002, without its GetNow.
+            printLogInfo queued = new printLogInfo { SID = 1, SPID = 1, BillNo = "B20240002", MasterID = 12, DetailID = 5, Qty = 1m, ProductName = "水煮鱼", PrinterID = kitchen.ID, TableNo = "A2", CreateTime = DateTime.Now };
+            PrnUserDefInfo ticket = new PrnUserDefInfo { PrnTitle = "厨打单", PrnBillNo = "B20240002", PrnTableNo = "A2", PageCharNum = 32 };
+            ticket.PrnDetailList = new List<PrnDishDetail> { new PrnDishDetail { PrnDetailInfo = queued, PrnUnit = "份" } };
+
+            byte[] packet = LptControl.PrintKTDByNet(kitchen.sPrnRepName, ticket, kitchen);
+            LptControl.UserSendSocketMsg(kitchen.IP, int.Parse(kitchen.Port), packet);
+
+            byte[] sent = Assert.Single(printer.WaitFor(1));
+            // The kitchen ticket starts with the size of its first line (GS ! 0); unlike the receipt it sends no ESC @.
+            Assert.Equal(new byte[] { 0x1D, 0x21, 0x00 }, sent.Take(3).ToArray());
+            int table = NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("A2"));
+            Assert.True(table > 0);
+            Assert.True(NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("水煮鱼")) > table);
+            Assert.Equal(new byte[] { 0x0A, 0x0A, 0x0A, 0x1D, 0x56, 0x42, 0x00 }, sent.Skip(sent.Length - 7).ToArray());
+            return kitchen;
+        }
+
+        [Fact]
+        public void KitchenPrinterSavedInSettingsIsReadByTheQueueAndPrintedTo()
+        {
             using (NetPrinter printer = new NetPrinter(0))
             {
-                printInfo kitchen = new printInfo { ID = 1, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 };
-                // What PrnUserDefInfo(printer, logs) makes of the row SavePrintLogOld queues for a
-                // dish of bill B20240002, without its GetNow.
-                printLogInfo queued = new printLogInfo { SID = 1, SPID = 1, BillNo = "B20240002", MasterID = 12, DetailID = 5, Qty = 1m, ProductName = "水煮鱼", PrinterID = 1, TableNo = "A2", CreateTime = DateTime.Now };
-                PrnUserDefInfo ticket = new PrnUserDefInfo { PrnTitle = "厨打单", PrnBillNo = "B20240002", PrnTableNo = "A2", PageCharNum = 32 };
-                ticket.PrnDetailList = new List<PrnDishDetail> { new PrnDishDetail { PrnDetailInfo = queued, PrnUnit = "份" } };
+                // As the settings' printer dialog saves a kitchen network printer (Printer.Save).
+                printInfo saved = new printInfo { SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, sPrnRepName = "KTD01", PrintType = 4, PrintWay = 2, PrinterPortType = 1, ZDID = 1 };
+                DbService.InsertPrintInfo(saved);
 
-                byte[] packet = LptControl.PrintKTDByNet(kitchen.sPrnRepName, ticket, kitchen);
-                LptControl.UserSendSocketMsg(kitchen.IP, int.Parse(kitchen.Port), packet);
-
-                byte[] sent = Assert.Single(printer.WaitFor(1));
-                // The kitchen ticket starts with the size of its first line (GS ! 0); unlike the receipt it sends no ESC @.
-                Assert.Equal(new byte[] { 0x1D, 0x21, 0x00 }, sent.Take(3).ToArray());
-                int table = NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("A2"));
-                Assert.True(table > 0);
-                Assert.True(NetPrinter.IndexOf(sent, Encoding.Default.GetBytes("水煮鱼")) > table);
-                Assert.Equal(new byte[] { 0x0A, 0x0A, 0x0A, 0x1D, 0x56, 0x42, 0x00 }, sent.Skip(sent.Length - 7).ToArray());
+                printInfo kitchen = QueuePrintsTo(printer);
+                // The settings' delete is an update to status 0.
+                kitchen.Status = 0;
+                DbService.UpdatePrintInfo(kitchen);
+                Assert.Equal(0, Scalar<int>("select Status from printInfo where ID=@ID", new { kitchen.ID }));
             }
+        }
+
+        [Fact]
+        public void JobSentByTheProgramIsAcceptedByTheLanPrintServer()
+        {
+            SocektHelpers server = new SocektHelpers();
+            int port = Online.BackOfficeTest.FreePort();
+            Assert.True(server.OpenServer(port));
+            string received = null;
+            ManualResetEvent accepted = new ManualResetEvent(false);
+            server.MyEvent += (s, e) => { received = server.Json; accepted.Set(); };
+
+            // A job ends with "Length:" and its length.
+            string job = "{\"messageType\":\"print\",\"data\":[]}";
+            LptControl.SendSocketMsgAll("127.0.0.1", port, Encoding.UTF8.GetBytes(job + "Length:" + job.Length));
+
+            Assert.True(accepted.WaitOne(5000));
+            Assert.Equal(job, received);
         }
     }
 }

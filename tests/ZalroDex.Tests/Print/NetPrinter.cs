@@ -5,6 +5,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using ZalroDex.Entity;
+using ZalroDex.Service;
 
 namespace ZalroDex.Tests.Print
 {
@@ -123,14 +125,14 @@ namespace ZalroDex.Tests.Print
         }
 
         /// <summary>
-        /// One item of a user-defined print template (_prn_user_rep_item_set), one item per line.
+        /// One item of a user-defined print template, one item per line, saved as the template
+        /// editor saves a ticked item (Setting.8: DeletePrintItemSetInfo, then InsertPrintItemSetInfo).
         /// </summary>
         public static void AddTemplateItem(string repName, int area, int sortNo, string itemName, int width)
         {
-            TestDb.Execute(
-                "INSERT INTO _prn_user_rep_item_set (prn_rep_name, prn_report_area_type, prn_item_sortno, org_id, sRepName, sItemName, sItemValue, iItemDigits, iItemValueType, iItemNamePrnYN, iPrnSortNo, iAreaSort, iItemWidth, iOverWidth, iAutoWordrap, iPrnFontNo, iSolid, iHeigtTimes, iWidthTimes, iPrnAlign) " +
-                "VALUES (@RepName, @Area, @SortNo, @OrgID, @RepName, @ItemName, '', 2, 0, 0, @SortNo, @Area, @Width, 2, 1, 9, 0, 1, 1, 0)",
-                new { RepName = repName, Area = area.ToString(), SortNo = sortNo, OrgID = GlobalData.SID, ItemName = itemName, Width = width });
+            PrnItemSet item = new PrnItemSet { sRepName = repName, sMemo = itemName, sItemName = itemName, sItemValue = "", iItemDigits = 2, iItemValueType = 0, iItemNamePrnYN = 0, iPrnSortNo = sortNo, iAreaSort = area, iItemWidth = width, iOverWidth = 2, iAutoWordrap = 1, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1, iPrnAlign = 0, iPrnType = 0, iSumWidth = 32 };
+            DbService.DeletePrintItemSetInfo(repName, itemName, area);
+            DbService.InsertPrintItemSetInfo(item);
         }
     }
 }

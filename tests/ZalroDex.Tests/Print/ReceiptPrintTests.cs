@@ -26,6 +26,8 @@ namespace ZalroDex.Tests.Print
                 HeadLogo = "",
                 EndLogo = "",
             };
+            // The template library entry (checkout receipt, rep_type 5) that the editor's RepExist finds.
+            Execute("insert into _prn_user_rep_library(rep_english_name,rep_type,rep_port_type,org_id) values('JZD01','5','1',1)");
             NetPrinter.AddTemplateItem("JZD01", 1, 1, myResourcesService.PrnTickBillNo, 32);
             NetPrinter.AddTemplateItem("JZD01", 2, 1, myResourcesService.PrnTickProdName, 16);
             NetPrinter.AddTemplateItem("JZD01", 2, 2, myResourcesService.PrnTickQty, 8);
@@ -48,6 +50,7 @@ namespace ZalroDex.Tests.Print
         [Fact]
         public void TwoLineBillIsPrintedAndCut()
         {
+            Assert.Equal(0, DbService.RepExist("JZD01", 3));
             List<salePayWayInfo> pays = new List<salePayWayInfo> { new salePayWayInfo { MasterID = 11, PayName = "现金", PayAmt = 32m, RRAmt = 32m, OpenFlag = 0 } };
             using (NetPrinter printer = new NetPrinter(9100))
             {

@@ -1,18 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Tests.Online;
 
 namespace ZalroDex.Tests.Services
 {
     /// <summary>
     /// Full-cut promotion: the bill total less the promotion and special-price amounts picks the
-    /// head store's threshold row of this store whose range holds it.
+    /// highest downloaded rule of the head store for this store that it reaches.
     /// </summary>
     [Collection("Online")]
-    public class PromotionServiceTests : TestDb
+    public class PromotionServiceTests : BackOfficeTest
     {
         public PromotionServiceTests()
         {
@@ -20,15 +22,19 @@ namespace ZalroDex.Tests.Services
         }
 
         [Fact]
-        public void CutOfTheRangeHoldingTheNetAmount()
+        public void DownloadedFullCutRuleCutsTheBill()
         {
-            Execute("insert into prodfullcut(ID,customerID,seq,CutAmt,lowerlimit,upperLimit,SID) values(1,2,1,10,80,149.99,5),(2,2,2,30,150,999,5),(3,2,3,50,80,999,6)");
+            Server.Table("BI_FullCut").Add(JObject.Parse("{\"ID\":1,\"SID\":5,\"SPID\":2,\"FullAmt\":100,\"CutAmt\":10}"));
+            Server.Table("BI_FullCut").Add(JObject.Parse("{\"ID\":2,\"SID\":5,\"SPID\":2,\"FullAmt\":150,\"CutAmt\":30}"));
+            Server.Table("BI_FullCut").Add(JObject.Parse("{\"ID\":3,\"SID\":6,\"SPID\":2,\"FullAmt\":100,\"CutAmt\":50}"));
 
-            // 100 less 10 of promotion and 5 of special price: 85 is in 80..149.99.
-            Assert.Equal(10m, PromotionService.CheckFullCut(100m, 5m, 10m));
+            CompareSynVersion.UpdateFullCutInfo(ClientSynRequest.CheckFullCutInfo(false));
+
+            // 100 minus 10 on a bill of 120; 150 minus 30 on 200.
+            Assert.Equal(10m, PromotionService.CheckFullCut(120m, 0m, 0m));
             Assert.Equal(30m, PromotionService.CheckFullCut(200m, 0m, 0m));
-            // Below every range there is no cut.
-            Assert.Equal(0m, PromotionService.CheckFullCut(90m, 5m, 10m));
+            // 120 less 20 of promotion and 5 of special price is 95: no cut.
+            Assert.Equal(0m, PromotionService.CheckFullCut(120m, 5m, 20m));
         }
 
         [Fact]

@@ -404,8 +404,8 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                conn.Execute("insert into handoverMasterInfo(guid,starttime,endtime,startid,endid,codeid,operid,opername,cashmoney,shopid,posno,isupload,remark) "
-                        + "values (@guid,@starttime,@endtime,@startid,@endid,@codeid,@operid,@opername,@cashmoney,@shopid,@posno,@isupload,@remark)", info);
+                conn.Execute("insert into handoverMasterInfo(SID,SPID,StartTime,EndTime,OperID,DBAmt,Amt,RRAmt,MAmt,MRRAmt,CreateTime,MachID,IdentID,UpFlag,AppUpdateFlag,MachNo,PayAmt,codeid,isupload) "
+                        + "values (@SID,@SPID,@StartTime,@EndTime,@OperID,@DBAmt,@Amt,@RRAmt,@MAmt,@MRRAmt,@CreateTime,@MachID,@IdentID,@UpFlag,@AppUpdateFlag,@MachNo,@PayAmt,@SID,@UpFlag)", info);
             }
             catch (Exception ex)
             {

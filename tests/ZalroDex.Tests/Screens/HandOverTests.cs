@@ -36,11 +36,35 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
-        public void NextShiftStartsWhereTheClerksLastHandOverEnded()
+        public void HandOverIsSavedWithTheShiftTotalsAndTheNextShiftStartsWhereItEnded()
         {
-            Execute("INSERT INTO handoverMasterInfo (ID,codeid,operid,EndTime) VALUES (1,1,7,'2024-05-01 14:00:00'),(2,1,7,'2024-05-01 22:00:00'),(3,1,8,'2024-05-02 09:00:00')");
+            // Two sales (cash with change, bank card) and a refund of one line by clerk 7.
+            DateTime paid = new DateTime(2024, 5, 1, 10, 0, 0);
+            foreach (decimal amt in new[] { 50m, 30m, -10m })
+            {
+                saleMasterInfo sale = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B" + amt, OperID = 7, Amt = amt, RRAmt = amt, PayTime = paid };
+                DbService.InsertSaleMasterInfo(sale);
+                DbService.InsertSalePaWayInfo(new[] { new salePayWayInfo { MasterID = sale.ID, PayID = amt == 30m ? 2 : 1, PayAmt = amt == 50m ? 60m : amt, RRAmt = amt, ChangeAmt = amt == 50m ? 10m : 0m } });
+            }
+            queryInfo query = new queryInfo { UserID = 7, MinDate = "2024-05-01 00:00:00", MaxDate = "2024-05-01 22:00:00" };
+            ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
+            DbService.GetSalePayWayInfo(query, pays);
 
+            // The hand-over key stores the shift with its totals.
+            decimal total = pays.Sum(p => p.RRAmt ?? 0);
+            DbService.InsertHandOverMasterInfo(new handoverMasterInfo { SID = 1, SPID = 2, OperID = 7, StartTime = DateTime.Parse(query.MinDate), EndTime = DateTime.Parse(query.MaxDate), Amt = total, RRAmt = total, MachNo = "01" });
+
+            ObservableCollection<handoverMasterInfo> history = new ObservableCollection<handoverMasterInfo>();
+            DbService.GetHandOverMasterInfo(1, 7, history);
+            Assert.Equal(70m, history.Single().RRAmt);
+            Assert.Single(DbService.GetHandOverMasterInfo(1, 0));
+            // The next shift starts at the end of the hand-over and has no bills yet.
             Assert.Equal(new DateTime(2024, 5, 1, 22, 0, 0), DbService.GetHandOverTime(1, 7));
+            query.MinDate = DbService.GetHandOverTime(1, 7).ToString("yyyy-MM-dd HH:mm:ss");
+            query.MaxDate = "2024-05-02 06:00:00";
+            ObservableCollection<saleMasterInfo> sales = new ObservableCollection<saleMasterInfo>();
+            DbService.GetSaleMasterInfo(query, sales);
+            Assert.Empty(sales);
             // A clerk who never handed over starts at midnight today.
             Assert.Equal(DateTime.Today, DbService.GetHandOverTime(1, 9));
         }

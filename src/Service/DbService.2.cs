@@ -363,10 +363,9 @@ namespace ZalroDex.Service
                 }
                 foreach (var item in SaleDetailList)
                 {
-                    // A memo belongs to a line when its ProductID equals the line's DetailID, not
-                    // the line's ProductID. A line with no matching memo keeps an empty
-                    // SaleMemoList.
-                    var saleMemos = SaleMemoList.FindAll((x) => x.MasterID == item.MasterID && x.ProductID == item.DetailID);
+                    // A memo belongs to a line when its DetailID equals the line's ID (the checkout
+                    // saves it so). A line with no matching memo keeps an empty SaleMemoList.
+                    var saleMemos = SaleMemoList.FindAll((x) => x.MasterID == item.MasterID && x.DetailID == item.ID);
                     foreach(var memo in saleMemos)
                     {
                         item.SaleMemoList.Add(memo);

@@ -52,6 +52,11 @@ namespace ZalroDex.Tests.Core
             Assert.Equal(4m, lines[1].Qty);
             Assert.Equal("少辣", lines[0].SaleMemoList.Single().MemoName);
             Assert.Empty(lines[1].SaleMemoList);
+            // Recalling the held bill reads its lines with their notes, as the sale query does.
+            ObservableCollection<saleDetailInfo> recalled = new ObservableCollection<saleDetailInfo>();
+            DbService.GetSaleDetailInfo(1, master.ID, recalled);
+            Assert.Equal("少辣", recalled[0].SaleMemoList.Single().MemoName);
+            Assert.Empty(recalled[1].SaleMemoList);
 
             salePayWayInfo pay = DbService.GetSalePayWayInfo(master.ID).Single();
             Assert.Equal(50m, pay.PayAmt);

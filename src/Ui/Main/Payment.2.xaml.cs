@@ -290,7 +290,8 @@ namespace ZalroDex.Ui.Main
 			{
 				GlobalData.main.SaleMaster.SID = GlobalData.SID;
 				GlobalData.main.SaleMaster.SPID = GlobalData.StoreID;
-				GlobalData.main.SaleMaster.BillNo = GlobalData.main.GetBillNo();
+				GlobalData.main.SaleMaster.BillNo = GlobalData.main.SaleMaster.SuspendFlag == 1 ? GlobalData.main.BillNo : GlobalData.main.GetBillNo();
+				GlobalData.main.SaleMaster.ChangeAmt = SaleMaster.ChangeAmt;
 				GlobalData.main.SaleMaster.PayID = GlobalData.main.loginUserID;
 				GlobalData.main.SaleMaster.OperID = GlobalData.main.loginUserID;
 				GlobalData.main.SaleMaster.WDate = DateTime.Now;

@@ -32,6 +32,10 @@ namespace ZalroDex.Tests.Screens
             queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
             Assert.Equal(2, all.Count);
             Assert.Equal(35m, all.RRAmt);
+            // The sales flow report over the day lists the bills.
+            ObservableCollection<reportSaleInfo> flow = new ObservableCollection<reportSaleInfo>();
+            ReportDBService.GenFlowReportData(query, flow);
+            Assert.Equal(new[] { "B0002", "B0009" }, flow.Select(r => r.Code).OrderBy(c => c));
             // One cashier's bills.
             query.UserID = 8;
             Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);

@@ -11,7 +11,7 @@ CREATE TABLE cysbosoreason (isid, memo TEXT, msg TEXT, rtype INTEGER, soflag, st
 CREATE TABLE cysbouser (id INTEGER PRIMARY KEY, appflag, isid, sid INTEGER, ucode, uflag, uname, upassword, urole);
 CREATE TABLE daysetinfo (sid INTEGER);
 CREATE TABLE deliverorderseatinfo (SID INTEGER, ID INTEGER PRIMARY KEY, OrderCode, SeatNumber, defOption1, appupdateflag INTEGER, updateid INTEGER, updatetime DATETIME, backupflag);
-CREATE TABLE deliver_seat (id INTEGER PRIMARY KEY, code TEXT, type, sid INTEGER, name1 TEXT, name3 TEXT, name4 TEXT, state INTEGER);
+CREATE TABLE deliver_seat (id INTEGER PRIMARY KEY, code TEXT, type, sid INTEGER, spid INTEGER, name1 TEXT, name3 TEXT, name4 TEXT, state INTEGER);
 CREATE TABLE dictinfo (gcode, gid, gname, sid INTEGER);
 CREATE TABLE fullCutInfo (ID INTEGER PRIMARY KEY, SID INTEGER, SPID INTEGER, ScopeSID INTEGER, FullAmt NUMERIC, CutAmt NUMERIC, StopFlag INTEGER, Status INTEGER, CreateTime DATETIME, UpdateTime DATETIME, AppUpdateFlag INTEGER, Seq INTEGER, UpdateID INTEGER, promnotjoin INTEGER, specialjoin INTEGER, backupflag, cutdiscount, defoption1, flag INTEGER, fullcut, limitinfo);
 CREATE TABLE prodfullcut (ID INTEGER PRIMARY KEY, customerID INTEGER, seq INTEGER, CutAmt NUMERIC, lowerlimit NUMERIC, upperLimit NUMERIC, note TEXT, entID INTEGER, SID INTEGER, operDate DATETIME, UpdateTime DATETIME);

@@ -978,10 +978,10 @@ namespace ZalroDex.Service
                     foreach (originalProductInfo Index in list)
                     {
                         string sql = "REPLACE INTO originalProductInfo " +
-                            "(spID,id,ProductID,OriginalProductID,Qty,Cost,Flag,AutoFlag,updateid,"
-                            + "appupdateflag,updatetime,backupflag,defOption1)" +
-                            " VALUES (@spID,@id,@ProductID,@OriginalProductID,@Qty,@Cost,@Flag,@AutoFlag,@updateid,"
-                            + "@appupdateflag,@updatetime,@backupflag,@defOption1)";
+                            "(ID,SID,TableTypeID,ProductID,AccMethod,PresentFlag,Qty,Status,SpecID,HurryFlag,"
+                            + "AppUpdateFlag,UpdateTime)" +
+                            " VALUES (@ID,@SID,@TableTypeID,@ProductID,@AccMethod,@PresentFlag,@Qty,@Status,@SpecID,@HurryFlag,"
+                            + "@AppUpdateFlag,@UpdateTime)";
                         Connection.Execute(sql, Index);
                     }
                     // All rows commit together; one bad row rolls back the batch.

@@ -75,8 +75,8 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 foreach (var item in list)
                 {
-                    conn.Execute(@"replace into deliver_seat(id,code,type,sid,name1,name3,name4,state)
-                    values(@id,@code,@type,@sid,@name1,@name3,@name4,@state);", item);
+                    conn.Execute(@"replace into deliver_seat(id,code,sid,spid,name1,state)
+                    values(@id,@code,@sid,@spid,@name,@status);", item);
                 }
             }
             catch (Exception ex)
@@ -116,9 +116,8 @@ namespace ZalroDex.Service
         public List<DeliverSeatInfo> GetDeliverSeatInfo(long sid,long spid){
             try
             {
-                // A sid or spid of 0 turns that filter off; both non-zero match only rows where
-                // the two are equal.
-                string str = $"select id,code,type,sid,name1,name3,name4 from deliver_seat where (sid={sid} or 0={sid}) and (sid={spid} or 0={spid}) ";
+                // A sid or spid of 0 turns that filter off.
+                string str = $"select id,code,type,sid,spid,name1 as name,name3,name4,state as status from deliver_seat where (sid={sid} or 0={sid}) and (spid={spid} or 0={spid}) ";
                 var conn = DbUtils.getConnection();
                 return conn.Query<DeliverSeatInfo>(str).ToList();
             }catch(Exception ex){

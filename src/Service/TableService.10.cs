@@ -350,7 +350,7 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection connect = DbUtils.getConnection();
-                connect.Execute("update tableinfo set code=@Code,name=@Name,pubcode=@PubCode,min=@Min,isfixed=@IsFixed where id=@Id", info);
+                CompareSynVersion.UpdateTableInfo(new List<tableInfo> { info });
             }
             catch (Exception ex)
             {
@@ -455,7 +455,7 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection connect = DbUtils.getConnection();
-                connect.Execute("update tabletype set name=@Name,pubcode=@PubCode,minqty=@MinQty,presentflag=@PresentFlag where sid=@Sid", info);
+                CompareSynVersion.UpdateTableTypeInfo(new List<tableTypeInfo> { info });
             }
             catch (Exception ex)
             {

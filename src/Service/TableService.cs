@@ -387,7 +387,7 @@ namespace ZalroDex.Service
                 // Any error gives an empty or partial list, and the shared connection is always
                 // closed.
                 var conn = DbUtils.getConnection();
-                foreach (var row in conn.Query<originalProductInfo>("select * from t_originalProduct where sid=@sid and tableTypeId=@typeid",
+                foreach (var row in conn.Query<originalProductInfo>("select * from originalProductInfo where sid=@sid and tableTypeId=@typeid",
                       new { sid = GlobalInfo.SID, typeid = typeid }, null, true, null, null))
                 {
                     rows.Add(row);

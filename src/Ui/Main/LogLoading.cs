@@ -29,6 +29,7 @@ namespace ZalroDex.Ui.Main
                     Step(text, "套餐", () => CompareSynVersion.UpdateSuitInfo(ClientSynRequest.CheckSuitInfo(false)));
                     Step(text, "桌台类型", () => CompareSynVersion.UpdateTableTypeInfo(ClientSynRequest.CheckTableTypeInfo(false)));
                     Step(text, "桌台", () => CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false)));
+                    Step(text, "默认菜品", () => CompareSynVersion.UpdateOriginalProductInfo(ClientSynRequest.CheckOriginalProductInfo(false)));
                     Step(text, "打印机", () => CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false)));
                 }
                 finally

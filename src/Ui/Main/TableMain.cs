@@ -267,8 +267,7 @@ namespace ZalroDex.Ui.Main
 
             this.currentTableType = tmp;
 
-            // ID 0 shows every table. The category equal to GlobalVar.SPID matches only its
-            // own tables, and every other category leaves those tables out.
+            // ID 0 shows every table; any other type shows its own tables, as its counts do.
             if (tmp.ID == 0)
             {
                 this.tableList = this.AllTableList.FindAll(
@@ -277,7 +276,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 this.tableList = this.AllTableList.FindAll(
-                    p => (p.SPID == tmp.ID && p.SPID != GlobalVar.SPID) || (tmp.ID == GlobalVar.SPID && p.SPID == tmp.ID));
+                    p => p.TypeID == tmp.ID);
             }
 
             this.startIndex = 0;

@@ -47,6 +47,14 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, type.ServiceType);
             Assert.Equal(5m, type.ServiceAmt);
             Assert.Empty(DbService.QueryTableType(9));
+
+            // The type's default dishes, downloaded and read back for the type.
+            Server.Table("original/search.do").Add(JObject.Parse("{\"ID\":8,\"SID\":1,\"TableTypeID\":3,\"ProductID\":21,\"Qty\":2,\"PresentFlag\":1}"));
+            CompareSynVersion.UpdateOriginalProductInfo(ClientSynRequest.CheckOriginalProductInfo(false));
+            originalProductInfo dish = Assert.Single(TableService.GetOriginalProductList(3));
+            Assert.Equal(21L, dish.ProductID);
+            Assert.Equal(2m, dish.Qty);
+            Assert.Empty(TableService.GetOriginalProductList(4));
         }
 
         [Fact]

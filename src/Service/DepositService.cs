@@ -141,7 +141,7 @@ namespace ZalroDex.Service
             List<depositDetailInfo> depositlist = new List<depositDetailInfo>();
             // Returns every row for the order, refund rows included, in insert order. Callers
             // filter by status.
-            string sql = string.Format("select * from depositdetail where storeid={0} and sid={1} and masterid={2} order by id", GlobalData.SPID, GlobalData.SID, masterid);
+            string sql = string.Format("select *,storeid as spid from depositdetail where storeid={0} and sid={1} and masterid={2} order by id", GlobalData.SPID, GlobalData.SID, masterid);
             return SqlDbUtils.ExecuteList<depositDetailInfo>(sql);
         }
 
@@ -498,7 +498,7 @@ namespace ZalroDex.Service
         {
             List<depositDetailInfo> list = new List<depositDetailInfo>();
             // Rows with upflag 0 have not yet been accepted by the server.
-            string sql = string.Format("select * from depositdetail where storeid='{0}' and sid={1} and upflag=0 ", GlobalData.SPID, GlobalData.SID);
+            string sql = string.Format("select *,storeid as spid from depositdetail where storeid='{0}' and sid={1} and upflag=0 ", GlobalData.SPID, GlobalData.SID);
             return SqlDbUtils.ExecuteList<depositDetailInfo>(sql);
         }
         /// <summary>

@@ -27,7 +27,7 @@ namespace ZalroDex.Service
         public static int UpdatePerson(tableInfo table, int person)
         {
             int isSuccess = 0;
-            string sql = "update saleMaster set person=@person where SaleID=@SaleID and serveid>=@serveid";
+            string sql = "update saleMaster set PersonNum=@person where ID=@SaleID and serveid>=@serveid";
             SqlParameter[] param =
             {
                 new SqlParameter("@SaleID", table.SaleID),
@@ -105,7 +105,7 @@ namespace ZalroDex.Service
         {
             if (masterid <= 0)
                 return;
-            string sqlStr = "update saleMaster SET SumQty=b.SumQty,ActualAmt=b.ActualAmt,SumAmt=b.SumAmt,SumDscAmt=b.SumDscAmt,PayAmt=b.PayAmt,ClearAmt=b.PayAmt,Person=b.Person,Transfer=b.Transfer,ReceivableAmt=b.PresentAmt,PresntAmt=b.PresentAmt,ArrearsAmt=b.ArrearsAmt,OverFlowAmt=b.OverFlowAmt FROM (SELECT SUM(Qty) as SumQty,Round(SUM(Amt-DscAmt+OtherAmt),2) AS ActualAmt,SUM(Amt) as SumAmt,SUM(DscAmt) as SumDscAmt,SUM((case when PresentFlag=0 and isnull(PresentBCFlag,0)=0 then Amt-DscAmt+OtherAmt else 0 end)) as PayAmt,SUM(case when isnull(PresentBCFlag,0)>0 and PresentFlag=0 then Amt-DscAmt+OtherAmt else 0 end) as Transfer,SUM(case when PresentFlag=1 and isnull(PresentBCFlag,0)=0 then Amt-DscAmt+OtherAmt else 0 end) as PresentAmt,SUM(case when IsPayRoll=1 then Amt-DscAmt else 0 end) as ArrearsAmt,SUM(case when PresentFlag=0 and IsPayRoll=0 then Amt-DscAmt+OtherAmt-ROUND(Amt-DscAmt+OtherAmt,1) else 0 end) AS OverFlowAmt,(select person from saleMaster where masterid= @masterid) AS Person FROM saleDetail where MasterID= @masterid ) b WHERE MasterID= @masterid;";
+            string sqlStr = "update saleMaster SET SumQty=b.SumQty,ActualAmt=b.ActualAmt,Amt=b.SumAmt,DscAmt=b.SumDscAmt,PayAmt=b.PayAmt,ClearAmt=b.PayAmt,PersonNum=b.Person,Transfer=b.Transfer,ReceivableAmt=b.PresentAmt,PresentAmt=b.PresentAmt,ArrearsAmt=b.ArrearsAmt,OverFlowAmt=b.OverFlowAmt FROM (SELECT SUM(Qty) as SumQty,Round(SUM(Amt-DscAmt+OtherAmt),2) AS ActualAmt,SUM(Amt) as SumAmt,SUM(DscAmt) as SumDscAmt,SUM((case when PresentFlag=0 and isnull(PresentBCFlag,0)=0 then Amt-DscAmt+OtherAmt else 0 end)) as PayAmt,SUM(case when isnull(PresentBCFlag,0)>0 and PresentFlag=0 then Amt-DscAmt+OtherAmt else 0 end) as Transfer,SUM(case when PresentFlag=1 and isnull(PresentBCFlag,0)=0 then Amt-DscAmt+OtherAmt else 0 end) as PresentAmt,SUM(case when IsPayRoll=1 then Amt-DscAmt else 0 end) as ArrearsAmt,SUM(case when PresentFlag=0 and IsPayRoll=0 then Amt-DscAmt+OtherAmt-ROUND(Amt-DscAmt+OtherAmt,1) else 0 end) AS OverFlowAmt,(select PersonNum from saleMaster where ID= @masterid) AS Person FROM saleDetail where MasterID= @masterid ) b WHERE ID= @masterid;";
             SqlParameter[] param =
             { 
                     new SqlParameter("@masterid",masterid)
@@ -475,10 +475,10 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetUpLoadMasterInfo(string tableidlist)
         {
             List<saleMasterInfo> saleMasterInfoList = new List<saleMasterInfo>();
-            string sqlSelect = "select * from saleMaster where draworderflag=1 and sendflag=0 and DayID=" + AppGlobal.SID.ToString();
+            string sqlSelect = "select * from saleMaster where draworderflag=1 and sendflag=0 and SID=" + AppGlobal.SID.ToString();
             if (!string.IsNullOrWhiteSpace(tableidlist))
             {
-                sqlSelect = sqlSelect + " and SaleID in (" + tableidlist.ToString() + ")";
+                sqlSelect = sqlSelect + " and ID in (" + tableidlist.ToString() + ")";
             }
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sqlSelect);
         }

@@ -288,7 +288,7 @@ namespace ZalroDex.Service
             {
                 // Lines are only flagged del=1 rather than removed, matched on shop, detail ID,
                 // MasterID and SpecID.
-                string sqldel = string.Format(@"Update saleDetailOff Set del=1 Where SID=" + GlobalData.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", rdr.DetailID, rdr.MasterID, rdr.SpecID);
+                string sqldel = string.Format(@"Update saleDetail Set del=1 Where SID=" + GlobalData.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", rdr.DetailID, rdr.MasterID, rdr.SpecID);
                 try
                 {
                     SqlDbUtils.ExecuteSql(sqldel);

@@ -10,7 +10,7 @@ namespace ZalroDex.Service
     {
 
         /// <summary>
-        /// 向数据引擎中餐 TP2010.dbo.POSCYSaleDish, 插入上次包含的菜品.
+        /// 向主机 saleDetail 插入菜品.
         /// </summary>
         /// <param name="detailList"></param>
         /// <returns></returns>
@@ -46,11 +46,11 @@ namespace ZalroDex.Service
             int index = 1;
             //计算菜品排序依据
             //InsertDetail方法中，插入菜品在上一次插入菜品的序号上顺延。原来的修改中菜品排序号总是park上一次的数值；
-            string sql1 = string.Format("Select MAX(cdSORT) from POSCYSaleDish with (nolock) where spid = {0} and sid = {1} and bcmmasterid = {2}",
+            string sql1 = string.Format("Select MAX(Sort) from saleDetail with (nolock) where spid = {0} and sid = {1} and MasterID = {2}",
                detailList[0].SPID, detailList[0].SID, detailList[0].MasterID);
             //获取点菜的菜品排序依据
             int sort = SqlDbUtils.execSqlInt(sql1);
-            // MAX(cdSORT) yields no positive value when the bill has no dishes yet, so numbering
+            // MAX(Sort) yields no positive value when the bill has no dishes yet, so numbering
             // then starts at 1. Otherwise it continues from the highest stored value; for example,
             // a stored maximum of 7 and three new dishes give sorts 8, 9 and 10.
             if (sort > 0)
@@ -66,7 +66,7 @@ namespace ZalroDex.Service
             }
             // The column list and the Values list must stay in the same order and count; each name
             // is bound by the matching SqlParameter below.
-            string strSql = "Insert into POSCYSaleDish(cdSID,cdSPID,cdBCMMasterID,cdProductID,cdUnit,cdSpecID,cdQty,cdSubQty,cdPriceOrg,cdPrice,cdDiscount,cdDisOperID,cdAmt,cdDscAmt,cdOtherAmt,cdRRAmt,cdSuitFlag,cdSuitIDBind,cdSuitGroupIDBind,cdPresentOperID,cdPresentTime,cdPresentFlag,cdMachNo,cdOperID,cdSaleDUCTAmt,cdTOGODUCTAmt,cdInputTime,cdCancelID,cdCancelTime,cdCurFlag,cdEditNumFlag,cdFavourID,cdFavourFlag,cdSpecpriceFlag,cdPackFlag,cdPresentAmt,cdProductName,cdProductAmtAdd,cdPrintFlag,cdTypeID,cdDeliverAmt,cdPackageAmt,cdHangDishFlag,cdOriginalFlag,cdDscFlag,cdPromProductID,cdPromSpecID,cdPromFlag,cdPromBatchNO,cdPromUsedQty,cdOrgTableID,cdHurryUpFlag,cdCallDishFlag,cdDisReason,cdPresentReason,cdRetireReason,cdMemoDesc,cdPointFlag,cdZDID,cdFDID,cdTPDishFlag,cdDataType,cdSORT)" +
+            string strSql = "Insert into saleDetail(SID,SPID,MasterID,ProductID,Unit,SpecID,Qty,SubQty,PriceOrg,Price,Discount,DisOperID,Amt,DscAmt,OtherAmt,RRAmt,SuitFlag,SuitID,SuitGroupID,PresentOperID,PresentTime,PresentFlag,MachNo,OperID,SaleDuctAmt,ToGoDuctAmt,CreateTime,CancelID,CancelTime,CurFlag,EditNumFlag,FavourID,FavourFlag,SpecpriceFlag,PackFlag,PresentAmt,ProductName,AddAmt,PrintFlag,TypeID,DeliverAmt,PackageAmt,HangDishFlag,OriginalFlag,DscFlag,PromProductID,PromSpecID,PromFlag,PromBatchNo,PromUsedQty,OrgTableID,HurryFlag,CallDishFlag,discountreason,presentreason,retirereason,MemoDesc,PointFlag,ZDID,FDID,TPDishFlag,datatype,Sort)" +
                "Values(@cdSID,@cdSPID,@cdBCMMasterID,@cdProductID ,@cdUnit,@cdSpecID,@cdQty,@cdSubQty,@cdPriceOrg,@cdPrice,@cdDiscount, @cdDisOperID,@cdAmt,@cdDscAmt,@cdOtherAmt,@cdRRAmt,@cdSuitFlag,@cdSuitIDBind,@cdSuitGroupIDBind,@cdPresentOperID,@cdPresentTime,@cdPresentFlag,@cdMachNo,@cdOperID,@cdSaleDUCTAmt,@cdTOGODUCTAmt,@cdInputTime,@cdCancelID,@cdCancelTime,@cdCurFlag,@cdEditNumFlag,@cdFavourID,@cdFavourFlag,@cdSpecpriceFlag,@cdPackFlag,@cdPresentAmt,@cdProductName,@cdProductAmtAdd,@cdPrintFlag,@cdTypeID,@cdDeliverAmt,@cdPackageAmt,@cdHangDishFlag,@cdOriginalFlag,@cdDscFlag,@cdPromProductID,@cdPromSpecID,@cdPromFlag,@cdPromBatchNO,@cdPromUsedQty,@cdOrgTableID,@cdHurryUpFlag,@cdCallDishFlag,@cdDisReason,@cdPresentReason,@cdRetireReason,@cdMemoDesc,@cdPointFlag,@cdZDID,@cdFDID,@cdTPDishFlag,@cdDataType,@cdSORT)";
             foreach (var item in detailList)
             {
@@ -149,12 +149,12 @@ namespace ZalroDex.Service
                     if (SqlDbUtils.ExecuteSql(strSql, sqlValues) > 0)
                     {
                         #region 回传主键ID到SaleDish表 
-                        // After each successful insert, the highest cdID for this cdSID is taken
+                        // After each successful insert, the highest ID for this SID is taken
                         // as the new row's key and written back to item.ID, so memo rows can later
                         // point at it through DetailID. This assumes no other insert for the same
-                        // cdSID lands between the insert and this read; if id is not positive,
+                        // SID lands between the insert and this read; if id is not positive,
                         // item.ID keeps its previous value.
-                        string strSqlGetKey = "SELECT MAX(CDid) from POSCYSaleDish  where cdSID=" + item.SID;
+                        string strSqlGetKey = "SELECT MAX(ID) from saleDetail  where SID=" + item.SID;
                         int id = SqlDbUtils.execSqlInt(strSqlGetKey);
                         if (id > 0)
                         {
@@ -177,7 +177,7 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 向数据引擎中餐 TP2010.dbo.POSCYSaleDishmemo 插入菜品选项.
+        /// 向主机 saleMemo 插入菜品选项.
         /// </summary>
         /// <param name="memoList"></param>
         /// <returns></returns>
@@ -189,11 +189,11 @@ namespace ZalroDex.Service
                 //如果长度为 0，就不需要插入菜品选项.
                 return 1;
             }
-            string strSql = "Insert into POSCYSaleDishMemo(cmBCMMasterID,cmCDID,cmMemoID,cmMemoName,cmIType,cmPrice,cmQty)" +
+            string strSql = "Insert into saleMemo(MasterID,DetailID,MemoID,MemoName,IType,Price,Qty)" +
                "Values(@cmBCMMasterID,@cmCDID,@cmMemoID,@cmMemoName,@cmIType,@cmPrice,@cmQty)";
             foreach (var item in memoList)
             {
-                // DetailID fills cmCDID, so it has to hold the dish key that InsertDetail wrote
+                // DetailID fills the memo's DetailID, so it has to hold the dish key that InsertDetail wrote
                 // back to item.ID before this runs.
                 SqlParameter[] sqlValues = new SqlParameter[]{
                    new SqlParameter("@cmBCMMasterID", item.MasterID),
@@ -228,9 +228,9 @@ namespace ZalroDex.Service
         public static List<saleDetailInfo> GetDetailInfo(long masterid)
         {
             List<saleDetailInfo> detailList = new List<saleDetailInfo>();
-            // Returns only rows with cdflag 0, leaving out those with present flag 2 and those
+            // Returns only rows with del 0, leaving out those with present flag 2 and those
             // with call flag 1.
-            string strSql = "Select * from POSCYSaleDish where cdSID = " + masterid.ToString() + " and cdflag=0   and CDPresentFlag <> 2 and CDcallDishFlag <> 1 ";
+            string strSql = "Select * from saleDetail where MasterID = " + masterid.ToString() + " and del=0   and PresentFlag <> 2 and CallDishFlag <> 1 ";
 
             detailList = SqlDbUtils.ExecuteList<saleDetailInfo>(strSql);
             // Memos are loaded once for the whole bill and matched to dishes in memory by DetailID
@@ -272,10 +272,10 @@ namespace ZalroDex.Service
         public static List<saleDetailInfo> GetOriginalByTable(int tableID)
         {
             List<saleDetailInfo> detailList = new List<saleDetailInfo>();
-            // Matches on the originating table (cdOrgTableID) rather than the bill, returning
-            // original dishes whose cdflag is not 1.
-            string strSql = "select * from POSCYSaleDish with (nolock) where cdOrgTableID = " + tableID.ToString() +
-                " and cdOriginalFlag = 1 and cdflag!=1";
+            // Matches on the originating table (OrgTableID) rather than the bill, returning
+            // original dishes whose del is not 1.
+            string strSql = "select * from saleDetail with (nolock) where OrgTableID = " + tableID.ToString() +
+                " and OriginalFlag = 1 and del!=1";
             detailList = SqlDbUtils.ExecuteList<saleDetailInfo>(strSql);
 
             return detailList;
@@ -291,7 +291,7 @@ namespace ZalroDex.Service
             List<saleDetailInfo> detailList = new List<saleDetailInfo>();
             // Unlike GetDetailInfo, nothing is filtered by flag, so every dish row for the bill is
             // returned.
-            string strSql = "Select * from POSCYSaleDish where cdSID = " + masterid.ToString();
+            string strSql = "Select * from saleDetail where MasterID = " + masterid.ToString();
 
             detailList = SqlDbUtils.ExecuteList<saleDetailInfo>(strSql);
             List<saleMemoInfo> memoList = GetMemoInfo(masterid);
@@ -339,9 +339,9 @@ namespace ZalroDex.Service
                 return null;
             }
             List<saleDetailInfo> detailList = new List<saleDetailInfo>();
-            // Only rows with cdflag 0 are returned; the present and call flags are not filtered
+            // Only rows with del 0 are returned; the present and call flags are not filtered
             // here.
-            string strSql = "Select * from POSCYSaleDish where cdflag=0   and cdSID = " + masterid.ToString();
+            string strSql = "Select * from saleDetail where del=0   and MasterID = " + masterid.ToString();
 
             detailList = SqlDbUtils.ExecuteList<saleDetailInfo>(strSql);
             List<saleMemoInfo> memoList = GetMemoInfo(masterid);
@@ -371,7 +371,7 @@ namespace ZalroDex.Service
         public static List<saleMemoInfo> GetMemoInfo(long masterid)
         {
             List<saleMemoInfo> memoList = new List<saleMemoInfo>();
-            string strSql = "Select * from POSCYSaleDishMemo with (nolock) where cmBCMMasterID = " + masterid.ToString();
+            string strSql = "Select * from saleMemo with (nolock) where MasterID = " + masterid.ToString();
 
             // The list created above is not used; the method returns whatever ExecuteList gives
             // back.
@@ -390,7 +390,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // Bills are scoped to the current system SID from SystemService as well as to the
             // table.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmTableID = " +
+            string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and TableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
@@ -406,7 +406,7 @@ namespace ZalroDex.Service
         {
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // This query is the same as the one in GetMasterInfoByTable.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmTableID = " +
+            string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and TableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
@@ -421,9 +421,9 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetMasterInfoByUnionTable(int id)
         {
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
-            // This matches bcmUnionTableID instead of bcmTableID, so it finds the bills of tables
+            // This matches UnionTableID instead of TableID, so it finds the bills of tables
             // linked under this id.
-            string strSql = "Select * from POSCYSaleBillMC with (nolock) where bcmSID = " + GlobalData.SID.ToString() + " and bcmUnionTableID = " +
+            string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and UnionTableID = " +
                 id.ToString();
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);

@@ -20,8 +20,8 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterInfo = new List<saleMasterInfo>();
             // SID and the numeric id are concatenated into the SQL. Deposit orders are excluded,
             // so an id that only has a deposit returns an empty list.
-            string sql = @"select * from tbl_sale_master where IsDeposit=0 and shopid=" + GlobalData.SID
-                + " and saleid=" + id;
+            string sql = @"select * from saleMaster where IsDeposit=0 and SID=" + GlobalData.SID
+                + " and ID=" + id;
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sql);
         }
 
@@ -32,7 +32,7 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static void UpdatePrintCount(long id)
         {
-            string sql = "update tbl_sale_master set PrintCount=PrintCount+1 where SaleID=@FMasterID";
+            string sql = "update saleMaster set PrintCount=PrintCount+1 where ID=@FMasterID";
             var parameter = new[]
            {
                 new SqlParameter("@FMasterID",id)
@@ -78,7 +78,7 @@ namespace ZalroDex.Service
         {
             // This is a soft void: the row is only flagged IsDeleted. The outcome goes only to the
             // log file.
-            string sql = @"update  tbl_sale_master  set  IsDeleted=1  where SaleID=@FMasterID ";
+            string sql = @"update  saleMaster  set  IsDeleted=1  where ID=@FMasterID ";
             var parameter = new[]
              {
                 new SqlParameter("@FMasterID",id)
@@ -130,7 +130,7 @@ namespace ZalroDex.Service
             // The condition is true when ISHandByHandInfo is nonzero, or when HaveServing is
             // nonzero and IsCreateOrder is 1. sign(x+flag-1)>0 needs both to be 1, e.g.
             // HaveServing=1 and IsCreateOrder=0 gives sign(0)=0. Nulls count as 0.
-            string sql = @"select count(1)  from tbl_sale_master where SaleID={0} and ShopID="
+            string sql = @"select count(1)  from saleMaster where ID={0} and SID="
                            + GlobalData.SID + @"
                         and abs(sign(isnull(ISHandByHandInfo,0)))+ sign(abs(sign(isnull(HaveServing,0)))+
                             " + GlobalData.IsCreateOrder.ToString() + @"-1)>0";
@@ -169,7 +169,7 @@ namespace ZalroDex.Service
             saleMasterInfo masterInfo = BuildTableMaster(tableInfo, saleMaster);
             UpdateMaster(masterInfo);
 
-            string sql = @" delete from tbl_sale_detail where SaleDetailID=@FDetailID";
+            string sql = @" delete from saleDetail where ID=@FDetailID";
             var parameter = new[]
              {
                 new SqlParameter("@FDetailID",detailid)
@@ -238,7 +238,7 @@ namespace ZalroDex.Service
         {
             // Three statements run in one batch: retarget the sale, log the move, and record the
             // memo under the new table. All three use the same parameters.
-            string sql = @" Update tbl_sale_master set DeskID=@FTableID,DeskCode=@FTableCode WHERE SaleID=@SaleID;
+            string sql = @" Update saleMaster set TableID=@FTableID,TableNo=@FTableCode WHERE ID=@SaleID;
               Insert into tbl_sale_table_change(SaleID ,TableID ,TableCode) values(@SaleID ,@FTableID ,@FTableCode);
               insert into tbl_sale_table_memo(TableID,TableCode,MarkData,OpenedTime)values(@FTableID,@FTableCode,@ChangeMemo,getdate())";
             var parameter = new[]
@@ -268,7 +268,7 @@ namespace ZalroDex.Service
         {
             // Only detail rows whose TableTypeID equals the old table's ID are changed. Note that
             // the old table's ID, not its TypeID, is matched.
-            string sql = @"Update tbl_sale_Detail set TableTypeID=@FTableTypeID where MasterID=@MasterId and TableTypeID=@OldTableTypeId";
+            string sql = @"Update saleDetail set TableTypeID=@FTableTypeID where MasterID=@MasterId and TableTypeID=@OldTableTypeId";
             var parameter = new[]
              {                
                 new SqlParameter("@MasterId",masterid),      //这里是需要判断 具体订单明细 而不是全部订单明细
@@ -287,10 +287,10 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetMasterInfoByUnionTable(long id)
         {
             List<saleMasterInfo> masterInfo = new List<saleMasterInfo>();
-            // Here id is matched against unionbaseno, not saleid. Only non-deposit orders flagged
-            // as union-table orders are returned.
-            string sql = @"select * from tbl_sale_master where IsDeposit=0 and IsUnionTable=1 and shopid=" + GlobalData.SID
-                + " and unionbaseno=" + id; // tablemasterid
+            // Here id is matched against UnionTableID, not ID. Only non-deposit orders are
+            // returned.
+            string sql = @"select * from saleMaster where IsDeposit=0 and SID=" + GlobalData.SID
+                + " and UnionTableID=" + id; // tablemasterid
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sql);
         }
 

@@ -428,20 +428,19 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// This only ever raises R_RRAmt to rramt and never lowers it. Every order of the table
+        /// This only ever raises RRAmt to rramt and never lowers it. Every order of the table
         /// with a smaller amount is updated.
         /// </summary>
         public static void UpdateMasterAmt(int tableid, decimal rramt)
         {
-            string sqlUpdateMaster = @"update [t_saleMaster]
-                                        set [R_RRAmt] = @rramt
+            string sqlUpdateMaster = @"update [saleMaster]
+                                        set [RRAmt] = @rramt
                                         where 1=1
-                                        and [T_TableID] = @tableid
-                                        and [R_RRAmt] < @rramt
+                                        and [TableID] = @tableid
+                                        and [RRAmt] < @rramt
                                         ";
             SqlParameter[] sqlParaMaster = new SqlParameter[]{
                     new SqlParameter("@tableid", tableid),
-                    new SqlParameter("@rramt", rramt),
                     new SqlParameter("@rramt", rramt),
                 };
             // Errors are dropped, so the caller gets no signal of failure.
@@ -496,7 +495,7 @@ namespace ZalroDex.Service
             // Blank or non-numeric ids are dropped before the list is joined into the SQL. Only
             // numeric text reaches the IN clause.
             string idList = string.Join(",", detailList.Split(',').Select(id => id.Trim()).Where(id => long.TryParse(id, out parsedId)).ToArray());
-            string update = @" update [t_saleDetail] set T_MasterID=" + idList + @", OrgTableID = @orgtableid
+            string update = @" update [saleDetail] set MasterID=@masterid, OrgTableID = @orgtableid
                                   where Status = 0 and ID in (" + idList + ")";
             SqlParameter[] param = new SqlParameter[] { new SqlParameter("@masterid", masterid), new SqlParameter("@orgtableid", orgtableid) };
 
@@ -525,7 +524,7 @@ namespace ZalroDex.Service
                 // the target order as it is.
                 if (detail.Icount == detail.Qty)
                 {
-                    string update = string.Format(@" update [t_saleDetail] set T_MasterID={0}, OrgTableID = '{1}'
+                    string update = string.Format(@" update [saleDetail] set MasterID={0}, OrgTableID = '{1}'
                                   where ID = '{2}'", masterid, orgtableid, detail.ID);
                     try
                     {

@@ -73,7 +73,7 @@ namespace ZalroDex.Service
         #region 更新第三方订单编号
         public static void UpdateThirdOrderID(long id, string thirorderid)
         {
-            string sql = "update saleMaster set Thirid=@Thirid where ID=@ID";
+            string sql = "update saleMaster set ThirdOrderID=@Thirid where ID=@ID";
             SqlParameter[] Parameters = {
                                             new SqlParameter("@ID", id),
                                             new SqlParameter("@Thirid", thirorderid)

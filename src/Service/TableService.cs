@@ -28,7 +28,7 @@ namespace ZalroDex.Service
 
             // Only this shop, branch and till and rows dated today or later count, so the
             // numbering restarts each day for each till.
-            string strSql = " select max(ID) from t_saelMaster where sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
+            string strSql = " select max(ID) from saleMaster where sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
                 + " and machno=" + sid.ToString() + " and wdate>='" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
             int nextid = 0;
             try
@@ -60,8 +60,8 @@ namespace ZalroDex.Service
         {
             int sid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
 
-            string strSql = " select SaleID from t_tableinfo where Sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
-                + " and ID=" + tableid.ToString();
+            string strSql = " select ID from saleMaster where Sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
+                + " and TableID=" + tableid.ToString();
             int nextid = 0;
             try
             {
@@ -83,7 +83,7 @@ namespace ZalroDex.Service
             string spids = GlobalInfo.SPID.ToString();
             string time = System.DateTime.Now.ToString("yyyy-MM-dd");
             int deviceid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
-            string strSql = "select count(1) from t_saelMaster where o_servid>0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+            string strSql = "select count(1) from saleMaster where o_servid>0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
                 + " and wdate>='" + time + "'";
 
             object cont = SqlDbUtils.ExecuteObject(strSql);
@@ -91,12 +91,12 @@ namespace ZalroDex.Service
             {
                 // Fills o_servid only on today's rows for this till where it is still 0, so values
                 // already set are kept.
-                strSql = "update t_saelMaster set o_servid=serveid where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+                strSql = "update saleMaster set o_servid=serveid where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
                + " and wdate>='" + time + "'";
             }
             else
             {
-                strSql = "update t_saelMaster set o_servid=oper where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+                strSql = "update saleMaster set o_servid=OperID where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
                + " and wdate>='" + time + "'";
             }
 
@@ -119,7 +119,7 @@ namespace ZalroDex.Service
             string spids = GlobalInfo.SPID.ToString();
             // The row to update is found by the refund bill number, not by the master's own bill
             // number.
-            string strSql = string.Format("update t_saelMaster set Amt={0}, DscAmt={1}, RRAmt={2}, OtherAmt={3}  where   sid ={4} and spid ={5} and billno ='{6}'",
+            string strSql = string.Format("update saleMaster set Amt={0}, DscAmt={1}, RRAmt={2}, OtherAmt={3}  where   sid ={4} and spid ={5} and billno ='{6}'",
                 TmpMasterInfo.Amt, TmpMasterInfo.DscAmt, TmpMasterInfo.RRAmt, TmpMasterInfo.OtherAmt, Sids, spids, EscapeSqlText(TmpMasterInfo.RefundBillNo));
 
             try
@@ -136,7 +136,7 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetSqlMasterList()
         {
             List<saleMasterInfo> list = new List<saleMasterInfo>();
-            var sql = @"select * from t_saelMaster where sid =" + GlobalInfo.SID.ToString();
+            var sql = @"select * from saleMaster where sid =" + GlobalInfo.SID.ToString();
             return SqlDbUtils.ExecuteList<Entity.saleMasterInfo>(sql);
         }
         /// <summary>
@@ -198,7 +198,7 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static int FoundServeId(long SaleID, string BillNo)
         {
-            var strSql = string.Format("select serveid from t_tableinfo where saleid={0} and  billno ='{1}'",SaleID, EscapeSqlText(BillNo));
+            var strSql = string.Format("select serveid from saleMaster where ID={0} and  billno ='{1}'",SaleID, EscapeSqlText(BillNo));
             var cont = SqlDbUtils.ExecuteObject(strSql);
             // A missing row and a blank serveid both give 0.
             if(cont == null)
@@ -210,7 +210,7 @@ namespace ZalroDex.Service
 
         public static int FoundServeIdByNo(string BillNo)
         {
-            var strSql = string.Format("select serveid from t_tableinfo where billno ='{0}'", EscapeSqlText(BillNo));
+            var strSql = string.Format("select serveid from saleMaster where billno ='{0}'", EscapeSqlText(BillNo));
             var cont = SqlDbUtils.ExecuteObject(strSql);
             if (cont == null)
             {
@@ -229,7 +229,7 @@ namespace ZalroDex.Service
             // Work on a clone so the caller's table keeps its own OpenTime and other values.
             tableInfo row = table.DeepClone();
             // 台账已存在时不插入，转为更新订单号
-            var strSql = @"insert into t_tableinfo(sid,spid,BillNo,ID,Code,Person,OperCode,OpenTime,BillType,serveid,ordernumber,SaleID) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber,@BillNo where not exists(select 1 from t_tableinfo where sid=@SID and spid=@SPID and ID=@TableSaleID);";
+            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,BillType,serveid,ordernumber) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber where not exists(select 1 from saleMaster where sid=@SID and spid=@SPID and TableID=@TableSaleID);";
             // An unset open time is first raised to the SQL minimum and then replaced by the
             // current time, so no row is stored with a minimum date.
             row.OpenTime = SetSqlMinDateTime(row.OpenTime);
@@ -284,12 +284,12 @@ namespace ZalroDex.Service
         {
             try
             {
-                string strSql222 = string.Format("select count(1) from t_tableinfo where  spid = {0} and BillNo='{1}'  and  ID  =    {2}", SPID, EscapeSqlText(BillNo), ID);
+                string strSql222 = string.Format("select count(1) from saleMaster where  spid = {0} and BillNo='{1}'  and  TableID  =    {2}", SPID, EscapeSqlText(BillNo), ID);
                 var mlist = SqlDbUtils.ExecuteList<object>(strSql222);
                 if (SqlDbUtils.ExecuteList<object>(strSql222).Count() > 0)
                 {
                     // A null order number is stored as an empty string.
-                    string strSql = string.Format(@"update t_tableinfo set ordernumber='{0}' where  spid ={1} and BillNo='{2}'  and  ID={3}", (ordernumber == null ? "" : EscapeSqlText(ordernumber)),
+                    string strSql = string.Format(@"update saleMaster set ordernumber='{0}' where  spid ={1} and BillNo='{2}'  and  TableID={3}", (ordernumber == null ? "" : EscapeSqlText(ordernumber)),
                       SPID, EscapeSqlText(BillNo), ID);
                     SqlDbUtils.ExecuteSql(strSql);
                 }
@@ -305,7 +305,7 @@ namespace ZalroDex.Service
         /// <param name="tableList"></param>
         public static void Founding(List<tableInfo> tableList, int unionTableId, string unionTableNo)
         {
-            var strSql = @"insert into t_tableinfo(sid,spid,BillNo,ID,Code,Person,OperCode,OpenTime,UnioTaleID,UnioTableBillNo,SaleID) select @SID,@SPID,@BillNo,@ID,@Code,@Person,@OperCode,@OpenTime,@UnioTaleID,@UnioTableBillNo,@SaleId;";
+            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,UnionTableID,UnionTableNo) select @SID,@SPID,@BillNo,@ID,@Code,@Person,@OperCode,@OpenTime,@UnioTaleID,@UnioTableBillNo;";
             foreach (var item in tableList)
             {
                 tableInfo row = item.DeepClone();
@@ -314,8 +314,7 @@ namespace ZalroDex.Service
                 {
                     row.OpenTime = DateTime.Now;
                 }
-                // Each table in the merge gets its own bill number, and the same value is also
-                // stored as its SaleId.
+                // Each table in the merge gets its own bill number.
                 string billno = GetMaxBillNo();
 
                 SqlParameter[] parameters = {
@@ -328,8 +327,7 @@ namespace ZalroDex.Service
                         new SqlParameter("@OperCode", row.OperCode),
                         new SqlParameter("@OpenTime", row.OpenTime),
                         new SqlParameter("@UnioTaleID",unionTableId),
-                        new SqlParameter("@UnioTableBillNo", unionTableNo),
-                        new SqlParameter("@SaleId",billno)
+                        new SqlParameter("@UnioTableBillNo", unionTableNo)
                          };
 
                 // Failures are swallowed for each table, so one bad table does not stop the others

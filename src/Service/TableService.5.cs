@@ -391,7 +391,7 @@ namespace ZalroDex.Service
             // Bills are scoped to the current system SID from SystemService as well as to the
             // table.
             string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and TableID = " +
-                id.ToString();
+                id.ToString() + " and IsDeleted=0";
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
 
@@ -407,7 +407,7 @@ namespace ZalroDex.Service
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
             // This query is the same as the one in GetMasterInfoByTable.
             string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and TableID = " +
-                id.ToString();
+                id.ToString() + " and IsDeleted=0";
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
 
@@ -424,7 +424,7 @@ namespace ZalroDex.Service
             // This matches UnionTableID instead of TableID, so it finds the bills of tables
             // linked under this id.
             string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and UnionTableID = " +
-                id.ToString();
+                id.ToString() + " and IsDeleted=0";
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);
 

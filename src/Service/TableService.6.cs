@@ -287,9 +287,9 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetMasterInfoByUnionTable(long id)
         {
             List<saleMasterInfo> masterInfo = new List<saleMasterInfo>();
-            // Here id is matched against UnionTableID, not ID. Only non-deposit orders are
-            // returned.
-            string sql = @"select * from saleMaster where IsDeposit=0 and SID=" + GlobalData.SID
+            // Here id is matched against UnionTableID, not ID. Only non-deposit orders that were
+            // not cleared are returned.
+            string sql = @"select * from saleMaster where IsDeposit=0 and IsDeleted=0 and SID=" + GlobalData.SID
                 + " and UnionTableID=" + id; // tablemasterid
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sql);
         }

@@ -61,7 +61,7 @@ namespace ZalroDex.Service
             int sid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
 
             string strSql = " select ID from saleMaster where Sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
-                + " and TableID=" + tableid.ToString();
+                + " and TableID=" + tableid.ToString() + " and IsDeleted=0";
             int nextid = 0;
             try
             {
@@ -228,8 +228,8 @@ namespace ZalroDex.Service
         {
             // Work on a clone so the caller's table keeps its own OpenTime and other values.
             tableInfo row = table.DeepClone();
-            // 台账已存在时不插入，转为更新订单号
-            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,BillType,serveid,ordernumber) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber where not exists(select 1 from saleMaster where sid=@SID and spid=@SPID and TableID=@TableSaleID);";
+            // 台账已存在时不插入，转为更新订单号（清台后的台账 IsDeleted=1 不算）
+            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,BillType,serveid,ordernumber) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber where not exists(select 1 from saleMaster where sid=@SID and spid=@SPID and TableID=@TableSaleID and IsDeleted=0);";
             // An unset open time is first raised to the SQL minimum and then replaced by the
             // current time, so no row is stored with a minimum date.
             row.OpenTime = SetSqlMinDateTime(row.OpenTime);

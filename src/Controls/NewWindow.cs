@@ -116,7 +116,8 @@ namespace ZalroDex.Controls
 
             else if (parameter.ToLower().EndsWith("show()"))
             {
-                string name = parameter.Substring(0, parameter.Length - 1);
+                // "TxtBarCodeShow()" opens the keyboard on TxtBarCode.
+                string name = parameter.Substring(0, parameter.Length - "Show()".Length);
 
                 Control control = VisualHelperTreeExtension.GetChildByName<Control>(this, name);
                 if (control != null)

@@ -453,7 +453,7 @@ namespace ZalroDex.Service
         public static List<typeDscInfo> GetTypeDiscountALL()
         {
             List<typeDscInfo> giftList = new List<typeDscInfo>();
-            string sql = @"SELECT ID, name ,discount,0 AS AppUpdateFlag,devid FROM cysboPostype WHERE ISID= " + GlobalData.SID.ToString() + @" AND stype=" + GlobalData.StoreType.ToString();
+            string sql = @"SELECT ID, ID AS TypeID, name AS TypeName, discount AS Dsc,0 AS AppUpdateFlag,devid FROM cysboPostype WHERE ISID= " + GlobalData.SID.ToString() + @" AND stype=" + GlobalData.StoreType.ToString();
             try
             {
                 foreach (var item in DbUtils.getConnection().Query<typeDscInfo>(sql, null))
@@ -486,9 +486,10 @@ namespace ZalroDex.Service
         {
             try
             {
-                // Each item binds ID, DevID and discount by property name. One failure stops the
-                // rest of the list, and items already written stay written.
-                string sql = @"UPDATE cysboPostype SET discount=@discount WHERE ID=@ID AND devid = @DevID";
+                // Each item binds its type (TypeID) and discount (Dsc) by property name; ID is the
+                // back office's row by then. One failure stops the rest of the list, and items
+                // already written stay written.
+                string sql = @"UPDATE cysboPostype SET discount=@Dsc WHERE ID=@TypeID";
                 foreach (var item in giftList)
                 {
                     DbUtils.getConnection().Execute(sql, item);

@@ -938,7 +938,8 @@ namespace ZalroDex.Ui.Main
 
         private List<versioninfo> formalVersionInfos = new List<versioninfo>();
 
-        private string textValue5 = "";
+        // The printer list (PanelPrinterSetting) is the kitchen-print view the window opens on.
+        private string textValue5 = "PrintProduct";
 
         private int intValue7 = 0;
 

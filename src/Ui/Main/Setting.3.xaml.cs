@@ -493,7 +493,8 @@ namespace ZalroDex.Ui.Main
                     BtnUpLoadCPrint.Visibility = Visibility.Collapsed;
                 }
                 // Page-specific preparation: the printer list is loaded only for the fast-cash
-                // page, and the customer display is prepared only for the second-screen page.
+                // page, the customer display is prepared only for the second-screen page, and the
+                // version page asks the server for a new version.
                 if (stackpanelName == "FastCashPanel") //初始化当前机器上打印机清单
                 {
                     LoadPrinterList();
@@ -501,6 +502,10 @@ namespace ZalroDex.Ui.Main
                 else if (stackpanelName == "OtherScreenPanel") 
                 {
                     InitDisplayData(null);
+                }
+                else if (stackpanelName == "UpdateVersionPanel")
+                {
+                    LoadVersionInfo();
                 }
             }
 

@@ -311,6 +311,13 @@ namespace ZalroDex.Ui.Main
 
             textValue6 = "";
             textValue7 = "";
+            RefreshRepNames();
+            BtnRepDefault.IsEnabled = true;
+        }
+
+        //模板名称列表刷新
+        private void RefreshRepNames()
+        {
             BQDRepNameList = PrnRepService.GetBQDRepName();
             CDDRepNameList = PrnRepService.GetCDDRepName();
             KTDRepNameList = PrnRepService.GetKTDRepName();
@@ -319,7 +326,6 @@ namespace ZalroDex.Ui.Main
             // dispatcher, after this handler returns, instead of while the current selection is
             // still being used.
             this.Dispatcher.BeginInvoke(new Action(RebindRepName));
-            BtnRepDefault.IsEnabled = true;
         }
 
 

@@ -688,6 +688,31 @@ namespace ZalroDex.Ui.Main
             ShowMemberRecharge();
         }
 
+        /// <summary>
+        /// 查询会员(F9)：按输入的卡号或读卡器上的卡
+        /// </summary>
+        public void ShortCutSearch()
+        {
+            btnSearchMember_Click(null, null);
+        }
+
+        /// <summary>
+        /// 会员卡(F5)：读卡器上的卡查会员
+        /// </summary>
+        public void ShortCutMemberCard()
+        {
+            inputMember.Text = "";
+            btnSearchMember_Click(null, null);
+        }
+
+        /// <summary>
+        /// 确定赠送金额：按充值金额生成赠送金额（doRecharge 填入并锁定）
+        /// </summary>
+        private void btnSendMoney_Click(object sender, RoutedEventArgs e)
+        {
+            ShowMemberRecharge();
+        }
+
         private void inputMember_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Return)

@@ -73,6 +73,7 @@ namespace ZalroDex.Ui.Main
                 this.Title = EncoderUtil.Decode("OEM-1");
                 OEMService.LoadOEM();//加载定制
             }
+            LoadPosMainBgImage();//设置中选的背景图片
             if (BaseService.IsTestVersion)
             {
                 storename += EncoderUtil.Decode("2");

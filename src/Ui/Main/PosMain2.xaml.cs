@@ -538,15 +538,16 @@ namespace ZalroDex.Ui.Main
         private void LoadPosMainBgImage()
         {
             string bgFilePath = "";
-            // Types "1" and "2" use bundled images. Type "3" needs a configured path that exists
-            // on disk. Otherwise the current background is left unchanged.
+            // Types "1" and "2" use the bundled image. Type "3" (the image chosen in Settings) needs
+            // a configured path that exists on disk. Otherwise the current background is left
+            // unchanged.
             if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "1")
             {
-                bgFilePath = "images/海滩.jpg";
+                bgFilePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
             else if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "2")
             {
-                bgFilePath = "images/家庭.jpg";
+                bgFilePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
             else if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "3")
             {

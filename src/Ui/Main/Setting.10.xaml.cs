@@ -350,6 +350,8 @@ namespace ZalroDex.Ui.Main
         private void btnUploadBgImage_Click(object sender, RoutedEventArgs e)
         {
             info.PosMainBgImagePath = SelectFile() ?? info.PosMainBgImagePath;
+            // "3": the main and table screens show the chosen image.
+            info.PosMainBgImageType = "3";
         }
 
         private void btnHeadLogo_Click(object sender, RoutedEventArgs e)

@@ -46,6 +46,7 @@ namespace ZalroDex.Ui.Main
                 }
                 this.Title = "主界面";
             }
+            SetTableImg();//设置中选的背景图片
             saleMasterList = new ObservableCollection<saleMasterInfo>();
             saleMasterInfoList = new List<saleMasterInfo>();
             lastQuery = new queryInfo();

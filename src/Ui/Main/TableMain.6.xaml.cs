@@ -385,13 +385,13 @@ namespace ZalroDex.Ui.Main
             // An unrecognised type value leaves the path empty, so the current background is kept.
             if (main.SysParainfo.PosMainBgImageType == "1")   //内置
             {
-                bgImagePath = "pack://application:,,/ZalroDex.Ui;component/Images/3.jpg";
+                bgImagePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
             else if (main.SysParainfo.PosMainBgImageType == "0")//默认
             {
-                bgImagePath = "pack://application:,,/ZalroDex.Ui;component/Images/bilijiehcp/table_void.png";
+                bgImagePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
-            else if (main.SysParainfo.PosMainBgImageType == "2")//自定义
+            else if (main.SysParainfo.PosMainBgImageType == "3")//自定义（设置中选的图片）
             {
                 // A custom path that is blank or points to a missing file also leaves the
                 // background unchanged.

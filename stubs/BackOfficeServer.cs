@@ -2,8 +2,8 @@
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
-// hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up and recharge (member/add.do,
-// member/query.do, member/recharge.do), the store account check of the first login (BindTsm). It never sends ClearAllData. Any other path gets an empty success.
+// hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up, recharge, points, password change
+// and card return (member/add.do, query.do, recharge.do, point.do, changepwd.do, refundcard.do), the store account check of the first login (BindTsm). It never sends ClearAllData. Any other path gets an empty success.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -149,12 +149,36 @@ namespace BackOffice
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
                     return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"]).ToArray()));
                 case "recharge.do":
+                case "point.do":
+                case "changepwd.do":
+                case "refundcard.do":
                     JObject member = Members.FirstOrDefault(m => (string)m["id"] == form["id"]);
                     if (member == null)
                     {
                         return Failure("会员不存在");
                     }
-                    member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["addamt"]);
+                    if (name == "point.do")
+                    {
+                        member["nowzf"] = (decimal)(member["nowzf"] ?? 0) + decimal.Parse(form["point"]);
+                    }
+                    else if (name == "changepwd.do")
+                    {
+                        if (((string)member["password"] ?? "") != form["oldpass"])
+                        {
+                            return Failure("原密码错误");
+                        }
+                        member["password"] = form["newpass"];
+                    }
+                    else if (name == "refundcard.do")
+                    {
+                        // A returned card is refunded (refundamt is negative) and leaves the member without a card.
+                        member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["refundamt"]);
+                        member["cardstatus"] = 0;
+                    }
+                    else
+                    {
+                        member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["addamt"]);
+                    }
                     return new JObject { ["F_Success"] = "00", ["data"] = member };
                 default:
                     return Rows(new JArray());

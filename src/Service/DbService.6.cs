@@ -77,10 +77,9 @@ namespace ZalroDex.Service
             int state = 1;
             try
             {
-                SQLiteConnection conn = DbUtils.getConnection();
-                // Returns 1 even when no row has this id, since the affected-row count is not
-                // checked.
-                conn.Execute("update memberInfo set dyeardate = @dyeardate,smobile=@smobile,susername=@susername,scardno=@scardno where id = @id", info);
+                // The whole row is stored as the sync stores it, so a new member gets its row; that
+                // store logs its own errors.
+                CompareSynVersion.UpdateMemberInfo(new List<memberInfo> { info });
             }
             catch (Exception ex)
             {

@@ -16,6 +16,10 @@ namespace ZalroDex.Tests.Core
             member.CardNo = "C002";
             member.CardName = "李四";
             member.validdate = new DateTime(2025, 12, 31);
+            member.NowMoney = 150m;
+            member.NowZF = 30m;
+            member.CardStatus = 2;
+            member.Password = "2222";
 
             Assert.Equal(1, DbService.UpdateMemberInfo(member));
 
@@ -24,7 +28,10 @@ namespace ZalroDex.Tests.Core
             Assert.Equal("C002", saved.CardNo);
             Assert.Equal("李四", saved.CardName);
             Assert.Equal(new DateTime(2025, 12, 31), saved.validdate);
-            Assert.Equal(100m, saved.NowMoney);
+            Assert.Equal(150m, saved.NowMoney);
+            Assert.Equal(30m, saved.NowZF);
+            Assert.Equal(2, saved.CardStatus);
+            Assert.Equal("2222", saved.Password);
             // Members of another brand are not found.
             Assert.Null(DbService.GetMemberInfo(3, 7L));
         }

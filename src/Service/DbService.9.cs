@@ -267,13 +267,13 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// 批量修改物料信息
+        /// 批量修改商品信息
         /// </summary>
         /// <param name="dic"></param>
         public static void ProductBatchModify(Dictionary<string, int> dic)
         {
-            // Keys are column names and values are the new integer values. An empty dictionary
-            // does nothing.
+            // Keys are column names and values are the new integer values; "typeid" selects the
+            // products of that type. An empty dictionary does nothing.
             if (dic.Count <= 0) return;
             string idWhite = "";
             StringBuilder strCheckID = new StringBuilder();
@@ -288,25 +288,25 @@ namespace ZalroDex.Service
                         idWhite = ", discount = " + kvp.Value.ToString() + "";
                     }
                 }
-                else
+                else if (kvp.Key != "typeid")
                 {
                     strCheckID.Append(kvp.Key + "=" + kvp.Value.ToString() + ",");
                 }
             }
-            // If discount was the only entry, nothing else is set and no statement runs.
+            // If discount and typeid were the only entries, nothing else is set and no statement runs.
             if (string.IsNullOrWhiteSpace(strCheckID.ToString()))
             {
                 return;
             }
-            // Drops the trailing comma from the last "col=value," pair. For example, {stock:0,
-            // discount:5} becomes "update spmaterial set stock=0, discount = 5".
+            // Drops the trailing comma from the last "col=value," pair. For example, {stopflag:1,
+            // typeid:5} becomes "update productInfo set stopflag=1 where TypeID = @typeid".
             int len = strCheckID.ToString().Length;
-            string strSql = "update spmaterial set " +
-                            strCheckID.ToString().Substring(0, len - 1) + idWhite;
+            string strSql = "update productInfo set " +
+                            strCheckID.ToString().Substring(0, len - 1) + idWhite + " where TypeID = @typeid";
             try
             {
                 SQLiteConnection cnn = DbUtils.getConnection();
-                cnn.Query(strSql);
+                cnn.Query(strSql, new { typeid = dic["typeid"] });
             }
             catch (Exception ex)
             {

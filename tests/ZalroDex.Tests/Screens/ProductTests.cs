@@ -33,6 +33,16 @@ namespace ZalroDex.Tests.Screens
             // Products of another brand are not found.
             DbService.QueryProductsByCode(found, 3, "1001", false);
             Assert.Empty(found);
+
+            // The batch setting of type 5 (ProdBatchSetting, after the server's success) stops its
+            // products and leaves those of type 6 alone.
+            productInfo other = new productInfo(6) { ID = 22, SPID = 2, Code = "1002", StopFlag = 0 };
+            DbService.InsertProduct(other);
+            DbService.ProductBatchModify(new Dictionary<string, int> { { "stopflag", 1 }, { "typeid", 5 } });
+            DbService.QueryProductsByCode(found, 2, "1001", false);
+            Assert.Empty(found);
+            DbService.QueryProductsByCode(found, 2, "1002", false);
+            Assert.Single(found);
         }
     }
 }

@@ -1054,9 +1054,9 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            // Recharge is refused when the store's recharge flag is "1". Unlike adding, there is
-            // no UserAuth override when the permission is missing.
-            if (BaseService.GetRechargeFlag(Global.SID) == "1")
+            // Recharge is refused when the store's recharge flag is "0" (switched off). Unlike
+            // adding, there is no UserAuth override when the permission is missing.
+            if (BaseService.GetRechargeFlag(Global.SID) == "0")
             {
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;
@@ -1414,7 +1414,7 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            if (BaseService.GetRechargeFlag(Global.SID) == "1")
+            if (BaseService.GetRechargeFlag(Global.SID) == "0")
             {
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;

@@ -173,7 +173,7 @@ namespace ZalroDex.Ui.Main
         private void txPreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
             System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[^0-9.-]+");
-            if (!re.IsMatch(e.Text))
+            if (re.IsMatch(e.Text))
             {
                 e.Handled = true;
             }

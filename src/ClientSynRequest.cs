@@ -328,9 +328,9 @@ public partial class ClientSynRequest : BaseService
 							tablePrintCmds.Add(Convert.ToInt32(current));
 						}
 					}
-					// Printing runs only when ShowTableMode is "0"; a positive NewPMPrintCmd
+					// Printing runs only in table mode 1 (main machine); a positive NewPMPrintCmd
 					// starts the thread even with no table ids, and then nothing is printed.
-					if ((num > 0 || tablePrintCmds.Count > 0) && BaseService.GetShowTableMode(PosGlobal.SID) == "0")
+					if ((num > 0 || tablePrintCmds.Count > 0) && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString())
 					{
 						Thread printThread = new Thread((ThreadStart)delegate
 						{
@@ -353,7 +353,7 @@ public partial class ClientSynRequest : BaseService
 					if (jObject2["BarCodeTableCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["BarCodeTableCmd"].ToString()))
 					{
 						int num3 = int.Parse(jObject2["BarCodeTableCmd"].ToString());
-						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "1" && BaseService.GetShowTableMode(PosGlobal.SID) == "0" && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
+						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "1" && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString() && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
 						{
 							PosGlobal.MainPage.RunBarcodeTablePayBWorker();
 						}

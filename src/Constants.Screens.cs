@@ -56,7 +56,7 @@ public static partial class Constants {
     public static string InvalidRefund = "退款失败";
     public static string InvalidMemberTip = "会员不存在";
     public static string AcquireBillFailed = " 获取单据失败";
-    public static string DATAIL_MODE = "0";
+    public static string DATAIL_MODE = ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString();
     public static string ON = "0";
     public static string PART_RELIEF_ISNOT_POSSIBLE_WHEN_BILL_IS_AN_AGREEMENT = "台次有抹零金额，不能部分退菜";
     public static string PART_RELIEF_ISNOT_POSSIBLE_WHEN_TICKET_IS_AN_AGREEMENT = "单据有抹零金额，不能部分退货";
@@ -66,7 +66,7 @@ public static partial class Constants {
     public static string HANDLE_SETTLE_AGREE_NO_REFUND = "单据已做收银账结，不能反结账";
     public static string FULL_DISCOUNT = "1";
     public static string FavourableCodeLowerZeroWarning = "优惠券面值必须大于0";
-    public static string ShowMode_Based = "0";
+    public static string ShowMode_Based = ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString();
     public static string NO_TOGO_PRINT = "";
     public static string addrnow = "inputAddress";
     public static string USER_ALL = "全部";

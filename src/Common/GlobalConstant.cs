@@ -56,8 +56,8 @@ namespace ZalroDex.Common
         /// </summary>
         public static class SocketCallType
         {
-            public const string cypos = "0";
-            public const string cytable = "1";
+            public static readonly string cypos = ((int)ZalroDex.Service.ShowTableMode.query).ToString();
+            public static readonly string cytable = ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString();
         }
 
         /// <summary>

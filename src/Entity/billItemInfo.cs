@@ -724,14 +724,14 @@ namespace ZalroDex.Entity
             }
         }
         /// <summary>
-        /// This is 1 only in table display mode "2" and when some quantity of the line has been
+        /// This is 1 only in table display mode 2 (app ordering) and when some of the line has been
         /// returned. The mode is looked up on every read.
         /// </summary>
         public virtual int RetireMasterFlag
         {
             get
             {
-                if (BaseService.GetShowTableMode(GlobalData.SID) == "2" &&
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString() &&
                     SubQty > 0)
                 {
                     return 1;
@@ -743,14 +743,14 @@ namespace ZalroDex.Entity
             }
         }
         /// <summary>
-        /// This is 1 only in table display mode "1" and when the line quantity is negative.
+        /// This is 1 only in table display mode 1 (main machine) and when the line quantity is negative.
         /// GoodsNum's setter does not notify this property, but SubQty's setter does.
         /// </summary>
         public virtual int RetireFlag
         {
             get
             {
-                if (BaseService.GetShowTableMode(GlobalData.SID) == "1" &&
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString() &&
                     GoodsNum < 0)
                 {
                     return 1;
@@ -1438,7 +1438,7 @@ namespace ZalroDex.Entity
                 // above.
                 RemarkWords = "自动称";
             }
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "2" &&
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString() &&
                 GoodsNum < 0)
             {
             }

@@ -523,8 +523,8 @@ namespace ZalroDex.Service
         public static void UploadDepositList()
         {
 
-            // Uploading runs only in table mode "2". In any other mode it returns at once.
-            if (BaseService.GetShowTableMode(GlobalData.SID) != "2")
+            // Uploading runs only in table mode 1 (main machine). In any other mode it returns at once.
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }
@@ -571,7 +571,7 @@ namespace ZalroDex.Service
         public static void DeleteDepositByDays(int days = 30)
         {
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) != "2")
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }

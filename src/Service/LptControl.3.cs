@@ -938,12 +938,12 @@ namespace ZalroDex.Service
             }
 
             //服务费
-            if (p.ServiceAmt != decimal.Zero && BaseService.GetShowTableMode(GlobalVariables.SID) == "是" && p.TakeOut == 0)
+            if (p.ServiceAmt != decimal.Zero && BaseService.GetShowTableMode(GlobalVariables.SID) == ((int)ShowTableMode.Sqlite).ToString() && p.TakeOut == 0)
             {
                 printstring.Append("服务费:" + string.Format(strQtyFmt, p.ServiceAmt) + "\r\n");
             }
             //低消补差
-            if (p.minsalesdiffamt != decimal.Zero && BaseService.GetShowTableMode(GlobalVariables.SID) == "是")
+            if (p.minsalesdiffamt != decimal.Zero && BaseService.GetShowTableMode(GlobalVariables.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 printstring.Append("低消补差:" + string.Format(strQtyFmt, p.minsalesdiffamt) + "\r\n");
             }

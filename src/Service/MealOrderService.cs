@@ -451,11 +451,12 @@ namespace ZalroDex.Service
         /// <summary>
         /// Counts the bill's hung dishes that are not presented, not called, have dscflag other
         /// than 3, and have quantity above zero. Returns -1 and shows a message when the table
-        /// display mode and scan-code type are both non-zero. A null or empty scalar counts as 0.
+        /// display mode is not 1 (main machine) and the scan-code type is non-zero. A null or
+        /// empty scalar counts as 0.
         /// </summary>
         public static int JudgeHangDishFlag(long id)
         {
-            if (BaseService.GetShowTableMode(GlobalData.SID) != @"0" &&
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString() &&
                 GlobalData.SysParainfo.ScanCodeType != @"0")
             {
                 LogHelper.NotesToFile(@"请更改后重新启动");

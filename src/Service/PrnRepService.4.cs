@@ -467,7 +467,7 @@ namespace ZalroDex.Service
                 }
 
                 //餐台查菜用餐台流水
-                if (BaseService.GetShowTableMode(GlobalData.SID) == "0" && PrnUserDefInfo.PrnBillNo.Substring(0, 2) == "CT")
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString() && PrnUserDefInfo.PrnBillNo.Substring(0, 2) == "CT")
                 {
                     bTable = true;
                 }

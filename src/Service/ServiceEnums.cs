@@ -118,14 +118,15 @@ namespace ZalroDex.Service
     }
 
     /// <summary>
-    /// 餐台模式（系统参数 SHOW_TABLE_MODE）：0 主机（SQL Server）餐台，1 本机餐台，2 扫码点餐
+    /// 餐台模式（系统参数 SHOW_TABLE_MODE）：1 主机餐台，餐台、沽清等语句经 SqlDbUtils 送主机（SQL Server）；
+    /// 0 本机，语句经 DbUtils 写本地库；2 扫码点餐
     /// </summary>
     public enum ShowTableMode
     {
         query = 0,
-        Chuqian = 0,
-        GQDishTime = 0,
         Sqlite = 1,
+        Chuqian = 1,
+        GQDishTime = 1,
         AppOrder = 2,
     }
 

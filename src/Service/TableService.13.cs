@@ -234,9 +234,9 @@ namespace ZalroDex.Service
         //跟新商品限量的进销存数据
         public static void TUpdateGQDT(ProductWarnInfo u)
         {
-            // Stock is only adjusted when the shop's table mode is "0"; any other mode returns
+            // Stock is only adjusted in table mode 1 (main machine); any other mode returns
             // without touching PStock.
-            if (BaseService.GetShowTableMode(GlobalData.SID) != "0")
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 return;
             // BalaQty drops by the sum of both quantities, e.g. WarnQty 10 and SaleQty 3 on a
             // balance of 50 leaves 37.

@@ -316,9 +316,9 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static List<tableInfo> GetDaTaiTableList()
         {
-            // The hall sub-tables exist only in layout mode TableLayoutB. Other modes get null,
+            // The hall sub-tables exist only in table mode 1 (main machine). Other modes get null,
             // not an empty list.
-            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return null;
             }
@@ -333,7 +333,7 @@ namespace ZalroDex.Service
         public static int GetDaTaiTableCount(string TmpTableCode)
         {
             int iCount = 0;
-            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return iCount;
             }
@@ -381,7 +381,7 @@ namespace ZalroDex.Service
         public static void UpdateDaTaiTableInfo(tableInfo TmpTable, int iCount)
         {
             //等于后台大厅的，就更新
-            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }
@@ -454,7 +454,7 @@ namespace ZalroDex.Service
         public static void DeleteDaTaiTableInfo(int TmpTableID)
         {
             //等于后台大厅的，就更新
-            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.query).ToString())
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }

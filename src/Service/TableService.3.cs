@@ -175,7 +175,7 @@ namespace ZalroDex.Service
         public static int UpdateMaster(saleMasterInfo master)
         {
             //离线和扫码餐台模式不允许用翻台功能
-            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.query).ToString()
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString()
                 && GlobalData.SysParainfo.ScanCodeType != ((int)EnumYesNo.Yes).ToString())
             {
                 LogHelper.NotesToFile("公用方法UpdateMaster：离线和扫码餐台模式不允许用翻台功能");

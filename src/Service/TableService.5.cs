@@ -18,7 +18,7 @@ namespace ZalroDex.Service
         {
             //如果启用总部从表点菜. 就不允许外部开单
             if (
-                (BaseService.GetShowTableMode(GlobalData.SID) != "8")
+                (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 && (GlobalData.SysParainfo.ScanCodeType != "1")
                 )
             {
@@ -322,7 +322,7 @@ namespace ZalroDex.Service
         {
             //是点菜系统从表，并且是从表本地服务使用
             if (
-                    (BaseService.GetShowTableMode(GlobalData.SID) != "2")
+                    (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
                     && (GlobalData.SysParainfo.ScanCodeType != "0")
                     )
             {

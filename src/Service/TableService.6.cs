@@ -118,10 +118,10 @@ namespace ZalroDex.Service
 
         public static int JudgeHangDishFlag(long id)
         {
-            // Fails with -1 unless the shop's table display mode is the query mode or the
+            // Fails with -1 unless the shop's table display mode is 1 (main machine) or the
             // scan-code type is check; it also shows a message box, so this must run on the UI
             // thread.
-            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.query).ToString() && GlobalData.SysParainfo.ScanCodeType != ((int)ScanCodeType.check).ToString())
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString() && GlobalData.SysParainfo.ScanCodeType != ((int)ScanCodeType.check).ToString())
             {
                 LogHelper.NotesToFile("JudgeHangDishFlag error:不是待查模式");
                 CMessageBox.Show("不是待查模式");

@@ -75,9 +75,9 @@ namespace ZalroDex.Service
                     continue;//由前端页面处理
                 }
 
-                // Checked inside the loop, so when table mode is not "显示" every order is skipped
+                // Checked inside the loop, so when table mode is not 1 every order is skipped
                 // and none is added to orderIDs.
-                if (BaseService.GetShowTableMode(_ZalroDexWeb.SID) != "显示")
+                if (BaseService.GetShowTableMode(_ZalroDexWeb.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 {
                     continue;//不显示台位
                 }

@@ -63,7 +63,7 @@ namespace ZalroDex.Service
                 List<printInfo> TableList;
                 // Show-table mode 2 picks the receipt printers marked ZDID -1. Every other mode
                 // picks those marked ZDID 0.
-                if (BaseService.GetShowTableMode(GlobalData.SID) == "2")
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
                 {
                     TableList = printinfolist.ToList().FindAll(f => f.ZDID == -1);
                 }

@@ -245,7 +245,7 @@ namespace ZalroDex.Ui.Main
         {
             // Nv36JtY5FO is cleared for the bulk operation and set again at the end.
             Nv36JtY5FO = false;
-            // Sold-out data comes from the local table when the table mode is "SQLite", and
+            // Sold-out data comes from the main machine when the table mode is Sqlite (1), and
             // otherwise from the sync request.
             string tableMode = BaseService.GetShowTableMode(GlobalData.SID);
             if (tableMode == ((int)ShowTableMode.Sqlite).ToString())

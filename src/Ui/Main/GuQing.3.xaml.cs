@@ -110,15 +110,15 @@ namespace ZalroDex.Ui.Main
 
             if (ListSource.Where(x => x.Selected).Count() > 0)
             {
-                // Mode 1 writes through TableService, starts the upload worker and shows the
+                // Mode 1 writes to the main machine, starts the upload worker and shows the
                 // success message. Any other value uses the old mode, which only reloads the list.
                 string TableModel = BaseService.GetShowTableMode(GlobalData.SID);
-                if (TableModel == "1")
+                if (TableModel == ((int)ShowTableMode.Sqlite).ToString())
                 {
                     if (TableService.TReplaceGQData(savelist, ""))
                     {
                         // The upload only starts when the main window exists. The data is already
-                        // saved locally at this point.
+                        // saved on the main machine at this point.
                         if (GlobalData.tableMain!=null)
                         {
                             GlobalData.tableMain.RunUpLoadGQDatasBWorker();
@@ -266,7 +266,7 @@ namespace ZalroDex.Ui.Main
                             if (p.IsGQ)
                             {
                                 string Tm = BaseService.GetShowTableMode(GlobalData.SID);
-                                if (Tm == "1")
+                                if (Tm == ((int)ShowTableMode.Sqlite).ToString())
                                 {
                                     productWarnInfoList = TableService.TGetProductWarnData();
                                 }
@@ -368,7 +368,7 @@ namespace ZalroDex.Ui.Main
                 {
                     //之前定义了保存的商品的这个临时数据，如果没有的话，就从本地获取数据并复制到临时数据中
                     string TableModel = BaseService.GetShowTableMode(GlobalData.SID);
-                    if (TableModel == "1")
+                    if (TableModel == ((int)ShowTableMode.Sqlite).ToString())
                     {
                         productWarnInfoList = TableService.TGetProductWarnData();
                     }

@@ -177,14 +177,14 @@ namespace ZalroDex.Ui.Main
             // An empty collection writes nothing and the method returns false.
             if (Data.Count() > 0)
             {
-                // In Sqlite mode the entries are replaced in the local database first and then
+                // In Sqlite mode (1) the entries are replaced on the main machine first and then
                 // uploaded. Every other mode goes straight through CompareSynVersion.
                 if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
                 {
                     if (TableService.TReplaceGQData(Data, "1"))
                     {
-                        // The upload starts only after a successful local replace. If tableMain is
-                        // null, the local write still counts as success.
+                        // The upload starts only after a successful main-machine replace. If
+                        // tableMain is null, the write still counts as success.
                         if (GlobalData.tableMain != null)
                             GlobalData.tableMain.RunUpLoadGQDatasBWorker();
                         flag = true;

@@ -133,10 +133,10 @@ namespace ZalroDex.Ui.Main
             // 显示商品分类
             ShowProductType();
             string shomTable = BaseService.GetShowTableMode(SyncData.SID);
-            // Mode "2" reads warning data from TableService, and any other mode reads it through
+            // Mode 1 reads warning data from the main machine, and any other mode reads it through
             // ClientSynRequest. This must run before ShowAllProduct and LoadGQ, which read
             // productWarnInfoList.
-            if (shomTable == "2")
+            if (shomTable == ((int)ShowTableMode.Sqlite).ToString())
             {
                 productWarnInfoList = TableService.TGetProductWarnData();
             }
@@ -463,10 +463,10 @@ namespace ZalroDex.Ui.Main
 
 
                 // The warning data is fetched again on every page build, so tiles reflect the
-                // latest records. Mode "2" reads from TableService, and any other mode reads
+                // latest records. Mode 1 reads from the main machine, and any other mode reads
                 // through ClientSynRequest.
                 string shomTable = BaseService.GetShowTableMode(SyncData.SID);
-                if (shomTable == "2")
+                if (shomTable == ((int)ShowTableMode.Sqlite).ToString())
                 {
                     productWarnInfoList = TableService.TGetProductWarnData();
                 }

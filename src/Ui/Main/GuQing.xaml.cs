@@ -96,11 +96,11 @@ namespace ZalroDex.Ui.Main
             string CName = string.Empty;
             int specid_GQ = 0;
             specid_GQ = 0;
-            // Mode "0" reads shortage data from the local table store, any other mode asks the
+            // Mode 1 reads shortage data from the main machine, any other mode asks the
             // server, so this click always works on fresh shortage data.
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "0")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
-                productWarnInfoList = TableService.TGetProductWarnData();//在本地获取缺货信息
+                productWarnInfoList = TableService.TGetProductWarnData();//在主机获取缺货信息
             }
             else
             {

@@ -66,7 +66,7 @@ namespace ZalroDex.Ui.Main
 
 
 					//开台信息   有业务逻辑的地方 里面的数据会变化，不要轻易的放到前面（注释后面的才是）
-					if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+					if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
 					{
 						if (GlobalData.main.SaleMaster.TableID.HasValue)
 						{
@@ -130,7 +130,7 @@ namespace ZalroDex.Ui.Main
 				DbService.UpdateMasterInfoAfterSave(GlobalData.main.SaleMaster, false);
 
 				//开台成功后，清除桌位的状态
-				if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+				if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
 				{
 					// TableID.Value is read without a HasValue check a few lines down, so a sale
 					// with no table throws there and control jumps to the outer catch, which still

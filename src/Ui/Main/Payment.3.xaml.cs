@@ -259,7 +259,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Member prices are dropped and totals recalculated unless the setting keeps them,
                 // though table display mode always drops them.
-                if (MainInstance.SysParainfo.PaymentUpdateMPrice != "1" || BaseService.GetShowTableMode(MainInstance.SID) == "1")
+                if (MainInstance.SysParainfo.PaymentUpdateMPrice != "1" || BaseService.GetShowTableMode(MainInstance.SID) == ((int)ShowTableMode.Sqlite).ToString())
                 {
                     MainInstance.main.memberInfo = null;             //弃掉会员价，回退原始价格
                     MainInstance.main.ResetPrice();
@@ -277,7 +277,7 @@ namespace ZalroDex.Ui.Main
                 SelectReason = "";
             }
 
-            if (BaseService.GetShowTableMode(MainInstance.SID) == "1" && MainInstance.main.SaleMaster.TableID > 0)
+            if (BaseService.GetShowTableMode(MainInstance.SID) == ((int)ShowTableMode.Sqlite).ToString() && MainInstance.main.SaleMaster.TableID > 0)
             {
                 if (MainInstance.SysParainfo.ScanCodeType == "1")
                 {

@@ -138,7 +138,7 @@ namespace ZalroDex.Ui.Main
             _bhaserror = false;
 
             //点餐模式支付完成后从未结账表中删除订单
-            if (BaseService.GetShowTableMode(main.SID) == "2")
+            if (BaseService.GetShowTableMode(main.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
                 // In ordering mode 2 the unsettled-order entry for this bill is removed, even when
                 // due was not zero.

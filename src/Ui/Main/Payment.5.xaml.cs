@@ -572,9 +572,9 @@ namespace ZalroDex.Ui.Main
             LogHelper.NotesToFile(StringTable.Get(194991111 ^ 194591475));
             if (type == tradetype.sale)
             {
-                // Labels are printed for a sale when the table mode is not "0" or when no table is
+                // Labels are printed for a sale when the table mode is not 1 or when no table is
                 // attached to the sale.
-                if (BaseService.GetShowTableMode(DefaultPopUpWindow.SID) != "0" || DefaultPopUpWindow.main.SaleMaster.TableID == 0)
+                if (BaseService.GetShowTableMode(DefaultPopUpWindow.SID) != ((int)ShowTableMode.Sqlite).ToString() || DefaultPopUpWindow.main.SaleMaster.TableID == 0)
                 {
                     LptControl.PrintLabelInfo(DefaultPopUpWindow.main.SaleMaster, SaleDetailList.ToList(), false, false, PrintFlag, false);
 
@@ -702,7 +702,7 @@ namespace ZalroDex.Ui.Main
             }
 
             //餐台制单模式、在线且开启预打印二维码时，选择二维码类型
-            if (BaseService.GetShowTableMode(DefaultPopUpWindow.SID) == "1" && DefaultPopUpWindow.main.IsOnLine
+            if (BaseService.GetShowTableMode(DefaultPopUpWindow.SID) == ((int)ShowTableMode.Sqlite).ToString() && DefaultPopUpWindow.main.IsOnLine
                 && DefaultPopUpWindow.SysParainfo.PrePrintGenQRCode != "0")
             {
                 // Choosing the QR type is offered only on the ShouQianBa platform; closing that

@@ -198,7 +198,7 @@ namespace ZalroDex.Ui.Main
             this.timer.Interval = TimeSpan.FromSeconds(0.5);
             this.TxtNow.KeyDown += new KeyEventHandler(this.TxtNow_KeyDown);
             this.TxtFocus();
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "2")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
                 int? nullable = GlobalData.main.SaleMaster.TableID;
                 int num = 0;

@@ -451,7 +451,7 @@ namespace ZalroDex.Ui.Main
                     // Codes that match no product are treated as payment codes only outside table
                     // mode 2; otherwise, or if not a pay code, the cashier is offered to create
                     // the product.
-                    if (BaseService.GetShowTableMode(GlobalData.SID) != "2" && BaseService.IsPayBarCode(BarCode))
+                    if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.AppOrder).ToString() && BaseService.IsPayBarCode(BarCode))
                     {
                         if (type == tradetype.retreat)
                         {

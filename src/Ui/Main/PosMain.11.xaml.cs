@@ -526,7 +526,7 @@ namespace ZalroDex.Ui.Main
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 // The table is locked only when it has an open sale (SaleID > 0).
                 if (tableInfo!=null&&tableInfo.SaleID > 0)
@@ -567,7 +567,7 @@ namespace ZalroDex.Ui.Main
             BtnTableOrderDown.MaxWidth = 125;
             panelTableReserveOrder.Visibility = Visibility.Collapsed;
             txtTableReserveBillNo.Visibility = Visibility.Collapsed;
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 TableUpdateGQ();
             }

@@ -271,13 +271,13 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             #region 当还没有选菜前去判断菜是否超出估清 然后发送数据
-            // Before the first item of a bill, the sold-out quantities are refreshed (locally in
-            // counter-service mode, from the server only when online) so the check below uses
+            // Before the first item of a bill, the sold-out quantities are refreshed (from the main
+            // machine in table mode 1, from the server only when online) so the check below uses
             // current stock.
             if (flag1)
             {
                 //加载时间段菜单
-                if (BaseService.GetShowTableMode(SysVar.SID) == "快餐收银")
+                if (BaseService.GetShowTableMode(SysVar.SID) == ((int)ShowTableMode.Sqlite).ToString())
                 {
                     TableUpdateGQ();
                 }
@@ -372,7 +372,7 @@ namespace ZalroDex.Ui.Main
             }
 
             //只处理快餐收银模式的
-            if (BaseService.GetShowTableMode(SysVar.SID) != "快餐收银")
+            if (BaseService.GetShowTableMode(SysVar.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }

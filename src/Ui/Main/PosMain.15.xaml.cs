@@ -395,8 +395,8 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void SaveOrderedDetails()
         {
-            // This method only works in table mode "3"; in any other mode it does nothing.
-            if (BaseService.GetShowTableMode(AppContext.CurrentSession.SID) != "3")
+            // This method only works in table mode 1; in any other mode it does nothing.
+            if (BaseService.GetShowTableMode(AppContext.CurrentSession.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 return;
             if (MBillItemsList.Count() > 0)
             {
@@ -436,9 +436,9 @@ namespace ZalroDex.Ui.Main
                 return 1;
 
             var details = new List<billItemInfo>();
-            // In table mode "3" with a real table, only lines that already carry SqlFlag or
+            // In table mode 1 with a real table, only lines that already carry SqlFlag or
             // DetailID are counted. Otherwise only lines with an empty MemoStatus are counted.
-            if (BaseService.GetShowTableMode(AppContext.CurrentSession.SID) == "3" && tableInfo != null && tableInfo.ID > 0)
+            if (BaseService.GetShowTableMode(AppContext.CurrentSession.SID) == ((int)ShowTableMode.Sqlite).ToString() && tableInfo != null && tableInfo.ID > 0)
                 details = MBillItemsList.Where(t => t.SqlFlag > 0 || t.DetailID > 0).ToList();
             else
                 details = MBillItemsList.Where(t => t.MemoStatus == "").ToList();

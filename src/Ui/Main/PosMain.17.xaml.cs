@@ -36,8 +36,8 @@ namespace ZalroDex.Ui.Main
             try
             {
                 IsDisCount();
-                // Mode 0 is the only case where the second window is also refreshed.
-                if (BaseService.GetShowTableMode(GlobalData.SID) == "0" && GlobalData.tableMain != null)
+                // Mode 1 (tables) is the only case where the second window is also refreshed.
+                if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString() && GlobalData.tableMain != null)
                 {
                     GlobalData.tableMain.IsDisCount(); ;
                 }

@@ -448,7 +448,7 @@ namespace ZalroDex.Ui.Main
             }
             // The GQ refresh runs even when the user declines or the bill is empty. Table mode
             // always refreshes; other modes refresh only when online.
-            bool flag4 = BaseService.GetShowTableMode(GlobalData.SID) == "1";
+            bool flag4 = BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString();
             if (flag4)
             {
                 this.TableUpdateGQ();
@@ -481,7 +481,7 @@ namespace ZalroDex.Ui.Main
                 this.InitialPanel();
                 this.ShowWelcomeTags(true, 0);
             }
-            bool flag2 = BaseService.GetShowTableMode(GlobalData.SID) == "1";
+            bool flag2 = BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString();
             if (flag2)
             {
                 this.TableUpdateGQ();

@@ -21,11 +21,11 @@ namespace ZalroDex.Ui.Main
         public void CloseWindow()
         {
 
-            // In table mode (show-table mode "1"), open items and suspended orders do not block
+            // In table mode (show-table mode 1), open items and suspended orders do not block
             // exit. Otherwise open items always block it, and suspended orders need confirmation.
             if (MBillItemsList.Count > 0)
             {
-                if (BaseService.GetShowTableMode(GlobalData.SID) != "1")
+                if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 {
                     ZalroDex.Controls.CMessageBox.Show(Constants.CloseMainWindlowWarning);
                     return;
@@ -35,7 +35,7 @@ namespace ZalroDex.Ui.Main
             if (SuspendCount > 0)
             {
 
-                if (BaseService.GetShowTableMode(GlobalData.SID) != "1")
+                if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
                 {
                     string warning = "挂单：" + SuspendCount.ToString() + "\r\n" + "是否要退出?";
                     ZalroDex.Controls.CMessageBoxResult result = ZalroDex.Controls.CMessageBox.Show(warning, "提示", ZalroDex.Controls.CMessageBoxButton.YesNO);
@@ -166,7 +166,7 @@ namespace ZalroDex.Ui.Main
                         // In table mode the bill's items are updated for GQ before FinishedPayment
                         // resets the data, and an upload is started when online. Upload errors are
                         // ignored so they cannot stop the payment from finishing.
-                        if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+                        if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
                         {
                             if (MBillItemsList.Count() > 0)
                             {
@@ -218,7 +218,7 @@ namespace ZalroDex.Ui.Main
 
             SetFocus(true, 1);
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
@@ -267,7 +267,7 @@ namespace ZalroDex.Ui.Main
             ShowProductType();
             ShowAllProduct();
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
@@ -292,7 +292,7 @@ namespace ZalroDex.Ui.Main
             ShowAllProduct();
 
 
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }

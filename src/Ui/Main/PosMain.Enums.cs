@@ -20,10 +20,10 @@ namespace ZalroDex.Service
 namespace ZalroDex.Ui.Main
 {
     /// <summary>
-    /// 桌台显示模式（GetShowTableMode）："1" 为开台模式
+    /// 桌台显示模式（GetShowTableMode）：ShowTableMode.Sqlite（1）为开台模式
     /// </summary>
     public enum EnumShowTableMode
     {
-        Gq = 1,
+        Gq = (int)ZalroDex.Service.ShowTableMode.Sqlite,
     }
 }

@@ -32,9 +32,9 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            // In show-table mode "0", sold-out settings need the restaurant to be open for
+            // In show-table mode 1, sold-out settings need the restaurant to be open for
             // business.
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "0")
+            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 if (!this.IsOnLine)
                 {
@@ -43,8 +43,8 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            // Unsent lines on the order block the setting, except in mode "2".
-            if (MBillItemsList.Count > 0 && BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) != "2")
+            // Unsent lines on the order block the setting, except in mode 2.
+            if (MBillItemsList.Count > 0 && BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) != ((int)ShowTableMode.AppOrder).ToString())
             {
                 CMessageBox.Show("点菜单有未提交商品，提交后才能设置沽清！");
                 return;
@@ -52,9 +52,9 @@ namespace ZalroDex.Ui.Main
 
             fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing = new GuQing();
             fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing.ShowDialog();
-            // The refresh source depends on the mode. Mode "0" reads from the table service, and
+            // The refresh source depends on the mode. Mode 1 reads from the table service, and
             // other modes read from the client sync request, but only while online.
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "0")
+            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
@@ -65,11 +65,11 @@ namespace ZalroDex.Ui.Main
             }
         }
         /// <summary>
-        /// Only mode "0" refreshes here. Other modes are refreshed through OnlineUpdateGQ.
+        /// Only mode 1 refreshes here. Other modes are refreshed through OnlineUpdateGQ.
         /// </summary>
         public void BeginInvokeUpdateGQData()
         {
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "0")
+            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 TableUpdateGQ();
             }
@@ -172,10 +172,10 @@ namespace ZalroDex.Ui.Main
 
         private void NewWindow_Closed(object sender, EventArgs e)
         {
-            // When the window closes, this flag is always cleared. In mode "1", closing this
+            // When the window closes, this flag is always cleared. In mode 1, closing this
             // window also exits the application.
             fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.PosMainActive = false;
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == "1")
+            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.Exit();
             }

@@ -34,7 +34,7 @@ namespace ZalroDex.Ui.Main
             // Only a dish already saved to the database (SqlFlag 1, DetailID > 0) that has not
             // been served, or was held and then called and printed, is cancelled by adding a
             // negative row; anything else is removed from the order outright.
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "1"
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString()
                 && SqlFlag //此退货为数据库有的菜品
                 && detailID > 0 && (temp.CallDishFlag == 0 || (temp.HangDishFlag == 1 && temp.CallDishFlag == 1 && temp.CallPrnFlag == 1))
                 )

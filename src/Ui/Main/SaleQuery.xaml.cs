@@ -365,8 +365,8 @@ namespace ZalroDex.Ui.Main
             DataGriSaleDetail.Height = DataGriSaleMaster.Height - 150;
             DataGridSalePayway.Height = 115;
 
-            // The local bill number column appears only in table mode 3.
-            if (BaseService.GetShowTableMode(GlobalData.SID) == "3")
+            // The local bill number column appears only in table mode 1.
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 LocalBillNoVisibility = Visibility.Visible;
             }
@@ -383,8 +383,8 @@ namespace ZalroDex.Ui.Main
 
         private void formDispose()
         {
-            // The 反结账 button is shown only in table mode 3.
-            if (BaseService.GetShowTableMode(GlobalData.SID) != "3")
+            // The 反结账 button is shown only in table mode 1.
+            if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 BtnRefund.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -1969,7 +1969,7 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            // Stock counts are given back only in detail table mode, and only when
+            // Stock counts are given back only in table mode 1 (main machine), and only when
             // ReturnGQByRefundFlag is on.
             if (BaseService.GetShowTableMode(GlobalData.SID) != Constants.DATAIL_MODE)
             {

@@ -830,9 +830,9 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            // Stock alerts are adjusted only in show-table mode "0" and when ReturnGQByRefundFlag
+            // Stock alerts are adjusted only in show-table mode 1 and when ReturnGQByRefundFlag
             // is "0".
-            if (BaseService.GetShowTableMode(Global.SID) != "0")
+            if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;
             }

@@ -289,12 +289,12 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// Unchecking reopening of table bills is hidden unless the table display mode is "1"; the
+        /// Unchecking reopening of table bills is hidden unless the table display mode is 1; the
         /// other buttons are not affected here.
         /// </summary>
         private void CheckPermission()
         {
-            if (BaseService.GetShowTableMode(Program.SID) != "1")
+            if (BaseService.GetShowTableMode(Program.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 BtnRefund.Visibility = Visibility.Collapsed;
             }

@@ -260,9 +260,9 @@ namespace ZalroDex.Ui.Main
 
 
             // Ordering-account data is loaded only when the meal-order option is on and the table
-            // display mode is "1". Load errors are swallowed, so the lists may stay empty and get
+            // display mode is 1. Load errors are swallowed, so the lists may stay empty and get
             // filled with placeholders below.
-            if (GlobalData.SysParainfo.StartBoLiMealOrder == "1" && ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == "1")
+            if (GlobalData.SysParainfo.StartBoLiMealOrder == "1" && ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 try
                 {
@@ -389,9 +389,9 @@ namespace ZalroDex.Ui.Main
 
             ComboBQDRepName.SelectionChanged += ComboBQDRepName_SelectionChanged;
 
-            // The pre-print QR code option is shown only in table mode "1" with the ShouQianBa
+            // The pre-print QR code option is shown only in table mode 1 with the ShouQianBa
             // payment platform. Otherwise it keeps its XAML visibility.
-            if (ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == "1" && BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
+            if (ZalroDex.Service.BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString() && BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
             {
                 txtPrePrintQRCode.Visibility = System.Windows.Visibility.Visible;
                 comboxPrePrintQRCode.Visibility = System.Windows.Visibility.Visible;

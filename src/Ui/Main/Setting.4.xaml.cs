@@ -40,9 +40,9 @@ namespace ZalroDex.Ui.Main
 				CMessageBox.Show("标签端口和报表不能都为空！");
 				return -1;
 			}
-			if (BaseService.GetShowTableMode(AppGlobal.SID) != "1")
+			if (BaseService.GetShowTableMode(AppGlobal.SID) != ((int)ShowTableMode.Sqlite).ToString())
 			{
-				// Simple meal ordering is only allowed when the show-table mode is "1". The flag
+				// Simple meal ordering is only allowed when the show-table mode is 1. The flag
 				// is reset to "0" before returning, so the form shows it switched off.
 				if (this.info.StartBoLiMealOrder == "1")
 				{
@@ -154,7 +154,7 @@ namespace ZalroDex.Ui.Main
 			BaseService.GlobalAllPrnItemList = PrnRepService.GetAllPrnItemSetList();
 			// This reads the reloaded global flag, not this.info, so the value saved above is the
 			// one that counts.
-			if (AppGlobal.SysParainfo.StartBoLiMealOrder == "1" && BaseService.GetShowTableMode(AppGlobal.SID) == "1")
+			if (AppGlobal.SysParainfo.StartBoLiMealOrder == "1" && BaseService.GetShowTableMode(AppGlobal.SID) == ((int)ShowTableMode.Sqlite).ToString())
 			{
 				try
 				{

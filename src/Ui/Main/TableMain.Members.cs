@@ -70,7 +70,7 @@ namespace ZalroDex.Ui.Main
     /// </summary>
     public enum EnumTableMode
     {
-        Simple = 1,
+        Simple = (int)ZalroDex.Service.ShowTableMode.Sqlite,
     }
 
     /// <summary>

@@ -167,7 +167,7 @@ namespace ZalroDex.Ui.Main
                 LptControl.PrintLabelInfo(SelfInfo.main.SaleMaster, SelfInfo.payment.SaleDetailList, false, false, true, false);
             }
 
-            // Dish updates and the background upload only happen in the based show-table mode.
+            // Dish updates and the background upload only happen in show-table mode 1.
             // Upload errors are swallowed, so the order still completes offline or when the upload
             // fails.
             if (BaseService.GetShowTableMode(SelfInfo.SID) == Constants.ShowMode_Based)

@@ -1,4 +1,7 @@
 using System.Collections.ObjectModel;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -35,6 +38,20 @@ namespace ZalroDex.Tests.Services
             Assert.False(TableService.TReplaceGQData(rows, ""));
             Assert.False(TableService.TReplaceGQData(rows, "1"));
             Assert.Empty(TableService.TGetProductWarnData());
+
+            // A sold dish is taken off the main machine's sold-out stock in table mode 1 only.
+            TcpListener mainMachine = new TcpListener(IPAddress.Loopback, 0);
+            mainMachine.Start();
+            BaseService.StoreIP = "127.0.0.1," + ((IPEndPoint)mainMachine.LocalEndpoint).Port;
+            Task<TcpClient> reached = mainMachine.AcceptTcpClientAsync();
+            reached.ContinueWith(t => t.Result.Close());
+            BaseService.ShowTableMode = ((int)ShowTableMode.query).ToString();
+            TableService.TUpdateGQDT(rows[0]);
+            Assert.False(reached.Wait(500));
+            BaseService.ShowTableMode = ((int)ShowTableMode.Sqlite).ToString();
+            TableService.TUpdateGQDT(rows[0]);
+            Assert.True(reached.Wait(5000));
+            mainMachine.Stop();
         }
 
         [Fact]
@@ -48,6 +65,7 @@ namespace ZalroDex.Tests.Services
         public override void Dispose()
         {
             BaseService.StoreIP = storeIp;
+            BaseService.ShowTableMode = null;
             base.Dispose();
         }
     }

@@ -2,8 +2,13 @@
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
-// hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up and recharge (member/add.do,
-// member/query.do, member/recharge.do), the store account check of the first login (BindTsm). It never sends ClearAllData. Any other path gets an empty success.
+// hand-over and the sold-out quantities, which GetWarnProducts serves back), sales upload
+// (ServePaymentUpdate.bx), the store account check of the first login (BindTsm); members kept and changed
+// as asked (member/add, query, issue, recharge, pay, refundcard, changepwd, modify, point, lost, recycle,
+// del, changecardno, batchAdd .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
+// Batch_Operate_Mem): a payment or deduction short of the balance is refused; stock sheets and materials
+// (?action=LC_*) and reservations (posnport/reserve/*) kept, listed and changed. It never sends
+// ClearAllData. Any other path is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,8 +22,8 @@ namespace BackOffice
 {
     public class BackOfficeServer : IDisposable
     {
-        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas" };
-        private static readonly string[] MsgKeys = { "Msg", "msg", "Message", "message", "ErrorInfo", "errorinfo", "retmsg", "reason", "Err", "error" };
+        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas", "results", "retinfo", "msg" };
+        private static readonly string[] MsgKeys = { "Msg", "msg", "Message", "message", "ErrorInfo", "errorinfo", "retmsg", "reason", "Err", "error", "returnInfo" };
 
         private readonly HttpListener listener = new HttpListener();
         private int lastId = 1000;
@@ -29,6 +34,10 @@ namespace BackOffice
         public List<JObject> Sales = new List<JObject>();
         /// <summary>Members (keys as the server sends them: id, cardno, mobile, nowmoney, ...).</summary>
         public List<JObject> Members = new List<JObject>();
+        /// <summary>Reservations (billid, status 1 not come, 2 come, 4 cancelled, tableid "3,5", ...).</summary>
+        public List<JObject> Reserves = new List<JObject>();
+        /// <summary>Stock sheets (ID, SheetType 1 in, 2 out, AuditFlag, BillNo, Detail) and materials (ID, Name, UnitName, InPrice).</summary>
+        public List<JObject> Sheets = new List<JObject>(), Materials = new List<JObject>();
         /// <summary>Stores (ID, SPID, Name, Account) that the first login's account check finds by Account.</summary>
         public List<JObject> Stores = new List<JObject>();
         /// <summary>Every request: its path and its form fields.</summary>
@@ -89,7 +98,7 @@ namespace BackOffice
 
         private JObject Handle(HttpListenerRequest request)
         {
-            Dictionary<string, string> form = new Dictionary<string, string>();
+            Dictionary<string, string> form = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
             foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -105,8 +114,9 @@ namespace BackOffice
             {
                 return Failure(Fail);
             }
-            string name = path.Substring(path.LastIndexOf('/') + 1);
+            string name = request.QueryString["action"] ?? path.Substring(path.LastIndexOf('/') + 1);
             string table = form.ContainsKey("tablename") ? form["tablename"] : "";
+            JObject member;
             switch (name)
             {
                 case "ping.aspx":
@@ -118,6 +128,8 @@ namespace BackOffice
                 case "UpdateTablesNew.ashx":
                 case "DelInsUpdateTables.ashx":
                 case "GQUpdateTables.ashx":
+                    string[] where = (form.ContainsKey("delwhere") ? form["delwhere"] : "").Split(new[] { " and ", " AND " }, StringSplitOptions.RemoveEmptyEntries).Where(w => w.Contains("=")).ToArray();
+                    Table(table).RemoveAll(r => where.Length > 0 && where.All(w => (string)r.GetValue(w.Split('=')[0].Trim(), StringComparison.OrdinalIgnoreCase) == w.Split('=')[1].Trim().Trim('\'')));
                     return Rows(Keep(table, JToken.Parse(form["data"])));
                 case "ServePaymentUpdate.bx":
                     JArray saved = new JArray();
@@ -145,20 +157,218 @@ namespace BackOffice
                         Members.Add(added);
                     }
                     return new JObject { ["F_Success"] = "00", ["data"] = new JObject { ["id"] = added["id"], ["nowmoney"] = added["nowmoney"] ?? 0 } };
-                case "query.do":
+                case "query.do" when path.Contains("/member/"):
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
                     return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"]).ToArray()));
                 case "recharge.do":
-                    JObject member = Members.FirstOrDefault(m => (string)m["id"] == form["id"]);
-                    if (member == null)
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["addamt"])));
+                case "pay.do":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["amt"])));
+                case "refundcard.do":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["refundamt"])));
+                case "ReturnMemberBalance":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["TuiMoney"])));
+                case "DeleteMemberBalance":
+                    return Rows(Change(Member(form), "nowmoney", -decimal.Parse(form["DeleteMoney"])));
+                case "point.do":
+                    return Rows(Change(Member(form), "nowzf", decimal.Parse(form["point"])));
+                case "Batch_Operate_Mem":
+                    foreach (JObject row in JArray.Parse(form["entityrows"]))
                     {
-                        return Failure("会员不存在");
+                        Change(Member(new Dictionary<string, string> { ["id"] = (string)row["ID"] }), "nowmoney", (decimal)row["ReceiveAmt"]);
                     }
-                    member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["addamt"]);
-                    return new JObject { ["F_Success"] = "00", ["data"] = member };
-                default:
                     return Rows(new JArray());
+                case "changepwd.do":
+                    member = Member(form);
+                    if (((string)member["password"] ?? "") != form["oldpass"])
+                    {
+                        return Failure("原密码错误");
+                    }
+                    member["password"] = form["newpass"];
+                    return Rows(member);
+                case "modify.do":
+                case "issue.do":
+                    JObject data = JObject.Parse(form["data"]);
+                    member = Member(new Dictionary<string, string> { ["id"] = (string)data["ID"] });
+                    foreach (JProperty p in data.Properties().Where(p => p.Name != "ID" && p.Name != "NowMoney" && p.Name != "NowZF"))
+                    {
+                        member[p.Name.ToLower()] = p.Value;
+                    }
+                    if (name == "issue.do")
+                    {
+                        member["cardstatus"] = 1;
+                        Change(member, "nowmoney", decimal.Parse(form["rechargeamt"]));
+                    }
+                    return Rows(member);
+                case "lost.do":
+                    member = Member(form);
+                    member["cardstatus"] = (int?)member["cardstatus"] == 2 ? 1 : 2;
+                    return Rows(member);
+                case "recycle.do":
+                    member = Member(form);
+                    member["cardstatus"] = 3;
+                    return Rows(member);
+                case "del.do":
+                    member = Member(form);
+                    member["status"] = 0;
+                    return Rows(member);
+                case "changecardno.do":
+                    member = Member(form);
+                    member["cardno"] = form["cardno"];
+                    member["rfid"] = form["rfid"];
+                    return Rows(member);
+                case "batchAdd.do":
+                    JArray cards = new JArray();
+                    for (long n = long.Parse(form["start"]); n <= long.Parse(form["end"]); n++)
+                    {
+                        string cardno = form["prefix"] + n.ToString().PadLeft(int.Parse(form["length"]), '0');
+                        if (n.ToString().IndexOfAny((form["filterstring"] ?? "").ToCharArray()) < 0 && !Members.Any(m => (string)m["cardno"] == cardno))
+                        {
+                            JObject card = new JObject { ["id"] = Interlocked.Increment(ref lastId), ["cardno"] = cardno, ["typeid"] = form["typeid"], ["cardstatus"] = form["cardstatus"], ["nowmoney"] = 0, ["nowzf"] = 0, ["status"] = 1 };
+                            Members.Add(card);
+                            cards.Add(card);
+                        }
+                    }
+                    return Rows(cards);
+                case "stocklist":
+                    return Rows(new JArray(Members.Where(m => ((string)m["cardno"]).Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
+                case "GetWarnProducts":
+                    string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
+                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid).ToArray()));
+                default:
+                    return Stock(name, form) ?? Reserve(name, form) ?? Failure("未提供的接口：" + path);
             }
+        }
+
+        /// <summary>The member of the form's id (refused when there is none).</summary>
+        private JObject Member(Dictionary<string, string> form)
+        {
+            JObject member = Members.FirstOrDefault(m => (string)m["id"] == form["id"]);
+            if (member == null)
+            {
+                throw new InvalidOperationException("会员不存在");
+            }
+            return member;
+        }
+
+        /// <summary>Adds the amount (a payment or deduction is negative) to the field; refused below zero.</summary>
+        private static JObject Change(JObject member, string field, decimal amount)
+        {
+            decimal now = (decimal)(member[field] ?? 0) + amount;
+            if (now < 0)
+            {
+                throw new InvalidOperationException(field == "nowzf" ? "积分不足" : "余额不足");
+            }
+            member[field] = now;
+            return member;
+        }
+
+        /// <summary>Stock sheets and materials: saved, listed, voided (AuditFlag 2), reversed (AuditFlag 0); storage and flow reckoned from the audited sheets.</summary>
+        private JObject Stock(string action, Dictionary<string, string> form)
+        {
+            if (!action.StartsWith("LC_"))
+            {
+                return null;
+            }
+            DateTime min = form.ContainsKey("MinDate") ? DateTime.Parse(form["MinDate"]) : DateTime.MinValue;
+            DateTime max = form.ContainsKey("MaxDate") ? DateTime.Parse(form["MaxDate"]).Date.AddDays(1) : DateTime.MaxValue;
+            string note = form.ContainsKey("note") ? form["note"] ?? "" : "";
+            JObject sheet;
+            var flow = from s in Sheets
+                       where (int)s["AuditFlag"] == 1 && (int)s["SheetType"] < 3 && (DateTime)s["IOTime"] >= min && (DateTime)s["IOTime"] < max
+                       from JObject d in s["Detail"]
+                       select new JObject(d.Properties()) { ["SheetType"] = s["SheetType"], ["BillNo"] = s["BillNo"], ["IOTime"] = s["IOTime"], ["Flag"] = (int)s["SheetType"] == 1 ? 1 : -1 };
+            switch (action)
+            {
+                case "LC_MaterialAdd":
+                    JObject material = JObject.Parse(form["info"]);
+                    material["ID"] = Interlocked.Increment(ref lastId);
+                    Materials.Add(material);
+                    return Rows(material);
+                case "LC_sheetSet":
+                    sheet = JObject.Parse(form["master"]);
+                    JArray detail = JArray.Parse(form["detail"]);
+                    if ((int)sheet["ID"] == 0)
+                    {
+                        sheet["ID"] = Interlocked.Increment(ref lastId);
+                    }
+                    Sheets.RemoveAll(s => (int)s["ID"] == (int)sheet["ID"]);
+                    sheet["SheetType"] = int.Parse(form["type"]);
+                    sheet["Detail"] = sheet["DetailList"] = detail;
+                    sheet["allqty"] = detail.Sum(d => (decimal)d["Qty"]);
+                    sheet["allamt"] = detail.Sum(d => (decimal)d["Amt"]);
+                    Sheets.Add(sheet);
+                    return Rows(new JArray(sheet));
+                case "LC_sheetGET":
+                    return Rows(new JArray(Sheets.Where(s => (string)s["SheetType"] == form["type"] && (form["jobno"] == "" || (string)s["AuditFlag"] == form["jobno"])
+                        && ((string)s["BillNo"] ?? "").Contains(note) && (DateTime)s["IOTime"] >= min && (DateTime)s["IOTime"] < max
+                        && (form["sMaterialID"] == "" || s["Detail"].Any(d => (string)d["MaterialID"] == form["sMaterialID"]))).ToArray()));
+                case "LC_sheetDEL":
+                case "LC_sheetRED":
+                    sheet = Sheets.FirstOrDefault(s => (string)s["ID"] == (action == "LC_sheetDEL" ? form["iID"] : form["smID"]));
+                    if (sheet == null)
+                    {
+                        return Failure("单据不存在");
+                    }
+                    sheet["AuditFlag"] = action == "LC_sheetDEL" ? 2 : 0;
+                    return Rows(sheet);
+                case "LC_IFlowGet":
+                    return Rows(new JArray(flow.Where(d => ((string)d["Name"] ?? "").Contains(note)).ToArray()));
+                case "LC_StorageGet":
+                    return Rows(new JArray(Materials.Where(m => ((string)m["Name"] ?? "").Contains(note)).Select(m => new JObject { ["ID"] = m["ID"], ["MaterialID"] = m["ID"], ["Name"] = m["Name"], ["UnitName"] = m["UnitName"], ["Price"] = m["InPrice"],
+                        ["Qty"] = flow.Where(d => (string)d["MaterialID"] == (string)m["ID"]).Sum(d => (decimal)d["Qty"] * (int)d["Flag"]) }).ToArray()));
+            }
+            return null;
+        }
+
+        /// <summary>Reservations: saved, listed (by time, status, code or table), cancelled, completed (come), reset, deleted.</summary>
+        private JObject Reserve(string action, Dictionary<string, string> form)
+        {
+            JObject bill = Reserves.FirstOrDefault(r => form.ContainsKey("billid") && (string)r["billid"] == form["billid"]);
+            var open = Reserves.Where(r => (int)r["status"] == 1 && r != bill);
+            Func<JObject, IEnumerable<string>> tables = r => ((string)r["tableid"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (action)
+            {
+                case "reserve_save.do":
+                    JObject master = JObject.Parse(form["json"]);
+                    if (string.IsNullOrEmpty((string)master["billid"]))
+                    {
+                        master["id"] = Interlocked.Increment(ref lastId);
+                        master["billid"] = "R" + master["id"];
+                        master["createtime"] = DateTime.Now;
+                    }
+                    Reserves.RemoveAll(r => (string)r["billid"] == (string)master["billid"]);
+                    Reserves.Add(master);
+                    return Rows(master);
+                case "reserve_query.do":
+                    string time = form["datetype"] == "1" ? "clocktime" : form["datetype"] == "2" ? "cometime" : "createtime";
+                    return Rows(new JArray(Reserves.Where(r => (string)r["status"] == form["status"] && (DateTime)r[time] >= DateTime.Parse(form["start"]) && (DateTime)r[time] <= DateTime.Parse(form["end"])
+                        && new[] { "billid", "billno", "custname", "mobile" }.Any(k => ((string)r[k] ?? "").Contains(form["code"] ?? ""))).ToArray()));
+                case "reserve_query_table.do":
+                    return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
+                case "query.do":
+                case "reserve_check_table.do":
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
+            }
+            if (bill == null)
+            {
+                return action.StartsWith("reserve_") ? Failure("预定单不存在") : null;
+            }
+            switch (action)
+            {
+                case "reserve_cancel.do":
+                case "reserve_complete.do":
+                case "reserve_reset.do":
+                    bill["status"] = action == "reserve_cancel.do" ? 4 : action == "reserve_complete.do" ? 2 : 1;
+                    break;
+                case "reserve_delete.do":
+                    Reserves.Remove(bill);
+                    break;
+                case "reserve_update_detail.do":
+                    bill["detaillist"] = JArray.Parse(form["json"]);
+                    break;
+            }
+            return Rows(bill);
         }
 
         /// <summary>Keeps the uploaded rows under the table name and answers one success row for each, in order.</summary>
@@ -176,7 +386,7 @@ namespace BackOffice
             return result;
         }
 
-        private static JObject Rows(JArray rows)
+        private static JObject Rows(JToken rows)
         {
             JObject reply = new JObject { ["F_Success"] = "00" };
             foreach (string key in RowKeys)

@@ -299,7 +299,7 @@ namespace ZalroDex.Service
                         string msg = jsonObj["msg"].ToString();
                         if (!string.IsNullOrWhiteSpace(msg))
                         {
-                            Controls.CMessageBox.Show(msg);
+                            ClientSynRequest.RequestError(url, msg);
                         }
                     }
                 }

@@ -8,7 +8,7 @@ using ZalroDex.Service;
 namespace ZalroDex.Tests.Online
 {
     /// <summary>
-    /// Members live on the back-office server: issued, found, recharged and given points there.
+    /// Members live on the back-office server: issued, found, recharged, paid with, refunded, edited and given points there.
     /// </summary>
     [Collection("Online")]
     public class MemberTests : BackOfficeTest
@@ -53,16 +53,53 @@ namespace ZalroDex.Tests.Online
         }
 
         [Fact]
-        public void PointsAreSentForTheCardAndBill()
+        public void SalePaidHalfByCardTakesHalfOffTheBalanceAndAReturnPutsItBack()
         {
-            memberInfo member = new memberInfo { ID = 3, CardNo = "8001" };
+            Server.Members.Add(JObject.Parse("{\"id\":3,\"spid\":2,\"cardno\":\"8001\",\"cardstatus\":1,\"nowmoney\":50}"));
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "202405150001", Amt = 60m, RRAmt = 60m };
+            salePayWayInfo card = new salePayWayInfo { PayID = 6, PayName = "会员卡", PayCode = Constants.PAY_MEMBER_CARD, PayAmt = 30m, RRAmt = 30m, MemberID = 3, CardNo = "8001" };
 
-            Assert.Equal(1, MemberService.MemberPoint(member, 25, "CT2405150001"));
+            // ProcessMemberCardPay settles the card line (its amount negated), then the bill is saved.
+            Assert.Equal(1, MemberService.MemberPay(card.MemberID, card.CardNo, master.BillNo, -card.RRAmt.Value, card.PayID));
+            Assert.True(DbService.InsertSaleMasterInfo(master));
+            card.MasterID = master.ID;
+            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { card, new salePayWayInfo { MasterID = master.ID, PayID = 1, PayCode = Constants.PAY_CASH, PayAmt = 30m, RRAmt = 30m } }));
+            Assert.Equal(new[] { 30m, 30m }, DbService.GetSalePayWayInfo(master.ID).Select(p => p.RRAmt.Value));
+            memberInfo found = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("8001", "", found));
+            Assert.Equal(20m, found.NowMoney);
+            // More than the balance is refused and leaves it.
+            Assert.Equal(-1, MemberService.MemberPay(3, "8001", "202405150002", -21m, 6));
 
-            var request = Server.Requests.Last(r => r.Key.EndsWith("point.do"));
-            Assert.Equal("8001", request.Value["cardno"]);
-            Assert.Equal("25", request.Value["point"]);
-            Assert.Equal("CT2405150001", request.Value["billno"]);
+            // A return bill at the checkout (tradetype.retreat) credits the card line back.
+            Assert.Equal(1, MemberService.MemberPay(3, "8001", "202405150003", card.RRAmt.Value, card.PayID));
+            Assert.True(MemberService.GetMemberInfo("8001", "", found));
+            Assert.Equal(50m, found.NowMoney);
+        }
+
+        [Fact]
+        public void EditPointsPasswordAndCardReturnAreReadBackChanged()
+        {
+            Server.Members.Add(JObject.Parse("{\"id\":3,\"cardno\":\"8001\",\"cardname\":\"张三\",\"password\":\"123\",\"cardstatus\":1,\"nowmoney\":50,\"nowzf\":10}"));
+            memberInfo member = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("8001", "", member));
+
+            member.CardName = "李四";
+            Assert.Equal(1, MemberService.EditMember(member));
+            // Points exchanged (MemberPointAmt) are sent negative; more than the card holds is refused.
+            Assert.Equal(1, MemberService.MemberPoint(member, -4, "兑换金额：4元"));
+            Assert.Equal(-1, MemberService.MemberPoint(member, -7, ""));
+            Assert.Equal(-1, MemberService.MemberChangePwd(member, new updatePwdInfo { oldpass = "999", password = "456" }));
+            Assert.Equal(1, MemberService.MemberChangePwd(member, new updatePwdInfo { oldpass = "123", password = "456" }));
+            // MemberBackCard sends the money returned as a negative amount.
+            Assert.Equal(1, MemberService.MemberReturn(member, -50m, "R2405150001"));
+
+            memberInfo found = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("8001", "", found));
+            Assert.Equal("李四", found.CardName);
+            Assert.Equal(6m, found.NowZF);
+            Assert.Equal("456", found.Password);
+            Assert.Equal(0m, found.NowMoney);
         }
     }
 }

@@ -236,7 +236,7 @@ namespace BackOffice
                     string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
                     return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid).ToArray()));
                 default:
-                    return Stock(name, form) ?? Reserve(name, form) ?? Failure("未提供的接口：" + path);
+                    return Stock(name, form) ?? Reserve(name, form) ?? Sale(name, form) ?? Failure("未提供的接口：" + path);
             }
         }
 
@@ -321,6 +321,45 @@ namespace BackOffice
             return null;
         }
 
+        /// <summary>Uploaded sales: looked up by bill, queried as the server sale list, refunded; products kept by their code.</summary>
+        private JObject Sale(string action, Dictionary<string, string> form)
+        {
+            string billno = form.ContainsKey("billno") ? form["billno"] : null;
+            JObject bill = Sales.Select(x => (JObject)x["master"][0]).FirstOrDefault(m => (string)m["BillNo"] == billno);
+            var products = Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value);
+            switch (action)
+            {
+                case "QueryMasterByBillno.ashx":
+                    return bill == null ? new JObject { ["F_Success"] = "00" } : Rows(bill);
+                case "queryBillnoYNRefund.ashx":
+                    return Rows(bill == null ? new JArray() : new JArray(new JObject { ["BillNo"] = billno, ["IsYNTC"] = (int?)bill["Status"] == 4 ? "Y" : "N" }));
+                case "SalesRefunds":
+                    if (bill == null || (int?)bill["Status"] == 4)
+                    {
+                        return Failure(bill == null ? "单据不存在" : "单据已退款");
+                    }
+                    bill["Status"] = 4;
+                    bill["RefundTime"] = DateTime.Now;
+                    bill["Remark"] = form["antisetreason"];
+                    return Rows(bill);
+                case "GetSaleBillInfo":
+                    JObject q = JObject.Parse(form["gsonparm"]);
+                    return Rows(new JArray(Sales.Where(x => (DateTime?)x["master"][0]["PayTime"] >= (DateTime)q["StartDate"] && (DateTime?)x["master"][0]["PayTime"] <= (DateTime)q["EndDate"]
+                        && new[] { "BillNo", "TableNo", "RefundBillNo", "BillType" }.All(k => q.GetValue(k, StringComparison.OrdinalIgnoreCase) == null || (string)x["master"][0][k] == (string)q.GetValue(k, StringComparison.OrdinalIgnoreCase)))
+                        .Select(x => new JObject(((JObject)x["master"][0]).Properties()) { ["DetailList"] = new JArray(x["detail"].Select(d => new JObject(((JObject)d).Properties()) { ["iserDetailID"] = d["ID"] })), ["MemoList"] = x["memo"], ["PayList"] = x["pay"] }).ToArray()));
+                case "GetMemberTodaySaleCount.ashx":
+                    return Rows(Sales.Count(x => ((DateTime?)x["master"][0]["PayTime"] ?? DateTime.MinValue).Date == DateTime.Today && x["pay"].Any(p => (string)p["MemberID"] == form["memberid"])));
+                case "GetMaxProductCode.ashx":
+                    return Rows(products.Select(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase)).Where(c => c != null).OrderBy(c => c.Length).ThenBy(c => c).LastOrDefault() ?? "");
+                case "QueryDupProduct.ashx":
+                    JObject dup = products.FirstOrDefault(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase) == form["code"] && (string)r.GetValue("Name", StringComparison.OrdinalIgnoreCase) != form["name"]);
+                    return dup == null ? new JObject { ["F_Success"] = "00" } : Rows(dup);
+                case "CYinterface.ashx":
+                    return Rows(new JArray(Table("versions").ToArray()));
+            }
+            return null;
+        }
+
         /// <summary>Reservations: saved, listed (by time, status, code or table), cancelled, completed (come), reset, deleted.</summary>
         private JObject Reserve(string action, Dictionary<string, string> form)
         {
@@ -371,7 +410,7 @@ namespace BackOffice
             return Rows(bill);
         }
 
-        /// <summary>Keeps the uploaded rows under the table name and answers one success row for each, in order.</summary>
+        /// <summary>Keeps the uploaded rows under the table name (a row of a kept ID replaces it, a new row gets an ID) and answers one success row for each, in order.</summary>
         private JArray Keep(string table, JToken data)
         {
             JArray result = new JArray();
@@ -380,8 +419,10 @@ namespace BackOffice
                 JToken idToken = row.GetValue("ID", StringComparison.OrdinalIgnoreCase);
                 long id = idToken == null || idToken.Type == JTokenType.Null ? 0 : (long)idToken;
                 long newid = id > 0 ? id : Interlocked.Increment(ref lastId);
+                row[idToken == null ? "ID" : ((JProperty)idToken.Parent).Name] = newid;
+                Table(table).RemoveAll(r => id > 0 && (long?)r.GetValue("ID", StringComparison.OrdinalIgnoreCase) == id);
                 Table(table).Add(row);
-                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = id, ["id"] = id, ["localID"] = id, ["dataid"] = id, ["newid"] = newid, ["SpecID"] = newid });
+                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = newid, ["id"] = newid, ["localID"] = id, ["dataid"] = id, ["newid"] = newid, ["SpecID"] = newid });
             }
             return result;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -28,6 +29,18 @@ namespace ZalroDex.Tests.Online
             // The uploaded sale is marked so that it is not sent again.
             ClientSynRequest.UploadPaymentInfo();
             Assert.Single(Server.Sales);
+
+            // The server sale query (SaleQuery) lists it with its lines; a refund there marks it refunded once.
+            var masters = new ObservableCollection<saleMasterInfo>();
+            var lines = new ObservableCollection<saleDetailInfo>();
+            Assert.Equal(1, ClientSynRequest.GetSaleMasterInfo("2024-01-01 00:00:00", "2024-01-01 23:59:59", "B0005", "", "", masters, lines, new ObservableCollection<saleMemoInfo>(), new ObservableCollection<salePayWayInfo>()));
+            Assert.Equal("B0005", Assert.Single(masters).BillNo);
+            Assert.Equal("水煮鱼", Assert.Single(lines).ProductName);
+            Assert.Equal(1, ClientSynRequest.queryMasterByBillno("B0005", 38m));
+            Assert.Equal(-1, ClientSynRequest.queryBillnoYNRefund("B0005", 38m));
+            Assert.Equal(1, ClientSynRequest.SaleRefund("B0005", 38m, "菜品问题"));
+            Assert.Equal(1, ClientSynRequest.queryBillnoYNRefund("B0005", 38m));
+            Assert.Equal(-1, ClientSynRequest.SaleRefund("B0005", 38m, ""));
         }
     }
 }

@@ -36,6 +36,8 @@ namespace BackOffice
         public List<JObject> Members = new List<JObject>();
         /// <summary>Reservations (billid, status 1 not come, 2 come, 4 cancelled, tableid "3,5", ...).</summary>
         public List<JObject> Reserves = new List<JObject>();
+        /// <summary>Vouchers (id, fno, faceamt, minamt, memberid; billno once used).</summary>
+        public List<JObject> Favourables = new List<JObject>();
         /// <summary>Stock sheets (ID, SheetType 1 in, 2 out, AuditFlag, BillNo, Detail) and materials (ID, Name, UnitName, InPrice).</summary>
         public List<JObject> Sheets = new List<JObject>(), Materials = new List<JObject>();
         /// <summary>Stores (ID, SPID, Name, Account) that the first login's account check finds by Account.</summary>
@@ -230,13 +232,17 @@ namespace BackOffice
                         }
                     }
                     return Rows(cards);
+                case "queryRecharge.do":
+                    member = Member(form);
+                    JObject scope = Table("memberReChargeScopeInfo").FirstOrDefault(r => (string)r["TypeID"] == (string)member["typeid"] && (decimal)r["FromMoney"] <= decimal.Parse(form["amt"]) && decimal.Parse(form["amt"]) <= (decimal)r["ToMoney"]);
+                    return Rows(new JObject { ["recharge"] = scope == null ? 0 : scope["ReCharge"] });
                 case "stocklist":
                     return Rows(new JArray(Members.Where(m => ((string)m["cardno"]).Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
                 case "GetWarnProducts":
                     string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
                     return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid).ToArray()));
                 default:
-                    return Stock(name, form) ?? Reserve(name, form) ?? Sale(name, form) ?? Failure("未提供的接口：" + path);
+                    return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Failure("未提供的接口：" + path);
             }
         }
 
@@ -354,8 +360,91 @@ namespace BackOffice
                 case "QueryDupProduct.ashx":
                     JObject dup = products.FirstOrDefault(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase) == form["code"] && (string)r.GetValue("Name", StringComparison.OrdinalIgnoreCase) != form["name"]);
                     return dup == null ? new JObject { ["F_Success"] = "00" } : Rows(dup);
+                case "product_sel_tophotsale.action":
+                    return Rows(new JArray(Sales.Where(x => (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= DateTime.Parse(form["mindate"]) && (DateTime?)x["master"][0]["PayTime"] <= DateTime.Parse(form["maxdate"]))
+                        .SelectMany(x => x["detail"]).GroupBy(d => (long)d["ProductID"]).Select(g => new JObject { ["productid"] = g.Key, ["name"] = g.First()["ProductName"], ["price1"] = g.First()["Price"], ["saleqty"] = g.Sum(d => (decimal)d["Qty"]) })
+                        .OrderByDescending(h => (decimal)h["saleqty"]).Take(int.Parse(form["count"])).ToArray()));
                 case "CYinterface.ashx":
                     return Rows(new JArray(Table("versions").ToArray()));
+            }
+            return null;
+        }
+
+        /// <summary>Vouchers: looked up by number (with their member), used by a bill once, given back by that bill.</summary>
+        private JObject Voucher(string action, Dictionary<string, string> form, string path)
+        {
+            Func<string, JObject> find = fno => Favourables.FirstOrDefault(f => (string)f["fno"] == fno) ?? throw new InvalidOperationException("优惠券不存在");
+            Func<string, string, bool> use = (fno, billno) =>
+            {
+                JObject f = find(fno);
+                if (f["billno"] != null)
+                {
+                    throw new InvalidOperationException("优惠券已使用");
+                }
+                f["billno"] = billno;
+                return true;
+            };
+            switch (path.Contains("/favourable/") || path.Contains("/api/") ? action : "")
+            {
+                case "query.do":
+                case "findTicketByCodes":
+                    JObject fav = find(form.ContainsKey("fno") ? form["fno"] : form["ticketNumber"]);
+                    JObject member = Members.FirstOrDefault(m => fav["memberid"] != null && (string)m["id"] == (string)fav["memberid"]);
+                    return fav["billno"] != null ? Failure("优惠券已使用") : new JObject { ["F_Success"] = "00", ["data"] = fav, ["otherdata"] = member, ["member"] = member };
+                case "verify.do":
+                    JArray.Parse(form["data"]).All(v => use((string)v["fno"], (string)v["billno"]));
+                    return Rows(new JArray());
+                case "collectionTicket":
+                    JArray.Parse(form["list"]).All(v => use((string)v["ticketNumber"], (string)v["orderId"]));
+                    return Rows(new JArray());
+                case "rolling.do":
+                    fav = find(form["fno"]);
+                    if ((string)fav["billno"] != form["billno"])
+                    {
+                        return Failure("优惠券未被此单使用");
+                    }
+                    fav.Remove("billno");
+                    return Rows(fav);
+            }
+            return null;
+        }
+
+        /// <summary>Scan orders served and marked handled, table-sale and report uploads kept, product flags kept, a store activated.</summary>
+        private JObject CySyn(string action, Dictionary<string, string> form, string path)
+        {
+            switch (path.Contains("/CySyn/") ? action : "")
+            {
+                case "bardish":
+                    return Rows(new JArray(Table("CySyn/bardish").ToArray()));
+                case "barcodeinfo":
+                    string[] orders = form["barcodeinfo"].Split(',');
+                    Table("CySyn/bardish").RemoveAll(r => orders.Contains((string)r["BillId"]));
+                    return Rows(new JArray());
+                case "saleList":
+                    if (form["sall"] == "1")
+                    {
+                        Table("CySyn/saleList").Clear();
+                    }
+                    Keep("CySyn/saleList/detail", JArray.Parse(form["detail"]));
+                    return Rows(Keep("CySyn/saleList", JArray.Parse(form["master"])));
+                case "reports":
+                    Table("CySyn/reports").RemoveAll(r => (string)r["reportname"] == form["reportname"]);
+                    Table("CySyn/reports").Add(new JObject { ["reportname"] = form["reportname"], ["reportdata"] = JToken.Parse(form["reportdata"]) });
+                    return Rows(new JArray());
+                case "datarcv":
+                    return Rows(Keep(form["tablename"], JToken.Parse(form["tajsons"])));
+                case "flag":
+                    Table("CySyn/flag").Add(JObject.Parse(form["strjsons"]));
+                    return Rows(new JArray());
+                case "active":
+                    JObject store = Stores.FirstOrDefault(x => (string)x["ID"] == form["storesid"]);
+                    if (store == null)
+                    {
+                        return Failure("门店不存在");
+                    }
+                    store["Active"] = 1;
+                    store["Mobile"] = form["mobile"];
+                    return Rows(store);
             }
             return null;
         }
@@ -422,7 +511,7 @@ namespace BackOffice
                 row[idToken == null ? "ID" : ((JProperty)idToken.Parent).Name] = newid;
                 Table(table).RemoveAll(r => id > 0 && (long?)r.GetValue("ID", StringComparison.OrdinalIgnoreCase) == id);
                 Table(table).Add(row);
-                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = newid, ["id"] = newid, ["localID"] = id, ["dataid"] = id, ["newid"] = newid, ["SpecID"] = newid });
+                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = newid, ["id"] = newid, ["localID"] = id, ["dataid"] = newid, ["newid"] = newid, ["SpecID"] = newid });
             }
             return result;
         }

@@ -2,13 +2,16 @@
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
-// hand-over and the sold-out quantities, which GetWarnProducts serves back), sales upload
-// (ServePaymentUpdate.bx), the store account check of the first login (BindTsm); members kept and changed
-// as asked (member/add, query, issue, recharge, pay, refundcard, changepwd, modify, point, lost, recycle,
-// del, changecardno, batchAdd .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
-// Batch_Operate_Mem): a payment or deduction short of the balance is refused; stock sheets and materials
-// (?action=LC_*) and reservations (posnport/reserve/*) kept, listed and changed. It never sends
-// ClearAllData. Any other path is refused.
+// hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back), sales upload
+// (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
+// account check of the first login (BindTsm); members kept and changed as asked (member/add, query, issue,
+// recharge, pay, refundcard, changepwd, modify, point, lost, recycle, del, changecardno, batchAdd,
+// queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
+// Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance is refused; stock sheets and
+// materials (?action=LC_*), reservations (posnport/reserve/*), vouchers (favourable/*, api/*), goods kept
+// for guests (app/storage/deliver/*) and the CySyn scan orders and uploads kept, listed and changed. It
+// never sends ClearAllData. Any other path is refused (among them the hand-over statistics/*, whose
+// operator-and-device codes it cannot match, and the pinyin look-ups).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -173,7 +176,13 @@ namespace BackOffice
                 case "DeleteMemberBalance":
                     return Rows(Change(Member(form), "nowmoney", -decimal.Parse(form["DeleteMoney"])));
                 case "point.do":
-                    return Rows(Change(Member(form), "nowzf", decimal.Parse(form["point"])));
+                    member = Change(Member(form), "nowzf", decimal.Parse(form["point"]));
+                    decimal point = decimal.Parse(form["point"]);
+                    Table("CoinHistory").Add(new JObject { ["vipcode"] = member["cardno"], ["vipname"] = member["cardname"], ["typename"] = form["billno"], ["AccumulationScore"] = Math.Max(point, 0), ["WriteOffScore"] = Math.Max(-point, 0), ["Time"] = DateTime.Now, ["username"] = form["clerkid"] });
+                    return Rows(member);
+                case "CoinHistory":
+                    return new JObject { ["F_Success"] = "00", ["history"] = new JArray(Table("CoinHistory").Where(h => (DateTime)h["Time"] >= DateTime.Parse(form["mindate"]) && (DateTime)h["Time"] <= DateTime.Parse(form["maxdate"])
+                        && (form["vipcode"] == "" || (string)h["vipcode"] == form["vipcode"]) && (form["usercode"] == "" || (string)h["username"] == form["usercode"])).ToArray()) };
                 case "Batch_Operate_Mem":
                     foreach (JObject row in JArray.Parse(form["entityrows"]))
                     {
@@ -242,7 +251,7 @@ namespace BackOffice
                     string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
                     return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid).ToArray()));
                 default:
-                    return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Failure("未提供的接口：" + path);
+                    return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
             }
         }
 
@@ -327,7 +336,8 @@ namespace BackOffice
             return null;
         }
 
-        /// <summary>Uploaded sales: looked up by bill, queried as the server sale list, refunded; products kept by their code.</summary>
+        /// <summary>Uploaded sales: looked up by bill, queried as the server sale list, refunded, top sellers; products by their code;
+        /// scan payments served; log lines and text messages kept (the messages are not sent on).</summary>
         private JObject Sale(string action, Dictionary<string, string> form)
         {
             string billno = form.ContainsKey("billno") ? form["billno"] : null;
@@ -364,6 +374,15 @@ namespace BackOffice
                     return Rows(new JArray(Sales.Where(x => (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= DateTime.Parse(form["mindate"]) && (DateTime?)x["master"][0]["PayTime"] <= DateTime.Parse(form["maxdate"]))
                         .SelectMany(x => x["detail"]).GroupBy(d => (long)d["ProductID"]).Select(g => new JObject { ["productid"] = g.Key, ["name"] = g.First()["ProductName"], ["price1"] = g.First()["Price"], ["saleqty"] = g.Sum(d => (decimal)d["Qty"]) })
                         .OrderByDescending(h => (decimal)h["saleqty"]).Take(int.Parse(form["count"])).ToArray()));
+                case "BarCodeTablePayMx":
+                    return Rows(new JArray(Table("BarCodeTablePayMx").ToArray()));
+                case "WXClearTablePro.ashx":
+                    Table("CySyn/bardish").RemoveAll(r => (string)r["BillDtlCrtTime"] == form["tableid"]);
+                    return Rows(new JArray());
+                case "InsertAppLog.ashx":
+                case "GetSMSCode.ashx":
+                    Table(action).Add(new JObject(form.Select(f => new JProperty(f.Key, f.Value))) { ["Time"] = DateTime.Now });
+                    return Rows(new JArray());
                 case "CYinterface.ashx":
                     return Rows(new JArray(Table("versions").ToArray()));
             }
@@ -449,6 +468,35 @@ namespace BackOffice
             return null;
         }
 
+        /// <summary>Goods left in the store's keeping: sheets saved (each line a flow row with its sheet's fields), listed, deleted.</summary>
+        private JObject Deliver(string action, Dictionary<string, string> form)
+        {
+            Func<JObject, string, bool> within = (r, cond) => (DateTime)r["createtime"] >= DateTime.Parse(form["start"]) && (DateTime)r["createtime"] <= DateTime.Parse(form["end"])
+                && new[] { "billno", "productname", "delivername", "mobile", "seatname" }.Any(k => ((string)r[k] ?? "").Contains(cond ?? ""));
+            switch (action)
+            {
+                case "saveDeliver":
+                    JObject master = JObject.Parse(form["master"]);
+                    master["createtime"] = DateTime.Now;
+                    Table("deliver").RemoveAll(r => (string)r["billno"] == (string)master["billno"]);
+                    Table("deliver").Add(master);
+                    foreach (JObject line in JArray.Parse(form["detail"]))
+                    {
+                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = line["flownum"],
+                            ["productprice"] = line["productprice"], ["serviceamt"] = line["serviceamt"], ["servicerramt"] = line["servicerramt"], ["validtime"] = line["validtime"], ["status"] = line["status"], ["flowtype"] = line["status"] });
+                    }
+                    return Rows(master);
+                case "queryDeliverList":
+                    return Rows(new JArray(Table("deliver").Where(r => within(r, form["cond"]) && (string.IsNullOrEmpty(form["status"]) || (string)r["status"] == form["status"])).ToArray()));
+                case "queryDeliverFlow":
+                    return Rows(new JArray(Table("deliver/flow").Where(r => within(r, form["cond"]) && (string.IsNullOrEmpty(form["flowtype"]) || (string)r["flowtype"] == form["flowtype"])).ToArray()));
+                case "delDeliver":
+                    Table("deliver/flow").RemoveAll(r => (string)r["billno"] == form["billno"]);
+                    return Table("deliver").RemoveAll(r => (string)r["billno"] == form["billno"]) > 0 ? Rows(new JArray()) : Failure("单据不存在");
+            }
+            return null;
+        }
+
         /// <summary>Reservations: saved, listed (by time, status, code or table), cancelled, completed (come), reset, deleted.</summary>
         private JObject Reserve(string action, Dictionary<string, string> form)
         {
@@ -518,7 +566,7 @@ namespace BackOffice
 
         private static JObject Rows(JToken rows)
         {
-            JObject reply = new JObject { ["F_Success"] = "00" };
+            JObject reply = new JObject { ["F_Success"] = "00", ["retcode"] = 1 };
             foreach (string key in RowKeys)
             {
                 reply[key] = rows;

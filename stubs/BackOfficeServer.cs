@@ -246,10 +246,10 @@ namespace BackOffice
                     JObject scope = Table("memberReChargeScopeInfo").FirstOrDefault(r => (string)r["TypeID"] == (string)member["typeid"] && (decimal)r["FromMoney"] <= decimal.Parse(form["amt"]) && decimal.Parse(form["amt"]) <= (decimal)r["ToMoney"]);
                     return Rows(new JObject { ["recharge"] = scope == null ? 0 : scope["ReCharge"] });
                 case "stocklist":
-                    return Rows(new JArray(Members.Where(m => ((string)m["cardno"]).Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
+                    return Rows(new JArray(Members.Where(m => ((string)m["cardno"] ?? "").Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
                 case "GetWarnProducts":
                     string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
-                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid).ToArray()));
+                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid && (int?)r["appupdateflag"] != 2).ToArray()));
                 default:
                     return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
             }

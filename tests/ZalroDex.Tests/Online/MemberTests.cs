@@ -53,6 +53,20 @@ namespace ZalroDex.Tests.Online
         }
 
         [Fact]
+        public void BatchAddedCardsLeaveOutFilteredDigitsAndAreFound()
+        {
+            List<memberInfo> cards = new List<memberInfo>();
+            // Cards VIP0001 to VIP0006 of 7 characters, none with a 4 (MemberBatchAdd).
+            Assert.Equal(1, MemberService.BatchAddMember(new memberBatchAddInfo { TypeID = 3, Prefix = "VIP", Start = 1, End = 6, Length = 7, FilterString = "4" }, cards));
+
+            Assert.Equal(new[] { "VIP0001", "VIP0002", "VIP0003", "VIP0005", "VIP0006" }, cards.Select(c => c.CardNo));
+            memberInfo found = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("VIP0005", "", found));
+            Assert.Equal(cards[3].ID, found.ID);
+            Assert.Equal(0, found.CardStatus);
+        }
+
+        [Fact]
         public void SalePaidHalfByCardTakesHalfOffTheBalanceAndAReturnPutsItBack()
         {
             Server.Members.Add(JObject.Parse("{\"id\":3,\"spid\":2,\"cardno\":\"8001\",\"cardstatus\":1,\"nowmoney\":50}"));

@@ -2,8 +2,16 @@
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
 // (DownTables*.ashx), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
-// hand-over), sales upload (ServePaymentUpdate.bx), member issue, look-up, recharge, points, password change
-// and card return (member/add.do, query.do, recharge.do, point.do, changepwd.do, refundcard.do), the store account check of the first login (BindTsm). It never sends ClearAllData. Any other path gets an empty success.
+// hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back), sales upload
+// (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
+// account check of the first login (BindTsm); members kept and changed as asked (member/add, query, issue,
+// recharge, pay, refundcard, changepwd, modify, point, lost, recycle, del, changecardno, batchAdd,
+// queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
+// Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance is refused; stock sheets and
+// materials (?action=LC_*), reservations (posnport/reserve/*), vouchers (favourable/*, api/*), goods kept
+// for guests (app/storage/deliver/*) and the CySyn scan orders and uploads kept, listed and changed. It
+// never sends ClearAllData. Any other path is refused (among them the hand-over statistics/*, whose
+// operator-and-device codes it cannot match, and the pinyin look-ups).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,8 +25,8 @@ namespace BackOffice
 {
     public class BackOfficeServer : IDisposable
     {
-        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas" };
-        private static readonly string[] MsgKeys = { "Msg", "msg", "Message", "message", "ErrorInfo", "errorinfo", "retmsg", "reason", "Err", "error" };
+        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas", "results", "retinfo", "msg" };
+        private static readonly string[] MsgKeys = { "Msg", "msg", "Message", "message", "ErrorInfo", "errorinfo", "retmsg", "reason", "Err", "error", "returnInfo" };
 
         private readonly HttpListener listener = new HttpListener();
         private int lastId = 1000;
@@ -29,6 +37,12 @@ namespace BackOffice
         public List<JObject> Sales = new List<JObject>();
         /// <summary>Members (keys as the server sends them: id, cardno, mobile, nowmoney, ...).</summary>
         public List<JObject> Members = new List<JObject>();
+        /// <summary>Reservations (billid, status 1 not come, 2 come, 4 cancelled, tableid "3,5", ...).</summary>
+        public List<JObject> Reserves = new List<JObject>();
+        /// <summary>Vouchers (id, fno, faceamt, minamt, memberid; billno once used).</summary>
+        public List<JObject> Favourables = new List<JObject>();
+        /// <summary>Stock sheets (ID, SheetType 1 in, 2 out, AuditFlag, BillNo, Detail) and materials (ID, Name, UnitName, InPrice).</summary>
+        public List<JObject> Sheets = new List<JObject>(), Materials = new List<JObject>();
         /// <summary>Stores (ID, SPID, Name, Account) that the first login's account check finds by Account.</summary>
         public List<JObject> Stores = new List<JObject>();
         /// <summary>Every request: its path and its form fields.</summary>
@@ -89,7 +103,7 @@ namespace BackOffice
 
         private JObject Handle(HttpListenerRequest request)
         {
-            Dictionary<string, string> form = new Dictionary<string, string>();
+            Dictionary<string, string> form = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
             foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -105,8 +119,9 @@ namespace BackOffice
             {
                 return Failure(Fail);
             }
-            string name = path.Substring(path.LastIndexOf('/') + 1);
+            string name = request.QueryString["action"] ?? path.Substring(path.LastIndexOf('/') + 1);
             string table = form.ContainsKey("tablename") ? form["tablename"] : "";
+            JObject member;
             switch (name)
             {
                 case "ping.aspx":
@@ -118,6 +133,8 @@ namespace BackOffice
                 case "UpdateTablesNew.ashx":
                 case "DelInsUpdateTables.ashx":
                 case "GQUpdateTables.ashx":
+                    string[] where = (form.ContainsKey("delwhere") ? form["delwhere"] : "").Split(new[] { " and ", " AND " }, StringSplitOptions.RemoveEmptyEntries).Where(w => w.Contains("=")).ToArray();
+                    Table(table).RemoveAll(r => where.Length > 0 && where.All(w => (string)r.GetValue(w.Split('=')[0].Trim(), StringComparison.OrdinalIgnoreCase) == w.Split('=')[1].Trim().Trim('\'')));
                     return Rows(Keep(table, JToken.Parse(form["data"])));
                 case "ServePaymentUpdate.bx":
                     JArray saved = new JArray();
@@ -145,47 +162,395 @@ namespace BackOffice
                         Members.Add(added);
                     }
                     return new JObject { ["F_Success"] = "00", ["data"] = new JObject { ["id"] = added["id"], ["nowmoney"] = added["nowmoney"] ?? 0 } };
-                case "query.do":
+                case "query.do" when path.Contains("/member/"):
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
                     return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"]).ToArray()));
                 case "recharge.do":
-                case "point.do":
-                case "changepwd.do":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["addamt"])));
+                case "pay.do":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["amt"])));
                 case "refundcard.do":
-                    JObject member = Members.FirstOrDefault(m => (string)m["id"] == form["id"]);
-                    if (member == null)
+                    // A returned card is refunded (refundamt is negative) and leaves the member without a card.
+                    member = Change(Member(form), "nowmoney", decimal.Parse(form["refundamt"]));
+                    member["cardstatus"] = 0;
+                    return Rows(member);
+                case "ReturnMemberBalance":
+                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["TuiMoney"])));
+                case "DeleteMemberBalance":
+                    return Rows(Change(Member(form), "nowmoney", -decimal.Parse(form["DeleteMoney"])));
+                case "point.do":
+                    member = Change(Member(form), "nowzf", decimal.Parse(form["point"]));
+                    decimal point = decimal.Parse(form["point"]);
+                    Table("CoinHistory").Add(new JObject { ["vipcode"] = member["cardno"], ["vipname"] = member["cardname"], ["typename"] = form["billno"], ["AccumulationScore"] = Math.Max(point, 0), ["WriteOffScore"] = Math.Max(-point, 0), ["Time"] = DateTime.Now, ["username"] = form["clerkid"] });
+                    return Rows(member);
+                case "CoinHistory":
+                    return new JObject { ["F_Success"] = "00", ["history"] = new JArray(Table("CoinHistory").Where(h => (DateTime)h["Time"] >= DateTime.Parse(form["mindate"]) && (DateTime)h["Time"] <= DateTime.Parse(form["maxdate"])
+                        && (form["vipcode"] == "" || (string)h["vipcode"] == form["vipcode"]) && (form["usercode"] == "" || (string)h["username"] == form["usercode"])).ToArray()) };
+                case "Batch_Operate_Mem":
+                    foreach (JObject row in JArray.Parse(form["entityrows"]))
                     {
-                        return Failure("会员不存在");
+                        Change(Member(new Dictionary<string, string> { ["id"] = (string)row["ID"] }), "nowmoney", (decimal)row["ReceiveAmt"]);
                     }
-                    if (name == "point.do")
-                    {
-                        member["nowzf"] = (decimal)(member["nowzf"] ?? 0) + decimal.Parse(form["point"]);
-                    }
-                    else if (name == "changepwd.do")
-                    {
-                        if (((string)member["password"] ?? "") != form["oldpass"])
-                        {
-                            return Failure("原密码错误");
-                        }
-                        member["password"] = form["newpass"];
-                    }
-                    else if (name == "refundcard.do")
-                    {
-                        // A returned card is refunded (refundamt is negative) and leaves the member without a card.
-                        member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["refundamt"]);
-                        member["cardstatus"] = 0;
-                    }
-                    else
-                    {
-                        member["nowmoney"] = (decimal)(member["nowmoney"] ?? 0) + decimal.Parse(form["addamt"]);
-                    }
-                    return new JObject { ["F_Success"] = "00", ["data"] = member };
-                default:
                     return Rows(new JArray());
+                case "changepwd.do":
+                    member = Member(form);
+                    if (((string)member["password"] ?? "") != form["oldpass"])
+                    {
+                        return Failure("原密码错误");
+                    }
+                    member["password"] = form["newpass"];
+                    return Rows(member);
+                case "modify.do":
+                case "issue.do":
+                    JObject data = JObject.Parse(form["data"]);
+                    member = Member(new Dictionary<string, string> { ["id"] = (string)data["ID"] });
+                    foreach (JProperty p in data.Properties().Where(p => p.Name != "ID" && p.Name != "NowMoney" && p.Name != "NowZF"))
+                    {
+                        member[p.Name.ToLower()] = p.Value;
+                    }
+                    if (name == "issue.do")
+                    {
+                        member["cardstatus"] = 1;
+                        Change(member, "nowmoney", decimal.Parse(form["rechargeamt"]));
+                    }
+                    return Rows(member);
+                case "lost.do":
+                    member = Member(form);
+                    member["cardstatus"] = (int?)member["cardstatus"] == 2 ? 1 : 2;
+                    return Rows(member);
+                case "recycle.do":
+                    member = Member(form);
+                    member["cardstatus"] = 3;
+                    return Rows(member);
+                case "del.do":
+                    member = Member(form);
+                    member["status"] = 0;
+                    return Rows(member);
+                case "changecardno.do":
+                    member = Member(form);
+                    member["cardno"] = form["cardno"];
+                    member["rfid"] = form["rfid"];
+                    return Rows(member);
+                case "batchAdd.do":
+                    JArray cards = new JArray();
+                    for (long n = long.Parse(form["start"]); n <= long.Parse(form["end"]); n++)
+                    {
+                        string cardno = form["prefix"] + n.ToString().PadLeft(int.Parse(form["length"]), '0');
+                        if (n.ToString().IndexOfAny((form["filterstring"] ?? "").ToCharArray()) < 0 && !Members.Any(m => (string)m["cardno"] == cardno))
+                        {
+                            JObject card = new JObject { ["id"] = Interlocked.Increment(ref lastId), ["cardno"] = cardno, ["typeid"] = form["typeid"], ["cardstatus"] = form["cardstatus"], ["nowmoney"] = 0, ["nowzf"] = 0, ["status"] = 1 };
+                            Members.Add(card);
+                            cards.Add(card);
+                        }
+                    }
+                    return Rows(cards);
+                case "queryRecharge.do":
+                    member = Member(form);
+                    JObject scope = Table("memberReChargeScopeInfo").FirstOrDefault(r => (string)r["TypeID"] == (string)member["typeid"] && (decimal)r["FromMoney"] <= decimal.Parse(form["amt"]) && decimal.Parse(form["amt"]) <= (decimal)r["ToMoney"]);
+                    return Rows(new JObject { ["recharge"] = scope == null ? 0 : scope["ReCharge"] });
+                case "stocklist":
+                    return Rows(new JArray(Members.Where(m => ((string)m["cardno"] ?? "").Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
+                case "GetWarnProducts":
+                    string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
+                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid && (int?)r["appupdateflag"] != 2).ToArray()));
+                default:
+                    return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
             }
         }
 
-        /// <summary>Keeps the uploaded rows under the table name and answers one success row for each, in order.</summary>
+        /// <summary>The member of the form's id (refused when there is none).</summary>
+        private JObject Member(Dictionary<string, string> form)
+        {
+            JObject member = Members.FirstOrDefault(m => (string)m["id"] == form["id"]);
+            if (member == null)
+            {
+                throw new InvalidOperationException("会员不存在");
+            }
+            return member;
+        }
+
+        /// <summary>Adds the amount (a payment or deduction is negative) to the field; refused below zero.</summary>
+        private static JObject Change(JObject member, string field, decimal amount)
+        {
+            decimal now = (decimal)(member[field] ?? 0) + amount;
+            if (now < 0)
+            {
+                throw new InvalidOperationException(field == "nowzf" ? "积分不足" : "余额不足");
+            }
+            member[field] = now;
+            return member;
+        }
+
+        /// <summary>Stock sheets and materials: saved, listed, voided (AuditFlag 2), reversed (AuditFlag 0); storage and flow reckoned from the audited sheets.</summary>
+        private JObject Stock(string action, Dictionary<string, string> form)
+        {
+            if (!action.StartsWith("LC_"))
+            {
+                return null;
+            }
+            DateTime min = form.ContainsKey("MinDate") ? DateTime.Parse(form["MinDate"]) : DateTime.MinValue;
+            DateTime max = form.ContainsKey("MaxDate") ? DateTime.Parse(form["MaxDate"]).Date.AddDays(1) : DateTime.MaxValue;
+            string note = form.ContainsKey("note") ? form["note"] ?? "" : "";
+            JObject sheet;
+            var flow = from s in Sheets
+                       where (int)s["AuditFlag"] == 1 && (int)s["SheetType"] < 3 && (DateTime)s["IOTime"] >= min && (DateTime)s["IOTime"] < max
+                       from JObject d in s["Detail"]
+                       select new JObject(d.Properties()) { ["SheetType"] = s["SheetType"], ["BillNo"] = s["BillNo"], ["IOTime"] = s["IOTime"], ["Flag"] = (int)s["SheetType"] == 1 ? 1 : -1 };
+            switch (action)
+            {
+                case "LC_MaterialAdd":
+                    JObject material = JObject.Parse(form["info"]);
+                    material["ID"] = Interlocked.Increment(ref lastId);
+                    Materials.Add(material);
+                    return Rows(material);
+                case "LC_sheetSet":
+                    sheet = JObject.Parse(form["master"]);
+                    JArray detail = JArray.Parse(form["detail"]);
+                    if ((int)sheet["ID"] == 0)
+                    {
+                        sheet["ID"] = Interlocked.Increment(ref lastId);
+                    }
+                    Sheets.RemoveAll(s => (int)s["ID"] == (int)sheet["ID"]);
+                    sheet["SheetType"] = int.Parse(form["type"]);
+                    sheet["Detail"] = sheet["DetailList"] = detail;
+                    sheet["allqty"] = detail.Sum(d => (decimal)d["Qty"]);
+                    sheet["allamt"] = detail.Sum(d => (decimal)d["Amt"]);
+                    Sheets.Add(sheet);
+                    return Rows(new JArray(sheet));
+                case "LC_sheetGET":
+                    return Rows(new JArray(Sheets.Where(s => (string)s["SheetType"] == form["type"] && (form["jobno"] == "" || (string)s["AuditFlag"] == form["jobno"])
+                        && ((string)s["BillNo"] ?? "").Contains(note) && (DateTime)s["IOTime"] >= min && (DateTime)s["IOTime"] < max
+                        && (form["sMaterialID"] == "" || s["Detail"].Any(d => (string)d["MaterialID"] == form["sMaterialID"]))).ToArray()));
+                case "LC_sheetDEL":
+                case "LC_sheetRED":
+                    sheet = Sheets.FirstOrDefault(s => (string)s["ID"] == (action == "LC_sheetDEL" ? form["iID"] : form["smID"]));
+                    if (sheet == null)
+                    {
+                        return Failure("单据不存在");
+                    }
+                    sheet["AuditFlag"] = action == "LC_sheetDEL" ? 2 : 0;
+                    return Rows(sheet);
+                case "LC_IFlowGet":
+                    return Rows(new JArray(flow.Where(d => ((string)d["Name"] ?? "").Contains(note)).ToArray()));
+                case "LC_StorageGet":
+                    return Rows(new JArray(Materials.Where(m => ((string)m["Name"] ?? "").Contains(note)).Select(m => new JObject { ["ID"] = m["ID"], ["MaterialID"] = m["ID"], ["Name"] = m["Name"], ["UnitName"] = m["UnitName"], ["Price"] = m["InPrice"],
+                        ["Qty"] = flow.Where(d => (string)d["MaterialID"] == (string)m["ID"]).Sum(d => (decimal)d["Qty"] * (int)d["Flag"]) }).ToArray()));
+            }
+            return null;
+        }
+
+        /// <summary>Uploaded sales: looked up by bill, queried as the server sale list, refunded, top sellers; products by their code;
+        /// scan payments served; log lines and text messages kept (the messages are not sent on).</summary>
+        private JObject Sale(string action, Dictionary<string, string> form)
+        {
+            string billno = form.ContainsKey("billno") ? form["billno"] : null;
+            JObject bill = Sales.Select(x => (JObject)x["master"][0]).FirstOrDefault(m => (string)m["BillNo"] == billno);
+            var products = Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value);
+            switch (action)
+            {
+                case "QueryMasterByBillno.ashx":
+                    return bill == null ? new JObject { ["F_Success"] = "00" } : Rows(bill);
+                case "queryBillnoYNRefund.ashx":
+                    return Rows(bill == null ? new JArray() : new JArray(new JObject { ["BillNo"] = billno, ["IsYNTC"] = (int?)bill["Status"] == 4 ? "Y" : "N" }));
+                case "SalesRefunds":
+                    if (bill == null || (int?)bill["Status"] == 4)
+                    {
+                        return Failure(bill == null ? "单据不存在" : "单据已退款");
+                    }
+                    bill["Status"] = 4;
+                    bill["RefundTime"] = DateTime.Now;
+                    bill["Remark"] = form["antisetreason"];
+                    return Rows(bill);
+                case "GetSaleBillInfo":
+                    JObject q = JObject.Parse(form["gsonparm"]);
+                    return Rows(new JArray(Sales.Where(x => (DateTime?)x["master"][0]["PayTime"] >= (DateTime)q["StartDate"] && (DateTime?)x["master"][0]["PayTime"] <= (DateTime)q["EndDate"]
+                        && new[] { "BillNo", "TableNo", "RefundBillNo", "BillType" }.All(k => q.GetValue(k, StringComparison.OrdinalIgnoreCase) == null || (string)x["master"][0][k] == (string)q.GetValue(k, StringComparison.OrdinalIgnoreCase)))
+                        .Select(x => new JObject(((JObject)x["master"][0]).Properties()) { ["DetailList"] = new JArray(x["detail"].Select(d => new JObject(((JObject)d).Properties()) { ["iserDetailID"] = d["ID"] })), ["MemoList"] = x["memo"], ["PayList"] = x["pay"] }).ToArray()));
+                case "GetMemberTodaySaleCount.ashx":
+                    return Rows(Sales.Count(x => ((DateTime?)x["master"][0]["PayTime"] ?? DateTime.MinValue).Date == DateTime.Today && x["pay"].Any(p => (string)p["MemberID"] == form["memberid"])));
+                case "GetMaxProductCode.ashx":
+                    return Rows(products.Select(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase)).Where(c => c != null).OrderBy(c => c.Length).ThenBy(c => c).LastOrDefault() ?? "");
+                case "QueryDupProduct.ashx":
+                    JObject dup = products.FirstOrDefault(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase) == form["code"] && (string)r.GetValue("Name", StringComparison.OrdinalIgnoreCase) != form["name"]);
+                    return dup == null ? new JObject { ["F_Success"] = "00" } : Rows(dup);
+                case "product_sel_tophotsale.action":
+                    return Rows(new JArray(Sales.Where(x => (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= DateTime.Parse(form["mindate"]) && (DateTime?)x["master"][0]["PayTime"] <= DateTime.Parse(form["maxdate"]))
+                        .SelectMany(x => x["detail"]).GroupBy(d => (long)d["ProductID"]).Select(g => new JObject { ["productid"] = g.Key, ["name"] = g.First()["ProductName"], ["price1"] = g.First()["Price"], ["saleqty"] = g.Sum(d => (decimal)d["Qty"]) })
+                        .OrderByDescending(h => (decimal)h["saleqty"]).Take(int.Parse(form["count"])).ToArray()));
+                case "BarCodeTablePayMx":
+                    return Rows(new JArray(Table("BarCodeTablePayMx").ToArray()));
+                case "WXClearTablePro.ashx":
+                    Table("CySyn/bardish").RemoveAll(r => (string)r["BillDtlCrtTime"] == form["tableid"]);
+                    return Rows(new JArray());
+                case "InsertAppLog.ashx":
+                case "GetSMSCode.ashx":
+                    Table(action).Add(new JObject(form.Select(f => new JProperty(f.Key, f.Value))) { ["Time"] = DateTime.Now });
+                    return Rows(new JArray());
+                case "CYinterface.ashx":
+                    return Rows(new JArray(Table("versions").ToArray()));
+            }
+            return null;
+        }
+
+        /// <summary>Vouchers: looked up by number (with their member), used by a bill once, given back by that bill.</summary>
+        private JObject Voucher(string action, Dictionary<string, string> form, string path)
+        {
+            Func<string, JObject> find = fno => Favourables.FirstOrDefault(f => (string)f["fno"] == fno) ?? throw new InvalidOperationException("优惠券不存在");
+            Func<string, string, bool> use = (fno, billno) =>
+            {
+                JObject f = find(fno);
+                if (f["billno"] != null)
+                {
+                    throw new InvalidOperationException("优惠券已使用");
+                }
+                f["billno"] = billno;
+                return true;
+            };
+            switch (path.Contains("/favourable/") || path.Contains("/api/") ? action : "")
+            {
+                case "query.do":
+                case "findTicketByCodes":
+                    JObject fav = find(form.ContainsKey("fno") ? form["fno"] : form["ticketNumber"]);
+                    JObject member = Members.FirstOrDefault(m => fav["memberid"] != null && (string)m["id"] == (string)fav["memberid"]);
+                    return fav["billno"] != null ? Failure("优惠券已使用") : new JObject { ["F_Success"] = "00", ["data"] = fav, ["otherdata"] = member, ["member"] = member };
+                case "verify.do":
+                    JArray.Parse(form["data"]).All(v => use((string)v["fno"], (string)v["billno"]));
+                    return Rows(new JArray());
+                case "collectionTicket":
+                    JArray.Parse(form["list"]).All(v => use((string)v["ticketNumber"], (string)v["orderId"]));
+                    return Rows(new JArray());
+                case "rolling.do":
+                    fav = find(form["fno"]);
+                    if ((string)fav["billno"] != form["billno"])
+                    {
+                        return Failure("优惠券未被此单使用");
+                    }
+                    fav.Remove("billno");
+                    return Rows(fav);
+            }
+            return null;
+        }
+
+        /// <summary>Scan orders served and marked handled, table-sale and report uploads kept, product flags kept, a store activated.</summary>
+        private JObject CySyn(string action, Dictionary<string, string> form, string path)
+        {
+            switch (path.Contains("/CySyn/") ? action : "")
+            {
+                case "bardish":
+                    return Rows(new JArray(Table("CySyn/bardish").ToArray()));
+                case "barcodeinfo":
+                    string[] orders = form["barcodeinfo"].Split(',');
+                    Table("CySyn/bardish").RemoveAll(r => orders.Contains((string)r["BillId"]));
+                    return Rows(new JArray());
+                case "saleList":
+                    if (form["sall"] == "1")
+                    {
+                        Table("CySyn/saleList").Clear();
+                    }
+                    Keep("CySyn/saleList/detail", JArray.Parse(form["detail"]));
+                    return Rows(Keep("CySyn/saleList", JArray.Parse(form["master"])));
+                case "reports":
+                    Table("CySyn/reports").RemoveAll(r => (string)r["reportname"] == form["reportname"]);
+                    Table("CySyn/reports").Add(new JObject { ["reportname"] = form["reportname"], ["reportdata"] = JToken.Parse(form["reportdata"]) });
+                    return Rows(new JArray());
+                case "datarcv":
+                    return Rows(Keep(form["tablename"], JToken.Parse(form["tajsons"])));
+                case "flag":
+                    Table("CySyn/flag").Add(JObject.Parse(form["strjsons"]));
+                    return Rows(new JArray());
+                case "active":
+                    JObject store = Stores.FirstOrDefault(x => (string)x["ID"] == form["storesid"]);
+                    if (store == null)
+                    {
+                        return Failure("门店不存在");
+                    }
+                    store["Active"] = 1;
+                    store["Mobile"] = form["mobile"];
+                    return Rows(store);
+            }
+            return null;
+        }
+
+        /// <summary>Goods left in the store's keeping: sheets saved (each line a flow row with its sheet's fields), listed, deleted.</summary>
+        private JObject Deliver(string action, Dictionary<string, string> form)
+        {
+            Func<JObject, string, bool> within = (r, cond) => (DateTime)r["createtime"] >= DateTime.Parse(form["start"]) && (DateTime)r["createtime"] <= DateTime.Parse(form["end"])
+                && new[] { "billno", "productname", "delivername", "mobile", "seatname" }.Any(k => ((string)r[k] ?? "").Contains(cond ?? ""));
+            switch (action)
+            {
+                case "saveDeliver":
+                    JObject master = JObject.Parse(form["master"]);
+                    master["createtime"] = DateTime.Now;
+                    Table("deliver").RemoveAll(r => (string)r["billno"] == (string)master["billno"]);
+                    Table("deliver").Add(master);
+                    foreach (JObject line in JArray.Parse(form["detail"]))
+                    {
+                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = line["flownum"],
+                            ["productprice"] = line["productprice"], ["serviceamt"] = line["serviceamt"], ["servicerramt"] = line["servicerramt"], ["validtime"] = line["validtime"], ["status"] = line["status"], ["flowtype"] = line["status"] });
+                    }
+                    return Rows(master);
+                case "queryDeliverList":
+                    return Rows(new JArray(Table("deliver").Where(r => within(r, form["cond"]) && (string.IsNullOrEmpty(form["status"]) || (string)r["status"] == form["status"])).ToArray()));
+                case "queryDeliverFlow":
+                    return Rows(new JArray(Table("deliver/flow").Where(r => within(r, form["cond"]) && (string.IsNullOrEmpty(form["flowtype"]) || (string)r["flowtype"] == form["flowtype"])).ToArray()));
+                case "delDeliver":
+                    Table("deliver/flow").RemoveAll(r => (string)r["billno"] == form["billno"]);
+                    return Table("deliver").RemoveAll(r => (string)r["billno"] == form["billno"]) > 0 ? Rows(new JArray()) : Failure("单据不存在");
+            }
+            return null;
+        }
+
+        /// <summary>Reservations: saved, listed (by time, status, code or table), cancelled, completed (come), reset, deleted.</summary>
+        private JObject Reserve(string action, Dictionary<string, string> form)
+        {
+            JObject bill = Reserves.FirstOrDefault(r => form.ContainsKey("billid") && (string)r["billid"] == form["billid"]);
+            var open = Reserves.Where(r => (int)r["status"] == 1 && r != bill);
+            Func<JObject, IEnumerable<string>> tables = r => ((string)r["tableid"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (action)
+            {
+                case "reserve_save.do":
+                    JObject master = JObject.Parse(form["json"]);
+                    if (string.IsNullOrEmpty((string)master["billid"]))
+                    {
+                        master["id"] = Interlocked.Increment(ref lastId);
+                        master["billid"] = "R" + master["id"];
+                        master["createtime"] = DateTime.Now;
+                    }
+                    Reserves.RemoveAll(r => (string)r["billid"] == (string)master["billid"]);
+                    Reserves.Add(master);
+                    return Rows(master);
+                case "reserve_query.do":
+                    string time = form["datetype"] == "1" ? "clocktime" : form["datetype"] == "2" ? "cometime" : "createtime";
+                    return Rows(new JArray(Reserves.Where(r => (string)r["status"] == form["status"] && (DateTime)r[time] >= DateTime.Parse(form["start"]) && (DateTime)r[time] <= DateTime.Parse(form["end"])
+                        && new[] { "billid", "billno", "custname", "mobile" }.Any(k => ((string)r[k] ?? "").Contains(form["code"] ?? ""))).ToArray()));
+                case "reserve_query_table.do":
+                    return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
+                case "query.do":
+                case "reserve_check_table.do":
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
+            }
+            if (bill == null)
+            {
+                return action.StartsWith("reserve_") ? Failure("预定单不存在") : null;
+            }
+            switch (action)
+            {
+                case "reserve_cancel.do":
+                case "reserve_complete.do":
+                case "reserve_reset.do":
+                    bill["status"] = action == "reserve_cancel.do" ? 4 : action == "reserve_complete.do" ? 2 : 1;
+                    break;
+                case "reserve_delete.do":
+                    Reserves.Remove(bill);
+                    break;
+                case "reserve_update_detail.do":
+                    bill["detaillist"] = JArray.Parse(form["json"]);
+                    break;
+            }
+            return Rows(bill);
+        }
+
+        /// <summary>Keeps the uploaded rows under the table name (a row of a kept ID replaces it, a new row gets an ID) and answers one success row for each, in order.</summary>
         private JArray Keep(string table, JToken data)
         {
             JArray result = new JArray();
@@ -194,15 +559,17 @@ namespace BackOffice
                 JToken idToken = row.GetValue("ID", StringComparison.OrdinalIgnoreCase);
                 long id = idToken == null || idToken.Type == JTokenType.Null ? 0 : (long)idToken;
                 long newid = id > 0 ? id : Interlocked.Increment(ref lastId);
+                row[idToken == null ? "ID" : ((JProperty)idToken.Parent).Name] = newid;
+                Table(table).RemoveAll(r => id > 0 && (long?)r.GetValue("ID", StringComparison.OrdinalIgnoreCase) == id);
                 Table(table).Add(row);
-                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = id, ["id"] = id, ["localID"] = id, ["dataid"] = id, ["newid"] = newid, ["SpecID"] = newid });
+                result.Add(new JObject { ["F_Success"] = "00", ["success"] = "T", ["ID"] = newid, ["id"] = newid, ["localID"] = id, ["dataid"] = newid, ["newid"] = newid, ["SpecID"] = newid });
             }
             return result;
         }
 
-        private static JObject Rows(JArray rows)
+        private static JObject Rows(JToken rows)
         {
-            JObject reply = new JObject { ["F_Success"] = "00" };
+            JObject reply = new JObject { ["F_Success"] = "00", ["retcode"] = 1 };
             foreach (string key in RowKeys)
             {
                 reply[key] = rows;

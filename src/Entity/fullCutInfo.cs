@@ -93,13 +93,6 @@ namespace ZalroDex.Entity
         /// </summary>
         public int promnotjoin { get; set; }
         public int specialjoin { get; set; }
-        // 满减区间（prodfullcut：lowerlimit..upperLimit 减 CutAmt）
-        public long customerID { get; set; }
-        public decimal lowerlimit { get; set; }
-        public decimal upperLimit { get; set; }
-        public string note { get; set; }
-        public long entID { get; set; }
-        public DateTime? operDate { get; set; }
         public fullCutInfo()
         {
 

@@ -438,7 +438,7 @@ namespace ZalroDex.Service
 			list.Clear();
 			try
 			{
-				string text = "select * from prodfullcut where customerid =" + Signin.BDS_SID.ToString();
+				string text = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString();
 				if (Signin.SID != Signin.BDS_SID)
 				{
 					text = text + " and SID =" + Signin.SID.ToString();
@@ -477,7 +477,7 @@ namespace ZalroDex.Service
 				SQLiteConnection connection = DbUtils.getConnection();
 				foreach (fullCutInfo item in list)
 				{
-					connection.Execute("INSERT OR REPLACE INTO prodfullcut(ID,customerID,seq,CutAmt,lowerlimit,upperLimit,note,entID,SID,operDate,UpdateTime)\r\n                    VALUES(@ID,@customerID,@seq,@CutAmt,@lowerlimit,@upperLimit,@note,@entID,@SID,@operDate,@UpdateTime)", item, null, null, null);
+					connection.Execute("INSERT OR REPLACE INTO fullCutInfo(ID,SID,SPID,ScopeSID,FullAmt,CutAmt,StopFlag,Status,CreateTime,UpdateTime,AppUpdateFlag,Seq,UpdateID,promnotjoin,specialjoin)\r\n                    VALUES(@ID,@SID,@SPID,@ScopeSID,@FullAmt,@CutAmt,@StopFlag,@Status,@CreateTime,@UpdateTime,@AppUpdateFlag,@Seq,@UpdateID,@promnotjoin,@specialjoin)", item, null, null, null);
 				}
 			}
 			catch (Exception ex)

@@ -38,6 +38,18 @@ namespace ZalroDex.Tests.Services
         }
 
         [Fact]
+        public void FullCutRuleSavedByTheScreenCutsTheBillAndIsListed()
+        {
+            // As the screen's upload saves a rule the server accepted.
+            PromotionService.UpdateFullCutInfo(new List<fullCutInfo> { new fullCutInfo { ID = 4, SID = 5, SPID = 2, FullAmt = 100m, CutAmt = 10m } });
+
+            Assert.Equal(10m, PromotionService.CheckFullCut(120m, 0m, 0m));
+            ObservableCollection<fullCutInfo> shown = new ObservableCollection<fullCutInfo>();
+            PromotionService.GetFullCutList(shown);
+            Assert.Equal(100m, Assert.Single(shown).FullAmt);
+        }
+
+        [Fact]
         public void PromotionSavedIsReadBackByTheScreen()
         {
             // As the promotion screen stores a master and its lines once the server gave them ids.

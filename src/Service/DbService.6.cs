@@ -684,10 +684,10 @@ namespace ZalroDex.Service
             int result = 0;
             try
             {
-                string sql = "select count(*) from printInfo where codeid = @codeid";
+                string sql = "select count(*) from printInfo where SID = @SID";
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Counts only printers for the current SID, and returns 0 when the query fails.
-                object obj = conn.ExecuteScalar(sql, new { codeid = StaticMessageUtils.SID});
+                object obj = conn.ExecuteScalar(sql, new { SID = StaticMessageUtils.SID});
                 if (obj != null)
                     result = int.Parse(obj.ToString());
             }

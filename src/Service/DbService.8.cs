@@ -261,9 +261,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 SQLiteConnection conn = DbUtils.getConnection();
                 foreach (var item in list)
                 {
-                    // Each bill number is updated as a separate statement. If one fails, the loop
-                    // stops there; rows before it keep upflag=1 and the rest stay unchanged.
-                    conn.Query(@"update handovermaster set upflag=1 where BillNo = @BillNo", new { BillNo = item });
+                    // Each hand-over ID is updated as a separate statement. If one fails, the loop
+                    // stops there; rows before it keep isupload=1 and the rest stay unchanged.
+                    conn.Query(@"update handoverMasterInfo set isupload=1 where ID = @ID", new { ID = item });
                 }
             }
             catch (Exception ex)

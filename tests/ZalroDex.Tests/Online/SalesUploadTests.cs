@@ -31,6 +31,12 @@ namespace ZalroDex.Tests.Online
             // The uploaded sale is marked so that it is not sent again.
             ClientSynRequest.UploadPaymentInfo();
             Assert.Single(Server.Sales);
+            // So is an uploaded hand-over.
+            DbService.InsertHandOverMasterInfo(new handoverMasterInfo { SID = 1, SPID = 2, OperID = 7, RRAmt = 38m });
+            ClientSynRequest.UploadHandOverInfo();
+            ClientSynRequest.UploadHandOverInfo();
+            Assert.Equal(38m, (decimal)Assert.Single(Server.Table("handover/save.do"))["RRAmt"]);
+            Assert.Empty(DbService.GetHandOverMasterInfo(1, 0));
 
             // The server sale query (SaleQuery) lists it with its lines; a refund there marks it refunded once.
             var masters = new ObservableCollection<saleMasterInfo>();

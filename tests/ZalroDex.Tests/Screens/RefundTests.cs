@@ -32,10 +32,16 @@ namespace ZalroDex.Tests.Screens
             queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
             Assert.Equal(2, all.Count);
             Assert.Equal(35m, all.RRAmt);
-            // The sales flow report over the day lists the bills.
+            // The sales flow report over the day lists the bills with their cashier; its summary
+            // groups them by pay way.
+            Execute("INSERT INTO userInfo (ID,SID,Code,Name) VALUES (7,1,'07','张三')");
+            Execute("INSERT INTO paywayInfo (ID,Code,Name) VALUES (1,'01','现金')");
             ObservableCollection<reportSaleInfo> flow = new ObservableCollection<reportSaleInfo>();
             ReportDBService.GenFlowReportData(query, flow);
             Assert.Equal(new[] { "B0002", "B0009" }, flow.Select(r => r.Code).OrderBy(c => c));
+            Assert.Equal("张三", flow.Single(r => r.Code == "B0009").OperName);
+            ReportDBService.GenFlowSummaryReportData(query, flow);
+            Assert.Equal(new[] { 15m, 20m }, flow.Select(r => r.RRAmt).OrderBy(a => a));
             // One cashier's bills.
             query.UserID = 8;
             Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);

@@ -16,7 +16,6 @@ CREATE TABLE dictinfo (gcode, gid, gname, sid INTEGER);
 CREATE TABLE fullCutInfo (ID INTEGER PRIMARY KEY, SID INTEGER, SPID INTEGER, ScopeSID INTEGER, FullAmt NUMERIC, CutAmt NUMERIC, StopFlag INTEGER, Status INTEGER, CreateTime DATETIME, UpdateTime DATETIME, AppUpdateFlag INTEGER, Seq INTEGER, UpdateID INTEGER, promnotjoin INTEGER, specialjoin INTEGER, backupflag, cutdiscount, defoption1, flag INTEGER, fullcut, limitinfo);
 CREATE TABLE prodfullcut (ID INTEGER PRIMARY KEY, customerID INTEGER, seq INTEGER, CutAmt NUMERIC, lowerlimit NUMERIC, upperLimit NUMERIC, note TEXT, entID INTEGER, SID INTEGER, operDate DATETIME, UpdateTime DATETIME);
 CREATE VIEW handover AS SELECT *, MachNo AS Code, EndTime AS OperationTime, ID AS ShiftCode, NULL AS PaymodeValue FROM handoverMasterInfo;
-CREATE TABLE handovermaster (billno TEXT, upflag INTEGER);
 CREATE TABLE handoverMasterInfo (ID INTEGER PRIMARY KEY, Seq INTEGER, SID INTEGER, SPID INTEGER, StartTime DATETIME, EndTime DATETIME, OperID INTEGER, DBAmt NUMERIC, Amt NUMERIC, RRAmt NUMERIC, MAmt NUMERIC, MRRAmt NUMERIC, CreateTime DATETIME, MachID INTEGER, IdentID INTEGER, UpFlag INTEGER, AppUpdateFlag INTEGER, MachNo TEXT, PayAmt NUMERIC, cashmoney, codeid, endid, guid TEXT, isupload, opername TEXT, posno, remark TEXT, shopid TEXT, startid);
 CREATE TABLE hang_order (branchid, moduser, shopid TEXT, status INTEGER, userid INTEGER);
 CREATE TABLE hang_order_detail (masterid INTEGER, productid INTEGER, subamt, zeramt);

@@ -23,17 +23,19 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static string GetMaxBillNo()
         {
-            // The device ID must parse as an integer, or this throws before any query runs.
-            int sid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
+            string DeviceCode = BaseService.GetDeviceCode(GlobalInfo.SID);
 
-            // Only this shop, branch and till and rows dated today or later count, so the
-            // numbering restarts each day for each till.
+            // Only this shop, branch and till (the device code the bills store as MachNo) and rows
+            // dated today or later count, so the numbering restarts each day for each till.
             string strSql = " select max(ID) from saleMaster where sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
-                + " and machno=" + sid.ToString() + " and wdate>='" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
+                + " and machno=@DeviceCode and wdate>='" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
             int nextid = 0;
             try
             {
-                nextid = SqlDbUtils.execSqlInt(strSql);
+                using (SqlConnection conn = SqlDbUtils.getConnection())
+                {
+                    nextid = conn.ExecuteScalar<int?>(strSql, new { DeviceCode }) ?? 0;
+                }
             }
             catch (Exception ex)
             {
@@ -45,7 +47,6 @@ namespace ZalroDex.Service
             // PadLeft only pads and never cuts, so a max ID of 41 gives "0042" and a max of 9999
             // gives the five digits "10000".
             var nextids = nextid.ToString().PadLeft(4, '0');
-            string DeviceCode = BaseService.GetDeviceCode(GlobalInfo.SID);
             // Bill number is the device code, then the date as yyMMdd, then the counter, for
             // example device code + yyMMdd + "0042".
             return DeviceCode + System.DateTime.Now.ToString("yyMMdd") + nextids;

@@ -42,7 +42,7 @@ CREATE TABLE saleDetail (
     discountreason NVARCHAR(200), presentreason NVARCHAR(200), retirereason NVARCHAR(200), MemoDesc NVARCHAR(200),
     PointFlag NVARCHAR(10), ZDID BIGINT, FDID BIGINT, TPDishFlag INT, datatype INT, Sort INT, del INT NOT NULL DEFAULT 0,
     Status INT DEFAULT 0, TableTypeID INT, HangPrnFlag INT DEFAULT 0, PickTime DATETIME, PickTime2 DATETIME,
-    sendflag INT DEFAULT 0, ServeNo INT, SubGroupID INT, PresentBCFlag INT DEFAULT 0, IsPayRoll INT DEFAULT 0, CID BIGINT,
+    sendflag INT DEFAULT 0, ServeNo INT, SubGroupID INT, PresentBCFlag INT DEFAULT 0, IsPayRoll INT DEFAULT 0,
     -- named only by the upFlag 1 and 2 branches of TableService.UpdateDetail, which nothing calls
     NewDish INT, SendDish INT, KitchenPrint INT, GoodsID BIGINT, InputCode NVARCHAR(50), GoodsName NVARCHAR(100),
     GoodsCode NVARCHAR(50), PubCode NVARCHAR(50), PType INT, IsWeight INT, IsCooks INT, CookMode1 NVARCHAR(50),

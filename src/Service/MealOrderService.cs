@@ -463,7 +463,7 @@ namespace ZalroDex.Service
                 CMessageBox.Show(@"暂时无法使用此功能");
                 return -1;
             }
-            string sql = @"SELECT count(ID) AS LastID FROM saleDetail where SID=" + GlobalData.SID.ToString() + @" and CID=" + GlobalData.CompanyID.ToString() + @" and MasterID={0} and presentflag = 0 and HangDishFlag = 1 and dscflag<>3 and CallDishFlag=0 and Qty>0";
+            string sql = @"SELECT count(ID) AS LastID FROM saleDetail where SID=" + GlobalData.SID.ToString() + @" and SPID=" + GlobalData.CompanyID.ToString() + @" and MasterID={0} and presentflag = 0 and HangDishFlag = 1 and dscflag<>3 and CallDishFlag=0 and Qty>0";
             sql = string.Format(sql, id);
             try
             {

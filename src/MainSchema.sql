@@ -58,12 +58,9 @@ CREATE TABLE saleMemo (
     ID INT IDENTITY(1,1) PRIMARY KEY, MasterID BIGINT, DetailID BIGINT, MemoID BIGINT, MemoName NVARCHAR(100), IType INT,
     Price DECIMAL(18,2), Qty DECIMAL(18,3));
 
--- Change of table and merges (TableService.6).
+-- Change of table (TableService.6).
 CREATE TABLE tbl_sale_table_change (SaleID BIGINT, TableID INT, TableCode NVARCHAR(50));
 CREATE TABLE tbl_sale_table_memo (TableID INT, TableCode NVARCHAR(50), MarkData NVARCHAR(200), OpenedTime DATETIME);
-CREATE TABLE tbl_sale_table_union (TableID INT, UnionTableID INT, UnionTableNo NVARCHAR(50));
-CREATE TABLE tbl_union_info (UnionTableID INT, PrintCount INT NOT NULL DEFAULT 0);
-CREATE TABLE tbl_union_memo (UnionTableID INT);
 
 -- Deposits of a table bill (DepositService).
 CREATE TABLE depositdetail (
@@ -93,4 +90,15 @@ UPDATE saleMaster SET
     Remark = ISNULL(@Remark, Remark), ServiceAmt = ISNULL(@ServiceAmt, ServiceAmt),
     makeflag = ISNULL(@makeflag, makeflag), MemberID = ISNULL(@MemberID, MemberID)
 WHERE ID = @MasterID;
+GO
+
+-- A merge keeps its UnionTableID on the open bills of its tables (TableService.Founding, TableUnion); the merged
+-- bill's dishes and options (TableService.GetUnionDetailInfo, GetUnionMemoInfo) are those of these bills, with the
+-- rows GetDetailInfo reads of one bill.
+CREATE VIEW tbl_union_info AS
+SELECT d.*, m.UnionTableID FROM saleDetail d JOIN saleMaster m ON m.ID = d.MasterID
+WHERE m.IsDeleted = 0 AND d.del = 0 AND d.PresentFlag <> 2 AND d.CallDishFlag <> 1;
+GO
+CREATE VIEW tbl_union_memo AS
+SELECT o.*, m.UnionTableID FROM saleMemo o JOIN saleMaster m ON m.ID = o.MasterID WHERE m.IsDeleted = 0;
 GO

@@ -55,7 +55,7 @@ namespace ZalroDex.Service
         /// <param name="unionTableID"></param>
         public static void UpdateUnionPrintCount(int unionTableID)
         {
-            string sql = "update tbl_union_info set PrintCount=PrintCount+1 where UnionTableID=@UnionTableID";
+            string sql = "update saleMaster set PrintCount=PrintCount+1 where UnionTableID=@UnionTableID";
             var parameter = new[]
             {
                 new SqlParameter("@UnionTableID",unionTableID)
@@ -97,7 +97,7 @@ namespace ZalroDex.Service
         public static void DeleteUnionSaleInfo(int unionTableID)
         {
             // Unlike a sale, union info is physically deleted, and errors are ignored.
-            string sql = @"delete from  tbl_union_info where UnionTableID=@UnionTableID ";
+            string sql = @"delete from  saleMaster where UnionTableID=@UnionTableID ";
             var parameter = new[]
              {
                 new SqlParameter("@UnionTableID",unionTableID)
@@ -300,9 +300,9 @@ namespace ZalroDex.Service
         /// <param name="id"></param>
         public static void TableUnion(int tableid, int unionTableId, string unionTableNo)
         {
-            // A failed insert, such as one rejected as a duplicate, is ignored, so the caller
-            // cannot tell whether the link exists.
-            string sql = " insert into  tbl_sale_table_union( TableID, UnionTableID ,UnionTableNo ) values(@FTableID,@UnionTableID,@UnionTableNo)";
+            // The link is kept on the table's open bill, where the map and the merged-bill readers
+            // look for it; a failed update is ignored, so the caller cannot tell whether it holds.
+            string sql = " update saleMaster set UnionTableID=@UnionTableID, UnionTableNo=@UnionTableNo where TableID=@FTableID and IsDeleted=0";
             var parameter = new[]
              {
                 new SqlParameter("@FTableID", tableid),
@@ -326,7 +326,7 @@ namespace ZalroDex.Service
         {
             // This removes every union link for the table. TableROM runs the same statement, so
             // split and clear have the same effect on this table.
-            string sql = "delete  from tbl_sale_table_union where TableID=@FTableID";
+            string sql = "update saleMaster set UnionTableID=0, UnionTableNo=null where TableID=@FTableID and IsDeleted=0";
             var parameter = new[]
              {
                 new SqlParameter("@FTableID",table.ID)
@@ -347,7 +347,7 @@ namespace ZalroDex.Service
         /// <param name="tableID"></param>
         public static void TableROM(int tableID)
         {
-            string sql = "delete  from tbl_sale_table_union where TableID=@FTableID";
+            string sql = "update saleMaster set UnionTableID=0, UnionTableNo=null where TableID=@FTableID and IsDeleted=0";
             var parameter = new[]
              {
                 new SqlParameter("@FTableID",tableID)

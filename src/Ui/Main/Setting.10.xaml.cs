@@ -71,6 +71,9 @@ namespace ZalroDex.Ui.Main
             BtnCDDUserDef.Click += ShowCddSetting;
             BtnShortCutAddALLPrintTableType.Click += BtnShortCutAddALLPrintTableType_Click;
             BtnShortCutAddALLPrintProduct.Click += BtnShortCutAddALLPrintProduct_Click;
+            comboCDDPrinter.SelectionChanged += (s, e) => currPrint1 = currPrint2 = comboCDDPrinter.SelectedItem as printInfo; //品类、菜品、餐区打印的当前打印机
+            comboCbPrintType.SelectionChanged += (s, e) => currType1 = comboCbPrintType.SelectedItem as typeInfo; //品类打印的当前品类
+            tableTypeGrid.SelectionChanged += (s, e) => currTableType = tableTypeGrid.SelectedItem as tableTypeInfo; //餐区打印的当前餐区
             categoriesPrevButton.Click += CategoriesPrev_Click;
             // CategoriesNext_Click serves both category rows, because categoriesNextButton2 is
             // wired to it too. It must work out from the sender which scroller to move.

@@ -1223,8 +1223,8 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection Connection = DbUtils.getConnection();
-                // As with printInfo, this delete is outside the transaction, and an empty list
-                // still clears every print-count row for this SID.
+                // This delete is outside the transaction, and an empty list still clears every
+                // printer-dish row for this SID.
                 string sql = "DELETE FROM printProductInfo" + " WHERE " + "sid=@sid";
                 Connection.Execute(sql, new { sid = AppContext.CurrentSession.SID });
                 IDbTransaction trans = Connection.BeginTransaction();
@@ -1232,10 +1232,8 @@ namespace ZalroDex.Service
                 {
                     foreach (printProductInfo Index in list)
                     {
-                        string sql1 = "REPLACE INTO printProductInfo (SID,productID,printName,printNumber,appupdateflag," +
-                            "updatetime,updateid,backupflag)" +
-                            " VALUES (@SID,@productID,@printName,@printNumber,@appupdateflag,"
-                            + "@updatetime,@updateid,@backupflag)";
+                        string sql1 = "REPLACE INTO printProductInfo (ID,SID,PrinterID,IType,ProductID,productdetailid,AppUpdateFlag)" +
+                            " VALUES (@ID,@SID,@PrinterID,@IType,@ProductID,@productdetailid,@AppUpdateFlag)";
                         Connection.Execute(sql1, Index);
                     }
                     trans.Commit();

@@ -97,7 +97,7 @@ namespace ZalroDex.Service
                         spi.code as productcode,spi.name as productname,spi.IsTimePrice, spi.seasonalPriceObj,'-1'  as tableTypeId ,'' as tableTypeName 
                         From printProductInfo a inner join printInfo pi on a.printerid=pi.ID inner join 
                         (select ID,code,name,IsTimePrice,seasonalPriceObj from  shopProductInfo Where sid=@sid  )
-                        spi    on a.productid=spi.ID Where   isnull(pi.istd,0)<>1  ";
+                        spi    on a.productid=spi.ID Where   ifnull(pi.istd,0)<>1  ";
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace ZalroDex.Service
                         spi.code as productcode,spi.name as productname,spi.IsTimePrice, spi.seasonalPriceObj,'-1' as tableTypeId ,'' as tableTypeName 
                         From printProductInfo a inner join printInfo pi on a.printerid=pi.ID inner join 
                         (select ID,code,name,IsTimePrice,seasonalPriceObj from  shopProductInfo Where sid=@sid  )
-                        spi    on a.productid=spi.ID Where  isnull(pi.istd,0)=@istd   ";
+                        spi    on a.productid=spi.ID Where  ifnull(pi.istd,0)=@istd   ";
                 }
                 var conn = DbUtils.getConnection();
                 if (itype == 0)

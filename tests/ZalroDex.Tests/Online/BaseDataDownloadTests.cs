@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -36,19 +37,31 @@ namespace ZalroDex.Tests.Online
         }
 
         /// <summary>
-        /// The store's printers are replaced by the downloaded ones, which the kitchen queue prints to.
+        /// The settings' kitchen-print upload and download: the printers and their dishes go up, the
+        /// local rows are removed, and what comes down is what the kitchen queue prints to and the
+        /// printer-dish reader (DbService.GetPrintProductList) lists.
         /// </summary>
         [Fact]
-        public void PrinterDownloadedReplacesTheLocalOnesAndIsPrintedTo()
+        public void KitchenPrintersAndTheirDishesUploadedComeBackDownToTheQueue()
         {
-            DbService.InsertPrintInfo(new printInfo { SID = 1, Name = "旧打印机", IP = "127.0.0.1", Port = "9100" });
             using (NetPrinter printer = new NetPrinter(0))
             {
-                Server.Table("SalePrint?").Add(JObject.Parse("{\"ID\":21,\"SID\":1,\"Name\":\"热菜\",\"IP\":\"127.0.0.1\",\"Port\":\"" + printer.Port + "\",\"PageCharNum\":32,\"PrintWay\":2,\"sPrnRepName\":\"KTD01\",\"PrinterPortType\":1,\"ZDID\":1}"));
+                DbService.InsertPrintInfo(new printInfo { ID = 21, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, PrintWay = 2, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 });
+                DbService.InsertPrintProductInfo(new printProductInfo { SID = 1, PrinterID = 21, ProductID = 5 });
+                Execute("insert into shopProductInfo(ID,sid,code,name) values (5,1,'05','水煮鱼')");
+                Assert.Equal(1, ClientSynRequest.UploadPrinterInfo());
+                Assert.Equal(1, ClientSynRequest.UploadPrintProductInfo());
+                // The local rows go; an old printer left in their place is replaced by the download.
+                Execute("delete from printProductInfo; update printInfo set ID = 22, Name = '旧打印机'");
 
                 CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false));
+                CompareSynVersion.UpdatePrintProductInfo(ClientSynRequest.CheckPrintProductInfo(false));
 
                 Assert.Equal(21, KitchenTicketTests.QueuePrintsTo(printer).ID);
+                ObservableCollection<printProductInfo> dishes = new ObservableCollection<printProductInfo>();
+                DbService.GetPrintProductList(1, dishes, 0);
+                Assert.Equal(21, Assert.Single(dishes).PrinterID);
+                Assert.Equal(5L, dishes[0].ProductID);
             }
         }
 

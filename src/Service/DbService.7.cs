@@ -57,7 +57,7 @@ namespace ZalroDex.Service
             try
             {
                 // Printers with istd = 1 are left out, and a NULL istd counts as 0, so it is kept.
-                string sql = @"Select * from printInfo Where isnull(istd,0) <>1 and sid=@sid ";
+                string sql = @"Select * from printInfo Where ifnull(istd,0) <>1 and sid=@sid ";
 
                 var conn = DbUtils.getConnection();
                 var result = conn.Query<printInfo>(sql, new { sid = sid });
@@ -826,7 +826,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             try
             {
                 // Empty remark strings come back as null, and a null tops sorts as 0.
-                string sql = @"select id,pipeId,sid,addrtype,NULLIF(remark1,'')  as remark1,NULLIF(remark2,'') as remark2, NULLIF(remark3,'') as remark3,NULLIF(remark4,'') as remark4 ,isnull(tops,0) as tops from togoaddress Where sid=@sid and addrtype=@addrtype  ";
+                string sql = @"select id,pipeId,sid,addrtype,NULLIF(remark1,'')  as remark1,NULLIF(remark2,'') as remark2, NULLIF(remark3,'') as remark3,NULLIF(remark4,'') as remark4 ,ifnull(tops,0) as tops from togoaddress Where sid=@sid and addrtype=@addrtype  ";
                 // A blank parm returns all notes of this address type. Otherwise it matches
                 // remark1 anywhere in the text, e.g. "ab" matches "xaby".
                 if (!string.IsNullOrWhiteSpace(parm))

@@ -364,14 +364,14 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void DBUpdateMemberPrice()
         {
-            // Member prices are written back only when enabled and only in counter-service mode;
-            // table-service bills are left untouched.
+            // Member prices are written back only when enabled and only to the main machine's table
+            // bill (table mode 1, whose statements these are).
             if (SysVar.SysParainfo.PaymentUpdateMPrice != "是")
             {
                 return;
             }
 
-            //只处理快餐收银模式的
+            //只处理主机餐台模式的
             if (BaseService.GetShowTableMode(SysVar.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
                 return;

@@ -69,6 +69,23 @@ CREATE TABLE depositdetail (
     rate DECIMAL(18,4), rramt DECIMAL(18,2), wx_trade NVARCHAR(100), wx_refund NVARCHAR(100),
     wx_client_sn NVARCHAR(100), remark NVARCHAR(200), status INT, createtime DATETIME, operid INT,
     opername NVARCHAR(50), machno NVARCHAR(50), deductedamt DECIMAL(18,2) DEFAULT 0, upflag INT NOT NULL DEFAULT 0);
+
+-- Daily limits of dishes and the stock they draw on, in table mode (TableService.13: TGetProductWarnData,
+-- TReplaceGQData, TUpdateGQDT). The save rewrites id, so it is no identity.
+CREATE TABLE BWarnAmt (
+    id BIGINT DEFAULT 0, Sid BIGINT, Spid BIGINT, ProductID BIGINT, SpecID BIGINT, WarnQty DECIMAL(18,3),
+    SaleQty DECIMAL(18,3), Updateid INT);
+CREATE TABLE PStock (Sid BIGINT, ProductID BIGINT, SpecID BIGINT, BalaQty DECIMAL(18,3) DEFAULT 0);
+
+-- Payments made in the app for a table bill (TableService.12: InsertAppPayRecord, GetAppPayRecordInfo) and the
+-- app payments already taken (TableService.11: CheckAppPayRecordExists).
+CREATE TABLE barcoderecordinfo (
+    ID BIGINT IDENTITY(1,1) PRIMARY KEY, BizType INT, SID BIGINT, SPID BIGINT, TableID INT, TradeNo NVARCHAR(100),
+    ClientSN NVARCHAR(100), BarCodeDishID NVARCHAR(100), PayType INT, SubPayType INT, Amt DECIMAL(18,2),
+    NetAmt DECIMAL(18,2), MasterID BIGINT, PayCode NVARCHAR(50), PayName NVARCHAR(100), Voucher NVARCHAR(100),
+    MemberID INT, apppayid BIGINT, wdate DATETIME, temppaymentid NVARCHAR(50), changeamt DECIMAL(18,2), operid INT,
+    softdelete INT NOT NULL DEFAULT 0);
+CREATE TABLE saleapppayrecord (ID BIGINT PRIMARY KEY);
 GO
 
 -- TableService.UpdateMaster: stores the bill's amounts and flags on its saleMaster row; the caller counts the

@@ -129,7 +129,7 @@ namespace BackOffice
                 case "DownTables.ashx":
                 case "DownTablesNew.ashx":
                 case "DownTablesChk.ashx":
-                    return Rows(new JArray(Table(table).ToArray()));
+                    return Rows(new JArray(Download(table).ToArray()));
                 case "UpdateTablesNew.ashx":
                 case "DelInsUpdateTables.ashx":
                 case "GQUpdateTables.ashx":
@@ -548,6 +548,21 @@ namespace BackOffice
                     break;
             }
             return Rows(bill);
+        }
+
+        /// <summary>The rows of a download. Tables and table types saved on screen (kept under tb_table, tb_table_type) come
+        /// back under the start-up download's paths (table/search.do, tabletype/search.do) in place of the rows of their ID;
+        /// tables with the download's field names (f_ and lower case).</summary>
+        private List<JObject> Download(string table)
+        {
+            string saved = table == "table/search.do" ? "tb_table" : table == "tabletype/search.do" ? "tb_table_type" : null;
+            if (saved == null)
+            {
+                return Table(table);
+            }
+            string id = saved == "tb_table" ? "f_id" : "ID";
+            List<JObject> rows = Table(saved).Select(r => saved == "tb_table" ? new JObject(r.Properties().Select(p => new JProperty("f_" + p.Name.ToLower(), p.Value))) : r).ToList();
+            return Table(table).Where(r => !rows.Any(s => (string)s[id] == (string)r[id])).Concat(rows).ToList();
         }
 
         /// <summary>Keeps the uploaded rows under the table name (a row of a kept ID replaces it, a new row gets an ID) and answers one success row for each, in order.</summary>

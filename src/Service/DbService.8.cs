@@ -630,8 +630,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
         {
             try
             {
-                // The id is an int joined into the SQL text, so no quoting is needed.
-                String strSql = Constants.DELETE_SQL + "tableInfo where Id = " + TmpTableID.ToString();
+                // The id is an int joined into the SQL text, so no quoting is needed. Only a 带台 row
+                // (DaTaiFlag 1) goes; a table of the map stays.
+                String strSql = Constants.DELETE_SQL + "tableInfo where Id = " + TmpTableID.ToString() + " and DaTaiFlag = 1";
                 SQLiteConnection conn = DbUtils.getConnection();
                 conn.Execute(strSql);
 

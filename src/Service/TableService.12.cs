@@ -40,7 +40,7 @@ namespace ZalroDex.Service
                                               new SqlParameter("@SID", item.SID),
                                               new SqlParameter("@SPID", item.SPID),
                                               new SqlParameter("@TableID", item.TableID),
-                                              new SqlParameter("@TradeNo", item.SN),
+                                              new SqlParameter("@BarCodeDishID", item.SN),
                                               new SqlParameter("@ClientSN", item.ClientSN),
                                               new SqlParameter("@TradeNo", item.TradeNo),
                                               new SqlParameter("@PayWay", item.PayWay),

@@ -484,7 +484,7 @@ namespace ZalroDex.Service
             if (string.IsNullOrWhiteSpace(lockMachNo))
             {
                 //从服务器取下最新操作这个主单的机器号，是否为空
-                string sql = "select lockmachno from saleMaster where SID=" + table.SID + " and TableID =" + table.ID;
+                string sql = "select lockmachno from saleMaster where SID=" + table.SID + " and TableID =" + table.ID + " and IsDeleted=0";
                 object obj = SqlDbUtils.ExecuteObject(sql);
                 if (obj != null)
                 {

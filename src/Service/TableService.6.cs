@@ -55,7 +55,7 @@ namespace ZalroDex.Service
         /// <param name="unionTableID"></param>
         public static void UpdateUnionPrintCount(int unionTableID)
         {
-            string sql = "update saleMaster set PrintCount=PrintCount+1 where UnionTableID=@UnionTableID";
+            string sql = "update saleMaster set PrintCount=PrintCount+1 where UnionTableID=@UnionTableID and IsDeleted=0";
             var parameter = new[]
             {
                 new SqlParameter("@UnionTableID",unionTableID)
@@ -96,8 +96,8 @@ namespace ZalroDex.Service
 
         public static void DeleteUnionSaleInfo(int unionTableID)
         {
-            // Unlike a sale, union info is physically deleted, and errors are ignored.
-            string sql = @"delete from  saleMaster where UnionTableID=@UnionTableID ";
+            // Like a sale, the merged bills are only flagged IsDeleted, and errors are ignored.
+            string sql = @"update  saleMaster  set  IsDeleted=1  where UnionTableID=@UnionTableID and IsDeleted=0 ";
             var parameter = new[]
              {
                 new SqlParameter("@UnionTableID",unionTableID)

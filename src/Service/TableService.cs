@@ -28,14 +28,11 @@ namespace ZalroDex.Service
             // Only this shop, branch and till (the device code the bills store as MachNo) and rows
             // dated today or later count, so the numbering restarts each day for each till.
             string strSql = " select max(ID) from saleMaster where sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
-                + " and machno=@DeviceCode and wdate>='" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
+                + " and machno='" + EscapeSqlText(DeviceCode) + "' and wdate>='" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'";
             int nextid = 0;
             try
             {
-                using (SqlConnection conn = SqlDbUtils.getConnection())
-                {
-                    nextid = conn.ExecuteScalar<int?>(strSql, new { DeviceCode }) ?? 0;
-                }
+                nextid = SqlDbUtils.execSqlInt(strSql);
             }
             catch (Exception ex)
             {
@@ -83,8 +80,8 @@ namespace ZalroDex.Service
             string Sids = GlobalInfo.SID.ToString();
             string spids = GlobalInfo.SPID.ToString();
             string time = System.DateTime.Now.ToString("yyyy-MM-dd");
-            int deviceid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
-            string strSql = "select count(1) from saleMaster where o_servid>0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+            string deviceCode = EscapeSqlText(BaseService.GetDeviceCode(GlobalInfo.SID));
+            string strSql = "select count(1) from saleMaster where o_servid>0 and sid=" + Sids + " and spid=" + spids + " and machno='" + deviceCode + "'"
                 + " and wdate>='" + time + "'";
 
             object cont = SqlDbUtils.ExecuteObject(strSql);
@@ -92,12 +89,12 @@ namespace ZalroDex.Service
             {
                 // Fills o_servid only on today's rows for this till where it is still 0, so values
                 // already set are kept.
-                strSql = "update saleMaster set o_servid=serveid where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+                strSql = "update saleMaster set o_servid=serveid where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno='" + deviceCode + "'"
                + " and wdate>='" + time + "'";
             }
             else
             {
-                strSql = "update saleMaster set o_servid=OperID where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno=" + deviceid.ToString()
+                strSql = "update saleMaster set o_servid=OperID where o_servid=0 and sid=" + Sids + " and spid=" + spids + " and machno='" + deviceCode + "'"
                + " and wdate>='" + time + "'";
             }
 
@@ -230,7 +227,7 @@ namespace ZalroDex.Service
             // Work on a clone so the caller's table keeps its own OpenTime and other values.
             tableInfo row = table.DeepClone();
             // 台账已存在时不插入，转为更新订单号（清台后的台账 IsDeleted=1 不算）
-            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,BillType,serveid,ordernumber) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber where not exists(select 1 from saleMaster where sid=@SID and spid=@SPID and TableID=@TableSaleID and IsDeleted=0);";
+            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,BillType,serveid,ordernumber,MachNo) select @SID,@SPID,@BillNo,@TableSaleID,@TableNo,@TablePerson,@TableOperCode,@TableOpenTime,@t_billType,@t_serveid,@t_ordernumber,@MachNo where not exists(select 1 from saleMaster where sid=@SID and spid=@SPID and TableID=@TableSaleID and IsDeleted=0);";
             // An unset open time is first raised to the SQL minimum and then replaced by the
             // current time, so no row is stored with a minimum date.
             row.OpenTime = SetSqlMinDateTime(row.OpenTime);
@@ -251,6 +248,7 @@ namespace ZalroDex.Service
                  new SqlParameter("@t_billType",  row.BillType),
                  new SqlParameter("@t_serveid",  row.serveid),
                  new SqlParameter("@t_ordernumber",  row.ordernumber??""),
+                 new SqlParameter("@MachNo",  BaseService.GetDeviceCode(GlobalInfo.SID)),
             };
             int n = 0;
             try
@@ -306,7 +304,7 @@ namespace ZalroDex.Service
         /// <param name="tableList"></param>
         public static void Founding(List<tableInfo> tableList, int unionTableId, string unionTableNo)
         {
-            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,UnionTableID,UnionTableNo) select @SID,@SPID,@BillNo,@ID,@Code,@Person,@OperCode,@OpenTime,@UnioTaleID,@UnioTableBillNo;";
+            var strSql = @"insert into saleMaster(sid,spid,BillNo,TableID,TableNo,PersonNum,OperCode,WDate,UnionTableID,UnionTableNo,MachNo) select @SID,@SPID,@BillNo,@ID,@Code,@Person,@OperCode,@OpenTime,@UnioTaleID,@UnioTableBillNo,@MachNo;";
             foreach (var item in tableList)
             {
                 tableInfo row = item.DeepClone();
@@ -328,7 +326,8 @@ namespace ZalroDex.Service
                         new SqlParameter("@OperCode", row.OperCode),
                         new SqlParameter("@OpenTime", row.OpenTime),
                         new SqlParameter("@UnioTaleID",unionTableId),
-                        new SqlParameter("@UnioTableBillNo", unionTableNo)
+                        new SqlParameter("@UnioTableBillNo", unionTableNo),
+                        new SqlParameter("@MachNo", BaseService.GetDeviceCode(GlobalInfo.SID))
                          };
 
                 // Failures are swallowed for each table, so one bad table does not stop the others

@@ -1,14 +1,19 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Tests.Online;
 
 namespace ZalroDex.Tests.Screens
 {
     /// <summary>
     /// A table added in the table screen takes the next free code of the store; tables, types and
-    /// delivery seats saved on screen are stored for the store.
+    /// delivery seats saved on screen are stored for the store and come back with the back office's
+    /// download; a table of the map stays when its bill is paid and cleared.
     /// </summary>
-    public class TableTests : TestDb
+    [Collection("Online")]
+    public class TableTests : BackOfficeTest
     {
         [Fact]
         public void NewTableTakesTheNextCodeOfTheStore()
@@ -31,6 +36,37 @@ namespace ZalroDex.Tests.Screens
 
             Assert.Equal("包厢", Assert.Single(DbService.QueryTableType(1)).Name);
             Assert.Equal(4, Assert.Single(DbService.QueryTableInfo(1)).TypeID);
+        }
+
+        [Fact]
+        public void ATableRenamedOnScreenIsStillRenamedAfterTheNextDownload()
+        {
+            Server.Table("tabletype/search.do").Add(JObject.Parse("{\"ID\":4,\"SID\":1,\"SPID\":2,\"Name\":\"包厢\"}"));
+            Server.Table("table/search.do").Add(JObject.Parse("{\"f_id\":12,\"f_sid\":1,\"f_spid\":2,\"f_code\":\"B02\",\"f_name\":\"B02\",\"f_typeid\":4}"));
+            // What ClientSynRequest.UpdateTableTypeInfo/UpdateTable send (both stop before it at BaseService.GetNow's hidden format).
+            ClientSynRequest.TableUpdate("tb_table_type", JsonConvert.SerializeObject(new[] { new tableTypeInfo { ID = 4, SID = 1, SPID = 2, Name = "雅间" } }));
+            ClientSynRequest.TableUpdate("tb_table", JsonConvert.SerializeObject(new[] { new tableInfo { ID = 12, SID = 1, SPID = 2, Code = "B02", Name = "包厢二", TypeID = 4 } }));
+
+            // The download of the next start (LogLoading).
+            CompareSynVersion.UpdateTableTypeInfo(ClientSynRequest.CheckTableTypeInfo(false));
+            CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false));
+
+            Assert.Equal("雅间", Assert.Single(DbService.QueryTableType(1)).Name);
+            Assert.Equal("包厢二", Assert.Single(DbService.QueryTableInfo(1)).Name);
+        }
+
+        [Fact]
+        public void ATableOfTheMapStaysWhenItsBillIsPaidAndCleared()
+        {
+            TableService.UpdateTableInfo(new tableInfo { ID = 9, SID = 1, SPID = 2, Code = "B01", Name = "B01", TypeID = 4 });
+            Execute("INSERT INTO tableInfo (ID,SID,Code,DaTaiFlag) VALUES (2000009,1,'B01-2',1)");
+
+            // What checkout and clearing do with the bill's table id (TableService.ClearTables, Payment, TableMain); a 带台 goes.
+            DbService.DeleteDaTaiTableInfo(9);
+            DbService.DeleteDaTaiTableInfo(2000009);
+
+            Assert.Equal("B01", Assert.Single(DbService.QueryTableInfo(1)).Name);
+            Assert.Equal(0, Scalar<int>("SELECT count(*) FROM tableInfo WHERE ID = 2000009"));
         }
 
         [Fact]

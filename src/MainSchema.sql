@@ -84,7 +84,9 @@ CREATE TABLE barcoderecordinfo (
     ClientSN NVARCHAR(100), BarCodeDishID NVARCHAR(100), PayType INT, SubPayType INT, Amt DECIMAL(18,2),
     NetAmt DECIMAL(18,2), MasterID BIGINT, PayCode NVARCHAR(50), PayName NVARCHAR(100), Voucher NVARCHAR(100),
     MemberID INT, apppayid BIGINT, wdate DATETIME, temppaymentid NVARCHAR(50), changeamt DECIMAL(18,2), operid INT,
-    softdelete INT NOT NULL DEFAULT 0);
+    softdelete INT NOT NULL DEFAULT 0,
+    -- the names barCodeTablePayMxInfo reads them under (GetAppPayRecordInfo selects *)
+    SN AS BarCodeDishID, PayWay AS PayType, SubPayWay AS SubPayType, TotalAmount AS Amt, NetAmount AS NetAmt);
 CREATE TABLE saleapppayrecord (ID BIGINT PRIMARY KEY);
 GO
 

@@ -12,10 +12,10 @@ public partial class ClientSynRequest : BaseService
     //打印机字典信息上传
     public static int UploadPrinterInfo()
     {
-        // Uploads every printer record for the current SID in one request; -1 means an empty
-        // reply, and 1 is also returned when the call throws.
+        // Uploads every printer record for the current SID in one request, the deleted ones
+        // (Status 0) too; -1 means an empty reply, and 1 is also returned when the call throws.
         ObservableCollection<printInfo> DbQuery = new ObservableCollection<printInfo>();
-        DbService.GetPrintInfoList(GlobalVirableMdl.SID, DbQuery);
+        DbService.GetPrintInfoList(GlobalVirableMdl.SID, DbQuery, true);
         try
         {
             string Urls = "SalePrint?";
@@ -39,10 +39,11 @@ public partial class ClientSynRequest : BaseService
         ObservableCollection<printProductInfo> DbQuery = new ObservableCollection<printProductInfo>();
         DbService.GetPrintProductList(GlobalVirableMdl.SID, DbQuery, 0);
         // Every row is marked as changed before the upload, so the server receives the full set
-        // rather than only edited rows.
+        // rather than only edited rows, and carries the store's SID.
         foreach (printProductInfo info in DbQuery)
         {
             info.AppUpdateFlag = 1;
+            info.SID = GlobalVirableMdl.SID;
         }
         try
         {

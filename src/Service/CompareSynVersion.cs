@@ -1177,6 +1177,11 @@ namespace ZalroDex.Service
         /// <param name="list"></param>
         public static void UpdatePrintInfo(List<printInfo> list)
         {
+            // An empty list (a failed or refused download) keeps the local printers.
+            if (list.Count <= 0)
+            {
+                return;
+            }
             try
             {
                 SQLiteConnection Connection = DbUtils.getConnection();
@@ -1184,8 +1189,6 @@ namespace ZalroDex.Service
                 try
                 {
                     // The delete is inside the transaction, so a failed insert rolls it back too.
-                    // There is no empty-list check, so an empty list still removes every printer
-                    // row for this SID.
                     string sql = "DELETE FROM printInfo" + " WHERE " + "sid=@sid";
                     Connection.Execute(sql, new { sid = AppContext.CurrentSession.SID });
                     foreach (printInfo Index in list)
@@ -1220,11 +1223,15 @@ namespace ZalroDex.Service
         /// <param name="list"></param>
         public static void UpdatePrintProductInfo(List<printProductInfo> list)
         {
+            // An empty list (a failed or refused download) keeps the local bindings.
+            if (list.Count <= 0)
+            {
+                return;
+            }
             try
             {
                 SQLiteConnection Connection = DbUtils.getConnection();
-                // This delete is outside the transaction, and an empty list still clears every
-                // printer-dish row for this SID.
+                // This delete is outside the transaction.
                 string sql = "DELETE FROM printProductInfo" + " WHERE " + "sid=@sid";
                 Connection.Execute(sql, new { sid = AppContext.CurrentSession.SID });
                 IDbTransaction trans = Connection.BeginTransaction();

@@ -152,8 +152,9 @@ namespace ZalroDex.Service
 
 
        /// <summary>
-       /// Removes only the items in this group that do not end a line (iAutoWordrap=0). The
-       /// remaining items keep their sort numbers, which are not renumbered here.
+       /// Removes the items of this group, line-ending ones (iAutoWordrap=1) too, before the
+       /// editor adds the edited item again. The other items keep their sort numbers, which are
+       /// not renumbered here.
        /// </summary>
        public static void DeleteItemSetInfoNoSort(string sRepName,string sMemo)
        {
@@ -161,7 +162,7 @@ namespace ZalroDex.Service
            {
 
                string sSql = "delete from _prn_user_rep_item_set "
-               + "where  org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo and iAutoWordrap=0 ";
+               + "where  org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo ";
                SQLiteConnection conn = DbUtils.getConnection();
                {
                    conn.Query(sSql, new { sRepName = sRepName, sMemo = sMemo });

@@ -684,9 +684,10 @@ namespace ZalroDex.Service
             int result = 0;
             try
             {
-                string sql = "select count(*) from printInfo where SID = @SID";
+                string sql = "select count(*) from printInfo where SID = @SID and Status<>0";
                 SQLiteConnection conn = DbUtils.getConnection();
-                // Counts only printers for the current SID, and returns 0 when the query fails.
+                // Counts only printers for the current SID that are not deleted (Status 0), and
+                // returns 0 when the query fails.
                 object obj = conn.ExecuteScalar(sql, new { SID = StaticMessageUtils.SID});
                 if (obj != null)
                     result = int.Parse(obj.ToString());

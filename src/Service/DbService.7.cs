@@ -21,12 +21,13 @@ namespace ZalroDex.Service
         /// </summary>
         /// <param name="sid">门店编号 sid</param>
         /// <param name="list">打印机明细设置列表 tmless-商场使用</param>
-        public static void GetPrintInfoList(long sid, ObservableCollection<printInfo> list)
+        /// <param name="withDeleted">also the deleted printers (Status 0), which the upload carries to the server</param>
+        public static void GetPrintInfoList(long sid, ObservableCollection<printInfo> list, bool withDeleted = false)
         {
             list.Clear();
             try
             {
-                string sql = @"Select * from printInfo where sid=@sid ";
+                string sql = @"Select * from printInfo where sid=@sid " + (withDeleted ? "" : "and Status<>0 ");
 
                 var conn = DbUtils.getConnection();
                 var result = conn.Query<printInfo>(sql, new { sid = sid });
@@ -56,8 +57,9 @@ namespace ZalroDex.Service
             list.Clear();
             try
             {
-                // Printers with istd = 1 are left out, and a NULL istd counts as 0, so it is kept.
-                string sql = @"Select * from printInfo Where ifnull(istd,0) <>1 and sid=@sid ";
+                // Printers with istd = 1 and deleted printers (Status 0) are left out, and a NULL
+                // istd counts as 0, so it is kept.
+                string sql = @"Select * from printInfo Where ifnull(istd,0) <>1 and sid=@sid and Status<>0 ";
 
                 var conn = DbUtils.getConnection();
                 var result = conn.Query<printInfo>(sql, new { sid = sid });
@@ -82,30 +84,31 @@ namespace ZalroDex.Service
         /// </summary>
         /// <param name="sid">门店编号 sid</param>
         /// <param name="list">打印机明细设置列表 </param>
-        /// <param name="itype">商品设置方式0按商品1按设备商品2弹出式tmless</param>
+        /// <param name="itype">0 全部绑定 1 按类别绑定 2 按菜品绑定（绑定的 IType）</param>
         public static void GetPrintProductList(long sid, ObservableCollection<printProductInfo> list, int itype)
         {
             list.Clear();
             try
             {
                 string sql = "";
-                // itype 0 lists dishes on all printers except those with istd = 1. Any other itype
-                // lists only printers whose istd equals itype, with NULL treated as 0.
+                // itype 0 lists the store's bindings on all printers except those with istd = 1. Any
+                // other itype lists only the bindings of that IType (1 a dish type, 2 a dish), with
+                // NULL treated as 0. ProductID is the dish type's ID in both kinds of binding.
                 if (itype == 0)
                 {
-                    sql = @"Select a.ID,a.printerid,pi.name as printername,a.productid,
+                    sql = @"Select a.ID,a.printerid,pi.name as printername,a.IType,a.productid,a.productdetailid,
                         spi.code as productcode,spi.name as productname,spi.IsTimePrice, spi.seasonalPriceObj,'-1'  as tableTypeId ,'' as tableTypeName 
                         From printProductInfo a inner join printInfo pi on a.printerid=pi.ID inner join 
-                        (select ID,code,name,IsTimePrice,seasonalPriceObj from  shopProductInfo Where sid=@sid  )
-                        spi    on a.productid=spi.ID Where   ifnull(pi.istd,0)<>1  ";
+                        (select ID,code,name,null as IsTimePrice,null as seasonalPriceObj from  typeInfo  )
+                        spi    on a.productid=spi.ID Where a.sid=@sid and  ifnull(pi.istd,0)<>1  ";
                 }
                 else
                 {
-                    sql = @"Select a.ID,a.printerid,pi.name as printername,a.productid,
+                    sql = @"Select a.ID,a.printerid,pi.name as printername,a.IType,a.productid,a.productdetailid,
                         spi.code as productcode,spi.name as productname,spi.IsTimePrice, spi.seasonalPriceObj,'-1' as tableTypeId ,'' as tableTypeName 
                         From printProductInfo a inner join printInfo pi on a.printerid=pi.ID inner join 
-                        (select ID,code,name,IsTimePrice,seasonalPriceObj from  shopProductInfo Where sid=@sid  )
-                        spi    on a.productid=spi.ID Where  ifnull(pi.istd,0)=@istd   ";
+                        (select ID,code,name,null as IsTimePrice,null as seasonalPriceObj from  typeInfo  )
+                        spi    on a.productid=spi.ID Where a.sid=@sid and ifnull(a.IType,0)=@istd   ";
                 }
                 var conn = DbUtils.getConnection();
                 if (itype == 0)
@@ -169,8 +172,8 @@ namespace ZalroDex.Service
         {
             try
             {
-                string sql = @"INSERT INTO printProductInfo(sid,printerid ,productid )  
-                                     VALUES(@sid,@printerid ,@productid ) ";
+                string sql = @"INSERT INTO printProductInfo(sid,printerid ,IType,productid,productdetailid )  
+                                     VALUES(@sid,@printerid ,@IType,@productid,@productdetailid ) ";
 
                 var conn = DbUtils.getConnection();
                 conn.Execute(sql, info);

@@ -317,10 +317,10 @@ namespace ZalroDex.Service
                 if (KitchenList != null)
                 {
                     ObservableCollection<printProductInfo> productlist = new ObservableCollection<printProductInfo>();
-                    // The last argument 1 asks for the dish-to-printer assignments used by kitchen
-                    // printers. With none configured, the whole kitchen section is skipped,
-                    // including the single-order dishes.
-                    DbService.GetPrintProductList(GlobalData.SID,productlist,1);
+                    // The last argument 0 asks for all the store's bindings, by dish type (IType 1)
+                    // and by dish (IType 2). With none configured, the whole kitchen section is
+                    // skipped, including the single-order dishes.
+                    DbService.GetPrintProductList(GlobalData.SID,productlist,0);
                     if (productlist.Count > 0)
                     {
                         foreach (printInfo kitcheninfo in KitchenList)
@@ -416,7 +416,9 @@ namespace ZalroDex.Service
                                 DateTime nowtime = BaseService.GetNowWithMillisecond();
                                 foreach (printProductInfo productinfo in produselect)
                                 {
-                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.ProductID == productinfo.ProductID));
+                                    // ProductID is the dish type: a type binding covers the dishes of
+                                    // that type, a dish binding the one dish (productdetailid).
+                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.TypeID == productinfo.ProductID && (productinfo.IType == 1 || f.ProductID == productinfo.productdetailid)));
                                     if (detaillist3 != null)
                                     {
                                         //detail为匹配菜品的销售菜品

@@ -317,11 +317,14 @@ namespace ZalroDex.Ui.Main
         //下载厨打设置：打印机与其菜品绑定
         private void BtnDownLoadCPrint_Click(object sender, RoutedEventArgs e)
         {
-            CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false));
+            if (!GlobalData.main.IsOnLine) { CMessageBox.Show(Constants.OfflineExecutionWaning); return; }
+            // A failed answer gives no printers, and the local printers and bindings are then kept.
+            List<printInfo> printers = ClientSynRequest.CheckPrinterInfo(false);
+            CompareSynVersion.UpdatePrintInfo(printers);
             CompareSynVersion.UpdatePrintProductInfo(ClientSynRequest.CheckPrintProductInfo(false));
             LoadPrinterList();
             LoadPrintProductInfo();
-            CMessageBox.Show(Constants.OperSuccess);
+            CMessageBox.Show(printers.Count > 0 ? Constants.OperSuccess : Constants.OperFail);
         }
 
         //网络测试：后台服务器是否在线

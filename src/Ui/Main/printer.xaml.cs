@@ -366,7 +366,7 @@ namespace ZalroDex.Ui.Main
             }
             else if (check1.IsChecked == true || check2.IsChecked == true)
             {
-                printInfo.ZDID = BaseService.GetShowTableMode(printInfo.SID) == "2" ? -1 : 0;
+                printInfo.ZDID = BaseService.GetShowTableMode(printInfo.SID) == ((int)ShowTableMode.AppOrder).ToString() ? -1 : 0;
             }
             // int.Parse throws if the login user id is not numeric.
             printInfo.UpdateID = int.Parse(BaseService.GetLoginUserId());

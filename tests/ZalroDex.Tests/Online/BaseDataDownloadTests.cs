@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -37,9 +38,10 @@ namespace ZalroDex.Tests.Online
         }
 
         /// <summary>
-        /// The settings' kitchen-print upload and download: the printers and their dishes go up, the
-        /// local rows are removed, and what comes down is what the kitchen queue prints to and the
-        /// printer-dish reader (DbService.GetPrintProductList) lists.
+        /// The settings' kitchen-print upload and download: the printers and their bindings (a dish
+        /// type and a dish, made the settings pages' way) go up, the local rows are removed, and
+        /// what comes down, under the store's SID, is what the kitchen queue prints to and the
+        /// settings pages list (DbService.GetPrintProductList).
         /// </summary>
         [Fact]
         public void KitchenPrintersAndTheirDishesUploadedComeBackDownToTheQueue()
@@ -47,8 +49,9 @@ namespace ZalroDex.Tests.Online
             using (NetPrinter printer = new NetPrinter(0))
             {
                 DbService.InsertPrintInfo(new printInfo { ID = 21, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, PrintWay = 2, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 });
-                DbService.InsertPrintProductInfo(new printProductInfo { SID = 1, PrinterID = 21, ProductID = 5 });
-                Execute("insert into shopProductInfo(ID,sid,code,name) values (5,1,'05','水煮鱼')");
+                CompareSynVersion.UpdateTypeInfo(new List<typeInfo> { new typeInfo { ID = 7, SPID = 2, Code = "07", Name = "川菜" } });
+                DbService.InsertPrintProductInfo(new printProductInfo { IType = 1, SID = 1, PrinterID = 21, ProductID = 7 });
+                DbService.InsertPrintProductInfo(new printProductInfo { IType = 2, SID = 1, PrinterID = 21, ProductID = 7, productdetailid = 5 });
                 Assert.Equal(1, ClientSynRequest.UploadPrinterInfo());
                 Assert.Equal(1, ClientSynRequest.UploadPrintProductInfo());
                 // The local rows go; an old printer left in their place is replaced by the download.
@@ -58,11 +61,30 @@ namespace ZalroDex.Tests.Online
                 CompareSynVersion.UpdatePrintProductInfo(ClientSynRequest.CheckPrintProductInfo(false));
 
                 Assert.Equal(21, KitchenTicketTests.QueuePrintsTo(printer).ID);
-                ObservableCollection<printProductInfo> dishes = new ObservableCollection<printProductInfo>();
-                DbService.GetPrintProductList(1, dishes, 0);
-                Assert.Equal(21, Assert.Single(dishes).PrinterID);
-                Assert.Equal(5L, dishes[0].ProductID);
+                ObservableCollection<printProductInfo> byType = new ObservableCollection<printProductInfo>();
+                ObservableCollection<printProductInfo> byDish = new ObservableCollection<printProductInfo>();
+                DbService.GetPrintProductList(1, byType, 1);
+                DbService.GetPrintProductList(1, byDish, 2);
+                Assert.Equal(7L, Assert.Single(byType).ProductID);
+                Assert.Equal(5L, Assert.Single(byDish).productdetailid);
             }
+        }
+
+        /// <summary>
+        /// A refused kitchen-print download keeps the local printers and bindings.
+        /// </summary>
+        [Fact]
+        public void RefusedKitchenPrintDownloadKeepsTheLocalPrinters()
+        {
+            DbService.InsertPrintInfo(new printInfo { ID = 21, SID = 1, Name = "热菜", PrintWay = 2, ZDID = 1 });
+            DbService.InsertPrintProductInfo(new printProductInfo { IType = 1, SID = 1, PrinterID = 21, ProductID = 7 });
+            Server.Fail = "门店已停用";
+
+            CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false));
+            CompareSynVersion.UpdatePrintProductInfo(ClientSynRequest.CheckPrintProductInfo(false));
+
+            Assert.Equal(1, DbService.GetPrnInfoCount());
+            Assert.Equal(1, Scalar<int>("select count(*) from printProductInfo where SID = 1"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -63,11 +64,60 @@ namespace ZalroDex.Tests.Print
                 DbService.InsertPrintInfo(saved);
 
                 printInfo kitchen = QueuePrintsTo(printer);
-                // The settings' delete is an update to status 0.
+                // The settings' delete is an update to status 0: the printer is no longer read by
+                // the queue, nor counted.
                 kitchen.Status = 0;
                 DbService.UpdatePrintInfo(kitchen);
-                Assert.Equal(0, Scalar<int>("select Status from printInfo where ID=@ID", new { kitchen.ID }));
+                PrintService queue = new PrintService();
+                queue.InitThreadByPrinter();
+                Assert.Empty(queue.PrinterList);
+                Assert.Equal(0, DbService.GetPrnInfoCount());
             }
+        }
+
+        /// <summary>
+        /// A dish type bound to one kitchen printer (Setting.5 ShortcutDetail) and a dish of that type
+        /// bound to another (Setting.9 btnOk_Click) are listed on the settings pages and read, with
+        /// what the kitchen queue matches a bill's dishes on, by the queue's reader.
+        /// </summary>
+        [Fact]
+        public void TypeAndDishBindingsMadeInSettingsAreListedAndReadByTheQueue()
+        {
+            DbService.InsertPrintInfo(new printInfo { ID = 31, SID = 1, Name = "热菜", PrintWay = 2, ZDID = 1 });
+            DbService.InsertPrintInfo(new printInfo { ID = 32, SID = 1, Name = "凉菜", PrintWay = 2, ZDID = 1 });
+            CompareSynVersion.UpdateTypeInfo(new List<typeInfo> { new typeInfo { ID = 7, SPID = 2, Code = "07", Name = "川菜" } });
+            DbService.InsertPrintProductInfo(new printProductInfo { IType = 1, SID = 1, PrinterID = 31, ProductID = 7 });
+            DbService.InsertPrintProductInfo(new printProductInfo { IType = 2, SID = 1, PrinterID = 32, ProductID = 7, productdetailid = 5 });
+
+            ObservableCollection<printProductInfo> byType = new ObservableCollection<printProductInfo>();
+            ObservableCollection<printProductInfo> byDish = new ObservableCollection<printProductInfo>();
+            DbService.GetPrintProductList(1, byType, 1);
+            DbService.GetPrintProductList(1, byDish, 2);
+            Assert.Equal(31, Assert.Single(byType).PrinterID);
+            Assert.Equal(32, Assert.Single(byDish).PrinterID);
+
+            // SavePrintLogOld reads all of them; its match (a type binding covers the dishes of the
+            // type, a dish binding its dish) comes after the hidden GetNowWithMillisecond.
+            ObservableCollection<printProductInfo> queue = new ObservableCollection<printProductInfo>();
+            DbService.GetPrintProductList(1, queue, 0);
+            Assert.Equal(new[] { "31:1:7:0", "32:2:7:5" }, queue.Select(b => b.PrinterID + ":" + b.IType + ":" + b.ProductID + ":" + b.productdetailid).OrderBy(b => b));
+        }
+
+        /// <summary>
+        /// The template editor's edit of a line-ending item (SettingPrint.BtnRepSet: the item's group
+        /// cleared, the edited item added) leaves the item once, with its new width.
+        /// </summary>
+        [Fact]
+        public void EditedLineEndingTemplateItemIsKeptOnce()
+        {
+            NetPrinter.AddTemplateItem("KTD01", 1, 1, "桌台编号", 32);
+            PrnItemSet edited = new UserPrnDynamic().GetRepDBItemSetList("KTD01", 0, 1).Single();
+            edited.iItemWidth = 14;
+
+            DbService.DeleteItemSetInfoNoSort("KTD01", "桌台编号");
+            DbService.InsertPrintItemSetInfo(edited);
+
+            Assert.Equal(14, Assert.Single(new UserPrnDynamic().GetRepDBItemSetList("KTD01", 0, 1)).iItemWidth);
         }
 
         [Fact]

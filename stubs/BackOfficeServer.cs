@@ -129,7 +129,7 @@ namespace BackOffice
                 case "DownTables.ashx":
                 case "DownTablesNew.ashx":
                 case "DownTablesChk.ashx":
-                    return Rows(new JArray(Table(table).ToArray()));
+                    return Rows(new JArray((table == "member" ? Members : Table(table)).ToArray()));
                 case "UpdateTablesNew.ashx":
                 case "DelInsUpdateTables.ashx":
                 case "GQUpdateTables.ashx":
@@ -164,11 +164,13 @@ namespace BackOffice
                     return new JObject { ["F_Success"] = "00", ["data"] = new JObject { ["id"] = added["id"], ["nowmoney"] = added["nowmoney"] ?? 0 } };
                 case "query.do" when path.Contains("/member/"):
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
-                    return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"]).ToArray()));
+                    string rfid = form.ContainsKey("rfid") && form["rfid"] != "" ? form["rfid"] : key;
+                    return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"] || rfid != "" && rfid == (string)m["rfid"]).ToArray()));
                 case "recharge.do":
                     return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["addamt"])));
                 case "pay.do":
-                    return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["amt"])));
+                    member = Member(form);
+                    return (int?)member["cardstatus"] == 2 ? Failure("会员卡已挂失") : Rows(Change(member, "nowmoney", decimal.Parse(form["amt"])));
                 case "refundcard.do":
                     // A returned card is refunded (refundamt is negative) and leaves the member without a card.
                     member = Change(Member(form), "nowmoney", decimal.Parse(form["refundamt"]));
@@ -238,7 +240,7 @@ namespace BackOffice
                         string cardno = form["prefix"] + n.ToString().PadLeft(int.Parse(form["length"]), '0');
                         if (n.ToString().IndexOfAny((form["filterstring"] ?? "").ToCharArray()) < 0 && !Members.Any(m => (string)m["cardno"] == cardno))
                         {
-                            JObject card = new JObject { ["id"] = Interlocked.Increment(ref lastId), ["cardno"] = cardno, ["typeid"] = form["typeid"], ["cardstatus"] = form["cardstatus"], ["nowmoney"] = 0, ["nowzf"] = 0, ["status"] = 1 };
+                            JObject card = new JObject { ["id"] = Interlocked.Increment(ref lastId), ["cardno"] = cardno, ["typeid"] = form["typeid"], ["cardstatus"] = form["cardstatus"], ["sid"] = long.Parse(form["sid"]), ["spid"] = long.Parse(form["storeid"]), ["nowmoney"] = 0, ["nowzf"] = 0, ["status"] = 1 };
                             Members.Add(card);
                             cards.Add(card);
                         }
@@ -252,7 +254,11 @@ namespace BackOffice
                     return Rows(new JArray(Members.Where(m => ((string)m["cardno"] ?? "").Length == form["startno"].Length && string.CompareOrdinal((string)m["cardno"], form["startno"]) >= 0 && string.CompareOrdinal((string)m["cardno"], form["endno"]) <= 0).ToArray()));
                 case "GetWarnProducts":
                     string sid = (string)JObject.Parse(form["gsonparm"])["SID"];
-                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid && (int?)r["appupdateflag"] != 2).ToArray()));
+                    // Sold: the quantity set plus the lines of the dish in the store's uploaded (not refunded) sales paid since it was set.
+                    Func<JObject, DateTime> setAt = r => DateTime.TryParseExact((string)r["updatetime"], new[] { "yyyy-MM-dd HH:mm:ss", "yyyyMMddHHmmss" }, null, System.Globalization.DateTimeStyles.None, out DateTime t) ? t : DateTime.MinValue;
+                    return Rows(new JArray(Table("Product/ProductWarn").Concat(Table("productQty")).Where(r => (string)r["sid"] == sid && (int?)r["appupdateflag"] != 2)
+                        .Select(r => new JObject(r.Properties()) { ["saleqty"] = (decimal)r["saleqty"] + Sales.Where(x => (string)x["master"][0]["SID"] == sid && (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= setAt(r))
+                            .SelectMany(x => x["detail"]).Where(d => (long)d["ProductID"] == (long)r["productid"] && ((long?)d["SpecID"] ?? 0) == ((long?)r["specid"] ?? 0)).Sum(d => (decimal)d["Qty"]) }).ToArray()));
                 default:
                     return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
             }
@@ -431,7 +437,7 @@ namespace BackOffice
             return null;
         }
 
-        /// <summary>Scan orders served and marked handled, table-sale and report uploads kept, product flags kept, a store activated.</summary>
+        /// <summary>Scan orders served and marked handled, table-sale and report uploads kept, product flags kept and set on the products, a store activated.</summary>
         private JObject CySyn(string action, Dictionary<string, string> form, string path)
         {
             switch (path.Contains("/CySyn/") ? action : "")
@@ -456,7 +462,16 @@ namespace BackOffice
                 case "datarcv":
                     return Rows(Keep(form["tablename"], JToken.Parse(form["tajsons"])));
                 case "flag":
-                    Table("CySyn/flag").Add(JObject.Parse(form["strjsons"]));
+                    JObject flags = JObject.Parse(form["strjsons"]);
+                    Table("CySyn/flag").Add(flags);
+                    // Set on the kept products of the type (a discount of 0 is not set, as on the till).
+                    foreach (JObject product in Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value).Where(r => (string)r.GetValue("TypeID", StringComparison.OrdinalIgnoreCase) == (string)flags["typeid"]).ToList())
+                    {
+                        foreach (JProperty flag in flags.Properties().Where(f => f.Name != "typeid" && (f.Name != "discount" || (int)f.Value != 0)))
+                        {
+                            product[product.Property(flag.Name, StringComparison.OrdinalIgnoreCase)?.Name ?? flag.Name] = flag.Value;
+                        }
+                    }
                     return Rows(new JArray());
                 case "active":
                     JObject store = Stores.FirstOrDefault(x => (string)x["ID"] == form["storesid"]);
@@ -527,7 +542,7 @@ namespace BackOffice
                     return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
                 case "query.do":
                 case "reserve_check_table.do":
-                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Table("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
             }
             if (bill == null)
             {
@@ -546,6 +561,8 @@ namespace BackOffice
                 case "reserve_update_detail.do":
                     bill["detaillist"] = JArray.Parse(form["json"]);
                     break;
+                default:
+                    return action.StartsWith("reserve_") ? Failure("未提供的接口：" + action) : null;
             }
             return Rows(bill);
         }

@@ -612,10 +612,10 @@ namespace ZalroDex.Service
                 foreach (memberTypeInfo Index in list)
                 {
                     string sql = "REPLACE INTO memberTypeInfo " +
-                    "(defID,defOption1,defOption2,defOption3,defOption4,defOption5,"
-                    + "id,sort,typeName,typeType,appupdateflag,updatetime,backupflag)" +
-                    " VALUES (@defID,@defOption1,@defOption2,@defOption3,@defOption4,@defOption5,"
-                    + "@id,@sort,@typeName,@typeType,@appupdateflag,@updatetime,@backupflag)";
+                    "(ID,SID,SPID,Name,PrefeType,Discount,Displan,AppAmt,RechargeAmt,MaxAmt,Zfflag,"
+                    + "Amt,Point,Operid,AppUpdateFlag,BirthAmt,BirthPoint,MustByCard,Status,UpdateTime,CPoint,CAmt)" +
+                    " VALUES (@ID,@SID,@SPID,@Name,@PrefeType,@Discount,@Displan,@AppAmt,@RechargeAmt,@MaxAmt,@Zfflag,"
+                    + "@Amt,@Point,@Operid,@AppUpdateFlag,@BirthAmt,@BirthPoint,@MustByCard,@Status,@UpdateTime,@CPoint,@CAmt)";
                     Connection.Execute(sql, Index);
                 }
             }

@@ -361,8 +361,9 @@ namespace ZalroDex.Service
             }
         }
         /// <summary>
-        /// Same flow as SaveStockIn but with no local cache update. It returns 1 on success and -1
-        /// on a null master, an empty reply or a server failure.
+        /// Same flow as SaveStockIn but with no local cache update; the saved sheet's ID is read
+        /// back into the master, so a later save, void or reversal names that sheet. It returns 1
+        /// on success and -1 on a null master, an empty reply or a server failure.
         /// </summary>
         public static int SaveStockOut(stOutMasterInfo master, ObservableCollection<stOutDetailInfo> list)
         {
@@ -378,6 +379,13 @@ namespace ZalroDex.Service
             JObject jsonObj = (JObject)JsonConvert.DeserializeObject(json);
             if (ClientSynRequest.isSuccess(jsonObj))
             {
+                if (jsonObj["msg"] != null && !string.IsNullOrWhiteSpace(jsonObj["msg"].ToString()))
+                {
+                    foreach (JToken token in (JArray)jsonObj["msg"])
+                    {
+                        master.ID = new stOutMasterInfo((JObject)token).ID;
+                    }
+                }
                 return 1;
             }
             else

@@ -230,6 +230,7 @@ namespace ZalroDex.Ui.Main
                         stOutDetailInfo newInDetail = new stOutDetailInfo();
                         newInDetail.MasterID = masterInfo.ID;
                         newInDetail.Seq = maxSeq;
+                        newInDetail.MaterialID = item.ID;
                         newInDetail.Name = item.Name;
                         newInDetail.UnitName = item.UnitName;
                         newInDetail.Price = item.InPrice;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -34,6 +35,14 @@ namespace ZalroDex.Tests.Core
             Assert.Equal("2222", saved.Password);
             // Members of another brand are not found.
             Assert.Null(DbService.GetMemberInfo(3, 7L));
+        }
+
+        [Fact]
+        public void DownloadedMemberTypeIsStored()
+        {
+            CompareSynVersion.UpdateMemberTypeInfo(new List<memberTypeInfo> { new memberTypeInfo { ID = 3, SPID = 2, Name = "金卡", Discount = 90 } });
+
+            Assert.Equal("金卡", Scalar<string>("SELECT Name FROM memberTypeInfo WHERE ID = 3 AND SPID = 2 AND Discount = 90"));
         }
     }
 }

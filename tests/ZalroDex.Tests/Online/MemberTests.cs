@@ -16,7 +16,7 @@ namespace ZalroDex.Tests.Online
         [Fact]
         public void MemberFoundByMobileIsRechargedOnTheServerAndLocally()
         {
-            Server.Members.Add(JObject.Parse("{\"id\":3,\"spid\":2,\"cardno\":\"8001\",\"mobile\":\"13800000000\",\"cardstatus\":0,\"nowmoney\":50}"));
+            Server.Members.Add(JObject.Parse("{\"id\":3,\"spid\":2,\"cardno\":\"8001\",\"rfid\":\"RF8001\",\"mobile\":\"13800000000\",\"cardstatus\":0,\"nowmoney\":50}"));
             List<memberInfo> found = new List<memberInfo>();
 
             Assert.True(MemberService.GetMemberInfo("13800000000", "", found));
@@ -28,6 +28,10 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(170m, member.NowMoney);
             Assert.Equal(170m, (decimal)Server.Members[0]["nowmoney"]);
             Assert.Equal(170m, DbService.GetMemberInfo(2, 3L).NowMoney);
+            // Read by its card (search by card, the issue screen's "card already issued" check).
+            memberInfo byCard = new memberInfo();
+            Assert.True(MemberService.GetMemberInfo("", "RF8001", byCard));
+            Assert.Equal(3, byCard.ID);
         }
 
         [Fact]
@@ -50,6 +54,10 @@ namespace ZalroDex.Tests.Online
             List<memberInfo> local = new List<memberInfo>();
             DbService.GetMemberList(local);
             Assert.Contains(local, m => m.CardNo == "8001");
+            // MemberMgmt's 刷新 empties the local members (MemberOper.ClearMemberInfo) and downloads them again.
+            Execute("delete from memberInfo");
+            CompareSynVersion.UpdateMemberInfo(ClientSynRequest.CheckMemberInfo());
+            Assert.Equal(member.ID, DbService.GetMemberInfo(2, "8001").ID);
 
             memberInfo found = new memberInfo();
             Assert.True(MemberService.GetMemberInfo("8001", "", found));
@@ -79,6 +87,9 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, MemberService.BatchAddMember(new memberBatchAddInfo { TypeID = 3, Prefix = "VIP", Start = 1, End = 6, Length = 7, FilterString = "4" }, cards));
 
             Assert.Equal(new[] { "VIP0001", "VIP0002", "VIP0003", "VIP0005", "VIP0006" }, cards.Select(c => c.CardNo));
+            // Stored as MemberBatchAdd stores them, they are found on the till under the chain.
+            cards.ForEach(c => DbService.UpdateMemberInfo(c));
+            Assert.Equal(cards[3].ID, DbService.GetMemberInfo(2, "VIP0005").ID);
             memberInfo found = new memberInfo();
             Assert.True(MemberService.GetMemberInfo("VIP0005", "", found));
             Assert.Equal(cards[3].ID, found.ID);
@@ -108,6 +119,9 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, MemberService.MemberPay(3, "8001", "202405150003", card.RRAmt.Value, card.PayID));
             Assert.True(MemberService.GetMemberInfo("8001", "", found));
             Assert.Equal(50m, found.NowMoney);
+            // A lost card (MemberLost) pays nothing.
+            Assert.Equal(1, MemberService.MemberLost(found, 2));
+            Assert.Equal(-1, MemberService.MemberPay(3, "8001", "202405150004", -10m, 6));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -27,6 +28,32 @@ namespace ZalroDex.Tests.Online
             Assert.Equal("猪肉", listed.DetailList.Single().Name);
             StockService.QueryStockOut(new queryInfo { MinDate = "2024-05-16 00:00:00", MaxDate = "2024-05-16 23:59:59", Note = "", TypeFlag = -1 }, list);
             Assert.Empty(list);
+        }
+
+        [Fact]
+        public void StockOutMadeTheScreensWayLowersTheStockAndIsVoided()
+        {
+            Server.Materials.Add(JObject.Parse("{\"ID\":11,\"Name\":\"土豆\",\"UnitName\":\"斤\",\"InPrice\":2}"));
+            Server.Sheets.Add(JObject.Parse("{\"ID\":1,\"SheetType\":1,\"AuditFlag\":1,\"IOTime\":\"2024-05-14T00:00:00\",\"Detail\":[{\"MaterialID\":11,\"Qty\":50}]}"));
+            // The line as BtnSelectItem_Click makes it from the material picked in ChooseMaterial's storage list.
+            ObservableCollection<stMaterialStorageInfo> storage = new ObservableCollection<stMaterialStorageInfo>();
+            StockService.QueryStorage(new queryInfo { Note = "" }, storage);
+            stMaterialInfo picked = new stMaterialInfo(storage.Single());
+            ObservableCollection<stOutDetailInfo> lines = new ObservableCollection<stOutDetailInfo> { new stOutDetailInfo { Seq = 1, MaterialID = picked.ID, Name = picked.Name, UnitName = picked.UnitName, Price = picked.InPrice, Qty = 5m, Amt = 10m } };
+            stOutMasterInfo master = new stOutMasterInfo { BillNo = "CK2405150002", OperID = 7, IOTime = new DateTime(2024, 5, 15) };
+
+            Assert.Equal(1, StockService.SaveStockOut(master, lines));
+            Assert.True(master.ID > 0);
+            // Audited (BtnConfirm_Click) and saved again: the same sheet, and the stock is lowered.
+            master.AuditFlag = 1;
+            Assert.Equal(1, StockService.SaveStockOut(master, lines));
+            Assert.Equal(2, Server.Sheets.Count);
+            StockService.QueryStorage(new queryInfo { Note = "" }, storage);
+            Assert.Equal(45m, storage.Single().Qty);
+            // Reversed (BtnUnConfirm) and voided (BtnVoid) by that ID.
+            Assert.Equal(1, StockService.RefundStockOut(master.ID));
+            Assert.Equal(1, StockService.DelStockOut(master.ID));
+            Assert.Equal(2, (int)Server.Sheets.Single(s => (int)s["ID"] == master.ID)["AuditFlag"]);
         }
     }
 }

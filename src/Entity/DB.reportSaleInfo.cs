@@ -60,6 +60,13 @@ namespace ZalroDex.Entity
             set { _Name = value; NotifyPropertyChanged("Name"); }
         }
 
+        private string _PayName = null;
+        public virtual string PayName
+        {
+            get { return _PayName; }
+            set { _PayName = value; NotifyPropertyChanged("PayName"); }
+        }
+
         private string _SpecUnit = null;
         public virtual string SpecUnit
         {

@@ -320,11 +320,10 @@ namespace ZalroDex.Service
 
             try
             {
-                // The insert names no columns, so the parameter order must match the table's
-                // column order exactly.
+                // The charge is stored under the entity's own field names.
                 string str_sql = @"insert into t_part_service_amt 
-                VALUES 
-                (@SID, @Flag,@refundflag,@OrderNo,@TableNo,@ID,@QRCode,@ServiceId,@Amt,@PartTimeDiscount,@StaffID,@Type,@Name,@CreateTime,@state
+                (spid,sid,masterid,tableid,starttime,endtime,totalminutes,serviceamt,baseminutes,baseamt,exceedminutes,exceedamt,addminutes,addamt,nightminutes,nightamt) VALUES 
+                (@spid,@sid,@masterid,@tableid,@starttime,@endtime,@totalminutes,@serviceamt,@baseminutes,@baseamt,@exceedminutes,@exceedamt,@addminutes,@addamt,@nightminutes,@nightamt
 )";
 
                 var conn = DbUtils.getConnection();

@@ -122,7 +122,7 @@ namespace ZalroDex.Service
                 // Groups per day, sale type, payment label and type name, joined into one key
                 // string. In SQLite a NULL in any part makes the whole key NULL, so all such rows
                 // end up in a single group.
-                string sql = " select SaleDate, SaleType,OtherAmt,ScoreTypeLogName, " +
+                string sql = " select SaleDate, SaleType,OtherAmt as PayName,ScoreTypeLogName, " +
                    " group_concat(code, ',') as Code,  " +
                    " group_concat(ParentCode, ',') as ParentCode,  " +
                    " group_concat(VipID, ',') as VipID,  " +
@@ -133,7 +133,7 @@ namespace ZalroDex.Service
                     " SUM(Amt) as Amt,  " +
                    " SUM(DscAmt) as DscAmt,  " +
                    " SUM(PresentAmt) as PresentAmt,   " +
-                   " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as AddAmt " +
+                   " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as Remark " +
                    " from ( " + sqlmain + " ) a " +
                    " group by date(SaleDate)|| SaleType||OtherAmt|| ScoreTypeLogName" +
                    " order by SaleDate desc";
@@ -266,7 +266,7 @@ namespace ZalroDex.Service
 
                 // Unlike the daily report, this one also sums AccTicketValue, and it sorts the
                 // groups by received amount, largest first.
-                string sql = " select SaleType,OtherAmt,ScoreTypeLogName, " +
+                string sql = " select SaleType,OtherAmt as PayName,ScoreTypeLogName, " +
                    " group_concat(code, ',') as Code,  " +
                    " group_concat(ParentCode, ',') as ParentCode,  " +
                    " group_concat(VipID, ',') as VipID,  " +
@@ -278,7 +278,7 @@ namespace ZalroDex.Service
                    " SUM(DscAmt) as DscAmt,  " +
                    " SUM(PresentAmt) as PresentAmt,   " +
                    " SUM(AccTicketValue) as AccTicketValue ,  " +
-                   " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as AddAmt " +
+                   " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as Remark " +
                    " from ( " + sqlmain + " ) a " +
                    " group by SaleType||OtherAmt || ScoreTypeLogName" +
                    " order by sum(RRAmt) desc";
@@ -353,7 +353,7 @@ namespace ZalroDex.Service
                     wherex = wherex + " and (a.Code LIKE '%'||@Note||'%' OR a.ParentCode LIKE '%'||@Note||'%' OR IFNULL(a.VipID,0)  LIKE '%'||@Note||'%' )";
                 }
 
-                string sql = "PRAGMA case_sensitive_like=ON;select I.Code, " +
+                string sql = "PRAGMA case_sensitive_like=ON;select I.Code as BillNo, I.Name, " +
                 "I.ParentCode , " +
                 "I.Jqty as Qty ," +
                 "IFNULL(I.TicketDecAmt,0) as DecAmt  ," +
@@ -400,10 +400,10 @@ namespace ZalroDex.Service
             list.Clear();
             try
             {
-                // One row per POS document. Comment reads '退货' only when VoidFlag is '1' and '销售'
-                // otherwise. The operator name comes only from spublic entries of type '销售员'.
-                string wherex = "PRAGMA case_sensitive_like=ON; SELECT I.Code ,  " +
-"  substr(I.CreateTime,0,11) as CreateDate ,   " +
+                // One row per pay way of a bill. Comment reads '退货' only when VoidFlag is '1' and
+                // '销售' otherwise. The operator name comes only from spublic entries of type '销售员'.
+                string wherex = "PRAGMA case_sensitive_like=ON; SELECT I.Code as BillNo ,  " +
+"  substr(I.CreateTime,0,11) as CreateDate , I.CreateTime ,  " +
 "  c.OptionValue as typeName,  " +
 "  I.AddAmt,  " +
 "  I.DecAmt,  " +
@@ -413,9 +413,9 @@ namespace ZalroDex.Service
 "  I.Qty,  " +
 "  I.PayQty, t.Name2 as supName ," +
 "  d.name as operName   ," +
-"  I.SentAmt  ," +
+"  I.SentAmt as ChangeAmt , I.PayAmt ," +
 "   I.Remark ," +
-"   I.ECode A_Code, b.OptionValue as paykindname,(CASE WHEN I.VoidFlag='1' THEN '退货' ELSE '销售' END ) as Comment " +
+"   I.ECode A_Code, b.OptionValue as Name,(CASE WHEN I.VoidFlag='1' THEN '退货' ELSE '销售' END ) as Comment " +
 "   FROM posdocument I " +
 "   left join sconfig c on I.ScoreTypeID=c.ID " +
 "   left join sconfig b on I.PayKindID=b.ID " +
@@ -489,8 +489,8 @@ namespace ZalroDex.Service
 "  sum(I.Qty) as Qty,  " +
 "  sum(I.PayQty) as PayQty,t.Name2 as supName ," +
 "  d.name as operName   ," +
-"  sum(I.SentAmt) as SentAmt  ," +
-"   b.optionvalue as paykindname  ," +
+"  sum(I.SentAmt) as ChangeAmt , sum(I.PayAmt) as PayAmt ," +
+"   b.optionvalue as Name  ," +
 "  I.Remark  ," +
 "  I.ECode ,  " +
 "   I.WebOperID" +
@@ -557,9 +557,8 @@ namespace ZalroDex.Service
             list.Clear();
             try
             {
-                // sum(PayAmt) is used without a GROUP BY, so SQLite returns one row over all
-                // matching handovers. The other columns come from one of those rows.
-                string wherex = " SELECT Code,OperationTime,ShiftCode,PaymodeValue,PayAmt,Amt,MAmt,sum(PayAmt) as SumPayAmt from handover where 1=1 ";
+                // One row a hand-over (grouped by its ShiftCode), with the operator's name.
+                string wherex = " SELECT Code,OperationTime,ShiftCode,PaymodeValue,PayAmt,Amt,MAmt,sum(PayAmt) as SumPayAmt,StartTime,EndTime,RRAmt,MRRAmt,(select d.Name from spublic d where d.ID=handover.OperID) as OperName from handover where 1=1 ";
                 if (!string.IsNullOrWhiteSpace(info.MinDate))
                 {
                     wherex = wherex + " and datetime(OperationTime)>=datetime(@MinDate)";
@@ -572,6 +571,7 @@ namespace ZalroDex.Service
                 {
                     wherex = wherex + " and Operid=@OperID";
                 }
+                wherex = wherex + " GROUP BY ShiftCode ORDER BY OperationTime";
                 SQLiteConnection conn = DbUtils.getConnection();
                 int index = 1;
                 foreach (reportSaleInfo obj in conn.Query<reportSaleInfo>(wherex, info))
@@ -916,13 +916,16 @@ namespace ZalroDex.Service
             {
                 // Gross profit = (Price / (1 + GrossRate) - CostPrice) / Price * SaleAmt. Example:
                 // Price 10, GrossRate 0.25, CostPrice 6 and SaleAmt 20 give (8 - 6) / 10 * 20 = 4.
-                // The * 1.0 forces a real division when Price is an integer.
+                // The * 1.0 forces a real division when Price is an integer. saleservicelog (a view in
+                // Schema.sql) lists the saved table service charges with their bill, table and
+                // operator; a charge is no line of the bill, so the line join c stays empty for it.
                 string wherex = "select I.*,b.Qty,c.SaleAmt,(c.Price * 1.0 / (1 + GrossRate) - c.CostPrice) / c.Price * c.SaleAmt as GrossProfitAmt from   " +
 "          (  SELECT "  +
                     "   a.Code as SkuCode,  "+
 "          a.Code,  "+
 "          a.Name,  "+
 "          a.SaleType,  "+
+"          a.billno, a.paytime, a.tableno, a.tablename, a.opername, a.starttime, a.endtime, a.totalminutes, a.serviceamt,  "+
 "          c.Code as OrderCode,   "+
 "          c.CreateTime,   "+
 "           ifnull(SUM(a.RetailAmt),0)  as   BeforDecAmt,  "+
@@ -936,7 +939,7 @@ namespace ZalroDex.Service
           " left join (SELECT Code, SUM(Qty) AS Qty  FROM  vipintegrallogdt group by Code) b" +
 		" on I.OrderCode=b.Code " +
 		"  left join vipintegrallogdt  c on I.OrderCode =c.Code and I.SkuCode = c.CodeId " +
-     " where I.SkuCode = c.CodeID  ";
+     " where 1=1  ";
                 if (!string.IsNullOrWhiteSpace(info.MinDate))
                 {
                     wherex = wherex + " and datetime(I.CreateTime)>=datetime(@MinDate)";

@@ -159,7 +159,7 @@ namespace ZalroDex.Ui.Main
 						else
 						{
 							//获取桌台服务费信息
-							var saleservice = (from n in TableService.SaleServiceAmtList where n.masterid == TabletakeSaleID select n).FirstOrDefault();
+							var saleservice = (from n in TableService.SaleServiceAmtList where n.tableid == holdsalemaster.TableID select n).FirstOrDefault();
 							if (saleservice != null && saleid > 0)
 							{
 								saleservice.masterid = GlobalData.main.SaleMaster.ID;

@@ -998,7 +998,7 @@ namespace ZalroDex.Ui.Main
             // and "小计" rows, which carry aggregate figures that would otherwise be counted twice.
             this.FlowFooter.PayAmt = this.ReportFlowList.Sum(s => s.PayAmt);
             this.FlowFooter.ChangeAmt = this.ReportFlowList.Sum(s => s.ChangeAmt);
-            this.FlowFooter.RRAmt = this.ReportFlowList.Where(c => c.Name?.Trim() != "退款合计" && c.Name?.Trim() != "小计").Sum(s => s.RRAmt);
+            this.FlowFooter.RRAmt = this.ReportFlowList.Where(c => c.Name.Trim() != "退款合计" && c.Name.Trim() != "小计").Sum(s => s.RRAmt);
         }
 
         private void searchFlowSummary_Click(Object a, RoutedEventArgs c)

@@ -62,5 +62,32 @@ namespace ZalroDex.Tests.Core
             Assert.Equal(50m, pay.PayAmt);
             Assert.Equal(4m, pay.ChangeAmt);
         }
+
+        [Fact]
+        public void TableServiceChargePaidWithTheBillIsInTheServiceChargeReport()
+        {
+            // The table's charge as the table screen keeps it while the table has a bill, worked
+            // out at checkout: 90 minutes within the 60-minute base of 20.
+            Execute("INSERT INTO tableInfo (ID,SID,Code,Name) VALUES (5,1,'A1','大厅1')");
+            TableService.SaleServiceAmtList.Add(new saleServiceAmtInfo { sid = 1, spid = 2, tableid = 5 });
+            DateTime opened = DateTime.Now.AddMinutes(-90);
+            Assert.Equal(20m, TableService.GetBaseAndExceedServiceAmt(new tableInfo { ID = 5, basemin = 60, baseamt = 20m }, opened, null));
+
+            // The checkout finds the charge by the bill's table and saves it with the bill.
+            saleMasterInfo bill = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "T0001", TableID = 5, Status = 1, RRAmt = 120m, PayTime = DateTime.Now };
+            DbService.InsertSaleMasterInfo(bill);
+            saleServiceAmtInfo charge = TableService.SaleServiceAmtList.Single(n => n.tableid == bill.TableID);
+            charge.masterid = bill.ID;
+            DbService.InsertSaleServiceAmtInfo(charge);
+            TableService.SaleServiceAmtList.Remove(charge);
+
+            ObservableCollection<saleServiceAmtFlowInfo> rows = new ObservableCollection<saleServiceAmtFlowInfo>();
+            ReportDBService.GenServiceAmtReportData(new queryInfo { MinDate = DateTime.Today.ToString("yyyy-MM-dd 00:00:00"), MaxDate = DateTime.Today.ToString("yyyy-MM-dd 23:59:59") }, rows);
+            saleServiceAmtFlowInfo row = rows.Single();
+            Assert.Equal(("T0001", "A1", "大厅1", 20m), (row.billno, row.tableno, row.tablename, row.serviceamt));
+            Assert.Equal(opened.ToString("yyyy-MM-dd HH:mm:ss"), row.starttime.ToString("yyyy-MM-dd HH:mm:ss"));
+            Assert.InRange(row.totalminutes, 90, 91);
+            Assert.Equal(bill.PayTime.Date, row.paytime.Date);
+        }
     }
 }

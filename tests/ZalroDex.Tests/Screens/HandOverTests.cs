@@ -42,9 +42,10 @@ namespace ZalroDex.Tests.Screens
             DateTime paid = new DateTime(2024, 5, 1, 10, 0, 0);
             foreach (decimal amt in new[] { 50m, 30m, -10m })
             {
-                saleMasterInfo sale = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B" + amt, OperID = 7, Amt = amt, RRAmt = amt, PayTime = paid };
+                saleMasterInfo sale = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B" + amt, OperID = 7, Status = 1, Amt = amt, RRAmt = amt, PayTime = paid };
                 DbService.InsertSaleMasterInfo(sale);
                 DbService.InsertSalePaWayInfo(new[] { new salePayWayInfo { MasterID = sale.ID, PayID = amt == 30m ? 2 : 1, PayAmt = amt == 50m ? 60m : amt, RRAmt = amt, ChangeAmt = amt == 50m ? 10m : 0m } });
+                DbService.InsertSaleDetailInfo(new[] { new saleDetailInfo { MasterID = sale.ID, ProductID = amt == 30m ? 102 : 101, ProductName = amt == 30m ? "米饭" : "水煮鱼", Qty = amt < 0 ? -1 : 1, Amt = amt, RRAmt = amt } });
             }
             queryInfo query = new queryInfo { UserID = 7, MinDate = "2024-05-01 00:00:00", MaxDate = "2024-05-01 22:00:00" };
             ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
@@ -58,6 +59,19 @@ namespace ZalroDex.Tests.Screens
             DbService.GetHandOverMasterInfo(1, 7, history);
             Assert.Equal(70m, history.Single().RRAmt);
             Assert.Single(DbService.GetHandOverMasterInfo(1, 0));
+            // The hand-over report lists it with its times, amount and clerk; the hand-over's dish
+            // lists show the shift's dishes and the returned one.
+            Execute("INSERT INTO userInfo (ID,SID,Code,Name) VALUES (7,1,'07','张三')");
+            ObservableCollection<reportSaleInfo> report = new ObservableCollection<reportSaleInfo>();
+            ReportDBService.GenHandOverReportData(new queryInfo(), report);
+            Assert.Equal(("张三", DateTime.Parse(query.MinDate), DateTime.Parse(query.MaxDate), 70m), (report.Single().OperName, report.Single().StartTime, report.Single().EndTime, report.Single().RRAmt));
+            ObservableCollection<saleDetailInfo> dishes = new ObservableCollection<saleDetailInfo>();
+            DbService.GetSaleDetailGroupList(query, dishes);
+            Assert.Equal(new[] { ("水煮鱼", 0m, 40m), ("米饭", 1m, 30m) }, dishes.OrderBy(d => d.ProductID).Select(d => (d.ProductName, d.Qty, d.Amt)));
+            DbService.GetRetireDetailGroupList(query, dishes);
+            Assert.Equal(-10m, dishes.Single().Amt);
+            DbService.GetSaleDetailGroupListByType(query, dishes);
+            Assert.Equal(2, dishes.Count);
             // The next shift starts at the end of the hand-over and has no bills yet.
             Assert.Equal(new DateTime(2024, 5, 1, 22, 0, 0), DbService.GetHandOverTime(1, 7));
             query.MinDate = DbService.GetHandOverTime(1, 7).ToString("yyyy-MM-dd HH:mm:ss");

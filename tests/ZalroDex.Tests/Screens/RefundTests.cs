@@ -21,8 +21,11 @@ namespace ZalroDex.Tests.Screens
             saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
             Assert.True(DbService.InsertSaleMasterInfo(master));
             Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
-            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 20m, RRAmt = 20m } }));
-            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = master.PayTime });
+            Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 50m, RRAmt = 20m, ChangeAmt = 30m } }));
+            saleMasterInfo card = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = master.PayTime };
+            DbService.InsertSaleMasterInfo(card);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = card.ID, ProductID = 102, Qty = 1, Price = 15m, Amt = 15m, RRAmt = 15m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = card.ID, PayID = 2, PayName = "银行卡", PayAmt = 15m, RRAmt = 15m } });
             queryInfo query = new queryInfo();
             query.MinDate = "2024-05-01 00:00:00";
             query.MaxDate = "2024-05-01 23:59:59";
@@ -32,16 +35,23 @@ namespace ZalroDex.Tests.Screens
             queryResultInfo all = DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1);
             Assert.Equal(2, all.Count);
             Assert.Equal(35m, all.RRAmt);
-            // The sales flow report over the day lists the bills with their cashier; its summary
-            // groups them by pay way.
+            // The sales flow report over the day lists the bills with their pay way, amount paid,
+            // change, time and cashier; its summary groups them by pay way.
             Execute("INSERT INTO userInfo (ID,SID,Code,Name) VALUES (7,1,'07','张三')");
-            Execute("INSERT INTO paywayInfo (ID,Code,Name) VALUES (1,'01','现金')");
+            Execute("INSERT INTO paywayInfo (ID,Code,Name) VALUES (1,'01','现金'),(2,'02','银行卡')");
             ObservableCollection<reportSaleInfo> flow = new ObservableCollection<reportSaleInfo>();
             ReportDBService.GenFlowReportData(query, flow);
-            Assert.Equal(new[] { "B0002", "B0009" }, flow.Select(r => r.Code).OrderBy(c => c));
-            Assert.Equal("张三", flow.Single(r => r.Code == "B0009").OperName);
+            Assert.Equal(new[] { "B0002", "B0009" }, flow.Select(r => r.BillNo).OrderBy(c => c));
+            reportSaleInfo cash = flow.Single(r => r.BillNo == "B0009");
+            Assert.Equal(("张三", "现金", 50m, 30m, master.PayTime), (cash.OperName, cash.Name, cash.PayAmt, cash.ChangeAmt, cash.CreateTime));
             ReportDBService.GenFlowSummaryReportData(query, flow);
-            Assert.Equal(new[] { 15m, 20m }, flow.Select(r => r.RRAmt).OrderBy(a => a));
+            Assert.Equal(new[] { ("银行卡", 15m), ("现金", 20m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt)));
+            // The sales report and its summary give a row for each pay way of the day.
+            ObservableCollection<reportSaleInfo> rows = new ObservableCollection<reportSaleInfo>();
+            Assert.Equal(35m, ReportDBService.GenSaleReportData(query, rows).RRAmt);
+            Assert.Equal(new[] { "现金", "银行卡" }, rows.Select(r => r.PayName).OrderBy(n => n));
+            ReportDBService.GenSaleSummaryReportData(query, rows);
+            Assert.Equal(new[] { 20m, 15m }, rows.Select(r => r.RRAmt));
             // One cashier's bills.
             query.UserID = 8;
             Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);
@@ -57,7 +67,7 @@ namespace ZalroDex.Tests.Screens
             Assert.Equal(2m, lines.Single().Qty);
             ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
             DbService.GetSalePayWayInfo(master.ID, pays);
-            Assert.Equal(20m, pays.Single().PayAmt);
+            Assert.Equal(50m, pays.Single().PayAmt);
         }
 
         [Fact]
@@ -92,7 +102,9 @@ namespace ZalroDex.Tests.Screens
             Assert.False(DbService.CheckRefundBill("B0020"));
 
             // The negative bill names the refunded one; then the lines and the bill are marked.
-            DbService.InsertSaleMasterInfo(new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0021", SaleType = 2, Amt = -25m, RRAmt = -25m, RefundBillNo = "B0020" });
+            saleMasterInfo refund = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0021", SaleType = 2, Amt = -25m, RRAmt = -25m, RefundBillNo = "B0020" };
+            DbService.InsertSaleMasterInfo(refund);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = refund.ID, ProductID = 101, ProductName = "水煮鱼", Qty = -2, RRAmt = -25m } });
             DbService.UpdateSaleDetailSubQty(master);
             DbService.UpdateMasterRefund(master.ID, false);
 
@@ -102,6 +114,10 @@ namespace ZalroDex.Tests.Screens
             Assert.All(lines, l => Assert.Equal(l.Qty, l.SubQty));
             Assert.Equal(2L, Scalar<long>("SELECT refund_state FROM t_sale_master WHERE ID = @id", new { id = master.ID }));
             Assert.Equal(25m, Scalar<decimal>("SELECT onday_refund FROM t_sale_master WHERE ID = @id", new { id = master.ID }));
+            // The refund report lists the refund with its bill and dish.
+            ObservableCollection<reportSaleInfo> rows = new ObservableCollection<reportSaleInfo>();
+            ReportDBService.GenRefundReportData(new queryInfo(), rows);
+            Assert.Equal(("B0021", "水煮鱼", -2m), (rows.Single().BillNo, rows.Single().Name, rows.Single().Qty));
         }
 
         [Fact]

@@ -2,14 +2,14 @@
 -- bill name through SqlDbUtils (TableService*.cs, DepositService.cs, MealOrderService.cs), and the procedure
 -- Proc_UpdateTableMaster that TableService.UpdateMaster calls. Run it once in an empty database (see README).
 
--- Tables of the hall in query mode (TableService.14: GetDaTaiTableList, UpdateDaTaiTableInfo, UpdateToBeCleared).
+-- Tables of the hall in query mode (TableService.14: GetDaTaiTableList, UpdateDaTaiTableInfo).
 CREATE TABLE tableinfo (
     ID INT PRIMARY KEY, SID BIGINT, SPID BIGINT, Code NVARCHAR(50), Name NVARCHAR(100), TypeID INT, Person INT,
-    StopFlag INT, OperID INT, UpdateTime DATETIME, SaleID BIGINT, Status INT, OrgTableID INT,
-    IsToBeCleared INT NOT NULL DEFAULT 0, ParentTableID INT);
+    StopFlag INT, OperID INT, UpdateTime DATETIME, SaleID BIGINT, Status INT, OrgTableID INT);
 
 -- One row a table bill: opened by TableService.Founding, read by the order screen (GetMasterInfoByTable),
--- its amounts kept by Proc_UpdateTableMaster, RefreshMasterAmount and UpdateMasterAmt.
+-- its amounts kept by Proc_UpdateTableMaster, RefreshMasterAmount and UpdateMasterAmt; a paid bill waiting to be
+-- cleared is flagged by UpdateToBeCleared/UpdateUnionToBeCleared.
 CREATE TABLE saleMaster (
     ID INT IDENTITY(1,1) PRIMARY KEY, SID BIGINT, SPID BIGINT, BillNo NVARCHAR(50), PayID INT, TableID INT,
     TableNo NVARCHAR(50), PersonNum INT, OperID INT, OperCode NVARCHAR(50),
@@ -23,6 +23,7 @@ CREATE TABLE saleMaster (
     ordernumber NVARCHAR(100), UnionTableID INT DEFAULT 0, UnionTableNo NVARCHAR(50), HangDishFlag INT DEFAULT 0,
     BarCodeDishID BIGINT DEFAULT 0, Remark NVARCHAR(200), ThirdOrderID NVARCHAR(100), lockmachno NVARCHAR(50),
     PrintCount INT NOT NULL DEFAULT 0, IsDeleted INT NOT NULL DEFAULT 0, IsDeposit INT NOT NULL DEFAULT 0,
+    tobeclearedflag INT NOT NULL DEFAULT 0,
     ISHandByHandInfo INT, HaveServing INT, o_servid INT NOT NULL DEFAULT 0, draworderflag INT DEFAULT 0,
     sendflag INT DEFAULT 0, SumQty DECIMAL(18,3), ActualAmt DECIMAL(18,2), PayAmt DECIMAL(18,2), ClearAmt DECIMAL(18,2),
     Transfer DECIMAL(18,2), ReceivableAmt DECIMAL(18,2), ArrearsAmt DECIMAL(18,2), OverFlowAmt DECIMAL(18,2));
@@ -77,8 +78,8 @@ CREATE TABLE BWarnAmt (
     SaleQty DECIMAL(18,3), Updateid INT);
 CREATE TABLE PStock (Sid BIGINT, ProductID BIGINT, SpecID BIGINT, BalaQty DECIMAL(18,3) DEFAULT 0);
 
--- Payments made in the app for a table bill (TableService.12: InsertAppPayRecord, GetAppPayRecordInfo) and the
--- app payments already taken (TableService.11: CheckAppPayRecordExists).
+-- Payments made in the app for a table bill (TableService.12: InsertAppPayRecord, GetAppPayRecordInfo; TableService.11:
+-- CheckAppPayRecordExists finds one already taken by its apppayid).
 CREATE TABLE barcoderecordinfo (
     ID BIGINT IDENTITY(1,1) PRIMARY KEY, BizType INT, SID BIGINT, SPID BIGINT, TableID INT, TradeNo NVARCHAR(100),
     ClientSN NVARCHAR(100), BarCodeDishID NVARCHAR(100), PayType INT, SubPayType INT, Amt DECIMAL(18,2),
@@ -87,7 +88,6 @@ CREATE TABLE barcoderecordinfo (
     softdelete INT NOT NULL DEFAULT 0,
     -- the names barCodeTablePayMxInfo reads them under (GetAppPayRecordInfo selects *)
     SN AS BarCodeDishID, PayWay AS PayType, SubPayWay AS SubPayType, TotalAmount AS Amt, NetAmount AS NetAmt);
-CREATE TABLE saleapppayrecord (ID BIGINT PRIMARY KEY);
 GO
 
 -- TableService.UpdateMaster: stores the bill's amounts and flags on its saleMaster row; the caller counts the

@@ -1236,7 +1236,7 @@ namespace ZalroDex.Entity
         /// <summary>
         /// 餐台快捷码
         /// </summary>
-        private string _FastCode;
+        private string _FastCode = "";
         public virtual string FastCode { get { return _FastCode; } set { _FastCode = value; NotifyPropertyChanged("FastCode"); } }
     }
 }

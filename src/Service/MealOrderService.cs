@@ -903,7 +903,17 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                     foreach (saleDetailInfo item in saleDetailProducts)
                     {
                         item.MasterID = master.ID;
+                        item.MemoDesc = BaseService.GetMemoDesc(item.SaleMemoList);
                     }
+                    if (!DbService.InsertSaleDetailInfo(saleDetailProducts))
+                    {
+                        mResult.mealret = -14;
+                        mResult.mealretstr = @"插入账单详细失败";
+                        LogHelper.NotesToFile(mResult.mealretstr);
+                        return mResult;
+                    }
+                    // The options are taken after the details are stored, so each carries its
+                    // dish's new ID.
                     List<saleMemoInfo> memoList = new List<saleMemoInfo>();
                     foreach (saleDetailInfo detailItem in saleDetailProducts)
                     {
@@ -913,18 +923,10 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                             mItem.DetailID = detailItem.ID;
                             memoList.Add(mItem);
                         }
-                        detailItem.MemoDesc = BaseService.GetMemoDesc(detailItem.SaleMemoList);
                     }
                     // The memo insert result is not checked. Only a failed detail insert stops the
                     // settlement.
                     DbService.InsertSaleDetailMemoInfo(memoList);
-                    if (!DbService.InsertSaleDetailInfo(saleDetailProducts))
-                    {
-                        mResult.mealret = -14;
-                        mResult.mealretstr = @"插入账单详细失败";
-                        LogHelper.NotesToFile(mResult.mealretstr);
-                        return mResult;
-                    }
                     salePayWayInfo m = new salePayWayInfo();
                     m.MasterID = master.ID;
 

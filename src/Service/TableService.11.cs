@@ -160,7 +160,7 @@ namespace ZalroDex.Service
                                     // When the app payment ID is already recorded, the partial
                                     // first payment was taken before. A second payment must be
                                     // made elsewhere.
-                                    if (CheckAppPayRecordExists(barCodeTablePayMxInfo.ID))
+                                    if (CheckAppPayRecordExists(barCodeTablePayMxInfo.apppayid))
                                     {
                                         string war_firstpayAdd__billNoEqualsamountIniTialPay =
                                             "桌台号：" +
@@ -314,12 +314,10 @@ namespace ZalroDex.Service
                                 }
                                 else
                                 {
-                                    // These two calls and line 262 clear the table currently open
-                                    // on screen, GlobalData.main.SaleMaster.TableID, not
-                                    // barCodeTablePayMxInfo.TableID. Value throws if that nullable
-                                    // is empty.
-                                    DbService.DeleteDaTaiTableInfo(GlobalData.main.SaleMaster.TableID.Value);
-                                    DeleteDaTaiTableInfo(GlobalData.main.SaleMaster.TableID.Value);
+                                    // The paid bill's own table is cleared, not the one open on
+                                    // screen.
+                                    DbService.DeleteDaTaiTableInfo(tmpmaster.TableID.Value);
+                                    DeleteDaTaiTableInfo(tmpmaster.TableID.Value);
                                     //判定该桌是否有寄存
                                     DepositService.ReturnBySettle(masterid, null);
                                     DeleteSaleInfo(masterid);
@@ -502,13 +500,14 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// Returns true when saleapppayrecord already holds this app payment ID. Any database error
-        /// is swallowed and treated as not found, which lets the partial payment be recorded.
+        /// Returns true when the app payments that InsertAppPayRecord stored hold this app payment ID.
+        /// Any database error is swallowed and treated as not found, which lets the partial payment
+        /// be recorded.
         /// </summary>
         public static bool CheckAppPayRecordExists(long apppayid)
         {
             bool istrue = false;
-            string strSql = @"select count(ID) from saleapppayrecord where ID = " + apppayid.ToString();
+            string strSql = @"select count(ID) from barcoderecordinfo where apppayid = " + apppayid.ToString();
             int count = 0;
 
             try

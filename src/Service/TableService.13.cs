@@ -81,10 +81,8 @@ namespace ZalroDex.Service
                 {
                     // 返回最新ID
                     InsertBillTime();
-                    // The new row's ID is read back by matching SID only, so with several
-                    // saleMaster rows for the same SID the value returned depends on execSqlInt
-                    // and the row order.
-                    string sqlid = "select ID from saleMaster where SID=" + master.SID.ToString();
+                    // The new row's ID is the highest of its SID, as InsertDetail reads its own back.
+                    string sqlid = "select max(ID) from saleMaster where SID=" + master.SID.ToString();
                     int id = SqlDbUtils.execSqlInt(sqlid);
                     // master.ID is set only when a positive ID comes back; otherwise it keeps the
                     // value the caller passed in.

@@ -591,7 +591,8 @@ namespace ZalroDex.Service
 
         public static void UpdateToBeCleared(long id)
         {
-            string sql = "update tableinfo set IsToBeCleared=1 where id=@id ";
+            // The flag is kept on the paid bill (its id), where the map reads tobeclearedflag.
+            string sql = "update saleMaster set tobeclearedflag=1 where id=@id ";
             SqlParameter[] parms = new SqlParameter[]{
                       new SqlParameter("@id",id)};
             try
@@ -602,11 +603,10 @@ namespace ZalroDex.Service
         }
         public static void UpdateUnionToBeCleared(int unionTableID)
         {
-            // Flags every table merged under the given parent as waiting to be cleaned. The parent
-            // row itself is not flagged here.
-            string sql = "update tableinfo set IsToBeCleared=1 where ParentTableID=@ParentTableID ";
+            // Flags the bills of every table of the merge as waiting to be cleaned.
+            string sql = "update saleMaster set tobeclearedflag=1 where UnionTableID=@UnionTableID ";
             SqlParameter[] parms = new SqlParameter[]{
-                      new SqlParameter("@ParentTableID",unionTableID)};
+                      new SqlParameter("@UnionTableID",unionTableID)};
             try
             {
                 SqlDbUtils.ExecuteSql(sql, parms);

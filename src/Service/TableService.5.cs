@@ -405,8 +405,8 @@ namespace ZalroDex.Service
         public static List<saleMasterInfo> GetMasterInfoByBarCodeDish(long id)
         {
             List<saleMasterInfo> masterList = new List<saleMasterInfo>();
-            // This query is the same as the one in GetMasterInfoByTable.
-            string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and TableID = " +
+            // The bill that a scan order was added to keeps the order's id as BarCodeDishID.
+            string strSql = "Select * from saleMaster with (nolock) where SID = " + GlobalData.SID.ToString() + " and BarCodeDishID = " +
                 id.ToString() + " and IsDeleted=0";
 
             return SqlDbUtils.ExecuteList<saleMasterInfo>(strSql);

@@ -266,13 +266,12 @@ namespace ZalroDex.Service
 
         public static void TableDetailChange(long masterid, tableInfo oldTable, int newTableTypeID)
         {
-            // Only detail rows whose TableTypeID equals the old table's ID are changed. Note that
-            // the old table's ID, not its TypeID, is matched.
+            // Only detail rows whose TableTypeID equals the old table's type are changed.
             string sql = @"Update saleDetail set TableTypeID=@FTableTypeID where MasterID=@MasterId and TableTypeID=@OldTableTypeId";
             var parameter = new[]
              {                
                 new SqlParameter("@MasterId",masterid),      //这里是需要判断 具体订单明细 而不是全部订单明细
-                new SqlParameter("@OldTableTypeId",oldTable.ID),
+                new SqlParameter("@OldTableTypeId",oldTable.TypeID),
                 new SqlParameter("@FTableTypeID",newTableTypeID)
               };
             try

@@ -276,9 +276,9 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             // Sub-table IDs encode their parent: the parent ID sits in the lower six digits and
-            // the sub-table number in the millions. Dividing by 1000000 keeps only the millions
-            // part, so a match here means this table's ID equals that millions part.
-            List<tableInfo> tList = TableService.GetDaTaiTableList().FindAll(W => W.ID / 1000000 == this.CurrentTable.ID);
+            // the sub-table number in the millions, so this table's sub-tables are those whose
+            // lower six digits are its ID.
+            List<tableInfo> tList = TableService.GetDaTaiTableList().FindAll(W => W.ID % 1000000 == this.CurrentTable.ID);
             if (tList == null)
             {
                 tList = new List<tableInfo>();

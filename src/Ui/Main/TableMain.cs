@@ -126,14 +126,14 @@ namespace ZalroDex.Ui.Main
                 // The search is limited to the selected category, where 0 means all. Table number
                 // and name use a case-sensitive prefix match, while the quick code match ignores
                 // case. FastCode and Name must not be null.
-                this.tableList = this.AllTableList.FindAll(p => ((p.SPID == typeID || typeID == 0) && p.Code.StartsWith(code) ||
-                                                                        (p.SPID == typeID || typeID == 0) && p.Name.StartsWith(code) ||
-                                                                        (p.SPID == typeID || typeID == 0) && p.FastCode.ToLower().StartsWith(code.ToLower())));
+                this.tableList = this.AllTableList.FindAll(p => ((p.TypeID == typeID || typeID == 0) && p.Code.StartsWith(code) ||
+                                                                        (p.TypeID == typeID || typeID == 0) && p.Name.StartsWith(code) ||
+                                                                        (p.TypeID == typeID || typeID == 0) && p.FastCode.ToLower().StartsWith(code.ToLower())));
             }
             else
             {
                 // An empty search box shows every table in the selected category.
-                this.tableList = this.AllTableList.FindAll(p => (p.SPID == typeID || typeID == 0));
+                this.tableList = this.AllTableList.FindAll(p => (p.TypeID == typeID || typeID == 0));
             }
 
             // A new search always returns to the first page.

@@ -59,6 +59,11 @@ namespace ZalroDex
                 }
                 if (parms != null)
                 {
+                    // 空值按 NULL 传（SqlClient 把 null 当作未提供参数）
+                    foreach (SqlParameter parm in parms.Where(p => p.Value == null))
+                    {
+                        parm.Value = DBNull.Value;
+                    }
                     cmd.Parameters.AddRange(parms);
                 }
                 conn.Open();

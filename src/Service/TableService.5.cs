@@ -66,8 +66,8 @@ namespace ZalroDex.Service
             }
             // The column list and the Values list must stay in the same order and count; each name
             // is bound by the matching SqlParameter below.
-            string strSql = "Insert into saleDetail(SID,SPID,MasterID,ProductID,Unit,SpecID,Qty,SubQty,PriceOrg,Price,Discount,DisOperID,Amt,DscAmt,OtherAmt,RRAmt,SuitFlag,SuitID,SuitGroupID,PresentOperID,PresentTime,PresentFlag,MachNo,OperID,SaleDuctAmt,ToGoDuctAmt,CreateTime,CancelID,CancelTime,CurFlag,EditNumFlag,FavourID,FavourFlag,SpecpriceFlag,PackFlag,PresentAmt,ProductName,AddAmt,PrintFlag,TypeID,DeliverAmt,PackageAmt,HangDishFlag,OriginalFlag,DscFlag,PromProductID,PromSpecID,PromFlag,PromBatchNo,PromUsedQty,OrgTableID,HurryFlag,CallDishFlag,discountreason,presentreason,retirereason,MemoDesc,PointFlag,ZDID,FDID,TPDishFlag,datatype,Sort)" +
-               "Values(@cdSID,@cdSPID,@cdBCMMasterID,@cdProductID ,@cdUnit,@cdSpecID,@cdQty,@cdSubQty,@cdPriceOrg,@cdPrice,@cdDiscount, @cdDisOperID,@cdAmt,@cdDscAmt,@cdOtherAmt,@cdRRAmt,@cdSuitFlag,@cdSuitIDBind,@cdSuitGroupIDBind,@cdPresentOperID,@cdPresentTime,@cdPresentFlag,@cdMachNo,@cdOperID,@cdSaleDUCTAmt,@cdTOGODUCTAmt,@cdInputTime,@cdCancelID,@cdCancelTime,@cdCurFlag,@cdEditNumFlag,@cdFavourID,@cdFavourFlag,@cdSpecpriceFlag,@cdPackFlag,@cdPresentAmt,@cdProductName,@cdProductAmtAdd,@cdPrintFlag,@cdTypeID,@cdDeliverAmt,@cdPackageAmt,@cdHangDishFlag,@cdOriginalFlag,@cdDscFlag,@cdPromProductID,@cdPromSpecID,@cdPromFlag,@cdPromBatchNO,@cdPromUsedQty,@cdOrgTableID,@cdHurryUpFlag,@cdCallDishFlag,@cdDisReason,@cdPresentReason,@cdRetireReason,@cdMemoDesc,@cdPointFlag,@cdZDID,@cdFDID,@cdTPDishFlag,@cdDataType,@cdSORT)";
+            string strSql = "Insert into saleDetail(SID,SPID,MasterID,ProductID,Unit,SpecID,Qty,SubQty,PriceOrg,Price,Discount,DisOperID,Amt,DscAmt,OtherAmt,RRAmt,SuitFlag,SuitID,SuitGroupID,PresentOperID,PresentTime,PresentFlag,MachNo,OperID,SaleDuctAmt,ToGoDuctAmt,CreateTime,CancelID,CancelTime,CurFlag,EditNumFlag,FavourID,FavourFlag,SpecpriceFlag,PackFlag,PresentAmt,ProductName,AddAmt,PrintFlag,TypeID,DeliverAmt,PackageAmt,HangDishFlag,OriginalFlag,DscFlag,PromProductID,PromSpecID,PromFlag,PromBatchNo,PromUsedQty,OrgTableID,HurryFlag,CallDishFlag,discountreason,presentreason,retirereason,MemoDesc,PointFlag,ZDID,FDID,TPDishFlag,datatype,Sort,TableTypeID)" +
+               "Values(@cdSID,@cdSPID,@cdBCMMasterID,@cdProductID ,@cdUnit,@cdSpecID,@cdQty,@cdSubQty,@cdPriceOrg,@cdPrice,@cdDiscount, @cdDisOperID,@cdAmt,@cdDscAmt,@cdOtherAmt,@cdRRAmt,@cdSuitFlag,@cdSuitIDBind,@cdSuitGroupIDBind,@cdPresentOperID,@cdPresentTime,@cdPresentFlag,@cdMachNo,@cdOperID,@cdSaleDUCTAmt,@cdTOGODUCTAmt,@cdInputTime,@cdCancelID,@cdCancelTime,@cdCurFlag,@cdEditNumFlag,@cdFavourID,@cdFavourFlag,@cdSpecpriceFlag,@cdPackFlag,@cdPresentAmt,@cdProductName,@cdProductAmtAdd,@cdPrintFlag,@cdTypeID,@cdDeliverAmt,@cdPackageAmt,@cdHangDishFlag,@cdOriginalFlag,@cdDscFlag,@cdPromProductID,@cdPromSpecID,@cdPromFlag,@cdPromBatchNO,@cdPromUsedQty,@cdOrgTableID,@cdHurryUpFlag,@cdCallDishFlag,@cdDisReason,@cdPresentReason,@cdRetireReason,@cdMemoDesc,@cdPointFlag,@cdZDID,@cdFDID,@cdTPDishFlag,@cdDataType,@cdSORT,@cdTableTypeID)";
             foreach (var item in detailList)
             {
 
@@ -139,7 +139,8 @@ namespace ZalroDex.Service
                    new SqlParameter("@cdFDID", item.FDID),
                    new SqlParameter("@cdTPDishFlag", item.TPDishFlag),
                    new SqlParameter("@cdDataType", item.datatype),
-                   new SqlParameter("@cdSORT",item.Sort)                         
+                   new SqlParameter("@cdSORT",item.Sort),
+                   new SqlParameter("@cdTableTypeID",item.TableTypeID)
                };
                 // Each row is inserted in its own call with no surrounding transaction. On an
                 // exception, the rows already written stay in the table and the method returns -1

@@ -4,7 +4,7 @@
 // (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
 // hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back with the dish's uploaded sales since), sales upload
 // (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
-// account check of the first login (BindTsm); members kept and changed as asked (member/add, query, issue,
+// account check of the first login (BindTsm); members kept and changed as asked (member/add, query (a look-up that finds nobody is refused), issue,
 // recharge, pay, refundcard, changepwd, modify, point, lost, recycle, del, changecardno, batchAdd,
 // queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
 // Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance is refused; stock sheets and
@@ -165,7 +165,8 @@ namespace BackOffice
                 case "query.do" when path.Contains("/member/"):
                     string key = form.ContainsKey("condition") ? form["condition"] : "";
                     string rfid = form.ContainsKey("rfid") && form["rfid"] != "" ? form["rfid"] : key;
-                    return Rows(new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"] || rfid != "" && rfid == (string)m["rfid"]).ToArray()));
+                    JArray found = new JArray(Members.Where(m => key == (string)m["cardno"] || key == (string)m["mobile"] || key == (string)m["id"] || rfid != "" && rfid == (string)m["rfid"]).ToArray());
+                    return found.Count == 0 ? Failure("会员不存在") : Rows(found);
                 case "recharge.do":
                     return Rows(Change(Member(form), "nowmoney", decimal.Parse(form["addamt"])));
                 case "pay.do":

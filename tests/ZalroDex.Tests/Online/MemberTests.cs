@@ -74,8 +74,9 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(0, returned.CardStatus);
             Assert.Equal("2222", returned.Password);
 
+            // A card nobody holds is not found: the issue screen's "card already issued" check passes it.
             memberInfo unknown = new memberInfo();
-            MemberService.GetMemberInfo("9999", "", unknown);
+            Assert.False(MemberService.GetMemberInfo("", "RF9999", unknown));
             Assert.Equal(0, unknown.ID);
         }
 

@@ -89,7 +89,7 @@ namespace ZalroDex.Ui.Main
                             // take the typed limit.
                             if (string.IsNullOrWhiteSpace(this.TxtGuqingCode.Text) || TableService.IsEditNumFlag(p.productid))
                             {
-                                savelist.Where(x => x.Selected).First().warnqty = 0;
+                                p.warnqty = 0;
                             }
                             else
                             {

@@ -204,6 +204,20 @@ namespace ZalroDex.Entity
             get { return this._Remark; }
         }
 
+        private string _CardNo = null;
+        public virtual string CardNo
+        {
+            set { this._CardNo = value; NotifyPropertyChanged("CardNo"); }
+            get { return this._CardNo; }
+        }
+
+        private string _SeatName = null;
+        public virtual string SeatName
+        {
+            set { this._SeatName = value; NotifyPropertyChanged("SeatName"); }
+            get { return this._SeatName; }
+        }
+
         private string _UserName = null;
         public virtual string UserName
         {

@@ -57,7 +57,7 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        where = where + " and I.ScoreTypeLogID=@TypeID";
+                        where = where + " and I.Code IN (SELECT Code FROM vipintegrallogdt WHERE ScoreTypeLogID=@TypeID)";
                         wherex = wherex + " and b.ScoreTypeLogID=@TypeID";
                     }
    
@@ -209,7 +209,7 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        where = where + " and I.ScoreTypeLogID=@TypeID";
+                        where = where + " and I.Code IN (SELECT Code FROM vipintegrallogdt WHERE ScoreTypeLogID=@TypeID)";
                         wherex = wherex + " and b.ScoreTypeLogID=@TypeID";
                     }
 
@@ -414,7 +414,7 @@ namespace ZalroDex.Service
 "  I.PayQty, t.Name2 as supName ," +
 "  d.name as operName   ," +
 "  I.SentAmt as ChangeAmt , I.PayAmt ," +
-"   I.Remark ," +
+"   I.Remark , I.CardNo , I.Name as SeatName ," +
 "   I.ECode A_Code, b.OptionValue as Name,(CASE WHEN I.VoidFlag='1' THEN '退货' ELSE '销售' END ) as Comment " +
 "   FROM posdocument I " +
 "   left join sconfig c on I.ScoreTypeID=c.ID " +
@@ -438,7 +438,7 @@ namespace ZalroDex.Service
                 }
                 if (info.TypeID > 0)
                 {
-                    wherex = wherex + " and I.ScoreTypeID=@TypeID";
+                    wherex = wherex + " and I.PayKindID=@TypeID";
                 }
                 if (info.OperID > 0)
                 {
@@ -514,7 +514,7 @@ namespace ZalroDex.Service
                 }
                 if (info.TypeID > 0)
                 {
-                    wherex = wherex + " and I.ScoreTypeID=@TypeID";
+                    wherex = wherex + " and I.PayKindID=@TypeID";
                 }
                 if (info.OperID > 0)
                 {

@@ -494,6 +494,7 @@ namespace ZalroDex.Ui.Main
                     UserList.Insert(0, _userInitInfo);
 
                     ReportDateList = BaseService.GetReportDate();
+                    NotifyPropertyChanged("ReportDateList");
 
                     comboxSaleDateList.ItemsSource = ReportDateList;
                     comboxRefundDateList.ItemsSource = ReportDateList;

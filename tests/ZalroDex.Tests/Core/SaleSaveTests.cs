@@ -88,6 +88,9 @@ namespace ZalroDex.Tests.Core
             Assert.Equal(opened.ToString("yyyy-MM-dd HH:mm:ss"), row.starttime.ToString("yyyy-MM-dd HH:mm:ss"));
             Assert.InRange(row.totalminutes, 90, 91);
             Assert.Equal(bill.PayTime.Date, row.paytime.Date);
+            // The report's search box finds the charge by the code of its table.
+            ReportDBService.GenServiceAmtReportData(new queryInfo { Note = "A1" }, rows);
+            Assert.Equal("T0001", rows.Single().billno);
         }
     }
 }

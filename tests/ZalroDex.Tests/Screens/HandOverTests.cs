@@ -45,7 +45,7 @@ namespace ZalroDex.Tests.Screens
                 saleMasterInfo sale = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B" + amt, OperID = 7, Status = 1, Amt = amt, RRAmt = amt, PayTime = paid };
                 DbService.InsertSaleMasterInfo(sale);
                 DbService.InsertSalePaWayInfo(new[] { new salePayWayInfo { MasterID = sale.ID, PayID = amt == 30m ? 2 : 1, PayAmt = amt == 50m ? 60m : amt, RRAmt = amt, ChangeAmt = amt == 50m ? 10m : 0m } });
-                DbService.InsertSaleDetailInfo(new[] { new saleDetailInfo { MasterID = sale.ID, ProductID = amt == 30m ? 102 : 101, ProductName = amt == 30m ? "米饭" : "水煮鱼", Qty = amt < 0 ? -1 : 1, Amt = amt, RRAmt = amt } });
+                DbService.InsertSaleDetailInfo(new[] { new saleDetailInfo { MasterID = sale.ID, ProductID = amt == 30m ? 102 : 101, ProductName = amt == 30m ? "米饭" : "水煮鱼", TypeID = amt == 30m ? 4 : 3, Qty = amt < 0 ? -1 : 1, Amt = amt, AddAmt = amt == 50m ? 2m : 0m, RRAmt = amt } });
             }
             queryInfo query = new queryInfo { UserID = 7, MinDate = "2024-05-01 00:00:00", MaxDate = "2024-05-01 22:00:00" };
             ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
@@ -68,6 +68,11 @@ namespace ZalroDex.Tests.Screens
             ObservableCollection<saleDetailInfo> dishes = new ObservableCollection<saleDetailInfo>();
             DbService.GetSaleDetailGroupList(query, dishes);
             Assert.Equal(new[] { ("水煮鱼", 0m, 40m), ("米饭", 1m, 30m) }, dishes.OrderBy(d => d.ProductID).Select(d => (d.ProductName, d.Qty, d.Amt)));
+            // The list sorted by dish type and its print by dish type read each dish's type, and
+            // the printed amount adds the dish's surcharge.
+            Assert.Equal(new[] { (3, 2m), (4, 0m) }, dishes.OrderBy(d => d.ProductID).Select(d => (d.TypeID, d.AddAmt)));
+            DbService.GetSaleDetailListOrderByType(query, dishes);
+            Assert.Equal(new[] { 3, 4 }, dishes.Select(d => d.TypeID).OrderBy(t => t));
             DbService.GetRetireDetailGroupList(query, dishes);
             Assert.Equal(-10m, dishes.Single().Amt);
             DbService.GetSaleDetailGroupListByType(query, dishes);

@@ -18,14 +18,14 @@ namespace ZalroDex.Tests.Screens
         [Fact]
         public void SaleQueryCountsTheBillsAndFindsASaleByItsBillNoWithItsLinesAndPayWays()
         {
-            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, TableName = "大厅1", Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
             Assert.True(DbService.InsertSaleMasterInfo(master));
-            Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
+            Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, TypeID = 5, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
             Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 50m, RRAmt = 20m, ChangeAmt = 30m } }));
             saleMasterInfo card = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0002", OperID = 8, RRAmt = 15m, PayTime = master.PayTime };
             DbService.InsertSaleMasterInfo(card);
-            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = card.ID, ProductID = 102, Qty = 1, Price = 15m, Amt = 15m, RRAmt = 15m } });
-            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = card.ID, PayID = 2, PayName = "银行卡", PayAmt = 15m, RRAmt = 15m } });
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = card.ID, ProductID = 102, TypeID = 6, Qty = 1, Price = 15m, Amt = 15m, RRAmt = 15m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = card.ID, PayID = 2, PayName = "银行卡", PayAmt = 15m, RRAmt = 15m, CardNo = "6222" } });
             queryInfo query = new queryInfo();
             query.MinDate = "2024-05-01 00:00:00";
             query.MaxDate = "2024-05-01 23:59:59";
@@ -44,6 +44,13 @@ namespace ZalroDex.Tests.Screens
             Assert.Equal(new[] { "B0002", "B0009" }, flow.Select(r => r.BillNo).OrderBy(c => c));
             reportSaleInfo cash = flow.Single(r => r.BillNo == "B0009");
             Assert.Equal(("张三", "现金", 50m, 30m, master.PayTime), (cash.OperName, cash.Name, cash.PayAmt, cash.ChangeAmt, cash.CreateTime));
+            // Each row shows its pay way's card number and the bill's table; the pay-way filter
+            // (the combo sets TypeID) keeps that pay way's rows.
+            Assert.Equal(("大厅1", "6222"), (cash.SeatName, flow.Single(r => r.BillNo == "B0002").CardNo));
+            query.TypeID = 2;
+            ReportDBService.GenFlowReportData(query, flow);
+            Assert.Equal("B0002", flow.Single().BillNo);
+            query.TypeID = 0;
             ReportDBService.GenFlowSummaryReportData(query, flow);
             Assert.Equal(new[] { ("银行卡", 15m), ("现金", 20m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt)));
             // The sales report and its summary give a row for each pay way of the day.
@@ -52,6 +59,11 @@ namespace ZalroDex.Tests.Screens
             Assert.Equal(new[] { "现金", "银行卡" }, rows.Select(r => r.PayName).OrderBy(n => n));
             ReportDBService.GenSaleSummaryReportData(query, rows);
             Assert.Equal(new[] { 20m, 15m }, rows.Select(r => r.RRAmt));
+            // The dish-type filter keeps the bills with a dish of that type.
+            query.TypeID = 5;
+            ReportDBService.GenSaleReportData(query, rows);
+            Assert.Equal("现金", rows.Single().PayName);
+            query.TypeID = 0;
             // One cashier's bills.
             query.UserID = 8;
             Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);

@@ -210,7 +210,7 @@ namespace ZalroDex.Ui.Main
                     tableInfo.BillNo = masterList[0].BillNo;
                     if (masterList[0].MemberID > 0)
                     {
-                        AppParams.main.memberInfo = DbService.GetMemberInfo(masterList[0].MemberID);
+                        AppParams.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, masterList[0].MemberID);
                         AppParams.main.SaleMaster.MemberID = masterList[0].MemberID;
                     }
                     AppParams.main.tableInfo = tableInfo;

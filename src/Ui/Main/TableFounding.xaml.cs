@@ -274,7 +274,7 @@ namespace ZalroDex.Ui.Main
                         tableInfo.BillNo = salelist[0].BillNo;
                         if (salelist[0].MemberID > 0)
                         {
-                            GlobalVariable.main.memberInfo = DbService.GetMemberInfo(salelist[0].MemberID);
+                            GlobalVariable.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, salelist[0].MemberID);
                             GlobalVariable.main.SaleMaster.MemberID = salelist[0].MemberID;
                         }
                         GlobalVariable.main.tableInfo = tableInfo;
@@ -424,7 +424,7 @@ namespace ZalroDex.Ui.Main
                         tableInfo.BillNo = salelist[0].BillNo;
                         if (salelist[0].MemberID > 0)
                         {
-                            GlobalVariable.main.memberInfo = DbService.GetMemberInfo(salelist[0].MemberID);
+                            GlobalVariable.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, salelist[0].MemberID);
                             GlobalVariable.main.SaleMaster.MemberID = salelist[0].MemberID;
                         }
                         GlobalVariable.main.tableInfo = tableInfo;

@@ -435,7 +435,7 @@ namespace ZalroDex.Ui.Main
                         // goes with the bill.
                         if (m[0].MemberID > 0)
                         {
-                            GlobalData.main.memberInfo = DbService.GetMemberInfo(m[0].MemberID);
+                            GlobalData.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, m[0].MemberID);
 
                             GlobalData.main.SaleMaster.MemberID = m[0].MemberID;
 

@@ -634,7 +634,7 @@ namespace ZalroDex.Ui.Main
                     // the member text stays empty.
                     if (clickTable.MemberID > 0)
                     {
-                        var card = DbService.GetMemberInfo(clickTable.MemberID);
+                        var card = DbService.GetMemberInfo(GlobalData.StoreID, clickTable.MemberID);
                         if (card != null)
                         {
                             showMemberInfo = card.CardNo + " - " + card.CardName;

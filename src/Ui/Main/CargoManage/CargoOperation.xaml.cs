@@ -369,7 +369,7 @@ namespace ZalroDex.Ui.Main.CargoManage
                     int.TryParse(DeliverMasterInfo.delivervipid, out vipId);
                     if (vipId > 0)
                     {
-                        memberInfo memberInfo = DbService.GetMemberInfo(vipId);
+                        memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, vipId);
                         // A member with no password on record is not blocked; the hand-out
                         // continues after logging.
                         if (memberInfo != null && !string.IsNullOrWhiteSpace(memberInfo.Password))

@@ -866,7 +866,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     reserveTableInfo.BillNo = itemmaster[0].BillNo;
                     if (itemmaster[0].MemberID > 0)
                     {
-                        GlobalData.main.memberInfo = DbService.GetMemberInfo(itemmaster[0].MemberID);
+                        GlobalData.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, itemmaster[0].MemberID);
                         GlobalData.main.SaleMaster.MemberID = itemmaster[0].MemberID;
                     }
 

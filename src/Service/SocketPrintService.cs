@@ -613,9 +613,10 @@ namespace ZalroDex.Service
                 if (sourcepil_pr != null)
                 {
                     ObservableCollection<printProductInfo> spinfo = new ObservableCollection<printProductInfo>();
-                    // When the store has no product-printer links, this whole pass is skipped,
-                    // including the FDID routing, which does not use the links.
-                    DbService.GetPrintProductList(GlobalData.SID, spinfo, 1);
+                    // All the store's links, by dish type (IType 1) and by dish (IType 2). When the
+                    // store has none, this whole pass is skipped, including the FDID routing,
+                    // which does not use the links.
+                    DbService.GetPrintProductList(GlobalData.SID, spinfo, 0);
                     if (spinfo.Count > 0)
                     {
                         foreach (printInfo pItem in sourcepil_pr)
@@ -623,7 +624,7 @@ namespace ZalroDex.Service
                             // index restarts for each printer and again for each linked product
                             // below, so the ProdChgFlag 8 rule keeps the first line of each group.
                             index = 0;
-                            List<printProductInfo> findpl_p = spinfo.ToList().FindAll(c => c.PrinterID == pItem.ID && c.IType == 1);//打印机关联的厨打菜品
+                            List<printProductInfo> findpl_p = spinfo.ToList().FindAll(c => c.PrinterID == pItem.ID);//打印机关联的厨打菜品
                             // This list is the same for every printer but is rebuilt each time.
                             List<saleDetailInfo> fsublist = detaillist.FindAll(c => c.TPDishFlag == 1 && c.PrintFlag == 1);
                             if (fsublist != null && fsublist.Count() > 0)
@@ -706,9 +707,10 @@ namespace ZalroDex.Service
                                 DateTime curTimePoint = BaseService.GetNowWithMillisecond();
                                 foreach (printProductInfo prodPrinter in findpl_p)
                                 {
-                                    // Matches the line's TypeID against the link's ProductID, so a
-                                    // link covers every line of that type, not a single product.
-                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && c.PrintFlag == 1);//菜品设置关联的
+                                    // Matches the line's TypeID against the link's ProductID (the dish
+                                    // type): a type link covers every line of that type, a dish link
+                                    // the one dish (productdetailid), as the kitchen queue does.
+                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && (prodPrinter.IType == 1 || c.ProductID == prodPrinter.productdetailid) && c.PrintFlag == 1);//菜品设置关联的
                                     if (detail_p != null)
                                     {
                                         index = 0;

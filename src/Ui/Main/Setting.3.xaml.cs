@@ -239,8 +239,8 @@ namespace ZalroDex.Ui.Main
             comboPrinterType.ItemsSource = PrinterTypeList;
             switchPrintModel.ItemsSource = PrinterTypeList;
 
-            // The printer and print-setting collections are created empty here. FastCashPanel
-            // fills the printer list through InitPrintList when that page is opened.
+            // The printer and print-setting collections are created empty here. The kitchen-print
+            // page (CPrintPanel) fills the printer list through LoadPrinterList when it is opened.
             PrinterList = new ObservableCollection<ZalroDex.Entity.printInfo>(); //当前机器上打印机清单
             PrintProductList = new ObservableCollection<ZalroDex.Entity.printProductInfo>(); //菜品打印设置
             PrintDishList = new ObservableCollection<ZalroDex.Entity.printProductDetail>();
@@ -492,10 +492,10 @@ namespace ZalroDex.Ui.Main
                     Tips = Constants.WelcomeParaSet;
                     BtnUpLoadCPrint.Visibility = Visibility.Collapsed;
                 }
-                // Page-specific preparation: the printer list is loaded only for the fast-cash
+                // Page-specific preparation: the printer list is loaded only for the kitchen-print
                 // page, the customer display is prepared only for the second-screen page, and the
                 // version page asks the server for a new version.
-                if (stackpanelName == "FastCashPanel") //初始化当前机器上打印机清单
+                if (stackpanelName == "CPrintPanel") //初始化当前机器上打印机清单
                 {
                     LoadPrinterList();
                 }

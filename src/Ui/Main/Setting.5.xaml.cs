@@ -33,7 +33,7 @@ namespace ZalroDex.Ui.Main
 			string delPortType = GlobalData.SysParainfo.PrinterPort;
 			string delStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
 			string delEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
-			string delAutoCut = GlobalData.SysParainfo.PrinterAutoCut;
+			string delAutoCut = GlobalData.SysParainfo.PrinterAutoCutCmd;
 			string delLength = GlobalData.SysParainfo.ReceiptLength;
 
 			GlobalData.SysParainfo.PrinterName = info.PrinterName;
@@ -43,7 +43,7 @@ namespace ZalroDex.Ui.Main
 			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
 			GlobalData.SysParainfo.PrinterStartCmd = pre.StartCmd;
 			GlobalData.SysParainfo.PrinterEndCmd = pre.EndCmd;
-			GlobalData.SysParainfo.PrinterAutoCut = pre.CutpageCmd;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = pre.CutpageCmd;
 			GlobalData.SysParainfo.ReceiptLength = pre.ReceiptLength;
 			// The sample sale is 10 paid in cash at rate 1, for one item priced 10 with quantity
 			// 1. Total, payment and line amount all equal 10, so the printed receipt balances.
@@ -96,7 +96,7 @@ namespace ZalroDex.Ui.Main
 			GlobalData.SysParainfo.PrinterPort = delPortType;
 			GlobalData.SysParainfo.PrinterStartCmd = delStartCmd;
 			GlobalData.SysParainfo.PrinterEndCmd = delEndCmd;
-			GlobalData.SysParainfo.PrinterAutoCut = delAutoCut;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = delAutoCut;
 			GlobalData.SysParainfo.ReceiptLength = delLength;
 		}
 

@@ -89,10 +89,9 @@ namespace ZalroDex.Ui.Main
             {
                 if (item.IsSelected)
                 {
-                    // Matches only on ProductID against TypeID, so a product whose TypeID already
-                    // has a link is skipped even if its own detail ID differs; re-saving never
-                    // adds duplicates for a linked TypeID.
-                    var ppi = (from p in PrintProductDetailList.ToList() where p.ProductID == item.TypeID select p).FirstOrDefault();
+                    // A dish already bound (its productdetailid) is skipped, so re-saving never
+                    // adds a duplicate; the other dishes of its type can still be bound.
+                    var ppi = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
                     if (ppi == null)
                     {
                         ppi = new printProductInfo();
@@ -206,9 +205,8 @@ namespace ZalroDex.Ui.Main
             ps = DbService.QueryProducts(GlobalData.SPID, false);//查询所有的商品
             foreach (productInfo item in ps)
             {
-                // Same check as the selected save: one existing link per TypeID blocks every
-                // further product sharing that TypeID.
-                var ppi = (from p in PrintProductDetailList.ToList() where p.ProductID == item.TypeID select p).FirstOrDefault();
+                // Same check as the selected save: a dish already bound is skipped.
+                var ppi = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
                 if (ppi == null)
                 {
                     ppi = new printProductInfo();

@@ -2,6 +2,7 @@ using ZalroDex.Controls;
 using ZalroDex.Entity;
 using ZalroDex.Service;
 using System.Collections.Generic;
+using System.Linq;
 using log4net;
 using log4net.Repository.Hierarchy;
 using Newtonsoft.Json.Linq;
@@ -396,6 +397,7 @@ namespace ZalroDex.Ui.Main
             PanelPrintDish.Visibility = Visibility.Visible;
 
             LoadPrintProductInfo();
+            comboCDDPrinter.ItemsSource = PrinterCDDList.ToList();
             BtnShortCutAdd.Visibility = Visibility.Collapsed;
             BtnPrinterSetting.Visibility = Visibility.Visible;
         }

@@ -115,10 +115,9 @@ namespace ZalroDex.Service
         {
             string Sids = GlobalInfo.SID.ToString();
             string spids = GlobalInfo.SPID.ToString();
-            // The row to update is found by the refund bill number, not by the master's own bill
-            // number.
+            // The row to update is the reopened bill's own, by the bill number InsertMaster gave it.
             string strSql = string.Format("update saleMaster set Amt={0}, DscAmt={1}, RRAmt={2}, OtherAmt={3}  where   sid ={4} and spid ={5} and billno ='{6}'",
-                TmpMasterInfo.Amt, TmpMasterInfo.DscAmt, TmpMasterInfo.RRAmt, TmpMasterInfo.OtherAmt, Sids, spids, EscapeSqlText(TmpMasterInfo.RefundBillNo));
+                TmpMasterInfo.Amt, TmpMasterInfo.DscAmt, TmpMasterInfo.RRAmt, TmpMasterInfo.OtherAmt, Sids, spids, EscapeSqlText(TmpMasterInfo.BillNo));
 
             try
             {

@@ -397,7 +397,7 @@ namespace ZalroDex.Ui.Main {
             }
             
             saleDetailGroupList.Clear();
-            if (queryInfo.SummaryFlag == 1 && inputAmountFlag != 1) {
+            if (query.SummaryFlag == 1 && inputAmountFlag != 1) {
                 DbService.GetSaleDetailGroupList(query, saleDetailGroupList);
                 if (productSortType == Str(unchecked(553515579 + 1642175732) ^ -2099278793)) {
                     // ToList materialises the sorted copy before the same collection is refilled.

@@ -535,7 +535,7 @@ namespace ZalroDex.Ui.Main
                 _model.Voucher = _UsedPayType.Voucher;
             }
             
-            if(paywayModel.Code == "ALIPAY" || paywayModel.Code == "WECHAT")
+            if(paywayModel.Code == Constants.PAY_ALIPAY || paywayModel.Code == Constants.PAY_WECHAT)
             {         
                 //分支更新的原因：如果退款金额小于原单的金额，那么会付方式就为现金，比如一个订单使用的微信付款100元
                 //有用户退款10元，在原来的逻辑里面，就会看到单据的付款方式为现金。(如果会商家没有设置使用原付款方式的话)
@@ -683,7 +683,7 @@ namespace ZalroDex.Ui.Main
             var req_amt = Convert.ToInt32(RefundAmt * 100).ToString();
             string code = paywayModel.Code;
             //这两种是指会员支付原通道作为退款
-            if (code == "ALIPAY" || code == "WECHAT")
+            if (code == Constants.PAY_ALIPAY || code == Constants.PAY_WECHAT)
             {
                 // With OrderReturnAmt "0" no provider call is made; BuildSalePayWayJson then
                 // records the refund under cash instead.

@@ -18,7 +18,7 @@ namespace ZalroDex.Tests.Screens
         [Fact]
         public void SaleQueryCountsTheBillsAndFindsASaleByItsBillNoWithItsLinesAndPayWays()
         {
-            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, Status = 1, TableName = "大厅1", Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0009", OperID = 7, MemberID = 5, Status = 1, TableName = "大厅1", Amt = 20m, RRAmt = 20m, PayTime = new DateTime(2024, 5, 1, 12, 0, 0) };
             Assert.True(DbService.InsertSaleMasterInfo(master));
             Assert.True(DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = master.ID, ProductID = 101, TypeID = 5, Qty = 2, Price = 10m, Amt = 20m, RRAmt = 20m } }));
             Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = master.ID, PayID = 1, PayName = "现金", PayAmt = 50m, RRAmt = 20m, ChangeAmt = 30m } }));
@@ -68,9 +68,15 @@ namespace ZalroDex.Tests.Screens
             query.UserID = 8;
             Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);
             Assert.Equal("B0002", sales.Single().BillNo);
+            // A member's bills, found by the member's card number.
+            Execute("INSERT INTO memberInfo (ID,SPID,CardNo,CardName) VALUES (5,2,'8001','李四')");
+            query.UserID = 0;
+            query.Cardno = "8001";
+            Assert.Equal(1, DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 0, 1).Count);
+            Assert.Equal("B0009", sales.Single().BillNo);
+            query.Cardno = "";
 
             // The refund starts from the sale found by its bill number.
-            query.UserID = 0;
             query.Note = "B0009";
             DbService.GetSaleMasterInfoNorvaNoTime(query, sales, 1, 10);
             Assert.Equal(master.ID, sales.Single().ID);

@@ -492,16 +492,20 @@ namespace BackOffice
         {
             Func<JObject, string, bool> within = (r, cond) => (DateTime)r["createtime"] >= DateTime.Parse(form["start"]) && (DateTime)r["createtime"] <= DateTime.Parse(form["end"])
                 && new[] { "billno", "productname", "delivername", "mobile", "seatname" }.Any(k => ((string)r[k] ?? "").Contains(cond ?? ""));
+            // Under "data" alone: the typed readers (DeliverResponseData) would add the rows once for each key of Rows.
+            Func<JToken, JObject> Rows = rows => new JObject { ["F_Success"] = "00", ["retcode"] = 1, ["data"] = rows };
             switch (action)
             {
                 case "saveDeliver":
                     JObject master = JObject.Parse(form["master"]);
                     master["createtime"] = DateTime.Now;
+                    // A new bill's lines come beside it; a bill taken out comes with its lines as they now stand.
+                    master["detail"] = master["detail"] is JArray ? master["detail"] : JArray.Parse(form["detail"]);
                     Table("deliver").RemoveAll(r => (string)r["billno"] == (string)master["billno"]);
                     Table("deliver").Add(master);
                     foreach (JObject line in JArray.Parse(form["detail"]))
                     {
-                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = line["flownum"],
+                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = (int)(decimal)line[(int)master["AppUpdateFlag"] == 1 ? "allnum" : "flownum"],
                             ["productprice"] = line["productprice"], ["serviceamt"] = line["serviceamt"], ["servicerramt"] = line["servicerramt"], ["validtime"] = line["validtime"], ["status"] = line["status"], ["flowtype"] = line["status"] });
                     }
                     return Rows(master);

@@ -55,5 +55,21 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, StockService.DelStockOut(master.ID));
             Assert.Equal(2, (int)Server.Sheets.Single(s => (int)s["ID"] == master.ID)["AuditFlag"]);
         }
-    }
+    
+        [Fact]
+        public void GuestStorageIsListedBackWithItsLinesAndCountedInTheFlow()
+        {
+            // A new bill stored the way CargoOperation's save sends it: the lines beside the bill, not in it.
+            DeliverMasterInfo master = new DeliverMasterInfo { billno = "7HW-1202405150001", sid = 1, spid = 2, seatcode = "A1", delivername = "张三", AppUpdateFlag = 1, createtime = DateTime.Now };
+            DeliverdetailInfo line = new DeliverdetailInfo { billno = master.billno, productid = "11", productname = "红酒", allnum = 2m, AppUpdateFlag = 1 };
+            DeliverService service = new DeliverService();
+
+            Assert.Equal(1, service.UpdateDeliver(master, new[] { line }.ToList()));
+
+            string from = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");
+            DeliverMasterInfo listed = service.GetDeliverMasterInfo(from, to, "", "").Single();
+            Assert.Equal(2m, listed.detail.Single().savednum);
+            Assert.Equal(2, service.GetDeliverRoport(from, to, null, "").Single().flownum);
+        }
+}
 }

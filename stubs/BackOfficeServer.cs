@@ -1,7 +1,7 @@
 // Stand-in for the chain back-office server (the head-office host behind Constants.SERVER_URL), which
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
 // keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
-// (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
+// (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the deposits (answered under uploadlist too), the
 // hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back with the dish's uploaded sales since), sales upload
 // (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
 // account check of the first login (BindTsm); members kept and changed as asked (member/add, query (a look-up that finds nobody is refused), issue,
@@ -25,7 +25,7 @@ namespace BackOffice
 {
     public class BackOfficeServer : IDisposable
     {
-        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas", "results", "retinfo", "msg" };
+        private static readonly string[] RowKeys = { "data", "rows", "Data", "info", "result", "datas", "results", "retinfo", "msg", "uploadlist" };
         private static readonly string[] MsgKeys = { "Msg", "msg", "Message", "message", "ErrorInfo", "errorinfo", "retmsg", "reason", "Err", "error", "returnInfo" };
 
         private readonly HttpListener listener = new HttpListener();
@@ -492,16 +492,20 @@ namespace BackOffice
         {
             Func<JObject, string, bool> within = (r, cond) => (DateTime)r["createtime"] >= DateTime.Parse(form["start"]) && (DateTime)r["createtime"] <= DateTime.Parse(form["end"])
                 && new[] { "billno", "productname", "delivername", "mobile", "seatname" }.Any(k => ((string)r[k] ?? "").Contains(cond ?? ""));
+            // Under "data" alone: the typed readers (DeliverResponseData) would add the rows once for each key of Rows.
+            Func<JToken, JObject> Rows = rows => new JObject { ["F_Success"] = "00", ["retcode"] = 1, ["data"] = rows };
             switch (action)
             {
                 case "saveDeliver":
                     JObject master = JObject.Parse(form["master"]);
                     master["createtime"] = DateTime.Now;
+                    // A new bill's lines come beside it; a bill taken out comes with its lines as they now stand.
+                    master["detail"] = master["detail"] is JArray ? master["detail"] : JArray.Parse(form["detail"]);
                     Table("deliver").RemoveAll(r => (string)r["billno"] == (string)master["billno"]);
                     Table("deliver").Add(master);
                     foreach (JObject line in JArray.Parse(form["detail"]))
                     {
-                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = line["flownum"],
+                        Table("deliver/flow").Add(new JObject(master.Properties().Where(p => p.Name != "detail")) { ["productname"] = line["productname"], ["barcode"] = line["barcode"], ["unit"] = line["unit"], ["flownum"] = (int)(decimal)line[(int)master["AppUpdateFlag"] == 1 ? "allnum" : "flownum"],
                             ["productprice"] = line["productprice"], ["serviceamt"] = line["serviceamt"], ["servicerramt"] = line["servicerramt"], ["validtime"] = line["validtime"], ["status"] = line["status"], ["flowtype"] = line["status"] });
                     }
                     return Rows(master);

@@ -83,17 +83,5 @@ namespace ZalroDex.Entity
         /// 是否为门店提交的参数选项
         /// </summary>
         public virtual int isServer { get { return _isServer; } set { _isServer = value; } }
-
-        /// <summary>
-        /// 同步写入参数表（SID、ParmID、ParmVal）时的名称：门店ID、项目KEY、项目值
-        /// </summary>
-        [Newtonsoft.Json.JsonIgnore]
-        public virtual long SID { get { return Storeid; } set { Storeid = value; } }
-
-        [Newtonsoft.Json.JsonIgnore]
-        public virtual string ParmID { get { return Keyid; } set { Keyid = value; } }
-
-        [Newtonsoft.Json.JsonIgnore]
-        public virtual string ParmVal { get { return Keyvalue; } set { Keyvalue = value; } }
     }
 }

@@ -40,7 +40,7 @@ namespace ZalroDex.Service
                     // index and then inserts the new one. Columns not listed get their defaults
                     // instead of keeping old values. When a key repeats within the list, the last
                     // entry wins. The same holds for every REPLACE in this class.
-                    string sql = "REPLACE INTO [SYSPARMS] (SID,ParmID,ParmVal) VALUES (@SID,@ParmID,@ParmVal)";
+                    string sql = "REPLACE INTO [SYSPARMS] (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (@Storeid,@Keyid,@Keyvalue,@Type,@isServer)";
                     int val = connection.Execute(sql, parms);
                 }
             }
@@ -777,7 +777,7 @@ namespace ZalroDex.Service
                 {
                     foreach (Sysparms parms in parmss)
                     {
-                        string sql = "REPLACE INTO [SYSPARMS] (SID,ParmID,ParmVal) VALUES (@SID,@ParmID,@ParmVal)";
+                        string sql = "REPLACE INTO [SYSPARMS] (Storeid,Keyid,Keyvalue,Type,isServer) VALUES (@Storeid,@Keyid,@Keyvalue,@Type,@isServer)";
                         Connection.Execute(sql, parms);
                     }
                     // All parameters commit together; a bad row rolls back the batch and is logged

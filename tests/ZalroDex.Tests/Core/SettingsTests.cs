@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Dapper;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -46,24 +45,21 @@ namespace ZalroDex.Tests.Core
         [Fact]
         public void SyncedSettingsKeepOneRowPerKeyAndTheLastValueWins()
         {
-            // Two keys, one of them sent twice.
+            // Two discount presets downloaded (server rows), one of them sent twice.
             CompareSynVersion.UpdateSysParams(new List<Sysparms>
             {
-                new Sysparms(1, Constants.LePosPayURL1, "http://127.0.0.1:1/a"),
-                new Sysparms(1, Constants.LePosPayURL2, "http://127.0.0.1:1/b"),
-                new Sysparms(1, Constants.LePosPayURL1, "http://127.0.0.1:1/c"),
+                new Sysparms(1, "1", "95", Constants.Discount_SET) { isServer = 1 },
+                new Sysparms(1, "2", "85", Constants.Discount_SET) { isServer = 1 },
+                new Sysparms(1, "1", "90", Constants.Discount_SET) { isServer = 1 },
             });
 
-            try
-            {
-                List<Sysparms> rows = DbUtils.getConnection().Query<Sysparms>("SELECT * FROM Sysparms WHERE SID=1 ORDER BY ParmID").ToList();
-                Assert.Equal(new[] { Constants.LePosPayURL1, Constants.LePosPayURL2 }, rows.Select(r => r.Keyid));
-                Assert.Equal(new[] { "http://127.0.0.1:1/c", "http://127.0.0.1:1/b" }, rows.Select(r => r.Keyvalue));
-            }
-            finally
-            {
-                DbUtils.Close();
-            }
+            // Read back by the discount list and the store's server parameters.
+            ObservableCollection<Sysparms> discounts = new ObservableCollection<Sysparms>();
+            DbService.GetDiscountList(1, discounts);
+            Assert.Equal(new[] { "90", "85" }, discounts.Select(d => d.Keyvalue));
+            List<parameterInfo> server = new List<parameterInfo>();
+            DbService.GetServerParameter(1, server);
+            Assert.Equal(2, server.Count);
         }
     }
 }

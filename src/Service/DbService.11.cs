@@ -395,7 +395,7 @@ namespace ZalroDex.Service
             int iresult = 1;
             try
             {
-                string sql = @"UPDATE cysboUser SET upassword=@upassword WHERE ISid = @SID AND ucode=@ucode";
+                string sql = @"UPDATE userInfo SET Password=@upassword WHERE SID = @SID AND Code=@ucode";
                 DbUtils.getConnection().Query(sql, new
                 {
                     SID = GlobalData.SID,

@@ -40,6 +40,7 @@ namespace ZalroDex.Ui.Main
                 }
                 if (type == EnumChangePassword.User)
                 {
+                    BaseService.PassWord = newPassword.Password;
                     return DbService.UpdateUserPassword(BaseService.GetLoginUserCode(), newPassword.Password) > 0;
                 }
                 updatePwdInfo info = new updatePwdInfo { oldpass = oldPassword.Password, password = newPassword.Password };

@@ -43,6 +43,14 @@ namespace ZalroDex.Tests.Core
         }
 
         [Fact]
+        public void AChangedOperatorPasswordIsTheOneChecked()
+        {
+            DbService.UpdateUserPassword("001", "123");
+            Assert.Null(Check("001", "111", EnumUserAuth.Permission, (int)EnumPermission.Pay));
+            Assert.Equal(1L, Check("001", "123", EnumUserAuth.Permission, (int)EnumPermission.Pay).ID);
+        }
+
+        [Fact]
         public void DiscountAndWriteOffNeedAUserWhoseLimitCoversThem()
         {
             Assert.NotNull(Check("001", "111", EnumUserAuth.MinDiscount, 80));

@@ -280,10 +280,8 @@ namespace ZalroDex.Service
                 foreach (memoTypeInfo Index in list)
                 {
                     string sql = "REPLACE INTO memoTypeInfo " +
-                        "(spid,sid,id,memosign,sort,appupdateflag,updatetime,defflag,"
-                        + "updateid,backupflag,defOption1,defOption2,defOption3,defOption4)" +
-                        " VALUES (@spid,@sid,@id,@memosign,@sort,@appupdateflag,@updatetime,@defflag,"
-                        + "@updateid,@backupflag,@defOption1,@defOption2,@defOption3,@defOption4)";
+                        "(ID,SPID,Code,Name,PID,Status,AppUpdateFlag,UpdateTime,IsAddButtom)" +
+                        " VALUES (@ID,@SPID,@Code,@Name,@PID,@Status,@AppUpdateFlag,@UpdateTime,@IsAddButtom)";
                     Connection.Execute(sql, Index);
                 }
             }
@@ -315,10 +313,10 @@ namespace ZalroDex.Service
                     foreach (memoInfo Index in list)
                     {
                         string sql = "REPLACE INTO memoInfo " +
-                        "(spid,sid,id,memosign,appupdateflag,updatetime,sort," +
-                         "updateid,backupflag)" +
-                         " VALUES (@spid,@sid,@ID,@memosign,@appupdateflag,@updatetime,@sort," +
-                         "@updateid,@backupflag)";
+                        "(ID,SPID,Code,Name,IType,Price,MemoTypeID,Status,AppUpdateFlag,UpdateTime,Seq," +
+                         "Qty,mealmemocode,mealbillcode,mealhelpcode)" +
+                         " VALUES (@ID,@SPID,@Code,@Name,@IType,@Price,@MemoTypeID,@Status,@AppUpdateFlag,@UpdateTime,@Seq," +
+                         "@Qty,@mealmemocode,@mealbillcode,@mealhelpcode)";
                         Connection.Execute(sql, Index);
                     }
                     // All rows commit together; one bad row rolls back the batch, and the inner
@@ -360,10 +358,8 @@ namespace ZalroDex.Service
                     foreach (specInfo Index in list)
                     {
                         string sql = "REPLACE INTO specInfo " +
-                            "(spid,sid,id,specid,specsign,sort,appupdateflag,updatetime,defflag," +
-                            "updateid,backupflag,defOption1,defOption2,defOption3)" +
-                            " VALUES (@spid,@sid,@id,@specid,@specsign,@sort,@appupdateflag,@updatetime,@defflag," +
-                            "@updateid,@backupflag,@defOption1,@defOption2,@defOption3)";
+                            "(ID,SPID,Code,Name,Status,AppUpdateFlag,UpdateTime,iSort,IsAddButtom)" +
+                            " VALUES (@ID,@SPID,@Code,@Name,@Status,@AppUpdateFlag,@UpdateTime,@iSort,@IsAddButtom)";
                         Connection.Execute(sql, Index);
                     }
                     // All spec rows commit together; one bad row rolls back the batch.
@@ -403,8 +399,8 @@ namespace ZalroDex.Service
                     foreach (productMemoInfo Index in list)
                     {
                         string sql = "REPLACE INTO productMemoInfo " +
-                            "(spid,ProductID,MemoID,BodyText,appupdateflag,updatetime,backupflag)" +
-                            " VALUES (@spid,@ProductID,@MemoID,@BodyText,@appupdateflag,@updatetime,@backupflag)";
+                            "(ID,SPID,ProductID,MemoID,Status,AppUpdateFlag,UpdateTime)" +
+                            " VALUES (@ID,@SPID,@ProductID,@MemoID,@Status,@AppUpdateFlag,@UpdateTime)";
                         Connection.Execute(sql, Index);
                     }
                     // All rows commit together; one bad row rolls back the batch.
@@ -444,8 +440,8 @@ namespace ZalroDex.Service
                     foreach (productSpecInfo Index in list)
                     {
                         string sql = "REPLACE INTO productSpecInfo " +
-                        "(spid,productid,specid,specs,appupdateflag,updatetime,backupflag)" +
-                        " VALUES (@spid,@productid,@specid,@specs,@appupdateflag,@updatetime,@backupflag)";
+                        "(ID,ProductID,SpecID,Price1,MPrice1,Status,AppUpdateFlag,UpdateTime,iSort,StockQty)" +
+                        " VALUES (@ID,@ProductID,@SpecID,@Price1,@MPrice1,@Status,@AppUpdateFlag,@UpdateTime,@iSort,@StockQty)";
                         Connection.Execute(sql, Index);
                     }
                     // All rows commit together; one bad row rolls back the batch.

@@ -126,8 +126,8 @@ namespace ZalroDex.Service
             list.Clear();
             try
             {
-                // Only valid remarks (isvalid = 1) for the current Splitid are listed.
-                string sql = "select * from productMemoInfo where (productid = @productid and isvalid = 1) and (splitid = @splitid)";
+                // Only valid remarks (Status = 1) for the current Splitid are listed.
+                string sql = "select * from productMemoInfo where (productid = @productid and Status = 1) and (SPID = @splitid)";
                 SQLiteConnection conn = DbUtils.getConnection();
                 foreach (var info in conn.Query<productMemoInfo>(sql, new { productid = productID, splitid = StaticMessageUtils.Splitid.ToString() }))
                 {
@@ -163,8 +163,8 @@ namespace ZalroDex.Service
                 {
                     // The inserted rows take spid and productid from each item, not from the
                     // parameters used for the delete, so the items must carry the same values.
-                    conn.Execute("insert into productMemoInfo(id,memo,isvalid,spid,productid) "
-                        + "values (@id,@memo,@isvalid,@spid,@productid)", module);
+                    conn.Execute("insert into productMemoInfo(id,MemoID,Status,spid,productid) "
+                        + "values (@id,@MemoID,@Status,@spid,@productid)", module);
                 }
             }
             catch (Exception ex)

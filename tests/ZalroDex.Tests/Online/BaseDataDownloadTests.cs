@@ -125,5 +125,26 @@ namespace ZalroDex.Tests.Online
             Assert.Equal("", ClientSynRequest.TableDown("table/search.do", ""));
             Assert.Empty(ClientSynRequest.CheckTableInfo(false));
         }
+
+        /// <summary>
+        /// Notes, a dish's notes and a dish's spec price, as their downloads build them (the
+        /// download's table names are hidden strings), stored and read back by the note window and
+        /// the member price.
+        /// </summary>
+        [Fact]
+        public void NotesAndSpecPricesDownloadedAreReadBack()
+        {
+            CompareSynVersion.UpdateMemoInfo(new List<memoInfo> { new memoInfo(JObject.Parse("{\"ID\":4,\"SPID\":2,\"Name\":\"加辣\",\"Price\":1,\"MemoTypeID\":1}")) });
+            CompareSynVersion.UpdateProductMemoInfo(new List<productMemoInfo> { new productMemoInfo(JObject.Parse("{\"ID\":9,\"SPID\":2,\"ProductID\":21,\"MemoID\":4}")) });
+            CompareSynVersion.UpdateProductSpecInfo(new List<productSpecInfo> { new productSpecInfo(JObject.Parse("{\"ID\":6,\"ProductID\":21,\"SpecID\":3,\"Price1\":20,\"MPrice1\":18}")) });
+
+            memoInfo memo = Assert.Single(DbService.QueryMemoInfo(2));
+            Assert.Equal("加辣", memo.Name);
+            Assert.Equal(1m, memo.Price);
+            List<productMemoInfo> dishMemos = new List<productMemoInfo>();
+            DbService.GetProductMemoList(21, dishMemos);
+            Assert.Equal(4L, Assert.Single(dishMemos).MemoID);
+            Assert.Equal(18m, DbService.GetMPrice(21, 3));
+        }
     }
 }

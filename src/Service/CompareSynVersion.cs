@@ -686,8 +686,8 @@ namespace ZalroDex.Service
                 foreach (paywayInfo Index in list)
                 {
                     string sql = "REPLACE INTO paywayInfo " +
-                        "(ID_payway,_pay,def_payID,IsDef,Chk,backupflag,updateid,appupdateflag,updatetime) " +
-                        " VALUES (@ID_payway,@_pay,@def_payID,@IsDef,@Chk,@backupflag,@updateid,@appupdateflag,@updatetime)";
+                        "(ID,SPID,Code,Name,Rate,HandOverFlag,StopFlag,VoucherFlag,Face,Status,Seq,ShortKey,UpdateTime,AppUpdateFlag,OpenFlag,CPoint,CAmt,PointFlag) " +
+                        " VALUES (@ID,@SPID,@Code,@Name,@Rate,@HandOverFlag,@StopFlag,@VoucherFlag,@Face,@Status,@Seq,@ShortKey,@UpdateTime,@AppUpdateFlag,@OpenFlag,@CPoint,@CAmt,@PointFlag)";
                     Connection.Execute(sql, Index);
                 }
             }

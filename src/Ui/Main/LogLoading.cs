@@ -31,6 +31,7 @@ namespace ZalroDex.Ui.Main
                     Step(text, "桌台", () => CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false)));
                     Step(text, "默认菜品", () => CompareSynVersion.UpdateOriginalProductInfo(ClientSynRequest.CheckOriginalProductInfo(false)));
                     Step(text, "打印机", () => CompareSynVersion.UpdatePrintInfo(ClientSynRequest.CheckPrinterInfo(false)));
+                    Step(text, "支付方式", () => CompareSynVersion.UpdatePayWayInfo(ClientSynRequest.CheckPayWayInfo(false)));
                     Step(text, "满减", () => CompareSynVersion.UpdateFullCutInfo(ClientSynRequest.CheckFullCutInfo(false)));
                 }
                 finally

@@ -146,5 +146,20 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(4L, Assert.Single(dishMemos).MemoID);
             Assert.Equal(18m, DbService.GetMPrice(21, 3));
         }
+
+        /// <summary>
+        /// The store's pay ways, downloaded by 更新资料, are what the payment screen lists.
+        /// </summary>
+        [Fact]
+        public void PayWaysDownloadedAreListedForPayment()
+        {
+            Server.Table("payway").Add(JObject.Parse("{\"ID\":3,\"SPID\":2,\"Code\":\"03\",\"Name\":\"银行卡\",\"Rate\":1,\"StopFlag\":0,\"HandOverFlag\":1}"));
+
+            CompareSynVersion.UpdatePayWayInfo(ClientSynRequest.CheckPayWayInfo(false));
+
+            paywayInfo pay = Assert.Single(DbService.GetPayWay());
+            Assert.Equal("银行卡", pay.Name);
+            Assert.Equal(3, DbService.GetPayId("03", 1));
+        }
     }
 }

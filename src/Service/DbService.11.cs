@@ -313,8 +313,8 @@ namespace ZalroDex.Service
         public static List<userInfo> GetServeflaglist(long SID)
         {
             List<userInfo> tmp = new List<userInfo>();
-            // Leaves out user '000' and keeps only users whose Uflag contains the token <9>.
-            string sql = @"SELECT ID, Ucode , Uname, Urole,AppFlag,SID FROM cysboUser WHERE isid = @SID  and ucode<>'000' AND Uflag like '%<9>%'";
+            // Leaves out user '000' and keeps only the waiters (serveflag 1).
+            string sql = @"SELECT ID, Code , Name, AdminFlag,AppUpdateFlag,SID FROM userInfo WHERE SID = @SID  and Code<>'000' AND serveflag = 1";
             try
             {
                 foreach (var builder in DbUtils.getConnection().Query<userInfo>(sql, new { SID = SID }))
@@ -591,9 +591,9 @@ namespace ZalroDex.Service
         public static string GetOperraterID(string code)
         {
             string sql = string.Empty;
-            // Unlike GetOperraterName, this lookup always reads cysboUser. It returns null when
-            // nothing matches or on error.
-            sql = @"Select ID from cysboUser where Ucode=@code";
+            // Unlike GetOperraterName, this lookup reads the operators (userInfo). It returns null
+            // when nothing matches or on error.
+            sql = @"Select ID from userInfo where Code=@code";
 
             object ob = null;
             try

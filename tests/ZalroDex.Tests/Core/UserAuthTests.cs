@@ -43,6 +43,16 @@ namespace ZalroDex.Tests.Core
         }
 
         [Fact]
+        public void TheWaiterListHoldsTheStoresWaiters()
+        {
+            Execute("UPDATE userInfo SET Name='小王', serveflag=1 WHERE ID IN (1,4)");
+            userInfo waiter = Assert.Single(DbService.GetServeflaglist(1));
+            Assert.Equal("001", waiter.Code);
+            Assert.Equal("小王", waiter.Name);
+            Assert.Equal("2", DbService.GetOperraterID("002"));
+        }
+
+        [Fact]
         public void AChangedOperatorPasswordIsTheOneChecked()
         {
             DbService.UpdateUserPassword("001", "123");

@@ -4,7 +4,7 @@
 // (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the
 // hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back with the dish's uploaded sales since), sales upload
 // (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
-// account check of the first login (BindTsm); members kept and changed as asked (member/add, query (a look-up that finds nobody is refused), issue,
+// account check of the first login (BindTsm) and its activation (the store's first operator, under the store account); members kept and changed as asked (member/add, query (a look-up that finds nobody is refused), issue,
 // recharge, pay, refundcard, changepwd, modify, point, lost, recycle, del, changecardno, batchAdd,
 // queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
 // Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance is refused; stock sheets and
@@ -482,6 +482,7 @@ namespace BackOffice
                     }
                     store["Active"] = 1;
                     store["Mobile"] = form["mobile"];
+                    Table("user").Add(new JObject { ["ID"] = Interlocked.Increment(ref lastId), ["SID"] = store["ID"], ["SPID"] = store["SPID"], ["Code"] = store["Account"], ["Name"] = form["name"], ["Mobile"] = form["mobile"], ["Password"] = form["qrpassword"], ["StopFlag"] = 0, ["AdminFlag"] = 1 });
                     return Rows(store);
             }
             return null;

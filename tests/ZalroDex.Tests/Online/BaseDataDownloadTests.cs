@@ -38,6 +38,22 @@ namespace ZalroDex.Tests.Online
         }
 
         /// <summary>
+        /// A store without operators: the first-use window's activation sets its first operator,
+        /// whom the next login downloads and finds under the store account.
+        /// </summary>
+        [Fact]
+        public void AnActivatedStoreLogsInUnderItsAccount()
+        {
+            Server.Stores.Add(JObject.Parse("{\"ID\":5,\"SPID\":6,\"Name\":\"二号店\",\"Account\":\"8002\"}"));
+            Assert.Equal(1, ClientSynRequest.Active("5", "6", "店长", "13800000009", "abc"));
+
+            CompareSynVersion.UpdateUserInfo(ClientSynRequest.CheckUserInfo(false));
+            BaseService.SetLoginStoreId("5");
+            string message;
+            Assert.Equal("店长", AccountDbService.CheckAuthUser("8002", "abc", EnumUserAuth.Permission, 2, out message).Name);
+        }
+
+        /// <summary>
         /// The settings' kitchen-print upload and download: the printers and their bindings (a dish
         /// type and a dish, made the settings pages' way) go up, the local rows are removed, and
         /// what comes down, under the store's SID, is what the kitchen queue prints to and the

@@ -38,6 +38,22 @@ namespace ZalroDex.Tests.Online
         }
 
         /// <summary>
+        /// A store without operators: the first-use window's activation sets its first operator,
+        /// whom the next login downloads and finds under the store account.
+        /// </summary>
+        [Fact]
+        public void AnActivatedStoreLogsInUnderItsAccount()
+        {
+            Server.Stores.Add(JObject.Parse("{\"ID\":5,\"SPID\":6,\"Name\":\"二号店\",\"Account\":\"8002\"}"));
+            Assert.Equal(1, ClientSynRequest.Active("5", "6", "店长", "13800000009", "abc"));
+
+            CompareSynVersion.UpdateUserInfo(ClientSynRequest.CheckUserInfo(false));
+            BaseService.SetLoginStoreId("5");
+            string message;
+            Assert.Equal("店长", AccountDbService.CheckAuthUser("8002", "abc", EnumUserAuth.Permission, 2, out message).Name);
+        }
+
+        /// <summary>
         /// The settings' kitchen-print upload and download: the printers and their bindings (a dish
         /// type and a dish, made the settings pages' way) go up, the local rows are removed, and
         /// what comes down, under the store's SID, is what the kitchen queue prints to and the
@@ -124,6 +140,42 @@ namespace ZalroDex.Tests.Online
             Server.Fail = "门店已停用";
             Assert.Equal("", ClientSynRequest.TableDown("table/search.do", ""));
             Assert.Empty(ClientSynRequest.CheckTableInfo(false));
+        }
+
+        /// <summary>
+        /// Notes, a dish's notes and a dish's spec price, as their downloads build them (the
+        /// download's table names are hidden strings), stored and read back by the note window and
+        /// the member price.
+        /// </summary>
+        [Fact]
+        public void NotesAndSpecPricesDownloadedAreReadBack()
+        {
+            CompareSynVersion.UpdateMemoInfo(new List<memoInfo> { new memoInfo(JObject.Parse("{\"ID\":4,\"SPID\":2,\"Name\":\"加辣\",\"Price\":1,\"MemoTypeID\":1}")) });
+            CompareSynVersion.UpdateProductMemoInfo(new List<productMemoInfo> { new productMemoInfo(JObject.Parse("{\"ID\":9,\"SPID\":2,\"ProductID\":21,\"MemoID\":4}")) });
+            CompareSynVersion.UpdateProductSpecInfo(new List<productSpecInfo> { new productSpecInfo(JObject.Parse("{\"ID\":6,\"ProductID\":21,\"SpecID\":3,\"Price1\":20,\"MPrice1\":18}")) });
+
+            memoInfo memo = Assert.Single(DbService.QueryMemoInfo(2));
+            Assert.Equal("加辣", memo.Name);
+            Assert.Equal(1m, memo.Price);
+            List<productMemoInfo> dishMemos = new List<productMemoInfo>();
+            DbService.GetProductMemoList(21, dishMemos);
+            Assert.Equal(4L, Assert.Single(dishMemos).MemoID);
+            Assert.Equal(18m, DbService.GetMPrice(21, 3));
+        }
+
+        /// <summary>
+        /// The store's pay ways, downloaded by 更新资料, are what the payment screen lists.
+        /// </summary>
+        [Fact]
+        public void PayWaysDownloadedAreListedForPayment()
+        {
+            Server.Table("payway").Add(JObject.Parse("{\"ID\":3,\"SPID\":2,\"Code\":\"03\",\"Name\":\"银行卡\",\"Rate\":1,\"StopFlag\":0,\"HandOverFlag\":1}"));
+
+            CompareSynVersion.UpdatePayWayInfo(ClientSynRequest.CheckPayWayInfo(false));
+
+            paywayInfo pay = Assert.Single(DbService.GetPayWay());
+            Assert.Equal("银行卡", pay.Name);
+            Assert.Equal(3, DbService.GetPayId("03", 1));
         }
     }
 }

@@ -204,9 +204,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             memoInfo info = new memoInfo();
             try
             {
-                // ifnull lets a null code match a stored NULL memo_code as well as an empty one.
+                // ifnull lets a null code match a stored NULL Code as well as an empty one.
                 // GetMemoInfoByMemoCode below lacks this and finds nothing for NULL codes.
-                String strSql = Constants.BASE_QUERY_SQL + " FROM memo where storeid=@storeid and ifnull(memo_code, '')=@memo_code";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM memoInfo where SPID=@storeid and ifnull(Code, '')=@memo_code";
                 SQLiteConnection conn = DbUtils.getConnection();
 
                 foreach (memoInfo m in conn.Query<memoInfo>(strSql, new { storeid = spid, memo_code = code }))
@@ -233,7 +233,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             memoInfo info = new memoInfo();
             try
             {
-                String strSql = Constants.BASE_QUERY_SQL + " FROM memo where storeid=@storeid and memo_code=@memo_code";
+                String strSql = Constants.BASE_QUERY_SQL + " FROM memoInfo where SPID=@storeid and mealmemocode=@memo_code";
                 SQLiteConnection conn = DbUtils.getConnection();
 
                 foreach (memoInfo m in conn.Query<memoInfo>(strSql, new { storeid = spid, memo_code = code }))

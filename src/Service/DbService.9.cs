@@ -761,9 +761,8 @@ namespace ZalroDex.Service
                 //加入单品备注的列表
                 foreach (saleDetailInfo info in list)
                 {
-                    // A memo is attached to every detail with the same ProductID. Two lines of one
-                    // product each receive all of that product's memos.
-                    List<saleMemoInfo> listTemp = listMemo.FindAll(m => m.ProductID == info.ProductID);
+                    // A memo belongs to the line whose ID it was saved with (DetailID).
+                    List<saleMemoInfo> listTemp = listMemo.FindAll(m => m.DetailID == info.ID);
                     foreach (saleMemoInfo memo in listTemp)
                     {
                         // This expects SaleMemoList to be non-null on each loaded detail.

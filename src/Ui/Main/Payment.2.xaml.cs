@@ -75,7 +75,7 @@ namespace ZalroDex.Ui.Main
 						}
 
 						//根据桌台获取交易
-						var tableSaleList = TableService.GetMasterInfoByTable(GlobalData.main.SaleMaster.TableID.Value);
+						var tableSaleList = TableService.GetMasterInfoByTable(GlobalData.main.SaleMaster.TableID ?? 0);
 						//如果有未刷新的数据则绑定数据
 						if (tableSaleList.Count > 0)
 						{
@@ -132,13 +132,10 @@ namespace ZalroDex.Ui.Main
 				//开台成功后，清除桌位的状态
 				if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
 				{
-					// TableID.Value is read without a HasValue check a few lines down, so a sale
-					// with no table throws there and control jumps to the outer catch, which still
-					// returns 1.
 					var saleid = GlobalData.main.SaleMaster.TableID.HasValue ? GlobalData.main.SaleMaster.TableID.Value : 0;
 
 					//获取桌台上的交易信息
-					var tablelistsale = TableService.GetMasterInfoByTable(GlobalData.main.SaleMaster.TableID.Value);
+					var tablelistsale = TableService.GetMasterInfoByTable(saleid);
 
 					saleMasterInfo holdsalemaster = null;
 

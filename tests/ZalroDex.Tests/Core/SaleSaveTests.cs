@@ -24,12 +24,14 @@ namespace ZalroDex.Tests.Core
             {
                 new saleDetailInfo { SID = 1, SPID = 2, ProductID = 101, ProductName = "水煮鱼", Qty = 1, Price = 38m, Amt = 38m, RRAmt = 38m },
                 new saleDetailInfo { SID = 1, SPID = 2, ProductID = 102, ProductName = "米饭", Qty = 4, Price = 2m, Amt = 8m, RRAmt = 8m },
+                new saleDetailInfo { SID = 1, SPID = 2, ProductID = 101, ProductName = "水煮鱼", Qty = 1, Price = 38m, Amt = 38m, RRAmt = 38m },
             };
             lines.ForEach(d => d.MasterID = master.ID);
             Assert.True(DbService.InsertSaleDetailInfo(lines));
             Assert.True(DbService.InsertSaleDetailMemoInfo(new List<saleMemoInfo>
             {
                 new saleMemoInfo { MasterID = master.ID, DetailID = lines[0].ID, ProductID = 101, MemoID = 5, MemoName = "少辣", Qty = 1 },
+                new saleMemoInfo { MasterID = master.ID, DetailID = lines[2].ID, ProductID = 101, MemoID = 6, MemoName = "不要香菜", Qty = 1 },
             }));
             Assert.True(DbService.InsertSalePaWayInfo(new List<salePayWayInfo>
             {
@@ -48,10 +50,12 @@ namespace ZalroDex.Tests.Core
             Assert.Equal(46m, saved.RRAmt);
 
             lines = DbService.GetSaleDetailInfoWithMemo(master.ID);
-            Assert.Equal(new[] { "水煮鱼", "米饭" }, lines.Select(l => l.ProductName));
+            Assert.Equal(new[] { "水煮鱼", "米饭", "水煮鱼" }, lines.Select(l => l.ProductName));
             Assert.Equal(4m, lines[1].Qty);
+            // The receipt print gives each line its own notes, also for two lines of one dish.
             Assert.Equal("少辣", lines[0].SaleMemoList.Single().MemoName);
             Assert.Empty(lines[1].SaleMemoList);
+            Assert.Equal("不要香菜", lines[2].SaleMemoList.Single().MemoName);
             // Recalling the held bill reads its lines with their notes, as the sale query does.
             ObservableCollection<saleDetailInfo> recalled = new ObservableCollection<saleDetailInfo>();
             DbService.GetSaleDetailInfo(1, master.ID, recalled);
@@ -61,6 +65,16 @@ namespace ZalroDex.Tests.Core
             salePayWayInfo pay = DbService.GetSalePayWayInfo(master.ID).Single();
             Assert.Equal(50m, pay.PayAmt);
             Assert.Equal(4m, pay.ChangeAmt);
+        }
+
+        [Fact]
+        public void NoteIsFoundByItsCodeAndByItsOrderingDeviceCode()
+        {
+            // The pack key toggles the note of code 2; an ordering device sends a note's device code.
+            Execute("INSERT INTO memoInfo (ID,SPID,Code,Name,IType,Price,mealmemocode) VALUES (8,2,'2','打包',2,1,'005')");
+
+            Assert.Equal("打包", DbService.GetMemoInfo(2, "2").Name);
+            Assert.Equal(8, DbService.GetMemoInfoByMemoCode(2, "005").ID);
         }
 
         [Fact]

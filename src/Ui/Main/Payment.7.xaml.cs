@@ -81,8 +81,8 @@ namespace ZalroDex.Ui.Main
 
             //使用满减标志复位
             boolUseFullCut = false;
-            // Special-price, promotion and ordinary amounts are kept apart and passed separately
-            // to CheckFullCut.
+            // Special-price, promotion and ordinary amounts are kept apart; CheckFullCut takes the
+            // whole total and the special-price and promotion parts it leaves out.
             decimal spectotal = 0, promtotal = 0;
             foreach (var info in CurrentSession.MainWindow.MBillItemsList)
             {
@@ -113,7 +113,7 @@ namespace ZalroDex.Ui.Main
                 return;
 
             //判断按照满减优惠规则，是否能进行满减，返回满减金额
-            totalcutamount = PromotionService.CheckFullCut(totalgoodsamount, spectotal, promtotal);
+            totalcutamount = PromotionService.CheckFullCut(totalgoodsamount + spectotal + promtotal, spectotal, promtotal);
             // boolUseFullCut is reset above, so every early return leaves no threshold discount in
             // use.
             if (totalcutamount <= 0)

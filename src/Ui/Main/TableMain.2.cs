@@ -143,7 +143,7 @@ namespace ZalroDex.Ui.Main
                 }
 
 
-                GlobalData.tempPaymentWindow = new Payment();
+                GlobalData.payment = GlobalData.tempPaymentWindow = new Payment();
                 // IsPayFormOpen stays true only while the modal payment dialog is showing.
                 BaseService.IsPayFormOpen = true;
                 if (GlobalData.tempPaymentWindow.ShowDialog() == true)

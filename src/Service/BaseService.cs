@@ -1296,10 +1296,10 @@ namespace ZalroDex.Service
 
         public static decimal Round(decimal value, int decimals)
         {
-            // 5 / 10^(decimals+1) is half of the last kept digit. For decimals 2 that is 0.005.
+            // A negative amount (a refund) rounds as the positive amount of its size does.
             if (value < decimal.Zero)
             {
-                return Math.Round(value + 5m / (decimal)Math.Pow(10d, (double)(decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                return -Math.Round(-value, decimals, MidpointRounding.AwayFromZero);
             }
             return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
         }

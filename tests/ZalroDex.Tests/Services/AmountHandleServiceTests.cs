@@ -31,6 +31,11 @@ namespace ZalroDex.Tests.Services
             Assert.Equal(0.07m, Handle(EnumAmountHandle.MoLing, EnumAmountHandleDetail.Jiao, ref amount));
             Assert.Equal(25.6m, amount);
 
+            // A refund's total rounds as its sale's does.
+            amount = -25.67m;
+            Assert.Equal(0.03m, Handle(EnumAmountHandle.Round, EnumAmountHandleDetail.Jiao, ref amount));
+            Assert.Equal(-25.7m, amount);
+
             // Rounding to the yuan goes up from half.
             amount = 2.54m;
             Assert.Equal(-0.46m, Handle(EnumAmountHandle.Round, EnumAmountHandleDetail.Yuan, ref amount));

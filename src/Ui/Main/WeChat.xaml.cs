@@ -666,11 +666,11 @@ namespace ZalroDex.Ui.Main
             {
                 switch (tmpPayWay)
                 {
-                    case "SCAN_A":
+                    case Constants.QJ_PAYWAY_ZFB:
                         //支付宝
                         PayWayInfo = DbService.GetPayWay(Constants.PAY_ALIPAY);
                         break;
-                    case "SCAN_W":
+                    case Constants.QJ_PAYWAY_WX:
                         //微信
                         PayWayInfo = DbService.GetPayWay(Constants.PAY_WECHAT);
                         break;
@@ -690,10 +690,10 @@ namespace ZalroDex.Ui.Main
             //判断是否支付宝、微信的声音
             else
             {
-                if (tmpPayWay == "SCAN_A")
+                if (tmpPayWay == Constants.QJ_PAYWAY_ZFB)
                 {
                     PlayVoice.PlaySoundWithMoney(4, PayAmt, "");
-                }else if(tmpPayWay == "SCAN_W")
+                }else if(tmpPayWay == Constants.QJ_PAYWAY_WX)
                 {
                     PlayVoice.PlaySoundWithMoney(3, PayAmt, "");
                 }

@@ -75,7 +75,7 @@ namespace ZalroDex.Ui.Main
 						}
 
 						//根据桌台获取交易
-						var tableSaleList = TableService.GetMasterInfoByTable(GlobalData.main.SaleMaster.TableID ?? 0);
+						var tableSaleList = GlobalData.main.SaleMaster.TableID > 0 ? TableService.GetMasterInfoByTable(GlobalData.main.SaleMaster.TableID.Value) : new List<saleMasterInfo>();
 						//如果有未刷新的数据则绑定数据
 						if (tableSaleList.Count > 0)
 						{
@@ -135,7 +135,7 @@ namespace ZalroDex.Ui.Main
 					var saleid = GlobalData.main.SaleMaster.TableID.HasValue ? GlobalData.main.SaleMaster.TableID.Value : 0;
 
 					//获取桌台上的交易信息
-					var tablelistsale = TableService.GetMasterInfoByTable(saleid);
+					var tablelistsale = saleid > 0 ? TableService.GetMasterInfoByTable(saleid) : new List<saleMasterInfo>();
 
 					saleMasterInfo holdsalemaster = null;
 

@@ -299,7 +299,7 @@ namespace ZalroDex.Ui.Main
 				GlobalData.main.SaleMaster.DscOperID = 0;
 				GlobalData.main.SaleMaster.Discount = 0;
 				GlobalData.main.SaleMaster.Status = 1;
-				GlobalData.main.SaleMaster.SaleType = (int)GlobalData.main.type;
+				GlobalData.main.SaleMaster.SaleType = (int)GlobalData.main.type + 1; // 1 销售，2 退货
 				//收银机单据保存输入发票状态为未打印
 				GlobalData.main.SaleMaster.prnreceiptflag = -1;
 

@@ -67,7 +67,7 @@ namespace ZalroDex.Ui.Main
                 sale.WDate = DateTime.Now;
                 sale.MachNo = GlobalData.main.devicecode;
                 sale.Status = 1;
-                sale.SaleType = (int)GlobalData.main.type;
+                sale.SaleType = (int)GlobalData.main.type + 1; // 1 销售，2 退货
                 if (SaleMaster.ID == 0)
                 {
                     if (BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.AppOrder).ToString())

@@ -221,27 +221,7 @@ namespace ZalroDex.Service
                 {
                     foreach (productInfo Index in list)
                     {
-                        string sql = "REPLACE INTO productInfo " +
-                            "(spID,sort,ID,id,BarCode,LShortcutID,PShortcutID,WShortcutID,FShortcutID,Name,Text,Unit,MultiUnit,CostPrice1,CostPrice2,"
-                             + "RetailPrice,LargessFlag,PriceA,PriceB,PriceC,PriceCashierB,PriceCashierC,mnemonicCode,Isguqing,Ismember, VipPrice,SalePrice,PresentPrice,"
-                             + "Outlets1,Outlets2,AscriptionFlag,MaStockMin,MaStockMax,Stock,isCostZero,IsDeleted,OnSale,CategoryID,Bands,Specs,Supplier,POPrice,"
-                             + "Photo,Comment,backupflag,saleType,betweenbeginqty,betweenendqty,SalePenny,isproperty01,isproperty02,isproperty03,isproperty04,"
-                             + "isproperty05,isproperty06,isproperty07,isproperty08,isproperty09,isproperty10,isproperty11,isproperty12,isproperty13,isproperty14,"
-                             + "isproperty15,isproperty16,isproperty17,isproperty18,isproperty19,isproperty20,property01,property02,property03,property04,property05,"
-                             + "property06,property07,property08,property09,property10,property11,property12,property13,property14,property15,property16,property17,"
-                             + "property18,property19,property20,manufacturers,productionaddress,provenance,levelcode,mainfabric,viceOne,viceTwo,agreementflag,"
-                             + "makeflag,catecode1,catecode2,isWeigh,appupdateflag,updatetime,updateid,DisFlag,Limitinfo,SendFlag,suspendflag,retailType,ManySalePrice,ProductFlag,Code,Code1,Code2,Speller)"
-                            + "VALUES " +
-                            "(@spID,@sort,@ID,@id,@BarCode,@LShortcutID,@PShortcutID,@WShortcutID,@FShortcutID,@Name,@Text,@Unit,@MultiUnit,@CostPrice1,@CostPrice2,"
-                             + "@RetailPrice,@LargessFlag,@PriceA,@PriceB,@PriceC,@PriceCashierB,@PriceCashierC,@mnemonicCode,@Isguqing,@Ismember, @VipPrice,@SalePrice,@PresentPrice,"
-                             + "@Outlets1,@Outlets2,@AscriptionFlag,@MaStockMin,@MaStockMax,@Stock,@isCostZero,@IsDeleted,@OnSale,@CategoryID,@Bands,@Specs,@Supplier,"
-                             + "@POPrice,@Photo,@Comment,@backupflag,@saleType,@betweenbeginqty,@betweenendqty,@SalePenny,@isproperty01,@isproperty02,@isproperty03,"
-                             + "@isproperty04,@isproperty05,@isproperty06,@isproperty07,@isproperty08,@isproperty09,@isproperty10,@isproperty11,@isproperty12,@isproperty13,"
-                             + "@isproperty14,@isproperty15,@isproperty16,@isproperty17,@isproperty18,@isproperty19,@isproperty20,@property01,@property02,@property03,"
-                             + "@property04,@property05,@property06,@property07,@property08,@property09,@property10,@property11,@property12,@property13,@property14,"
-                             + "@property15,@property16,@property17,@property18,@property19,@property20,@manufacturers,@productionaddress,@provenance,@levelcode,"
-                             + "@mainfabric,@viceOne,@viceTwo,@agreementflag,@makeflag,@catecode1,@catecode2,@isWeigh,@appupdateflag,@updatetime,"
-                             + "@updateid,@DisFlag,@Limitinfo,@SendFlag,@suspendflag,@retailType,@ManySalePrice,@ProductFlag,@Code,@Code1,@Code2,@Speller)";
+                        string sql = "REPLACE INTO productInfo (" + string.Join(",", DbService.ProductColumns) + ") VALUES (@" + string.Join(",@", DbService.ProductColumns) + ")";
                         Connection.Execute(sql, Index);
                     }
                     // All product rows commit together. One bad row rolls back the whole batch,
@@ -481,10 +461,8 @@ namespace ZalroDex.Service
                     foreach (suitInfo Index in list)
                     {
                         string sql = "REPLACE INTO suitInfo " +
-                        "(SID,suitId,suitType,maxQty,minQty,appupdateflag,updatetime,"
-                            + "updateid,backupflag,defOption1)" +
-                        " VALUES (@SID,@suitId,@suitType,@maxQty,@minQty,@appupdateflag,@updatetime,"
-                            + "@updateid,@backupflag,@defOption1)";
+                        "(ID,ProductID,Name,MaxSelect,iSort,Status,suitcode,appupdateflag,updatetime)" +
+                        " VALUES (@ID,@ProductID,@Name,@MaxSelect,@iSort,@Status,@suitcode,@appupdateflag,@updatetime)";
                         Connection.Execute(sql, Index);
                     }
                     // All suit rows commit together; one bad row rolls back the batch.
@@ -524,10 +502,8 @@ namespace ZalroDex.Service
                     foreach (suitProductInfo Index in list)
                     {
                         string sql = "REPLACE INTO suitProductInfo " +
-                            "(SID,suitId,productId,qty,appupdateflag,updatetime,"
-                            + "updateid,backupflag,defOption1)" +
-                            " VALUES (@SID,@suitId,@productId,@qty,@appupdateflag,@updatetime,"
-                            + "@updateid,@backupflag,@defOption1)";
+                            "(ID,SuitID,ProductID,SpecID,Qty,DefSelect,MustSelect,iSort,PriceADD,Status,suitgroupno,appupdateflag,updatetime)" +
+                            " VALUES (@ID,@SuitID,@ProductID,@SpecID,@Qty,@DefSelect,@MustSelect,@iSort,@PriceADD,@Status,@suitgroupno,@appupdateflag,@updatetime)";
                         Connection.Execute(sql, Index);
                     }
                     // All suit product rows commit together; one bad row rolls back the batch.

@@ -198,7 +198,7 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE suitid=@suitid", new { suitid = productid }))
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid", new { suitid = productid }))
                 {
                     suitList.Add(o);
 
@@ -225,7 +225,7 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // The anonymous parameter is not referenced in the SQL. Only the literal -1000
                 // filters rows.
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE TRUID!=-1000;", new { suitid = -1000 }))
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ID!=-1000;", new { suitid = -1000 }))
                 {
                     suitList.Add(o);
 
@@ -250,9 +250,9 @@ namespace ZalroDex.Service
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 int i = 1;
-                // iSort is renumbered 1, 2, 3… in sortIndex order, so gaps or duplicates in
-                // sortIndex do not show up in iSort.
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE suitid=@suitid ORDER BY sortIndex", new { suitid = productid }))
+                // iSort is renumbered 1, 2, 3… in stored iSort order, so gaps or duplicates in
+                // the stored iSort do not show up.
+                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid ORDER BY iSort", new { suitid = productid }))
                 {
                     o.iSort = i;
                     suitList.Add(o);
@@ -278,7 +278,7 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE suitid=@suitid", new { suitid = productid }))
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE MealProductID=@suitid", new { suitid = productid }))
                 {
                     suitProdList.Add(o);
                 }
@@ -306,7 +306,7 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID=@groupID", new { groupID = groupID }))
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
                 {
 
                     suitProdcutList.Add(o);
@@ -337,7 +337,7 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Every group except -1000 is returned, so rows with that group id are left out of
                 // the full list.
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID!=@groupID", new { groupID = -1000 }))
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID!=@groupID", new { groupID = -1000 }))
                 {
                     suitProdcutList.Add(o);
                 }
@@ -390,7 +390,7 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitproductInfo WHERE groupID=@groupID", new { groupID = groupID }))
+                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
                 {
                     prodcutList.Add(o);
                 }
@@ -620,7 +620,7 @@ namespace ZalroDex.Service
                 {
                     // Rows are matched by ID from InsertSuitInfo. There is no transaction, so an
                     // error partway leaves the earlier rows updated and skips the rest.
-                    conn.Execute("UPDATE suitInfo SET TRUID=@TRUID,SUITID=@SUITID,suitName=@suitName,memo=@memo,num=@num,pro=@pro,pcts=@pcts,suitType=@suitType,sortIndex=@sortIndex WHERE ID=@ID", p);
+                    conn.Execute("UPDATE suitInfo SET ProductID=@ProductID,Name=@Name,MaxSelect=@MaxSelect,iSort=@iSort,Status=@Status,AppUpdateFlag=@AppUpdateFlag WHERE ID=@ID", p);
                 }
             }
             catch (Exception ex)
@@ -669,7 +669,7 @@ namespace ZalroDex.Service
                 {
                     // Keyed on ID, while DeleteSuitProductInfo matches rows on product, group and
                     // suit instead.
-                    conn.Execute("UPDATE suitProductInfo SET TRUID=@TRUID,productid=@PRODUCTID,groupid=@GROUPID,price=@price,discount=@discount,memberPrice=@memberPrice,suitid=@suitid,status=@status,isSuitGroup=@isSuitGroup,num=@num,disrate=@disrate WHERE ID=@ID", p);
+                    conn.Execute("UPDATE suitProductInfo SET ProductID=@ProductID,SuitID=@SuitID,SpecID=@SpecID,Qty=@Qty,DefSelect=@DefSelect,MustSelect=@MustSelect,iSort=@iSort,PriceADD=@PriceADD,Status=@Status,AppUpdateFlag=@AppUpdateFlag WHERE ID=@ID", p);
                 }
             }
             catch (Exception ex)

@@ -677,9 +677,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
 
             try
             {
-                // There is no ORDER BY, so ExecuteScalar returns whichever row SQLite gives first.
-                // That row is not guaranteed to hold the highest code.
-                string sql = "Select cast(code as int) from shopProductInfo  where sid=" + GlobalVariable.SID.ToString();
+                string sql = "Select max(cast(code as int)) from productInfo  where SPID=" + GlobalVariable.SPID.ToString();
 
                 object obj = null;
 

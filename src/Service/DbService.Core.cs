@@ -25,7 +25,7 @@ namespace ZalroDex.Service
 
         private static readonly string[] SalePayWayColumns = { "MasterID", "PayID", "PayName", "PayCode", "PayAmt", "Rate", "RRAmt", "ChangeAmt", "wx_trade", "wx_refund", "wx_client_sn", "Voucher", "Face", "MemberID", "CardNo", "OpenFlag", "AppPayFlag", "CPoint", "MemberNowMoney", "PointFlag", "DepositPayFlag", "WXPartnerID" };
 
-        private static readonly string[] ProductColumns = { "ID", "SPID", "Code", "TM", "Name", "EName", "Spell", "TypeID", "UnitName", "Price1", "MPrice1", "LowFlag", "ServiceFlag", "StopFlag", "DscFlag", "EditNumFlag", "SuitFlag", "ZfFlag", "CurFlag", "Cost", "SaleDuctType", "SaleDuctAmt", "ToGoDuctType", "ToGoDuctAmt", "OperID", "UpdateTime", "ImageURL", "Status", "AppUpdateFlag", "SpecID", "PrintFlag", "LabelFlag", "ShowFontSize", "iSort", "iSort2", "StockFlag", "MaterialID", "MaterialName", "servetype", "serveamt", "TPDishFlag", "FDID", "ZDID", "ScanFlag", "helpcode", "needconfirm", "PointFlag", "minsaleflag", "presentflag" };
+        internal static readonly string[] ProductColumns = { "ID", "SPID", "Code", "TM", "Name", "EName", "Spell", "TypeID", "UnitName", "Price1", "MPrice1", "LowFlag", "ServiceFlag", "StopFlag", "DscFlag", "EditNumFlag", "SuitFlag", "ZfFlag", "CurFlag", "Cost", "SaleDuctType", "SaleDuctAmt", "ToGoDuctType", "ToGoDuctAmt", "OperID", "UpdateTime", "ImageURL", "Status", "AppUpdateFlag", "SpecID", "PrintFlag", "LabelFlag", "ShowFontSize", "iSort", "iSort2", "StockFlag", "MaterialID", "MaterialName", "servetype", "serveamt", "TPDishFlag", "FDID", "ZDID", "ScanFlag", "helpcode", "needconfirm", "PointFlag", "minsaleflag", "presentflag" };
 
         /// <summary>
         /// INSERT 语句：列名即实体属性名，extra 为附加的“列=值”

@@ -27,6 +27,7 @@ namespace ZalroDex.Ui.Main
                     Step(text, "备注", () => CompareSynVersion.UpdateMemoInfo(ClientSynRequest.CheckMemoInfo(false)));
                     Step(text, "商品备注", () => CompareSynVersion.UpdateProductMemoInfo(ClientSynRequest.CheckProductMemoInfo(false)));
                     Step(text, "套餐", () => CompareSynVersion.UpdateSuitInfo(ClientSynRequest.CheckSuitInfo(false)));
+                    Step(text, "套餐商品", () => CompareSynVersion.UpdateSuitProductInfo(ClientSynRequest.CheckSuitProductInfo(false)));
                     Step(text, "桌台类型", () => CompareSynVersion.UpdateTableTypeInfo(ClientSynRequest.CheckTableTypeInfo(false)));
                     Step(text, "桌台", () => CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false)));
                     Step(text, "默认菜品", () => CompareSynVersion.UpdateOriginalProductInfo(ClientSynRequest.CheckOriginalProductInfo(false)));

@@ -164,6 +164,48 @@ namespace ZalroDex.Tests.Online
         }
 
         /// <summary>
+        /// Dishes as the product download builds them (its keys are hidden strings) are found by
+        /// code with their type, price and label flag.
+        /// </summary>
+        [Fact]
+        public void ProductsDownloadedAreFoundWithTheirTypeAndPrice()
+        {
+            CompareSynVersion.UpdateProductInfo(new List<productInfo> { new productInfo(5) { ID = 21, SPID = 2, Code = "1001", Name = "宫保鸡丁", Price1 = 28m, StopFlag = 0, LabelFlag = 1 } });
+
+            List<productInfo> found = new List<productInfo>();
+            DbService.QueryProductsByCode(found, 2, "1001", false);
+            productInfo dish = Assert.Single(found);
+            Assert.Equal(5, dish.TypeID);
+            Assert.Equal(28m, dish.Price1);
+            Assert.Equal(1, DbService.GetDishLabelFlag(21));
+        }
+
+        /// <summary>
+        /// A set meal's groups (built as the download builds them; its keys are hidden strings)
+        /// and its dishes downloaded by 更新资料 are what the set-meal window lists for the meal
+        /// and the change-dish window for a group, with the dish's name.
+        /// </summary>
+        [Fact]
+        public void SetMealGroupsAndDishesDownloadedAreListedForTheMeal()
+        {
+            CompareSynVersion.UpdateProductInfo(new List<productInfo> { new productInfo(5) { ID = 21, SPID = 2, Code = "1001", Name = "可乐", StopFlag = 0 } });
+            CompareSynVersion.UpdateSuitInfo(new List<suitInfo> { new suitInfo { ID = 3, ProductID = 30, Name = "饮料", MaxSelect = 1 } });
+            Server.Table("suitproduct").Add(JObject.Parse("{\"ID\":8,\"SuitID\":3,\"ProductID\":21,\"ORDQty\":2,\"DefSelect\":1}"));
+            CompareSynVersion.UpdateSuitProductInfo(ClientSynRequest.CheckSuitProductInfo(false));
+
+            List<suitInfo> groups = new List<suitInfo>();
+            DbService.GetSuitInfo(30, groups);
+            Assert.Equal(1, Assert.Single(groups).MaxSelect);
+            List<suitProductInfo> dishes = new List<suitProductInfo>();
+            DbService.GetSuitProductInfo(30, dishes);
+            suitProductInfo dish = Assert.Single(dishes);
+            Assert.Equal(3, dish.SuitID);
+            Assert.Equal("可乐", dish.Name);
+            Assert.Equal(2m, dish.Qty);
+            Assert.Equal(21L, Assert.Single(DbService.GetSuitProdctInfo(3)).ProductID);
+        }
+
+        /// <summary>
         /// The store's pay ways, downloaded by 更新资料, are what the payment screen lists.
         /// </summary>
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
@@ -43,6 +44,33 @@ namespace ZalroDex.Tests.Screens
             Assert.Empty(found);
             DbService.QueryProductsByCode(found, 2, "1002", false);
             Assert.Single(found);
+        }
+
+        /// <summary>
+        /// The product screen's offline 生成编码 follows the brand's highest code.
+        /// </summary>
+        [Fact]
+        public void NewProductCodeFollowsTheHighestCode()
+        {
+            DbService.InsertProduct(new productInfo(5) { ID = 21, SPID = 2, Code = "1009" });
+            DbService.InsertProduct(new productInfo(5) { ID = 22, SPID = 2, Code = "1001" });
+            DbService.InsertProduct(new productInfo(5) { ID = 23, SPID = 3, Code = "2000" });
+
+            Assert.Equal("1010", DbService.GenProductCode());
+        }
+
+        /// <summary>
+        /// The product order saved a second time (ProductSort's OK) replaces the first.
+        /// </summary>
+        [Fact]
+        public void ProductOrderSavedAgainReplacesTheFirst()
+        {
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 1), new productSortInfo(2, 22, 2) });
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 2), new productSortInfo(2, 22, 1) });
+
+            List<productSortInfo> sorts = ProductService.GetProductSort2Info(2);
+            Assert.Equal(2, sorts.Count);
+            Assert.Equal(2, sorts.Single(s => s.ProductID == 21).Sort);
         }
     }
 }

@@ -142,6 +142,8 @@ namespace BackOffice
                     {
                         lock (Sales)
                         {
+                            // A bill sent again (its reply lost) replaces the one kept from the same till.
+                            Sales.RemoveAll(x => (string)x["master"][0]["ID"] == (string)sale["master"][0]["ID"] && (string)x["master"][0]["MachNo"] == (string)sale["master"][0]["MachNo"]);
                             Sales.Add(sale);
                         }
                         saved.Add(new JObject { ["F_Success"] = "00", ["id"] = sale["master"][0]["ID"] });
@@ -371,7 +373,8 @@ namespace BackOffice
                 case "GetSaleBillInfo":
                     JObject q = JObject.Parse(form["gsonparm"]);
                     return Rows(new JArray(Sales.Where(x => (DateTime?)x["master"][0]["PayTime"] >= (DateTime)q["StartDate"] && (DateTime?)x["master"][0]["PayTime"] <= (DateTime)q["EndDate"]
-                        && new[] { "BillNo", "TableNo", "RefundBillNo", "BillType" }.All(k => q.GetValue(k, StringComparison.OrdinalIgnoreCase) == null || (string)x["master"][0][k] == (string)q.GetValue(k, StringComparison.OrdinalIgnoreCase)))
+                        && new[] { "BillNo", "TableNo", "RefundBillNo", "BillType", "OrderNumber" }.All(k => q.GetValue(k, StringComparison.OrdinalIgnoreCase) == null || (string)((JObject)x["master"][0]).GetValue(k, StringComparison.OrdinalIgnoreCase) == (string)q.GetValue(k, StringComparison.OrdinalIgnoreCase))
+                        && (q["EquityCardNo"] == null || Members.Any(m => (string)m["id"] == (string)x["master"][0]["MemberID"] && (string)m["cardno"] == (string)q["EquityCardNo"])))
                         .Select(x => new JObject(((JObject)x["master"][0]).Properties()) { ["DetailList"] = new JArray(x["detail"].Select(d => new JObject(((JObject)d).Properties()) { ["iserDetailID"] = d["ID"] })), ["MemoList"] = x["memo"], ["PayList"] = x["pay"] }).ToArray()));
                 case "GetMemberTodaySaleCount.ashx":
                     return Rows(Sales.Count(x => ((DateTime?)x["master"][0]["PayTime"] ?? DateTime.MinValue).Date == DateTime.Today && x["pay"].Any(p => (string)p["MemberID"] == form["memberid"])));

@@ -152,6 +152,10 @@ namespace ZalroDex.Ui.Main
             // backgroundWorker2 is only wired here. It starts from RunUpLoadBWorker.
             backgroundWorker2.DoWork += upmain_bw_DoWork;
             backgroundWorker2.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
+            // Bills and hand-overs not sent at checkout (offline, or refused) are sent again every minute.
+            UpLoadPaymentTimer = new System.Timers.Timer(60000);
+            UpLoadPaymentTimer.Elapsed += UploadTimer_Elapsed;
+            UpLoadPaymentTimer.Start();
             MainPrintService.InitThreadByPrinter();
             Thread printThread = new Thread(PrintLoop);
             printThread.IsBackground = true;

@@ -44,6 +44,11 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(1, ClientSynRequest.GetSaleMasterInfo("2024-01-01 00:00:00", "2024-01-01 23:59:59", "B0005", "", "", masters, lines, new ObservableCollection<saleMemoInfo>(), new ObservableCollection<salePayWayInfo>()));
             Assert.Equal("B0005", Assert.Single(masters).BillNo);
             Assert.Equal("水煮鱼", Assert.Single(lines).ProductName);
+            // Asked by a member's card (the query screen's member box), a bill of no member is not listed.
+            Server.Members.Add(new JObject { ["id"] = 1001, ["cardno"] = "8001" });
+            masters.Clear();
+            ClientSynRequest.GetSaleMasterInfo("2024-01-01 00:00:00", "2024-01-01 23:59:59", "", "", "", masters, lines, new ObservableCollection<saleMemoInfo>(), new ObservableCollection<salePayWayInfo>(), 0, "", "8001");
+            Assert.Empty(masters);
             Assert.Equal(1, ClientSynRequest.queryMasterByBillno("B0005", 38m));
             Assert.Equal(-1, ClientSynRequest.queryBillnoYNRefund("B0005", 38m));
             Assert.Equal(1, ClientSynRequest.SaleRefund("B0005", 38m, "菜品问题"));

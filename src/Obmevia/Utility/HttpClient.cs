@@ -17,7 +17,8 @@ namespace Obmevia.Utility
         /// </summary>
         public int timeout = 100;
 
-        public NameValueCollection PostingData = new NameValueCollection();
+        // 名称区分大小写：SID 与会话的 sid 是两个字段（各自签名），不合成一个
+        public NameValueCollection PostingData = new NameValueCollection(System.StringComparer.Ordinal);
 
         public HttpClient(string url)
         {

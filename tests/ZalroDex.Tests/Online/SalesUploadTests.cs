@@ -31,6 +31,10 @@ namespace ZalroDex.Tests.Online
             // The uploaded sale is marked so that it is not sent again.
             ClientSynRequest.UploadPaymentInfo();
             Assert.Single(Server.Sales);
+            // Sent again after its reply was lost (not marked), it is still kept once.
+            Execute("UPDATE t_sale_master SET UPFlag=0");
+            ClientSynRequest.UploadPaymentInfo();
+            Assert.Single(Server.Sales);
             // So is an uploaded hand-over.
             DbService.InsertHandOverMasterInfo(new handoverMasterInfo { SID = 1, SPID = 2, OperID = 7, RRAmt = 38m });
             ClientSynRequest.UploadHandOverInfo();

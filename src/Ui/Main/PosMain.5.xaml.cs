@@ -576,7 +576,7 @@ namespace ZalroDex.Ui.Main
             {
                 if (product.leftOqty <= 0)
                 {
-                    if (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(g => g.procode == product.Code).Count() > 0))
+                    if (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(g => g.productid == product.ID).Count() > 0))
                     {
                         CMessageBox.Show("该商品没有库存!");
                         return;
@@ -587,9 +587,9 @@ namespace ZalroDex.Ui.Main
             {
                 List<productSpecInfo> sList = new List<productSpecInfo>();
                 DbService.GetProductSpecList(product.ID, sList);
-                if (sList.Count < 0 && product.leftOqty <= 0)
+                if (sList.Count <= 0 && product.leftOqty <= 0)
                 {
-                    if (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(g => g.procode == product.Code).Count() > 0))
+                    if (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(g => g.productid == product.ID).Count() > 0))
                     {
                         CMessageBox.Show("该粒度没有库存!");
                         return;

@@ -66,18 +66,18 @@ namespace ZalroDex.Ui.Main
                     // GoodsSpecId. Otherwise only the product-level entry (specid == 0) is used.
                     if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                     {
-                        // Only tiles tagged "1" hold a productInfo in Content, so the cast below
+                        // Only tiles tagged "商品" hold a productInfo in Content, so the cast below
                         // is done only after this tag check.
-                        if ((string)ucProductPanel.Tag == "1" && GetProductWarnData.Where(x => x.specid == bm.SpecID).Count() > 0)
+                        if ((string)ucProductPanel.Tag == "商品" && GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).Count() > 0)
                         {
-                            // First() picks the first entry for this spec. If several entries
-                            // share a specid, only the first one is checked and updated.
-                            if (GetProductWarnData.Where(x => x.specid == bm.SpecID).First().productid == ((productInfo)ucProductPanel.Content).ID)
+                            // The entry is the one of this dish and spec, so the tile matched is
+                            // the dish's own.
+                            if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().productid == ((productInfo)ucProductPanel.Content).ID)
                             {
                                 // The limit is checked before anything is deducted, so the item
                                 // that would bring the amount to zero or below is still accepted.
                                 // The next item after that is refused.
-                                if (GetProductWarnData.Where(x => x.specid == bm.SpecID).First().leftOqty <= 0)
+                                if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().leftOqty <= 0)
                                 {
                                     if (isshow)
                                     {
@@ -145,11 +145,11 @@ namespace ZalroDex.Ui.Main
                     {
                         // Product-level branch: the deduction is always 1 or t, whatever StockQty
                         // the specifications carry.
-                        if ((string)ucProductPanel.Tag == "1" && GetProductWarnData.Where(x => x.specid == 0).Count() > 0)
+                        if ((string)ucProductPanel.Tag == "商品" && GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).Count() > 0)
                         {
-                            if (GetProductWarnData.Where(x => x.specid == 0).First().productid == ((productInfo)ucProductPanel.Content).ID)
+                            if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().productid == ((productInfo)ucProductPanel.Content).ID)
                             {
-                                if (GetProductWarnData.Where(x => x.specid == 0).First().leftOqty <= 0)
+                                if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().leftOqty <= 0)
                                 {
                                     if (isshow)
                                     {
@@ -186,7 +186,7 @@ namespace ZalroDex.Ui.Main
                 // amounts.
                 if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                 {
-                    if (GetProductWarnData.Where(x => x.specid == bm.SpecID).Count() > 0)
+                    if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).Count() > 0)
                     {
                         if (t == 0)     //扫条码
                         {
@@ -197,16 +197,16 @@ namespace ZalroDex.Ui.Main
                                 {
                                     // Math.Abs applies only to a scan. The quantity-change path
                                     // below multiplies by the signed StockQty.
-                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty += Math.Abs(aaaeee.StockQty);
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty += Math.Abs(aaaeee.StockQty);
                                 }
                                 else
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty++;
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty++;
                                 }
                             }
                             else
                             {
-                                GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty++;
+                                GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty++;
                             }
 
                         }
@@ -217,16 +217,16 @@ namespace ZalroDex.Ui.Main
                                 productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
                                 if (aaaeee != null)
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t * aaaeee.StockQty;
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t * aaaeee.StockQty;
                                 }
                                 else
                                 {
-                                    GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t;
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t;
                                 }
                             }
                             else
                             {
-                                GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.specid == bm.SpecID).First().saleqty + t;
+                                GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t;
                             }
                         }
 
@@ -238,19 +238,19 @@ namespace ZalroDex.Ui.Main
 
                     // Product-level sold count: scans add 1 and quantity changes add t, with no
                     // specification scaling.
-                    if (GetProductWarnData.Where(x => x.specid == 0).Count() > 0)
+                    if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).Count() > 0)
                     {
                         if (t == 0)     //扫条码
                         {
 
-                            GetProductWarnData.Where(x => x.specid == 0).First().saleqty++;
+                            GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty++;
 
 
                         }
                         else         //更改数量
                         {
 
-                            GetProductWarnData.Where(x => x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.specid == 0).First().saleqty + t;
+                            GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty + t;
 
                         }
                     }
@@ -299,9 +299,9 @@ namespace ZalroDex.Ui.Main
                 foreach (UserControl ucProductPanel in ShowPanel.Children)
                 {
 
-                    if ((string)ucProductPanel.Tag == "1" && GetProductWarnData.Where(x => x.specid == 0).Count() > 0)
+                    if ((string)ucProductPanel.Tag == "商品" && GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).Count() > 0)
                     {
-                        if (GetProductWarnData.Where(x => x.specid == 0).First().productid == ((productInfo)ucProductPanel.Content).ID)
+                        if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().productid == ((productInfo)ucProductPanel.Content).ID)
                         {
                             // A scan removal adds back exactly 1, even if the matching removal
                             // deducted a StockQty multiple.
@@ -341,12 +341,12 @@ namespace ZalroDex.Ui.Main
 
                 // The sold count is reduced by the same amount that was restored to the tile.
                 // There is no floor, so saleqty can go below zero.
-                if (GetProductWarnData.Where(x => x.specid == 0).Count() > 0)
+                if (GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).Count() > 0)
                 {
                     if (t == 0)     //扫条码
                     {
 
-                        GetProductWarnData.Where(x => x.specid == 0).First().saleqty--;
+                        GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty--;
 
 
                     }
@@ -354,11 +354,11 @@ namespace ZalroDex.Ui.Main
                     {
                         if (ZDSL == 0)
                         {
-                            GetProductWarnData.Where(x => x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.specid == 0).First().saleqty - Math.Abs(bm.GoodsNum); ;
+                            GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty - Math.Abs(bm.GoodsNum); ;
                         }
                         else
                         {
-                            GetProductWarnData.Where(x => x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.specid == 0).First().saleqty - ZDSL; ;
+                            GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == 0).First().saleqty - ZDSL; ;
                         }
 
                     }

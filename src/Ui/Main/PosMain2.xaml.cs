@@ -87,16 +87,16 @@ namespace ZalroDex.Ui.Main
                 {
                     foreach (var item in this.ShowPanel.Children)
                     {
-                        // Only tiles tagged "ProductView" carry a productInfo as their content, so
+                        // Only tiles tagged "商品" carry a productInfo as their content, so
                         // other children are skipped before the cast.
-                        if (((System.Windows.Controls.UserControl)item).Tag.ToString() == "ProductView")
+                        if (((System.Windows.Controls.UserControl)item).Tag.ToString() == "商品")
                         {
                             var prod = (ZalroDex.Entity.productInfo)((UserControl)item).Content;
                             if (prod == null) continue;
                             // Every tile is cleared first, so a product that no longer appears in
                             // the warning data loses its sold-out mark on this pass.
                             prod.IsGQ = false;
-                            if (this.GetProductWarnData.Where(a => a.VipProdID == prod.ID).Count() > 0)
+                            if (this.GetProductWarnData.Where(a => a.productid == prod.ID).Count() > 0)
                             {
                                 bool ischeck = true;
                                 List<productSpecInfo> list = new List<productSpecInfo>();
@@ -108,7 +108,7 @@ namespace ZalroDex.Ui.Main
                                     prod.IsGQ = true;
                                     // The largest leftOqty among the product's warning rows is
                                     // shown. For example, rows with 3 and 5 give 5.
-                                    prod.leftOqty = this.GetProductWarnData.Where(a => a.VipProdID == prod.ID).OrderByDescending(a => a.leftOqty).First().leftOqty;
+                                    prod.leftOqty = this.GetProductWarnData.Where(a => a.productid == prod.ID).OrderByDescending(a => a.leftOqty).First().leftOqty;
                                     prod.prodSpecList = list.ToList();
                                 }
                                 else
@@ -117,16 +117,16 @@ namespace ZalroDex.Ui.Main
                                     {
                                         foreach (var p in list)
                                         {
-                                            // Spec rows are matched by comparing the spec's
-                                            // FlavorID with StdSpecFlag. The matching row's
+                                            // Spec rows are matched on the product and the
+                                            // spec's SpecID. The matching row's
                                             // quantity and the row itself are copied onto the
                                             // spec.
-                                            if (this.GetProductWarnData.Where(a => a.StdSpecFlag == p.FlavorID).Count() > 0)
+                                            if (this.GetProductWarnData.Where(a => a.productid == prod.ID && a.specid == p.SpecID).Count() > 0)
                                             {
                                                 ischeck = true;
                                                 p.IsGQ = true;
-                                                p.leftOqty = this.GetProductWarnData.Where(a => a.StdSpecFlag == p.FlavorID).First().leftOqty;
-                                                p.PWInfo = this.GetProductWarnData.Where(a => a.StdSpecFlag == p.FlavorID).First();
+                                                p.leftOqty = this.GetProductWarnData.Where(a => a.productid == prod.ID && a.specid == p.SpecID).First().leftOqty;
+                                                p.PWInfo = this.GetProductWarnData.Where(a => a.productid == prod.ID && a.specid == p.SpecID).First();
                                             }
                                             else
                                                 continue;
@@ -136,9 +136,9 @@ namespace ZalroDex.Ui.Main
                                     {
                                         prod.IsGQ = true;
                                         // The remaining quantity comes from the product-level
-                                        // rows, those with StdSpecFlag 0. The largest value is
+                                        // rows, those with specid 0. The largest value is
                                         // taken, as in the per-product case.
-                                        prod.leftOqty = this.GetProductWarnData.Where(a => a.VipProdID == prod.ID && a.StdSpecFlag == 0).OrderByDescending(a => a.leftOqty).First().leftOqty;
+                                        prod.leftOqty = this.GetProductWarnData.Where(a => a.productid == prod.ID && a.specid == 0).OrderByDescending(a => a.leftOqty).First().leftOqty;
                                     }
                                     prod.prodSpecList = list.ToList();
                                 }

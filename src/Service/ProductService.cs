@@ -46,7 +46,7 @@ namespace ZalroDex.Service
             }
             if (sort == "999888" || sort == "998999")
             {
-                return " order by (select Sort from productsortInfo where productsortInfo.productId = ID)";
+                return " order by (select Sort from productsortInfo where productsortInfo.productId = productInfo.ID)";
             }
             return "";
         }

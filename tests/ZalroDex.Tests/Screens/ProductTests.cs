@@ -44,5 +44,17 @@ namespace ZalroDex.Tests.Screens
             DbService.QueryProductsByCode(found, 2, "1002", false);
             Assert.Single(found);
         }
+
+        [Fact]
+        public void CustomOrderSavedAgainIsTheOrderProductsAreListedIn()
+        {
+            Execute("insert into productInfo(ID,SPID,Code) values(21,2,'1001'),(22,2,'1002'),(23,2,'1003')");
+            // The sort screen saves an order, then the reverse of it.
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 1), new productSortInfo(2, 22, 2), new productSortInfo(2, 23, 3) });
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 23, 1), new productSortInfo(2, 22, 2), new productSortInfo(2, 21, 3) });
+
+            Assert.Equal(3, ProductService.GetProductSort2Info(2).Count);
+            Assert.Equal("23,22,21", Scalar<string>("select group_concat(ID) from (select ID from productInfo where SPID=2" + ProductService.GetProductSortSql("999888") + ")"));
+        }
     }
 }

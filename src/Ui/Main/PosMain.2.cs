@@ -240,9 +240,9 @@ namespace ZalroDex.Ui.Main
                 {
                     foreach (var spec in specList)
                     {
-                        // Spec IDs are matched against the product IDs in the warning list,
-                        // whereas the quantity shortcut matches them against the spec IDs.
-                        if (GetProductWarnData.Where(pw => pw.productid == spec.ID).Count() > 0)
+                        // A warning row of this dish and spec (specid as the sold-out screen
+                        // saves it) means the dish is sold by spec.
+                        if (GetProductWarnData.Where(pw => pw.productid == billItemModel.ID && pw.specid == spec.SpecID).Count() > 0)
                         {
                             onlyQue = true;
                         }
@@ -278,13 +278,13 @@ namespace ZalroDex.Ui.Main
             userControl.MouseLeftButtonUp += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
             userControl.MouseDoubleClick += new MouseButtonEventHandler(itemOrderUserControl_MouseLeftButtonUp);
             OrderPanel.Children.Add(userControl);
-            // When a second screen is configured, the same item is mirrored to the main window
-            // there.
+            // When a second screen is configured, the same item is mirrored to the customer
+            // display.
             if (AppReg.SysParainfo.OtherScreen == "1")
             {
-                if (AppReg.mainWindow != null)
+                if (AppReg.SecondScreen != null)
                 {
-                    AppReg.mainWindow.AddSuitBillItem(item);
+                    AppReg.SecondScreen.AddSuitBillItem(item);
                 }
             }
         }

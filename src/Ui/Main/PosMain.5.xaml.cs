@@ -659,7 +659,7 @@ namespace ZalroDex.Ui.Main
                 if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
                 {
                     //粒度更新库存判断
-                    if (GetProductWarnData.Where(x => x.procode == BarCode && (x.type == 1 || x.type == 2)).Count() > 0)//套餐起作用
+                    if (GetProductWarnData.Where(x => x.productid == product.ID).Count() > 0)//套餐起作用
                     {
                         if (CurBillItem.prodSpecList != null && CurBillItem.prodSpecList.Count() > 0)
                         {
@@ -670,18 +670,18 @@ namespace ZalroDex.Ui.Main
                                  // For items sold by spec, the sold count grows by quantity times
                                  // the spec's StockQty. For example, 1 tap of a spec with StockQty
                                  // 0.5 adds 0.5.
-                                 GetProductWarnData.Where(x => x.procode == product.Code && (x.type == 1 || x.type == 2)).First().saleqty += Math.Abs(GoodsNum * spe.StockQty);
+                                 GetProductWarnData.Where(x => x.productid == product.ID).First().saleqty += Math.Abs(GoodsNum * spe.StockQty);
 
                             }
                             else
                             {
-                                GetProductWarnData.Where(x => x.procode == product.Code && (x.type == 1 || x.type == 2)).First().saleqty += GoodsNum;
+                                GetProductWarnData.Where(x => x.productid == product.ID).First().saleqty += GoodsNum;
 
                             }
                         }
                         else
                         {
-                            GetProductWarnData.Where(x => x.procode == product.Code && (x.type == 1 || x.type == 2)).First().saleqty += GoodsNum;
+                            GetProductWarnData.Where(x => x.productid == product.ID).First().saleqty += GoodsNum;
 
                         }
                         //更新库存信息
@@ -690,9 +690,9 @@ namespace ZalroDex.Ui.Main
                 }
                 else //粒度判断
                 {
-                    if (GetProductWarnData.Where(x => x.procode == BarCode && (x.type == 1 || x.type == 2)).Count() > 0)//套餐起作用
+                    if (GetProductWarnData.Where(x => x.productid == product.ID).Count() > 0)//套餐起作用
                     {
-                        GetProductWarnData.Where(x => x.procode == product.Code && (x.type == 1 || x.type == 2)).First().saleqty += GoodsNum;
+                        GetProductWarnData.Where(x => x.productid == product.ID).First().saleqty += GoodsNum;
 
                         //更新库存信息
                         UpdateGQ();

@@ -28,11 +28,12 @@ namespace ZalroDex.Service
                 string sql = @"SELECT main.id as id ,main.sid as sid , main.comid as comid , main.productid as productid ," +
                        @"main.hotsaletype as hotsaletype , main.createtime as createtime , main.updatetime as updatetime" +
                        @",main.spid,main.code,main.name,main.price1,main.isort,main.status,main.saleqty,main.macno,main.operid,main.appupdateflag" +
-                       @" FROM produg_gradehot_jhs main where main.sid = @sid and main.comid = @comid";
+                       @" FROM produg_gradehot_jhs main where main.sid = @sid and main.comid = @comid and ifnull(main.status, 0) <> -1";
                         // Ascending id gives a stable order, so rows come back in insertion order.
                         sql += @" order  by id asc ";
                 SQLiteConnection conn = DbUtils.getConnection();
-                // Only rows for the current SID and comid are returned.
+                // Only rows for the current SID and comid are returned, less those removed on the
+                // screen (status -1, kept until their upload deletes them).
                 foreach (var m in conn.Query<t_product_hot_Model>(sql, new { sid = GlobalData.SID, comid = GlobalData.CompanyID }))
                 {
                     hot.Add(m);
@@ -119,8 +120,9 @@ namespace ZalroDex.Service
             List<productInfo> hot = new List<productInfo>();
             try
             {
-                // The inner join drops any hot-sale row whose product is not in productInfo.
-                string sql = @"SELECT p.* FROM produg_gradehot_jhs main INNER JOIN productInfo p ON main.productid=p.ID where main.comid= @comid and main.sid= @sid";
+                // The inner join drops any hot-sale row whose product is not in productInfo; rows
+                // removed on the screen (status -1) are not shown.
+                string sql = @"SELECT p.* FROM produg_gradehot_jhs main INNER JOIN productInfo p ON main.productid=p.ID where main.comid= @comid and main.sid= @sid and ifnull(main.status, 0) <> -1";
                 // Output follows the hot-sale table's id order, not the product order.
                 sql += @" order by main.id asc ";
                 SQLiteConnection conn = DbUtils.getConnection();

@@ -37,6 +37,14 @@ namespace ZalroDex.Tests.Services
             List<productInfo> shown = HotSaleProductService.GetProductByHotSale();
             Assert.Equal(new long[] { 22, 21 }, new[] { shown[0].ID, shown[1].ID });
             Assert.Equal("宫保鸡丁", shown[1].Name);
+            // Removed in the screen (its Save marks the stored row -1 and flag 2 until the upload
+            // deletes it): the till and the screen no longer list it, the upload still sends it.
+            hot[0].status = -1;
+            hot[0].appupdateflag = 2;
+            HotSaleProductService.UpdateProductHotSale(new List<t_product_hot_Model> { hot[0] });
+            Assert.Equal(21, Assert.Single(HotSaleProductService.GetProductByHotSale()).ID);
+            Assert.Single(HotSaleProductService.GetProductHotSale());
+            Assert.Equal(2, HotSaleProductService.QueryLocalAddHotSaleProduct().Count);
             // Another store of the chain has none.
             GlobalData.SID = 6;
             Assert.Empty(HotSaleProductService.GetProductHotSale());

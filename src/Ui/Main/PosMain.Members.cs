@@ -116,11 +116,11 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// 桌台被锁定时不能改单
+        /// 桌台被别的收银机锁定时不能改单（本机打开桌台时用自己的机器号锁住它）
         /// </summary>
         private int CheckTableStatus()
         {
-            if (tableInfo != null && tableInfo.ID > 0 && TableService.isLockTable(tableInfo))
+            if (tableInfo != null && tableInfo.ID > 0 && !string.IsNullOrWhiteSpace(tableInfo.lockmachno) && tableInfo.lockmachno != devicecode && TableService.isLockTable(tableInfo))
             {
                 return -1;
             }

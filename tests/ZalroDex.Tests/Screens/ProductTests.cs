@@ -59,18 +59,16 @@ namespace ZalroDex.Tests.Screens
             Assert.Equal("1010", DbService.GenProductCode());
         }
 
-        /// <summary>
-        /// The product order saved a second time (ProductSort's OK) replaces the first.
-        /// </summary>
         [Fact]
-        public void ProductOrderSavedAgainReplacesTheFirst()
+        public void CustomOrderSavedAgainIsTheOrderProductsAreListedIn()
         {
-            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 1), new productSortInfo(2, 22, 2) });
-            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 2), new productSortInfo(2, 22, 1) });
+            Execute("insert into productInfo(ID,SPID,Code) values(21,2,'1001'),(22,2,'1002'),(23,2,'1003')");
+            // The sort screen saves an order, then the reverse of it.
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 21, 1), new productSortInfo(2, 22, 2), new productSortInfo(2, 23, 3) });
+            ProductService.InsertProductSortInfo(new[] { new productSortInfo(2, 23, 1), new productSortInfo(2, 22, 2), new productSortInfo(2, 21, 3) });
 
-            List<productSortInfo> sorts = ProductService.GetProductSort2Info(2);
-            Assert.Equal(2, sorts.Count);
-            Assert.Equal(2, sorts.Single(s => s.ProductID == 21).Sort);
+            Assert.Equal(3, ProductService.GetProductSort2Info(2).Count);
+            Assert.Equal("23,22,21", Scalar<string>("select group_concat(ID) from (select ID from productInfo where SPID=2" + ProductService.GetProductSortSql("999888") + ")"));
         }
     }
 }

@@ -125,7 +125,8 @@ namespace BackOffice
             switch (name)
             {
                 case "ping.aspx":
-                    return new JObject { ["F_Success"] = "00", ["F_ServerTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["IP"] = new JObject() };
+                    // NewPrintCmd: the scan orders waiting, which the main till then fetches (CySyn/bardish).
+                    return new JObject { ["F_Success"] = "00", ["F_ServerTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["IP"] = new JObject { ["NewPrintCmd"] = Table("CySyn/bardish").Count } };
                 case "DownTables.ashx":
                 case "DownTablesNew.ashx":
                 case "DownTablesChk.ashx":
@@ -534,7 +535,7 @@ namespace BackOffice
                     if (string.IsNullOrEmpty((string)master["billid"]))
                     {
                         master["id"] = Interlocked.Increment(ref lastId);
-                        master["billid"] = "R" + master["id"];
+                        master["billid"] = master["billno"] = "R" + master["id"];
                         master["createtime"] = DateTime.Now;
                     }
                     Reserves.RemoveAll(r => (string)r["billid"] == (string)master["billid"]);
@@ -558,8 +559,11 @@ namespace BackOffice
             {
                 case "reserve_cancel.do":
                 case "reserve_complete.do":
+                    bill["status"] = action == "reserve_cancel.do" ? 4 : 2;
+                    break;
                 case "reserve_reset.do":
-                    bill["status"] = action == "reserve_cancel.do" ? 4 : action == "reserve_complete.do" ? 2 : 1;
+                    // Reset empties the reservation's dishes (ReserveMgmt's 重置菜品).
+                    bill["detaillist"] = new JArray();
                     break;
                 case "reserve_delete.do":
                     Reserves.Remove(bill);

@@ -652,9 +652,10 @@ namespace ZalroDex.Service
             int i = 0;
             try
             {
-                // orderid is a long, so joining it into the SQL text cannot inject anything. A
-                // result of 0 means the order does not belong to this store.
-                string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE ISID =" + GlobalData.SID.ToString() + @"  AND ID = " + orderid.ToString();
+                // orderid is a long, so joining it into the SQL text cannot inject anything. The
+                // sale made from a scan order keeps the order's id as BarCodeDishID; a result of 0
+                // means no sale of this store was made from it.
+                string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE ISID =" + GlobalData.SID.ToString() + @"  AND BarCodeDishID = " + orderid.ToString();
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql);
                 if (ob != null)

@@ -943,7 +943,7 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                     m.OpenFlag = payWay.OpenFlag;
                     m.PointFlag = payWay.PointFlag;
                     payList.Add(m);
-                    if (!DbService.InsertSalePaWayInfoList(payList))
+                    if (!DbService.InsertSalePaWayInfo(payList))
                     {
                         mResult.mealret = -14;
                         mResult.mealretstr = @"插入支付失败";

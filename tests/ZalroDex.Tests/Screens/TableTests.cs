@@ -70,6 +70,18 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void APaidScanOrderIsNotMadeIntoASaleTwice()
+        {
+            // Saved as TableService.GenFastFoodByBarCodeDish saves the sale of scan order 5001.
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0007", BarCodeDishID = 5001 };
+            Assert.True(DbService.InsertSaleMasterInfo(master));
+
+            // Its next fetch finds that sale; an order whose id is only a sale's own ID finds none.
+            Assert.Equal(1, DbService.GetSaleMasterCountByOrderID(5001));
+            Assert.Equal(0, DbService.GetSaleMasterCountByOrderID(master.ID));
+        }
+
+        [Fact]
         public void DeliverySeatsAreStoredAndReadBackForTheStore()
         {
             DeliverSeatService service = new DeliverSeatService();

@@ -98,7 +98,7 @@ namespace ZalroDex.Ui.Main.ReserveManage
         public IList<tableTypeInfo> TableTypeList
         {
             get { return _TableTypeList; }
-            set { _TableTypeList = value; }
+            set { _TableTypeList = value; NotifyPropertyChanged("TableTypeList"); }
         }
 
         private IList<userInfo> _UserList = null;

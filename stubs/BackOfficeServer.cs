@@ -538,6 +538,8 @@ namespace BackOffice
                         master["billid"] = master["billno"] = "R" + master["id"];
                         master["createtime"] = DateTime.Now;
                     }
+                    // The tables with their names, from which the reservation list (GetTableName) shows the area.
+                    master["tableinfos"] = new JArray(tables(master).Zip(((string)master["tablename"] ?? "").Split(','), (t, n) => new JObject { ["ID"] = int.Parse(t), ["Name"] = n }));
                     Reserves.RemoveAll(r => (string)r["billid"] == (string)master["billid"]);
                     Reserves.Add(master);
                     return Rows(master);
@@ -549,7 +551,7 @@ namespace BackOffice
                     return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
                 case "query.do":
                 case "reserve_check_table.do":
-                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Download("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Download("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"], ["reverseCometime"] = r["cometime"] })).ToArray()));
             }
             if (bill == null)
             {

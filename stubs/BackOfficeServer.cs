@@ -1,6 +1,6 @@
 // Stand-in for the chain back-office server (the head-office host behind Constants.SERVER_URL), which
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
-// keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
+// keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx, with the number of scan orders waiting), table download
 // (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the deposits (answered under uploadlist too), the
 // hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back with the dish's uploaded sales since), sales upload
 // (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store

@@ -1,6 +1,6 @@
 // Stand-in for the chain back-office server (the head-office host behind Constants.SERVER_URL), which
 // cannot be had here: a small HTTP listener on 127.0.0.1 that takes the form POSTs of ClientSynRequest,
-// keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx), table download
+// keeps what is uploaded and serves it back. Endpoints: online check (ping.aspx, with the number of scan orders waiting), table download
 // (DownTables*.ashx; members and tables saved on screen come back as kept), table upload (UpdateTablesNew/DelInsUpdateTables/GQUpdateTables.ashx, e.g. the deposits (answered under uploadlist too), the
 // hand-over, product edits and the sold-out quantities, which GetWarnProducts serves back with the dish's uploaded sales since), sales upload
 // (ServePaymentUpdate.bx) with the server sale query, bill look-ups, refunds and top sellers, the store
@@ -125,7 +125,8 @@ namespace BackOffice
             switch (name)
             {
                 case "ping.aspx":
-                    return new JObject { ["F_Success"] = "00", ["F_ServerTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["IP"] = new JObject() };
+                    // NewPrintCmd: the scan orders waiting, which the main till then fetches (CySyn/bardish).
+                    return new JObject { ["F_Success"] = "00", ["F_ServerTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["IP"] = new JObject { ["NewPrintCmd"] = Table("CySyn/bardish").Count } };
                 case "DownTables.ashx":
                 case "DownTablesNew.ashx":
                 case "DownTablesChk.ashx":
@@ -537,9 +538,11 @@ namespace BackOffice
                     if (string.IsNullOrEmpty((string)master["billid"]))
                     {
                         master["id"] = Interlocked.Increment(ref lastId);
-                        master["billid"] = "R" + master["id"];
+                        master["billid"] = master["billno"] = "R" + master["id"];
                         master["createtime"] = DateTime.Now;
                     }
+                    // The tables with their names, from which the reservation list (GetTableName) shows the area.
+                    master["tableinfos"] = new JArray(tables(master).Zip(((string)master["tablename"] ?? "").Split(','), (t, n) => new JObject { ["ID"] = int.Parse(t), ["Name"] = n }));
                     Reserves.RemoveAll(r => (string)r["billid"] == (string)master["billid"]);
                     Reserves.Add(master);
                     return Rows(master);
@@ -551,7 +554,7 @@ namespace BackOffice
                     return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
                 case "query.do":
                 case "reserve_check_table.do":
-                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Download("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"] })).ToArray()));
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Download("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"], ["reverseCometime"] = r["cometime"] })).ToArray()));
             }
             if (bill == null)
             {
@@ -561,8 +564,11 @@ namespace BackOffice
             {
                 case "reserve_cancel.do":
                 case "reserve_complete.do":
+                    bill["status"] = action == "reserve_cancel.do" ? 4 : 2;
+                    break;
                 case "reserve_reset.do":
-                    bill["status"] = action == "reserve_cancel.do" ? 4 : action == "reserve_complete.do" ? 2 : 1;
+                    // Reset empties the reservation's dishes (ReserveMgmt's 重置菜品).
+                    bill["detaillist"] = new JArray();
                     break;
                 case "reserve_delete.do":
                     Reserves.Remove(bill);

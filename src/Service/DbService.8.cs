@@ -72,7 +72,7 @@ namespace ZalroDex.Service
                 // addrtype is 1 to 4. UNION removes rows that are exact duplicates, and limit 50
                 // caps the whole result.
                 String strSql = @"select * From (
-select A.code as FID,A.name,A.alias,A.enable as addrstate,A.addrtype from 
+select A.code as FID,A.name as Address,A.alias,A.enable as addrstate,A.addrtype from 
 (
 select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' || @parm || '%' or code like '%' || @parm || '%' 
 ) as A

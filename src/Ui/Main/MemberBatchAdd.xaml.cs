@@ -76,8 +76,15 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public ObservableCollection<memberTypeInfo> MemberTypeList
         {
-            get;
-            set;
+            get
+            {
+                return _memberTypeList;
+            }
+            set
+            {
+                _memberTypeList = value;
+                this.NotifyPropertyChanged("MemberTypeList");
+            }
         }
 
         /// <summary>
@@ -85,14 +92,23 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public ObservableCollection<datagridStatusInfo> CardStatusList
         {
-            get;
-            set;
+            get
+            {
+                return _cardStatusList;
+            }
+            set
+            {
+                _cardStatusList = value;
+                this.NotifyPropertyChanged("CardStatusList");
+            }
         }
         #endregion
 
         private memberBatchAddInfo _memberBatchAdd;
         private double _maxvalue = 0;
         private double _nowvalue = 0;
+        private ObservableCollection<memberTypeInfo> _memberTypeList;
+        private ObservableCollection<datagridStatusInfo> _cardStatusList;
         public List<memberInfo> MemberAddList;
 
         /// <summary>

@@ -70,6 +70,7 @@ namespace ZalroDex.Ui.Main
 			set
 			{
 				_promDetailList = value;
+				NotifyPropertyChanged("PromDetailList");
 			}
 		}
 
@@ -118,6 +119,7 @@ namespace ZalroDex.Ui.Main
 			set
 			{
 				_promMasterTypeList = value;
+				NotifyPropertyChanged("PromMasterTypeList");
 			}
 		}
 

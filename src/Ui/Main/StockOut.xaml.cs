@@ -42,7 +42,7 @@ namespace ZalroDex.Ui.Main
         public ObservableCollection<datagridStatusInfo> StockOutTypeList;
 
         private ObservableCollection<stOutDetailInfo> _detailList;
-        public ObservableCollection<stOutDetailInfo> DetailList { get => _detailList; set => _detailList = value; }
+        public ObservableCollection<stOutDetailInfo> DetailList { get => _detailList; set { _detailList = value; NotifyPropertyChanged("DetailList"); } }
 
         private reportSaleInfo _detailFooter = new reportSaleInfo();
         public reportSaleInfo DetailFooter

@@ -41,7 +41,16 @@ namespace ZalroDex.Ui.Main
         private List<tableInfo> tableList;
 
         //餐台类型列表
-        public IList<tableTypeInfo> TableTypeList { get; set; }
+        private IList<tableTypeInfo> _tableTypeList;
+        public IList<tableTypeInfo> TableTypeList
+        {
+            get { return _tableTypeList; }
+            set
+            {
+                _tableTypeList = value;
+                NotifyPropertyChanged("TableTypeList");
+            }
+        }
 
         /// <summary>
         /// 桌台参加服务费类型列表

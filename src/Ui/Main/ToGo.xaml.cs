@@ -61,14 +61,14 @@ namespace ZalroDex.Ui.Main
         public ObservableCollection<togoaddressInfo> DefAddressList
         {
             get { return _Addresslist; }
-            set { _Addresslist = value; }
+            set { _Addresslist = value; NotifyPropertyChanged("DefAddressList"); }
         }
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private ObservableCollection<togoflowInfo> _Toollist;
         public ObservableCollection<togoflowInfo> AddressList
         {
             get { return _Toollist; }
-            set { _Toollist = value; }
+            set { _Toollist = value; NotifyPropertyChanged("AddressList"); }
         }
 
         /// <summary>

@@ -34,5 +34,18 @@ namespace ZalroDex.Tests.Screens
             DbService.GetToGoMaster(1, "", 2, list);
             Assert.Empty(list);
         }
+
+        [Fact]
+        public void AddressSearchListsTheMatchingAddressesUnderAddress()
+        {
+            Execute("INSERT INTO togoaddress (code, name, alias, enable, addrtype) VALUES ('A01', '人民路1号', 'rml', 1, 5)");
+            ObservableCollection<togoflowInfo> list = new ObservableCollection<togoflowInfo>();
+
+            DbService.GetToGoAddress("人民", list);
+
+            togoflowInfo row = list.Single();
+            Assert.Equal("A01", row.FID);
+            Assert.Equal("人民路1号", row.Address);
+        }
     }
 }

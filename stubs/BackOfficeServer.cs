@@ -7,9 +7,10 @@
 // account check of the first login (BindTsm) and its activation (the store's first operator, under the store account); members kept and changed as asked (member/add, query (a look-up that finds nobody is refused), issue,
 // recharge, pay, refundcard, changepwd, modify, point, lost, recycle, del, changecardno, batchAdd,
 // queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
-// Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance is refused; stock sheets and
+// Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance, or a payment by a lost card, is refused; stock sheets and
 // materials (?action=LC_*), reservations (posnport/reserve/*), vouchers (favourable/*, api/*), goods kept
-// for guests (app/storage/deliver/*) and the CySyn scan orders and uploads kept, listed and changed. It
+// for guests (app/storage/deliver/*) and the CySyn scan orders and uploads kept, listed and changed (the batch product
+// setting, CySyn/flag, set on the kept products). It
 // never sends ClearAllData. Any other path is refused (among them the hand-over statistics/*, whose
 // operator-and-device codes it cannot match, and the pinyin look-ups).
 using System;
@@ -264,7 +265,7 @@ namespace BackOffice
                         .Select(r => new JObject(r.Properties()) { ["saleqty"] = (decimal)r["saleqty"] + Sales.Where(x => (string)x["master"][0]["SID"] == sid && (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= setAt(r))
                             .SelectMany(x => x["detail"]).Where(d => (long)d["ProductID"] == (long)r["productid"] && ((long?)d["SpecID"] ?? 0) == ((long?)r["specid"] ?? 0)).Sum(d => (decimal)d["Qty"]) }).ToArray()));
                 default:
-                    return Stock(name, form) ?? Voucher(name, form, path) ?? Reserve(name, form) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
+                    return Stock(name, form) ?? Voucher(name, form, path) ?? (path.Contains("/reserve/") ? Reserve(name, form) : null) ?? Sale(name, form) ?? CySyn(name, form, path) ?? Deliver(name, form) ?? Failure("未提供的接口：" + path);
             }
         }
 

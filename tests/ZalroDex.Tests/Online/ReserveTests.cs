@@ -36,6 +36,8 @@ namespace ZalroDex.Tests.Online
             Assert.Equal(new DateTime(2024, 5, 1, 18, 0, 0), tables[0].reverseCometime);
             // With its code, which TableService.ReverseTableCheck matches together with the ID.
             Assert.Equal("A3", tables[0].Code);
+            // An action the back office does not serve is refused, though the bill exists.
+            Assert.False(ClientSynRequest.isSuccess(JObject.Parse(ClientSynRequest.CyHttpRequest(Constants.SERVER_URL + "/posnport/reserve/reserve_print.do", new Dictionary<string, string> { { "billid", "R1" } }))));
         }
     }
 }

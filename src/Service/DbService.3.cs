@@ -239,8 +239,9 @@ namespace ZalroDex.Service
               if (list.Count > 0)
               {
                   // This sorts by Type and writes the result back into the same collection through
-                  // the ToObservableCollection helper. Only this method's query lacks a TYPE
-                  // column, so Type keeps its default here.
+                  // the ToObservableCollection helper. Like its siblings other than
+                  // GetSaleDetailListOrderByType, this query selects no TYPE column, so Type keeps
+                  // its default here.
                   list.OrderBy(p => p.Type).ToList().ToObservableCollection(list);
               }
           }

@@ -81,7 +81,7 @@ namespace ZalroDex.Tests.Core
         public void TableServiceChargePaidWithTheBillIsInTheServiceChargeReport()
         {
             // The table's charge as the table screen keeps it while the table has a bill, worked
-            // out at checkout: 90 minutes within the 60-minute base of 20.
+            // out at checkout: 90 minutes at a base of 20 for 60 minutes, with no overtime rate.
             Execute("INSERT INTO tableInfo (ID,SID,Code,Name) VALUES (5,1,'A1','大厅1')");
             TableService.SaleServiceAmtList.Add(new saleServiceAmtInfo { sid = 1, spid = 2, tableid = 5 });
             DateTime opened = DateTime.Now.AddMinutes(-90);

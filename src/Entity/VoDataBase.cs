@@ -855,8 +855,8 @@ namespace ZalroDex.Entity
         private int _IType = 1;
 
         /// <summary>
-        /// The default here is 1 (product), while printProductDetail defaults IType to 2 (all). A
-        /// rule built without an IType is therefore product-specific.
+        /// The settings pages store 1 for a dish-type binding and 2 for a dish binding. The default
+        /// here is 1, so a row built without an IType binds a dish type.
         /// </summary>
         public virtual int IType
         {
@@ -945,21 +945,21 @@ namespace ZalroDex.Entity
             }
 
             // IType is skipped when the key is missing or its text is blank, for example "". It
-            // then keeps this class's default of 1 (product). Without the blank check, an empty
+            // then keeps this class's default of 1 (a dish type). Without the blank check, an empty
             // string would fail to convert to int and throw.
             if (item["IType"] != null && !string.IsNullOrWhiteSpace(item["IType"].ToString()))
             {
                 IType = item["IType"].ToObject<int>();
             }
 
-            // Whether ProductID holds a product ID or a category ID depends on IType, so this pair
-            // must be read together.
+            // ProductID is the dish type in both kinds of binding; a dish binding (IType 2) names
+            // its dish in productdetailid.
             if (item["ProductID"] != null)
             {
                 ProductID = item["ProductID"].ToObject<long>();
             }
 
-            // This links the rule back to a printProductDetail record by that record's ID.
+            // The bound dish (productInfo ID) of a dish binding.
             if (item["productdetailid"] != null)
             {
                 productdetailid = item["productdetailid"].ToObject<long>();

@@ -64,7 +64,7 @@ namespace ZalroDex.Tests.Online
         {
             using (NetPrinter printer = new NetPrinter(0))
             {
-                DbService.InsertPrintInfo(new printInfo { ID = 21, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, PrintWay = 2, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 });
+                DbService.InsertPrintInfo(new printInfo { ID = 21, SID = 1, Name = "热菜", IP = "127.0.0.1", Port = printer.Port.ToString(), PageCharNum = 32, sPrnRepName = "KTD01", PrinterPortType = 1, ZDID = 1 });
                 CompareSynVersion.UpdateTypeInfo(new List<typeInfo> { new typeInfo { ID = 7, SPID = 2, Code = "07", Name = "川菜" } });
                 DbService.InsertPrintProductInfo(new printProductInfo { IType = 1, SID = 1, PrinterID = 21, ProductID = 7 });
                 DbService.InsertPrintProductInfo(new printProductInfo { IType = 2, SID = 1, PrinterID = 21, ProductID = 7, productdetailid = 5 });

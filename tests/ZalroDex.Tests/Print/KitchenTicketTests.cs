@@ -83,8 +83,9 @@ namespace ZalroDex.Tests.Print
         [Fact]
         public void TypeAndDishBindingsMadeInSettingsAreListedAndReadByTheQueue()
         {
-            DbService.InsertPrintInfo(new printInfo { ID = 31, SID = 1, Name = "热菜", PrintWay = 2, ZDID = 1 });
-            DbService.InsertPrintInfo(new printInfo { ID = 32, SID = 1, Name = "凉菜", PrintWay = 2, ZDID = 1 });
+            // Kitchen printers as the printer dialog saves them with 厨打 ticked; the pages offer printers whose PrintWay is not 2.
+            DbService.InsertPrintInfo(new printInfo { ID = 31, SID = 1, Name = "热菜", ZDID = 1 });
+            DbService.InsertPrintInfo(new printInfo { ID = 32, SID = 1, Name = "凉菜", ZDID = 1 });
             CompareSynVersion.UpdateTypeInfo(new List<typeInfo> { new typeInfo { ID = 7, SPID = 2, Code = "07", Name = "川菜" } });
             DbService.InsertPrintProductInfo(new printProductInfo { IType = 1, SID = 1, PrinterID = 31, ProductID = 7 });
             DbService.InsertPrintProductInfo(new printProductInfo { IType = 2, SID = 1, PrinterID = 32, ProductID = 7, productdetailid = 5 });

@@ -2,7 +2,7 @@
 -- bill name through SqlDbUtils (TableService*.cs, DepositService.cs, MealOrderService.cs), and the procedure
 -- Proc_UpdateTableMaster that TableService.UpdateMaster calls. Run it once in an empty database (see README).
 
--- Tables of the hall in query mode (TableService.14: GetDaTaiTableList, UpdateDaTaiTableInfo).
+-- Tables of the hall in table mode 1 (TableService.14: GetDaTaiTableList, UpdateDaTaiTableInfo).
 CREATE TABLE tableinfo (
     ID INT PRIMARY KEY, SID BIGINT, SPID BIGINT, Code NVARCHAR(50), Name NVARCHAR(100), TypeID INT, Person INT,
     StopFlag INT, OperID INT, UpdateTime DATETIME, SaleID BIGINT, Status INT, OrgTableID INT);

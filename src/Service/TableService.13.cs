@@ -238,7 +238,7 @@ namespace ZalroDex.Service
                 return;
             // BalaQty drops by the sum of both quantities, e.g. WarnQty 10 and SaleQty 3 on a
             // balance of 50 leaves 37.
-            string sqlBins = "Update PStock set BalaQty=BalaQty-@Warnqty-@Saleqty Where  Sid=@sid And ProductID=@ProductID AND SpecID=@SpecID";
+            string sqlBins = "Update PStock set BalaQty=BalaQty-@Warnqty-@Saleqty Where  Sid=@Sid And ProductID=@ProductID AND SpecID=@SpecID";
             // Only @Sid, @ProductID, @SpecID, @Warnqty and @Saleqty appear in the statement; the
             // other parameters are bound but unused.
             SqlParameter[] parameters_Bins = {

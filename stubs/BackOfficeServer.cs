@@ -72,6 +72,9 @@ namespace BackOffice
             }
         }
 
+        /// <summary>The rows of every kept product table.</summary>
+        private IEnumerable<JObject> Products => Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value);
+
         private void Run()
         {
             while (listener.IsListening)
@@ -356,7 +359,6 @@ namespace BackOffice
         {
             string billno = form.ContainsKey("billno") ? form["billno"] : null;
             JObject bill = Sales.Select(x => (JObject)x["master"][0]).FirstOrDefault(m => (string)m["BillNo"] == billno);
-            var products = Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value);
             switch (action)
             {
                 case "QueryMasterByBillno.ashx":
@@ -381,9 +383,9 @@ namespace BackOffice
                 case "GetMemberTodaySaleCount.ashx":
                     return Rows(Sales.Count(x => ((DateTime?)x["master"][0]["PayTime"] ?? DateTime.MinValue).Date == DateTime.Today && x["pay"].Any(p => (string)p["MemberID"] == form["memberid"])));
                 case "GetMaxProductCode.ashx":
-                    return Rows(products.Select(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase)).Where(c => c != null).OrderBy(c => c.Length).ThenBy(c => c).LastOrDefault() ?? "");
+                    return Rows(Products.Select(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase)).Where(c => c != null).OrderBy(c => c.Length).ThenBy(c => c).LastOrDefault() ?? "");
                 case "QueryDupProduct.ashx":
-                    JObject dup = products.FirstOrDefault(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase) == form["code"] && (string)r.GetValue("Name", StringComparison.OrdinalIgnoreCase) != form["name"]);
+                    JObject dup = Products.FirstOrDefault(r => (string)r.GetValue("Code", StringComparison.OrdinalIgnoreCase) == form["code"] && (string)r.GetValue("Name", StringComparison.OrdinalIgnoreCase) != form["name"]);
                     return dup == null ? new JObject { ["F_Success"] = "00" } : Rows(dup);
                 case "product_sel_tophotsale.action":
                     return Rows(new JArray(Sales.Where(x => (int?)x["master"][0]["Status"] != 4 && (DateTime?)x["master"][0]["PayTime"] >= DateTime.Parse(form["mindate"]) && (DateTime?)x["master"][0]["PayTime"] <= DateTime.Parse(form["maxdate"]))
@@ -471,7 +473,7 @@ namespace BackOffice
                     JObject flags = JObject.Parse(form["strjsons"]);
                     Table("CySyn/flag").Add(flags);
                     // Set on the kept products of the type (a discount of 0 is not set, as on the till).
-                    foreach (JObject product in Tables.Where(t => t.Key.IndexOf("product", StringComparison.OrdinalIgnoreCase) >= 0).SelectMany(t => t.Value).Where(r => (string)r.GetValue("TypeID", StringComparison.OrdinalIgnoreCase) == (string)flags["typeid"]).ToList())
+                    foreach (JObject product in Products.Where(r => (string)r.GetValue("TypeID", StringComparison.OrdinalIgnoreCase) == (string)flags["typeid"]).ToList())
                     {
                         foreach (JProperty flag in flags.Properties().Where(f => f.Name != "typeid" && (f.Name != "discount" || (int)f.Value != 0)))
                         {
@@ -555,7 +557,8 @@ namespace BackOffice
                     return Rows(new JArray(open.Where(r => tables(r).Contains(form["tableid"])).ToArray()));
                 case "query.do":
                 case "reserve_check_table.do":
-                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = Download("table/search.do").Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"], ["reverseCometime"] = r["cometime"] })).ToArray()));
+                    List<JObject> kept = Download("table/search.do");
+                    return Rows(new JArray(open.SelectMany(r => tables(r).Select(t => new JObject { ["ID"] = int.Parse(t), ["Code"] = kept.Where(k => (string)k["f_id"] == t).Select(k => k["f_code"]).FirstOrDefault(), ["ReverseBillID"] = r["billid"], ["reverseCustName"] = r["custname"], ["reverseMobile"] = r["mobile"], ["reverseCometime"] = r["cometime"] })).ToArray()));
             }
             if (bill == null)
             {

@@ -415,7 +415,7 @@ namespace ZalroDex.Service
 "  d.name as operName   ," +
 "  I.SentAmt as ChangeAmt , I.PayAmt ," +
 "   I.Remark , I.CardNo , I.Name as SeatName ," +
-"   I.ECode A_Code, b.OptionValue as Name,(CASE WHEN I.VoidFlag='1' THEN '退货' ELSE '销售' END ) as Comment " +
+"   I.ECode A_Code, ifnull(b.OptionValue, I.PayName) as Name,(CASE WHEN I.VoidFlag='1' THEN '退货' ELSE '销售' END ) as Comment " +
 "   FROM posdocument I " +
 "   left join sconfig c on I.ScoreTypeID=c.ID " +
 "   left join sconfig b on I.PayKindID=b.ID " +
@@ -477,20 +477,21 @@ namespace ZalroDex.Service
             try
             {
                 // Columns outside sum(), such as CashDscAmt, Remark and ECode, take their value
-                // from one row of each group in SQLite.
+                // from one row of each group in SQLite. The * 1.0 makes each amount sum real, so a
+                // whole sum and one with cents read alike.
                 string wherex = "PRAGMA case_sensitive_like=ON;select I.Code ,  " +
 "  substr(I.CreateTime,0,11) as CreateDate ,   " +
 "  c.OptionValue as typeName,  " +
-"  sum(I.AddAmt) as AddAmt,  " +
-"  sum(I.DecAmt) as DecAmt,  " +
+"  sum(I.AddAmt * 1.0) as AddAmt,  " +
+"  sum(I.DecAmt * 1.0) as DecAmt,  " +
 "  I.CashDscAmt,  " +
-"  sum(I.RRAmt) as RRAmt,  " +
-"  sum(I.Amt) as Amt,  " +
+"  sum(I.RRAmt * 1.0) as RRAmt,  " +
+"  sum(I.Amt * 1.0) as Amt,  " +
 "  sum(I.Qty) as Qty,  " +
 "  sum(I.PayQty) as PayQty,t.Name2 as supName ," +
 "  d.name as operName   ," +
-"  sum(I.SentAmt) as ChangeAmt , sum(I.PayAmt) as PayAmt ," +
-"   b.optionvalue as Name  ," +
+"  sum(I.SentAmt * 1.0) as ChangeAmt , sum(I.PayAmt * 1.0) as PayAmt ," +
+"   ifnull(b.optionvalue, I.PayName) as Name  ," +
 "  I.Remark  ," +
 "  I.ECode ,  " +
 "   I.WebOperID" +

@@ -5,6 +5,7 @@ using System.Linq;
 using Xunit;
 using ZalroDex.Entity;
 using ZalroDex.Service;
+using ZalroDex.Ui.Main;
 
 namespace ZalroDex.Tests.Screens
 {
@@ -86,6 +87,23 @@ namespace ZalroDex.Tests.Screens
             ObservableCollection<salePayWayInfo> pays = new ObservableCollection<salePayWayInfo>();
             DbService.GetSalePayWayInfo(master.ID, pays);
             Assert.Equal(50m, pays.Single().PayAmt);
+
+            // On the same day a bill with cents (dishes 12.80 and 51.80, discount 5.80) and a bill
+            // with a rounding line whose pay way the store's list lacks (stored as Payment adds it).
+            query.Note = "";
+            saleMasterInfo cents = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0030", Amt = 64.6m, DscAmt = 5.8m, RRAmt = 58.8m, PayTime = master.PayTime };
+            DbService.InsertSaleMasterInfo(cents);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { MasterID = cents.ID, ProductID = 101, Qty = 1, Amt = 12.8m, RRAmt = 12.8m }, new saleDetailInfo { MasterID = cents.ID, ProductID = 102, Qty = 1, Amt = 51.8m, DscAmt = 5.8m, RRAmt = 46m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = cents.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 58.8m, ChangeAmt = 1.2m } });
+            saleMasterInfo rounded = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0031", Amt = 68m, OtherAmt = 8m, RRAmt = 60m, PayTime = master.PayTime };
+            DbService.InsertSaleMasterInfo(rounded);
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = rounded.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 60m },
+                new salePayWayInfo { MasterID = rounded.ID, PayID = DbService.GetPayId(PayWayResources.Instance.OtherAmtPayCode, 1), PayName = PayWayResources.Instance.OtherAmtPayName, PayAmt = 8m, RRAmt = 8m } });
+            // The flow report names the rounding line 抹零 and keeps the cents; so does its summary.
+            ReportDBService.GenFlowReportData(query, flow);
+            Assert.Equal(new[] { ("B0002", "银行卡", 15m), ("B0009", "现金", 20m), ("B0030", "现金", 58.8m), ("B0031", "抹零", 8m), ("B0031", "现金", 60m) }, flow.Select(r => (r.BillNo, r.Name, r.RRAmt)).OrderBy(r => r));
+            ReportDBService.GenFlowSummaryReportData(query, flow);
+            Assert.Equal(new[] { ("抹零", 8m, 0m), ("银行卡", 15m, 0m), ("现金", 138.8m, 31.2m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt, r.ChangeAmt)));
         }
 
         [Fact]

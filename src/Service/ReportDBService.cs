@@ -128,10 +128,10 @@ namespace ZalroDex.Service
                    " group_concat(VipID, ',') as VipID,  " +
                    " SUM(Qty) as Qty,  " +
                    " SUM(PresentQty) as PresentQty,  " +
-                   " SUM(RRAmt) as RRAmt, " +
+                   " SUM(RRAmt * 1.0) as RRAmt, " +
                       " SUM(DecAmt) as DecAmt, " +
-                    " SUM(Amt) as Amt,  " +
-                   " SUM(DscAmt) as DscAmt,  " +
+                    " SUM(Amt * 1.0) as Amt,  " +
+                   " SUM(DscAmt * 1.0) as DscAmt,  " +
                    " SUM(PresentAmt) as PresentAmt,   " +
                    " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as Remark " +
                    " from ( " + sqlmain + " ) a " +
@@ -272,10 +272,10 @@ namespace ZalroDex.Service
                    " group_concat(VipID, ',') as VipID,  " +
                    " SUM(Qty) as Qty,  " +
                    " SUM(PresentQty) as PresentQty,  " +
-                   " SUM(RRAmt) as RRAmt, " +
+                   " SUM(RRAmt * 1.0) as RRAmt, " +
                       " SUM(DecAmt) as DecAmt, " +
-                    " SUM(Amt) as Amt,  " +
-                   " SUM(DscAmt) as DscAmt,  " +
+                    " SUM(Amt * 1.0) as Amt,  " +
+                   " SUM(DscAmt * 1.0) as DscAmt,  " +
                    " SUM(PresentAmt) as PresentAmt,   " +
                    " SUM(AccTicketValue) as AccTicketValue ,  " +
                    " CASE WHEN (abs(SUM(AddAmt))>0 or abs(SUM(DscAmt))>0 ) THEN '加减价' ELSE '' END as Remark " +

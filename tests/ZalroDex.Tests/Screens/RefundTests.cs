@@ -53,12 +53,17 @@ namespace ZalroDex.Tests.Screens
             query.TypeID = 0;
             ReportDBService.GenFlowSummaryReportData(query, flow);
             Assert.Equal(new[] { ("银行卡", 15m), ("现金", 20m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt)));
-            // The sales report and its summary give a row for each pay way of the day.
+            // The sales report and its summary give a row for each pay way of the day, with the
+            // cents of a bill with cents (dishes 12.80 and 51.80, discount 5.80) beside a whole one.
+            saleMasterInfo cents = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0011", Amt = 64.6m, DscAmt = 5.8m, RRAmt = 58.8m, PayTime = master.PayTime };
+            DbService.InsertSaleMasterInfo(cents);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { MasterID = cents.ID, Qty = 1, Amt = 12.8m }, new saleDetailInfo { MasterID = cents.ID, Qty = 1, Amt = 51.8m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = cents.ID, PayID = 1, PayName = "现金", PayAmt = 58.8m, RRAmt = 58.8m } });
             ObservableCollection<reportSaleInfo> rows = new ObservableCollection<reportSaleInfo>();
-            Assert.Equal(35m, ReportDBService.GenSaleReportData(query, rows).RRAmt);
-            Assert.Equal(new[] { "现金", "银行卡" }, rows.Select(r => r.PayName).OrderBy(n => n));
+            Assert.Equal(93.8m, ReportDBService.GenSaleReportData(query, rows).RRAmt);
+            Assert.Equal(new[] { ("现金", 5.8m), ("银行卡", 0m) }, rows.Select(r => (r.PayName, r.DscAmt)).OrderBy(n => n.PayName));
             ReportDBService.GenSaleSummaryReportData(query, rows);
-            Assert.Equal(new[] { 20m, 15m }, rows.Select(r => r.RRAmt));
+            Assert.Equal(new[] { (78.8m, 5.8m), (15m, 0m) }, rows.Select(r => (r.RRAmt, r.DscAmt)));
             // The dish-type filter keeps the bills with a dish of that type.
             query.TypeID = 5;
             ReportDBService.GenSaleReportData(query, rows);

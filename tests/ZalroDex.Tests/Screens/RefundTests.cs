@@ -55,11 +55,12 @@ namespace ZalroDex.Tests.Screens
             ReportDBService.GenFlowSummaryReportData(query, flow);
             Assert.Equal(new[] { ("银行卡", 15m), ("现金", 20m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt)));
             // The sales report and its summary give a row for each pay way of the day, with the
-            // cents of a bill with cents (dishes 12.80 and 51.80, discount 5.80) beside a whole one.
-            saleMasterInfo cents = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0011", Amt = 64.6m, DscAmt = 5.8m, RRAmt = 58.8m, PayTime = master.PayTime };
+            // cents of a bill with cents (dishes 12.80 and 51.80 of a weighed 1.5, discount 5.80)
+            // beside a whole one.
+            saleMasterInfo cents = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0030", Amt = 64.6m, DscAmt = 5.8m, RRAmt = 58.8m, PayTime = master.PayTime };
             DbService.InsertSaleMasterInfo(cents);
-            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { MasterID = cents.ID, Qty = 1, Amt = 12.8m }, new saleDetailInfo { MasterID = cents.ID, Qty = 1, Amt = 51.8m } });
-            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = cents.ID, PayID = 1, PayName = "现金", PayAmt = 58.8m, RRAmt = 58.8m } });
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { MasterID = cents.ID, ProductID = 101, Qty = 1, Amt = 12.8m, RRAmt = 12.8m }, new saleDetailInfo { MasterID = cents.ID, ProductID = 102, Qty = 1.5m, Amt = 51.8m, DscAmt = 5.8m, RRAmt = 46m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = cents.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 58.8m, ChangeAmt = 1.2m } });
             ObservableCollection<reportSaleInfo> rows = new ObservableCollection<reportSaleInfo>();
             Assert.Equal(93.8m, ReportDBService.GenSaleReportData(query, rows).RRAmt);
             Assert.Equal(new[] { ("现金", 5.8m), ("银行卡", 0m) }, rows.Select(r => (r.PayName, r.DscAmt)).OrderBy(n => n.PayName));
@@ -93,13 +94,9 @@ namespace ZalroDex.Tests.Screens
             DbService.GetSalePayWayInfo(master.ID, pays);
             Assert.Equal(50m, pays.Single().PayAmt);
 
-            // On the same day a bill with cents (dishes 12.80 and 51.80, discount 5.80) and a bill
-            // with a rounding line whose pay way the store's list lacks (stored as Payment adds it).
+            // On the same day a bill with a rounding line whose pay way the store's list lacks
+            // (stored as Payment adds it).
             query.Note = "";
-            saleMasterInfo cents = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0030", Amt = 64.6m, DscAmt = 5.8m, RRAmt = 58.8m, PayTime = master.PayTime };
-            DbService.InsertSaleMasterInfo(cents);
-            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { MasterID = cents.ID, ProductID = 101, Qty = 1, Amt = 12.8m, RRAmt = 12.8m }, new saleDetailInfo { MasterID = cents.ID, ProductID = 102, Qty = 1, Amt = 51.8m, DscAmt = 5.8m, RRAmt = 46m } });
-            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = cents.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 58.8m, ChangeAmt = 1.2m } });
             saleMasterInfo rounded = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0031", Amt = 68m, OtherAmt = 8m, RRAmt = 60m, PayTime = master.PayTime };
             DbService.InsertSaleMasterInfo(rounded);
             DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = rounded.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 60m },

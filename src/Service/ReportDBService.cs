@@ -521,10 +521,10 @@ namespace ZalroDex.Service
                 {
                     wherex = wherex + " and Operid=@OperID";
                 }
-                // Groups per day, score type and pay kind, using the first 10 characters of
-                // CreateTime as the day. The filters must come before this line, because the GROUP
-                // BY is appended last.
-                wherex = wherex + " GROUP BY substr(I.CreateTime,0,11)|| I.ScoreTypeID ||  I.PayKindID";
+                // Groups per day, score type and pay kind (and pay name where the pay kind is not
+                // listed), using the first 10 characters of CreateTime as the day. The filters must
+                // come before this line, because the GROUP BY is appended last.
+                wherex = wherex + " GROUP BY substr(I.CreateTime,0,11)|| I.ScoreTypeID ||  I.PayKindID || ifnull(b.optionvalue, I.PayName)";
                 wherex = wherex + " order by I.CreateTime";
 
 

@@ -94,18 +94,19 @@ namespace ZalroDex.Tests.Screens
             DbService.GetSalePayWayInfo(master.ID, pays);
             Assert.Equal(50m, pays.Single().PayAmt);
 
-            // On the same day a bill with a rounding line whose pay way the store's list lacks
-            // (stored as Payment adds it).
+            // On the same day a bill with a rounding and a write-off line whose pay ways the
+            // store's list lacks (stored as Payment adds them).
             query.Note = "";
-            saleMasterInfo rounded = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0031", Amt = 68m, OtherAmt = 8m, RRAmt = 60m, PayTime = master.PayTime };
+            saleMasterInfo rounded = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0031", Amt = 70m, OtherAmt = 8m, DecAmt = 2m, RRAmt = 60m, PayTime = master.PayTime };
             DbService.InsertSaleMasterInfo(rounded);
             DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = rounded.ID, PayID = 1, PayName = "现金", PayAmt = 60m, RRAmt = 60m },
-                new salePayWayInfo { MasterID = rounded.ID, PayID = DbService.GetPayId(PayWayResources.Instance.OtherAmtPayCode, 1), PayName = PayWayResources.Instance.OtherAmtPayName, PayAmt = 8m, RRAmt = 8m } });
-            // The flow report names the rounding line 抹零 and keeps the cents; so does its summary.
+                new salePayWayInfo { MasterID = rounded.ID, PayID = DbService.GetPayId(PayWayResources.Instance.OtherAmtPayCode, 1), PayName = PayWayResources.Instance.OtherAmtPayName, PayAmt = 8m, RRAmt = 8m },
+                new salePayWayInfo { MasterID = rounded.ID, PayID = DbService.GetPayId(PayWayResources.Instance.DecAmtPayCode, 1), PayName = PayWayResources.Instance.DecAmtPayName, PayAmt = 2m, RRAmt = 2m } });
+            // The flow report names the lines 优惠 and 抹零 and keeps the cents; so does its summary.
             ReportDBService.GenFlowReportData(query, flow);
-            Assert.Equal(new[] { ("B0002", "银行卡", 15m), ("B0009", "现金", 20m), ("B0030", "现金", 58.8m), ("B0031", "抹零", 8m), ("B0031", "现金", 60m) }, flow.Select(r => (r.BillNo, r.Name, r.RRAmt)).OrderBy(r => r));
+            Assert.Equal(new[] { ("B0002", "银行卡", 15m), ("B0009", "现金", 20m), ("B0030", "现金", 58.8m), ("B0031", "优惠", 2m), ("B0031", "抹零", 8m), ("B0031", "现金", 60m) }, flow.Select(r => (r.BillNo, r.Name, r.RRAmt)).OrderBy(r => r));
             ReportDBService.GenFlowSummaryReportData(query, flow);
-            Assert.Equal(new[] { ("抹零", 8m, 0m), ("银行卡", 15m, 0m), ("现金", 138.8m, 31.2m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt, r.ChangeAmt)));
+            Assert.Equal(new[] { ("优惠", 2m, 0m), ("抹零", 8m, 0m), ("银行卡", 15m, 0m), ("现金", 138.8m, 31.2m) }, flow.OrderBy(r => r.RRAmt).Select(r => (r.Name, r.RRAmt, r.ChangeAmt)));
         }
 
         [Fact]

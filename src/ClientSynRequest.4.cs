@@ -91,9 +91,27 @@ public partial class ClientSynRequest:BaseService
                         }
                     }
                 }
+                else
+                {
+                    if (info.ID == 0)
+                    {
+                        DbService.InsertRemark(info);
+                    }else
+                    {
+                        DbService.UpdateRemark(info);
+                    }
+                }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                OperateIniFile.NotesToFile("上传外卖地址异常" + ex.Message);
+                if (info.ID == 0)
+                {
+                    DbService.InsertRemark(info);
+                }else
+                {
+                    DbService.UpdateRemark(info);
+                }
             }
         }
     }
@@ -279,10 +297,14 @@ public partial class ClientSynRequest:BaseService
                 {
                     reStr = responseinfo["msg"].ToString();
                 }
+            }else
+            {
+                reStr = "密码修改失败";
             }
         }
         catch (Exception ex)
         {
+            reStr = ex.Message;
             OperateIniFile.NotesToFile("上传员工密码异常" + ex.Message);
         }
         return reStr;

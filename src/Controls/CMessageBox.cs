@@ -415,6 +415,8 @@ namespace ZalroDex.Controls
             // Exactly one of the four buttons gets NormalButtonStyle and the other three get
             // NotNormalButtonStyle, whether they are visible or not. These setters assign
             // Button.Style directly, so they must run on the thread that owns the window.
+            System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
+            {
             switch (CMessageBoxDefaultButton)
             {
                 case CMessageBoxDefaultButton.OK:
@@ -456,6 +458,7 @@ namespace ZalroDex.Controls
                         break;
                     }
             }
+            }));
 
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() => window.ShowDialog()));
             

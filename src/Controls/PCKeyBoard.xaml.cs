@@ -266,6 +266,12 @@ namespace ZalroDex.Controls
                                 combo.Text = "";
                                 break;
                             }
+                        case "keyOk":
+                            {
+                                System.Windows.Input.Test.SendKeys.Send(this.combo, Key.Return, ModifierKeys.None);
+                                PCKeyBoard_Deactivated(null, null);
+                                break;
+                            }
                         case "keySharp":
                             {
                                 PCKeyBoard_Deactivated(null, null);

@@ -51,9 +51,9 @@ namespace ZalroDex.Entity
             {
                 UseScope=item["usescope"].ToString();
             }
-            // Unlike the amounts, a present but empty itemlimit is not skipped, so an empty string
-            // throws when converted to int.
-            if (item["itemlimit"] != null)
+            // Like the amounts, a present but empty itemlimit is skipped, since an empty string
+            // cannot be converted to int.
+            if (item["itemlimit"] != null && !string.IsNullOrEmpty(item["itemlimit"].ToString()))
             {
                 itemlimit = item["itemlimit"].ToObject<int>();
             }

@@ -433,19 +433,17 @@ namespace ZalroDex.Entity
             {
                 this.sItemValue = item[ "sItemValue".ToLower()].ToString();
             }
-            if (item[ "iItemDigits".ToLower()] != null)
+            if (item[ "iItemDigits".ToLower()] != null &&  !string.IsNullOrWhiteSpace(item[ "iItemDigits".ToLower()].ToString()))
             {
-                // These three fields have no blank check, unlike the layout fields further down.
-                // An empty string or JSON null for them reaches ToObject<int>, and since int
-                // cannot hold null, the conversion can fail where the later fields would just keep
-                // their default.
+                // These three fields skip a blank value, like the layout fields further down.
+                // An empty string or JSON null for them leaves the default in place.
                 this.iItemDigits =item[ "iItemDigits".ToLower()].ToObject<int>();
             }
-            if (item[ "iItemValueType".ToLower()] != null)
+            if (item[ "iItemValueType".ToLower()] != null &&  !string.IsNullOrWhiteSpace(item[ "iItemValueType".ToLower()].ToString()))
             {
                 this.iItemValueType =item[ "iItemValueType".ToLower()].ToObject<int>();
             }
-            if (item[ "iItemNamePrnYN".ToLower()] != null)
+            if (item[ "iItemNamePrnYN".ToLower()] != null &&  !string.IsNullOrWhiteSpace(item[ "iItemNamePrnYN".ToLower()].ToString()))
             {
                 this.iItemNamePrnYN =item[ "iItemNamePrnYN".ToLower()].ToObject<int>();
             }

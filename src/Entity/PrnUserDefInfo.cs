@@ -314,6 +314,7 @@ namespace ZalroDex.Entity
                         err = err + item.ID.ToString() + ",";
                     }
                     DbService.UpdatePrintLogException(err.Substring(0, err.Length - 1));
+                    return;
                 }
                 // This total covers every detail row of the bill. PrnCurrentNums below counts only
                 // the lines in this batch.
@@ -459,7 +460,7 @@ namespace ZalroDex.Entity
                     }
                 }
 
-                // The order number is copied only when a master row was found, even though
+                // The order number is copied only when a master row and its details were found, even though
                 // PrnSaoMaTitle above is set regardless.
                 ordernumber = detaillist[0].ordernumber;
             }
@@ -509,7 +510,7 @@ namespace ZalroDex.Entity
             signRepName = "";
         }
         /// <summary>
-        /// Stays null unless a master row was found for the batch.
+        /// Stays null unless a master row and its detail rows were found for the batch.
         /// </summary>
         List<PrnDishDetail> detailList;
         public virtual List<PrnDishDetail> PrnDetailList

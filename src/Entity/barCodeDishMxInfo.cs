@@ -513,10 +513,10 @@ namespace ZalroDex.Entity
             }
             // The same "BillIsSel" key is read again as the order number string, so one value is
             // used both as a list of payment lines and as text.
-            if (item["BillIsSel"]!=null && !string.IsNullOrWhiteSpace(item["BillIsSel"]+""))
+            if (item["BillIsSel"]!=null && item["BillIsSel"].Type != JTokenType.Array && !string.IsNullOrWhiteSpace(item["BillIsSel"]+""))
             {
-                // ToObject<string> on an array token throws, so whenever the branch above has read
-                // "BillIsSel" as an array, this line will not yield a string.
+                // An array value has no string form, so when the branch above has read
+                // "BillIsSel" as an array, ordernumber is left unset here.
                 ordernumber = item["BillIsSel"].ToObject<string>();
             }
         }

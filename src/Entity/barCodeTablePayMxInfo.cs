@@ -261,20 +261,19 @@ namespace ZalroDex.Entity
         /// </summary>
         public barCodeTablePayMxInfo(JObject item)
         {
-            // A key whose value is JSON null is not a C# null token, so it passes this test, and
-            // ToObject<long> on a null token fails.
-            if (item["SID"] != null)
+            // A key whose value is JSON null is not a C# null token, so it passes the null test;
+            // the blank test then skips it, because ToObject<long> on a null token fails.
+            if (item["SID"] != null && !string.IsNullOrWhiteSpace(item["SID"].ToString()))
             {
                 this.SID = item["SID"].ToObject<long>();
             }
-            if (item["SPID"] != null)
+            if (item["SPID"] != null && !string.IsNullOrWhiteSpace(item["SPID"].ToString()))
             {
                 this.SPID = item["SPID"].ToObject<long>();
             }
             // The blank check matters for keys read with ToObject: an empty or whitespace string
             // cannot convert to a number or date and would throw, so such a value is skipped and
-            // the default stays. SID, SPID and apppayid have no such check, so a blank value there
-            // will throw.
+            // the default stays. SID, SPID and apppayid use the same check.
             if (item["rallid"] != null && !string.IsNullOrWhiteSpace(item["rallid"].ToString()))
             {
                 this.TableID = item["rallid"].ToObject<int>();
@@ -347,7 +346,7 @@ namespace ZalroDex.Entity
             {
                 this.PayTime = item["PayTime"].ToObject<DateTime>();
             }
-            if (item["apppayid"] != null)
+            if (item["apppayid"] != null && !string.IsNullOrWhiteSpace(item["apppayid"].ToString()))
             {
                 this.apppayid = item["apppayid"].ToObject<long>();
             }

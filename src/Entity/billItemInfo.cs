@@ -1461,7 +1461,7 @@ namespace ZalroDex.Entity
                 }
                 else
                 {
-                    RemarkWords = "剩余:" + SubQty.ToString("N0");
+                    RemarkWords = "剩余:" + (GoodsNum - SubQty).ToString("N0");
                 }
             }
             // This stores the undiscounted original-price amount with extras. VisbleGdsAtOrg

@@ -39,9 +39,9 @@ namespace ZalroDex.Entity
             }
             if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString()))
             {
-                // Converted from its text with the current culture's number format, so a price
-                // such as "12.50" reads differently where the decimal separator is a comma.
-                Price =  Convert.ToDecimal(item["Price"].ToString());
+                // Converted from the token independently of the current culture, so a price
+                // such as "12.50" reads the same where the decimal separator is a comma.
+                Price =  item["Price"].ToObject<decimal>();
             }
 
             if (item["MemoTypeID"] != null && !string.IsNullOrWhiteSpace(item["MemoTypeID"].ToString()))

@@ -114,8 +114,8 @@ namespace ZalroDex.Entity
 
             if (item["Seq"] != null && !string.IsNullOrWhiteSpace(item["Seq"].ToString()))
             {
-                // OperID is filled from the "Seq" key. The Seq property is left at its default.
-                OperID = item["Seq"].ToObject<int>();
+                // Seq is filled from the "Seq" key.
+                Seq = item["Seq"].ToObject<int>();
             }
 
             // CreateTime and UpdateTime stay null when the key is missing or blank, unlike the

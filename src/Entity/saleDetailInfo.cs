@@ -873,9 +873,10 @@ namespace ZalroDex.Entity
             if (item["ID"] != null)
             {
                 ID = item["ID"].ToObject<long>();
-                // "iserDetailID" is read only when "ID" is present, and it is not null-checked, so
-                // a record with "ID" but without "iserDetailID" throws here.
-                iSerDetailID = item["iserDetailID"].ToObject<long>();
+                // "iserDetailID" is read only when "ID" is present; a record without it leaves
+                // iSerDetailID at its default.
+                if (item["iserDetailID"] != null)
+                    iSerDetailID = item["iserDetailID"].ToObject<long>();
             }
             if (item["SID"] != null)
                 SID = item["SID"].ToObject<long>();

@@ -900,7 +900,7 @@ namespace ZalroDex.Entity
             {
                 if (_Rate != 1 && _Rate != 0)
                 {
-                    return BaseService.Round(_Amt.Value / _Rate, 2);
+                    return BaseService.Round(_Amt.GetValueOrDefault() / _Rate, 2);
                 }
                 return _Amt.HasValue ? _Amt.Value : 0;
             }
@@ -924,7 +924,7 @@ namespace ZalroDex.Entity
             {
                 if (_Rate != 1 && _Rate != 0)
                 {
-                    return BaseService.Round(_DueinAmt.Value / _Rate, 2);
+                    return BaseService.Round(_DueinAmt.GetValueOrDefault() / _Rate, 2);
                 }
                 return _DueinAmt.HasValue ? _DueinAmt.Value : 0;
             }
@@ -946,7 +946,7 @@ namespace ZalroDex.Entity
             {
                 if (_Rate != 1 && _Rate != 0)
                 {
-                    return BaseService.Round(_RRAmt.Value / _Rate, 2);
+                    return BaseService.Round(_RRAmt.GetValueOrDefault() / _Rate, 2);
                 }
                 return _RRAmt.HasValue ? _RRAmt.Value : 0;
             }

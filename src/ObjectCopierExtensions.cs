@@ -1,11 +1,20 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 public static class ObjectCopierExtensions
 {
+    [ThreadStatic]
+    private static ConditionalWeakTable<object, object> _clonedObjects;
     public static T DeepCloneWithOutSerialize<T>(this object obj)
     {
         if (obj == null) return default(T);
+        if (_clonedObjects == null)
+        {
+            _clonedObjects = new ConditionalWeakTable<object, object>();
+            try { return DeepCloneWithOutSerialize<T>(obj); }
+            finally { _clonedObjects = null; }
+        }
         object retval;
         Type objType = obj.GetType();
         if (objType.IsValueType)
@@ -14,9 +23,12 @@ public static class ObjectCopierExtensions
         }
         else
         {
+            object existing;
+            if (_clonedObjects.TryGetValue(obj, out existing)) return (T)existing;
             retval = Activator.CreateInstance(objType);
+            _clonedObjects.Add(obj, retval);
 
-            var ms = obj.GetType().GetMembers();
+            var ms = obj.GetType().GetMembers(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (var m in ms)
             {
                 if (m.MemberType == MemberTypes.Field)
@@ -36,7 +48,7 @@ public static class ObjectCopierExtensions
                 {
                     PropertyInfo p = (PropertyInfo)m;
                     MethodInfo setter = p.GetSetMethod(false);
-                    if (setter != null)
+                    if (setter != null && p.GetIndexParameters().Length == 0)
                     {
                         object field = p.GetValue(obj, null);
                         if (field is ICloneable)

@@ -203,7 +203,7 @@ namespace ZalroDex.Online
             m.UpdateTime = default(DateTime);
             if (infoJobj["UpdateTime"] != null && !string.IsNullOrWhiteSpace(infoJobj["UpdateTime"].ToString()))
             {
-                m.UpdateTime = Convert.ToDateTime(infoJobj["CreateTime"].ToString());
+                m.UpdateTime = Convert.ToDateTime(infoJobj["UpdateTime"].ToString());
             }
             m.AllMoney = 0;
             if (infoJobj["AllMoney"] != null && !string.IsNullOrEmpty(infoJobj["AllMoney"].ToString()))
@@ -211,7 +211,7 @@ namespace ZalroDex.Online
                 m.AllMoney = infoJobj["AllMoney"].ToObject<decimal>();
             }
             m.AllAddMoney = 0;
-            if (infoJobj["ID"] != null && !string.IsNullOrEmpty(infoJobj["AllAddMoney"].ToString()))
+            if (infoJobj["AllAddMoney"] != null && !string.IsNullOrEmpty(infoJobj["AllAddMoney"].ToString()))
             {
                 m.AllAddMoney = infoJobj["AllAddMoney"].ToObject<decimal>();
             }
@@ -231,9 +231,9 @@ namespace ZalroDex.Online
                 m.summamt = infoJobj["Status"].ToObject<decimal>();
             }
             m.sumaddamt = 0;
-            if (infoJobj["CreateTime"] != null && !string.IsNullOrEmpty(infoJobj["CreateTime"].ToString()))
+            if (infoJobj["sumaddamt"] != null && !string.IsNullOrEmpty(infoJobj["sumaddamt"].ToString()))
             {
-                m.sumaddamt = infoJobj["CreateTime"].ToObject<decimal>();
+                m.sumaddamt = infoJobj["sumaddamt"].ToObject<decimal>();
             }
             m.overdrawflag = 0;
             if (infoJobj["persons"] != null && !string.IsNullOrEmpty(infoJobj["persons"].ToString()))
@@ -241,9 +241,9 @@ namespace ZalroDex.Online
                 m.overdrawflag = infoJobj["persons"].ToObject<int>();
             }
             m.overdrawamt = 0;
-            if (infoJobj["CardNo"] != null && !string.IsNullOrEmpty(infoJobj["CardNo"].ToString()))
+            if (infoJobj["overdrawamt"] != null && !string.IsNullOrEmpty(infoJobj["overdrawamt"].ToString()))
             {
-                m.overdrawamt = infoJobj["CardNo"].ToObject<decimal>();
+                m.overdrawamt = infoJobj["overdrawamt"].ToObject<decimal>();
             }
 
             // TypeName is set only when the level exists locally; otherwise the previous name on
@@ -266,9 +266,9 @@ namespace ZalroDex.Online
                 m.validflag = 1;
             }
             m.favcount = 0;
-            if (infoJobj["CardNo"] != null && !string.IsNullOrEmpty(infoJobj["CardNo"].ToString()))
+            if (infoJobj["favcount"] != null && !string.IsNullOrEmpty(infoJobj["favcount"].ToString()))
             {
-                m.favcount = infoJobj["CardNo"].ToObject<int>();
+                m.favcount = infoJobj["favcount"].ToObject<int>();
             }
         }
         /// <summary>

@@ -94,7 +94,7 @@ namespace ZalroDex.Service {
                         case EnumAmountHandleDetail.ShiYuan:
                             // + 进位 25.6 30
                             if (amount % 10 != 0) {
-                                amount = (int)(amount / 10 + 1) * 10;
+                                amount = Math.Ceiling(amount / 10) * 10;
                             }
                             break;
                     }

@@ -38,8 +38,8 @@ namespace ZalroDex.Service {
         /// </summary>
         public static void CopyFile() {
             // File.Copy without overwrite throws if the target exists, so the old temp is removed
-            // first. If that delete fails, the copy fails too and the older temp is what gets
-            // zipped.
+            // first. If that delete fails, the copy fails too and the error is passed on to the
+            // caller.
             if (File.Exists(DestFilePath)) {
                 try {
                     File.Delete(DestFilePath);
@@ -47,7 +47,7 @@ namespace ZalroDex.Service {
             }
             try {
                 File.Copy(SourceFilePath, DestFilePath);
-            } catch { }
+            } catch { throw; }
         }
         /// <summary>
         /// 压缩临时文件

@@ -2457,6 +2457,8 @@ namespace ZalroDex.Service
                     process.StartInfo.CreateNoWindow = true;
                     process.Start();
                     string command = string.Format(StringPool.Get(-1755853253 ^ -1755938557), cmdExe, cmdStr, StringPool.Get(730917450 ^ 730965272));
+                    process.BeginOutputReadLine();
+                    process.BeginErrorReadLine();
                     process.StandardInput.WriteLine(command);
                     process.StandardInput.AutoFlush = true;
                     process.WaitForExit();

@@ -1411,9 +1411,9 @@ namespace ZalroDex.Service
                     Diagnostics2.FileLogger.NotesToFile("未从机器表获取到当前机器机器码为“1”信息");
                     return;
                 }
-                // sid holds the session's SPID, and that is the value every delete below binds to
+                // sid holds the session's SID, and that is the value every delete below binds to
                 // the SID column. id holds the session's SID.
-                long sid = AppContext.CurrentSession.SPID;
+                long sid = AppContext.CurrentSession.SID;
                 long id = AppContext.CurrentSession.SID;
                 SQLiteConnection Connection = DbUtils.getConnection();
                 // Each case clears one group of local tables, then resets that group's cleanup
@@ -1549,8 +1549,9 @@ namespace ZalroDex.Service
                         Connection.Execute(sql34, new { sid = sid });
                         string sql35 = "DELETE FROM typeInfo WHERE SID = @sid;";
                         Connection.Execute(sql35, new { sid = sid });
-                        string sql36 = "DELETE FROM sqlite_sequence WHERE SID = @sid;";
-                        Connection.Execute(sql36, new { sid = sid });
+                        string sql36 = "DELETE FROM sqlite_sequence;";
+                        if (Connection.ExecuteScalar<long>("SELECT COUNT(*) FROM sqlite_master WHERE name = 'sqlite_sequence';") > 0)
+                            Connection.Execute(sql36, new { sid = sid });
                         string sql37 = "DELETE FROM productInfo WHERE SID = @sid;";
                         Connection.Execute(sql37, new { sid = sid });
                         string sql38 = "DELETE FROM memoTypeInfo WHERE SID = @sid;";

@@ -11,6 +11,9 @@ namespace ZalroDex.Service {
     /// system parameters.
     /// </summary>
     public class DBSyntaxService : BaseService {
+        // Set when an ExecSyntax statement finds the database busy or locked during the current
+        // CheckSyntax run.
+        private static bool syntaxFailed;
         /// <summary>
         /// 取数据库当前的版本
         /// </summary>
@@ -40,12 +43,14 @@ namespace ZalroDex.Service {
         /// </summary>
         public static void CheckSyntax() {
             string version = GetDBVersion();
+            syntaxFailed = false;
             // SyntaxExec swallows failing statements, so this returns normally even when some
             // steps failed.
             string newVersion = SyntaxExec(version);
             // Plain string comparison. The version is written only when the returned text differs
-            // from the stored text, which avoids a write when nothing changed.
-            if (version != newVersion) {
+            // from the stored text and no statement met a busy or locked database, so those steps
+            // run again next time.
+            if (version != newVersion && !syntaxFailed) {
                 UpdateDBVersion(newVersion);
             }
         }
@@ -79,6 +84,10 @@ namespace ZalroDex.Service {
                 SQLiteConnection conn = DbUtils.getConnection();
                 conn.Execute(sql);
             } catch (Exception ex) {
+                SQLiteException sqlEx = ex as SQLiteException;
+                if (sqlEx != null && (sqlEx.ResultCode == SQLiteErrorCode.Busy || sqlEx.ResultCode == SQLiteErrorCode.Locked)) {
+                    syntaxFailed = true;
+                }
                 LogHelper.NotesToFile(StringResource.Get(-1752539932 ^ -1752657784) + ex.Message);
             } finally {
                 // The connection is closed after every statement, whether it succeeded or failed,

@@ -43,9 +43,9 @@ namespace ZalroDex.Service
                     // range, so the method returns without changing anything.
                     iOrder = 10000;
                 }
-                // An item at sort 1 and anything at 10000 or above are left where they are. Values
+                // Anything below 1 or at 10000 or above is left where it is. Values
                 // from 1 to 9999 are reserved for ordering.
-                if (iOrder <= 1 || iOrder >= 10000)
+                if (iOrder < 1 || iOrder >= 10000)
                 {
                     return;
                 }

@@ -160,7 +160,7 @@ namespace ZalroDex.Service
                 var shownList = connection.Query<typeInfo>(sql);
                 foreach (var show in shownList)
                 {
-                    idliststring += "," + show.ID.ToString() + ",";
+                    idliststring += show.ID.ToString() + ",";
                 }
             }
             catch (Exception ex)

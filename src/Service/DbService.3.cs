@@ -146,14 +146,15 @@ namespace ZalroDex.Service
           togoflowInfo info = null;
           try
           {
-              // Rows are ordered by ID descending and the loop keeps overwriting info, so the row
-              // returned is the one with the lowest ID, not the newest. It returns null if there
+              // Rows are ordered by ID descending and the loop stops after the first row, so the
+              // row returned is the newest. It returns null if there
               // are no rows or the query fails.
               string paySql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID desc";
               var dbConnection = DbUtils.getConnection();
               foreach (var pay in dbConnection.Query<togoflowInfo>(paySql, new { MASTERID = masterID }))
               {
                   info = pay;
+                  break;
               }
           }
           catch (Exception ex)

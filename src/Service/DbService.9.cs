@@ -17,7 +17,7 @@ namespace ZalroDex.Service
         /// <param name="info"></param>
         public static void UpdateSaleDetailSubQty(saleMasterInfo info)
         {
-            // Any exception is swallowed without being logged, so the caller cannot tell whether
+            // Any exception is logged and then swallowed, so the caller cannot tell whether
             // the quantities were added.
             try
             {
@@ -30,9 +30,9 @@ namespace ZalroDex.Service
                 // Every line of the bill gets its whole quantity added; Dapper binds @ID from info.
                 cnn.Query(cmd, info);
             }
-            catch
+            catch (Exception ex)
             {
-
+                FileHelper.NotesToFile("UpdateSaleDetailSubQty:" + ex.Message);
             }
             finally
             {
@@ -60,7 +60,7 @@ namespace ZalroDex.Service
                            AND spid = " + spid.ToString() + @"
                            AND mtype in(1,0)
                            AND typeid = " + typeid.ToString() + @"
-                           AND typeid = " + typeid.ToString() + @"
+                           AND pid = " + pid.ToString() + @"
                            AND status != -1";
                 if(!string.IsNullOrWhiteSpace(parm))
                 {

@@ -70,6 +70,12 @@ namespace ZalroDex.Service
                 // hidden, visible fill dr[0] and dr[1].
                 int j = 0;
                 DataRow dr = dt.NewRow();
+                // Bring rows that are not realized yet into view so their cells exist.
+                if (dataGrid.Items[i] != null && dataGrid.ItemContainerGenerator.ContainerFromIndex(i) == null)
+                {
+                    dataGrid.ScrollIntoView(dataGrid.Items[i]);
+                    dataGrid.UpdateLayout();
+                }
                 for (int k = 0; k < dataGrid.Columns.Count; k++)
                 {
                     if (dataGrid.Columns[k].Visibility == Visibility.Visible)

@@ -98,7 +98,7 @@ namespace ZalroDex.Service
             //需要打印二维码
             if (!string.IsNullOrWhiteSpace(p.QrCodePath) && isPrintDetail)
             {
-                Image imgtmp = Image.FromFile(p.QrCodePath);
+                using (Image imgtmp = Image.FromFile(p.QrCodePath))
                 if (imgtmp != null)
                 {
                     if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
@@ -117,7 +117,7 @@ namespace ZalroDex.Service
                     {
                         WriteBaseString("請掃描下方的二維碼，提前下單\r\n");
                     }
-                    Bitmap bitewm = new Bitmap(imgtmp);
+                    using (Bitmap bitewm = new Bitmap(imgtmp))
                     SendLptCom(PrinterCmdUtils.bmpToByte(bitewm));
                 }
             }

@@ -469,9 +469,8 @@ namespace ZalroDex.Service
             // chStr is the left part that fits in length columns. The method returns the rest of
             // the string.
             chStr = Encoding.Unicode.GetString(strArray, 0, i);
-            // Replace removes every occurrence of chStr, not only the leading one. If the prefix
-            // also appears later in the string, those later copies are removed as well.
-            return str.Replace(chStr, "");
+            // Only the leading chStr is removed; i is even here, so i / 2 is its length in chars.
+            return str.Substring(i / 2);
         }
 
         #region 推出钱箱

@@ -528,7 +528,7 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
                     new SqlParameter(@"presentreason",item.presentreason == null? "" : item.presentreason),
                     new SqlParameter(@"PriceOrg",item.PriceOrg),
                     new SqlParameter(@"AddAmt",item.AddAmt),
-                    new SqlParameter(@"discountreason",item.discountreason)
+                    new SqlParameter(@"discountreason",item.discountreason == null? "" : item.discountreason)
                 };
             try
             {
@@ -969,7 +969,8 @@ update saledetail set PickTime2=getdate() where ID=@ID and PickTime is not null;
             }
             catch
             {
-
+                mResult.mealret = -1;
+                mResult.mealretstr = @"台结失败";
             }
             return mResult;
         }

@@ -38,9 +38,17 @@ namespace ZalroDex.Service
             // unreachable.
             int tmp_timeout = 120;
 
-            // Send is synchronous and can throw for an unresolvable host name instead of returning
-            // a failed status.
-            PingReply message = pingSender.Send(strIP, tmp_timeout, addressByte, pingOp);
+            // Send is synchronous. An unresolvable host name or a network error throws
+            // PingException, which counts as unreachable.
+            PingReply message;
+            try
+            {
+                message = pingSender.Send(strIP, tmp_timeout, addressByte, pingOp);
+            }
+            catch (PingException)
+            {
+                return false;
+            }
 
             return message.Status == IPStatus.Success;
         }

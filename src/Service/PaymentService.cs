@@ -37,7 +37,10 @@ namespace ZalroDex.Service
 
                 // PaymentNo runs from the start of Constants.PaySerialNumber to just before
                 // "order=", so it keeps the marker text itself.
-                result.PaymentNo = arr[0].Substring(index, arr[0].Length - index);
+                if (index >= 0)
+                {
+                    result.PaymentNo = arr[0].Substring(index, arr[0].Length - index);
+                }
                 result.OrderNo = arr[1];
             }
 

@@ -50,9 +50,9 @@ namespace ZalroDex.Service
                         break;
                 }
                 string text = "";
-                // No separator is added before path. For PayOK the checked file is BaseDirectory +
-                // "Wavmp3/z_62.wav".
-                text = AppDomain.CurrentDomain.BaseDirectory + "Wav" + path;
+                // A separator is added before path. For PayOK the checked file is BaseDirectory +
+                // "Wav/mp3/z_62.wav".
+                text = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + path;
                 if (File.Exists(text))
                 {
                     // Play on a separate background thread keeps the caller from waiting on the

@@ -18,6 +18,7 @@ namespace ZalroDex.Service
         /// </summary>
         private static string displayText;
         private static PoleDisplayType type;
+        private static readonly object displayLock = new object();
         private static int getprecodenum = 0;
         public static void Display(string _text, PoleDisplayType _type)
         {
@@ -62,17 +63,19 @@ namespace ZalroDex.Service
         private static string PortName = "COM4";
         public static void DisplayHandle(string _text, PoleDisplayType _type)
         {
-            displayText = _text;
-            type = _type;
             try
             {
+                lock (displayLock)
+                {
+                displayText = _text;
+                type = _type;
                 DataBits_ = AppContext.CurrentSession.SysParainfo.DisplayType;
                 PortName = AppContext.CurrentSession.SysParainfo.DisplayPort;
-                // An empty or non-numeric baud rate throws here and ends in the settings warning.
-                BaudRate = int.Parse(AppContext.CurrentSession.SysParainfo.DisplayBaudRate);
                 // An empty port or "null" in any case turns the display off.
                 if (!string.IsNullOrEmpty(PortName) && !PortName.ToLower().Equals("null"))
                 {
+                    // An empty or non-numeric baud rate throws here and ends in the settings warning.
+                    BaudRate = int.Parse(AppContext.CurrentSession.SysParainfo.DisplayBaudRate);
                     Diagnostics2.FileLogger.NotesToFile("客显" + displayText);
                     // The port name and baud rate only apply when the port is first created. Later
                     // changes need a restart. If Open threw, sp stays closed and later writes are
@@ -113,6 +116,7 @@ namespace ZalroDex.Service
                             }
                         }
                     }
+                }
                 }
             }
             catch

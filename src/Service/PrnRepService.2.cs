@@ -49,10 +49,10 @@ namespace ZalroDex.Service
                         sTmpRepType = "bQD";
                         break;
                 }
-                // Copies every template row under the name sRepName, keeping sValue and SID. Every
-                // call runs this insert again, even when the name already has rows.
-                string sqlAdd = "insert into PrnItemSet(sMemo,sValue,SID) select @RepName as sMemo,sValue,SID from PrnItemSet where sMemo=@TmpRepType";
-                sqlCon.Query(sqlAdd, new { RepName = sRepName, TmpRepType = sTmpRepType });
+                // Copies the current client's template rows under the name sRepName, replacing the
+                // type prefix and keeping sValue and SID. Rows whose target name already exists are skipped.
+                string sqlAdd = "insert into PrnItemSet(sMemo,sValue,SID) select @RepName || substr(t.sMemo, length(@TmpRepType) + 1) as sMemo,t.sValue,t.SID from PrnItemSet t where substr(t.sMemo, 1, length(@TmpRepType)) = @TmpRepType and t.SID=@SID and not exists (select 1 from PrnItemSet p where p.sMemo = @RepName || substr(t.sMemo, length(@TmpRepType) + 1) and p.SID=@SID)";
+                sqlCon.Query(sqlAdd, new { RepName = sRepName, TmpRepType = sTmpRepType, SID = GlobalVarRY.SID.ToString() });
 
             }
             catch (Exception ex)
@@ -344,8 +344,8 @@ namespace ZalroDex.Service
             // 获取类型编译时类型的所有属性（仅限公共属性）
             System.Reflection.PropertyInfo[] HashProperties = PrnRepInfo.GetType().GetProperties();
             // The first pass collects values from every Record into one table keyed by property
-            // name. If the same element name appears in two Records, table.Add throws, and nothing
-            // in this method catches it.
+            // name. If the same element name appears in two Records, the later value replaces the
+            // earlier one.
             foreach (XmlNode xn in xnList)
             {
                 foreach (var item in HashProperties)
@@ -356,7 +356,7 @@ namespace ZalroDex.Service
                     if (ReList.Count == 1)
                     {
                         string strName = ReList[0].InnerText;   //取出结点里面的内容
-                        table.Add(item.Name, strName);  //把元素名称作为key，结点里面的内容作为value，加入到哈希表中
+                        table[item.Name] = strName;  //把元素名称作为key，结点里面的内容作为value，加入到哈希表中
 
                     }
 

@@ -155,7 +155,7 @@ namespace ZalroDex.Service
                                 TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.PayTime;
                                 break;
                             case "买单金额":
-                                TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.CreateTime + "";
+                                TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.RRAmt + "";
                                 break;
                             case "流水单号":
                                 TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.saleMasterInfo.BillNo;
@@ -854,7 +854,7 @@ namespace ZalroDex.Service
                                             iDisCountMax = foidDisList.Max(item => item.Discount);
                                             iDisCountMin = foidDisList.Min(item => item.Discount);
                                         }
-                                        if (iDisCountMax == iDisCountMin && iDisCountMax != 100)
+                                        if (foidDisList != null && foidDisList.Count() > 0 && iDisCountMax == iDisCountMin && iDisCountMax != 100)
                                         {
                                             TmpItemSet.sItemValue = TmpPrnUserDefReceiptInfo.SaleDetailList.Min(item => item.Discount) + "折";
                                         }

@@ -308,7 +308,7 @@ namespace ZalroDex.Service
                 string uri = Constants.SERVER_URL + "prnrep/getalllist";
                 var v = ClientSynRequest.CyHttpRequest(uri, parameter, 0);
 
-                CMessageBox.Show("请求数据返回值" + v);
+                Outmsg.NotesToFile("请求数据返回值" + v);
 
                 if (!string.IsNullOrWhiteSpace(v))
                 {

@@ -161,7 +161,7 @@ namespace ZalroDex.Service
                 storesj = storeTime + ":00";
             }
             string storejs = "23:59:59";
-            if (!string.IsNullOrWhiteSpace(clsLogin.SysParainfo.PosEndTime))
+            if (!string.IsNullOrWhiteSpace(clsLogin.SysParainfo.PosEndTime) && clsLogin.SysParainfo.PosEndTimeType == "1")
             {
                 storejs = storeTime + ":00";
             }

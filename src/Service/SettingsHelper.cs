@@ -10,10 +10,9 @@ namespace ZalroDex.Service
         public static  ExeConfigurationFileMap configFileMap;
         public static  Configuration config;
         /// <summary>
-        /// A bare file name, so it resolves against the current directory, not the executable's
-        /// folder.
+        /// A path in the executable's folder, so it does not depend on the current directory.
         /// </summary>
-        public static  String appPath = Path.GetFileName(Assembly.GetEntryAssembly().GetName().Name);
+        public static  String appPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.GetFileName(Assembly.GetEntryAssembly().GetName().Name));
         public  static String configFile = appPath + ".exe.config";
         /// <summary>
         /// 写入配置文件信息
@@ -23,10 +22,10 @@ namespace ZalroDex.Service
             configFileMap = new ExeConfigurationFileMap();
             configFileMap.ExeConfigFilename = configFile;
             config = ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);
-            // A missing key gives null, which is then handled like a blank value.
+            // A missing key gives null.
             string value = config.AppSettings.Settings[SettingName] == null ? null : config.AppSettings.Settings[SettingName].Value;
-            // A present but blank value takes the Add branch, not the update branch.
-            if (!string.IsNullOrWhiteSpace(value))
+            // A present but blank value takes the update branch, not the Add branch.
+            if (value != null)
             {
                 //修改  
                 config.AppSettings.Settings[SettingName].Value = SttingValue;

@@ -254,11 +254,9 @@ namespace ZalroDex.Service
             // queued and no order copy is saved, though the caller still replies ok.
             ObservableCollection<printInfo> sourcepil = new ObservableCollection<printInfo>();
             DbService.GetPrintInfoList(GlobalData.SID, sourcepil);
-            // index counts detail lines across every kitchen printer loop below. With the
-            // change-before setting off and ProdChgFlag 8, only the line at index 0 is queued,
-            // which is the first detail line seen by the first kitchen printer. Example: with two
-            // kitchen printers and three lines, index runs 0 to 5, so the second printer gets
-            // nothing in that mode.
+            // index counts the detail lines queued for the current kitchen printer. With the
+            // change-before setting off and ProdChgFlag 8, a line is queued only at index 0, so
+            // each kitchen printer gets the first line that would be queued for it.
             int index = 0;
             if (sourcepil.Count > 0)
             {
@@ -298,6 +296,7 @@ namespace ZalroDex.Service
                         // All records made for one printer in this pass share one timestamp, which
                         // groups them as one ticket.
                         DateTime curTimePointfp = BaseService.GetNowWithMillisecond();
+                        index = 0;
                         foreach (saleDetailInfo sinfo in detaillist)
                         {
                             // Lines with TPDishFlag 1 go only to the printer named by their ZDID,
@@ -376,8 +375,8 @@ namespace ZalroDex.Service
                                                     if (master.ProdChgFlag == 8)
                                                     {
                                                         // With ProdChgFlag 8 and the change-before setting
-                                                        // off, only the order's first line is queued on this
-                                                        // path.
+                                                        // off, a line is queued here only while this printer
+                                                        // has none queued yet.
                                                         if (index == 0)
                                                         {
                                                             printLogs.Add(printlog);
@@ -602,7 +601,7 @@ namespace ZalroDex.Service
                                     }
                                 }
                             }
-                            index++;
+                            index = printLogs.Count(l => l.PrinterID == item.ID);
                         }
                     }
                 }

@@ -380,14 +380,18 @@ namespace ZalroDex.Service
             try
             {
                 object result = SqlDbUtils.ExecuteObject(strSql);
-                // A null result, or any error while reading or converting, gives a total of zero.
+                // A null result gives a total of zero; an error while reading or converting is
+                // logged and passed on to the caller.
                 if (result != null)
                 {
                     total = Convert.ToDecimal(result);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                LogHelper.NotesToFile(ex.Message);
+                throw;
+            }
             return total;
         }
 

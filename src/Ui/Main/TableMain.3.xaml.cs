@@ -151,7 +151,15 @@ namespace ZalroDex.Ui.Main
                             // is recomputed from detail lines that exclude the part already paid.
                             if (GlobalData.SysParainfo.TableTempPayment == Brivizo2.Char(-205730.ToInt()) && master.temppaymentflag == 1)
                             {
-                                amount = TableService.GetDetailRRAmtWithOutTempPayment(master.ID);
+                                // A failed read is logged by the service; the bill's own amount
+                                // then stays shown instead of zero.
+                                try
+                                {
+                                    amount = TableService.GetDetailRRAmtWithOutTempPayment(master.ID);
+                                }
+                                catch
+                                {
+                                }
                             }
                             decimal serviceAmt = TableService.GetTableServiceAmt(table.ID, master, table);
                             // Service charge is added to the amount only when it is nonzero, and

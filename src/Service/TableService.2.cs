@@ -208,6 +208,10 @@ namespace ZalroDex.Service
                 return -1;
             }
             List<saleDetailInfo> details = BuildTableDetail(saleMaster, billItemList);
+            if (details == null)
+            {
+                return -1;
+            }
             List<saleDetailInfo> listTemp = new List<saleDetailInfo>();
             listTemp.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
             // The total of the called lines is worked out once and added to each order in the

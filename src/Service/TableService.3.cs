@@ -169,8 +169,8 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// Returns -1 when the table mode blocks the change. Returns 1 when the procedure affects
-        /// at least one row. Returns 0 when no row is affected or an exception occurs.
+        /// Returns -1 when the table mode blocks the change or an exception occurs. Returns 1 when
+        /// the procedure affects at least one row. Returns 0 when no row is affected.
         /// </summary>
         public static int UpdateMaster(saleMasterInfo master)
         {
@@ -215,8 +215,8 @@ namespace ZalroDex.Service
                 new SqlParameter("@MemberID",master.MemberID),
             };
 
-            // Stays 0 when no row is affected or the call throws. In the second case the error
-            // message is shown instead.
+            // Stays 0 when no row is affected. When the call throws, the error message is shown
+            // and -1 is returned.
             int flag = 0;
             try
             {
@@ -228,6 +228,7 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 CMessageBox.Show(ex.Message);
+                flag = -1;
             }
             return flag;
         }

@@ -486,9 +486,9 @@ namespace ZalroDex.Service
                 #endregion
                 #region 商米打印机自动打印小票内容
                 //自动打印，参数设置，收银台自动打印小票
-                if (_ZalroDexWeb.SysParainfo.QRCodePrintReceipt == "否" && barCodeDish.DishPayList.Count > 0)
+                if (_ZalroDexWeb.SysParainfo.QRCodePrintReceipt == "是" && barCodeDish.DishPayList.Count > 0)
                 {
-                    // A receipt here only when QRCodePrintReceipt is "否" and the table is not
+                    // A receipt here only when QRCodePrintReceipt is "是" and the table is not
                     // cleared; the cleared case prints inside the settle block when the setting is
                     // "是".
                     if (!(_ZalroDexWeb.SysParainfo.QRCodeClearTable == "是" && barCodeDish.DishPayList.Count > 0))

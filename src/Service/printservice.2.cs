@@ -414,11 +414,14 @@ namespace ZalroDex.Service
                             {
                                 //product为该厨打、打印机下所设置菜品
                                 DateTime nowtime = BaseService.GetNowWithMillisecond();
+                                List<saleDetailInfo> boundDetails = new List<saleDetailInfo>();
                                 foreach (printProductInfo productinfo in produselect)
                                 {
                                     // ProductID is the dish type: a type binding covers the dishes of
-                                    // that type, a dish binding the one dish (productdetailid).
-                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.TypeID == productinfo.ProductID && (productinfo.IType == 1 || f.ProductID == productinfo.productdetailid)));
+                                    // that type, a dish binding the one dish (productdetailid). A dish
+                                    // already taken by an earlier binding of this printer is skipped.
+                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.TypeID == productinfo.ProductID && (productinfo.IType == 1 || f.ProductID == productinfo.productdetailid) && !boundDetails.Contains(f)));
+                                    boundDetails.AddRange(detaillist3);
                                     if (detaillist3 != null)
                                     {
                                         //detail为匹配菜品的销售菜品

@@ -37,7 +37,7 @@ public static class StringExtensions
                 {
                     PropertyInfo p = (PropertyInfo)m;
                     MethodInfo setter = p.GetSetMethod(false);
-                    if (setter != null)
+                    if (setter != null && p.GetIndexParameters().Length == 0)
                     {
                         object field = p.GetValue(obj, null);
                         if (field is ICloneable)

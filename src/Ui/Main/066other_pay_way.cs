@@ -206,7 +206,7 @@ namespace ZalroDex.Ui.Main
             // Number keys 1 to 9 match on Seq, not on position. On a duplicate Seq the first entry
             // wins, and when nothing matches the dialog stays open.
             paywayInfo paywayInfo = (from c in this.payWayFomat
-                                     where c.Seq == num
+                                     where c.Seq == num && (ShowAll || c.Name != "挂账")
                                      select c).FirstOrDefault<paywayInfo>();
             if (paywayInfo != null)
             {
@@ -218,6 +218,14 @@ namespace ZalroDex.Ui.Main
                 else if (this.MethodFor == "WithdrawalPage")
                 {
                     AppContext.CurrentSession.WithdrawalPage.paymethod = paywayInfo;
+                }
+                else if (this.MethodFor == "CashierPages" || this.MethodFor == "AddMedsPage")
+                {
+                    paymethod = paywayInfo;
+                }
+                else if (this.MethodFor == "AddAccountPage")
+                {
+                    AppContext.CurrentSession.CouponManage.PayWay = paywayInfo;
                 }
                 else if (AppContext.CurrentSession.Cashier != null)
                 {

@@ -12,7 +12,7 @@ namespace ZalroDex.Ui.Main
     {
         /// <summary>
         /// The virtual properties are bound from the XAML with the window itself as DataContext;
-        /// the dialog shows whatever values they hold when bound.
+        /// values set after binding are announced with NotifyPropertyChanged.
         /// </summary>
         public virtual string paywayName { get; set; }
         public virtual string tips { get; set; }
@@ -32,6 +32,7 @@ namespace ZalroDex.Ui.Main
             // Upper bound is exclusive, so the code is always four digits, 1000 to 9999.
             int rNum = random.Next(1000, 10000);
             radomText = rNum.ToString();
+            NotifyPropertyChanged("radomText");
         }
        
 
@@ -41,6 +42,7 @@ namespace ZalroDex.Ui.Main
             if (string.IsNullOrWhiteSpace(inputRadomText))
             {
                 tips = "未输入验证码！";
+                NotifyPropertyChanged("tips");
             }
             else
             {
@@ -55,6 +57,7 @@ namespace ZalroDex.Ui.Main
                 else
                 {
                     tips = "输入的验证码错误";
+                    NotifyPropertyChanged("tips");
                 }
             }
         }

@@ -51,9 +51,14 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(TxtNow.Text.Trim()))
             {
-                // Convert.ToDecimal throws FormatException on text that is not a number, such as
-                // "12a"; nothing here catches it.
-                total = Convert.ToDecimal(TxtNow.Text.Trim());
+                // Text that is not a number, such as "12a", is refused with the same prompt.
+                decimal amount;
+                if (!decimal.TryParse(TxtNow.Text.Trim(), out amount))
+                {
+                    CMessageBox.Show("请填写消费金额！");
+                    return;
+                }
+                total = amount;
             }
             else
             {

@@ -409,10 +409,10 @@ namespace ZalroDex.Ui.Main.CargoManage
             {
                 if (this.PrintFlag)
                 {
-                    // Printing works on a clone whose detail is set to every row in the grid. The
+                    // Printing works on a clone whose detail is set to the rows that were saved. The
                     // bill bound to the form is left untouched.
                     DeliverMasterInfo dfto = DeliverMasterInfo.DeepClone();
-                    dfto.detail = DeliverdetailInfos;
+                    dfto.detail = isStoring == 1 ? DeliverdetailInfos : new ObservableCollection<DeliverdetailInfo>(DeliverdetailInfos.Where(i => i.IsSelected));
                     DeliverService.Print(dfto, isStoring);
                 }
                 if (isStoring == 1)

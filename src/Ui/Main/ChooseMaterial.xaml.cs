@@ -192,6 +192,11 @@ namespace ZalroDex.Ui.Main
             v.IsSelected = true;
             this.curPT = v;
             string param = inputProd.Text.Trim();
+            if (this.enumChooseMaterialType == EnumChooseMaterialType.Storage)
+            {
+                ShortCutSearchProd();
+                return;
+            }
             // An ID of 0 is the synthetic "All" entry, which queries without a category.
             if (((typeInfo)v).ID == 0)
             {

@@ -290,6 +290,11 @@ namespace ZalroDex.Ui.Main.DepositManage
                 // closes the window, but this method still runs on and prints with the same payamt
                 // and curTable.
                 SaveDeposit(payinfo, payamt);
+                if (this.DialogResult != true)
+                {
+                    CMessageBox.Show("订金保存失败.");
+                    return;
+                }
                 if (PrintFlag)
                 {
                     PrnDepositInputInfo(payamt);

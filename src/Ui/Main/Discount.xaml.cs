@@ -413,15 +413,16 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.IllegallyDiscountWarning);
                 return;
             }
-            // "No discount" (100) is handled here. Payment goes through the normal path with the
-            // rate passed as strreason. PosMain resets the item directly, storing Discount 0 and
-            // operator 0 rather than 100.
+            // "No discount" (100) is handled here. Payment and eat-in payment go through the normal
+            // path with the rate passed as strreason. PosMain resets the item directly, storing
+            // Discount 0 and operator 0 rather than 100.
             if (discount == 100)
             {
 
                 switch (this.enumDiscount)
                 {
                     case EnumDiscount.Payment:
+                    case EnumDiscount.EatInPayment:
                         this.input.Text = discountString;
                         YesButton_Click(discountString);
                         break;

@@ -132,12 +132,9 @@ namespace ZalroDex.Ui.Main
                     {
                         if (TxtGuqingCode.Text != "Shift+Insert 模糊搜索")
                         {
-                            scells = TxtGuqingCode.SelectionStart;
-                            txtValue = TxtGuqingCode.Text.Substring(0, scells) + contentText
-                                       + TxtGuqingCode.Text.Substring(scells);
-                            TxtGuqingCode.Text = txtValue;
                             TxtGuqingCode.Focus();
                             TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
+                            TxtGuqingCode.RaiseEvent(new KeyEventArgs(Keyboard.PrimaryDevice, PresentationSource.FromVisual(TxtGuqingCode), 0, Key.Enter) { RoutedEvent = Keyboard.KeyDownEvent });
                         }
 
                         return;

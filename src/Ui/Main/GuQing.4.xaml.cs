@@ -32,7 +32,8 @@ namespace ZalroDex.Ui.Main
                 AllCheck.IsChecked = false;
                 SGG6xqThow = true;
 
-                ((ProductWarnInfo)((ListBox)sender).SelectedItem).Selected = true;
+                if (((ListBox)sender).SelectedItem != null)
+                    ((ProductWarnInfo)((ListBox)sender).SelectedItem).Selected = true;
                 if (AllCheck.IsChecked == false)
                     dPN6CNFfZq = false;
             }

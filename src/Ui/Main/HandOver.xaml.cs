@@ -753,13 +753,17 @@ namespace ZalroDex.Ui.Main {
             if (refundList.Count > 0) {
                 decimal refundCountTotal = 0;
                 decimal refundAmtTotal = 0;
-                printstring = printstring + Str(unchecked(-(-1670387989)) ^ 1670798303);
+                if (showAmount) {
+                    printstring = printstring + Str(unchecked(-(-1670387989)) ^ 1670798303);
+                }
                 foreach (paywayInfo payWay in PayWayList) {
                     decimal refundAmt = Math.Abs(refundList.Count(x => x.payid == payWay.ID) == 1 ? refundList.First(x => x.payid == payWay.ID).payamt : decimal.Zero);
                     decimal refundCount = refundList.Count(x => x.payid == payWay.ID) == 1 ? refundList.First(x => x.payid == payWay.ID).paycount : 0;
                     if (refundCount > 0) {
-                        printstring = printstring + payWay.Name.Trim() + Str(1609293630 ^ 1609408082);
-                        printstring = printstring + Str(931777023 ^ 932154149) + refundCount.ToString() + Str(1014093560 ^ 1014469648) + refundAmt.ToString(Str(~1223423606 ^ -1223362005)) + Str(-899077481 ^ -899036705);
+                        if (showAmount) {
+                            printstring = printstring + payWay.Name.Trim() + Str(1609293630 ^ 1609408082);
+                            printstring = printstring + Str(931777023 ^ 932154149) + refundCount.ToString() + Str(1014093560 ^ 1014469648) + refundAmt.ToString(Str(~1223423606 ^ -1223362005)) + Str(-899077481 ^ -899036705);
+                        }
                         refundCountTotal += refundCount;
                         refundAmtTotal += refundAmt;
                     }
@@ -768,15 +772,19 @@ namespace ZalroDex.Ui.Main {
                     }
                     payWay.RRAmt -= refundAmt;
                 }
-                printstring = printstring + Str(32247355 ^ 32132291) + refundCountTotal.ToString() + Str(-856794977 ^ -856769577);
-                printstring = printstring + Str(-546624155 ^ -546476435) + refundAmtTotal.ToString() + Str(unchecked(-1798343430 - 553916424) ^ 1942732730);
-                printstring += SeparatorLine(-1301378855 ^ -1301385693, ~-638688398 ^ 638681029);
+                if (showAmount) {
+                    printstring = printstring + Str(32247355 ^ 32132291) + refundCountTotal.ToString() + Str(-856794977 ^ -856769577);
+                    printstring = printstring + Str(-546624155 ^ -546476435) + refundAmtTotal.ToString() + Str(unchecked(-1798343430 - 553916424) ^ 1942732730);
+                    printstring += SeparatorLine(-1301378855 ^ -1301385693, ~-638688398 ^ 638681029);
+                }
             }
             
             if (retireRefundList.Count > 0) {
                 decimal retireCountTotal = 0;
                 decimal retireAmtTotal = 0;
-                printstring = printstring + Str(427746888 ^ 427337040);
+                if (showAmount) {
+                    printstring = printstring + Str(427746888 ^ 427337040);
+                }
                 foreach (paywayInfo payWay in PayWayList) {
                     // Retire refunds use the same single-row rule as refunds but have the opposite
                     // sign: the positive amount is added to retireHandOverAmt and to the payway's
@@ -784,8 +792,10 @@ namespace ZalroDex.Ui.Main {
                     decimal retireAmt = Math.Abs(retireRefundList.Count(x => x.payid == payWay.ID) == 1 ? retireRefundList.First(x => x.payid == payWay.ID).payamt : decimal.Zero);
                     decimal retireCount = retireRefundList.Count(x => x.payid == payWay.ID) == 1 ? retireRefundList.First(x => x.payid == payWay.ID).paycount : 0;
                     if (retireCount > 0) {
-                        printstring = printstring + payWay.Name.Trim() + Str(~-221757819 ^ 221347862);
-                        printstring = printstring + Str(unchecked(1391775453 - 215707134) ^ 1176445939) + retireCount.ToString() + Str(74391441 << 2 ^ 297418696) + retireAmt.ToString(Str(unchecked(1660839907 - -2132043019) ^ -502120628)) + Str(-79274683 ^ -2018818130 ^ 2095970723);
+                        if (showAmount) {
+                            printstring = printstring + payWay.Name.Trim() + Str(~-221757819 ^ 221347862);
+                            printstring = printstring + Str(unchecked(1391775453 - 215707134) ^ 1176445939) + retireCount.ToString() + Str(74391441 << 2 ^ 297418696) + retireAmt.ToString(Str(unchecked(1660839907 - -2132043019) ^ -502120628)) + Str(-79274683 ^ -2018818130 ^ 2095970723);
+                        }
                         retireCountTotal += retireCount;
                         retireAmtTotal += retireAmt;
                     }
@@ -794,9 +804,11 @@ namespace ZalroDex.Ui.Main {
                     }
                     payWay.RRAmt += retireAmt;
                 }
-                printstring = printstring + Str(-275751573 ^ -275374511) + retireCountTotal.ToString() + Str(1755544455 ^ 1755551951);
-                printstring = printstring + Str(-1639355269 ^ -1638977743) + retireAmtTotal.ToString() + Str(931777023 ^ 931736247);
-                printstring += SeparatorLine(unchecked(152882073 - 827726992) ^ -674870797, 2034057018 ^ 2034097266);
+                if (showAmount) {
+                    printstring = printstring + Str(-275751573 ^ -275374511) + retireCountTotal.ToString() + Str(1755544455 ^ 1755551951);
+                    printstring = printstring + Str(-1639355269 ^ -1638977743) + retireAmtTotal.ToString() + Str(931777023 ^ 931736247);
+                    printstring += SeparatorLine(unchecked(152882073 - 827726992) ^ -674870797, 2034057018 ^ 2034097266);
+                }
             }
             
             if (BaseService.GetShowTableMode(AppContext.CurrentSession.SID) == Str(-346378035 ^ -346379307)) {

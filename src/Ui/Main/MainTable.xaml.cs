@@ -326,7 +326,7 @@ namespace ZalroDex.Ui.Main
             if (!permit)
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
-                if (BaseService.UserAuth(EnumPermission.Refund) == null)
+                if (BaseService.UserAuth(EnumPermission.ChangeTable) == null)
                 {
                     return;
                 }

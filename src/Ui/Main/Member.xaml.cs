@@ -223,10 +223,10 @@ namespace ZalroDex.Ui.Main
                     if(this.memberInfo == null)
                     {
                         memberInfo = new memberInfo();
+                        memberInfo.Birthday = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd"));
                     }
                     this.txtAppAmt.Visibility = Visibility.Visible;
                     this.txtAppAmtValue.Visibility = Visibility.Visible;
-                    memberInfo.Birthday = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd"));
                     break;
                 case EnumMemberOperType.Search:
                     title = "会员管理";
@@ -247,7 +247,7 @@ namespace ZalroDex.Ui.Main
                     break;
             }
 
-            // The timer is started here and not stopped in this class. While the window is open,
+            // The timer is started here and stopped when the window closes. While the window is open,
             // the search box is cleared every 0.3 s when the card requirement parameter is "是".
             if (GlobalData.SysParainfo.VipMustCard == "是")
             {
@@ -264,6 +264,7 @@ namespace ZalroDex.Ui.Main
                 };
                 timerload.Interval = TimeSpan.FromSeconds(0.3);
                 timerload.Start();
+                this.Closed += (a, b) => timerload.Stop();
             }
 
         }
@@ -547,6 +548,7 @@ namespace ZalroDex.Ui.Main
             // is not read and no deposit is taken, yet the method still returns 1, so the caller
             // carries on saving without an RFID or payment.
             memberTypeInfo Member_Type = MemberTypeList.FirstOrDefault(a => a.ID == memberInfo.TypeID);
+            string oldRfid = memberInfo.rfid;
 
             if (Member_Type != null)
             {
@@ -561,8 +563,8 @@ namespace ZalroDex.Ui.Main
                         CMessageBox.Show("没有读出身份证，不能开卡。");
                         return -1;
                     }
-                    // rfid is assigned before the duplicate check. If that check fails, the
-                    // rejected rfid stays on memberInfo.
+                    // rfid is assigned before the duplicate check. If a later check fails, the
+                    // previous rfid is put back on memberInfo.
                     memberInfo.rfid = rfid;
 
                     // A throwaway object receives the lookup so the member being edited is not
@@ -571,6 +573,7 @@ namespace ZalroDex.Ui.Main
                     if (MemberService.GetMemberInfo("", rfid, check))
                     {
                         CMessageBox.Show("该卡片已开卡，请先退卡");
+                        memberInfo.rfid = oldRfid;
                         return -1;
                     }
                 }
@@ -590,6 +593,7 @@ namespace ZalroDex.Ui.Main
                         if (showdia == false)
                         {
                             CMessageBox.Show("会员保证金收款错误，不能进行发卡操作");
+                            memberInfo.rfid = oldRfid;
                             return -1;
                         }
 
@@ -598,6 +602,7 @@ namespace ZalroDex.Ui.Main
                         if (paywayinfo.PayID == 0)
                         {
                             CMessageBox.Show("会员保证金款错误，不能进行发卡操作");
+                            memberInfo.rfid = oldRfid;
                             return -1;
                         }
                     }

@@ -110,6 +110,8 @@ namespace ZalroDex.Ui.Main
         private ObservableCollection<memberTypeInfo> _memberTypeList;
         private ObservableCollection<datagridStatusInfo> _cardStatusList;
         public List<memberInfo> MemberAddList;
+        private volatile bool _saving = false;
+        private volatile bool _cancelled = false;
 
         /// <summary>
         /// 构造函数
@@ -151,6 +153,7 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void BtnShortCutCancel_Click(object sender, RoutedEventArgs e)
         {
+            _cancelled = true;
             this.DialogResult = false;
             this.Close();
         }
@@ -162,6 +165,10 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void BtnShortCutSave_Click(object sender, RoutedEventArgs e)
         {
+            if (_saving)
+            {
+                return;
+            }
             if (memberBatchAdd.Start == 0)
             {
                 CMessageBox.Show(Constants.InputStartNow);
@@ -190,6 +197,7 @@ namespace ZalroDex.Ui.Main
                     // the last save; for example, a list of 500 cards sets MaxValue to 500.
                     MaxValue = MemberAddList.Count();
                     Thread _thread = null;
+                    _saving = true;
                     _thread = new Thread(() =>
                     {
                         NowValue = 0;
@@ -206,6 +214,10 @@ namespace ZalroDex.Ui.Main
                         // would throw.
                         this.Dispatcher.BeginInvoke(new Action(() =>
                         {
+                            if (_cancelled)
+                            {
+                                return;
+                            }
                             this.DialogResult = true;
                             this.Close();
                         }));

@@ -172,7 +172,16 @@ namespace ZalroDex.Ui.Main
             // 这就是我们以前定义的那个“老”的带同样参数的委托的痕迹
             GetMemberRechargeEvent MyDelegate = (GetMemberRechargeEvent)myResult.AsyncDelegate;
 
-            decimal sendmoney = MyDelegate.EndInvoke(result);
+            decimal sendmoney;
+            try
+            {
+                sendmoney = MyDelegate.EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                NotesHelper.NotesToFile(ex.Message);
+                return;
+            }
             if (sendmoney >= 0)
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {

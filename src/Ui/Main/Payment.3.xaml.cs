@@ -201,7 +201,7 @@ namespace ZalroDex.Ui.Main
                         paywayInfo weixin = DbService.GetPayWay(Constants.PAY_WECHAT);
                         foreach (salePayWayInfo payWayItem in SalePayWayList)
                         {
-                            if ((payWayItem.PayID == alipay.ID || payWayItem.PayID == weixin.ID) && payWayItem.AppPayFlag != 1 && payWayItem.DepositPayFlag != 1)
+                            if (((alipay != null && payWayItem.PayID == alipay.ID) || (weixin != null && payWayItem.PayID == weixin.ID)) && payWayItem.AppPayFlag != 1 && payWayItem.DepositPayFlag != 1)
                             {
                                 CMessageBox.Show(DefinedMessageContent.OnLineScanWarning);
                                 return;
@@ -221,7 +221,7 @@ namespace ZalroDex.Ui.Main
                 {
                     if (pointPay != null)
                     {
-                        if (payWayItem.PayID == pointPay.ID)
+                        if (payWayItem.PayID == pointPay.ID && payWayItem.CPoint != 0)
                         {
                             memberInfo MemberInfo = DbService.GetMemberInfo(MainInstance.SPID, payWayItem.MemberID);
                             if (MemberInfo != null)
@@ -242,6 +242,7 @@ namespace ZalroDex.Ui.Main
                                 else
                                 {
                                     LogHelper.NotesToFile(msg + StaticString.PointInfoReturn);
+                                    payWayItem.CPoint = 0;
                                 }
                             }
                             else
@@ -445,12 +446,12 @@ namespace ZalroDex.Ui.Main
                 {
                     TxtNow.Text = "";
                 }
-                // A fresh line object is only created while money is still due. The object just
-                // added to SalePayWayList must not be edited by the next tender. The rate also
-                // goes back to 1 for that next tender.
+                // A fresh line object is always created. The object just added to
+                // SalePayWayList must not be edited by the next tender. While money is still due,
+                // the rate also goes back to 1 for that next tender.
+                SalePayWay = new salePayWayInfo();
                 if (SaleMaster.DueinAmt > 0)
                 {
-                    SalePayWay = new salePayWayInfo();
                     SaleMaster.Rate = 1;
                 }
                 // Scan-to-pay tenders that settle the bill finish the payment at once, without the

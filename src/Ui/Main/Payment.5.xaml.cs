@@ -207,7 +207,10 @@ namespace ZalroDex.Ui.Main
 
                 if (!string.IsNullOrWhiteSpace(TxtNow.Text))
                 {
-                    amt = Convert.ToDecimal(TxtNow.Text);
+                    if (!decimal.TryParse(TxtNow.Text, out amt))
+                    {
+                        return;
+                    }
                 }
 
                 // The spendable balance is the card balance minus what this bill has already taken

@@ -214,6 +214,8 @@ namespace ZalroDex.Ui.Main
             else
             {
                 NoteUtil.NotesToFile("加菜" + tableInfo.Name + "餐桌");
+            }
+            {
                 //餐桌进入订单内，删除的信息实际删除
                 if (NS_SER.BaseService.GetShowTableMode(GlobalData.SID) == ((int)EnumShowTableMode.Gq).ToString())
                 {

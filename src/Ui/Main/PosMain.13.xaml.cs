@@ -202,8 +202,8 @@ namespace ZalroDex.Ui.Main
                                 continue;
                             // Target is the per-set gift quantity times the number of complete
                             // sets, minus what the cart already holds for that product and spec
-                            // outside gift lines. Existing promotional lines for this product are
-                            // matched but count as zero. For example, Qty 3 and gn 7 give multiple
+                            // outside gift lines. Existing promotional lines for this product count
+                            // toward the detail of the same product and spec. For example, Qty 3 and gn 7 give multiple
                             // 2; with detail Qty 1 and one such item already in the cart, qty is
                             // 1.
                             var qty = d.Qty * multiple - MBillItemsList.ToList().FindAll(es => {
@@ -214,7 +214,7 @@ namespace ZalroDex.Ui.Main
                             }).Sum(es =>
                             {
                                 if (es.PromFlag == 1 && es.PromProductID == productId && es.PromSpecID == specId)
-                                    return 0;
+                                    return es.ID == d.ProductID && es.SpecID == d.SpecID ? es.GoodsNum : 0;
                                 else
                                     return es.GoodsNum;
                             });

@@ -32,9 +32,8 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.CHOOSECALCMENU);
                 return;
             }
-            // The set meal used is the first line with the set flag, not necessarily the selected
-            // one; the selection check above only ensures something is selected.
-            list = MBillItemsList.FirstOrDefault(u => u.SuitFlag == 1);
+            // The set meal used is the selected line, which must carry the set flag.
+            list = MBillItemsList.FirstOrDefault(u => u.IsSelected && u.SuitFlag == 1);
             if (list == null)
             {
                 CMessageBox.Show(Constants.CHOOSEHAVESUITMENU);
@@ -259,8 +258,8 @@ namespace ZalroDex.Ui.Main
             AmountTmp =sOrderDetail.Substring(22,2).Trim(); ;
             decimal Amount = new decimal(); ;
             // The quantity is the last two characters as a decimal, so "03" adds 3 portions and
-            // the maximum per card is 99; a non-numeric pair throws here.
-            Amount = Convert.ToDecimal(AmountTmp);
+            // the maximum per card is 99; a non-numeric pair is ignored without a message.
+            if (!decimal.TryParse(AmountTmp, out Amount)) { return; }
 
             productInfo product = ProductList.FirstOrDefault(u => u.TM == BillNO);
 

@@ -250,11 +250,11 @@ namespace ZalroDex.Ui.Main
                                                     // Surcharge total from priced memos. Example: dish
                                                     // qty 2, memo price 3, memo qty 1 gives 2*3*1 = 6.
                                                     decimal num5 = new decimal();
-                                                    // A first memo code that is not a positive number
-                                                    // means the 12-character field is free text. It is
-                                                    // stored whole as a zero-priced type-2 memo and adds
-                                                    // nothing to AddAmt.
-                                                    if (str14 == "0")
+                                                    // A first memo code that is neither blank nor a
+                                                    // positive number means the 12-character field is
+                                                    // free text. It is stored whole as a zero-priced
+                                                    // type-2 memo and adds nothing to AddAmt.
+                                                    if ((str14 == "0") && !string.IsNullOrWhiteSpace(memoCodes.Substring(0, 3)))
                                                     {
                                                         memoInfo info8 = new memoInfo();
                                                         info8.IType = 2;
@@ -515,6 +515,7 @@ namespace ZalroDex.Ui.Main
                     // Any parse or service exception ends here. The header is echoed with a fixed
                     // error reply, and nothing is logged.
                     string str3 = "+A(\\(&((\\(&]~n(%A?-Z,(tnu(%(\\)-";
+                    list.Clear();
                     list.Add(sTmpList[0]);
                     list.Add(str3);
                 }
@@ -711,9 +712,9 @@ namespace ZalroDex.Ui.Main
                                                     // Surcharge is qty * memo price * memo qty. For
                                                     // example, 2*3*1 = 6.
                                                     decimal num11 = new decimal();
-                                                    // A non-numeric first memo code turns the whole
-                                                    // field into a zero-priced free-text memo.
-                                                    if (str40 == "0")
+                                                    // A non-blank, non-numeric first memo code turns the
+                                                    // whole field into a zero-priced free-text memo.
+                                                    if ((str40 == "0") && !string.IsNullOrWhiteSpace(memoCodes.Substring(0, 3)))
                                                     {
                                                         memoInfo info8 = new memoInfo();
                                                         info8.IType = 2;
@@ -949,6 +950,7 @@ namespace ZalroDex.Ui.Main
                     // Any exception gives the header echo and fixed error reply, without a log
                     // entry.
                     string str17 = "+A(\\(&((\\(&]~n(%A?-Z,(tnu(%(\\)-";
+                    list.Clear();
                     list.Add(sTmpList[0]);
                     list.Add(str17);
                 }

@@ -166,7 +166,7 @@ namespace ZalroDex.Ui.Main
 
             CalculateTotalAmount();
             //根据ID去更新账单中的商品
-            var ie = MBillItemsList.FirstOrDefault(m => m.ID == items.ID);
+            var ie = MBillItemsList.FirstOrDefault(m => m.ID == items.ID && m.TempID == items.TempID);
             if (ie != null)
             {
                 #region 自动定位账单中的商品
@@ -274,12 +274,12 @@ namespace ZalroDex.Ui.Main
                                         if (tmp.SelectedNow)
                                         {
                                             #region 预警数量 
-                                            if (GetProductWarnData.Where(a => a.speCnt == 1).Count() > 0)
+                                            if (GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).Count() > 0)
                                             {
-                                                // The sale is blocked when the first spec warning
+                                                // The sale is blocked when the product's spec warning
                                                 // entry's remaining quantity is no more than the
                                                 // chosen spec's stock quantity.
-                                                if (GetProductWarnData.Where(a => a.speCnt == 1).First().leftOqty <= tmp.StockQty)
+                                                if (GetProductWarnData.Where(a => a.uprodcode == items.GoodsCode && a.speCnt == 1).First().leftOqty <= tmp.StockQty)
                                                 {
                                                     //产品规格已达到预警存量，销售受限，请调整参数！
                                                     Controls.CMessageBox.Show("产品规格已达到预警存量，销售受限，请调整参数！");

@@ -508,6 +508,12 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutSuspendDish()
         {
+            if (CurrentBillItem == null)
+            {
+                ZalroDex.Controls.CMessageBox.Show(Constants.NoGoodsSelected);
+                return;
+            }
+
             // Holding (散点) is allowed only before the item is ordered. Items with SqlFlag 1 are
             // refused.
             if (this.CurrentBillItem.SqlFlag == 1)
@@ -542,6 +548,12 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutReCall()
         {
+            if (CurrentBillItem == null)
+            {
+                ZalroDex.Controls.CMessageBox.Show(Constants.NoGoodsSelected);
+                return;
+            }
+
             // A call can still be cancelled unless the item is ordered, called and the call has
             // already printed.
             if (CurrentBillItem.SqlFlag == 1 && CurrentBillItem.CallDishFlag == 1 && CurrentBillItem.CallPrnFlag == 1)

@@ -258,7 +258,7 @@ namespace ZalroDex.Ui.Main
                                         if (obj.prodSpecList != null
                                             && obj.prodSpecList.Count() > 0)
                                         {
-                                            productSpecInfo model = obj.prodSpecList.Where(x => x.ID == obj.SpecID).First();
+                                            productSpecInfo model = obj.prodSpecList.Where(x => x.ID == obj.SpecID).FirstOrDefault();
                                             if (model != null)
                                             {
                                                 MoreSpecleftOqtyAdd(obj, 1, Math.Abs(obj.GoodsNum), model);
@@ -291,7 +291,7 @@ namespace ZalroDex.Ui.Main
                                     if (obj.prodSpecList != null
                                         && obj.prodSpecList.Count() > 0)
                                     {
-                                        productSpecInfo model = obj.prodSpecList.Where(x => x.ID == obj.SpecID).First();
+                                        productSpecInfo model = obj.prodSpecList.Where(x => x.ID == obj.SpecID).FirstOrDefault();
                                         if (model != null)
                                         {
                                             MoreSpecleftOqtyAdd(obj, 1, 0, model);

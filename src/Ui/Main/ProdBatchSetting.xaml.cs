@@ -207,6 +207,16 @@ namespace ZalroDex.Ui.Main
             //服务方式
             if (this.chxServeType.IsChecked == true)
             {
+               if (this.productInfo.servetype == 2)
+               {
+                   uint pro;
+                   if (!uint.TryParse(this.Protext.Text, out pro) || pro == 0 || pro >= 100)
+                   {
+                       CMessageBox.Show("请输入有效的折扣！");
+                       return;
+                   }
+                   this.productInfo.serveamt = pro;
+               }
                queryDic.Add("servetype", this.productInfo.servetype);
                // serveamt is sent as a whole number, whether it holds an amount or a percentage.
                // For example, a discount of 85 is sent as 85.

@@ -556,8 +556,12 @@ public partial class ClientSynRequest : BaseService
                         // Each confirmed row takes the DetailID the server assigned, matched by
                         // position within the batch.
                         list[i].ID = int.Parse(jobj["DetailID"].ToString());
-                        list[i].AppUpdateFlag = 0;
-                        success.Add(list[i]);
+                        // A deleted line (flag 2) is confirmed but not stored again locally.
+                        if (list[i].AppUpdateFlag != 2)
+                        {
+                            list[i].AppUpdateFlag = 0;
+                            success.Add(list[i]);
+                        }
                     }
                     else
                     {

@@ -443,14 +443,15 @@ namespace ZalroDex.Ui.Main
 				return -1;
 			}
 			// Every detail line takes its MasterID from the master that was sent. If the request
-			// fills in a new ID, new lines get it here. Every line is sent with flag 1, whether it
-			// is new or already stored.
+			// fills in a new ID, new lines get it here. A new line is sent with flag 1 and a stored
+			// line with flag 3; deleted stored lines follow with flag 2.
 			List<prodPromotionDetailInfo> list2 = PromDetailList.ToList();
 			foreach (prodPromotionDetailInfo item in list2)
 			{
 				item.MasterID = list[0].ID;
-				item.AppUpdateFlag = 1;
+				item.AppUpdateFlag = (item.ID == 0) ? 1 : 3;
 			}
+			list2.AddRange(DeleteProdDetailList);
 			text = ClientSynRequest.UpdatePromDetailInfo(list2);
 			if (!string.IsNullOrWhiteSpace(text) && text != "1")
 			{

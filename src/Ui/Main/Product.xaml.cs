@@ -127,7 +127,7 @@ namespace ZalroDex.Ui.Main
 
         public List<productSpecInfo> DeleteProductSpecList;
 
-        readonly bool IsAddNew = false;
+        bool IsAddNew = false;
         int defServeType = 0;
         /// <summary>
         /// 商品被修改
@@ -463,6 +463,7 @@ namespace ZalroDex.Ui.Main
             if (Save() > 0)
             {
                 productInfo = new productInfo(defServeType);
+                IsAddNew = true;
                 Init();
                 // Once a product has been saved, closing with Cancel still reports DialogResult
                 // true so the caller reloads.
@@ -704,7 +705,10 @@ namespace ZalroDex.Ui.Main
             productInfo.Name = productInfo.Name.Trim();
 
             //保存
-            return ClientSynRequest.UpdateProduct(productInfo, IsAddNew);
+            ret = ClientSynRequest.UpdateProduct(productInfo, IsAddNew);
+            if (ret > 0)
+                IsAddNew = false;
+            return ret;
         }
 
         /// <summary>
@@ -1928,8 +1932,9 @@ namespace ZalroDex.Ui.Main
             {
                 // Warranty days are stored only when they lie between 1 and 99. For example, "30"
                 // is stored as 30, while "150" leaves the earlier value.
-                if (Convert.ToUInt32(Protext.Text) > 0 && Convert.ToUInt32(Protext.Text) < 100)
-                    productInfo.serveamt = Convert.ToUInt32(Protext.Text);
+                uint days;
+                if (uint.TryParse(Protext.Text, out days) && days > 0 && days < 100)
+                    productInfo.serveamt = days;
             }
         }
 
@@ -1938,9 +1943,10 @@ namespace ZalroDex.Ui.Main
             if (!string.IsNullOrWhiteSpace(AMoneyt.Text))
             {
                 // A zero audit amount is not stored; the earlier amount stays.
-                if (Convert.ToUInt32(AMoneyt.Text) != 0)
+                uint amount;
+                if (uint.TryParse(AMoneyt.Text, out amount) && amount != 0)
                 {
-                    productInfo.serveamt = Convert.ToUInt32(AMoneyt.Text);
+                    productInfo.serveamt = amount;
                 }
             }
         }

@@ -239,7 +239,7 @@ namespace ZalroDex.Ui.Main
             HttpWebResponse response = null;
             try
             {
-                request = (HttpWebRequest)WebRequest.Create(Server);
+                request = (HttpWebRequest)WebRequest.Create(Server.Contains("://") ? Server : "http://" + Server);
                 request.Method = "GET";
                 // 3000 ms, so a dead server blocks the dialog for about three seconds.
                 request.Timeout = 3000;

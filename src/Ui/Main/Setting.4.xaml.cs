@@ -24,8 +24,8 @@ namespace ZalroDex.Ui.Main
 		/// <summary>
 		/// Validates and persists the terminal settings, reloads them into the global parameters,
 		/// and, when simple meal ordering is on in table mode, rewrites the menu tables and
-		/// fixed-width export files. Returns -1 when validation stops the save and 0 otherwise,
-		/// including when the menu export throws, since that exception is only logged.
+		/// fixed-width export files. Returns -1 when validation stops the save or when the menu
+		/// export throws (that exception is logged), and 0 otherwise.
 		/// </summary>
 		private int SaveSetting()
 		{
@@ -172,7 +172,7 @@ namespace ZalroDex.Ui.Main
 						return -1;
 					}
 					// Delete-then-insert replaces all meal data for this SID and store. If an
-					// insert throws, the catch only logs, so the data can be left partly written.
+					// insert throws, the catch logs and returns -1, and the data can be left partly written.
 					DbService.DeleteAllMealInfo(AppGlobal.SID, AppGlobal.StoreID);
 					DbService.InsertMealBaseInfo(this.MealBaseInfoList.ToList<MealBaseInfo>());
 					DbService.InsertMealOrderInfo(this.MealOrderInfoList.ToList<MealOrderInfo>());
@@ -424,6 +424,7 @@ namespace ZalroDex.Ui.Main
 				catch (Exception ex)
 				{
 					LogHelper.NotesToFile("保存菜单信息异常：" + ex.Message);
+					return -1;
 				}
 			}
 			return 0;

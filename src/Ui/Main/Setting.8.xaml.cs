@@ -77,11 +77,12 @@ namespace ZalroDex.Ui.Main
                     PrnRepCurrItemInfo.iPrnType = new System.Nullable<int>(
                         comboCDDPrnPortType.SelectedIndex
                     );
-                    // Convert.ToInt32 throws FormatException for non-numeric width text. The value
-                    // set here is overwritten further down by the width taken from currItemWidth.
-                    PrnRepCurrItemInfo.iSumWidth = new System.Nullable<int>(
-                        System.Convert.ToInt32(ComboCDDWidth.Text)
-                    );
+                    // Non-numeric width text leaves the previous value here. The value set here is
+                    // overwritten further down by the width taken from currItemWidth.
+                    int cddWidth;
+                    PrnRepCurrItemInfo.iSumWidth = int.TryParse(ComboCDDWidth.Text, out cddWidth)
+                        ? new System.Nullable<int>(cddWidth)
+                        : PrnRepCurrItemInfo.iSumWidth;
                 }
                 if (CurrRepType == 2)
                 {
@@ -1215,15 +1216,21 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    // Unticking deletes by template name, checkbox key and the iAreaSort currently
-                    // held in PrnRepCurrItemInfo. That area value comes from the last field that
-                    // was set up, not from this field.
+                    // Unticking deletes by template name and checkbox key. The area whose sort
+                    // numbers close up is taken from this field's stored row.
                     PrnRepCurrItemInfo.sItemName = checkBox.Text;
-                    ZalroDex.Service.DbService.DeletePrintItemSetInfo(
-                        PrnRepCurrItemInfo.sRepName,
-                        prnCfg,
-                        PrnRepCurrItemInfo.iAreaSort.Value
+                    ZalroDex.Entity.PrnItemSet storedItem = System.Linq.Enumerable.FirstOrDefault(
+                        ZalroDex.Service.PrnRepService.UpLoadPrnRepItemSetList(PrnRepCurrItemInfo.sRepName),
+                        i => i.sMemo == prnCfg
                     );
+                    if (storedItem != null)
+                    {
+                        ZalroDex.Service.DbService.DeletePrintItemSetInfo(
+                            PrnRepCurrItemInfo.sRepName,
+                            prnCfg,
+                            storedItem.iAreaSort.GetValueOrDefault()
+                        );
+                    }
                     // The lookup must use the same name prefix as the registration, or the block
                     // stays on the canvas.
                     System.Windows.Controls.TextBlock textBlock4 = RepCanvasPreview.FindName(

@@ -228,8 +228,8 @@ namespace ZalroDex.Ui.Main
         //恢复小票模板默认设置
         private void RecoverRepDefault(object sender, RoutedEventArgs e)
         {
-            // The button is disabled while the restore runs. If the user answers No, the method
-            // returns before it is re-enabled at the end.
+            // The button is disabled while the restore runs. If the user answers No, it is
+            // re-enabled before the method returns.
             BtnRepDefault.IsEnabled = false;
             string repName = "";
             if (CurrRepType == 1)
@@ -256,6 +256,7 @@ namespace ZalroDex.Ui.Main
             CMessageBoxResult result = CMessageBox.Show(msg, "提示", CMessageBoxButton.YesNO);
             if (result == CMessageBoxResult.No)
             {
+                BtnRepDefault.IsEnabled = true;
                 return;
             }
 

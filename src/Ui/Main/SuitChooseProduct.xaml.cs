@@ -322,8 +322,8 @@ namespace ZalroDex.Ui.Main
             int tempCount = 0;
             // When the focused dish is selected, the quantity limit is the group maximum minus
             // what the other selected dishes use. For example, with a maximum of 3 and 2 other
-            // dishes at Qty 1, the limit is 1. With no group limit it stays 0, and no input dialog
-            // opens.
+            // dishes at Qty 1, the limit is 1. With no group limit the quantity limit is
+            // effectively unlimited.
             if (this.SelectSuitProduct.IsCSelected)
             {
                 var suidinfo = SuitList.FirstOrDefault(c => c.ID == this.SelectSuitProduct.SuitID);
@@ -335,6 +335,10 @@ namespace ZalroDex.Ui.Main
                         spCt.Remove(this.SelectSuitProduct);
                         int count = (int)spCt.Sum(p => p.Qty);
                         tempCount = suidinfo.MaxSelect - count;
+                    }
+                    else
+                    {
+                        tempCount = 9999;
                     }
                 }
 

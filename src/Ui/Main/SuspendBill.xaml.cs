@@ -61,8 +61,8 @@ namespace ZalroDex.Ui.Main
             // in place.
             if (SuspendBillNo.SelectedItem != null)
             {
-                // Any failure while loading details is swallowed, so the detail grid keeps
-                // whatever it last showed.
+                // Any failure while loading details clears the detail grid and the selection, so
+                // no bill is restored from rows that belong to another bill.
                 try
                 {
                     var item = SuspendBillNo.SelectedItem as saleMasterInfo;
@@ -73,6 +73,8 @@ namespace ZalroDex.Ui.Main
                 }
                 catch
                 {
+                    SaleDetailList.Clear();
+                    SuspendBillNo.SelectedIndex = -1;
                 }
             }
         }

@@ -125,7 +125,7 @@ namespace ZalroDex.Ui.Main
                     string text2 = button.Content.ToString();
                     // The key caption is inserted at the caret, so "00" adds two digits;
                     // afterwards the caret moves to the end, not after the inserted text.
-                    if (input.Text.Length < 9999)
+                    if (input.Text.Length + text2.Length <= 9)
                     {
                         string str4 = input.Text.Substring(0, index) + text2 + input.Text.Substring(index);
                         input.Text = str4;
@@ -149,8 +149,7 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                // int.Parse throws on text too long for an int, such as ten nines built from the
-                // keypad.
+                // int.Parse throws on text too long for an int.
                 tableInfo.Person = int.Parse(input.Text);
                 tableInfo.ActPerson = tableInfo.Person;
             }

@@ -210,7 +210,13 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                tableInfo.Person = int.Parse(input.Text);
+                int person;
+                if (!int.TryParse(input.Text, out person))
+                {
+                    CMessageBox.Show("请输入人数");
+                    return;
+                }
+                tableInfo.Person = person;
                 tableInfo.ActPerson = tableInfo.Person;
             }
 

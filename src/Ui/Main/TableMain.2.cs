@@ -415,7 +415,7 @@ namespace ZalroDex.Ui.Main
                 if (e2 == false)
                 {
                     CMessageBox.Show(Constants.ModulePermitWarning);//操作员没有该功能操作权限
-                    if (BaseService.UserAuth(EnumPermission.Refund) == null) { return; } //没有授权退出操作 
+                    if (BaseService.UserAuth(EnumPermission.ChangeTable) == null) { return; } //没有授权退出操作 
                         //否则，组织员已授权,继续后续动作
                 }
                 Notes notes10 = new Notes();

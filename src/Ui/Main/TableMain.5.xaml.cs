@@ -169,6 +169,13 @@ namespace ZalroDex.Ui.Main
                     string baseDir = Directory.GetCurrentDirectory();
                     string path = @"TableMain\qrcode.png";
                     string qrCodePath = baseDir + @"\" + path;
+                    if (System.IO.File.Exists(qrCodePath))
+                        System.IO.File.Delete(qrCodePath);
+                    Directory.CreateDirectory(Path.GetDirectoryName(qrCodePath));
+                    using (System.Drawing.Bitmap qrImage = BaseService.CreateQRCode(PayInfo.QrCode))
+                    {
+                        qrImage.Save(qrCodePath, ImageFormat.Png);
+                    }
 
                     // The path is returned only when the image file exists at this fixed place
                     // under the working directory. The third-party order ID is saved on the master
@@ -316,9 +323,14 @@ namespace ZalroDex.Ui.Main
                     }
                     catch (Exception ex)
                     {
-                        // If restoring items fails partway, the items already added stay, and the
-                        // payment dialog still opens.
+                        // If restoring items fails partway, the bill is discarded and the payment
+                        // dialog does not open.
                         LogHelper.NotesToFile("[买单] 填充桌台账单 " + ex.ToString());
+                        WpfUserCtrl.main.TableCancel();
+                        WpfUserCtrl.main.tableInfo = null;
+                        TableService.unLockTable(saleID);
+                        CMessageBox.Show("[买单] 填充桌台账单 " + ex.Message);
+                        return;
                     }
 
                     WpfUserCtrl.main.SaleMaster.TableID = nextTable.ID;

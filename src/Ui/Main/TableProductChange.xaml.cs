@@ -159,7 +159,7 @@ namespace ZalroDex.Ui.Main
         private void LoadTableType()
         {
             // With no table types the "全部" entry is not added and CurrentTableType stays null, so
-            // LoadTableList would throw on its ID.
+            // LoadTableList then lists all opened tables.
             if (TableTypeList.Count > 0)
             {
                 tableTypeInfo allType = new tableTypeInfo();
@@ -232,7 +232,7 @@ namespace ZalroDex.Ui.Main
 
             List<tableInfo> list;
 
-            if (CurrentTableType.ID == 0)
+            if (CurrentTableType == null || CurrentTableType.ID == 0)
             {
                 // TableStatus 0 is left out, so only opened tables can be targets, and the source
                 // table itself is excluded.

@@ -281,10 +281,16 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(txtPageCharNum.Text))
             {
-                // Convert.ToInt16 throws on non-numeric text or values above 32767. Blank text
+                // Non-numeric text or values above 32767 show the message and stop the save. Blank text
                 // keeps the current PageCharNum, so the zero check below catches a blank box only
                 // when that value is 0.
-                printInfo.PageCharNum = Convert.ToInt16(txtPageCharNum.Text.Trim());
+                short nPageCharNum;
+                if (!short.TryParse(txtPageCharNum.Text.Trim(), out nPageCharNum))
+                {
+                    CMessageBox.Show("打印机汉字数值不能为空，且必须大于0");
+                    return -1;
+                }
+                printInfo.PageCharNum = nPageCharNum;
             }
             if (printInfo.PageCharNum == 0)
             {

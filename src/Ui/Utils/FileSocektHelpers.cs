@@ -26,6 +26,7 @@ namespace ZalroDex.Ui.Utils
         public Dictionary<string, MySession> dic_ClientSocket = new Dictionary<string, MySession>();
         private Dictionary<string, Thread> dic_TcpThreadList = new Dictionary<string, Thread>();
         bool IsWork = true;
+        private readonly object m_JsonLock = new object();
 
         private string _BasicsPath = AppDomain.CurrentDomain.BaseDirectory + "UploadFile";
 
@@ -67,9 +68,9 @@ namespace ZalroDex.Ui.Utils
 
         private void AcceptClientConnect(object serverSocket)
         {
-            try
+            while (IsWork)
             {
-                while (IsWork)
+                try
                 {
                     Socket server = (Socket)serverSocket;
                     if (server != null)
@@ -85,7 +86,7 @@ namespace ZalroDex.Ui.Utils
                         var resultInt = Encoding.Default.GetString(result, 0, recelens).Split(',');
                         if (resultInt[0] == "RFID文件")
                         {
-                            var FileName = resultInt[1];
+                            var FileName = Path.GetFileName(resultInt[1]);
                             var FileSizeLen = Convert.ToInt64(resultInt[2]);
 
                             clientSocket.Send(Encoding.Default.GetBytes("继续"));
@@ -115,12 +116,12 @@ namespace ZalroDex.Ui.Utils
 
                         }
                     }
-                    Thread.Sleep(200);
                 }
-            }
-            catch
-            {
-                return;
+                catch (Exception exc)
+                {
+                    LogNet.NotesToFile("接收文件异常：" + exc.Message);
+                }
+                Thread.Sleep(200);
             }
         }
 
@@ -179,6 +180,10 @@ namespace ZalroDex.Ui.Utils
                     try
                     {
                         count = socket.Receive(m_msgbuffer);
+                        if (count <= 0)
+                        {
+                            throw new SocketException((int)SocketError.ConnectionReset);
+                        }
                     }
                     catch
                     {
@@ -193,7 +198,7 @@ namespace ZalroDex.Ui.Utils
                     }
                     byte[] Datas = new byte[count];
                     Array.Copy(m_msgbuffer, Datas, count);
-                    lock (cs.m_Buffer)
+                    lock (m_JsonLock) lock (cs.m_Buffer)
                     {
                         Text = Encoding.UTF8.GetString(Datas, 0, Datas.Length);
                         if (!string.IsNullOrWhiteSpace(Text))
@@ -223,7 +228,7 @@ namespace ZalroDex.Ui.Utils
 
                             if (Text.Contains("<EOF>"))
                             {
-                                Json = Text2 + Text.Substring(0, Text.Length - 3);
+                                Json = Text2 + Text.Substring(0, Text.IndexOf("<EOF>", StringComparison.Ordinal));
                                 isWork = false;
                             }
                             else

@@ -109,12 +109,22 @@ namespace ZalroDex.Utils
             }
             catch (Exception e)
             {
+                try
+                {
+                    if (excel_workBook != null) excel_workBook.Close(false);
+                    if (excel_app != null) excel_app.Quit();
+                }
+                catch { }
                 MessageBox.Show("导出Excel出错");
             }
             finally
             {
                 // COM objects are released from the worksheet up to the application, each inner
                 // object before the one that owns it.
+                ReleaseObject(excelfont);
+                excelfont = null;
+                ReleaseObject(excel_range);
+                excel_range = null;
                 ReleaseObject(excel_worksheet);
                 ReleaseObject(excel_worksheets);
                 ReleaseObject(excel_workBook);

@@ -95,7 +95,7 @@ namespace Web.Client
             {
                 StringBuilder buffer = new StringBuilder();
                 int i = 0;
-                // The counter counts every key, queryParams included. Values are not URL-encoded.
+                // The counter counts every key, queryParams included. Form values are URL-encoded.
                 // {a=1, b=2} gives "a=1&b=2", and {queryParams={"x":1}} gives the JSON followed by
                 // one space.
                 foreach (string key in parameters.Keys)
@@ -108,11 +108,11 @@ namespace Web.Client
                     {
                         if (i > 0)
                         {
-                            buffer.AppendFormat("&{0}={1}", key, parameters[key]);
+                            buffer.AppendFormat("&{0}={1}", key, WebUtility.UrlEncode(parameters[key]));
                         }
                         else
                         {
-                            buffer.AppendFormat("{0}={1}", key, parameters[key]);
+                            buffer.AppendFormat("{0}={1}", key, WebUtility.UrlEncode(parameters[key]));
                         }
                     }
                     i++;

@@ -74,6 +74,8 @@ namespace ZalroDex.Service {
                             // + 四舍五入 25.6 30   256
                             if (amount % 10 >= 5) {
                                 amount = (int)(amount / 10 + 1) * 10;
+                            } else if (amount % 10 <= -5) {
+                                amount = (int)(amount / 10 - 1) * 10;
                             } else {
                                 amount = (int)(amount / 10) * 10;
                             }

@@ -82,7 +82,7 @@ namespace ZalroDex.Service
                 new SqlParameter("@presentreason", item.presentreason==null?"":item.presentreason),
                 new SqlParameter("@PriceOrg",item.PriceOrg),
                 new SqlParameter("@AddAmt",item.AddAmt),
-                new SqlParameter("@discountreason",item.discountreason)
+                new SqlParameter("@discountreason",item.discountreason==null?"":item.discountreason)
             };
 
             try

@@ -52,5 +52,19 @@ namespace ZalroDex.Tests.Services
             Handle(EnumAmountHandle.Ceil, EnumAmountHandleDetail.ShiYuan, ref amount);
             Assert.Equal(40m, amount);
         }
+
+        [Fact]
+        public void ARefundIsRoundedToTenYuanLikeSmallerUnits()
+        {
+            // Up to ten yuan goes up, as Math.Ceiling does for the yuan.
+            decimal amount = -21m;
+            Assert.Equal(-1m, Handle(EnumAmountHandle.Ceil, EnumAmountHandleDetail.ShiYuan, ref amount));
+            Assert.Equal(-20m, amount);
+
+            // Rounding to ten yuan goes away from zero from half, as a sale's does.
+            amount = -26m;
+            Assert.Equal(4m, Handle(EnumAmountHandle.Round, EnumAmountHandleDetail.ShiYuan, ref amount));
+            Assert.Equal(-30m, amount);
+        }
     }
 }

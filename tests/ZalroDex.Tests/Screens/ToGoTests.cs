@@ -36,6 +36,15 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void AnOrdersNewestDeliveryRecordIsTheOneRead()
+        {
+            DbService.InsertToGoFlow(new togoflowInfo { MasterID = 9, Name = "张三", ToGoUser = "李四", Status = 0 });
+            DbService.InsertToGoFlow(new togoflowInfo { MasterID = 9, Name = "张三", ToGoUser = "李四", Status = 1 });
+
+            Assert.Equal(1, DbService.GetToGoFlowInfo(9).Status);
+        }
+
+        [Fact]
         public void AddressSearchListsTheMatchingAddressesUnderAddress()
         {
             Execute("INSERT INTO togoaddress (code, name, alias, enable, addrtype) VALUES ('A01', '人民路1号', 'rml', 1, 5)");

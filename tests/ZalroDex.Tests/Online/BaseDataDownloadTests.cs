@@ -127,6 +127,17 @@ namespace ZalroDex.Tests.Online
         }
 
         [Fact]
+        public void ClearingAllDataRemovesTheStoresDownloadedTables()
+        {
+            Server.Table("table/search.do").Add(JObject.Parse("{\"f_id\":12,\"f_sid\":1,\"f_spid\":2,\"f_code\":\"A12\",\"f_name\":\"大厅12\",\"f_typeid\":3,\"f_person\":4}"));
+            CompareSynVersion.UpdateTableInfo(ClientSynRequest.CheckTableInfo(false));
+
+            CompareSynVersion.CheckIsClearData("所有资料", new List<MachineInfo> { new MachineInfo() });
+
+            Assert.Empty(DbService.QueryTableInfo(1));
+        }
+
+        [Fact]
         public void TablesDownloadedFromTheServerAreStoredAndARefusedDownloadGivesNone()
         {
             Server.Table("table/search.do").Add(JObject.Parse("{\"f_id\":12,\"f_sid\":1,\"f_spid\":2,\"f_code\":\"A12\",\"f_name\":\"大厅12\",\"f_typeid\":3,\"f_person\":4}"));

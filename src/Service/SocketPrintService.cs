@@ -704,12 +704,15 @@ namespace ZalroDex.Service
                             if (findpl_p != null)
                             {
                                 DateTime curTimePoint = BaseService.GetNowWithMillisecond();
+                                List<saleDetailInfo> linkedDetails = new List<saleDetailInfo>();
                                 foreach (printProductInfo prodPrinter in findpl_p)
                                 {
                                     // Matches the line's TypeID against the link's ProductID (the dish
                                     // type): a type link covers every line of that type, a dish link
-                                    // the one dish (productdetailid), as the kitchen queue does.
-                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && (prodPrinter.IType == 1 || c.ProductID == prodPrinter.productdetailid) && c.PrintFlag == 1);//菜品设置关联的
+                                    // the one dish (productdetailid), as the kitchen queue does. A line
+                                    // already taken by an earlier link of this printer is skipped.
+                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && (prodPrinter.IType == 1 || c.ProductID == prodPrinter.productdetailid) && c.PrintFlag == 1 && !linkedDetails.Contains(c));//菜品设置关联的
+                                    linkedDetails.AddRange(detail_p);
                                     if (detail_p != null)
                                     {
                                         index = 0;

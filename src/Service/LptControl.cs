@@ -781,9 +781,13 @@ namespace ZalroDex.Service
 
                 if (TempString.Length > 0)
                 {
-                    // Replace removes every copy of the consumed chunk, not only the first one.
-                    // Repeated text later in the string is dropped with it.
-                    str = str.Replace(TempString, "");
+                    // Only the first copy of the consumed chunk is removed; repeated text later in
+                    // the string is kept.
+                    int iChunkIdx = str.IndexOf(TempString, StringComparison.Ordinal);
+                    if (iChunkIdx >= 0)
+                    {
+                        str = str.Remove(iChunkIdx, TempString.Length);
+                    }
                 }
 
             }

@@ -248,6 +248,7 @@ namespace ZalroDex.Entity
                     System.Drawing.Image myImage = System.Drawing.Image.FromFile(QrCodePath);
                     System.Drawing.Rectangle cropArea = new System.Drawing.Rectangle(0, (int)yPos, 100, 100);
                     e.Graphics.DrawImage(myImage, cropArea, 0, 0, myImage.Width, myImage.Height, System.Drawing.GraphicsUnit.Pixel);
+                    myImage.Dispose();
                     yPos = yPos + 115;
                 }
 

@@ -159,6 +159,10 @@ namespace ZalroDex.Utils
                     try
                     {
                         receivelength = newClient.Receive(ReciveByte);
+                        if (receivelength <= 0)
+                        {
+                            throw new SocketException((int)SocketError.ConnectionReset);
+                        }
                     }
                     catch
                     {

@@ -43,6 +43,7 @@ namespace ZalroDex.Utils
         public string Json = string.Empty;
 
         public string SendJson = string.Empty;
+        private readonly object m_JsonLock = new object();
 
         /// <summary>
         /// 开启监听
@@ -177,7 +178,7 @@ namespace ZalroDex.Utils
                     }
                     byte[] b = new byte[receivelength];//create cache array For bag
                     Array.Copy(ReciveByte, b, receivelength);//Copy bag to cache array
-                    lock (SocketInfo.m_Buffer)
+                    lock (m_JsonLock) lock (SocketInfo.m_Buffer)
                     {
                         recStr = Encoding.UTF8.GetString(b, 0, b.Length);
                         if (!string.IsNullOrWhiteSpace(recStr))//如果没有数据则跳过此次处理

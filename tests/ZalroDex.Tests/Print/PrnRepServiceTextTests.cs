@@ -56,6 +56,29 @@ namespace ZalroDex.Tests.Print
         }
 
         [Fact]
+        public void RepeatedTextIsCutWithoutLosingItsRepeats()
+        {
+            Assert.Equal(new[] { "AAAA" }, Receipt(myResourcesService.PrnTickProdName, "AAAAAA", 1m, 4, 0));
+        }
+
+        [Fact]
+        public void RepeatedTextIsWrappedWithoutLosingItsRepeats()
+        {
+            Assert.Equal(new[] { "AAAA", "AAAA", "AA  " }, PrnRepService.SplitStrByLen("AAAAAAAAAA", 4, 0));
+        }
+
+        [Fact]
+        public void LabelPayAmountPrintsTheBillAmount()
+        {
+            PrnItemSet item = new PrnItemSet { sItemName = "买单金额", sItemValue = "", iItemWidth = 8, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = 0, iItemDigits = 2, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
+            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 10m, RRAmt = 10m };
+            List<saleDetailInfo> details = new List<saleDetailInfo> { new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m } };
+            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
+            List<string> lines = PrnRepService.MakeTickInfo(new List<PrnItemSet> { item }, null, null, receipt, null, 4, 0, false).Select(l => l.sPrnLineStr).ToList();
+            Assert.Equal("10", Assert.Single(lines).Trim());
+        }
+
+        [Fact]
         public void QuantityIsFormattedByDigitsSetting()
         {
             Assert.Equal(new[] { "2   " }, Receipt(myResourcesService.PrnTickQty, "A", 2.4m, 4, 1, 1, 0));

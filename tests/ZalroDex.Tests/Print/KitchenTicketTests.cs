@@ -121,6 +121,21 @@ namespace ZalroDex.Tests.Print
             Assert.Equal(14, Assert.Single(new UserPrnDynamic().GetRepDBItemSetList("KTD01", 0, 1)).iItemWidth);
         }
 
+        /// <summary>
+        /// A label report's settings are copied from the label template rows (type prefix and
+        /// setting name) once, however often they are read (type 4, as the upload reads them).
+        /// </summary>
+        [Fact]
+        public void LabelTemplateSettingsAreCopiedOnceToAReport()
+        {
+            Execute("insert into PrnItemSet(sMemo,sValue,SID) values('bQDWidth','10',1)");
+            PrnRepService.GetRepDBItemSetListOld("BQ4", 4);
+
+            PrnItemSet copied = Assert.Single(PrnRepService.GetRepDBItemSetListOld("BQ4", 4));
+            Assert.Equal("BQ4Width", copied.sMemo);
+            Assert.Equal("10", copied.sValue);
+        }
+
         [Fact]
         public void JobSentByTheProgramIsAcceptedByTheLanPrintServer()
         {

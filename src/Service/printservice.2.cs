@@ -34,10 +34,10 @@ namespace ZalroDex.Service
         {
             ObservableCollection<printInfo> printinfolist = new ObservableCollection<printInfo>();
             DbService.GetPrintInfoList(GlobalData.SID,printinfolist);
-            // j is a shared counter. The table-printer section never resets it, so it keeps
-            // counting details across all table printers. When the order is a table change, only
-            // the position where j is 0 is added in that section. The kitchen sections reset it
-            // per printer or per area.
+            // j is a shared counter. The table-printer section resets it per printer and counts
+            // the rows added for that printer. When the order is a table change, only the position
+            // where j is 0 is added in that section. The kitchen sections reset it per printer or
+            // per area.
             int j = 0;
             if (printinfolist.Count > 0)
             {
@@ -78,6 +78,7 @@ namespace ZalroDex.Service
                         // One timestamp per printer, so all rows for that printer share a
                         // CreateTime and sort together when ordered by Ticks below.
                         DateTime nowtime = BaseService.GetNowWithMillisecond();
+                        j = 0;
                         //小票
                         foreach (saleDetailInfo detailinfo in detaillist)
                         {
@@ -305,10 +306,9 @@ namespace ZalroDex.Service
                                     }
                                 }
                             }
-                            // Counts every detail visited, including ones that were skipped, so
-                            // the table-change limit depends on position rather than on rows
-                            // added.
-                            j++;
+                            // Counts the rows added for this printer, so a table change still
+                            // adds the first row each table printer would get.
+                            j = loglist.Count(l => l.PrinterID == tableinfo.ID);
                         }
                     }
                 }

@@ -27,6 +27,7 @@ namespace ZalroDex.Service
 
             //获取餐台信息 (细表信息)
             List<saleDetailInfo> detailList = BuildTableDetail(saleMaster, billItemList);
+            if (detailList == null) { return -1; }
             List<saleDetailInfo> hangDetailList = new List<saleDetailInfo>();
             // Only lines with a positive quantity are held. If none are left, nothing is written.
             hangDetailList.AddRange(detailList.FindAll(m => m.Qty > 0));

@@ -24,6 +24,10 @@ namespace ZalroDex.Service
             // BuildTableDetail must return at least one row, since the first row's CreateTime is
             // read below.
             List<saleDetailInfo> detailList = BuildTableDetail(saleMaster, billItemList);
+            if (detailList == null)
+            {
+                return -1;
+            }
             List<saleDetailInfo> otherCompleteDetailList = new List<saleDetailInfo>();
             // Status 9 rows are treated as already completed dishes. They are copied to every
             // merged order, and their total is added to each order's RRAmt.
@@ -352,6 +356,10 @@ namespace ZalroDex.Service
             }
 
             List<saleDetailInfo> detailList = BuildTableDetail(saleMaster, billItemList);
+            if (detailList == null)
+            {
+                return -1;
+            }
             List<saleDetailInfo> waitSubmitProdDetailList = new List<saleDetailInfo>();
             // Only Status 0 rows, which have not been submitted yet, are copied. With none, the
             // call returns -1 before any master is touched.

@@ -149,8 +149,13 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                // int.Parse throws on text too long for an int.
-                tableInfo.Person = int.Parse(input.Text);
+                int person;
+                if (!int.TryParse(input.Text, out person))
+                {
+                    CMessageBox.Show("输入的人数不合法！");
+                    return;
+                }
+                tableInfo.Person = person;
                 tableInfo.ActPerson = tableInfo.Person;
             }
             if (ServeId.SelectedValue!=null)
@@ -179,7 +184,13 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                tableInfo.Person = int.Parse(input.Text);
+                int person;
+                if (!int.TryParse(input.Text, out person))
+                {
+                    CMessageBox.Show("输入的人数不合法！");
+                    return;
+                }
+                tableInfo.Person = person;
                 tableInfo.ActPerson = tableInfo.Person;
             }
             if (ServeId.SelectedValue != null)
@@ -236,7 +247,7 @@ namespace ZalroDex.Ui.Main
             // counts.
             if (!string.IsNullOrWhiteSpace(input.Text.Trim()))
             {
-                num = int.Parse(input.Text.Trim());
+                int.TryParse(input.Text.Trim(), out num);
             }
             if (num <= 0)
             {

@@ -250,7 +250,13 @@ namespace ZalroDex.Ui.Main
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                tableInfo.Person = int.Parse(input.Text);
+                int person;
+                if (!int.TryParse(input.Text, out person))
+                {
+                    CMessageBox.Show("请输入人数");
+                    return;
+                }
+                tableInfo.Person = person;
                 tableInfo.ActPerson = tableInfo.Person;
             }
 
@@ -306,7 +312,7 @@ namespace ZalroDex.Ui.Main
             // prompt. Only counts of 1 or more reach the service.
             if (!string.IsNullOrWhiteSpace(input.Text.Trim()))
             {
-                _person = int.Parse(input.Text.Trim());
+                int.TryParse(input.Text.Trim(), out _person);
 
             }
             if (_person <= 0)
@@ -401,7 +407,13 @@ namespace ZalroDex.Ui.Main
 
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
-                tableInfo.Person = int.Parse(input.Text);
+                int person;
+                if (!int.TryParse(input.Text, out person))
+                {
+                    CMessageBox.Show("请输入人数");
+                    return;
+                }
+                tableInfo.Person = person;
                 tableInfo.ActPerson = tableInfo.Person;
             }
 

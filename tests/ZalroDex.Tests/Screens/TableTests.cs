@@ -82,6 +82,24 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void AScanOrderWithItsPaymentLinesUnderBillIsSelLoads()
+        {
+            // A scan order as ClientSynRequest's bardish download reads it: no BillPayMode lines, the payment under BillIsSel.
+            barCodeDishMxInfo order = new barCodeDishMxInfo(JObject.Parse("{\"BillId\":5001,\"BillPayMode\":[],\"BillIsSel\":[{\"paycode\":\"01\",\"TotalAmount\":28}]}"));
+
+            Assert.Equal(28m, Assert.Single(order.DishPayList).TotalAmount);
+        }
+
+        [Fact]
+        public void AScanOrderPaymentLineWithBlankIdsLoads()
+        {
+            barCodeTablePayMxInfo pay = new barCodeTablePayMxInfo(JObject.Parse("{\"SID\":null,\"SPID\":\"\",\"apppayid\":null,\"TotalAmount\":28}"));
+
+            Assert.Equal(28m, pay.TotalAmount);
+            Assert.Equal(0, pay.apppayid);
+        }
+
+        [Fact]
         public void DeliverySeatsAreStoredAndReadBackForTheStore()
         {
             DeliverSeatService service = new DeliverSeatService();

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZalroDex.Entity;
@@ -172,6 +174,29 @@ namespace ZalroDex.Tests.Online
             DbService.GetProductMemoList(21, dishMemos);
             Assert.Equal(4L, Assert.Single(dishMemos).MemoID);
             Assert.Equal(18m, DbService.GetMPrice(21, 3));
+        }
+
+        /// <summary>
+        /// A note's price sent as text with a dot is read the same on a till whose culture writes
+        /// a comma before the decimals.
+        /// </summary>
+        [Fact]
+        public void NotePriceWithADotIsReadAlikeUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            memoInfo downloaded;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                downloaded = new memoInfo(JObject.Parse("{\"ID\":5,\"SPID\":2,\"Name\":\"加蛋\",\"Price\":\"1.50\",\"MemoTypeID\":1}"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            CompareSynVersion.UpdateMemoInfo(new List<memoInfo> { downloaded });
+
+            Assert.Equal(1.5m, Assert.Single(DbService.QueryMemoInfo(2)).Price);
         }
 
         /// <summary>

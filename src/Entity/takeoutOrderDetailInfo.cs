@@ -202,20 +202,20 @@ namespace ZalroDex.Entity
             if (item["SkuCode"] != null) SkuCode = item["SkuCode"].ToString();
             if (item["SkuName"] != null) SkuName = item["SkuName"].ToString();
             if (item["BoxNum"] != null && !string.IsNullOrWhiteSpace(item["BoxNum"].ToString())) BoxNum = item["BoxNum"].ToObject<Int32>();
-            // Money and quantity fields go through string and Convert.ToDecimal under the current
-            // culture, unlike BoxNum, which uses ToObject. Where the culture's decimal separator
-            // is a comma, "12.50" may not parse as intended.
-            if (item["BoxPrice"] != null && !string.IsNullOrWhiteSpace(item["BoxPrice"].ToString())) BoxPrice = Convert.ToDecimal(item["BoxPrice"].ToString());
-            if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString())) Price = Convert.ToDecimal(item["Price"].ToString());
+            // Money and quantity fields, like BoxNum, use ToObject, which reads the JSON
+            // independently of the current culture, so "12.50" reads alike where the decimal
+            // separator is a comma.
+            if (item["BoxPrice"] != null && !string.IsNullOrWhiteSpace(item["BoxPrice"].ToString())) BoxPrice = item["BoxPrice"].ToObject<decimal>();
+            if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString())) Price = item["Price"].ToObject<decimal>();
             // Qty is decimal so it can hold fractional amounts such as 0.5 of a weighed item.
-            if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString())) Qty = Convert.ToDecimal(item["Qty"].ToString());
+            if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString())) Qty = item["Qty"].ToObject<decimal>();
             // Memo is copied whenever the key exists. A JSON null becomes an empty string, because
             // JToken.ToString on a null value yields "".
             if (item["Memo"] != null) Memo = item["Memo"].ToString();
             // Total is taken from the JSON as given and is not recomputed from Price, Qty,
             // BoxPrice and BoxNum, so it can disagree with them. For example, Price 10 with Qty 2
             // and Total 25 keeps 25.
-            if (item["Total"] != null && !string.IsNullOrWhiteSpace(item["Total"].ToString())) Total = Convert.ToDecimal(item["Total"].ToString());
+            if (item["Total"] != null && !string.IsNullOrWhiteSpace(item["Total"].ToString())) Total = item["Total"].ToObject<decimal>();
         }
     }
 }

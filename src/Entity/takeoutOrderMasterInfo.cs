@@ -55,16 +55,17 @@ namespace ZalroDex.Entity
             if (item["OrderRefundTime"] != null && !string.IsNullOrWhiteSpace(item["OrderRefundTime"].ToString())) OrderRefundTime = Convert.ToDateTime(item["OrderRefundTime"].ToString());
 
             if (item["PayType"] != null && !string.IsNullOrWhiteSpace(item["PayType"].ToString())) PayType = item["PayType"].ToObject<int>();
-            // Convert.ToDecimal parses the string with the current culture too, so the decimal
-            // separator in the JSON must match the machine's. A missing or blank amount stays 0.
-            if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString())) Amt = Convert.ToDecimal(item["Amt"].ToString());
+            // Amounts are read with ToObject, independently of the current culture, so a dot in
+            // the JSON reads alike where the decimal separator is a comma. A missing or blank
+            // amount stays 0.
+            if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString())) Amt = item["Amt"].ToObject<decimal>();
             if (item["Address"] != null) Address = item["Address"].ToString();
-            if (item["DeliverFee"] != null && !string.IsNullOrWhiteSpace(item["DeliverFee"].ToString())) DeliverFee = Convert.ToDecimal(item["DeliverFee"].ToString());
-            if (item["FreeDeliverFee"] != null && !string.IsNullOrWhiteSpace(item["FreeDeliverFee"].ToString())) FreeDeliverFee = Convert.ToDecimal(item["FreeDeliverFee"].ToString());
-            if (item["PackageAmt"] != null && !string.IsNullOrWhiteSpace(item["PackageAmt"].ToString())) PackageAmt = Convert.ToDecimal(item["PackageAmt"].ToString());
-            if (item["TakeOutFavour"] != null && !string.IsNullOrWhiteSpace(item["TakeOutFavour"].ToString())) TakeOutFavour = Convert.ToDecimal(item["TakeOutFavour"].ToString());
-            if (item["ShopFavour"] != null && !string.IsNullOrWhiteSpace(item["ShopFavour"].ToString())) ShopFavour = Convert.ToDecimal(item["ShopFavour"].ToString());
-            if (item["RRAmt"] != null && !string.IsNullOrWhiteSpace(item["RRAmt"].ToString())) RRAmt = Convert.ToDecimal(item["RRAmt"].ToString());
+            if (item["DeliverFee"] != null && !string.IsNullOrWhiteSpace(item["DeliverFee"].ToString())) DeliverFee = item["DeliverFee"].ToObject<decimal>();
+            if (item["FreeDeliverFee"] != null && !string.IsNullOrWhiteSpace(item["FreeDeliverFee"].ToString())) FreeDeliverFee = item["FreeDeliverFee"].ToObject<decimal>();
+            if (item["PackageAmt"] != null && !string.IsNullOrWhiteSpace(item["PackageAmt"].ToString())) PackageAmt = item["PackageAmt"].ToObject<decimal>();
+            if (item["TakeOutFavour"] != null && !string.IsNullOrWhiteSpace(item["TakeOutFavour"].ToString())) TakeOutFavour = item["TakeOutFavour"].ToObject<decimal>();
+            if (item["ShopFavour"] != null && !string.IsNullOrWhiteSpace(item["ShopFavour"].ToString())) ShopFavour = item["ShopFavour"].ToObject<decimal>();
+            if (item["RRAmt"] != null && !string.IsNullOrWhiteSpace(item["RRAmt"].ToString())) RRAmt = item["RRAmt"].ToObject<decimal>();
             if (item["Dinners"] != null && !string.IsNullOrWhiteSpace(item["Dinners"].ToString())) Dinners = item["Dinners"].ToObject<int>();
             if (item["Memo"] != null) Memo = item["Memo"].ToString();
             // JObject lookup is case-sensitive, so the lowercase key "printmark" must match the
@@ -75,8 +76,8 @@ namespace ZalroDex.Entity
             if (item["UpdateTime"] != null && !string.IsNullOrWhiteSpace(item["UpdateTime"].ToString())) UpdateTime = Convert.ToDateTime(item["UpdateTime"].ToString());
             if (item["Sort"] != null && !string.IsNullOrWhiteSpace(item["Sort"].ToString())) Sort = item["Sort"].ToObject<int>();
             if (item["DeliverTime"] != null && !string.IsNullOrWhiteSpace(item["DeliverTime"].ToString())) DeliverTime = Convert.ToDateTime(item["DeliverTime"].ToString());
-            if (item["ServiceFee"] != null && !string.IsNullOrWhiteSpace(item["ServiceFee"].ToString())) ServiceFee = Convert.ToDecimal(item["ServiceFee"].ToString());
-            if (item["realamt"] != null && !string.IsNullOrWhiteSpace(item["realamt"].ToString())) realamt = Convert.ToDecimal(item["realamt"].ToString());
+            if (item["ServiceFee"] != null && !string.IsNullOrWhiteSpace(item["ServiceFee"].ToString())) ServiceFee = item["ServiceFee"].ToObject<decimal>();
+            if (item["realamt"] != null && !string.IsNullOrWhiteSpace(item["realamt"].ToString())) realamt = item["realamt"].ToObject<decimal>();
             // Line items are replaced only when the key is present and non-blank; otherwise
             // DetailList keeps the empty list created by its field initializer. The value must be
             // a JSON array of objects, or the casts below throw.

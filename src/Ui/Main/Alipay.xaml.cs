@@ -459,7 +459,8 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    return true;
+                    CMessageBox.Show(Constants.PayFlatError);
+                    return false;
                 }
             }
 

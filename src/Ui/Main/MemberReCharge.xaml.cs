@@ -112,6 +112,7 @@ namespace ZalroDex.Ui.Main
                 timer.Tick += new EventHandler(timer_Tick);
                 timer.Interval = TimeSpan.FromSeconds(0.3);
                 timer.Start();
+                this.Closed += (s2, e2) => { timer.Stop(); timer.Tick -= timer_Tick; };
             }
 
             SetTxtEnalbeStatus();

@@ -308,9 +308,8 @@ namespace ZalroDex.Ui.Main
             decimal overamt = 0;
             if (!string.IsNullOrWhiteSpace(TxtNow.Text))
             {
-                // Convert.ToDecimal throws on non-numeric text, unlike the TryParse used
-                // elsewhere.
-                overamt = Convert.ToDecimal(TxtNow.Text);
+                // Non-numeric text leaves 0, which the check below refuses.
+                decimal.TryParse(TxtNow.Text, out overamt);
             }
             else
             {

@@ -125,9 +125,10 @@ namespace ZalroDex.Ui.Main
                     PrnRepCurrItemInfo.iPrnType = new System.Nullable<int>(
                         comboKTDPrnPortType.SelectedIndex
                     );
-                    PrnRepCurrItemInfo.iSumWidth = new System.Nullable<int>(
-                        System.Convert.ToInt32(ComboKTDWidth.Text)
-                    );
+                    int ktdWidth;
+                    PrnRepCurrItemInfo.iSumWidth = int.TryParse(ComboKTDWidth.Text, out ktdWidth)
+                        ? new System.Nullable<int>(ktdWidth)
+                        : PrnRepCurrItemInfo.iSumWidth;
                 }
                 if (CurrRepType == 3)
                 {
@@ -170,9 +171,10 @@ namespace ZalroDex.Ui.Main
                     PrnRepCurrItemInfo.iPrnType = new System.Nullable<int>(
                         comboJZDPrnPortType.SelectedIndex
                     );
-                    PrnRepCurrItemInfo.iSumWidth = new System.Nullable<int>(
-                        System.Convert.ToInt32(ComboJZDWidth.Text)
-                    );
+                    int jzdWidth;
+                    PrnRepCurrItemInfo.iSumWidth = int.TryParse(ComboJZDWidth.Text, out jzdWidth)
+                        ? new System.Nullable<int>(jzdWidth)
+                        : PrnRepCurrItemInfo.iSumWidth;
                 }
                 if (CurrRepType == 4)
                 {
@@ -221,9 +223,10 @@ namespace ZalroDex.Ui.Main
                     PrnRepCurrItemInfo.iPrnType = new System.Nullable<int>(
                         comboBQDPrnPortType.SelectedIndex
                     );
-                    PrnRepCurrItemInfo.iSumWidth = new System.Nullable<int>(
-                        System.Convert.ToInt32(ComboBQDWidth.Text)
-                    );
+                    int bqdWidth;
+                    PrnRepCurrItemInfo.iSumWidth = int.TryParse(ComboBQDWidth.Text, out bqdWidth)
+                        ? new System.Nullable<int>(bqdWidth)
+                        : PrnRepCurrItemInfo.iSumWidth;
                 }
                 // Clears the selected preview item, because the preview is rebuilt at the end of
                 // this handler.

@@ -280,9 +280,10 @@ namespace ZalroDex.Ui.Main
             {
                 // Only values 1–99 update serveamt. Empty, 0 or other values leave the previous
                 // amount in place.
-                if (Convert.ToUInt32(this.Protext.Text) > 0 && Convert.ToUInt32(this.Protext.Text) < 100)
+                uint pro;
+                if (uint.TryParse(this.Protext.Text, out pro) && pro > 0 && pro < 100)
                 {
-                    this.productInfo.serveamt = Convert.ToUInt32(this.Protext.Text);
+                    this.productInfo.serveamt = pro;
                 }
             }
         }
@@ -292,9 +293,10 @@ namespace ZalroDex.Ui.Main
             if (!string.IsNullOrWhiteSpace(this.AMoneyt.Text))
             {
                 // A zero amount is not stored, so serveamt keeps its last nonzero value.
-                if (Convert.ToUInt32(this.AMoneyt.Text) != 0)
+                uint amount;
+                if (uint.TryParse(this.AMoneyt.Text, out amount) && amount != 0)
                 {
-                    this.productInfo.serveamt = Convert.ToUInt32(this.AMoneyt.Text);
+                    this.productInfo.serveamt = amount;
                 }
             }
         }

@@ -281,11 +281,10 @@ namespace ZalroDex.Entity
             {
                 AppUpdateFlag = item[User.APPUPDATEFLAG].ToObject<int>();
             }
-            // Converted from text with the current culture, so the decimal separator in the JSON
-            // must match that culture.
+            // Converted from the token independently of the current culture.
             if (item[User.DERATEAMT] != null && !string.IsNullOrWhiteSpace(item[User.DERATEAMT].ToString()))
             {
-                DerateAmt = Convert.ToDecimal(item[User.DERATEAMT].ToString());
+                DerateAmt = item[User.DERATEAMT].ToObject<decimal>();
             }
             if (item[User.ADMINFLAG] != null && !string.IsNullOrWhiteSpace(item[User.ADMINFLAG].ToString()))
             {

@@ -303,7 +303,7 @@ namespace ZalroDex.Entity
             {
                 // The decimal is parsed from the token's text using the current culture, so a
                 // decimal separator that differs from the server's changes or rejects the value.
-                this.Price = Convert.ToDecimal(item["price"]+"");
+                this.Price = item["price"].ToObject<decimal>();
             }
             // 开始日期
             if (item["startDate"] != null && !string.IsNullOrWhiteSpace(item["startDate"]+""))

@@ -821,10 +821,10 @@ namespace ZalroDex.Entity {
 				// separator that differs from that culture throws or misreads the price; for
 				// example, "12.5" is not read as twelve and a half under a comma-decimal culture.
 				// Blank values are skipped first for the same reason.
-				Price1= Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-302047094 ^ -1966342204 ^ 1731431212)].ToString());
+				Price1= item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-302047094 ^ -1966342204 ^ 1731431212)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1827200324 ^ -1827637559)]!=null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-2099596578 ^ -2099386708)].ToString())) {
-				MPrice1 = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-463017529 << 1 ^ -926251012)].ToString());
+				MPrice1 = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-463017529 << 1 ^ -926251012)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1759092418 << 4 ^ 1918977892)]!=null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(730917450 ^ 731365070)].ToString())) {
 				// As with the other integer flags, a blank value is skipped because converting
@@ -854,19 +854,19 @@ namespace ZalroDex.Entity {
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1231295656 ^ 616302344 ^ 1843349320)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297478828)].ToString())) {
 				// Cost follows the same culture-dependent decimal parsing as Price1.
-				Cost = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-346378035 ^ -346168283)].ToString());
+				Cost = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-346378035 ^ -346168283)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(356217232)) ^ -356263292)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-148279062 ^ 514179842 ^ -376707300)].ToString())) {
 				SaleDuctType = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-231619338 - -573989263) ^ 342848113)].ToObject<int>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1788918407 ^ -1239425108 ^ -591908805)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 438003422)].ToString())) {
-				SaleDuctAmt = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1028686033 << 4 ^ 720414688)].ToString());
+				SaleDuctAmt = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1028686033 << 4 ^ 720414688)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967139017 ^ 966921186)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(797571752 ^ 797880194)].ToString())) {
 				ToGoDuctType = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(931777023 ^ 932093141)].ToObject<int>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-1906676256 ^ 1906493273)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-899077481 ^ -898727983)].ToString())) {
-				ToGoDuctAmt = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(356217232)) ^ -356263114)].ToString());
+				ToGoDuctAmt = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(356217232)) ^ -356263114)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-1321073240 - 841696502) ^ 2132203896)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-302047094 ^ -1966342204 ^ 1731511940)].ToString())) {
 				OperID = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(2113564 - 1349080554) ^ -1346964488)].ToObject<int>();
@@ -921,7 +921,7 @@ namespace ZalroDex.Entity {
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1391775453 - 215707134) ^ 1176118981)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297744478)].ToString())) {
 				// StockQty is written again further down from a second key. When both keys are
 				// present, the later assignment wins, so keep these two steps in this order.
-				StockQty = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74367835)].ToString());
+				StockQty = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74367835)].ToObject<decimal>();
 			}
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1536781661)) ^ 1536830355)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1497953819 ^ -1498132693)].ToString())) {
 				ScanFlag = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1791192739 ^ 967898168 ^ -1399905365)].ToObject<int>();
@@ -930,7 +930,7 @@ namespace ZalroDex.Entity {
 			if (item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-979574087 ^ 979393372)] != null && !string.IsNullOrWhiteSpace(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(877966167 ^ 878179661)].ToString())) {
 				// This runs after the earlier StockQty read, so this key takes precedence whenever
 				// it is present and not blank.
-				StockQty = Convert.ToDecimal(item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-546624155 ^ -546804865)].ToString());
+				StockQty = item[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-546624155 ^ -546804865)].ToObject<decimal>();
 			}
 
             // There is only a presence check here, so a blank helpcode still replaces the default

@@ -35,11 +35,11 @@ namespace ZalroDex.Entity
                 // Prices and stock go through the string form and Convert.ToDecimal, which uses
                 // the current culture; "12.50" parses as 12.5 only where "." is the decimal
                 // separator.
-                this.Price1 = Convert.ToDecimal(item["Price1"].ToString());
+                this.Price1 = item["Price1"].ToObject<decimal>();
             }
             if (item["MPrice1"] != null && !string.IsNullOrWhiteSpace(item["MPrice1"].ToString()))
             {
-                this.MPrice1 = Convert.ToDecimal(item["MPrice1"].ToString());
+                this.MPrice1 = item["MPrice1"].ToObject<decimal>();
             }
             if (item["UpdateTime"] != null && !string.IsNullOrWhiteSpace(item["UpdateTime"].ToString()))
             {
@@ -60,7 +60,7 @@ namespace ZalroDex.Entity
             }
             if (item["StockQty"] != null && !string.IsNullOrWhiteSpace(item["StockQty"].ToString()))
             {
-                this.StockQty = Convert.ToDecimal(item["StockQty"].ToString());
+                this.StockQty = item["StockQty"].ToObject<decimal>();
             }
         }
 

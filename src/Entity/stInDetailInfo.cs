@@ -195,15 +195,15 @@ namespace ZalroDex.Entity
             // misread where it is a comma.
             if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString()))
             {
-                this.Qty = System.Convert.ToDecimal(item["Qty"].ToString());
+                this.Qty = item["Qty"].ToObject<decimal>();
             }
             if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString()))
             {
-                this.Price= System.Convert.ToDecimal(item["Price"].ToString());
+                this.Price= item["Price"].ToObject<decimal>();
             }
             if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString()))
             {
-                this.Amt = System.Convert.ToDecimal(item["Amt"].ToString());
+                this.Amt = item["Amt"].ToObject<decimal>();
             }
             // A missing or blank CreateTime leaves DateTime.MinValue, because the field is not
             // nullable.

@@ -368,12 +368,12 @@ namespace ZalroDex.Entity
             if (item["AuditTime"] != null && !string.IsNullOrWhiteSpace(item["AuditTime"].ToString())) { this.AuditTime = Convert.ToDateTime(item["AuditTime"].ToString()); }
             // Amt goes through the token's string form and Convert.ToDecimal, which also uses the
             // current culture's decimal separator.
-            if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString())) { this.Amt = Convert.ToDecimal(item["Amt"].ToString()); }
+            if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString())) { this.Amt = item["Amt"].ToObject<decimal>(); }
             if (item["Memo"] != null) { this.Memo = item["Memo"].ToString(); }
             if (item["IOTime"] != null && !string.IsNullOrWhiteSpace(item["IOTime"].ToString())) { this.IOTime = Convert.ToDateTime(item["IOTime"].ToString()); }
             if (item["CreateTime"] != null && !string.IsNullOrWhiteSpace(item["CreateTime"].ToString())) { this.CreateTime = Convert.ToDateTime(item["CreateTime"].ToString()); }
-            if (item["allamt"] != null && !string.IsNullOrWhiteSpace(item["allamt"].ToString())) { this.allamt = Convert.ToDecimal(item["allamt"].ToString()); }
-            if (item["allqty"] != null && !string.IsNullOrWhiteSpace(item["allqty"].ToString())) { this.allqty = Convert.ToDecimal(item["allqty"].ToString()); }
+            if (item["allamt"] != null && !string.IsNullOrWhiteSpace(item["allamt"].ToString())) { this.allamt = item["allamt"].ToObject<decimal>(); }
+            if (item["allqty"] != null && !string.IsNullOrWhiteSpace(item["allqty"].ToString())) { this.allqty = item["allqty"].ToObject<decimal>(); }
             // DetailList must be a JSON array when present, or the cast below throws. An empty
             // array "[]" passes this check but adds no lines.
             if (item["DetailList"] != null && !string.IsNullOrWhiteSpace(item["DetailList"].ToString()))

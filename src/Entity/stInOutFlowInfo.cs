@@ -69,15 +69,15 @@ namespace ZalroDex.Entity
             {
                 // Convert.ToDecimal parses the token's text with the current culture, so "12.5"
                 // and "12,5" read differently depending on the machine. Non-numeric text throws.
-                this.Qty = Convert.ToDecimal(item["Qty"] + "");
+                this.Qty = item["Qty"].ToObject<decimal>();
             }
             if ((item["Price"] != null) && !string.IsNullOrWhiteSpace(item["Price"] + ""))
             {
-                this.Price = Convert.ToDecimal(item["Price"] + "");
+                this.Price = item["Price"].ToObject<decimal>();
             }
             if ((item["Amt"] != null) && !string.IsNullOrWhiteSpace(item["Amt"] + ""))
             {
-                this.Amt = Convert.ToDecimal(item["Amt"] + "");
+                this.Amt = item["Amt"].ToObject<decimal>();
             }
             if ((item["Flag"] != null) && !string.IsNullOrWhiteSpace(item["Flag"] + ""))
             {
@@ -107,12 +107,12 @@ namespace ZalroDex.Entity
             // qty 5 giving new 15.
             if (item["OldQty"] != null && !String.IsNullOrWhiteSpace(item["OldQty"] + ""))
             {
-                this.OldQty = Convert.ToDecimal(item["OldQty"] + "");
+                this.OldQty = item["OldQty"].ToObject<decimal>();
             }
 
             if (item["NewQty"] != null && !String.IsNullOrWhiteSpace(item["NewQty"] + ""))
             {
-                this.NewQty = Convert.ToDecimal(item["NewQty"] + "");
+                this.NewQty = item["NewQty"].ToObject<decimal>();
             }
 
             // This key is lower-case, unlike every other key. It fills the property of the same

@@ -57,7 +57,7 @@ namespace ZalroDex.Entity
             {
                 // Blank or missing InPrice stays at 0. Text is parsed with the current culture,
                 // and non-numeric text throws.
-                this.InPrice = Convert.ToDecimal(item["InPrice"] + "");
+                this.InPrice = item["InPrice"].ToObject<decimal>();
             }
                if (item["CreateBy"] != null)
             {
@@ -91,7 +91,7 @@ namespace ZalroDex.Entity
             // calculate it.
             if ((item["Qty"] != null) && !string.IsNullOrWhiteSpace(item["Qty"] + ""))
             {
-                this.Qty = Convert.ToDecimal(item["Qty"] + "");
+                this.Qty = item["Qty"].ToObject<decimal>();
             }
         }
 

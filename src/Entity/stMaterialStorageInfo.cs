@@ -107,10 +107,10 @@ namespace ZalroDex.Entity
             // Blank strings are skipped because Convert.ToDecimal would throw on them; the text is
             // parsed with the current culture.
             if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString()))
-                this.Qty = Convert.ToDecimal(item["Qty"].ToString());
+                this.Qty = item["Qty"].ToObject<decimal>();
 
             if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString()))
-                this.Price = Convert.ToDecimal(item["Price"].ToString());
+                this.Price = item["Price"].ToObject<decimal>();
 
             if (item["Provider"] != null)
                 this.Provider = item["Provider"].ToString();

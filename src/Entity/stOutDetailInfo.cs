@@ -93,15 +93,15 @@ namespace ZalroDex.Entity
             // Blank values are skipped since Convert.ToDecimal throws on empty text; parsing
             // follows the current culture.
             if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString()))
-                this.Qty = Convert.ToDecimal(item["Qty"].ToString()) ;
+                this.Qty = item["Qty"].ToObject<decimal>() ;
 
             if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString()))
-                this.Price = Convert.ToDecimal(item["Price"].ToString());
+                this.Price = item["Price"].ToObject<decimal>();
 
             // Taken as given, so it may differ from Qty × Price when the source rounds
             // differently.
             if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString()))
-                this.Amt = Convert.ToDecimal(item["Amt"].ToString());
+                this.Amt = item["Amt"].ToObject<decimal>();
 
             // Parsed from the token text with the current culture; when missing or blank
             // CreateTime stays DateTime.MinValue.

@@ -294,7 +294,7 @@ namespace ZalroDex.Entity
             if (item["AuditTime"] != null && !string.IsNullOrWhiteSpace(item["AuditTime"].ToString()))
                 AuditTime = Convert.ToDateTime(item["AuditTime"].ToString());
             if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString()))
-                Amt = Convert.ToDecimal(item["Amt"].ToString());
+                Amt = item["Amt"].ToObject<decimal>();
             if (item["Memo"] != null)
                 Memo = item["Memo"].ToString();
             if (item["IOTime"] != null && !string.IsNullOrWhiteSpace(item["IOTime"].ToString()))
@@ -304,9 +304,9 @@ namespace ZalroDex.Entity
             // allamt and allqty are read as sent and not recomputed from the detail lines, so they
             // can disagree with DetailList if the server's totals do.
             if (item["allamt"] != null && !string.IsNullOrWhiteSpace(item["allamt"].ToString()))
-                allamt = Convert.ToDecimal(item["allamt"].ToString());
+                allamt = item["allamt"].ToObject<decimal>();
             if (item["allqty"] != null && !string.IsNullOrWhiteSpace(item["allqty"].ToString()))
-                allqty = Convert.ToDecimal(item["allqty"].ToString());
+                allqty = item["allqty"].ToObject<decimal>();
             // A "Detail" value that is present but not an array fails the cast below; an empty
             // array gives an empty DetailList.
             if (item["Detail"] != null && !string.IsNullOrWhiteSpace(item["Detail"].ToString()))

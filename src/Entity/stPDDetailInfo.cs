@@ -202,21 +202,21 @@ namespace ZalroDex.Entity
             // Convert, so they follow the current culture's number and date formats; a non-numeric
             // value throws.
             if (item["Qty"] != null && !string.IsNullOrWhiteSpace(item["Qty"].ToString()))
-                Qty = Convert.ToDecimal(item["Qty"].ToString());
+                Qty = item["Qty"].ToObject<decimal>();
             if (item["Price"] != null && !string.IsNullOrWhiteSpace(item["Price"].ToString()))
-                Price = Convert.ToDecimal(item["Price"].ToString());
+                Price = item["Price"].ToObject<decimal>();
             // Amt is taken from the server as sent and not derived from Qty and Price here, so it
             // need not equal their product.
             if (item["Amt"] != null && !string.IsNullOrWhiteSpace(item["Amt"].ToString()))
-                Amt = Convert.ToDecimal(item["Amt"].ToString());
+                Amt = item["Amt"].ToObject<decimal>();
             if (item["CreateTime"] != null && !string.IsNullOrWhiteSpace(item["CreateTime"].ToString()))
                 CreateTime = Convert.ToDateTime(item["CreateTime"].ToString());
             // OldQty and OldPrice are read the same way as Qty and Price and stay 0 when missing
             // or blank.
             if (item["OldQty"] != null && !string.IsNullOrWhiteSpace(item["OldQty"].ToString()))
-                OldQty = Convert.ToDecimal(item["OldQty"].ToString());
+                OldQty = item["OldQty"].ToObject<decimal>();
             if (item["OldPrice"] != null && !string.IsNullOrWhiteSpace(item["OldPrice"].ToString()))
-                OldPrice = Convert.ToDecimal(item["OldPrice"].ToString());
+                OldPrice = item["OldPrice"].ToObject<decimal>();
         }
     }
 }

@@ -39,7 +39,7 @@ namespace ZalroDex.Entity
             // value like "1.5" keeps its fraction.
             if (item["ORDQty"] != null && !string.IsNullOrWhiteSpace(item["ORDQty"].ToString()))
             {
-                Qty = Convert.ToDecimal(item["ORDQty"].ToString());
+                Qty = item["ORDQty"].ToObject<decimal>();
             }
             if (item["DefSelect"] != null && !string.IsNullOrWhiteSpace(item["DefSelect"].ToString()))
             {
@@ -69,7 +69,7 @@ namespace ZalroDex.Entity
             }
             if (item["PriceADD"] != null && !string.IsNullOrWhiteSpace(item["PriceADD"].ToString()))
             {
-                PriceADD = Convert.ToDecimal(item["PriceADD"].ToString());
+                PriceADD = item["PriceADD"].ToObject<decimal>();
             }
             // Unlike the numeric keys, a blank group number is still copied as it is.
             if (item["suitgroupno"] != null)

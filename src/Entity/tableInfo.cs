@@ -1163,7 +1163,7 @@ namespace ZalroDex.Entity
             // Amounts go through the text form and Convert.ToDecimal, which also follows the
             // current culture's decimal separator.
             if (item["f_serviceamt"] != null && !string.IsNullOrWhiteSpace(item["f_serviceamt"].ToString()))
-                ServiceAmt = Convert.ToDecimal(item["f_serviceamt"].ToString());
+                ServiceAmt = item["f_serviceamt"].ToObject<decimal>();
 
             if (item["f_overminute"] != null && !string.IsNullOrWhiteSpace(item["f_overminute"].ToString()))
                 overminute = item["f_overminute"].ToObject<int>();
@@ -1172,7 +1172,7 @@ namespace ZalroDex.Entity
                 minsalestype = item["f_minsalestype"].ToObject<int>();
 
             if (item["f_minsalesamt"] != null && !string.IsNullOrWhiteSpace(item["f_minsalesamt"].ToString()))
-                minsalesamt = Convert.ToDecimal(item["f_minsalesamt"].ToString());
+                minsalesamt = item["f_minsalesamt"].ToObject<decimal>();
 
             // The flag arrives as an integer and is widened to decimal to match the property type.
             // A fractional value in the row would fail in ToObject<int>.
@@ -1183,13 +1183,13 @@ namespace ZalroDex.Entity
                 basemin = item["f_basemin"].ToObject<int>();
 
             if (item["f_baseamt"] != null && !string.IsNullOrWhiteSpace(item["f_baseamt"].ToString()))
-                baseamt = Convert.ToDecimal(item["f_baseamt"].ToString());
+                baseamt = item["f_baseamt"].ToObject<decimal>();
 
             if (item["f_exceedbasemin"] != null && !string.IsNullOrWhiteSpace(item["f_exceedbasemin"].ToString()))
                 exceedbasemin = item["f_exceedbasemin"].ToObject<int>();
 
             if (item["f_exceedbaseamt"] != null && !string.IsNullOrWhiteSpace(item["f_exceedbaseamt"].ToString()))
-                exceedbaseamt = Convert.ToDecimal(item["f_exceedbaseamt"].ToString());
+                exceedbaseamt = item["f_exceedbaseamt"].ToObject<decimal>();
 
 
             if (item["f_exceedmin1"] != null && !string.IsNullOrWhiteSpace(item["f_exceedmin1"].ToString()))
@@ -1214,7 +1214,7 @@ namespace ZalroDex.Entity
                 addbasemin = item["f_addbasemin"].ToObject<int>();
 
             if (item["f_addbaseamt"] != null && !string.IsNullOrWhiteSpace(item["f_addbaseamt"].ToString()))
-                addbaseamt = Convert.ToDecimal(item["f_addbaseamt"].ToString());
+                addbaseamt = item["f_addbaseamt"].ToObject<decimal>();
 
             if (item["f_nightstarttime"] != null && !string.IsNullOrWhiteSpace(item["f_nightstarttime"].ToString()))
                 nightstarttime = Convert.ToDateTime(item["f_nightstarttime"].ToString());
@@ -1223,7 +1223,7 @@ namespace ZalroDex.Entity
                 nightendtime = Convert.ToDateTime(item["f_nightendtime"].ToString());
 
             if (item["f_nightbaseamt"] != null && !string.IsNullOrWhiteSpace(item["f_nightbaseamt"].ToString()))
-                nightbaseamt = Convert.ToDecimal(item["f_nightbaseamt"].ToString());
+                nightbaseamt = item["f_nightbaseamt"].ToObject<decimal>();
 
             // The merge flag is always reset to 0 for a freshly loaded table, whatever the row
             // holds.

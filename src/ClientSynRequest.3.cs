@@ -12,7 +12,6 @@ using ZalroDex;
 
 
 
-using VZDR6eBR5B2DH5cJ9Q8;
 
 
 public partial class ClientSynRequest : BaseService
@@ -77,7 +76,7 @@ public partial class ClientSynRequest : BaseService
     {
       // The exception text is returned in place of any server messages collected so far.
       result = ex.Message;
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
     }
     return result;
   }
@@ -136,7 +135,7 @@ public partial class ClientSynRequest : BaseService
     catch (Exception ex)
     {
       result = ex.Message;
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
     }
     return result;
   }
@@ -189,7 +188,7 @@ public partial class ClientSynRequest : BaseService
     catch (Exception ex)
     {
       result = ex.Message;
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9070) + ex.Message);
     }
     return result;
   }
@@ -225,7 +224,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9236) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9236) + ex.Message);
     }
     return  l;
   }
@@ -263,7 +262,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9276) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9276) + ex.Message);
     }
     return l;
   }
@@ -286,7 +285,7 @@ public partial class ClientSynRequest : BaseService
       {
         JObject result = (JObject)JsonConvert.DeserializeObject(jsonStr);
 
-        OYtHxsBEKIJtIddguXS.NotesToFile2(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9312) + result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)].ToString());
+        LogHelper.NotesToFile2(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9312) + result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)].ToString());
         if (result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)] != null && !string.IsNullOrWhiteSpace(result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)].ToString()))
         {
           JArray jarr = (JArray)result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)];
@@ -307,13 +306,13 @@ public partial class ClientSynRequest : BaseService
               }
            }
           // Logs the count kept after filtering, which can be lower than the number downloaded.
-          OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9330) +l.Count().ToString());
+          LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9330) +l.Count().ToString());
         }
       }
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9348) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9348) + ex.Message);
     }
     return l;
   }
@@ -350,7 +349,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9390) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9390) + ex.Message);
     }
     return l;
   }
@@ -385,7 +384,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9434) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9434) + ex.Message);
     }
     return l;
   }
@@ -420,7 +419,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9470) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9470) + ex.Message);
     }
     return l;
   }
@@ -455,7 +454,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9506) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9506) + ex.Message);
     }
     return l;
   }
@@ -490,7 +489,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9556) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9556) + ex.Message);
     }
     return l;
   }
@@ -526,7 +525,7 @@ public partial class ClientSynRequest : BaseService
     }
     catch (Exception ex)
     {
-      OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9606) + ex.Message);
+      LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9606) + ex.Message);
     }
     return l;
   }

@@ -34,12 +34,3 @@ namespace AppContext
     }
 }
 
-namespace fFs7ZyEPbrxjxKIO2fN
-{
-    /// <summary>
-    /// The session under the name some files use.
-    /// </summary>
-    public class KNBqdAE8uHiumqAgtED : ZalroDex.GlobalData
-    {
-    }
-}

@@ -54,12 +54,3 @@ namespace Diagnostics2
     }
 }
 
-namespace VZDR6eBR5B2DH5cJ9Q8
-{
-    /// <summary>
-    /// The logger under the name some files use.
-    /// </summary>
-    class OYtHxsBEKIJtIddguXS : ZalroDex.LogHelper
-    {
-    }
-}

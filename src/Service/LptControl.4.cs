@@ -1,6 +1,5 @@
 using ZalroDex.Entity;
 using ZalroDex.Service;
-using fFs7ZyEPbrxjxKIO2fN;
 using log4net;
 using Lierda.WPFHelper;
 using Microsoft.Win32.SafeHandles;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
-using VZDR6eBR5B2DH5cJ9Q8;
 
 namespace ZalroDex.Service
 {
@@ -99,15 +97,15 @@ namespace ZalroDex.Service
                 countValue2 = 1;
                 // "0" in either the template or the printer setting means it is not set. Nothing
                 // prints, and only the settings are logged.
-                if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelRepName != "0" && KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
+                if (GlobalData.SysParainfo.LabelRepName != "0" && GlobalData.SysParainfo.LabelPrnName != "0")
                 {
                     prnInfo = new PrnUserDefReceiptInfo(ob, l);
                     // A template name of "0" or blank means there is no custom template. The
                     // built-in layout is then built from the parsed order instead.
-                    if (KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName))
+                    if (GlobalData.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(GlobalData.SysParainfo.BQDUserRepName))
                     {
                         int p = 0;
-                        if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrintMode == "0")
+                        if (GlobalData.SysParainfo.LabelPrintMode == "0")
                         {
                             // Mode "0" sends each flagged row to the network template printer. Any
                             // other mode prints through the driver, with a copy count equal to the
@@ -118,7 +116,7 @@ namespace ZalroDex.Service
                                 if (prnInfo.SaleDetailList[i].LabelFlag == 1)
                                 {
                                     Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
-                                    PrintBQDByNet(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p);
+                                    PrintBQDByNet(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p);
                                 }
                                 else
                                 {
@@ -139,7 +137,7 @@ namespace ZalroDex.Service
                                 if (prnInfo.SaleDetailList[i].LabelFlag == 1)
                                 {
                                     Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
-                                    PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
+                                    PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                 }
                                 else
                                 {
@@ -158,7 +156,7 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    Helpers.NotesToFile("模板打印机为空：打印模板:" + KNBqdAE8uHiumqAgtED.SysParainfo.LabelRepName + ",打印机名称:" + KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName);
+                    Helpers.NotesToFile("模板打印机为空：打印模板:" + GlobalData.SysParainfo.LabelRepName + ",打印机名称:" + GlobalData.SysParainfo.LabelPrnName);
 
                 }
 
@@ -187,9 +185,9 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                 countValue2 = 1;
                 // Only the printer name is checked here. The template choice is made one level in,
                 // so both the custom and built-in paths need a printer.
-                if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
+                if (GlobalData.SysParainfo.LabelPrnName != "0")
                 {
-                    if (KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName))
+                    if (GlobalData.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(GlobalData.SysParainfo.BQDUserRepName))
                     {
                         // MemberID is turned into a long before the lookup. A missing or
                         // non-numeric ID throws and is caught below.
@@ -203,7 +201,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                         // The serialized text is not used after this line.
                         string jparam = JsonConvert.SerializeObject(prnInfo);
                         int p = 0;
-                        if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrintMode == "0")
+                        if (GlobalData.SysParainfo.LabelPrintMode == "0")
                         {
                           
                             for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
@@ -211,7 +209,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                 if (prnInfo.SaleDetailList[i].LabelFlag == 1)
                                 {
                                     Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
-                                    PrintBQDByNet(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p);
+                                    PrintBQDByNet(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p);
                                 }
 
                                 // p steps forward for every row, printed or not, so it stays the
@@ -254,7 +252,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         // rounded and a count past 32767 throws. The error is
                                         // caught at the end of the method, which stops the
                                         // remaining rows.
-                                        PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
+                                        PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
                                     p++;
                                 }
@@ -276,7 +274,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         
                                         noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         
-                                        PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
+                                        PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
 
                                     p++;
@@ -288,7 +286,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                     {
                         // With no custom template and the built-in template set to "0", the method
                         // does nothing and logs nothing.
-                        if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelRepName != "0")
+                        if (GlobalData.SysParainfo.LabelRepName != "0")
                         {
                             // The built-in layout gets the same total count rule as the driver
                             // path: zero if any row is type 15, otherwise the sum of rows that are
@@ -327,9 +325,9 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
             try
             {
                 countValue2 = 1;
-                if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrnName != "0")
+                if (GlobalData.SysParainfo.LabelPrnName != "0")
                 {
-                    if (KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName))
+                    if (GlobalData.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(GlobalData.SysParainfo.BQDUserRepName))
                     {
                         memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, Convert.ToInt64(SaleMasterInfo.MemberID));
                         List<salePayWayInfo> salePayWayInfo = new List<salePayWayInfo>();
@@ -338,14 +336,14 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                         PrnUserDefReceiptInfo prnInfo = new PrnUserDefReceiptInfo(SaleMasterInfo, SaleDetailList, salePayWayInfo, memberInfo, toflow, IsRePrint);
                         string jparam = JsonConvert.SerializeObject(prnInfo);
                         int p = 0;
-                        if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelPrintMode == "0")
+                        if (GlobalData.SysParainfo.LabelPrintMode == "0")
                         {
                             for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                             {
                                 if (prnInfo.SaleDetailList[i].LabelFlag == 1)
                                 {
                                     Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
-                                    PrintBQDByNet(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p);
+                                    PrintBQDByNet(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p);
                                 }
 
                                 p++;
@@ -376,7 +374,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
 
 
 
-                                        PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
+                                        PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
                                     p++;
                                 }
@@ -396,7 +394,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         
                                         noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
 
-                                        PrintBQDByDriver(KNBqdAE8uHiumqAgtED.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
+                                        PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
 
                                     p++;
@@ -406,7 +404,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                     }
                     else
                     {
-                        if (KNBqdAE8uHiumqAgtED.SysParainfo.LabelRepName != "0")
+                        if (GlobalData.SysParainfo.LabelRepName != "0")
                         {
                             if (SaleDetailList.FindAll(s => s.SalePriceType == 15).Count > 0)
                             {

@@ -124,7 +124,7 @@ namespace ZalroDex.Service
                 {
                     // Errors are logged and never rethrown, so a drawer failure cannot break the
                     // payment flow that invoked this.
-                    VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1201275610 ^ 1201504000) + es.ToString());
+                    LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1201275610 ^ 1201504000) + es.ToString());
                 }
             }
         }
@@ -481,7 +481,7 @@ namespace ZalroDex.Service
                 }
                 catch (Exception es)
                 {
-                    VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(955375710 ^ 955686276) + es.ToString());
+                    LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(955375710 ^ 955686276) + es.ToString());
                 }
             }
         }
@@ -524,8 +524,8 @@ namespace ZalroDex.Service
                         // string table, means no custom checkout slip is configured, so the
                         // standard payment slip is printed. Any other name prints the custom slip
                         // through PrintUserJZDHandle.
-                        if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.JZDUserRepName == B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-148279062 ^ 514179842 ^ -376928288)
-                      || string.IsNullOrWhiteSpace(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.JZDUserRepName))
+                        if (GlobalData.SysParainfo.JZDUserRepName == B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-148279062 ^ 514179842 ^ -376928288)
+                      || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
                         {
                             if (printFlag)
                             {
@@ -541,7 +541,7 @@ namespace ZalroDex.Service
                 }
                 catch (Exception es)
                 {
-                    VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1609293630 ^ 1609343716) + es.ToString());
+                    LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1609293630 ^ 1609343716) + es.ToString());
                 }
             }
         }

@@ -113,7 +113,7 @@ namespace ZalroDex.Service
             // A port containing the LPT marker goes through the Windows spooler by printer name.
             // Every other port writes to the handle that OpenPort opened. This means OpenPort or
             // ForOpenPoint must run before this method.
-            if (!fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower().Contains(constant.PrinterLPT))
+            if (!GlobalData.SysParainfo.PrinterPort.ToLower().Contains(constant.PrinterLPT))
             {//非LPT类型打印机
                 // driver is -1 when CreateFile failed. It keeps that value until the next OpenPort
                 // call.
@@ -144,7 +144,7 @@ namespace ZalroDex.Service
         /// <param name="CommondText">发送的字符串</param>
         static bool SendLptCom(string CommondText)
         {
-            if (!fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower().Contains(constant.PrinterLPT))
+            if (!GlobalData.SysParainfo.PrinterPort.ToLower().Contains(constant.PrinterLPT))
             {//非LPT类型打印机
                 if (driver != -1)
                 {
@@ -156,9 +156,9 @@ namespace ZalroDex.Service
                     // the printer must use the same code page.
                     bool response = WriteFile(driver, command, command.Length, ref NumberOfBytesWritten, ref x);
                     //根据是否有打印结尾logo，如果有图，就在文本的最后新加一个图片打印
-                    if (File.Exists(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.EndLogo))
+                    if (File.Exists(GlobalData.SysParainfo.EndLogo))
                     {
-                        System.Drawing.Image img = Image.FromFile(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.EndLogo);
+                        System.Drawing.Image img = Image.FromFile(GlobalData.SysParainfo.EndLogo);
                         Bitmap bm = new Bitmap(img);
                         byte[] commondimg = PrinterCmdUtils.bmpToByte(bm);
                         WriteFile(driver, commondimg, commondimg.Length, ref NumberOfBytesWritten, ref x);
@@ -175,9 +175,9 @@ namespace ZalroDex.Service
                 // On the spooler path the return value is always true, whatever
                 // SendStringToPrinter reports.
                 RawPrinterHelper.SendStringToPrinter(printerName, CommondText);
-                if (File.Exists(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.EndLogo))
+                if (File.Exists(GlobalData.SysParainfo.EndLogo))
                 {
-                    System.Drawing.Image img = Image.FromFile(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.EndLogo);
+                    System.Drawing.Image img = Image.FromFile(GlobalData.SysParainfo.EndLogo);
                     Bitmap bm = new Bitmap(img);
                     byte[] btBarImage = PrinterCmdUtils.bmpToByte(bm);
                     // Goes back through the byte overload. That overload picks the spooler path
@@ -198,9 +198,9 @@ namespace ZalroDex.Service
             if (port.ToLower().Contains(constant.PrinterLPT))
             {
                 //未设置打印机名称时使用默认打印机
-                if (!string.IsNullOrWhiteSpace(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptPrinterName))
+                if (!string.IsNullOrWhiteSpace(GlobalData.SysParainfo.ReceiptPrinterName))
                 {
-                    printerName = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptPrinterName;
+                    printerName = GlobalData.SysParainfo.ReceiptPrinterName;
                 }
                 else
                 {
@@ -487,10 +487,10 @@ namespace ZalroDex.Service
 
         public static void PushDrawerHandle()
         {
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.DrawerPort.ToLower() == constant.PrinterNoneOption) return;
+            if (GlobalData.SysParainfo.DrawerPort.ToLower() == constant.PrinterNoneOption) return;
             try
             {
-                string moneyboxCom = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.DrawerPort;
+                string moneyboxCom = GlobalData.SysParainfo.DrawerPort;
                 if (!ForOpenPoint(moneyboxCom))
                 {
                     CMessageBox.Show(Constants.ParaSetDrawerNotSetWarning);
@@ -499,7 +499,7 @@ namespace ZalroDex.Service
                 // A comma list of two or more decimal byte values is sent as raw bytes. A single
                 // entry is treated as a program or file to start. Split always returns at least
                 // one element, so the last else branch never runs.
-                var array = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.DrawerCommand.Split(',');
+                var array = GlobalData.SysParainfo.DrawerCommand.Split(',');
                 if (array.Length > 1)
                 {
                     var strSend = string.Empty;
@@ -548,7 +548,7 @@ namespace ZalroDex.Service
             void PrintAndPublish() => PrintPaymentInfoPushDrawerHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, PrintReceipt, IsPrePrint);
             // The print thread is started only when the receipt print flag for this SID is 1.
             // Otherwise nothing prints and no drawer command is sent.
-            if (int.Parse(BaseService.GetReceiptPrintFlag(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID)) == 1)
+            if (int.Parse(BaseService.GetReceiptPrintFlag(GlobalData.SID)) == 1)
             {
                 td.SetApartmentState(ApartmentState.STA);
                 td.IsBackground = true;// 把线程放在后台
@@ -570,7 +570,7 @@ namespace ZalroDex.Service
             Thread td = new Thread(PrintAndPublish);
             void PrintAndPublish() => PrintPaymentInfoHandle(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint);
             // A pre-print always runs, even when the receipt print flag is off.
-            if ((int.Parse(BaseService.GetReceiptPrintFlag(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID)) == 1) || (IsPrePrint == true))
+            if ((int.Parse(BaseService.GetReceiptPrintFlag(GlobalData.SID)) == 1) || (IsPrePrint == true))
             {
                 td.SetApartmentState(ApartmentState.STA);
                 td.IsBackground = true;// 把线程放在后台
@@ -580,15 +580,15 @@ namespace ZalroDex.Service
         public static int PrintUserJZDHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
         {
             int state = 0;
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower() == constant.PrinterNoneOption || string.IsNullOrWhiteSpace(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.JZDUserRepName))
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == constant.PrinterNoneOption || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
             {
                 state = 0;
                 return state;
             }
             int receiptCopys = 1;
-            if (!string.IsNullOrEmpty(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptCopys))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
             {
-                receiptCopys = int.Parse(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptCopys);
+                receiptCopys = int.Parse(GlobalData.SysParainfo.ReceiptCopys);
             }
             // Reprints, printer checks and pre-prints always produce one copy, whatever the
             // configured copy count.
@@ -617,13 +617,13 @@ namespace ZalroDex.Service
             for (int i = 0; i < receiptCopys; i++)
             {
                 NotesToFile(SaleMasterInfo.BillNo + "，进到JZD打印方法" + i + ",3");
-                if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort == constant.PrinterNetPrintAPI)
+                if (GlobalData.SysParainfo.PrinterPort == constant.PrinterNetPrintAPI)
                 {
-                    state = PrintJZDByNet(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.JZDUserRepName, prn);
+                    state = PrintJZDByNet(GlobalData.SysParainfo.JZDUserRepName, prn);
                 }
                 else
                 {
-                    state = PrintJZDByDriver(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.JZDUserRepName, prn);
+                    state = PrintJZDByDriver(GlobalData.SysParainfo.JZDUserRepName, prn);
                 }
             }
           
@@ -635,7 +635,7 @@ namespace ZalroDex.Service
         public static int PrintPaymentInfoHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool IsPrePrint, PrePrintInfo prinfo = null)
         {
             int state = 0;
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower() == constant.PrinterNoneOption)
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == constant.PrinterNoneOption)
             {
                 state = 0;
                 return state;
@@ -644,7 +644,7 @@ namespace ZalroDex.Service
 
             // The USB path builds the receipt and prints it through the receipt printer's driver.
             // Any exception turns into state -1.
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort.ToLower() == constant.PrinterUSB)
+            if (GlobalData.SysParainfo.PrinterPort.ToLower() == constant.PrinterUSB)
             {
                 try
                 {
@@ -658,9 +658,9 @@ namespace ZalroDex.Service
                 }
                 return state;
             }
-            if (!string.IsNullOrEmpty(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptCopys))
+            if (!string.IsNullOrEmpty(GlobalData.SysParainfo.ReceiptCopys))
             {
-                receiptCopys = int.Parse(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.ReceiptCopys);
+                receiptCopys = int.Parse(GlobalData.SysParainfo.ReceiptCopys);
             }
             if (IsRePrint || PrinterCheck || IsPrePrint)
             {
@@ -670,7 +670,7 @@ namespace ZalroDex.Service
             {
                 // The port is opened and closed again for each copy. Returning -2 in the middle of
                 // the loop leaves delolpayinfo uncalled.
-                if (!ForOpenPoint(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort))
+                if (!ForOpenPoint(GlobalData.SysParainfo.PrinterPort))
                 {
                     state = -2;
                     return state;
@@ -684,7 +684,7 @@ namespace ZalroDex.Service
                     BuildSaleReceipt(SaleMasterInfo, SaleDetailList, SalePayWayList, IsRePrint, PrinterCheck, IsPrePrint, prinfo);//执行打印指令
                 }
                 Print();
-                if (!ForClosePoint(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PrinterPort))
+                if (!ForClosePoint(GlobalData.SysParainfo.PrinterPort))
                 {
                     state = -2;
                     return state;

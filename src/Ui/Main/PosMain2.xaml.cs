@@ -34,7 +34,7 @@ namespace ZalroDex.Ui.Main
 
             // In show-table mode 1, sold-out settings need the restaurant to be open for
             // business.
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 if (!this.IsOnLine)
                 {
@@ -44,17 +44,17 @@ namespace ZalroDex.Ui.Main
             }
 
             // Unsent lines on the order block the setting, except in mode 2.
-            if (MBillItemsList.Count > 0 && BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) != ((int)ShowTableMode.AppOrder).ToString())
+            if (MBillItemsList.Count > 0 && BaseService.GetShowTableMode(GlobalData.SID) != ((int)ShowTableMode.AppOrder).ToString())
             {
                 CMessageBox.Show("点菜单有未提交商品，提交后才能设置沽清！");
                 return;
             }
 
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing = new GuQing();
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.guQing.ShowDialog();
+            GlobalData.guQing = new GuQing();
+            GlobalData.guQing.ShowDialog();
             // The refresh source depends on the mode. Mode 1 reads from the table service, and
             // other modes read from the client sync request, but only while online.
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
@@ -69,7 +69,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void BeginInvokeUpdateGQData()
         {
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 TableUpdateGQ();
             }
@@ -103,7 +103,7 @@ namespace ZalroDex.Ui.Main
                                 DbService.GetProductSpecListWithName(prod.ID, list);
                                 // When MoreSpecRateGuQing is "0", the whole product is marked and
                                 // its specs are not checked one by one.
-                                if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.MoreSpecRateGuQing == "0")
+                                if (GlobalData.SysParainfo.MoreSpecRateGuQing == "0")
                                 {
                                     prod.IsGQ = true;
                                     // The largest leftOqty among the product's warning rows is
@@ -174,10 +174,10 @@ namespace ZalroDex.Ui.Main
         {
             // When the window closes, this flag is always cleared. In mode 1, closing this
             // window also exits the application.
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.PosMainActive = false;
-            if (BaseService.GetShowTableMode(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SID) == ((int)ShowTableMode.Sqlite).ToString())
+            GlobalData.PosMainActive = false;
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
-                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.Exit();
+                GlobalData.Exit();
             }
         }
 
@@ -207,7 +207,7 @@ namespace ZalroDex.Ui.Main
                     item.RemarkWords = this.GetRemarkWords(item);
                 }
             }
-            VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("餐桌取消挂单操作");
+            LogHelper.NotesToFile("餐桌取消挂单操作");
             // Merged tables go through the union service call. The table view is only reset when
             // the service reports more than zero affected rows.
             if (this.UnionTableOperFlag == 1)
@@ -226,7 +226,7 @@ namespace ZalroDex.Ui.Main
             }
 
             // The table overview is refreshed whether or not the service call succeeded.
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.tableMain.RefreshCT();
+            GlobalData.tableMain.RefreshCT();
         }
         /// <summary>
         /// 餐桌点菜单传菜方法
@@ -247,7 +247,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.TalbeRefundHangWarning);
                 return;
             }
-            VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("餐桌挂单传菜操作");
+            LogHelper.NotesToFile("餐桌挂单传菜操作");
             foreach (var item in MBillItemsList)
             {
                 // Only unsent lines are marked held. Lines already sent keep their flags.
@@ -272,7 +272,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.tableMain.RefreshCT();
+            GlobalData.tableMain.RefreshCT();
         }
         private void ReturnBill_Click(object a, RoutedEventArgs c)
         {
@@ -285,7 +285,7 @@ namespace ZalroDex.Ui.Main
             }
             catch (Exception ex)
             {
-                VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("==w520unWIdJ" + ex.ToString());
+                LogHelper.NotesToFile("==w520unWIdJ" + ex.ToString());
             }
             this.flag5 = false;
         }
@@ -319,7 +319,7 @@ namespace ZalroDex.Ui.Main
                 string str = "";
                 // When retireflag is "1" and reasons are configured, a reason must be chosen.
                 // Cancelling that dialog aborts the return with nothing changed.
-                if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.retireflag == "1")
+                if (GlobalData.SysParainfo.retireflag == "1")
                 {
                     var sLst = DbService.GetSOReasonList(1);
                     if (sLst.Count() > 0)
@@ -336,7 +336,7 @@ namespace ZalroDex.Ui.Main
                     }
                 }
 
-                 VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("退单操作开始：");
+                 LogHelper.NotesToFile("退单操作开始：");
                 List<billItemInfo> list = new List<billItemInfo>();
                 // The loop runs over a copy because RemoveBillItems changes MBillItemsList while
                 // it iterates.
@@ -361,7 +361,7 @@ namespace ZalroDex.Ui.Main
                             item.retirereason = str;
                         }
 
-                         VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("商品行：" + item.GoodsName + "  GoodsNum:" + item.GoodsNum.ToString() + "  SubQty:" + item.SubQty.ToString() + "    GoodsAmount" + item.GoodsAmount.ToString());
+                         LogHelper.NotesToFile("商品行：" + item.GoodsName + "  GoodsNum:" + item.GoodsNum.ToString() + "  SubQty:" + item.SubQty.ToString() + "    GoodsAmount" + item.GoodsAmount.ToString());
                         MBT = 0;
                         tempID++;
                         decimalValue = 0;
@@ -445,7 +445,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void SaveProdInput()
         {
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.LongShowKeyboard == "0")
+            if (GlobalData.SysParainfo.LongShowKeyboard == "0")
             {
                 foreach (Window win in App.Current.Windows)
                 {
@@ -462,9 +462,9 @@ namespace ZalroDex.Ui.Main
         {
             if (this.tableInfo != null)
             {
-                VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("顾客备注开始");
-                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.memoWindow = new Memo(EnumWindowMemo.TableRemark);
-                fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.memoWindow.ShowDialog();
+                LogHelper.NotesToFile("顾客备注开始");
+                GlobalData.memoWindow = new Memo(EnumWindowMemo.TableRemark);
+                GlobalData.memoWindow.ShowDialog();
             }
             else
             {
@@ -479,7 +479,7 @@ namespace ZalroDex.Ui.Main
             }
             catch (Exception ex)
             {
-                VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("==He3Z5wA6eY" + ex.ToString());
+                LogHelper.NotesToFile("==He3Z5wA6eY" + ex.ToString());
             }
         }
         private void HurryDish()
@@ -495,7 +495,7 @@ namespace ZalroDex.Ui.Main
                 {
                     return;
                 }
-                 VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("催菜操作");
+                 LogHelper.NotesToFile("催菜操作");
                 foreach (var item in this.MBillItemsList)
                 {
                     // Only sent lines (SqlFlag 1) that are not promotions and still have quantity
@@ -529,7 +529,7 @@ namespace ZalroDex.Ui.Main
                             item.CallDishFlag = 0;
                         }
                         item.RemarkWords = this.GetRemarkWords(item);
-                         VZDR6eBR5B2DH5cJ9Q8.OYtHxsBEKIJtIddguXS.NotesToFile("催菜商品：" + item.GoodsName);
+                         LogHelper.NotesToFile("催菜商品：" + item.GoodsName);
                         this.UpdateDetail(item);
                     }
                 }
@@ -541,19 +541,19 @@ namespace ZalroDex.Ui.Main
             // Types "1" and "2" use the bundled image. Type "3" (the image chosen in Settings) needs
             // a configured path that exists on disk. Otherwise the current background is left
             // unchanged.
-            if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "1")
+            if (GlobalData.SysParainfo.PosMainBgImageType == "1")
             {
                 bgFilePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
-            else if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "2")
+            else if (GlobalData.SysParainfo.PosMainBgImageType == "2")
             {
                 bgFilePath = "pack://application:,,,/ZalroDex;component/Images/NoPicture.jpg";
             }
-            else if (fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImageType == "3")
+            else if (GlobalData.SysParainfo.PosMainBgImageType == "3")
             {
-                if (!string.IsNullOrWhiteSpace(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImagePath) && System.IO.File.Exists(fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImagePath))
+                if (!string.IsNullOrWhiteSpace(GlobalData.SysParainfo.PosMainBgImagePath) && System.IO.File.Exists(GlobalData.SysParainfo.PosMainBgImagePath))
                 {
-                    bgFilePath = fFs7ZyEPbrxjxKIO2fN.KNBqdAE8uHiumqAgtED.SysParainfo.PosMainBgImagePath;
+                    bgFilePath = GlobalData.SysParainfo.PosMainBgImagePath;
                 }
             }
 

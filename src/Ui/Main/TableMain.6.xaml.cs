@@ -21,7 +21,6 @@ using ZalroDex.Common;
 using ZalroDex.Ui.Main.CargoManage;
 using Brushes = System.Windows.Media.Brushes;
 using Microsoft.Win32;
-using VZDR6eBR5B2DH5cJ9Q8;
 
 namespace ZalroDex.Ui.Main
 {
@@ -108,29 +107,29 @@ namespace ZalroDex.Ui.Main
             // the table passed every check, even if it had no items to load.
             if (TableCheck() < 0)
             {
-                OYtHxsBEKIJtIddguXS.NotesToFile("台桌为空，或台桌ID为0，终端机ID"+(CurrentTable== null?"null": CurrentTable.Name));
+                LogHelper.NotesToFile("台桌为空，或台桌ID为0，终端机ID"+(CurrentTable== null?"null": CurrentTable.Name));
                 return -1;
             }
             else if (TableService.isFreeTable(CurrentTable))
             {
-                OYtHxsBEKIJtIddguXS.NotesToFile("点单前检查台桌不可用：台桌为免单不能下单，终端机ID"+CurrentTable.Name);
+                LogHelper.NotesToFile("点单前检查台桌不可用：台桌为免单不能下单，终端机ID"+CurrentTable.Name);
                 Tips = Constants.FreeTableWarning;
                 return -2;
             }
             else if (TableService.isLockTable(CurrentTable))
             {
 
-                OYtHxsBEKIJtIddguXS.NotesToFile("点单前校验台桌不可用：该台桌已锁定，终端机ID" + CurrentTable.Name);
+                LogHelper.NotesToFile("点单前校验台桌不可用：该台桌已锁定，终端机ID" + CurrentTable.Name);
                 return -3;
             }
             else if(CurrentTable.tobeclearedflag == 1)
             {
-                OYtHxsBEKIJtIddguXS.NotesToFile("台桌" + CurrentTable.Name + "已转台打扫，PC不能继续点单");
+                LogHelper.NotesToFile("台桌" + CurrentTable.Name + "已转台打扫，PC不能继续点单");
                 return -4;
             }
             else
             {
-                OYtHxsBEKIJtIddguXS.NotesToFile("转台处理完牌台号" + CurrentTable.Name);
+                LogHelper.NotesToFile("转台处理完牌台号" + CurrentTable.Name);
                 main.tableMain.Visibility = Visibility.Hidden;
                 
                 // The selected table is handed over before the items are added, so the
@@ -275,7 +274,7 @@ namespace ZalroDex.Ui.Main
                 return; 
             }
 
-            OYtHxsBEKIJtIddguXS.NotesToFile(currentTable.Name + "正发起退菜申请");
+            LogHelper.NotesToFile(currentTable.Name + "正发起退菜申请");
             TempPaymentReturn createWindow = new TempPaymentReturn(saleId, currentTable);
             createWindow.ShowDialog();
         }
@@ -341,7 +340,7 @@ namespace ZalroDex.Ui.Main
             {
                 TableService.unLockTable(CurrentTable.SaleID);
                 CMessageBox.Show("台桌" + CurrentTable.Name + "解锁成功！");
-                OYtHxsBEKIJtIddguXS.NotesToFile("手动解锁台桌" + CurrentTable.Name);
+                LogHelper.NotesToFile("手动解锁台桌" + CurrentTable.Name);
             }
         }
 

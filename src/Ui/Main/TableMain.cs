@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ZalroDex.Controls;
-using VZDR6eBR5B2DH5cJ9Q8;
-using fFs7ZyEPbrxjxKIO2fN;
 using ZalroDex.Service;
 
 namespace ZalroDex.Ui.Main

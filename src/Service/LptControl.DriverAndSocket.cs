@@ -363,18 +363,18 @@ namespace ZalroDex.Service
                 lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 2);
                 bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 3);
 
-                itemSetList4 = itemSetList;             //模板标题
-                itemSetList5 = lstItemSetList;           //模板表头
-                itemSetList6 = bottomItemSetList;      //模板页脚
+                jzdHeadItemSetList = itemSetList;             //模板标题
+                jzdMiddleItemSetList = lstItemSetList;           //模板表头
+                jzdEndItemSetList = bottomItemSetList;      //模板页脚
 
                 if (tmpPrnInfo != null)
                 {
                     // A deep copy is kept so later changes by the caller do not alter the stored
                     // print data.
-                    prnReceiptInfo1 = tmpPrnInfo.DeepClone();
+                    jzdReceiptInfo = tmpPrnInfo.DeepClone();
                 }
                 else
-                    prnReceiptInfo1 = null;
+                    jzdReceiptInfo = null;
 
                 printSendInfo sendInfo = new printSendInfo();
 
@@ -382,7 +382,7 @@ namespace ZalroDex.Service
                 sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
                 sendInfo.PrnBillNo = tmpPrnInfo.BillNo;
 
-                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList4, itemSetList5, itemSetList6, tmpPrnInfo, null, 3, 0, ticketPreFlag);
+                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(jzdHeadItemSetList, jzdMiddleItemSetList, jzdEndItemSetList, tmpPrnInfo, null, 3, 0, ticketPreFlag);
 
                 //通道 USB or 网口
                 try
@@ -457,16 +457,16 @@ namespace ZalroDex.Service
                 lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 2);
                 bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 3);
 
-                itemSetList7 = itemSetList;         //标签模板标题
-                itemSetList8 = lstItemSetList;       //标签模板表格
-                itemSetList9 = bottomItemSetList;  //标签模板页脚
+                bqdHeadItemSetList = itemSetList;         //标签模板标题
+                bqdMiddleItemSetList = lstItemSetList;       //标签模板表格
+                bqdEndItemSetList = bottomItemSetList;  //标签模板页脚
 
                 if (tmpPrnInfo != null)
                 {
-                    prnReceiptInfo2 = tmpPrnInfo.DeepClone();
+                    bqdReceiptInfo = tmpPrnInfo.DeepClone();
                 }
                 else
-                    prnReceiptInfo2 = null;
+                    bqdReceiptInfo = null;
 
                 int iList = 0;
                 int iPrnNum = iPrnNums;                                                 //打印份数
@@ -543,7 +543,7 @@ namespace ZalroDex.Service
                         sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
                         sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
 
-                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, itemSetList8, itemSetList9, tmpPrnInfo, null, 4, iCurrRecNo, ticketPreFlag);
+                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, bqdMiddleItemSetList, bqdEndItemSetList, tmpPrnInfo, null, 4, iCurrRecNo, ticketPreFlag);
 
                         PrintBQDBySocket(sendInfo);
 

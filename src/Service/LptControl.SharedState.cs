@@ -48,15 +48,15 @@ namespace ZalroDex.Service
         }
 
         public static string printerName = string.Empty;
-        private static List<PrnItemSet> itemSetList1 = null;
-        private static List<PrnItemSet> itemSetList2 = null;
-        private static List<PrnItemSet> itemSetList3 = null;
-        private static List<PrnItemSet> itemSetList4 = null;
-        private static List<PrnItemSet> itemSetList5 = null;
-        private static List<PrnItemSet> itemSetList6 = null;
-        private static List<PrnItemSet> itemSetList7 = null;
-        private static List<PrnItemSet> itemSetList8 = null;
-        private static List<PrnItemSet> itemSetList9 = null;
+        private static List<PrnItemSet> cddHeadItemSetList = null;
+        private static List<PrnItemSet> cddMiddleItemSetList = null;
+        private static List<PrnItemSet> cddEndItemSetList = null;
+        private static List<PrnItemSet> jzdHeadItemSetList = null;
+        private static List<PrnItemSet> jzdMiddleItemSetList = null;
+        private static List<PrnItemSet> jzdEndItemSetList = null;
+        private static List<PrnItemSet> bqdHeadItemSetList = null;
+        private static List<PrnItemSet> bqdMiddleItemSetList = null;
+        private static List<PrnItemSet> bqdEndItemSetList = null;
         private static List<PrnItemSet> preHeadItemSetList = null;
         private static List<PrnItemSet> preDetailItemSetList = null;
         private static List<PrnItemSet> preFootItemSetList = null;
@@ -65,14 +65,14 @@ namespace ZalroDex.Service
         private static bool printFlag2 = false;
         private static bool ticketPreFlag = false;
         private static string printerText = string.Empty;
-        private static printInfo printerInfo1 = new printInfo();
-        private static printInfo printerInfo2 = new printInfo();
+        private static printInfo cddNetPrinterInfo = new printInfo();
+        private static printInfo ktdDriverPrinterInfo = new printInfo();
         private static printInfo prePrinterInfo = new printInfo();
-        private static printInfo printerInfo3 = new printInfo();
+        private static printInfo cddDriverPrinterInfo = new printInfo();
         private static PrnUserDefInfo prnUserDefInfo = new PrnUserDefInfo();
         private static PrnUserDefInfo prePrnUserDefInfo = new PrnUserDefInfo();
-        private static PrnUserDefReceiptInfo prnReceiptInfo1 = new PrnUserDefReceiptInfo();
-        private static PrnUserDefReceiptInfo prnReceiptInfo2 = new PrnUserDefReceiptInfo();
+        private static PrnUserDefReceiptInfo jzdReceiptInfo = new PrnUserDefReceiptInfo();
+        private static PrnUserDefReceiptInfo bqdReceiptInfo = new PrnUserDefReceiptInfo();
         public static object DriverPrintLocker = new object();
         private static StringBuilder printstring = new StringBuilder();
         private static string title = string.Empty;

@@ -28,11 +28,11 @@ namespace ZalroDex.Service
             // so even a rejected call replaces it.
             if (tmpPrinterInfo != null)
             {
-                printerInfo1 = tmpPrinterInfo.DeepClone();
+                cddNetPrinterInfo = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                printerInfo1 = null;
+                cddNetPrinterInfo = null;
             }
 
             // An empty or whitespace-only report name returns null without loading a template.
@@ -47,9 +47,9 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.End);
 
-                itemSetList1 = lstHead;
-                itemSetList2 = lstMiddle;
-                itemSetList3 = lstEnd;
+                cddHeadItemSetList = lstHead;
+                cddMiddleItemSetList = lstMiddle;
+                cddEndItemSetList = lstEnd;
 
 				// The stored order data is a deep copy. Later changes to the caller's object do
 				// not affect what the static field holds.
@@ -244,17 +244,17 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.End);
 
-                itemSetList4 = lstHead;
-                itemSetList5 = lstMiddle;
-                itemSetList6 = lstEnd;
+                jzdHeadItemSetList = lstHead;
+                jzdMiddleItemSetList = lstMiddle;
+                jzdEndItemSetList = lstEnd;
 
                 if (tmpPrnInfo != null)
                 {
-                    prnReceiptInfo1 = tmpPrnInfo.DeepClone();
+                    jzdReceiptInfo = tmpPrnInfo.DeepClone();
                 }
                 else
                 {
-                    prnReceiptInfo1 = null;
+                    jzdReceiptInfo = null;
                 }
 
                 // The receipt printer address comes from system parameters, not from the caller.
@@ -356,7 +356,7 @@ namespace ZalroDex.Service
                 lstBuff.Add(PrinterCmdUtils.init_printer());
 
                 //2-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(itemSetList4, itemSetList5, itemSetList6, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, ticketPreFlag);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(jzdHeadItemSetList, jzdMiddleItemSetList, jzdEndItemSetList, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, ticketPreFlag);
 
                 if (tmpPrnLineList == null)
                 {
@@ -432,17 +432,17 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.End);
 
-                itemSetList7 = lstHead;
-                itemSetList8 = lstMiddle;
-                itemSetList9 = lstEnd;
+                bqdHeadItemSetList = lstHead;
+                bqdMiddleItemSetList = lstMiddle;
+                bqdEndItemSetList = lstEnd;
 
                 if (tmpPrnInfo != null)
                 {
-                    prnReceiptInfo2 = tmpPrnInfo.DeepClone();
+                    bqdReceiptInfo = tmpPrnInfo.DeepClone();
                 }
                 else
                 {
-                    prnReceiptInfo2 = null;
+                    bqdReceiptInfo = null;
                 }
 
                 // Labels always go to the label printer address from system parameters. Nothing is
@@ -473,9 +473,9 @@ namespace ZalroDex.Service
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
                 PrnUserDefReceiptInfo tmpPrnUserDefRecInfo_BQD = new PrnUserDefReceiptInfo();
-                if (prnReceiptInfo2 != null)
+                if (bqdReceiptInfo != null)
                 {
-                    tmpPrnUserDefRecInfo_BQD = prnReceiptInfo2.DeepClone();
+                    tmpPrnUserDefRecInfo_BQD = bqdReceiptInfo.DeepClone();
                 }
                 else
                 {
@@ -483,7 +483,7 @@ namespace ZalroDex.Service
                 }
 
                 //1-获取打印内容
-                tmpPrnLineList = PrnRepService.MakeTickInfo(itemSetList7, null, null, tmpPrnInfo, null, (int)EnumDataSource.LabelDoc, iCurrRecNo, ticketPreFlag);
+                tmpPrnLineList = PrnRepService.MakeTickInfo(bqdHeadItemSetList, null, null, tmpPrnInfo, null, (int)EnumDataSource.LabelDoc, iCurrRecNo, ticketPreFlag);
 
                 if (tmpPrnLineList == null)
                 {
@@ -528,11 +528,11 @@ namespace ZalroDex.Service
         {
             if (tmpPrinterInfo != null)
             {
-                printerInfo3 = tmpPrinterInfo.DeepClone();
+                cddDriverPrinterInfo = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                printerInfo3 = null;
+                cddDriverPrinterInfo = null;
             }
 
             if (sRepName != "" && !string.IsNullOrWhiteSpace(sRepName))
@@ -548,9 +548,9 @@ namespace ZalroDex.Service
                 lstMiddle = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.Middle);
                 lstEnd = tmpUserPrnDy.GetRepDBItemSetList(strTempRepName, (int)EnumDataSource.ConsumDoc, (int)EnumRepPartType.End);
 
-                itemSetList1 = lstHead;
-                itemSetList2 = lstMiddle;
-                itemSetList3 = lstEnd;
+                cddHeadItemSetList = lstHead;
+                cddMiddleItemSetList = lstMiddle;
+                cddEndItemSetList = lstEnd;
 
                 List<PrnTicketInfo> tmpPrnLineList = new List<PrnTicketInfo>();
 
@@ -575,11 +575,11 @@ namespace ZalroDex.Service
         {
             if (tmpPrinterInfo != null)
             {
-                printerInfo2 = tmpPrinterInfo.DeepClone();
+                ktdDriverPrinterInfo = tmpPrinterInfo.DeepClone();
             }
             else
             {
-                printerInfo2 = null;
+                ktdDriverPrinterInfo = null;
             }
 
             if (sRepName != "" && !string.IsNullOrWhiteSpace(sRepName))

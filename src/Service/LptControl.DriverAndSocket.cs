@@ -168,7 +168,7 @@ namespace ZalroDex.Service
         public static void DrawPrintImage()
         {
             // Nothing is printed unless an image path is set.
-            if (string.IsNullOrWhiteSpace(extraText3)) return;
+            if (string.IsNullOrWhiteSpace(qrCodePath)) return;
 
             PrintDocument printDoc = new PrintDocument();
             //定义打印事件  
@@ -180,7 +180,7 @@ namespace ZalroDex.Service
 
             // The path is cleared after printing so the next call does not print the same image
             // again.
-            extraText3 = "";
+            qrCodePath = "";
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace ZalroDex.Service
         /// 
         private static void printDoc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            if (!string.IsNullOrWhiteSpace(extraText3))
+            if (!string.IsNullOrWhiteSpace(qrCodePath))
             {
                 // This only chooses which log line is written. The drawing below is the same
                 // either way.
@@ -206,7 +206,7 @@ namespace ZalroDex.Service
 
                 // The file at the stored path is drawn scaled into a fixed 100×100 rectangle
                 // whatever its size.
-                Image img = Image.FromFile(extraText3);
+                Image img = Image.FromFile(qrCodePath);
                 Rectangle rect = new Rectangle(0, 0, 100, 100);
                 e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
             }
@@ -505,8 +505,8 @@ namespace ZalroDex.Service
                         // The base text is saved and restored after each copy, so the suffix does
                         // not pile up from one copy to the next.
                         sBQDOrigAmount = sBQDBillAmount;
-                        sBQDBillAmount = sBQDBillAmount + "--" + countValue2.ToString() + "/" + iList.ToString();
-                        sBQDNumAndBillNumAmount = "--" + countValue2.ToString() + "/" + iList.ToString();
+                        sBQDBillAmount = sBQDBillAmount + "--" + labelSerialNo.ToString() + "/" + iList.ToString();
+                        sBQDNumAndBillNumAmount = "--" + labelSerialNo.ToString() + "/" + iList.ToString();
 
                         tmpPrnInfo.BQDAmount = sBQDBillAmount;
                         tmpPrnInfo.BQDSerialNo = sBQDNumAndBillNumAmount;
@@ -520,7 +520,7 @@ namespace ZalroDex.Service
 
                         sBQDBillAmount = sBQDOrigAmount;
                         iRow = iRow + 1;
-                        countValue2++;
+                        labelSerialNo++;
                     }
                 }
                 else
@@ -537,7 +537,7 @@ namespace ZalroDex.Service
                         }
 
                         tmpPrnInfo.BQDAmount = sBQDBillAmount;
-                        tmpPrnInfo.BQDSerialNo = extraText4;
+                        tmpPrnInfo.BQDSerialNo = labelSerialText;
 
                         printSendInfo sendInfo = new printSendInfo();
                         sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;

@@ -94,7 +94,7 @@ namespace ZalroDex.Service
             try
             {
                 // This is set before any branch, so every print path below starts from 1.
-                countValue2 = 1;
+                labelSerialNo = 1;
                 // "0" in either the template or the printer setting means it is not set. Nothing
                 // prints, and only the settings are logged.
                 if (GlobalData.SysParainfo.LabelRepName != "0" && GlobalData.SysParainfo.LabelPrnName != "0")
@@ -182,7 +182,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
             try
             {
 
-                countValue2 = 1;
+                labelSerialNo = 1;
                 // Only the printer name is checked here. The template choice is made one level in,
                 // so both the custom and built-in paths need a printer.
                 if (GlobalData.SysParainfo.LabelPrnName != "0")
@@ -235,7 +235,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                             // When the count was edited by hand, the total and the
                                             // count are printed as they are, not divided. For
                                             // example, RRAmt 12 and Qty 3 give "12.00/3份".
-                                            noteText3 = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
+                                            labelPriceText = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
                                                 prnInfo.SaleDetailList[i].Qty.ToString() + "份";
                                         }
                                         else
@@ -243,7 +243,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                             // The per-unit text is the line total divided by the
                                             // count, to two places. For example, RRAmt 12 and Qty
                                             // 3 give "4.00元/个".
-                                            noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         }
 
 
@@ -264,7 +264,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                 // sum to 5. Convert.ToInt16 throws if the sum is past 32767, and
                                 // the catch below only logs it.
                                 printCount = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15 && s.SalePriceType != 30).Sum(s => s.Qty));
-                                countValue2 = 1;
+                                labelSerialNo = 1;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -272,7 +272,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         
                                         PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
@@ -324,7 +324,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
 
             try
             {
-                countValue2 = 1;
+                labelSerialNo = 1;
                 if (GlobalData.SysParainfo.LabelPrnName != "0")
                 {
                     if (GlobalData.SysParainfo.BQDUserRepName != "0" && !string.IsNullOrWhiteSpace(GlobalData.SysParainfo.BQDUserRepName))
@@ -364,12 +364,12 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         if (prnInfo.SaleDetailList[i].EditNumFlag == 1)
                                         {
-                                            noteText3 = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
+                                            labelPriceText = prnInfo.SaleDetailList[i].RRAmt.ToString("F2") + @"/" +
                                                 prnInfo.SaleDetailList[i].Qty.ToString() + "份";
                                         }
                                         else
                                         {
-                                            noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
                                         }
 
 
@@ -384,7 +384,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                 // Unlike the scan-code path, only type 15 is left out here, so
                                 // rows of type 30 count toward this total.
                                 printCount = Convert.ToInt16(prnInfo.SaleDetailList.Where(s => s.SalePriceType != 15).Sum(s => s.Qty));
-                                countValue2 = 1;
+                                labelSerialNo = 1;
                                 for (int i = 0; i <= prnInfo.SaleDetailList.Count - 1; i++)
                                 {
 
@@ -392,7 +392,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        noteText3 = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
 
                                         PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }

@@ -20,17 +20,17 @@ namespace ZalroDex.Service
         {
             decimal iQty = 1;
 
-            noteText8 = GlobalData.LabelPrnInfo.RepUserDef;
+            labelTitle = GlobalData.LabelPrnInfo.RepUserDef;
 
-            noteText7 = GlobalData.LabelPrnInfo.EndTitleUserDef;
+            labelEndTitle = GlobalData.LabelPrnInfo.EndTitleUserDef;
 
-            noteText6 = "餐    台：" + SaleMasterInfo.TableNo;
+            labelTableText = "餐    台：" + SaleMasterInfo.TableNo;
 
             // BillNo must be at least 4 characters long, or Substring throws. For "20240117" this
             // prints the last four, "0117".
-            extraText1 = "单    号：" + SaleMasterInfo.BillNo.Substring(SaleMasterInfo.BillNo.Length - 4, 4);
+            labelBillNoText = "单    号：" + SaleMasterInfo.BillNo.Substring(SaleMasterInfo.BillNo.Length - 4, 4);
 
-            extraText2 = "日    期：" + BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss");
+            labelDateText = "日    期：" + BaseService.GetNow().ToString("yyyy-MM-dd HH:mm:ss");
 
             // This is the label count across the order, counting only unpacked items (PackNo 0)
             // flagged for labels. Convert.ToInt16 rounds a fractional sum and throws above 32767.
@@ -53,9 +53,9 @@ namespace ZalroDex.Service
                     }
                 }
 
-                noteText4 = info.ProductName;
+                labelProductName = info.ProductName;
 
-                noteText5 = string.Empty;
+                labelMemoText = string.Empty;
 
 
                 // Memos with IType 2 are joined with a comma and all others with three spaces. A
@@ -64,11 +64,11 @@ namespace ZalroDex.Service
                 {
                     if (info1.IType == 2)
                     {
-                        noteText5 += info1.MemoNameWithQty + ",";
+                        labelMemoText += info1.MemoNameWithQty + ",";
                     }
                     else
                     {
-                        noteText5 += info1.MemoNameWithQty + "   ";
+                        labelMemoText += info1.MemoNameWithQty + "   ";
                     }
                 }
 
@@ -77,22 +77,22 @@ namespace ZalroDex.Service
                 // unit.
                 if (info.EditNumFlag == 1)
                 {
-                    noteText3 = info.RRAmt.ToString("0.0") + " ";
+                    labelPriceText = info.RRAmt.ToString("0.0") + " ";
 
-                    noteText3 += " x" + info.Qty.ToString() + "份";
+                    labelPriceText += " x" + info.Qty.ToString() + "份";
                 }
                 else
                 {
                     // Other items show the unit price, e.g. RRAmt 30 and Qty 3 gives "10.0 ". A
                     // Qty of 0 throws DivideByZeroException.
-                    noteText3 = (info.RRAmt / info.Qty).ToString("0.0") + " ";
+                    labelPriceText = (info.RRAmt / info.Qty).ToString("0.0") + " ";
                 }
 
                 // The decimal quantity is truncated when passed as the copy count, so a Qty of 2.5
                 // prints 2 labels.
                 iQty = info.Qty;
 
-                LogHelper.NotesToFile(noteText4 + "   " + info.LabelFlag.ToString());
+                LogHelper.NotesToFile(labelProductName + "   " + info.LabelFlag.ToString());
                 if (info.LabelFlag == 1){
                     // When the status is -1 (unknown), the label prints without a busy check; only
                     // status 0 counts as free.
@@ -122,12 +122,12 @@ namespace ZalroDex.Service
                         }
                         else
                         {
-                            LogHelper.NotesToFile(noteText4 + ".打印机占线无法打印标签");
+                            LogHelper.NotesToFile(labelProductName + ".打印机占线无法打印标签");
                             // The warning appears only when the wait ran to the limit, so a
                             // printer that was merely busy for a moment is only logged.
                             if (I >= 29)
                             {
-                                CMessageBox.Show("菜品" + noteText4 + "标签机被占用，请安装标签打印机！");
+                                CMessageBox.Show("菜品" + labelProductName + "标签机被占用，请安装标签打印机！");
                             }
                         }
                     }
@@ -180,11 +180,11 @@ namespace ZalroDex.Service
             if (Copy < 1) Copy = 1;
             if (isRePrint || isPreview) Copy = 1;
             // If the running total exceeds maxCount, it is clamped to maxCount and the serial
-            // counter countValue2 restarts at 1.
+            // counter labelSerialNo restarts at 1.
             if (printCount > maxCount)
             {
                 printCount = maxCount;
-                countValue2 = 1;
+                labelSerialNo = 1;
             }
             if (printCount > 0)
             {
@@ -192,19 +192,19 @@ namespace ZalroDex.Service
                 {
                     // The money text is saved and restored around each copy so the " n/total"
                     // suffix does not accumulate across copies.
-                    string savedMoney = noteText3;
+                    string savedMoney = labelPriceText;
                     // Only multi-copy jobs get the serial suffix, e.g. the second of 5 reads "10.0
                     // 2/5" and the serial line reads "第2/5".
                     if (Copy > 1)
                     {
-                        noteText3 = noteText3 + " " + countValue2.ToString() + "/" + printCount.ToString();
-                        extraText4 = "第" + countValue2.ToString() + "/" + printCount.ToString();
+                        labelPriceText = labelPriceText + " " + labelSerialNo.ToString() + "/" + printCount.ToString();
+                        labelSerialText = "第" + labelSerialNo.ToString() + "/" + printCount.ToString();
                     }
                     // The serial counter advances for every printed copy, including single copies,
                     // so numbering continues across dishes.
-                    countValue2 += 1;
+                    labelSerialNo += 1;
                     p.Print();
-                    noteText3 = savedMoney;
+                    labelPriceText = savedMoney;
                 }
             }
             else
@@ -213,13 +213,13 @@ namespace ZalroDex.Service
                 // shows the current counter and total unchanged on every copy.
                 for (int i = 0; i < Copy; i++)
                 {
-                    string savedMoney = noteText3;
+                    string savedMoney = labelPriceText;
                     if (Copy > 1)
                     {
-                        noteText3 = noteText3 + " " + countValue2.ToString() + "/" + printCount.ToString();
+                        labelPriceText = labelPriceText + " " + labelSerialNo.ToString() + "/" + printCount.ToString();
                     }
                     p.Print();
-                    noteText3 = savedMoney;
+                    labelPriceText = savedMoney;
                 }
             }
 
@@ -274,17 +274,17 @@ namespace ZalroDex.Service
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepTitleSolid == "Y")
                 {
-                    e.Graphics.DrawString(noteText8, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelTitle, myfont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(noteText8, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelTitle, myfont1, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
             }
             //桌台号
-            if (GlobalData.LabelPrnInfo.RepTableNoPrn == "Y" && noteText6 != "餐    台：")
+            if (GlobalData.LabelPrnInfo.RepTableNoPrn == "Y" && labelTableText != "餐    台：")
             {
                 ysJse = 12;
                 if (GlobalData.LabelPrnInfo.RepTableNoSolid == "Y")
@@ -294,11 +294,11 @@ namespace ZalroDex.Service
                 RectangleF rectTableNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepTableNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(noteText6, myfont, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(labelTableText, myfont, myBrush, rectTableNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(noteText6, myfont1, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(labelTableText, myfont1, myBrush, rectTableNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -318,11 +318,11 @@ namespace ZalroDex.Service
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepDishNameSolid == "Y")
                 {
-                    e.Graphics.DrawString(noteText4, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelProductName, myfont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(noteText4, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelProductName, myfont1, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -340,11 +340,11 @@ namespace ZalroDex.Service
                 RectangleF rectmemo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepDishMemoSolid == "Y")
                 {
-                    e.Graphics.DrawString(noteText5, myfont, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(labelMemoText, myfont, myBrush, rectmemo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(noteText5, myfont1, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(labelMemoText, myfont1, myBrush, rectmemo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -354,7 +354,7 @@ namespace ZalroDex.Service
             {
                 // The price text always contains a space, because both builders append one, so
                 // this row normally gets the doubled height of 24 or 40.
-                if (noteText3.Contains(" "))
+                if (labelPriceText.Contains(" "))
                 {
                     ysJse = 24;
                 }
@@ -364,7 +364,7 @@ namespace ZalroDex.Service
                 }
                 if (GlobalData.LabelPrnInfo.RepMoneySolid == "Y")
                 {
-                    if (noteText3.Contains(" "))
+                    if (labelPriceText.Contains(" "))
                     {
                         ysJse = 40;
                     }
@@ -376,11 +376,11 @@ namespace ZalroDex.Service
                 RectangleF rectMoney = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepMoneySolid == "Y")
                 {
-                    e.Graphics.DrawString(noteText3, myfont, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(labelPriceText, myfont, myBrush, rectMoney, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(noteText3, myfont1, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(labelPriceText, myfont1, myBrush, rectMoney, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -396,11 +396,11 @@ namespace ZalroDex.Service
                 RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepBillNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(extraText1, myfont, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(labelBillNoText, myfont, myBrush, rectBillNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(extraText1, myfont1, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(labelBillNoText, myfont1, myBrush, rectBillNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -416,11 +416,11 @@ namespace ZalroDex.Service
                 RectangleF rectDate = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepOperDateSolid == "Y")
                 {
-                    e.Graphics.DrawString(extraText2, myfont, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(labelDateText, myfont, myBrush, rectDate, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(extraText2, myfont1, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(labelDateText, myfont1, myBrush, rectDate, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -430,7 +430,7 @@ namespace ZalroDex.Service
             List<string> listTc = new List<string>();
             // The footer is wrapped into lines of at most 24 units. If wrapping yields no lines,
             // the unwrapped footer is drawn as one row.
-            listTc = PrnRepService.SplitStrByLen(noteText7, 24, 0);
+            listTc = PrnRepService.SplitStrByLen(labelEndTitle, 24, 0);
             if (GlobalData.LabelPrnInfo.RepEndTitlePrn == "Y")
             {
                 ysJse = 12;
@@ -460,11 +460,11 @@ namespace ZalroDex.Service
                     RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                     if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                     {
-                        e.Graphics.DrawString(noteText7, myfont, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(labelEndTitle, myfont, myBrush, rectBillNo, _StrFormat);
                     }
                     else
                     {
-                        e.Graphics.DrawString(noteText7, myfont1, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(labelEndTitle, myfont1, myBrush, rectBillNo, _StrFormat);
                     }
                     y += (int)ysJse;
                     iTop += (int)ysJse;
@@ -482,13 +482,13 @@ namespace ZalroDex.Service
                 RectangleF rectSec = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepSerialNoSolid == "Y")
                 {
-                    // extraText4 is only updated for multi-copy jobs, so single-copy labels show
+                    // labelSerialText is only updated for multi-copy jobs, so single-copy labels show
                     // whatever serial text was last set.
-                    e.Graphics.DrawString(extraText4, myfont, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(labelSerialText, myfont, myBrush, rectSec, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(extraText4, myfont1, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(labelSerialText, myfont1, myBrush, rectSec, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -508,7 +508,7 @@ namespace ZalroDex.Service
             // empty check, so it is updated even when nothing prints.
             printerText = printstring.ToString();
             string[] sArray = printerText.Split('\n');
-            countValue1 = sArray.Count();
+            receiptLineCount = sArray.Count();
 
             if (string.IsNullOrEmpty(printerText))
             {
@@ -559,7 +559,7 @@ namespace ZalroDex.Service
 
             printerText = printstring.ToString();
             string[] sArray = printerText.Split('\n');
-            countValue1 = sArray.Count();
+            receiptLineCount = sArray.Count();
 
             if (string.IsNullOrEmpty(printerText))
             {

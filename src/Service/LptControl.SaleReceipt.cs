@@ -59,10 +59,10 @@ namespace ZalroDex.Service
             tableno = "";
             billNo = "";
             print_memberemoney_filename = "";
-            noteText1 = "";
+            toGoInfo = "";
             sbNoteHeader.Clear();
             noteHeaderCount = 0;
-            extraText3 = "";
+            qrCodePath = "";
             TakeOutStr = "";
 
             //打印换行设定
@@ -87,7 +87,7 @@ namespace ZalroDex.Service
             }
 
             //單號
-            extraText3 = p.QrCodePath;
+            qrCodePath = p.QrCodePath;
             // These flags are stored on the class, so the later print step sees the same options
             // this receipt was built with.
             UsePaopao = isPrintDetail;
@@ -291,7 +291,7 @@ namespace ZalroDex.Service
                 {
                     WriteBaseString(p.ToGoInfo + "\r\n");
                 }
-                noteText1 = p.ToGoInfo;
+                toGoInfo = p.ToGoInfo;
             }
 
             //聯合桌號

@@ -61,7 +61,7 @@ namespace ZalroDex.Service
         private static List<PrnItemSet> preDetailItemSetList = null;
         private static List<PrnItemSet> preFootItemSetList = null;
         private static string repName = string.Empty;
-        private static bool printFlag1 = false;
+        private static bool discountAuthFlag = false;
         private static bool printFlag2 = false;
         private static bool ticketPreFlag = false;
         private static string printerText = string.Empty;
@@ -80,23 +80,23 @@ namespace ZalroDex.Service
         private static string billNo = string.Empty;
         private static int printCount = 1;
         private static string tableno = string.Empty;
-        private static string noteText1 = string.Empty;
+        private static string toGoInfo = string.Empty;
         private static string noteText2 = string.Empty;
-        private static string noteText3 = string.Empty;
-        private static string noteText4 = string.Empty;
+        private static string labelPriceText = string.Empty;
+        private static string labelProductName = string.Empty;
         public static StringBuilder sbNoteHeader = new StringBuilder();
         public static int noteHeaderCount = 0;
-        private static string noteText5 = string.Empty;
-        private static string noteText6 = string.Empty;
-        private static string noteText7 = string.Empty;
-        private static string noteText8 = string.Empty;
-        private static string extraText1 = "";
-        private static string extraText2 = "";
-        private static int countValue1 = 0;
-        private static int countValue2 = 1;
-        private static string extraText3 = string.Empty;
-        private static string extraText4 = string.Empty;
-        private static string extraText5 = string.Empty;
+        private static string labelMemoText = string.Empty;
+        private static string labelTableText = string.Empty;
+        private static string labelEndTitle = string.Empty;
+        private static string labelTitle = string.Empty;
+        private static string labelBillNoText = "";
+        private static string labelDateText = "";
+        private static int receiptLineCount = 0;
+        private static int labelSerialNo = 1;
+        private static string qrCodePath = string.Empty;
+        private static string labelSerialText = string.Empty;
+        private static string receiptHeading = string.Empty;
 
         /// <summary>
         /// Holds the pay ways for one sale so the drawer can be opened from a callback. The drawer

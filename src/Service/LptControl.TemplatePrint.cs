@@ -317,9 +317,9 @@ namespace ZalroDex.Service
 
             //3.1-用户自己下载的二维码图片
             //新增外卖二维码过期打印提示、外卖二维码永久有效不打印过期提示
-            if (!string.IsNullOrWhiteSpace(extraText3) && ticketPreFlag)
+            if (!string.IsNullOrWhiteSpace(qrCodePath) && ticketPreFlag)
             {
-                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(extraText3);
+                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(qrCodePath);
 
                 if (tmpImg != null)
                 {

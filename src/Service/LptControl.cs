@@ -598,7 +598,7 @@ namespace ZalroDex.Service
             }
 
             ticketPreFlag = IsPrePrint;
-            extraText3 = SaleMasterInfo.QrCodePath;
+            qrCodePath = SaleMasterInfo.QrCodePath;
             NotesToFile(SaleMasterInfo.BillNo + "，进到JZD打印方法,0");
             memberInfo memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, SaleMasterInfo.MemberID);
             if (GlobalData.memberPayInfo != null)

@@ -100,7 +100,7 @@ namespace ZalroDex.Service
 
             // The payment QR block is drawn only when a QR image path is set and the ticketPreFlag
             // flag is on. Image.FromFile throws if the file at that path is missing.
-            if(!string.IsNullOrWhiteSpace(extraText3) && ticketPreFlag == true)
+            if(!string.IsNullOrWhiteSpace(qrCodePath) && ticketPreFlag == true)
             {
                 strPayCode = "补单收款二维码";
                 if (GlobalData.SysParainfo.PrePrintGenQRCode == "是")
@@ -121,32 +121,32 @@ namespace ZalroDex.Service
                 }
                 fltTopHeight += 15;
                 //打印二维码
-                imgQRCode = Image.FromFile(extraText3);
+                imgQRCode = Image.FromFile(qrCodePath);
                 recQRCode = new System.Drawing.Rectangle(0, (int)fltTopHeight, 100, 100);
                 c.Graphics.DrawImage(imgQRCode, recQRCode, 0, 0, imgQRCode.Width, imgQRCode.Height, GraphicsUnit.Pixel);
                 fltTopHeight += 115;                
             }
 
             // These checks run in order, so when both flags are set the discount-authorisation
-            // heading wins. With neither flag set, extraText5 keeps whatever value it had from
+            // heading wins. With neither flag set, receiptHeading keeps whatever value it had from
             // earlier.
             if (ticketPreFlag == true)
             {
-                extraText5 = "反结算小票";
+                receiptHeading = "反结算小票";
             }
 
-            if (printFlag1 == true)
+            if (discountAuthFlag == true)
             {
-                extraText5 = "折扣授权小票";
+                receiptHeading = "折扣授权小票";
             }
 
             //打印小票头部信息概述(下移以打印二维码)
-            if (!string.IsNullOrWhiteSpace(extraText5))
+            if (!string.IsNullOrWhiteSpace(receiptHeading))
             {
                 int strHeadInfoHeight = 30;       //打印报警高度（上下留有一行空余）
                 int strHeadInfoWidth = (int)(Int32.Parse(GlobalData.SysParainfo.ReceiptLength) * 6.25);
                 RectangleF recHeadInfo = new System.Drawing.Rectangle(0, (int)fltTopHeight, strHeadInfoWidth, strHeadInfoHeight);
-                c.Graphics.DrawString(extraText5, areaFont, brush, recHeadInfo, drawFormatCenter);
+                c.Graphics.DrawString(receiptHeading, areaFont, brush, recHeadInfo, drawFormatCenter);
                 fltTopHeight += 30;
             }
 
@@ -244,7 +244,7 @@ namespace ZalroDex.Service
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(noteText1))
+            if (!string.IsNullOrWhiteSpace(toGoInfo))
             {
                 StringFormat strFormatLeft = new System.Drawing.StringFormat();
                 strFormatLeft.LineAlignment = StringAlignment.Near;   //一般为默认值，从线的正方向开始对齐 
@@ -269,7 +269,7 @@ namespace ZalroDex.Service
                     // characters-per-line figure. For example, 40 characters at 13 per line gives
                     // 3, and any remainder is dropped. Text shorter than one line gives 0, so the
                     // rectangle has zero height and DrawString with LineLimit may show nothing.
-                    int faultHeadInfoLine = Convert.ToInt32(noteText1.Length / faultHeadInfoHeight);  //向下取整
+                    int faultHeadInfoLine = Convert.ToInt32(toGoInfo.Length / faultHeadInfoHeight);  //向下取整
 
                     // In big-font mode each line is 30 units high. Example: 3 lines reserve 90.
                     int faultHeadInfoLineHeight = 30 * faultHeadInfoLine;       //每行的高度为30
@@ -277,7 +277,7 @@ namespace ZalroDex.Service
                     // This shifts it and is not part of its height.
                     linesingle += 15;                                           //添加标题行的高度，导致误差
                     RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);   //打印行数为 faultHeadInfoLineCount-1
-                    c.Graphics.DrawString(noteText1, areaFont, brush, recFaultHeadInfo, strFormatLeft);
+                    c.Graphics.DrawString(toGoInfo, areaFont, brush, recFaultHeadInfo, strFormatLeft);
                     linesingle += faultHeadInfoLineHeight;
                 }
                 else
@@ -295,12 +295,12 @@ namespace ZalroDex.Service
                     // In small-font mode it is 30, 38 or 40 characters per line, depending on
                     // paper size, and each line is 15 units high. Example: 80 characters at 38 per
                     // line gives 2 lines, which is 30 units.
-                    int faultHeadInfoLine = Convert.ToInt32(noteText1.Length / faultHeadInfoHeight);  //向下取整
+                    int faultHeadInfoLine = Convert.ToInt32(toGoInfo.Length / faultHeadInfoHeight);  //向下取整
 
                     int faultHeadInfoLineHeight = 15 * faultHeadInfoLine;       //打印行数为 faultHeadInfoLineCount-1
                     linesingle += 15;
                     RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);
-                    c.Graphics.DrawString(noteText1, goodsFont, brush, recFaultHeadInfo, strFormatLeft);
+                    c.Graphics.DrawString(toGoInfo, goodsFont, brush, recFaultHeadInfo, strFormatLeft);
                     linesingle += faultHeadInfoLineHeight;
                 }
             }
@@ -308,15 +308,15 @@ namespace ZalroDex.Service
             //报警信息
             c.Graphics.DrawString(printerText, goodsFont, brush, 0, linesingle + fltTopHeight);
             // This flag is one-shot: it is cleared when used, so only the first page after it was
-            // set gets 12 units per line for countValue1 rather than 10.
+            // set gets 12 units per line for receiptLineCount rather than 10.
             if (BaseService.bPrnHandOver)
             {
                 BaseService.bPrnHandOver = false;
-                fltTopHeight += countValue1 * 12;
+                fltTopHeight += receiptLineCount * 12;
             }
             else
             {
-                fltTopHeight += countValue1 * 10;
+                fltTopHeight += receiptLineCount * 10;
             }
             //打印小票条形码   默认启用满足自动补单打印的需求，但不启用扫码枪打印
             if (GlobalData.SysParainfo.PrnBillNoBarCode == "是" && !string.IsNullOrWhiteSpace(billNo))
@@ -367,9 +367,9 @@ namespace ZalroDex.Service
             // The shared header fields are cleared so that slip layouts don't print a stale table
             // number, heading, notes, QR code or title left over from the last receipt.
             tableno = "";
-            extraText5 = "";
-            noteText1 = "";
-            extraText3 = "";
+            receiptHeading = "";
+            toGoInfo = "";
+            qrCodePath = "";
             noteText2 = "";
 
             // Two line feeds are added, then ESC @ to reset the printer, then GS ! 0x11 for double
@@ -468,9 +468,9 @@ namespace ZalroDex.Service
         {
             if (GlobalData.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
             tableno = "";
-            extraText5 = "";
-            noteText1 = "";
-            extraText3 = "";
+            receiptHeading = "";
+            toGoInfo = "";
+            qrCodePath = "";
             noteText2 = "";
 
             str.Append("\x0a\x0a");
@@ -546,9 +546,9 @@ namespace ZalroDex.Service
         {
             if (GlobalData.SysParainfo.PrinterPort.ToLower() == "非打印机模式") return;
             tableno = "";
-            extraText5 = "";
-            noteText1 = "";
-            extraText3 = "";
+            receiptHeading = "";
+            toGoInfo = "";
+            qrCodePath = "";
             noteText2 = "";
 
             str.Append("\x0a\x0a");

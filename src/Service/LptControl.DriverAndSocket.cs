@@ -115,11 +115,11 @@ namespace ZalroDex.Service
             bCommand[1] = 0x00;
             bCommand[2] = 0x00;
 
-            byte[] command1 = new byte[] { 0x1B, 0x2A, 0x00, 0x00, 0x00 };
-            command1[2] = 33;   // 高密度打印
+            byte[] bitImageCommand = new byte[] { 0x1B, 0x2A, 0x00, 0x00, 0x00 };
+            bitImageCommand[2] = 33;   // 高密度打印
             // The width in dots is split low byte first. A width of 384 becomes 128, 1.
-            command1[3] = (byte)(data.Width % 256);
-            command1[4] = (byte)(data.Width / 256);
+            bitImageCommand[3] = (byte)(data.Width % 256);
+            bitImageCommand[4] = (byte)(data.Width / 256);
 
             // The image goes out in bands 24 dots high, plus one extra band for the remainder. A
             // 50-pixel image gives 50/24+1 = 3 bands, and rows past the image height are left
@@ -127,7 +127,7 @@ namespace ZalroDex.Service
             for (int i = 0; i < (data.Height / 24) + 1; i++)
             {
                 //发送打印指令
-                SendLptCom(command1);
+                SendLptCom(bitImageCommand);
                 for (int x = 0; x < data.Width; x++)
                 {
                     for (int k = 0; k < 24; k++)
@@ -658,8 +658,8 @@ namespace ZalroDex.Service
                     // This blocks until the printer answers. The first 4 reply bytes are read as
                     // an Int32 in machine byte order. The result is 0 if nothing comes back, -1 on
                     // a send or receive failure, and 0 if the IP fails to parse.
-                    int num = senderSock.Receive(bytes, bytes.Length, SocketFlags.None);
-                    if (num > 0)
+                    int received = senderSock.Receive(bytes, bytes.Length, SocketFlags.None);
+                    if (received > 0)
                     {
                         i = BitConverter.ToInt32(bytes, 0);
                     }

@@ -60,15 +60,15 @@ namespace ZalroDex.Service
 
                 // Memos with IType 2 are joined with a comma and all others with three spaces. A
                 // trailing separator is left on the last memo.
-                foreach (saleMemoInfo info1 in info.SaleMemoList)
+                foreach (saleMemoInfo memoInfo in info.SaleMemoList)
                 {
-                    if (info1.IType == 2)
+                    if (memoInfo.IType == 2)
                     {
-                        labelMemoText += info1.MemoNameWithQty + ",";
+                        labelMemoText += memoInfo.MemoNameWithQty + ",";
                     }
                     else
                     {
-                        labelMemoText += info1.MemoNameWithQty + "   ";
+                        labelMemoText += memoInfo.MemoNameWithQty + "   ";
                     }
                 }
 
@@ -228,8 +228,8 @@ namespace ZalroDex.Service
 
         private static void LabelPrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            Font myfont = new Font("宋体", 12f, System.Drawing.FontStyle.Bold);
-            Font myfont1 = new Font("宋体", 9f, System.Drawing.FontStyle.Regular);
+            Font boldFont = new Font("宋体", 12f, System.Drawing.FontStyle.Bold);
+            Font smallFont = new Font("宋体", 9f, System.Drawing.FontStyle.Regular);
             Brush myBrush = new SolidBrush(Color.Black);
             Pen myPen = new Pen(Color.Black);
             Point getPoit = new Point(10, 10);
@@ -274,11 +274,11 @@ namespace ZalroDex.Service
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepTitleSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelTitle, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelTitle, boldFont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelTitle, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelTitle, smallFont, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -294,11 +294,11 @@ namespace ZalroDex.Service
                 RectangleF rectTableNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepTableNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelTableText, myfont, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(labelTableText, boldFont, myBrush, rectTableNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelTableText, myfont1, myBrush, rectTableNo, _StrFormat);
+                    e.Graphics.DrawString(labelTableText, smallFont, myBrush, rectTableNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -318,11 +318,11 @@ namespace ZalroDex.Service
                 RectangleF rectOemName = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepDishNameSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelProductName, myfont, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelProductName, boldFont, myBrush, rectOemName, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelProductName, myfont1, myBrush, rectOemName, _StrFormat);
+                    e.Graphics.DrawString(labelProductName, smallFont, myBrush, rectOemName, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -340,11 +340,11 @@ namespace ZalroDex.Service
                 RectangleF rectmemo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepDishMemoSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelMemoText, myfont, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(labelMemoText, boldFont, myBrush, rectmemo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelMemoText, myfont1, myBrush, rectmemo, _StrFormat);
+                    e.Graphics.DrawString(labelMemoText, smallFont, myBrush, rectmemo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -376,11 +376,11 @@ namespace ZalroDex.Service
                 RectangleF rectMoney = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepMoneySolid == "Y")
                 {
-                    e.Graphics.DrawString(labelPriceText, myfont, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(labelPriceText, boldFont, myBrush, rectMoney, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelPriceText, myfont1, myBrush, rectMoney, _StrFormat);
+                    e.Graphics.DrawString(labelPriceText, smallFont, myBrush, rectMoney, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -396,11 +396,11 @@ namespace ZalroDex.Service
                 RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepBillNoSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelBillNoText, myfont, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(labelBillNoText, boldFont, myBrush, rectBillNo, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelBillNoText, myfont1, myBrush, rectBillNo, _StrFormat);
+                    e.Graphics.DrawString(labelBillNoText, smallFont, myBrush, rectBillNo, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -416,11 +416,11 @@ namespace ZalroDex.Service
                 RectangleF rectDate = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepOperDateSolid == "Y")
                 {
-                    e.Graphics.DrawString(labelDateText, myfont, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(labelDateText, boldFont, myBrush, rectDate, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelDateText, myfont1, myBrush, rectDate, _StrFormat);
+                    e.Graphics.DrawString(labelDateText, smallFont, myBrush, rectDate, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;
@@ -440,16 +440,16 @@ namespace ZalroDex.Service
                 }
                 if (listTc.Count > 0)
                 {
-                    foreach (string content1 in listTc)
+                    foreach (string endTitleLine in listTc)
                     {
                         RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                         if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                         {
-                            e.Graphics.DrawString(content1, myfont, myBrush, rectBillNo, _StrFormat);
+                            e.Graphics.DrawString(endTitleLine, boldFont, myBrush, rectBillNo, _StrFormat);
                         }
                         else
                         {
-                            e.Graphics.DrawString(content1, myfont1, myBrush, rectBillNo, _StrFormat);
+                            e.Graphics.DrawString(endTitleLine, smallFont, myBrush, rectBillNo, _StrFormat);
                         }
                         y += (int)ysJse;
                         iTop += (int)ysJse;
@@ -460,11 +460,11 @@ namespace ZalroDex.Service
                     RectangleF rectBillNo = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                     if (GlobalData.LabelPrnInfo.RepEndTitleSolid == "Y")
                     {
-                        e.Graphics.DrawString(labelEndTitle, myfont, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(labelEndTitle, boldFont, myBrush, rectBillNo, _StrFormat);
                     }
                     else
                     {
-                        e.Graphics.DrawString(labelEndTitle, myfont1, myBrush, rectBillNo, _StrFormat);
+                        e.Graphics.DrawString(labelEndTitle, smallFont, myBrush, rectBillNo, _StrFormat);
                     }
                     y += (int)ysJse;
                     iTop += (int)ysJse;
@@ -484,11 +484,11 @@ namespace ZalroDex.Service
                 {
                     // labelSerialText is only updated for multi-copy jobs, so single-copy labels show
                     // whatever serial text was last set.
-                    e.Graphics.DrawString(labelSerialText, myfont, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(labelSerialText, boldFont, myBrush, rectSec, _StrFormat);
                 }
                 else
                 {
-                    e.Graphics.DrawString(labelSerialText, myfont1, myBrush, rectSec, _StrFormat);
+                    e.Graphics.DrawString(labelSerialText, smallFont, myBrush, rectSec, _StrFormat);
                 }
                 y += (int)ysJse;
                 iTop += (int)ysJse;

@@ -406,7 +406,7 @@ namespace ZalroDex.Service
                 // Merged mode. Lines with the same bill, goods, suit group, name and memo become
                 // one line. Fields that are not summed are taken from the first line of each
                 // group.
-                var details2 = details
+                var mergedDetails = details
                                 .GroupBy(m => new { m.MasterID, m.ProductID, m.SuitGroupID, m.ProductName, m.MemoDesc })
                                 .Select(m => new saleDetailInfo()
                                 {
@@ -434,14 +434,14 @@ namespace ZalroDex.Service
                                 .ToList();
                 // Merged lines are copied so the name prefixes added later never change the
                 // objects in the grouped query.
-                foreach (var item in details2)
+                foreach (var item in mergedDetails)
                 {
                     printDetails.Add(item.DeepClone());
                 }
 
                 // A second grouping on the same key sums the money fields and records the highest
                 // and lowest unit price in each group.
-                var details3 = details
+                var groupTotals = details
                                      .GroupBy(m => new { m.MasterID, m.ProductID, m.SuitGroupID, m.ProductName, m.MemoDesc })
                                      .Select(m => new
                                      {
@@ -458,11 +458,11 @@ namespace ZalroDex.Service
                                          MinPrice = m.Min(n => n.Price),
                                      })
                                      .ToList();
-                if (details3 != null)
+                if (groupTotals != null)
                 {
                     foreach (var item in printDetails)
                     {
-                        var group = details3.FirstOrDefault(m => m.Key.MasterID == item.MasterID && m.Key.ProductID == item.ProductID 
+                        var group = groupTotals.FirstOrDefault(m => m.Key.MasterID == item.MasterID && m.Key.ProductID == item.ProductID 
                                                                     && m.Key.SuitGroupID == item.SuitGroupID && m.Key.ProductName == item.ProductName 
                                                                     && m.Key.MemoDesc == item.MemoDesc);
                         if (group != null)
@@ -1028,15 +1028,15 @@ namespace ZalroDex.Service
 
                         // A blank paywayInfo stands in when the member card payment type is
                         // missing, so the ID comparisons still run.
-                        var paywayInfo1 = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        if (paywayInfo1 == null)
+                        var memberCardPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
+                        if (memberCardPayWay == null)
                         {
-                            paywayInfo1 = new paywayInfo();
+                            memberCardPayWay = new paywayInfo();
                         }
                         //结算支付
                         foreach (var payitem in pays)
                         {
-                            if (payitem.PayID == paywayInfo1.ID)
+                            if (payitem.PayID == memberCardPayWay.ID)
                             {
                                 //会员信息
                                 var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);
@@ -1126,10 +1126,10 @@ namespace ZalroDex.Service
                     //结算支付
                     if (pays != null && pays.Count() > 1)
                     {
-                        var paywayInfo1 = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        if (paywayInfo1 == null)
+                        var memberCardPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
+                        if (memberCardPayWay == null)
                         {
-                            paywayInfo1 = new paywayInfo();
+                            memberCardPayWay = new paywayInfo();
                         }
 
                         string tmpPayStr = "";
@@ -1137,7 +1137,7 @@ namespace ZalroDex.Service
                         //结算支付
                         foreach (var payitem in pays)
                         {
-                            if (payitem.PayID == paywayInfo1.ID)
+                            if (payitem.PayID == memberCardPayWay.ID)
                             {
                                 //会员信息
                                 var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);
@@ -1213,10 +1213,10 @@ namespace ZalroDex.Service
 
                     if (pays != null && pays.Count() > 1)
                     {
-                        var paywayInfo1 = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        if (paywayInfo1 == null)
+                        var memberCardPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
+                        if (memberCardPayWay == null)
                         {
-                            paywayInfo1 = new paywayInfo();
+                            memberCardPayWay = new paywayInfo();
                         }
 
                         string tmpPayStr = "";
@@ -1224,7 +1224,7 @@ namespace ZalroDex.Service
                         //结算支付
                         foreach (var payitem in pays)
                         {
-                            if (payitem.PayID == paywayInfo1.ID)
+                            if (payitem.PayID == memberCardPayWay.ID)
                             {
                                 //会员信息
                                 var tmpMember = DbService.GetMemberInfo(GlobalData.StoreID, (long)payitem.MemberID);

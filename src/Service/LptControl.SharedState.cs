@@ -500,11 +500,11 @@ namespace ZalroDex.Service
 
             public List<saleDetailInfo> SaleDetailList;
 
-            public bool optionFlag1;
+            public bool isRePrint;
 
-            public bool optionFlag2;
+            public bool printerCheck;
 
-            public bool optionFlag3;
+            public bool isPrePrint;
 
             internal void PrintPaymentProc()
             {
@@ -529,13 +529,13 @@ namespace ZalroDex.Service
                         {
                             if (printFlag)
                             {
-                                LptControl.PrintPaymentInfoHandle(SaleMaster, SaleDetailList, SalePayWayList, optionFlag1, optionFlag2, optionFlag3, null);
+                                LptControl.PrintPaymentInfoHandle(SaleMaster, SaleDetailList, SalePayWayList, isRePrint, printerCheck, isPrePrint, null);
                             }
 
                         }
                         else
                         {
-                            LptControl.PrintUserJZDHandle(SaleMaster, SaleDetailList, SalePayWayList, optionFlag1, optionFlag2, optionFlag3);
+                            LptControl.PrintUserJZDHandle(SaleMaster, SaleDetailList, SalePayWayList, isRePrint, printerCheck, isPrePrint);
                         }
                     }
                 }

@@ -19,8 +19,8 @@ namespace ZalroDex.Service
         private static List<string> SplitByWidth(string source, int width, int alignment)
         {
             string text = source;
-            string text2 = "";
-            string text3 = "";
+            string chunk = "";
+            string singleLine = "";
             // Width is measured in bytes of the system default encoding, not in characters, so a
             // double-byte character counts twice.
             int length = Encoding.Default.GetBytes(text).Length;
@@ -30,15 +30,15 @@ namespace ZalroDex.Service
             {
                 width = 1;
             }
-            int num = 1;
+            int lineCount = 1;
             // Ceiling division: 25 bytes at width 10 gives 3 lines, 20 bytes gives 2.
             if (length % width == 0)
             {
-                num = length / width;
+                lineCount = length / width;
             }
             else
             {
-                num = length / width + 1;
+                lineCount = length / width + 1;
             }
             List<string> list = new List<string>();
             // Text that fits in one line returns a single entry without entering the loop.
@@ -47,13 +47,13 @@ namespace ZalroDex.Service
                 switch (alignment)
                 {
                     case 0:
-                        text3 = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 967840098));
+                        singleLine = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 967840098));
                         // Appends filler when the result is still shorter than `width` bytes.
-                        if (Encoding.Default.GetBytes(text3).Length < width)
+                        if (Encoding.Default.GetBytes(singleLine).Length < width)
                         {
-                            text3 += B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1005210203 - -1317596438) ^ -1972140973);
+                            singleLine += B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1005210203 - -1317596438) ^ -1972140973);
                         }
-                        list.Add(text3);
+                        list.Add(singleLine);
                         break;
                     case 1:
                         list.Add(text.SubStringByCharLeft(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(853602643 ^ 853557873)));
@@ -67,34 +67,34 @@ namespace ZalroDex.Service
                 }
                 return list;
             }
-            // Runs `num` times even when fewer lines remain, so later entries can come from text
+            // Runs `lineCount` times even when fewer lines remain, so later entries can come from text
             // that is already empty.
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < lineCount; i++)
             {
-                text2 = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~152060431 ^ -152105262));
-                text2 = text2.TrimEnd();
+                chunk = text.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~152060431 ^ -152105262));
+                chunk = chunk.TrimEnd();
                 switch (alignment)
                 {
                     case 0:
-                        list.Add(text2.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
+                        list.Add(chunk.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
                         break;
                     case 1:
-                        list.Add(text2.SubStringByCharLeft(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
+                        list.Add(chunk.SubStringByCharLeft(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427709802)));
                         break;
                     case 2:
-                        list.Add(text2.SubStringByCharCenter(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2034076696), 1));
+                        list.Add(chunk.SubStringByCharCenter(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2034076696), 1));
                         break;
                     default:
-                        list.Add(text2.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362247011)));
+                        list.Add(chunk.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362247011)));
                         break;
                 }
                 // Skipping an empty piece avoids string.Replace with an empty old value, which
                 // throws.
-                if (text2.Length > 0)
+                if (chunk.Length > 0)
                 {
                     // Removes every occurrence of the piece, not only the leading one, so repeated
                     // words further on are removed as well.
-                    text = text.Replace(text2, "");
+                    text = text.Replace(chunk, "");
                 }
             }
             return list;

@@ -369,11 +369,11 @@ namespace ZalroDex.Service
         public static double GetPrnItemHeight(int actItemLines, int actFontNo)
         {
             double height = 1;
-            double height2 = 1;
-            height2 = actFontNo * 25.4 / 72.0;
+            double lineHeightMm = 1;
+            lineHeightMm = actFontNo * 25.4 / 72.0;
             // Each line takes 5.3 times the height in millimetres. Example: 3 lines at 9 pt give 3
             // × 3.175 × 5.3 ≈ 50.5.
-            height = actItemLines * height2 * 5.3;
+            height = actItemLines * lineHeightMm * 5.3;
             return height;
         }
         /// <summary>
@@ -561,7 +561,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static void PrintPaymentInfoPushDrawerHandle(saleMasterInfo SaleMasterInfo, List<saleDetailInfo> SaleDetailList, List<salePayWayInfo> SalePayWayList, bool IsRePrint, bool PrinterCheck, bool PrintReceipt, bool IsPrePrint)
         {
-            PaymentPrintState state = new PaymentPrintState { SalePayWayList = SalePayWayList, printFlag = PrintReceipt, SaleMaster = SaleMasterInfo, SaleDetailList = SaleDetailList, optionFlag1 = IsRePrint, optionFlag2 = PrinterCheck, optionFlag3 = IsPrePrint };
+            PaymentPrintState state = new PaymentPrintState { SalePayWayList = SalePayWayList, printFlag = PrintReceipt, SaleMaster = SaleMasterInfo, SaleDetailList = SaleDetailList, isRePrint = IsRePrint, printerCheck = PrinterCheck, isPrePrint = IsPrePrint };
             state.PrintPaymentProc();
         }
 

@@ -46,18 +46,18 @@ namespace ZalroDex.Service
 
                 double dDiscount = 0;
                 bool IsRetAllFlag = false; //前台主页面标志
-                Brush b1 = new SolidBrush(System.Drawing.Color.Black);
-                Pen p1 = new Pen(System.Drawing.Color.Black);  //定义黑色笔
+                Brush blackBrush = new SolidBrush(System.Drawing.Color.Black);
+                Pen blackPen = new Pen(System.Drawing.Color.Black);  //定义黑色笔
                 Point p = new Point(10, 10);
-                StringFormat format1 = new StringFormat();//文字显示格式
-                format1.LineAlignment = StringAlignment.Near;//垂直方向向上
-                format1.Alignment = StringAlignment.Near;//水平方向向左
-                StringFormat format11 = new StringFormat();//文字显示格式
-                format11.LineAlignment = StringAlignment.Center;//垂直方向紧邻中心
-                format11.Alignment = StringAlignment.Center;//水平方向紧邻中心
-                StringFormat format111 = new StringFormat();//文字显示格式
-                format111.LineAlignment = StringAlignment.Far;//垂直方向底部
-                format111.Alignment = StringAlignment.Far;//水平方向向右
+                StringFormat sfNear = new StringFormat();//文字显示格式
+                sfNear.LineAlignment = StringAlignment.Near;//垂直方向向上
+                sfNear.Alignment = StringAlignment.Near;//水平方向向左
+                StringFormat sfCenter = new StringFormat();//文字显示格式
+                sfCenter.LineAlignment = StringAlignment.Center;//垂直方向紧邻中心
+                sfCenter.Alignment = StringAlignment.Center;//水平方向紧邻中心
+                StringFormat sfFar = new StringFormat();//文字显示格式
+                sfFar.LineAlignment = StringAlignment.Far;//垂直方向底部
+                sfFar.Alignment = StringAlignment.Far;//水平方向向右
 
                 List<String> FieldList = new List<string>();
                 //定义打印行合集
@@ -369,7 +369,7 @@ namespace ZalroDex.Service
                             igz = LineSetList[j].Count - iPrnLines;
                             if (igz < 0)
                             {
-                                for (int k1 = 0; k1 < 0 - igz; k1++)
+                                for (int pad = 0; pad < 0 - igz; pad++)
                                 {
                                     // Pads with a blank cell of the column's width so the columns
                                     // to its right stay aligned.
@@ -381,9 +381,9 @@ namespace ZalroDex.Service
                         for (int j = 0; j < iPrnLines; j++)
                         {
                             stmpline = "";
-                            for (int j1 = 0; j1 < itmpnum; j1++)
+                            for (int col = 0; col < itmpnum; col++)
                             {
-                                stmpline = stmpline + LineSetList[j1][j];
+                                stmpline = stmpline + LineSetList[col][j];
                             }
                             //获取最终打印行
                             PrnLineList.Add(stmpline);
@@ -455,14 +455,14 @@ namespace ZalroDex.Service
                     iDetailCount = PrnUserDefInfo.PrnDetailList.Count;
                 }
                 bool bTable = false;
-                int num = 0;
+                int rowCount = 0;
                 int index = 0;
                 //计算强制换行
                 foreach (var item in PrnMiddList)
                 {
                     if (item.iAutoWordrap == 1)
                     {
-                        num += 1;
+                        rowCount += 1;
                     }
                 }
 
@@ -719,7 +719,7 @@ namespace ZalroDex.Service
                                     igz = LineSetList[j].Count - iPrnLines;
                                     if (igz < 0)
                                     {
-                                        for (int k1 = 0; k1 < 0 - igz; k1++)
+                                        for (int pad = 0; pad < 0 - igz; pad++)
                                         {
                                             LineSetList[j].Add(StringExtensions.SubStringByCharRight(sspace, ColWidthList[j], ""));
                                         }
@@ -729,9 +729,9 @@ namespace ZalroDex.Service
                                 for (int j = 0; j < iPrnLines; j++)
                                 {
                                     stmpline = "";
-                                    for (int j1 = 0; j1 < itmpnum; j1++)
+                                    for (int col = 0; col < itmpnum; col++)
                                     {
-                                        stmpline = stmpline + LineSetList[j1][j];
+                                        stmpline = stmpline + LineSetList[col][j];
                                     }
                                     //获取最终打印行
                                     PrnLineList.Add(stmpline);
@@ -749,19 +749,19 @@ namespace ZalroDex.Service
                                 LineSetList.Clear();
 
                                 //退菜原因
-                                if (!string.IsNullOrWhiteSpace(PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason) && index == num)
+                                if (!string.IsNullOrWhiteSpace(PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason) && index == rowCount)
                                 {
                                     string s11 = PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason;
                                     int i11 = item.iSumWidth.Value;
                                     int i21 = 2;
                                     StrSubLineProcess(s11, i11, i21, ref sTmpSum, ref iFontXSum);
                                     FieldList = SplitStrByLen(sTmpSum, item.iSumWidth.Value, 0);
-                                    int ind1 = 1;
+                                    int lineNo = 1;
                                     foreach (var line in FieldList)
                                     {
 
                                         var ticketInfo = new PrnTicketInfo();
-                                        if (ind1 == 1)
+                                        if (lineNo == 1)
                                         {
                                             ticketInfo.sPrnLineStr = "    退菜原因：" + line;
                                         }
@@ -773,7 +773,7 @@ namespace ZalroDex.Service
                                         ticketInfo.iPrnFontNo = item.iPrnFontNo.Value + 1;
                                         ticketInfo.iSolid = 1;
                                         ticketInfo.iHeigtTimes = item.iHeigtTimes.Value;
-                                        ind1 = ind1 + 1;
+                                        lineNo = lineNo + 1;
                                         PrnStrList.Add(ticketInfo);
                                     }
                                 }
@@ -992,7 +992,7 @@ namespace ZalroDex.Service
                             igz = LineSetList[j].Count - iPrnLines;
                             if (igz < 0)
                             {
-                                for (int k1 = 0; k1 < 0 - igz; k1++)
+                                for (int pad = 0; pad < 0 - igz; pad++)
                                 {
                                     LineSetList[j].Add(StringExtensions.SubStringByCharRight(sspace, ColWidthList[j], ""));
                                 }
@@ -1002,9 +1002,9 @@ namespace ZalroDex.Service
                         for (int j = 0; j < iPrnLines; j++)
                         {
                             stmpline = "";
-                            for (int j1 = 0; j1 < itmpnum; j1++)
+                            for (int col = 0; col < itmpnum; col++)
                             {
-                                stmpline = stmpline + LineSetList[j1][j];
+                                stmpline = stmpline + LineSetList[col][j];
                             }
                             //获取最终打印行
                             PrnLineList.Add(stmpline);

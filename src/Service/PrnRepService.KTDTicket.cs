@@ -43,20 +43,20 @@ namespace ZalroDex.Service
                 string sValue = "";
                 double d1;//数据1
                 double d2;//数据2
-                bool is374 = false;
+                bool isTestPrint = false;
                 //定义笔刷对象
                 Brush tmpbrush = new SolidBrush(Color.Black);
                 Pen tmppen = new Pen(Color.Black);
                 Point prnpoint = new Point(10, 10);
-                StringFormat prnsf = new StringFormat();
-                prnsf.LineAlignment = StringAlignment.Near;
-                prnsf.Alignment = StringAlignment.Near;
+                StringFormat sfNear = new StringFormat();
+                sfNear.LineAlignment = StringAlignment.Near;
+                sfNear.Alignment = StringAlignment.Near;
                 StringFormat sfCenter = new StringFormat();
                 sfCenter.LineAlignment = StringAlignment.Center;
                 sfCenter.Alignment = StringAlignment.Center;
-                StringFormat prnsf1 = new StringFormat();
-                prnsf1.LineAlignment = StringAlignment.Far;
-                prnsf1.Alignment = StringAlignment.Far;
+                StringFormat sfFar = new StringFormat();
+                sfFar.LineAlignment = StringAlignment.Far;
+                sfFar.Alignment = StringAlignment.Far;
                 #region 格式变量定义
 
                 // Column buffers: pListRow holds the wrapped pieces of each field queued on the
@@ -87,7 +87,7 @@ namespace ZalroDex.Service
                 // has. No order data is filled in, and empty fields are never skipped.
                 if (TmpBill.PrnBillNo == StringDecoder.Instance.Decode(302506))
                 {
-                    is374 = true;
+                    isTestPrint = true;
                 }
 
 
@@ -98,7 +98,7 @@ namespace ZalroDex.Service
                 foreach (var item in PrnHeadList)
                 {
                     sItemValue = "";
-                    if (is374)
+                    if (isTestPrint)
                     {
 
                         #region 处理格式转换
@@ -303,7 +303,7 @@ namespace ZalroDex.Service
                     // An empty field that would start a row and also end it is dropped, so no
                     // blank line is printed. Empty fields in the middle of a row are still kept,
                     // so the columns stay aligned.
-                    if (iEveryRow == 0 && iDetailCount == 1 && item.iAutoWordrap == 1 && !is374)
+                    if (iEveryRow == 0 && iDetailCount == 1 && item.iAutoWordrap == 1 && !isTestPrint)
                     {
                     }
                     else
@@ -514,7 +514,7 @@ namespace ZalroDex.Service
                         sum += TmpBill.PrnDetailList[ii].PrnDetailInfo.Qty;
                         foreach (PrnItemSet Pis in PrnMiddList)
                         {
-                            if (!is374)
+                            if (!isTestPrint)
                             {
                                 switch (Pis.sItemName)
                                 {
@@ -609,7 +609,7 @@ namespace ZalroDex.Service
                             sItemValue = Pis.sItemValue;
                             #endregion
 
-                            if (iEveryRow == 0 && iColumns == 1 && Pis.iAutoWordrap == 1 && !is374)
+                            if (iEveryRow == 0 && iColumns == 1 && Pis.iAutoWordrap == 1 && !isTestPrint)
                             {
                             }
                             else
@@ -653,7 +653,7 @@ namespace ZalroDex.Service
                                         iSpaceCount = pListRow[i].Count - iRow;
                                         if (iSpaceCount < 0)
                                         {
-                                            for (int ii1 = 0; ii1 < 0 - iSpaceCount; ii1++)
+                                            for (int pad = 0; pad < 0 - iSpaceCount; pad++)
                                             {
                                                 pListRow[i].Add(StringExtensions.SubStringByCharRight(sSpaceRow, pListLen[i], StringDecoder.Instance.Decode(45858)));
                                             }
@@ -751,7 +751,7 @@ namespace ZalroDex.Service
                 foreach (var item in PrnEndList)
                 {
                     sItemValue = "";
-                    if (is374)
+                    if (isTestPrint)
                     {
                         if (item.iItemValueType == 1)
                         {
@@ -858,7 +858,7 @@ namespace ZalroDex.Service
                         #endregion
                     }
 
-                    if (iEveryRow == 0 && iColumns == 1 && item.iAutoWordrap == 1 && !is374)
+                    if (iEveryRow == 0 && iColumns == 1 && item.iAutoWordrap == 1 && !isTestPrint)
                     {
                     }
                     else

@@ -24,7 +24,7 @@ namespace ZalroDex.Service
             List<PrnTicketInfo> list;
             // Each section keeps only the first item for each ItemName; later items with the same
             // name are dropped and the original order is kept. Null sections become empty lists.
-            List<PrnItemSet> list2 = new List<PrnItemSet>();
+            List<PrnItemSet> headItems = new List<PrnItemSet>();
             if (PrnHeadList != null)
             {
                 using (List<PrnItemSet>.Enumerator enumerator = PrnHeadList.GetEnumerator())
@@ -34,16 +34,16 @@ namespace ZalroDex.Service
                         PrnItemSet p = enumerator.Current;
                         // Find scans the whole output list, so each section costs quadratic time
                         // in its item count; that is acceptable for ticket-sized lists.
-                        if (list2.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
+                        if (headItems.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
-                            list2.Add(p);
+                            headItems.Add(p);
                         }
                     }
                 }
             }
             // Duplicates are removed within one section only; the same ItemName may still appear
             // in the header, body and footer at once.
-            List<PrnItemSet> list3 = new List<PrnItemSet>();
+            List<PrnItemSet> middleItems = new List<PrnItemSet>();
             if (PrnMiddList != null)
             {
                 using (List<PrnItemSet>.Enumerator enumerator = PrnMiddList.GetEnumerator())
@@ -51,14 +51,14 @@ namespace ZalroDex.Service
                     while (enumerator.MoveNext())
                     {
                         PrnItemSet p = enumerator.Current;
-                        if (list3.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
+                        if (middleItems.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
-                            list3.Add(p);
+                            middleItems.Add(p);
                         }
                     }
                 }
             }
-            List<PrnItemSet> list4 = new List<PrnItemSet>();
+            List<PrnItemSet> endItems = new List<PrnItemSet>();
             if (PrnEndList != null)
             {
                 using (List<PrnItemSet>.Enumerator enumerator = PrnEndList.GetEnumerator())
@@ -66,9 +66,9 @@ namespace ZalroDex.Service
                     while (enumerator.MoveNext())
                     {
                         PrnItemSet p = enumerator.Current;
-                        if (list4.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
+                        if (endItems.Find((PrnItemSet c) => (c.sItemName == p.sItemName)) == null)
                         {
-                            list4.Add(p);
+                            endItems.Add(p);
                         }
                     }
                 }
@@ -78,19 +78,19 @@ namespace ZalroDex.Service
             switch (iTicketType)
             {
                 case 1:
-                    list = MakeCDDTickInfo(list2, list3, list4, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
+                    list = MakeCDDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
                     break;
 
                 case 2:
-                    list = MakeKTDTickInfo(list2, list3, list4, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
+                    list = MakeKTDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
                     break;
 
                 case 3:
-                    list = MakeJZDTickInfo(list2, list3, list4, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
+                    list = MakeJZDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
                     break;
 
                 case 4:
-                    list = MakeBQDTickInfo(list2, list3, list4, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
+                    list = MakeBQDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
                     break;
 
                 default:
@@ -204,16 +204,16 @@ namespace ZalroDex.Service
             {
                 // The serial port object is created once and reused. The port name is read only at
                 // creation, so later changes to PrinterPort do not reach it.
-                if (_SerialPort1 == null)
+                if (receiptSerialPort == null)
                 {
                     LogHelper.NotesToFile2(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("194991111") + GlobalData.SysParainfo.PrinterPort.ToUpper() + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-623029652"));
                     // The port runs at 9600 baud, 8 data bits, no parity, with the default stop
                     // bits.
-                    _SerialPort1 = new SerialPort(GlobalData.SysParainfo.PrinterPort, 9600, Parity.None, 8);
+                    receiptSerialPort = new SerialPort(GlobalData.SysParainfo.PrinterPort, 9600, Parity.None, 8);
                 }
-                if (!_SerialPort1.IsOpen)
+                if (!receiptSerialPort.IsOpen)
                 {
-                    _SerialPort1.Open();
+                    receiptSerialPort.Open();
                 }
             }
             catch
@@ -221,55 +221,55 @@ namespace ZalroDex.Service
             }
             // Open failures are swallowed above and caught here as a closed port. If the
             // constructor itself threw, the field is still null and this line throws.
-            if (!_SerialPort1.IsOpen)
+            if (!receiptSerialPort.IsOpen)
             {
                 return EnumPrinterStatus.Exception;
             }
             List<byte[]> list = new List<byte[]>();
-            byte[] array = null;
+            byte[] ticketBytes = null;
             try
             {
                 string s = "";
-                foreach (PrnTicketInfo PrnTicketList in PrnLineList)
+                foreach (PrnTicketInfo ticketLine in PrnLineList)
                 {
-                    s = PrnTicketList.sPrnLineStr;
+                    s = ticketLine.sPrnLineStr;
                     // Every line is preceded by its own font-size command; iHeigtTimes must have a
                     // value, or the whole print fails into the catch below.
-                    list.Add(PrinterCmdUtils.fontSetTimes(PrnTicketList.iHeigtTimes.Value));
+                    list.Add(PrinterCmdUtils.fontSetTimes(ticketLine.iHeigtTimes.Value));
                     list.Add(Encoding.Default.GetBytes(s + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("1171221285")));
                 }
                 try
                 {
-                    int num = 3;
-                    // num always ends up 0, so the paper always feeds 3 lines before the cut.
-                    num = 0;
-                    list.Add(PrinterCmdUtils.nextLine(num + 3));
+                    int extraFeedLines = 3;
+                    // extraFeedLines always ends up 0, so the paper always feeds 3 lines before the cut.
+                    extraFeedLines = 0;
+                    list.Add(PrinterCmdUtils.nextLine(extraFeedLines + 3));
                 }
                 catch
                 {
                 }
                 list.Add(PrinterCmdUtils.feedPaperCutPartial());
-                array = PrinterCmdUtils.byteMerger(list);
+                ticketBytes = PrinterCmdUtils.byteMerger(list);
                 // The merged bytes are decoded back to text only to split them at line feeds.
                 // Command bytes that are not valid in the default code page may not survive this
                 // round trip.
-                string @string = Encoding.Default.GetString(array);
-                string[] array2 = @string.Split('\n');
-                int num2 = 0;
-                string[] array3 = array2;
-                foreach (string text in array3)
+                string ticketText = Encoding.Default.GetString(ticketBytes);
+                string[] splitLines = ticketText.Split('\n');
+                int lineNo = 0;
+                string[] array3 = splitLines;
+                foreach (string lineText in array3)
                 {
-                    num2++;
-                    byte[] array4 = new byte[text.Length];
-                    array4 = Encoding.Default.GetBytes(text);
-                    _SerialPort1.Write(array4, 0, array4.Length);
+                    lineNo++;
+                    byte[] lineBytes = new byte[lineText.Length];
+                    lineBytes = Encoding.Default.GetBytes(lineText);
+                    receiptSerialPort.Write(lineBytes, 0, lineBytes.Length);
                     // A line feed is written back between the pieces but not after the last one,
                     // so the byte count sent matches the split stream.
-                    if (num2 != array2.Length)
+                    if (lineNo != splitLines.Length)
                     {
-                        byte[] array5 = new byte[1];
-                        array5[0] = 10;
-                        _SerialPort1.Write(array5, 0, 1);
+                        byte[] lineFeed = new byte[1];
+                        lineFeed[0] = 10;
+                        receiptSerialPort.Write(lineFeed, 0, 1);
                     }
                 }
             }
@@ -280,11 +280,11 @@ namespace ZalroDex.Service
             }
             finally
             {
-                if (_SerialPort1 != null)
+                if (receiptSerialPort != null)
                 {
                     // The port is closed after every ticket but the object is kept, so the next
                     // call opens it again.
-                    _SerialPort1.Close();
+                    receiptSerialPort.Close();
                 }
             }
             return EnumPrinterStatus.Normal;
@@ -320,20 +320,20 @@ namespace ZalroDex.Service
         {
             // Reads up to 3 status bytes and joins their decimal values with no separator, e.g.
             // bytes 1, 0, 18 give "1018". Bytes that were not filled stay 0.
-            byte[] array = new byte[3];
-            string text = string.Empty;
+            byte[] statusBytes = new byte[3];
+            string statusText = string.Empty;
             int length = 0;
-            ReadFile(m_fid, array, 3, ref length, 0);
+            ReadFile(m_fid, statusBytes, 3, ref length, 0);
             // The array was just allocated, so this check is always true.
-            if (array != null)
+            if (statusBytes != null)
             {
-                byte[] array2 = array;
+                byte[] array2 = statusBytes;
                 foreach (byte b in array2)
                 {
-                    text += b.ToString();
+                    statusText += b.ToString();
                 }
             }
-            return text;
+            return statusText;
         }
 
         private static bool ClosePort()
@@ -353,33 +353,33 @@ namespace ZalroDex.Service
                 return EnumPrinterStatus.Exception;
             }
             // The status read is only logged; a bad status does not stop printing.
-            string text = ReadPort();
-            LogHelper.NotesToFile(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("783437531") + text);
+            string printerStatus = ReadPort();
+            LogHelper.NotesToFile(WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("783437531") + printerStatus);
             List<byte[]> list = new List<byte[]>();
-            byte[] array = null;
+            byte[] ticketBytes = null;
             try
             {
                 string s = "";
-                foreach (PrnTicketInfo PrnTicketList in PrnLineList)
+                foreach (PrnTicketInfo ticketLine in PrnLineList)
                 {
-                    s = PrnTicketList.sPrnLineStr;
-                    list.Add(PrinterCmdUtils.fontSetTimes(PrnTicketList.iHeigtTimes.Value));
+                    s = ticketLine.sPrnLineStr;
+                    list.Add(PrinterCmdUtils.fontSetTimes(ticketLine.iHeigtTimes.Value));
                     list.Add(Encoding.Default.GetBytes(s + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("1169660626")));
                 }
                 try
                 {
-                    int num = 3;
-                    num = 0;
-                    list.Add(PrinterCmdUtils.nextLine(num + 3));
+                    int extraFeedLines = 3;
+                    extraFeedLines = 0;
+                    list.Add(PrinterCmdUtils.nextLine(extraFeedLines + 3));
                 }
                 catch
                 {
                 }
                 list.Add(PrinterCmdUtils.feedPaperCutPartial());
-                array = PrinterCmdUtils.byteMerger(list);
+                ticketBytes = PrinterCmdUtils.byteMerger(list);
                 // A false return from WritePort is not caught here, so a failed write still
                 // reports Normal.
-                WritePort(array);
+                WritePort(ticketBytes);
             }
             catch (Exception ex)
             {
@@ -404,28 +404,28 @@ namespace ZalroDex.Service
             try
             {
                 List<byte[]> list = new List<byte[]>();
-                byte[] array = null;
+                byte[] ticketBytes = null;
                 string s = "";
-                foreach (PrnTicketInfo PrnTicketList in PrnLineList)
+                foreach (PrnTicketInfo ticketLine in PrnLineList)
                 {
-                    s = PrnTicketList.sPrnLineStr;
-                    list.Add(PrinterCmdUtils.fontSetTimes(PrnTicketList.iHeigtTimes.Value));
+                    s = ticketLine.sPrnLineStr;
+                    list.Add(PrinterCmdUtils.fontSetTimes(ticketLine.iHeigtTimes.Value));
                     list.Add(Encoding.Default.GetBytes(s + WWhpX6ilD2HmLwF5wa2.SrphmQQAaHG("-152060431")));
                 }
                 try
                 {
-                    int num = 3;
-                    num = 0;
-                    list.Add(PrinterCmdUtils.nextLine(num + 3));
+                    int extraFeedLines = 3;
+                    extraFeedLines = 0;
+                    list.Add(PrinterCmdUtils.nextLine(extraFeedLines + 3));
                 }
                 catch
                 {
                 }
                 list.Add(PrinterCmdUtils.feedPaperCutPartial());
-                array = PrinterCmdUtils.byteMerger(list);
+                ticketBytes = PrinterCmdUtils.byteMerger(list);
                 // Sent as raw bytes to the named Windows printer, so the ESC/POS commands reach
                 // the device unchanged through the driver.
-                RawPrinterHelper.SendBytesToPrinter(GlobalData.SysParainfo.ReceiptPrinterName, array);
+                RawPrinterHelper.SendBytesToPrinter(GlobalData.SysParainfo.ReceiptPrinterName, ticketBytes);
             }
             catch (Exception ex)
             {
@@ -485,7 +485,7 @@ namespace ZalroDex.Service
             try
             {
                 List<byte[]> list = new List<byte[]>();
-                byte[] array = null;
+                byte[] ticketBytes = null;
                 string s = "";
                 foreach (PrnTicketInfo PrnTicketItem in PrnTicketList)
                 {
@@ -495,27 +495,27 @@ namespace ZalroDex.Service
                 }
                 list.Add(PrinterCmdUtils.nextLine(3));
                 list.Add(PrinterCmdUtils.feedPaperCutPartial());
-                array = PrinterCmdUtils.byteMerger(list);
-                string @string = Encoding.Default.GetString(array);
-                string[] array2 = @string.Split('\n');
+                ticketBytes = PrinterCmdUtils.byteMerger(list);
+                string ticketText = Encoding.Default.GetString(ticketBytes);
+                string[] splitLines = ticketText.Split('\n');
                 // Connects to TCP port 9100, the usual raw printing port. The connection is opened
                 // only after the whole byte stream is built, so build errors never open a socket.
                 socket.Connect(new IPEndPoint(address, 9100));
-                int num = 0;
-                string[] array3 = array2;
-                foreach (string text in array3)
+                int lineNo = 0;
+                string[] array3 = splitLines;
+                foreach (string lineText in array3)
                 {
-                    num++;
-                    byte[] array4 = new byte[text.Length];
-                    array4 = Encoding.Default.GetBytes(text);
+                    lineNo++;
+                    byte[] lineBytes = new byte[lineText.Length];
+                    lineBytes = Encoding.Default.GetBytes(lineText);
                     // Each line is sent separately, with the same split and rejoin at line feeds
                     // as the serial path.
-                    socket.Send(array4, array4.Length, SocketFlags.None);
-                    if (num != array2.Length)
+                    socket.Send(lineBytes, lineBytes.Length, SocketFlags.None);
+                    if (lineNo != splitLines.Length)
                     {
-                        byte[] array5 = new byte[1];
-                        array5[0] = 10;
-                        socket.Send(array5, 1, SocketFlags.None);
+                        byte[] lineFeed = new byte[1];
+                        lineFeed[0] = 10;
+                        socket.Send(lineFeed, 1, SocketFlags.None);
                     }
                 }
             }

@@ -288,10 +288,10 @@ namespace ZalroDex.Service
         private static string GetFormatQty(int iWay,string sQty)
         {
             string sResult = "";
-            string sPrnFullMode2 = "{0:0}";    //右对齐6个字符不带小数点
-            string sPrnFullMode1 = "{0:#0.00}"; //右对齐6个字符带小数点
-            string sPrnFullMode3 = "{0:##0.0}";    //右对齐5个字符一位小数
-            string sPrnFullMode0 = "{0:###0}";    //右对齐4个字符小数
+            string plainFormat = "{0:0}";    //右对齐6个字符不带小数点
+            string twoDecimalFormat = "{0:#0.00}"; //右对齐6个字符带小数点
+            string oneDecimalFormat = "{0:##0.0}";    //右对齐5个字符一位小数
+            string noDecimalFormat = "{0:###0}";    //右对齐4个字符小数
 
             // A blank quantity is treated as 1.
             if (String.IsNullOrWhiteSpace(sQty))
@@ -304,21 +304,21 @@ namespace ZalroDex.Service
                 case 0:     //原样输出
                     // float.Parse uses the current culture and throws on text that is not a
                     // number.
-                    sResult = String.Format(sPrnFullMode2, float.Parse(sQty));
+                    sResult = String.Format(plainFormat, float.Parse(sQty));
                     break;
                 case 1:     //右对齐6个字符带小数点
                     // Example for 2.4: mode 0 gives "2", mode 1 "2.40", mode 2 "2.4", mode 3 "2".
-                    sResult = String.Format(sPrnFullMode1, float.Parse(sQty));
+                    sResult = String.Format(twoDecimalFormat, float.Parse(sQty));
                     break;
                 case 2:     //右对齐5个字符一位小数
-                    sResult = String.Format(sPrnFullMode3, float.Parse(sQty));
+                    sResult = String.Format(oneDecimalFormat, float.Parse(sQty));
                     break;
                 case 3: //右对齐4个字符无小数
-                    sResult = String.Format(sPrnFullMode0, float.Parse(sQty));
+                    sResult = String.Format(noDecimalFormat, float.Parse(sQty));
                     break;
                 // Any unknown mode formats like mode 0, with no decimals.
                 default://原样输出
-                    sResult = String.Format(sPrnFullMode2, float.Parse(sQty));
+                    sResult = String.Format(plainFormat, float.Parse(sQty));
                     break;
             }
             return sResult;

@@ -16,7 +16,7 @@ namespace ZalroDex.Service
 {
     public partial class PrnRepService
     {
-        private static SerialPort _SerialPort1;
+        private static SerialPort receiptSerialPort;
         private static int m_fid = 0;
         [DllImport("kernel32.dll")]
         static extern int CreateFile(string lpFileName, uint dwDesiredAccess, int dwShareMode, int lpSecurityAttributes, int dwCreationDisposition, int dwFlagsAndAttributes, int hTemplateFile);

@@ -16,7 +16,7 @@ namespace ZalroDex.Service
     {
         /// <summary>
         /// Pending print jobs, shared between threads. Every read and write goes through the lock
-        /// in GetSendList and AddSendLog2.
+        /// in GetSendList and AddSendLog.
         /// </summary>
         public List<printSendInfo> SendList;
         /// <summary>
@@ -330,11 +330,11 @@ namespace ZalroDex.Service
                             j = 0;
                             List<printProductInfo> produselect = productlist.ToList().FindAll(f => f.PrinterID == kitcheninfo.ID);
                             //单点
-                            List<saleDetailInfo> detaillist2 = detaillist.FindAll(f => f.CallPrnFlag == 1);
-                            if (detaillist2 != null && detaillist2.Count() > 0)
+                            List<saleDetailInfo> singleOrderDetails = detaillist.FindAll(f => f.CallPrnFlag == 1);
+                            if (singleOrderDetails != null && singleOrderDetails.Count() > 0)
                             {
                                 DateTime nowtime = BaseService.GetNowWithMillisecond();
-                                foreach (saleDetailInfo info in detaillist2)
+                                foreach (saleDetailInfo info in singleOrderDetails)
                                 {
                                     if (kitcheninfo.ID == info.FDID)
                                     {
@@ -420,13 +420,13 @@ namespace ZalroDex.Service
                                     // ProductID is the dish type: a type binding covers the dishes of
                                     // that type, a dish binding the one dish (productdetailid). A dish
                                     // already taken by an earlier binding of this printer is skipped.
-                                    List<saleDetailInfo> detaillist3 = (detaillist.FindAll(f => f.TypeID == productinfo.ProductID && (productinfo.IType == 1 || f.ProductID == productinfo.productdetailid) && !boundDetails.Contains(f)));
-                                    boundDetails.AddRange(detaillist3);
-                                    if (detaillist3 != null)
+                                    List<saleDetailInfo> boundProductDetails = (detaillist.FindAll(f => f.TypeID == productinfo.ProductID && (productinfo.IType == 1 || f.ProductID == productinfo.productdetailid) && !boundDetails.Contains(f)));
+                                    boundDetails.AddRange(boundProductDetails);
+                                    if (boundProductDetails != null)
                                     {
                                         //detail为匹配菜品的销售菜品
                                         j = 0;
-                                        foreach (saleDetailInfo info in detaillist3)
+                                        foreach (saleDetailInfo info in boundProductDetails)
                                         {
                                             printLogInfo printlog = new printLogInfo(master.BillNo, master.TableNo, info, productinfo.PrinterID);
                                             if (!string.IsNullOrWhiteSpace(master.PrintRemark))
@@ -498,14 +498,14 @@ namespace ZalroDex.Service
                     }
                 }
                 //厨打分区
-                List<printInfo> KitchenList2 = printinfolist.ToList().FindAll(f => f.ZDID == 2);
-                if (KitchenList2 != null)
+                List<printInfo> areaKitchenList = printinfolist.ToList().FindAll(f => f.ZDID == 2);
+                if (areaKitchenList != null)
                 {
                     ObservableCollection<printTableTypeInfo> productlist = new ObservableCollection<printTableTypeInfo>();
                     DbService.GetPrintTableTypeList(GlobalData.SID,productlist);
                     if (productlist.Count > 0)
                     {
-                        foreach (printInfo kitcheninfo in KitchenList2)
+                        foreach (printInfo kitcheninfo in areaKitchenList)
                         {
                             //按分区查找该打印机的菜品
                             List<printTableTypeInfo> printareas = productlist.ToList<printTableTypeInfo>().FindAll(f => f.PrinterID == kitcheninfo.ID);
@@ -514,8 +514,8 @@ namespace ZalroDex.Service
                                 DateTime nowtime = BaseService.GetNowWithMillisecond(); 
                                 foreach (printTableTypeInfo kdAreaTable in printareas)
                                 {
-                                    List<saleDetailInfo> detaillist4 = detaillist.FindAll(f => f.TableTypeID == kdAreaTable.TableTypeID);                                  
-                                    if (detaillist4 != null)
+                                    List<saleDetailInfo> areaDetails = detaillist.FindAll(f => f.TableTypeID == kdAreaTable.TableTypeID);                                  
+                                    if (areaDetails != null)
                                     {
                                         j = 0;
                                         // If the area has at least one dish that is not a called
@@ -523,7 +523,7 @@ namespace ZalroDex.Service
                                         // neither ProdChgFlag 1 nor 8 is stamped with 6. This
                                         // writes to the master itself, so later areas and
                                         // printers, and the caller, all see 6.
-                                        saleDetailInfo normalDish = detaillist4.FirstOrDefault(f => f.CallDishFlag == 0);
+                                        saleDetailInfo normalDish = areaDetails.FirstOrDefault(f => f.CallDishFlag == 0);
                                         if (normalDish != null)
                                         {
                                             if (master.ProdChgFlag != 1 && master.ProdChgFlag != 8 && master.BillType == 2)//修改过菜品
@@ -531,7 +531,7 @@ namespace ZalroDex.Service
                                                 master.ProdChgFlag = 6;
                                             }
                                         }
-                                        foreach (saleDetailInfo info in detaillist4)
+                                        foreach (saleDetailInfo info in areaDetails)
                                         {
                                             printLogInfo printlog = new printLogInfo(master.BillNo, master.TableNo, info, kdAreaTable.PrinterID);
                                             if (!string.IsNullOrWhiteSpace(master.PrintRemark))
@@ -671,7 +671,7 @@ namespace ZalroDex.Service
         List<printSendInfo> GetSendList(int printerID)
         {
             // Takes every queued job for one printer and removes them all under the same lock.
-            // This keeps a concurrent AddSendLog2 from slipping an item in between the read and
+            // This keeps a concurrent AddSendLog from slipping an item in between the read and
             // the removal.
             lock (SendListLocker)
             {
@@ -692,7 +692,7 @@ namespace ZalroDex.Service
         /// 添加需打印信息
         /// </summary>
         /// <param name="sendInfo"></param>
-        void AddSendLog2(List<printSendInfo> sendInfo)
+        void AddSendLog(List<printSendInfo> sendInfo)
         {
             // Uses the same lock as GetSendList, so additions never interleave with a
             // take-and-remove.
@@ -705,11 +705,11 @@ namespace ZalroDex.Service
         /// <summary>
         /// Records printed rows under the success-list lock.
         /// </summary>
-        void AddSuccessLog(List<printLogInfo> sendInfo)
+        void AddSuccessLog(List<printLogInfo> logs)
         {
             lock (SuccessLogLocker)
             {
-                SuccessLogList.AddRange(sendInfo);
+                SuccessLogList.AddRange(logs);
             }
         }
 
@@ -717,11 +717,11 @@ namespace ZalroDex.Service
         /// True only if every given row matches a printed row on BillNo, DetailID and SID. An empty list
         /// gives true.
         /// </summary>
-        bool CheckAllSuccess(List<printLogInfo> sendInfo)
+        bool CheckAllSuccess(List<printLogInfo> logs)
         {
             lock (SuccessLogLocker)
             {
-                foreach (var info in sendInfo)
+                foreach (var info in logs)
                 {
                     printLogInfo finds = SuccessLogList.FirstOrDefault(f => f.BillNo == info.BillNo && f.DetailID == info.DetailID && f.SID == info.SID);
                     if (finds == null)

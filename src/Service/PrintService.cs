@@ -76,7 +76,7 @@ namespace ZalroDex.Service
                 printSendInfo sendInfo = new printSendInfo();
                 sendInfo.Printer = printer;
                 sendInfo.PrintLogList = logs.FindAll(f => f.BillNo == logs[0].BillNo);
-                AddSendLog2(new List<printSendInfo> { sendInfo });
+                AddSendLog(new List<printSendInfo> { sendInfo });
                 foreach (printSendInfo send in GetSendList(printer.ID))
                 {
                     printer.isWorking = true;

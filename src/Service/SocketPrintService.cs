@@ -252,13 +252,13 @@ namespace ZalroDex.Service
         {
             // Reads all printers configured for the logged-in store. With no printers nothing is
             // queued and no order copy is saved, though the caller still replies ok.
-            ObservableCollection<printInfo> sourcepil = new ObservableCollection<printInfo>();
-            DbService.GetPrintInfoList(GlobalData.SID, sourcepil);
+            ObservableCollection<printInfo> storePrinters = new ObservableCollection<printInfo>();
+            DbService.GetPrintInfoList(GlobalData.SID, storePrinters);
             // index counts the detail lines queued for the current kitchen printer. With the
             // change-before setting off and ProdChgFlag 8, a line is queued only at index 0, so
             // each kitchen printer gets the first line that would be queued for it.
             int index = 0;
-            if (sourcepil.Count > 0)
+            if (storePrinters.Count > 0)
             {
                 // The null checks only log; a null detaillist still throws in the foreach below,
                 // and a null master throws once a record is built.
@@ -278,24 +278,24 @@ namespace ZalroDex.Service
                 }
 
                 List<printLogInfo> printLogs = new List<printLogInfo>();
-                List<printInfo> sourcepil_p = new List<printInfo>();
+                List<printInfo> kitchenPrinters = new List<printInfo>();
                 // Kitchen-label printers take part in this pass only in the cytable mode; in other
                 // modes they are left out of the routing.
                 if (BaseService.GetShowTableMode(GlobalData.SID) == SocketCallType.cytable)
                 {
-                    sourcepil_p = sourcepil.ToList().FindAll(c => (c.PrintType == (int)printType.LABEL || c.PrintType == (int)printType.KITCHEN || c.PrintType == (int)printType.KITCHEN_LABEL) && c.StopFlag != 1);
+                    kitchenPrinters = storePrinters.ToList().FindAll(c => (c.PrintType == (int)printType.LABEL || c.PrintType == (int)printType.KITCHEN || c.PrintType == (int)printType.KITCHEN_LABEL) && c.StopFlag != 1);
                 }
                 else
                 {
-                    sourcepil_p = sourcepil.ToList().FindAll(c => (c.PrintType == (int)printType.LABEL || c.PrintType == (int)printType.KITCHEN) && c.StopFlag != 1);
+                    kitchenPrinters = storePrinters.ToList().FindAll(c => (c.PrintType == (int)printType.LABEL || c.PrintType == (int)printType.KITCHEN) && c.StopFlag != 1);
                 }
-                if (sourcepil_p != null)
+                if (kitchenPrinters != null)
                 {
-                    foreach (var item in sourcepil_p)
+                    foreach (var item in kitchenPrinters)
                     {
                         // All records made for one printer in this pass share one timestamp, which
                         // groups them as one ticket.
-                        DateTime curTimePointfp = BaseService.GetNowWithMillisecond();
+                        DateTime curTimePoint = BaseService.GetNowWithMillisecond();
                         index = 0;
                         foreach (saleDetailInfo sinfo in detaillist)
                         {
@@ -322,7 +322,7 @@ namespace ZalroDex.Service
                                             printlog.Remark = master.PrintRemark;
                                         }
                                         printlog.ProdChgFlag = master.ProdChgFlag;
-                                        printlog.CreateTime = curTimePointfp;
+                                        printlog.CreateTime = curTimePoint;
                                         printlog.RealBillNo = master.RealBillNo;
                                         // Both branches end with the master's order number, except
                                         // that a blank order number on ordinary lines becomes an
@@ -412,7 +412,7 @@ namespace ZalroDex.Service
                                         printlog.Remark = master.PrintRemark;
                                     }
                                     printlog.ProdChgFlag = master.ProdChgFlag;
-                                    printlog.CreateTime = curTimePointfp;
+                                    printlog.CreateTime = curTimePoint;
                                     if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                     {
                                         printlog.prnandroidflag = 1;//手点
@@ -467,7 +467,7 @@ namespace ZalroDex.Service
                                             printlog.Remark = master.PrintRemark;
                                         }
                                         printlog.ProdChgFlag = master.ProdChgFlag;
-                                        printlog.CreateTime = curTimePointfp;
+                                        printlog.CreateTime = curTimePoint;
                                         printlog.RealBillNo = master.RealBillNo;
                                         if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                         {
@@ -540,7 +540,7 @@ namespace ZalroDex.Service
                                         printlog.Remark = master.PrintRemark;
                                     }
                                     printlog.ProdChgFlag = master.ProdChgFlag;
-                                    printlog.CreateTime = curTimePointfp;
+                                    printlog.CreateTime = curTimePoint;
                                     printlog.RealBillNo = master.RealBillNo;
                                     if (BaseService.GetShowTableMode(GlobalData.SID) != SocketCallType.cypos)
                                     {
@@ -608,8 +608,8 @@ namespace ZalroDex.Service
                 // Second pass for PRINT-type printers, which take the prep tickets. Lines are
                 // routed by FDID for TPDish lines and by product-to-printer links for all
                 // printable lines, so one line may queue twice on the same printer.
-                List<printInfo> sourcepil_pr = sourcepil.ToList().FindAll(c => c.PrintType == (int)printType.PRINT && c.StopFlag != 1);
-                if (sourcepil_pr != null)
+                List<printInfo> prepPrinters = storePrinters.ToList().FindAll(c => c.PrintType == (int)printType.PRINT && c.StopFlag != 1);
+                if (prepPrinters != null)
                 {
                     ObservableCollection<printProductInfo> spinfo = new ObservableCollection<printProductInfo>();
                     // All the store's links, by dish type (IType 1) and by dish (IType 2). When the
@@ -618,20 +618,20 @@ namespace ZalroDex.Service
                     DbService.GetPrintProductList(GlobalData.SID, spinfo, 0);
                     if (spinfo.Count > 0)
                     {
-                        foreach (printInfo pItem in sourcepil_pr)
+                        foreach (printInfo pItem in prepPrinters)
                         {
                             // index restarts for each printer and again for each linked product
                             // below, so the ProdChgFlag 8 rule keeps the first line of each group.
                             index = 0;
-                            List<printProductInfo> findpl_p = spinfo.ToList().FindAll(c => c.PrinterID == pItem.ID);//打印机关联的厨打菜品
+                            List<printProductInfo> linkedProducts = spinfo.ToList().FindAll(c => c.PrinterID == pItem.ID);//打印机关联的厨打菜品
                             // This list is the same for every printer but is rebuilt each time.
-                            List<saleDetailInfo> fsublist = detaillist.FindAll(c => c.TPDishFlag == 1 && c.PrintFlag == 1);
-                            if (fsublist != null && fsublist.Count() > 0)
+                            List<saleDetailInfo> tpDishDetails = detaillist.FindAll(c => c.TPDishFlag == 1 && c.PrintFlag == 1);
+                            if (tpDishDetails != null && tpDishDetails.Count() > 0)
                             {
                                 // A separate timestamp from the kitchen pass, so prep records form
                                 // their own tickets.
                                 DateTime curTimePoint = BaseService.GetNowWithMillisecond();
-                                foreach (saleDetailInfo sinfo in fsublist)
+                                foreach (saleDetailInfo sinfo in tpDishDetails)
                                 {
                                     if (pItem.ID == sinfo.FDID)
                                     {
@@ -701,22 +701,22 @@ namespace ZalroDex.Service
                                     }
                                 }
                             }
-                            if (findpl_p != null)
+                            if (linkedProducts != null)
                             {
                                 DateTime curTimePoint = BaseService.GetNowWithMillisecond();
                                 List<saleDetailInfo> linkedDetails = new List<saleDetailInfo>();
-                                foreach (printProductInfo prodPrinter in findpl_p)
+                                foreach (printProductInfo prodPrinter in linkedProducts)
                                 {
                                     // Matches the line's TypeID against the link's ProductID (the dish
                                     // type): a type link covers every line of that type, a dish link
                                     // the one dish (productdetailid), as the kitchen queue does. A line
                                     // already taken by an earlier link of this printer is skipped.
-                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && (prodPrinter.IType == 1 || c.ProductID == prodPrinter.productdetailid) && c.PrintFlag == 1 && !linkedDetails.Contains(c));//菜品设置关联的
-                                    linkedDetails.AddRange(detail_p);
-                                    if (detail_p != null)
+                                    List<saleDetailInfo> matchedDetails = detaillist.FindAll(c => c.TypeID == prodPrinter.ProductID && (prodPrinter.IType == 1 || c.ProductID == prodPrinter.productdetailid) && c.PrintFlag == 1 && !linkedDetails.Contains(c));//菜品设置关联的
+                                    linkedDetails.AddRange(matchedDetails);
+                                    if (matchedDetails != null)
                                     {
                                         index = 0;
-                                        foreach (saleDetailInfo sinfo in detail_p)
+                                        foreach (saleDetailInfo sinfo in matchedDetails)
                                         {
                                             printLogInfo printlog = new printLogInfo(master.BillNo, master.TableNo, sinfo, prodPrinter.PrinterID);
                                             if (!string.IsNullOrWhiteSpace(master.PrintRemark))
@@ -791,26 +791,26 @@ namespace ZalroDex.Service
 
                 // Third pass for light-box printers, which take lines whose table type is linked
                 // to the printer; it uses the same skip and add-dish rules as the prep pass.
-                List<printInfo> sourcepil_tbp = sourcepil.ToList().FindAll(c => c.PrintType == (int)printType.LIGHT_BOX && c.StopFlag != 1);
-                if (sourcepil_tbp != null)
+                List<printInfo> lightBoxPrinters = storePrinters.ToList().FindAll(c => c.PrintType == (int)printType.LIGHT_BOX && c.StopFlag != 1);
+                if (lightBoxPrinters != null)
                 {
                     ObservableCollection<printTableTypeInfo> stinfo = new ObservableCollection<printTableTypeInfo>();
                     DbService.GetPrintTableTypeList(GlobalData.SID, stinfo);
                     if (stinfo.Count > 0)
                     {
-                        foreach (printInfo pItem in sourcepil_tbp)
+                        foreach (printInfo pItem in lightBoxPrinters)
                         {
-                            List<printTableTypeInfo> findpl_t = stinfo.ToList().FindAll(c => c.PrinterID == pItem.ID && c.IType == 1);//打印机关联的桌台类型
-                            if (findpl_t != null)
+                            List<printTableTypeInfo> linkedTableTypes = stinfo.ToList().FindAll(c => c.PrinterID == pItem.ID && c.IType == 1);//打印机关联的桌台类型
+                            if (linkedTableTypes != null)
                             {
                                 DateTime curTimePoint = BaseService.GetNowWithMillisecond();
-                                foreach (printTableTypeInfo ptinfo in findpl_t)
+                                foreach (printTableTypeInfo ptinfo in linkedTableTypes)
                                 {
-                                    List<saleDetailInfo> detail_p = detaillist.FindAll(c => c.TableTypeID == ptinfo.TableTypeID && c.PrintFlag == 1);
-                                    if (detail_p != null)
+                                    List<saleDetailInfo> matchedDetails = detaillist.FindAll(c => c.TableTypeID == ptinfo.TableTypeID && c.PrintFlag == 1);
+                                    if (matchedDetails != null)
                                     {
                                         index = 0;
-                                        foreach (saleDetailInfo sinfo in detail_p)
+                                        foreach (saleDetailInfo sinfo in matchedDetails)
                                         {
                                             printLogInfo printlog = new printLogInfo(master.BillNo, master.TableNo, sinfo, ptinfo.PrinterID);
                                             if (!string.IsNullOrWhiteSpace(master.PrintRemark))
@@ -891,8 +891,8 @@ namespace ZalroDex.Service
                             // Any failure while saving the copy is swallowed, so the print records
                             // are still inserted; they may then keep the incoming detail ids
                             // instead of the copied ones.
-                            saleMasterInfo ftInfo = null;
-                            List<saleDetailInfo> fdList = null;
+                            saleMasterInfo savedMaster = null;
+                            List<saleDetailInfo> savedDetails = null;
                             // This clone is not used later, so the loops below change the caller's
                             // own detail objects.
                             List<saleDetailInfo> deeptable = detaillist.DeepClone<List<saleDetailInfo>>();//深度赋值，避免打印队列影响实体类数据
@@ -902,11 +902,11 @@ namespace ZalroDex.Service
                                 // Reads the master back by store and bill number to get the id
                                 // given on insert; if more than one copy exists for the bill,
                                 // which one comes back depends on that query.
-                                ftInfo = DbService.GetAndroidSaleMasterInfo(GlobalData.SID, master.BillNo);
+                                savedMaster = DbService.GetAndroidSaleMasterInfo(GlobalData.SID, master.BillNo);
                                 //明细表
                                 foreach (var item in detaillist)
                                 {
-                                    item.MasterID = ftInfo.ID;
+                                    item.MasterID = savedMaster.ID;
                                     // Keeps the incoming id before the insert, which may replace
                                     // ID with a new local id; the print records below are matched
                                     // by it.
@@ -915,33 +915,33 @@ namespace ZalroDex.Service
                                 DbService.InsertAndroidSaleDetailInfo(detaillist);
 
                                 // This result is not used afterwards.
-                                fdList = DbService.GetAndroidSaleDetailInfoWithMemo(ftInfo.ID);
+                                savedDetails = DbService.GetAndroidSaleDetailInfoWithMemo(savedMaster.ID);
 
                                 //菜品备注表
-                                foreach (saleDetailInfo sMaster in detaillist)
+                                foreach (saleDetailInfo savedDetail in detaillist)
                                 {
-                                    if (sMaster.SaleMemoList != null)
+                                    if (savedDetail.SaleMemoList != null)
                                     {
-                                        foreach (var item1 in sMaster.SaleMemoList)
+                                        foreach (var memoInfo in savedDetail.SaleMemoList)
                                         {
                                             // The memo detail id is read after the detail insert,
                                             // so it is the saved row's id if the insert set one.
-                                            item1.DetailID = sMaster.ID;
-                                            item1.MasterID = ftInfo.ID;
+                                            memoInfo.DetailID = savedDetail.ID;
+                                            memoInfo.MasterID = savedMaster.ID;
                                         }
                                     }
                                 }
                                 //打印列表
-                                foreach (var item1 in printLogs)
+                                foreach (var printLog in printLogs)
                                 {
-                                    item1.prnandroidflag = 1;
-                                    item1.MasterID = ftInfo.ID;
+                                    printLog.prnandroidflag = 1;
+                                    printLog.MasterID = savedMaster.ID;
                                     // A record whose detail is not found keeps its old DetailID
                                     // but still gets the new MasterID.
-                                    var ftDList = detaillist.FirstOrDefault(a => a.Androiddetailid == item1.DetailID);
-                                    if (ftDList != null)
+                                    var matchedDetail = detaillist.FirstOrDefault(a => a.Androiddetailid == printLog.DetailID);
+                                    if (matchedDetail != null)
                                     {
-                                        item1.DetailID = detaillist.FirstOrDefault(a => a.Androiddetailid == item1.DetailID).ID;
+                                        printLog.DetailID = detaillist.FirstOrDefault(a => a.Androiddetailid == printLog.DetailID).ID;
                                     }
                                 }
                                 //菜品备注表

@@ -32,7 +32,7 @@ namespace ZalroDex.Service
             try
             {
                 string path = "";
-                // A status with no case leaves path empty, so text names the Wav directory itself.
+                // A status with no case leaves path empty, so wavFile names the Wav directory itself.
                 // File.Exists returns false for a directory, so nothing plays.
                 switch (PlayWavFlag)
                 {
@@ -49,17 +49,17 @@ namespace ZalroDex.Service
                         path = "mp3/tuikuanShiBai.wav";
                         break;
                 }
-                string text = "";
+                string wavFile = "";
                 // A separator is added before path. For PayOK the checked file is BaseDirectory +
                 // "Wav/mp3/z_62.wav".
-                text = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + path;
-                if (File.Exists(text))
+                wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + path;
+                if (File.Exists(wavFile))
                 {
                     // Play on a separate background thread keeps the caller from waiting on the
                     // file load. It also never keeps the process alive.
                     Thread thread = null; thread = new Thread(delegate ()
                     {
-                        new System.Media.SoundPlayer(text).Play();
+                        new System.Media.SoundPlayer(wavFile).Play();
                     });
                     thread.IsBackground = true;
                     thread.Start();
@@ -91,45 +91,45 @@ namespace ZalroDex.Service
                 }
                 else
                 {
-                    var text1 = new Service.NumberConvertHelper(mplaytotal).ToString();
+                    var amountText = new Service.NumberConvertHelper(mplaytotal).ToString();
                     string jiaoFenInfo = "";
                     string headInfo = "";
-                    var dotIndex = text1.IndexOf('.');
+                    var dotIndex = amountText.IndexOf('.');
                     try
                     {
                         // The 点 and 元 form is built only when something follows the dot. Otherwise
-                        // text1 keeps the converter's output.
+                        // amountText keeps the converter's output.
                         if (dotIndex >= 0)
                         {
-                            headInfo = text1.Substring(0, dotIndex);
-                            jiaoFenInfo = text1.Substring(dotIndex + 1);
+                            headInfo = amountText.Substring(0, dotIndex);
+                            jiaoFenInfo = amountText.Substring(dotIndex + 1);
                             if (!string.IsNullOrWhiteSpace(jiaoFenInfo))
                             {
-                                text1 = headInfo + "点" + jiaoFenInfo.Replace("零", "").Replace("０", "") + "元";
+                                amountText = headInfo + "点" + jiaoFenInfo.Replace("零", "").Replace("０", "") + "元";
                             }
                         }
                         else
                         {
                             // Without a dot, any 零 or ０ is stripped and a single 零 leads. If there
                             // is no 零, a full-width ０ is prefixed.
-                            if (text1.IndexOf('零') >= 0)
+                            if (amountText.IndexOf('零') >= 0)
                             {
-                                text1 = "零" + text1.Replace("零", "").Replace("０", "") + "元";
+                                amountText = "零" + amountText.Replace("零", "").Replace("０", "") + "元";
                             }
                             else
                             {
-                                text1 = "０" + text1.Replace("零", "") + "元";
+                                amountText = "０" + amountText.Replace("零", "") + "元";
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        // On failure text1 keeps its last value and is still played.
+                        // On failure amountText keeps its last value and is still played.
                         Diagnostics2.FileLogger.NotesToFile("金额转换出错：" + ex.Message);
                     }
-                    string text = "";
+                    string wavFile = "";
 
-                    if (text1 != "")
+                    if (amountText != "")
                     {
                         // The whole sequence runs on one thread so the Sleep calls can space out
                         // the clips. A clip longer than its pause is cut off by the next Play.
@@ -138,19 +138,19 @@ namespace ZalroDex.Service
                             if (!string.IsNullOrWhiteSpace(tableno))
                             {
                                 //先播报桌号支付
-                                var channoh = Regex.Replace(tableno, @"\d+", "");
-                                if (!string.IsNullOrWhiteSpace(channoh))
+                                var tableLetters = Regex.Replace(tableno, @"\d+", "");
+                                if (!string.IsNullOrWhiteSpace(tableLetters))
                                 {
-                                    for (int i = 0; i < channoh.Length; i++)
+                                    for (int i = 0; i < tableLetters.Length; i++)
                                     {
-                                        string mm = GetTableCharSound(channoh.Substring(i, 1));
-                                        text = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + mm + ".wav";
+                                        string clipName = GetTableCharSound(tableLetters.Substring(i, 1));
+                                        wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + clipName + ".wav";
 
-                                        if (File.Exists(text))
+                                        if (File.Exists(wavFile))
                                         {
                                             try
                                             {
-                                                new System.Media.SoundPlayer(text).Play();
+                                                new System.Media.SoundPlayer(wavFile).Play();
                                                 Thread.Sleep(400);
                                             }
                                             catch
@@ -161,13 +161,13 @@ namespace ZalroDex.Service
                                     // The table clip plays only when the table number has
                                     // non-digit characters. A purely numeric table number is never
                                     // announced.
-                                    text = AppDomain.CurrentDomain.BaseDirectory + "Wav/zhuozi.wav";
+                                    wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/zhuozi.wav";
 
-                                    if (File.Exists(text))
+                                    if (File.Exists(wavFile))
                                     {
                                         try
                                         {
-                                            new System.Media.SoundPlayer(text).Play();
+                                            new System.Media.SoundPlayer(wavFile).Play();
                                             Thread.Sleep(1000);
                                         }
                                         catch
@@ -183,17 +183,17 @@ namespace ZalroDex.Service
                             if (iWeiZhiFuType == 3)
                             {
                                 // Type 3 plays fukuan.wav and type 4 plays shoukuan.wav.
-                                text = AppDomain.CurrentDomain.BaseDirectory + "Wav/fukuan.wav";
+                                wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/fukuan.wav";
                             }
                             else
                             {
-                                text = AppDomain.CurrentDomain.BaseDirectory + "Wav/shoukuan.wav";
+                                wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/shoukuan.wav";
                             }
-                            if (File.Exists(text))
+                            if (File.Exists(wavFile))
                             {
                                 try
                                 {
-                                    new System.Media.SoundPlayer(text).Play();
+                                    new System.Media.SoundPlayer(wavFile).Play();
                                     Thread.Sleep(1600);
                                 }
                                 catch
@@ -203,15 +203,15 @@ namespace ZalroDex.Service
 
                             // Each character is looked up as Wav/<char>.wav. Characters without a
                             // file are skipped, with no pause.
-                            for (int i = 0; i < text1.Length; i++)
+                            for (int i = 0; i < amountText.Length; i++)
                             {
-                                text = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + text1.Substring(i, 1) + ".wav";
+                                wavFile = AppDomain.CurrentDomain.BaseDirectory + "Wav/" + amountText.Substring(i, 1) + ".wav";
 
-                                if (File.Exists(text))
+                                if (File.Exists(wavFile))
                                 {
                                     try
                                     {
-                                        new System.Media.SoundPlayer(text).Play();
+                                        new System.Media.SoundPlayer(wavFile).Play();
                                         Thread.Sleep(400);
                                     }
                                     catch
@@ -253,7 +253,7 @@ namespace ZalroDex.Service
         {
             // VoiceOfPayment is not checked here, so direct callers get speech even with sound
             // turned off.
-            DoSpeak dsk = new DoSpeak();
+            DoSpeak speaker = new DoSpeak();
             string strVoice = "";
             if (iWeiZhiFuType == 3)
             {
@@ -265,10 +265,10 @@ namespace ZalroDex.Service
             }
             // "C" follows the current culture's currency format, so the symbol and decimals come
             // from the machine's settings.
-            dsk.pos = strVoice + "，" + "金额【" + mplaytotal.ToString("C") + "】元，" + "请输入您的支付密码";
+            speaker.speechText = strVoice + "，" + "金额【" + mplaytotal.ToString("C") + "】元，" + "请输入您的支付密码";
             // Speak blocks until the text is spoken, so it runs as a task. Overlapping calls reach
             // the same synthesizer.
-            Task.Factory.StartNew(dsk.DoVoice);//启动异步中的方法DoVoice
+            Task.Factory.StartNew(speaker.DoVoice);//启动异步中的方法DoVoice
         }
 
         /// <summary>
@@ -276,14 +276,14 @@ namespace ZalroDex.Service
         /// </summary>
         public static void Speak(string voice)
         {
-            DoSpeak dsk = new DoSpeak();
-            dsk.pos = voice;
-            Task.Factory.StartNew(dsk.DoVoice);//启动异步中的方法DoVoice
+            DoSpeak speaker = new DoSpeak();
+            speaker.speechText = voice;
+            Task.Factory.StartNew(speaker.DoVoice);//启动异步中的方法DoVoice
         }
 
         private sealed class DoSpeak
         {
-            public string pos = "";
+            public string speechText = "";
             public void DoVoice()
             {
                 try
@@ -297,7 +297,7 @@ namespace ZalroDex.Service
                         PlayVoice.synth.Rate = -1;
                         PlayVoice.synth.Volume = 100;
                     }
-                    PlayVoice.synth.Speak(pos); // 阻塞式方法会阻塞当前是线程,相应的还有非阻塞式方法
+                    PlayVoice.synth.Speak(speechText); // 阻塞式方法会阻塞当前是线程,相应的还有非阻塞式方法
                 }
                 catch (Exception ex)
                 {

@@ -38,7 +38,7 @@ namespace ZalroDex.Service
 
             foreach (saleDetailInfo info in SaleDetailList)
             {
-                int I = 0;
+                int busyPolls = 0;
                 // A status of -1 skips the wait entirely; the label is then printed without
                 // checking whether the printer is busy.
                 if (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) != -1)
@@ -47,9 +47,9 @@ namespace ZalroDex.Service
                     // printer cannot block the till indefinitely.
                     while (PrintIsFree(GlobalData.SysParainfo.LabelPrnName) != 0)
                     {
-                        if (I == 30) break;
+                        if (busyPolls == 30) break;
                         System.Threading.Thread.Sleep(100);
-                        I += 1;
+                        busyPolls += 1;
                     }
                 }
 
@@ -125,7 +125,7 @@ namespace ZalroDex.Service
                             LogHelper.NotesToFile(labelProductName + ".打印机占线无法打印标签");
                             // The warning appears only when the wait ran to the limit, so a
                             // printer that was merely busy for a moment is only logged.
-                            if (I >= 29)
+                            if (busyPolls >= 29)
                             {
                                 CMessageBox.Show("菜品" + labelProductName + "标签机被占用，请安装标签打印机！");
                             }

@@ -700,8 +700,8 @@ namespace ZalroDex.Service
             {
                 // Loops over a copy of the list, because items are removed from the live
                 // collection inside the loop.
-                List<OLpayInfo> l = GlobalData.OLpayList.ToList();
-                foreach (var item in l)
+                List<OLpayInfo> payListCopy = GlobalData.OLpayList.ToList();
+                foreach (var item in payListCopy)
                 {
                     // XPStatue is always set to 0 first, so an entry is removed whenever its
                     // CDStatue is also 0.

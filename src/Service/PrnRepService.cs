@@ -306,15 +306,15 @@ namespace ZalroDex.Service
             {
                 Dictionary<string, string> parameter = new Dictionary<string, string>();
                 string uri = Constants.SERVER_URL + "prnrep/getalllist";
-                var v = ClientSynRequest.CyHttpRequest(uri, parameter, 0);
+                var response = ClientSynRequest.CyHttpRequest(uri, parameter, 0);
 
-                Outmsg.NotesToFile("请求数据返回值" + v);
+                Outmsg.NotesToFile("请求数据返回值" + response);
 
-                if (!string.IsNullOrWhiteSpace(v))
+                if (!string.IsNullOrWhiteSpace(response))
                 {
                     // Throws if the body is not a JSON object. The outer catch then logs it and
                     // returns an empty list.
-                    Newtonsoft.Json.Linq.JObject jo = (Newtonsoft.Json.Linq.JObject)JsonConvert.DeserializeObject(v);
+                    Newtonsoft.Json.Linq.JObject jo = (Newtonsoft.Json.Linq.JObject)JsonConvert.DeserializeObject(response);
                     if (ClientSynRequest.isSuccess(jo))
                     {
 
@@ -362,10 +362,10 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // max() over zero matching rows returns one SQL NULL, which arrives as DBNull and
                 // not as null. Its text is empty, so int.Parse throws and the catch sets 0.
-                var v = conn.ExecuteScalar(strSql, new { RepName = sRepName });
-                if (v != null)
+                var maxSortNo = conn.ExecuteScalar(strSql, new { RepName = sRepName });
+                if (maxSortNo != null)
                 {
-                    iMaxSortNo = int.Parse(v.ToString());
+                    iMaxSortNo = int.Parse(maxSortNo.ToString());
                 }
                 else
                 {

@@ -359,9 +359,9 @@ namespace ZalroDex.Service
                 UserPrnDynamic tmpRepDB = new UserPrnDynamic();
                 // The template is read in three parts: 1 title, 2 header, 3 footer. Receipts use
                 // template type 3 and labels use type 4.
-                itemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 1);
-                lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 2);
-                bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 3, 3);
+                itemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.Head);
+                lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.Middle);
+                bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.RecieptDoc, (int)EnumRepPartType.End);
 
                 jzdHeadItemSetList = itemSetList;             //模板标题
                 jzdMiddleItemSetList = lstItemSetList;           //模板表头
@@ -382,7 +382,7 @@ namespace ZalroDex.Service
                 sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
                 sendInfo.PrnBillNo = tmpPrnInfo.BillNo;
 
-                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(jzdHeadItemSetList, jzdMiddleItemSetList, jzdEndItemSetList, tmpPrnInfo, null, 3, 0, ticketPreFlag);
+                sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(jzdHeadItemSetList, jzdMiddleItemSetList, jzdEndItemSetList, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, ticketPreFlag);
 
                 //通道 USB or 网口
                 try
@@ -453,9 +453,9 @@ namespace ZalroDex.Service
                 List<PrnItemSet> lstItemSetList = new List<PrnItemSet>();
                 List<PrnItemSet> bottomItemSetList = new List<PrnItemSet>();
                 UserPrnDynamic tmpRepDB = new UserPrnDynamic();
-                itemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 1);
-                lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 2);
-                bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, 4, 3);
+                itemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.Head);
+                lstItemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.Middle);
+                bottomItemSetList = tmpRepDB.GetRepDBItemSetList(repName, (int)EnumDataSource.LabelDoc, (int)EnumRepPartType.End);
 
                 bqdHeadItemSetList = itemSetList;         //标签模板标题
                 bqdMiddleItemSetList = lstItemSetList;       //标签模板表格
@@ -543,7 +543,7 @@ namespace ZalroDex.Service
                         sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
                         sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
 
-                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, bqdMiddleItemSetList, bqdEndItemSetList, tmpPrnInfo, null, 4, iCurrRecNo, ticketPreFlag);
+                        sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(itemSetList, bqdMiddleItemSetList, bqdEndItemSetList, tmpPrnInfo, null, (int)EnumDataSource.LabelDoc, iCurrRecNo, ticketPreFlag);
 
                         PrintBQDBySocket(sendInfo);
 

@@ -77,19 +77,19 @@ namespace ZalroDex.Service
             // user-defined receipt layout.
             switch (iTicketType)
             {
-                case 1:
+                case (int)EnumDataSource.ConsumDoc:
                     list = MakeCDDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
                     break;
 
-                case 2:
+                case (int)EnumDataSource.KTDoc:
                     list = MakeKTDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefInfo, iCurrRecNo, isPrePrint);
                     break;
 
-                case 3:
+                case (int)EnumDataSource.RecieptDoc:
                     list = MakeJZDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
                     break;
 
-                case 4:
+                case (int)EnumDataSource.LabelDoc:
                     list = MakeBQDTickInfo(headItems, middleItems, endItems, TmpPrnUserDefReceiptInfo, iCurrRecNo, isPrePrint);
                     break;
 

@@ -333,14 +333,11 @@ namespace ZalroDex.Service
                             continue;
                         }
                     }
-                    string s1 = sTmpStr;
-                    int i1 = PrnHeadList[i].iItemWidth.Value;
-                    int i2 = PrnHeadList[i].iOverWidth.Value;
 
                     // StrSubLineProcess writes the adjusted text into sTmpSum. SplitStrByLen then cuts
                     // it into one string per printed line for this column, so a wrapped field
                     // yields several entries.
-                    StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                    StrSubLineProcess(sTmpStr, PrnHeadList[i].iItemWidth.Value, PrnHeadList[i].iOverWidth.Value, ref sTmpSum, ref iFontXSum);
                     FieldList = SplitStrByLen(sTmpSum, PrnHeadList[i].iItemWidth.Value, PrnHeadList[i].iPrnAlign.Value);
                     LineSetList.Add(FieldList);
                     //记录列宽
@@ -687,10 +684,7 @@ namespace ZalroDex.Service
                             }
                             else
                             {
-                                string s1 = sTmpStr;
-                                int i1 = item.iItemWidth.Value;
-                                int i2 = item.iOverWidth.Value;
-                                StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                                StrSubLineProcess(sTmpStr, item.iItemWidth.Value, item.iOverWidth.Value, ref sTmpSum, ref iFontXSum);
 
                                 FieldList = SplitStrByLen(sTmpSum, item.iItemWidth.Value, item.iPrnAlign.Value);
                                 LineSetList.Add(FieldList);
@@ -751,10 +745,7 @@ namespace ZalroDex.Service
                                 //退菜原因
                                 if (!string.IsNullOrWhiteSpace(PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason) && index == rowCount)
                                 {
-                                    string s11 = PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason;
-                                    int i11 = item.iSumWidth.Value;
-                                    int i21 = 2;
-                                    StrSubLineProcess(s11, i11, i21, ref sTmpSum, ref iFontXSum);
+                                    StrSubLineProcess(PrnUserDefInfo.PrnDetailList[jj].PrnDetailInfo.PrnRetireReason, item.iSumWidth.Value, 2, ref sTmpSum, ref iFontXSum);
                                     FieldList = SplitStrByLen(sTmpSum, item.iSumWidth.Value, 0);
                                     int lineNo = 1;
                                     foreach (var line in FieldList)
@@ -963,10 +954,7 @@ namespace ZalroDex.Service
                             continue;
                         }
                     }
-                    string s1 = sTmpStr;
-                    int i1 = PrnEndList[i].iItemWidth.Value;
-                    int i2 = PrnEndList[i].iOverWidth.Value;
-                    StrSubLineProcess(s1, i1, i2, ref sTmpSum, ref iFontXSum);
+                    StrSubLineProcess(sTmpStr, PrnEndList[i].iItemWidth.Value, PrnEndList[i].iOverWidth.Value, ref sTmpSum, ref iFontXSum);
 
                     FieldList = SplitStrByLen(sTmpSum, PrnEndList[i].iItemWidth.Value, PrnEndList[i].iPrnAlign.Value);
                     LineSetList.Add(FieldList);

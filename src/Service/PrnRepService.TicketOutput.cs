@@ -256,8 +256,7 @@ namespace ZalroDex.Service
                 string ticketText = Encoding.Default.GetString(ticketBytes);
                 string[] splitLines = ticketText.Split('\n');
                 int lineNo = 0;
-                string[] array3 = splitLines;
-                foreach (string lineText in array3)
+                foreach (string lineText in splitLines)
                 {
                     lineNo++;
                     byte[] lineBytes = new byte[lineText.Length];
@@ -327,8 +326,7 @@ namespace ZalroDex.Service
             // The array was just allocated, so this check is always true.
             if (statusBytes != null)
             {
-                byte[] array2 = statusBytes;
-                foreach (byte b in array2)
+                foreach (byte b in statusBytes)
                 {
                     statusText += b.ToString();
                 }
@@ -502,8 +500,7 @@ namespace ZalroDex.Service
                 // only after the whole byte stream is built, so build errors never open a socket.
                 socket.Connect(new IPEndPoint(address, 9100));
                 int lineNo = 0;
-                string[] array3 = splitLines;
-                foreach (string lineText in array3)
+                foreach (string lineText in splitLines)
                 {
                     lineNo++;
                     byte[] lineBytes = new byte[lineText.Length];

@@ -243,7 +243,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                             // The per-unit text is the line total divided by the
                                             // count, to two places. For example, RRAmt 12 and Qty
                                             // 3 give "4.00元/个".
-                                            labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            labelPriceText = (prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty).ToString("F2") + "元/个";
                                         }
 
 
@@ -272,7 +272,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        labelPriceText = (prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty).ToString("F2") + "元/个";
                                         
                                         PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }
@@ -369,7 +369,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                         }
                                         else
                                         {
-                                            labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                            labelPriceText = (prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty).ToString("F2") + "元/个";
                                         }
 
 
@@ -392,7 +392,7 @@ bool IsRePrint, bool PrinterCheck, bool IsPrePrint)
                                     {
                                         Helpers.NotesToFile(prnInfo.SaleDetailList[i].ProductName + " 开始打印");
                                         
-                                        labelPriceText = ((decimal)(prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty)).ToString("F2") + "元/个";
+                                        labelPriceText = (prnInfo.SaleDetailList[i].RRAmt / prnInfo.SaleDetailList[i].Qty).ToString("F2") + "元/个";
 
                                         PrintBQDByDriver(GlobalData.SysParainfo.BQDUserRepName, prnInfo, p, Convert.ToInt16(prnInfo.SaleDetailList[i].Qty));
                                     }

@@ -44,7 +44,7 @@ namespace ZalroDex.Service
         /// BigPrintText. Everything from the bill number on is appended to printstring. Because the
         /// output lives in static fields, two builds must not overlap.
         /// </summary>
-        private static void BuildSaleReceipt(saleMasterInfo p, List<saleDetailInfo> details, List<salePayWayInfo> pays, bool hasToGo, bool isTakeOut, bool isPrintDetail, PrePrintInfo tmp = null)
+        private static void BuildSaleReceipt(saleMasterInfo p, List<saleDetailInfo> details, List<salePayWayInfo> pays, bool hasToGo, bool isTakeOut, bool isPrintDetail, PrePrintInfo prePrintInfo = null)
         {
             DateTime time = DateTime.Now;
             decimal qtyCount = decimal.Zero;
@@ -81,9 +81,9 @@ namespace ZalroDex.Service
             }
             if (File.Exists(GlobalVariables.SysParainfo.HeadLogo))
             {
-                Image img = Image.FromFile(GlobalVariables.SysParainfo.HeadLogo);
-                Bitmap bit = new Bitmap(img);
-                SendLptCom(PrinterCmdUtils.bmpToByte(bit));
+                Image logoImage = Image.FromFile(GlobalVariables.SysParainfo.HeadLogo);
+                Bitmap logoBitmap = new Bitmap(logoImage);
+                SendLptCom(PrinterCmdUtils.bmpToByte(logoBitmap));
             }
 
             //單號
@@ -98,8 +98,8 @@ namespace ZalroDex.Service
             //需要打印二维码
             if (!string.IsNullOrWhiteSpace(p.QrCodePath) && isPrintDetail)
             {
-                using (Image imgtmp = Image.FromFile(p.QrCodePath))
-                if (imgtmp != null)
+                using (Image qrImage = Image.FromFile(p.QrCodePath))
+                if (qrImage != null)
                 {
                     if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
                     {
@@ -117,8 +117,8 @@ namespace ZalroDex.Service
                     {
                         WriteBaseString("請掃描下方的二維碼，提前下單\r\n");
                     }
-                    using (Bitmap bitewm = new Bitmap(imgtmp))
-                    SendLptCom(PrinterCmdUtils.bmpToByte(bitewm));
+                    using (Bitmap qrBitmap = new Bitmap(qrImage))
+                    SendLptCom(PrinterCmdUtils.bmpToByte(qrBitmap));
                 }
             }
 
@@ -356,12 +356,12 @@ namespace ZalroDex.Service
             // stay.
             if (hasToGo || string.IsNullOrWhiteSpace(p.ToGoInfo))
             {
-                var usr = DbService.GetTakeoutOrderMasterInfo(p.ID);
-                if (usr != null)
+                var takeoutOrder = DbService.GetTakeoutOrderMasterInfo(p.ID);
+                if (takeoutOrder != null)
                 {
-                    address = usr.Address;
-                    tel = usr.Mobile;
-                    customername = usr.Name;
+                    address = takeoutOrder.Address;
+                    tel = takeoutOrder.Mobile;
+                    customername = takeoutOrder.Name;
                 }
             }
             if (!string.IsNullOrWhiteSpace(address))
@@ -904,11 +904,11 @@ namespace ZalroDex.Service
             else
             {
                 //财务明细
-                if (tmp != null)
+                if (prePrintInfo != null)
                 {
                     // When a pre-print record is given, the financial lines use its totals instead
                     // of the bill's.
-                    printstring.Append(StringExtensions.SubStringByCharRight("原价:" + string.Format(strAmtFmt, tmp.TotalOrgAmt), iQtyLen + iShortLength, "　") + StringExtensions.SubStringByCharLeft("折扣:" + string.Format(strAmtFmt, tmp.DscAmt), iAmtLen + iPrcLen, "　") + "\r\n");
+                    printstring.Append(StringExtensions.SubStringByCharRight("原价:" + string.Format(strAmtFmt, prePrintInfo.TotalOrgAmt), iQtyLen + iShortLength, "　") + StringExtensions.SubStringByCharLeft("折扣:" + string.Format(strAmtFmt, prePrintInfo.DscAmt), iAmtLen + iPrcLen, "　") + "\r\n");
                 }
                 else
                 {
@@ -918,19 +918,19 @@ namespace ZalroDex.Service
                 }
             }
 
-            if (tmp != null)
+            if (prePrintInfo != null)
             {
-                printstring.Append(StringExtensions.SubStringByCharRight("赠送:" + string.Format(strAmtFmt, tmp.PresentAmt), iQtyLen + iShortLength, "　") + StringExtensions.SubStringByCharLeft("抹零:" + string.Format(strAmtFmt, tmp.TotalDecAmount), iAmtLen + iPrcLen, "　") + "\r\n");
+                printstring.Append(StringExtensions.SubStringByCharRight("赠送:" + string.Format(strAmtFmt, prePrintInfo.PresentAmt), iQtyLen + iShortLength, "　") + StringExtensions.SubStringByCharLeft("抹零:" + string.Format(strAmtFmt, prePrintInfo.TotalDecAmount), iAmtLen + iPrcLen, "　") + "\r\n");
             }
             else
             {
                 printstring.Append(StringExtensions.SubStringByCharRight("赠送:" + string.Format(strAmtFmt, p.PresentAmt), iQtyLen + iShortLength, "　") + StringExtensions.SubStringByCharLeft("抹零:" + string.Format(strAmtFmt, p.DecAmt), iAmtLen + iPrcLen, "　") + "\r\n");
             }
 
-            if (tmp != null)
+            if (prePrintInfo != null)
             {
                 // 优惠 is the sum of all four reductions. Example: 5 + 3 + 0.5 + 1 = 9.50.
-                printstring.Append(StringExtensions.SubStringByCharRight("其他:" + string.Format(strAmtFmt, tmp.OtherAmt), iShortLength, "　") + StringExtensions.SubStringByCharLeft("优惠:" + string.Format(strAmtFmt, tmp.DscAmt + tmp.PresentAmt + tmp.TotalDecAmount + tmp.OtherAmt), iAmtLen + iPrcLen + iQtyLen, "　") + "\r\n");
+                printstring.Append(StringExtensions.SubStringByCharRight("其他:" + string.Format(strAmtFmt, prePrintInfo.OtherAmt), iShortLength, "　") + StringExtensions.SubStringByCharLeft("优惠:" + string.Format(strAmtFmt, prePrintInfo.DscAmt + prePrintInfo.PresentAmt + prePrintInfo.TotalDecAmount + prePrintInfo.OtherAmt), iAmtLen + iPrcLen + iQtyLen, "　") + "\r\n");
             }
             else
             {
@@ -952,11 +952,11 @@ namespace ZalroDex.Service
             //特殊的
             if (totalDscAmt + p.OtherAmt > decimal.Zero)
             {
-                if (tmp != null)
+                if (prePrintInfo != null)
                 {
                     // The amount due is the original total minus every reduction from the
                     // pre-print record.
-                    printstring.Append("应收:" + string.Format(strAmtFmt, tmp.TotalOrgAmt - tmp.DscAmt - tmp.PresentAmt - tmp.OtherAmt - tmp.TotalDecAmount));
+                    printstring.Append("应收:" + string.Format(strAmtFmt, prePrintInfo.TotalOrgAmt - prePrintInfo.DscAmt - prePrintInfo.PresentAmt - prePrintInfo.OtherAmt - prePrintInfo.TotalDecAmount));
                 }
                 else
                 {

@@ -222,26 +222,26 @@ namespace ZalroDex.Service
         static void GetPrnStrListNum(string str, int typelen, int prnMode, ref string restr, ref int strnum)
         {
             int strLen = 0;
-            int strNums = 0;
-            int defnum = 1;
+            int overflowBytes = 0;
+            int lineCount = 1;
             string tmpstr = "";
             if (String.IsNullOrEmpty(str) || String.IsNullOrWhiteSpace(str))
                 strLen = 0;
             else
                 strLen = System.Text.Encoding.Default.GetBytes(str).Length;
 
-            strNums = strLen - typelen;
-            if (strNums > 0)
+            overflowBytes = strLen - typelen;
+            if (overflowBytes > 0)
             {
                 if (prnMode == 0)
                 {
-                    defnum = 1;
+                    lineCount = 1;
                     tmpstr = str;
-                    tmpstr = cutRightSubstring(tmpstr,strNums);
+                    tmpstr = cutRightSubstring(tmpstr,overflowBytes);
                 }
                 else if (prnMode == 1)
                 {
-                    defnum = 1;
+                    lineCount = 1;
                     tmpstr = str;
                     tmpstr = tmpstr.SubStringByCharLeft(typelen, "…");
                 }
@@ -251,19 +251,19 @@ namespace ZalroDex.Service
                     // This is ceiling division. For example, 25 bytes in a 10-byte column gives 3
                     // lines, and 20 bytes gives 2.
                     if (strLen % typelen == 0)
-                        defnum = strLen / typelen;
+                        lineCount = strLen / typelen;
                     else
-                        defnum = strLen / typelen + 1;
+                        lineCount = strLen / typelen + 1;
                 }
             }
             else
             {
                 tmpstr = str;
-                defnum = 1;
+                lineCount = 1;
             }
 
             restr = tmpstr;
-            strnum = defnum;
+            strnum = lineCount;
         }
 
         #region 显示格式化，比如小数点位置
@@ -733,28 +733,28 @@ namespace ZalroDex.Service
                 Socket senderSock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 try
                 {
-                    string tmpstrdata = System.Text.Encoding.Default.GetString(data);
+                    string dataText = System.Text.Encoding.Default.GetString(data);
 
                     // The data is split on '\n' and sent piece by piece. A single line feed is
                     // written between pieces but not after the last one, so the line breaks match
                     // the input.
-                    string[] tmpdata = tmpstrdata.Split('\n');
+                    string[] splitLines = dataText.Split('\n');
 
                     senderSock.Connect(new IPEndPoint(ipAddress, port));
                     int i = 0;
-                    foreach (string item in tmpdata)
+                    foreach (string item in splitLines)
                     {
                         i++;
-                        byte[] tmpbyte = new byte[item.Length];
-                        tmpbyte = System.Text.Encoding.Default.GetBytes(item);
-                        senderSock.Send(tmpbyte, tmpbyte.Length, SocketFlags.None);
+                        byte[] lineBytes = new byte[item.Length];
+                        lineBytes = System.Text.Encoding.Default.GetBytes(item);
+                        senderSock.Send(lineBytes, lineBytes.Length, SocketFlags.None);
 
                         // No trailing line feed is added after the last piece.
-                        if (i != tmpdata.Length)
+                        if (i != splitLines.Length)
                         {
-                            byte[] endtmpbyte = new byte[1];
-                            endtmpbyte[0] = 10; //换行
-                            senderSock.Send(endtmpbyte, 1, SocketFlags.None);
+                            byte[] lineFeed = new byte[1];
+                            lineFeed[0] = 10; //换行
+                            senderSock.Send(lineFeed, 1, SocketFlags.None);
                         }
                     }
                 }

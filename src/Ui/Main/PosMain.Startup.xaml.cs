@@ -189,9 +189,9 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            shortcutKeyBinding30.Key = Key.Multiply;
-            shortcutKeyBinding31.Key = Key.Divide;
-            shortcutKeyBinding32.Key = Key.Prior;
+            numberKeyBinding.Key = Key.Multiply;
+            otherKeyBinding.Key = Key.Divide;
+            minWindowKeyBinding.Key = Key.Prior;
             if (GlobalData.SysParainfo.ShowHotKey == EncoderUtil.Decode("11"))
             {
                 BtnShortCutCancelAll.Content = EncoderUtil.Decode("12");

@@ -603,11 +603,11 @@ namespace ZalroDex.Ui.Main
             if (MBillItemsList.Count() > 0)
             {
                 //有账单商品
-                flag1 = false;
+                isBillEmpty = false;
             }
             else
             {
-                flag1 = true;
+                isBillEmpty = true;
             }
             #endregion
             #region 自动打开输入商品数量

@@ -301,8 +301,8 @@ namespace ZalroDex.Ui.Main
             // with a blank number and may show the picker.
             if (main.SysParainfo.TableNoAutoGen == "1" && type == tradetype.sale)
             {
-                counter2 = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
-                SaleMaster.TableNo = counter2.ToString();
+                maxTableNo = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
+                SaleMaster.TableNo = maxTableNo.ToString();
             }
             else
             {

@@ -65,18 +65,18 @@ namespace ZalroDex.Ui.Main
             }
 
             Log.NotesToFile("收银主页面显示和隐藏收银页面");
-            // The pay panel is toggled. savedValue1 moves by the same 80 in opposite directions, so
+            // The pay panel is toggled. productAreaHeight moves by the same 80 in opposite directions, so
             // repeated toggles return it to its starting value.
             if (gridPay.Visibility == Visibility.Visible)
             {
-                savedValue1 += 80;
+                productAreaHeight += 80;
                 gridPay.Visibility = Visibility.Collapsed;
             }
             else
             {
                 // Payment mode controls are rebuilt only when the panel is being shown.
                 SetFastPayText();
-                savedValue1 -= 80;
+                productAreaHeight -= 80;
                 gridPay.Visibility = Visibility.Visible;
             }
 

@@ -134,8 +134,8 @@ namespace ZalroDex.Ui.Main
         public void InitProductTypeControls()
         {
 
-            controlList1 = new List<UserControl>(); ; //商品分类控件列表
-            controlList2 = new List<UserControl>(); ; //商品分类控件列表
+            categoryControls = new List<UserControl>(); ; //商品分类控件列表
+            secondRowCategoryControls = new List<UserControl>(); ; //商品分类控件列表
             UserControl usr1 = new UserControl();
             typeInfo typeInfo1 = new typeInfo();
             typeInfo1.Name = "全部商品";
@@ -158,7 +158,7 @@ namespace ZalroDex.Ui.Main
 
             // Each category tile is taken as 90 units high. The division truncates, so 530 gives
             // 5.
-            int showRowsCount = (int)(savedValue2 / 90);//商品分类的个数
+            int showRowsCount = (int)(categoryAreaWidth / 90);//商品分类的个数
             int indx = 1;
             foreach (typeInfo taif in typeList)
             {
@@ -171,16 +171,16 @@ namespace ZalroDex.Ui.Main
                 usr.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
 
                 // indx is raised before the check, so the first category has value 2. With
-                // savedValue2 540, showRowsCount is 6 and categories from the fifth onward
+                // categoryAreaWidth 540, showRowsCount is 6 and categories from the fifth onward
                 // go to the second panel. When the two-row mode is off, all categories go to the
                 // first panel.
                 if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && indx > showRowsCount)
                 {
-                    controlList2.Add(usr);
+                    secondRowCategoryControls.Add(usr);
                 }
                 else
                 {
-                    controlList1.Add(usr);
+                    categoryControls.Add(usr);
                 }
             }
 
@@ -247,14 +247,14 @@ namespace ZalroDex.Ui.Main
         public void ShowProductType()
         {
             CategoriesPanel.Children.Clear();
-            foreach (UserControl usr in controlList1)
+            foreach (UserControl usr in categoryControls)
             {
                 CategoriesPanel.Children.Add(usr);
             }
 
             
             CategoriesPanel2.Children.Clear();
-            foreach (UserControl usr in controlList2)
+            foreach (UserControl usr in secondRowCategoryControls)
             {
                 CategoriesPanel2.Children.Add(usr);
             }
@@ -271,7 +271,7 @@ namespace ZalroDex.Ui.Main
         public void InitProductControls(int startIndex, int goodscount)
         {
 
-            controlList3 = new List<UserControl>();
+            productControls = new List<UserControl>();
             double aWidth = ShowPanel.ActualWidth;
             int rowGoodCount = int.Parse(GlobalData.SysParainfo.ShowGoodsCount);
             // Each tile width is the panel width divided by the configured tiles per row. For
@@ -280,7 +280,7 @@ namespace ZalroDex.Ui.Main
             double itemWidth = (double)((aWidth - 0) / rowGoodCount); //含单边border边框之后的宽度
             ShowPanel.ItemWidth = (aWidth) / rowGoodCount;
 
-            double aHeight = savedValue1;
+            double aHeight = productAreaHeight;
             int rowGoodRowCount = int.Parse(GlobalData.SysParainfo.ShowGoodsRowCount);
             double itemHeight = (double)((aHeight - 0) / rowGoodRowCount); //含单边border边框之后的高度
             ShowPanel.ItemHeight = (aHeight) / rowGoodRowCount;
@@ -336,7 +336,7 @@ namespace ZalroDex.Ui.Main
                 usr.Width = itemWidth;
                 usr.Height = itemHeight;
                 usr.MouseLeftButtonUp += new MouseButtonEventHandler(Goods_MouseLeftButtonUp);
-                controlList3.Add(usr);
+                productControls.Add(usr);
             }
             #endregion
 
@@ -350,7 +350,7 @@ namespace ZalroDex.Ui.Main
                 usr1.Width = itemWidth;
                 usr1.Height = itemHeight;
                 usr1.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
-                controlList3.Add(usr1);
+                productControls.Add(usr1);
             }
 
             //产生下一页
@@ -363,7 +363,7 @@ namespace ZalroDex.Ui.Main
                 usr2.Width = itemWidth;
                 usr2.Height = itemHeight;
                 usr2.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
-                controlList3.Add(usr2);
+                productControls.Add(usr2);
             }
 
             //设置热销商品
@@ -378,7 +378,7 @@ namespace ZalroDex.Ui.Main
                 usr.Width = itemWidth;
                 usr.Height = itemHeight;
                 usr.MouseLeftButtonUp += new MouseButtonEventHandler(usr_MouseLeftButtonUp);
-                controlList3.Add(usr);
+                productControls.Add(usr);
             }
         }
 
@@ -400,7 +400,7 @@ namespace ZalroDex.Ui.Main
         public void ShowProduct()
         {
             ShowPanel.Children.Clear();
-            foreach (UserControl usr in controlList3)
+            foreach (UserControl usr in productControls)
             {
                 ShowPanel.Children.Add(usr);
             }
@@ -421,7 +421,7 @@ namespace ZalroDex.Ui.Main
         public void ShowAllProduct()
         {
             // isAllProducts stays false while the list is reloaded and becomes true only after
-            // productList1 has been refilled.
+            // allProductsList has been refilled.
             isAllProducts = false;
             selectedType = typeList[0];
             selectedType.IsSelected = true;
@@ -437,8 +437,8 @@ namespace ZalroDex.Ui.Main
             InitPagination();
             InitProductControls(StartIndex, Goodscount);
             ShowProduct();
-            productList1.Clear();
-            productList1.AddRange(ShowProducts);
+            allProductsList.Clear();
+            allProductsList.AddRange(ShowProducts);
             isAllProducts = true;
         }
 

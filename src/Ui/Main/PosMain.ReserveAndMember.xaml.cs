@@ -316,7 +316,7 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            flag3 = true;
+            memberChanged = true;
 
             if (SaleMaster != null)
                 SaleMaster.MemberID = memberInfo.ID;
@@ -335,7 +335,7 @@ namespace ZalroDex.Ui.Main
             // Answering No leaves the member and all prices unchanged.
             if (CMessageBox.Show(Constants.MemberClearWarning, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes)
             {
-                flag3 = true;
+                memberChanged = true;
                 // memberInfo must be null before CancelMemberSales runs, because that method
                 // returns at once while a member is set.
                 memberInfo = null;

@@ -173,7 +173,7 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutDel()
         {
-            this.flag6 = true;
+            this.isDeletingByShortCut = true;
             bool flag = this.CurrentBillItem != null && this.MBillItemsList != null;
             if (flag)
             {
@@ -289,7 +289,7 @@ namespace ZalroDex.Ui.Main
                     }
                     this.MBT = 0;
                     this.tempID++;
-                    this.decimalValue = 0m;
+                    this.removedSuitQty = 0m;
                     bool flag19 = this.CurrentBillItem.SuitFlag == 1;
                     if (flag19)
                     {
@@ -298,7 +298,7 @@ namespace ZalroDex.Ui.Main
                         long num = this.CurrentBillItem.SuitID;
                         long num2 = this.CurrentBillItem.TempID;
                         this.MBT = 0;
-                        this.decimalValue = this.CurrentBillItem.GoodsNum;
+                        this.removedSuitQty = this.CurrentBillItem.GoodsNum;
                         // The suit's main row is removed first. Its detail rows are the ones with
                         // SuitGroupID > 0.
                         this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
@@ -317,9 +317,9 @@ namespace ZalroDex.Ui.Main
                                 }
                             }
                         }
-                        // When MBT and decimalValue differ after the removals, the detail quantities
+                        // When MBT and removedSuitQty differ after the removals, the detail quantities
                         // of the first remaining suit main item are recalculated.
-                        bool flag22 = (decimal)this.MBT != this.decimalValue;
+                        bool flag22 = (decimal)this.MBT != this.removedSuitQty;
                         if (flag22)
                         {
                             billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsCurrentTempSuitItem));
@@ -331,7 +331,7 @@ namespace ZalroDex.Ui.Main
                         }
                         // Both values are reset so the next delete starts from zero.
                         this.MBT = 0;
-                        this.decimalValue = 0m;
+                        this.removedSuitQty = 0m;
                     }
                     else
                     {
@@ -344,13 +344,13 @@ namespace ZalroDex.Ui.Main
                     bool flag24 = GlobalData.SysParainfo.StartLianXinZhiPan == "Y";
                     if (flag24)
                     {
-                        bool flag25 = this.stringList != null && this.CurrentBillItem != null;
+                        bool flag25 = this.orderedCardRecords != null && this.CurrentBillItem != null;
                         if (flag25)
                         {
                             string goodsCode = this.CurrentBillItem.GoodsCode;
                             string str = "";
                             string text2 = "";
-                            foreach (string text3 in this.stringList)
+                            foreach (string text3 in this.orderedCardRecords)
                             {
                                 // Each stored string must be at least 22 characters long, or
                                 // Substring throws. Characters 16 to 21, trimmed, are compared
@@ -364,7 +364,7 @@ namespace ZalroDex.Ui.Main
                                     break;
                                 }
                             }
-                            this.stringList.Remove(text2);
+                            this.orderedCardRecords.Remove(text2);
                         }
                     }
                     bool flag28 = this.CurrentBillItem != null;
@@ -383,9 +383,9 @@ namespace ZalroDex.Ui.Main
             {
                 CMessageBox.Show(Constants.NoGoodsSelected);
             }
-            // flag6 is set back only on paths that reach this line. The early returns above
+            // isDeletingByShortCut is set back only on paths that reach this line. The early returns above
             // leave it true.
-            this.flag6 = false;
+            this.isDeletingByShortCut = false;
         }
 
         /// <summary>
@@ -462,10 +462,10 @@ namespace ZalroDex.Ui.Main
                 }
             }
             // The string list is emptied on every cancel, whether or not the bill was cleared.
-            bool flag6 = this.stringList != null;
+            bool flag6 = this.orderedCardRecords != null;
             if (flag6)
             {
-                this.stringList.Clear();
+                this.orderedCardRecords.Clear();
             }
         }
 

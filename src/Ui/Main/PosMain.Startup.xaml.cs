@@ -48,7 +48,7 @@ namespace ZalroDex.Ui.Main
             // int.Parse throws if the stored login user id is not numeric.
             loginUserID = int.Parse(BaseService.GetLoginUserId());
             isshowchange = Visibility.Collapsed;
-            productList1 = new List<productInfo>();
+            allProductsList = new List<productInfo>();
             storename = BaseService.GetLoginStoreName();
 
             MBillItemsList = new ObservableCollection<billItemInfo>();
@@ -98,8 +98,8 @@ namespace ZalroDex.Ui.Main
             // Both sizes are read before the two-row category option adjusts them. In two-row mode
             // the product area loses 65 height and gains 130 width, for example 600x800 becomes
             // 535x930.
-            savedValue1 = ShowPanel.ActualHeight;
-            savedValue2 = CategoriesScroller.ActualWidth;
+            productAreaHeight = ShowPanel.ActualHeight;
+            categoryAreaWidth = CategoriesScroller.ActualWidth;
             //加载商品信息
             LoadProduct();
             // In two-row mode, the second category row replaces the sort shortcut and the
@@ -107,12 +107,12 @@ namespace ZalroDex.Ui.Main
             if (GlobalData.SysParainfo.PosMainShow2RowsType == EncoderUtil.Decode("8"))
             {
                 gridCategories2.Visibility = Visibility.Visible;
-                savedValue1 -= 65;
+                productAreaHeight -= 65;
                 BtnShortCutSort.Visibility = Visibility.Collapsed;
                 panelTypeNext.Visibility = Visibility.Collapsed;
-                savedValue2 = savedValue2 + 130;
+                categoryAreaWidth = categoryAreaWidth + 130;
             }
-            // Products must be loaded and savedValue1/savedValue2 set before categories and products are laid
+            // Products must be loaded and productAreaHeight/categoryAreaWidth set before categories and products are laid
             // out.
             InitProductType();
             InitProductTypeControls();
@@ -137,21 +137,21 @@ namespace ZalroDex.Ui.Main
             lastid = long.Parse(BaseService.GetLastOrderNo(GlobalData.SID, BaseService.GetNow()));
             InitData();
             ReloadSuspendBill();
-            dispatcherTimer1.Tick += FocusTimer_Tick;
-            dispatcherTimer1.Interval = TimeSpan.FromSeconds(4);
-            dispatcherTimer1.Start();
-            backgroundWorker1.WorkerSupportsCancellation = true;
-            backgroundWorker1.DoWork += main_bw_DoWork;
-            backgroundWorker1.RunWorkerCompleted += main_bw_RunWorkerCompleted; ;
-            backgroundWorker1.RunWorkerAsync();
+            focusTimer.Tick += FocusTimer_Tick;
+            focusTimer.Interval = TimeSpan.FromSeconds(4);
+            focusTimer.Start();
+            onlineCheckWorker.WorkerSupportsCancellation = true;
+            onlineCheckWorker.DoWork += main_bw_DoWork;
+            onlineCheckWorker.RunWorkerCompleted += main_bw_RunWorkerCompleted; ;
+            onlineCheckWorker.RunWorkerAsync();
             timer = new System.Timers.Timer(1000);
             timer.Elapsed += syn_timer_Tick;
             timer.Start();
             //initialise UpMain doWork
-            backgroundWorker2.WorkerSupportsCancellation = true;
-            // backgroundWorker2 is only wired here. It starts from RunUpLoadBWorker.
-            backgroundWorker2.DoWork += upmain_bw_DoWork;
-            backgroundWorker2.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
+            uploadWorker.WorkerSupportsCancellation = true;
+            // uploadWorker is only wired here. It starts from RunUpLoadBWorker.
+            uploadWorker.DoWork += upmain_bw_DoWork;
+            uploadWorker.RunWorkerCompleted += upmain_bw_RunWorkerCompleted; ;
             // Bills and hand-overs not sent at checkout (offline, or refused) are sent again every minute.
             UpLoadPaymentTimer = new System.Timers.Timer(60000);
             UpLoadPaymentTimer.Elapsed += UploadTimer_Elapsed;
@@ -273,7 +273,7 @@ namespace ZalroDex.Ui.Main
                     LogUtil.NotesToFile(EncoderUtil.Decode("21"));
                 }
             }
-            stringList = new List<string>();
+            orderedCardRecords = new List<string>();
             if (GlobalData.SysParainfo.StartLianXinZhiPan == EncoderUtil.Decode("22"))
             {
                 try
@@ -290,9 +290,9 @@ namespace ZalroDex.Ui.Main
                         {
                             if (GlobalData.SysParainfo.ZhiPanAutoReadCard == EncoderUtil.Decode("26"))
                             {
-                                dispatcherTimer4.Tick += new EventHandler(ZhiPanTimer_Tick);
-                                dispatcherTimer4.Interval = new TimeSpan(0, 0, 2);
-                                dispatcherTimer4.Start();
+                                zhiPanTimer.Tick += new EventHandler(ZhiPanTimer_Tick);
+                                zhiPanTimer.Interval = new TimeSpan(0, 0, 2);
+                                zhiPanTimer.Start();
                             }
                             LogUtil.NotesToFile(EncoderUtil.Decode("27"));
                         }
@@ -452,9 +452,9 @@ namespace ZalroDex.Ui.Main
         {
             // RunWorkerAsync throws InvalidOperationException on a busy worker, so repeated upload
             // requests while one is running are dropped.
-            if (backgroundWorker2.IsBusy) return;
+            if (uploadWorker.IsBusy) return;
 
-            backgroundWorker2.RunWorkerAsync();
+            uploadWorker.RunWorkerAsync();
         }
 
         private void main_bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -579,12 +579,12 @@ namespace ZalroDex.Ui.Main
         private void syn_timer_Tick(object sender, ElapsedEventArgs e)
         {
             ShowTime = DateTime.Now.ToString(EncoderUtil.Decode("41"));
-            counter1++;//计数
-            // counter1 counts 1-second ticks and resets at 2, so the connection check runs every
+            clockTickCount++;//计数
+            // clockTickCount counts 1-second ticks and resets at 2, so the connection check runs every
             // other tick, about every 2 seconds. ShowTime still updates every second.
-            if (counter1 >= 2)
+            if (clockTickCount >= 2)
             {
-                counter1 = 0;
+                clockTickCount = 0;
                 // A lost local connection forces offline at once without a network probe.
                 if (!BaseService.LocalConnectionStatus())//本地连接断开
                 {

@@ -168,7 +168,7 @@ namespace ZalroDex.Ui.Main
             memberInfo = null;
             SaleMaster.MemberID = 0;
             ReserveMaster = null;
-            flag3 = false;
+            memberChanged = false;
             GlobalShare.tableMain.NoSelectCurrentTable();
             GlobalShare.tableMain.Visibility = Visibility.Visible;
         }
@@ -229,9 +229,9 @@ namespace ZalroDex.Ui.Main
                     }
                 }
                 delBillItemsList.Clear();
-                if (flag3)
+                if (memberChanged)
                 {
-                    flag3 = false;
+                    memberChanged = false;
                     SaveOrderedDetails();
                 }
                 NS_ENT.billItemInfo OrderedGood = this.MBillItemsList.FirstOrDefault(p => p.GoodsNum > decimal.Zero);
@@ -270,9 +270,9 @@ namespace ZalroDex.Ui.Main
                             TableCancel();
                         }
                     }
-                    if (stringList != null)
+                    if (orderedCardRecords != null)
                     {
-                        stringList.Clear();
+                        orderedCardRecords.Clear();
                     }
                     GlobalShare.tableMain.RefreshCT();
                 }

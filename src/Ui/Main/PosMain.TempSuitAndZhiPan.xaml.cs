@@ -177,11 +177,11 @@ namespace ZalroDex.Ui.Main
             // first.
             if (MBillItemsList.Count() > 0)
             {
-                flag1 = false;
+                isBillEmpty = false;
             }
             else
             {
-                flag1 = true;
+                isBillEmpty = true;
             }
             LogHelper.NotesToFile(Constants.ADDTEMPSUITPRODUCT + item.GoodsName + "|" + item.GoodsAmount.ToString());
         }
@@ -203,9 +203,9 @@ namespace ZalroDex.Ui.Main
                         // In auto-read mode a record already in this list is skipped, so a card
                         // left on the reader is ordered only once; the manual button still honours
                         // that list so it cannot double an auto-read card.
-                        if (stringList.IndexOf(sOrderitem) < 0)
+                        if (orderedCardRecords.IndexOf(sOrderitem) < 0)
                         {
-                            stringList.Add(sOrderitem);
+                            orderedCardRecords.Add(sOrderitem);
                             ZhiPanOrder(sOrderitem);
                         }
                     }
@@ -233,9 +233,9 @@ namespace ZalroDex.Ui.Main
                 {
                     // The timer polls the reader repeatedly, so every record is remembered and a
                     // card still lying on the reader is not ordered again on each tick.
-                    if (stringList.IndexOf(sOrderitem) < 0)
+                    if (orderedCardRecords.IndexOf(sOrderitem) < 0)
                     {
-                        stringList.Add(sOrderitem);
+                        orderedCardRecords.Add(sOrderitem);
                         ZhiPanOrder(sOrderitem);
                     }
                 }
@@ -273,7 +273,7 @@ namespace ZalroDex.Ui.Main
             // Before the first item of a bill, the sold-out quantities are refreshed (from the main
             // machine in table mode 1, from the server only when online) so the check below uses
             // current stock.
-            if (flag1)
+            if (isBillEmpty)
             {
                 //加载时间段菜单
                 if (BaseService.GetShowTableMode(SysVar.SID) == ((int)ShowTableMode.Sqlite).ToString())

@@ -24,14 +24,14 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private System.Timers.Timer timer;
         public System.Collections.Generic.List<ZalroDex.Entity.suitProductInfo> AddSuitProductList;
-        private System.Collections.Generic.List<ZalroDex.Entity.productInfo> productList1;
+        private System.Collections.Generic.List<ZalroDex.Entity.productInfo> allProductsList;
         private System.Collections.Generic.List<ZalroDex.Entity.productInfo> productList2;
-        private System.Collections.Generic.List<System.Windows.Controls.UserControl> controlList1;
+        private System.Collections.Generic.List<System.Windows.Controls.UserControl> categoryControls;
         private System.Collections.Generic.List<ZalroDex.Entity.productInfo> productList3;
-        private System.Collections.Generic.List<string> stringList;
+        private System.Collections.Generic.List<string> orderedCardRecords;
         private System.Collections.Generic.List<ZalroDex.Entity.typeInfo> typeList;
-        private System.Collections.Generic.List<System.Windows.Controls.UserControl> controlList2;
-        private System.Collections.Generic.List<System.Windows.Controls.UserControl> controlList3;
+        private System.Collections.Generic.List<System.Windows.Controls.UserControl> secondRowCategoryControls;
+        private System.Collections.Generic.List<System.Windows.Controls.UserControl> productControls;
         /// <summary>
         /// Public, so other windows can start or stop the payment upload.
         /// </summary>
@@ -75,8 +75,8 @@ namespace ZalroDex.Ui.Main
         public long parentstoreid;
         public string devicecode;
         public int loginUserID;
-        private double savedValue1;
-        private double savedValue2;
+        private double productAreaHeight;
+        private double categoryAreaWidth;
         private ZalroDex.Entity.typeInfo currentType;
         public ZalroDex.Entity.productInfo CurrentProduct;
         public ZalroDex.Entity.billItemInfo CurrentBillItem;
@@ -436,11 +436,11 @@ namespace ZalroDex.Ui.Main
         /// Cleared to IntPtr.Zero whenever the meal-order program is started again.
         /// </summary>
         public System.IntPtr mealorderHandle { get => mealOrderWindowHandle; set => mealOrderWindowHandle = value; }
-        private bool flag1 = true;
-        private int counter1 = 0;
+        private bool isBillEmpty = true;
+        private int clockTickCount = 0;
         public bool IsUpdateGQ = true;
         private bool flag2 = true;
-        private int counter2 = 0;
+        private int maxTableNo = 0;
         /// <summary>
         /// Paging starts at page 1 with 50 items per page. For example, page 3 covers items 101 to
         /// 150.
@@ -448,16 +448,16 @@ namespace ZalroDex.Ui.Main
         private int pageSize = 50;
         private long pageIndex = 1L;
         private int typePageIndex = 1;
-        private int counter3 = 0;
+        private int randomDigit = 0;
         private int counter4 = 0;
         private long pageIndex2 = 1L;
         public System.Windows.Media.MediaPlayer TakeOutPlayer = null;
-        private bool flag3 = false;
+        private bool memberChanged = false;
         private bool flag4 = false;
-        private bool flag5 = false;
-        private System.Windows.Threading.DispatcherTimer dispatcherTimer1 = new System.Windows.Threading.DispatcherTimer();
-        private System.ComponentModel.BackgroundWorker backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
-        private System.ComponentModel.BackgroundWorker backgroundWorker2 = new System.ComponentModel.BackgroundWorker();
+        private bool isReturningBill = false;
+        private System.Windows.Threading.DispatcherTimer focusTimer = new System.Windows.Threading.DispatcherTimer();
+        private System.ComponentModel.BackgroundWorker onlineCheckWorker = new System.ComponentModel.BackgroundWorker();
+        private System.ComponentModel.BackgroundWorker uploadWorker = new System.ComponentModel.BackgroundWorker();
         private System.Windows.Threading.DispatcherTimer dispatcherTimer2 = new System.Windows.Threading.DispatcherTimer();
         /// <summary>
         /// A single print service shared by the whole window. It is public so that child windows
@@ -465,7 +465,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public ZalroDex.Service.PrintService MainPrintService = new ZalroDex.Service.PrintService();
         public bool IsOrder = true;
-        private bool flag6 = false;
+        private bool isDeletingByShortCut = false;
         private System.Collections.Generic.List<ZalroDex.Entity.takeoutOrderMasterInfo> takeOutOrderList = new System.Collections.Generic.List<ZalroDex.Entity.takeoutOrderMasterInfo>();
         /// <summary>
         /// Created eagerly so SaleMaster is never null before the first bill is opened.
@@ -518,7 +518,7 @@ namespace ZalroDex.Ui.Main
         public bool calcServiceAmt = true;
         private string text1 = "";
         private string text2 = "";
-        private System.Windows.Threading.DispatcherTimer dispatcherTimer4 = new System.Windows.Threading.DispatcherTimer();
+        private System.Windows.Threading.DispatcherTimer zhiPanTimer = new System.Windows.Threading.DispatcherTimer();
         private System.Windows.Threading.DispatcherTimer mealOrderTimer = new System.Windows.Threading.DispatcherTimer();
         private System.Windows.Threading.DispatcherTimer dispatcherTimer5 = new System.Windows.Threading.DispatcherTimer();
         /// <summary>
@@ -528,7 +528,7 @@ namespace ZalroDex.Ui.Main
         private int counter7 = 0;
         private bool flag7 = false;
         public int MBT = 0;
-        private decimal decimalValue = 0;
+        private decimal removedSuitQty = 0;
         public bool isback = true;
         internal System.Windows.Input.KeyBinding keyBinding1;
         internal System.Windows.Input.KeyBinding keyBinding2;

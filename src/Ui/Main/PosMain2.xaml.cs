@@ -278,7 +278,7 @@ namespace ZalroDex.Ui.Main
         {
             // The flag stays raised for the whole return. Exceptions are logged and swallowed, so
             // the flag is always lowered afterwards.
-            this.flag5 = true;
+            this.isReturningBill = true;
             try
             {
                 this.ReturnBill();
@@ -287,7 +287,7 @@ namespace ZalroDex.Ui.Main
             {
                 LogHelper.NotesToFile("==w520unWIdJ" + ex.ToString());
             }
-            this.flag5 = false;
+            this.isReturningBill = false;
         }
         private void ReturnBill()
         {
@@ -364,7 +364,7 @@ namespace ZalroDex.Ui.Main
                          LogHelper.NotesToFile("商品行：" + item.GoodsName + "  GoodsNum:" + item.GoodsNum.ToString() + "  SubQty:" + item.SubQty.ToString() + "    GoodsAmount" + item.GoodsAmount.ToString());
                         MBT = 0;
                         tempID++;
-                        decimalValue = 0;
+                        removedSuitQty = 0;
                         // For a set meal, the parent line is removed first. Then its components,
                         // matched by SuitID and TempID with a SuitGroupID above 0, are removed
                         // walking backwards so the remaining indices stay valid.
@@ -374,7 +374,7 @@ namespace ZalroDex.Ui.Main
                             long parenttempid = item.TempID;
                             MBT = 0;
 
-                            decimalValue = item.GoodsNum;
+                            removedSuitQty = item.GoodsNum;
                             RemoveBillItems(MBillItemsList.IndexOf(item), 0, 0, true);
                             if (MBillItemsList.Count > 0)
                             {
@@ -388,7 +388,7 @@ namespace ZalroDex.Ui.Main
                             }
                             // If the quantity collected in MBT differs from the parent's GoodsNum,
                             // the quantities of the remaining set components are recalculated.
-                            if ((decimal)MBT != decimalValue)
+                            if ((decimal)MBT != removedSuitQty)
                             {
                                 billItemInfo BItem = MBillItemsList.FirstOrDefault(SearchViewEqution1);
                                 if (BItem != null)
@@ -397,7 +397,7 @@ namespace ZalroDex.Ui.Main
                                 }
                             }
                             MBT = 0;
-                            decimalValue = 0;
+                            removedSuitQty = 0;
                         }
                         else
                         {

@@ -41,7 +41,7 @@ namespace ZalroDex.Ui.Main
             {
                 TableRefundNums = 0;
                 //部分退菜
-                if (this.flag5)
+                if (this.isReturningBill)
                 {
                     // In this mode the whole remaining quantity is cancelled, e.g. GoodsNum 5 with
                     // SubQty 2 already cancelled gives 3.
@@ -72,7 +72,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        if (MBTS != decimalValue)
+                        if (MBTS != removedSuitQty)
                         {
                             TableRefundNums = MBTS;
                         }
@@ -242,7 +242,7 @@ namespace ZalroDex.Ui.Main
                     // set-meal calculation.
                     if (ZDTC == 0)
                     {
-                        if (this.flag6)
+                        if (this.isDeletingByShortCut)
                         {
                             if (MBTS != 0)
                             {
@@ -329,11 +329,11 @@ namespace ZalroDex.Ui.Main
             // removed outright.
             if (MBillItemsList.Count() > 0)
             {
-                this.flag1 = false;
+                this.isBillEmpty = false;
             }
             else
             {
-                this.flag1 = true;
+                this.isBillEmpty = true;
             }
             this.BtnTableOrder.Content = "取消预约";
         }

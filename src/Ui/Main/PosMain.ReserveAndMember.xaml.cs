@@ -252,7 +252,7 @@ namespace ZalroDex.Ui.Main
         {
             delBillItemsList.Clear();
             AppContext.CurrentSession.PosMainActive = false;
-            flag4 = true;
+            cancelledByUser = true;
             // These calls run before the table, member and reservation state below is cleared.
             SettableTableBillNo();
             if (MBillItemsList.Count > 0)

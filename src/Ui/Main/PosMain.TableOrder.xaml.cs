@@ -116,7 +116,7 @@ namespace ZalroDex.Ui.Main
             //删除内存里面的订单
             delBillItemsList.Clear();
             GlobalShare.tableMain.IsTableUp = false;
-            flag4 = true;
+            cancelledByUser = true;
             TableCancel();
             if (isback)
             {
@@ -134,7 +134,7 @@ namespace ZalroDex.Ui.Main
             }
 
             GlobalShare.tableMain.RefreshDishList();
-            if (!flag4)
+            if (!cancelledByUser)
             {
                 if (MBillItemsList.Count() > 0)
                 {
@@ -154,7 +154,7 @@ namespace ZalroDex.Ui.Main
                 {
                     TableUpdateGQ();
                 }
-                flag4 = false;
+                cancelledByUser = false;
             }
             if (MBillItemsList.Count > 0)
             {

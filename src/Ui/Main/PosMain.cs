@@ -453,7 +453,7 @@ namespace ZalroDex.Ui.Main
         private long pageIndex2 = 1L;
         public System.Windows.Media.MediaPlayer TakeOutPlayer = null;
         private bool memberChanged = false;
-        private bool flag4 = false;
+        private bool cancelledByUser = false;
         private bool isReturningBill = false;
         private System.Windows.Threading.DispatcherTimer focusTimer = new System.Windows.Threading.DispatcherTimer();
         private System.ComponentModel.BackgroundWorker onlineCheckWorker = new System.ComponentModel.BackgroundWorker();

@@ -62,21 +62,17 @@ namespace ZalroDex.Ui.Main
                     {
                         flag6 = false;
                     }
-                    bool flag7 = flag6;
-                    if (flag7)
+                    if (flag6)
                     {
                         List<ProductWarnInfo> getProductWarnData2 = this.GetProductWarnData;
                         // The first warning entry for this dish always has productid ==
                         // bm.GoodsID. So this test matches the tile whose product ID equals the
                         // dish's GoodsID.
-                        bool flag8 = getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID;
-                        if (flag8)
+                        if (getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID)
                         {
-                            bool flag9 = t == 0m;
-                            if (flag9)
+                            if (t == 0m)
                             {
-                                bool flag10 = tmpspec != null;
-                                if (flag10)
+                                if (tmpspec != null)
                                 {
                                     ((productInfo)userControl.Content).leftOqty += tmpspec.StockQty;
                                 }
@@ -87,11 +83,9 @@ namespace ZalroDex.Ui.Main
                             }
                             else
                             {
-                                bool flag11 = ZDSL == 0m;
-                                if (flag11)
+                                if (ZDSL == 0m)
                                 {
-                                    bool flag12 = tmpspec != null;
-                                    if (flag12)
+                                    if (tmpspec != null)
                                     {
                                         ((productInfo)userControl.Content).leftOqty += Math.Abs(bm.GoodsNum * tmpspec.StockQty);
                                     }
@@ -102,8 +96,7 @@ namespace ZalroDex.Ui.Main
                                 }
                                 else
                                 {
-                                    bool flag13 = tmpspec != null;
-                                    if (flag13)
+                                    if (tmpspec != null)
                                     {
                                         ((productInfo)userControl.Content).leftOqty += ZDSL * tmpspec.StockQty;
                                     }
@@ -118,14 +111,11 @@ namespace ZalroDex.Ui.Main
                 }
                 // saleqty is lowered once per call, however many tiles matched above. If several
                 // warning entries share the product ID, only the first one changes.
-                bool flag14 = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0;
-                if (flag14)
+                if (this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0)
                 {
-                    bool flag15 = t == 0m;
-                    if (flag15)
+                    if (t == 0m)
                     {
-                        bool flag16 = tmpspec != null;
-                        if (flag16)
+                        if (tmpspec != null)
                         {
                             // The subtraction mirrors the tile update above, so leftOqty and
                             // saleqty move by the same amount.
@@ -138,11 +128,9 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        bool flag17 = tmpspec != null;
-                        if (flag17)
+                        if (tmpspec != null)
                         {
-                            bool flag18 = ZDSL == 0m;
-                            if (flag18)
+                            if (ZDSL == 0m)
                             {
                                 // ZDSL is not passed through Math.Abs here, unlike GoodsNum, so a
                                 // negative ZDSL would raise saleqty.
@@ -155,8 +143,7 @@ namespace ZalroDex.Ui.Main
                         }
                         else
                         {
-                            bool flag19 = ZDSL == 0m;
-                            if (flag19)
+                            if (ZDSL == 0m)
                             {
                                 this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty = this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().saleqty - Math.Abs(bm.GoodsNum);
                             }
@@ -174,17 +161,14 @@ namespace ZalroDex.Ui.Main
         public void ShortCutDel()
         {
             this.isDeletingByShortCut = true;
-            bool flag = this.CurrentBillItem != null && this.MBillItemsList != null;
-            if (flag)
+            if (this.CurrentBillItem != null && this.MBillItemsList != null)
             {
                 // A line with zero quantity is left alone, and no message is shown.
-                bool flag2 = this.CurrentBillItem.GoodsNum == 0m;
-                if (!flag2)
+                if (this.CurrentBillItem.GoodsNum != 0m)
                 {
                     // A negative CheckSubtractBillItem() stops the delete before any permission
                     // prompt.
-                    bool flag3 = this.CheckSubtractBillItem() < 0;
-                    if (flag3)
+                    if (this.CheckSubtractBillItem() < 0)
                     {
                         return;
                     }
@@ -192,52 +176,44 @@ namespace ZalroDex.Ui.Main
                     // is 0, or the dish is hung, called and printed (all three flags 1). That path
                     // needs ReturnProduct permission, a remaining quantity and a reason. Every
                     // other dish only needs DeleteProduct permission.
-                    bool flag4 = !(this.CheckEditBillItem() >= 0 || this.CurrentBillItem.CallDishFlag != 0) || (this.CurrentBillItem.HangDishFlag == 1 && this.CurrentBillItem.CallDishFlag == 1 && this.CurrentBillItem.CallPrnFlag == 1);
-                    if (flag4)
+                    if (!(this.CheckEditBillItem() >= 0 || this.CurrentBillItem.CallDishFlag != 0) || (this.CurrentBillItem.HangDishFlag == 1 && this.CurrentBillItem.CallDishFlag == 1 && this.CurrentBillItem.CallPrnFlag == 1))
                     {
                         // A line that is already negative cannot be returned again.
-                        bool flag5 = this.CurrentBillItem.GoodsNum < 0m;
-                        if (flag5)
+                        if (this.CurrentBillItem.GoodsNum < 0m)
                         {
                             return;
                         }
-                        bool flag6 = !BaseService.CheckPermission(EnumPermission.ReturnProduct);
-                        if (flag6)
+                        if (!BaseService.CheckPermission(EnumPermission.ReturnProduct))
                         {
                             CMessageBox.Show(Constants.ModulePermitWarning);
                             // When the current user lacks the right, another user may authorize. A
                             // null result means no one did, so the delete is abandoned.
-                            bool flag7 = BaseService.UserAuth(EnumPermission.ReturnProduct) == null;
-                            if (flag7)
+                            if (BaseService.UserAuth(EnumPermission.ReturnProduct) == null)
                             {
                                 return;
                             }
                         }
                         // SubQty counts units already handled as returns. Example: GoodsNum 3 and
                         // SubQty 3 leaves 0, so the return is refused.
-                        bool flag8 = this.CurrentBillItem.GoodsNum - this.CurrentBillItem.SubQty <= 0m;
-                        if (flag8)
+                        if (this.CurrentBillItem.GoodsNum - this.CurrentBillItem.SubQty <= 0m)
                         {
                             CMessageBox.Show("已处理退菜数量大于或等于菜品数量,暂不支持再此退菜!");
                             return;
                         }
                         // While UnionTableOperFlag is 1, deleting is blocked until that operation
                         // ends.
-                        bool flag9 = this.UnionTableOperFlag == 1;
-                        if (flag9)
+                        if (this.UnionTableOperFlag == 1)
                         {
                             CMessageBox.Show("客户账户汇总退菜中,暂不能删菜!");
                             return;
                         }
                         // A confirmation is asked only when the quantity is exactly 1. Other
                         // quantities go straight on.
-                        bool flag10 = this.CurrentBillItem.GoodsNum == 1m;
-                        if (flag10)
+                        if (this.CurrentBillItem.GoodsNum == 1m)
                         {
                             string text = "@您确定要删除菜品 " + this.CurrentBillItem.GoodsName + " 吗?";
                             CMessageBoxResult cmessageBoxResult = CMessageBox.Show(text, "提示", CMessageBoxButton.YesNO);
-                            bool flag11 = cmessageBoxResult != CMessageBoxResult.Yes;
-                            if (flag11)
+                            if (cmessageBoxResult != CMessageBoxResult.Yes)
                             {
                                 return;
                             }
@@ -245,23 +221,19 @@ namespace ZalroDex.Ui.Main
                         // The reason is cleared first so an earlier return's reason is not reused
                         // when no reason dialog appears.
                         this.TableRefundReason = "";
-                        bool flag12 = GlobalData.SysParainfo.retireflag == "Y";
-                        if (flag12)
+                        if (GlobalData.SysParainfo.retireflag == "Y")
                         {
                             // The reason dialog shows only when retireflag is "Y" and at least one
                             // reason of type 1 exists. Otherwise the return goes ahead with an
                             // empty reason.
                             ObservableCollection<SOReasonInfo> soreasonList = DbService.GetSOReasonList(1);
-                            bool flag13 = soreasonList.Count<SOReasonInfo>() > 0;
-                            if (flag13)
+                            if (soreasonList.Count<SOReasonInfo>() > 0)
                             {
                                 SelectSOReason selectSOReason = new SelectSOReason(soreasonList, "退菜");
-                                bool? flag14 = selectSOReason.ShowDialog();
-                                bool flag15 = true;
+                                bool? reasonChosen = selectSOReason.ShowDialog();
                                 // Only an explicit true from ShowDialog counts. Both false and
                                 // null cancel the whole delete.
-                                bool flag16 = flag14.GetValueOrDefault() == flag15 & flag14 != null;
-                                if (flag16)
+                                if (reasonChosen == true)
                                 {
                                     this.CurrentBillItem.retirereason = selectSOReason.SelectReason;
                                     this.TableRefundReason = selectSOReason.SelectReason;
@@ -276,12 +248,10 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        bool flag17 = !BaseService.CheckPermission(EnumPermission.DeleteProduct);
-                        if (flag17)
+                        if (!BaseService.CheckPermission(EnumPermission.DeleteProduct))
                         {
                             CMessageBox.Show(Constants.ModulePermitWarning);
-                            bool flag18 = BaseService.UserAuth(EnumPermission.DeleteProduct) == null;
-                            if (flag18)
+                            if (BaseService.UserAuth(EnumPermission.DeleteProduct) == null)
                             {
                                 return;
                             }
@@ -290,8 +260,7 @@ namespace ZalroDex.Ui.Main
                     this.MBT = 0;
                     this.tempID++;
                     this.removedSuitQty = 0m;
-                    bool flag19 = this.CurrentBillItem.SuitFlag == 1;
-                    if (flag19)
+                    if (this.CurrentBillItem.SuitFlag == 1)
                     {
                         // SuitID and TempID are copied before the main row is removed, because the
                         // detail rows are found by these values afterwards.
@@ -302,16 +271,14 @@ namespace ZalroDex.Ui.Main
                         // The suit's main row is removed first. Its detail rows are the ones with
                         // SuitGroupID > 0.
                         this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
-                        bool flag20 = this.MBillItemsList.Count<billItemInfo>() > 0;
-                        if (flag20)
+                        if (this.MBillItemsList.Count<billItemInfo>() > 0)
                         {
                             int num3 = this.MBillItemsList.Count<billItemInfo>();
                             // The loop runs backwards, so removing row i does not shift the
                             // indexes still to be visited.
                             for (int i = num3 - 1; i >= 0; i--)
                             {
-                                bool flag21 = this.MBillItemsList[i].SuitID == num && this.MBillItemsList[i].TempID == num2 && this.MBillItemsList[i].SuitGroupID > 0;
-                                if (flag21)
+                                if (this.MBillItemsList[i].SuitID == num && this.MBillItemsList[i].TempID == num2 && this.MBillItemsList[i].SuitGroupID > 0)
                                 {
                                     this.RemoveBillItems(i, this.MBT, 0m, true);
                                 }
@@ -319,12 +286,10 @@ namespace ZalroDex.Ui.Main
                         }
                         // When MBT and removedSuitQty differ after the removals, the detail quantities
                         // of the first remaining suit main item are recalculated.
-                        bool flag22 = (decimal)this.MBT != this.removedSuitQty;
-                        if (flag22)
+                        if ((decimal)this.MBT != this.removedSuitQty)
                         {
                             billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsCurrentTempSuitItem));
-                            bool flag23 = billItemInfo != null;
-                            if (flag23)
+                            if (billItemInfo != null)
                             {
                                 this.CalcSuitDetailGoodsNums(billItemInfo, 0, 0);
                             }
@@ -341,11 +306,9 @@ namespace ZalroDex.Ui.Main
                     // cleared.
                     this.CalculateTotalAmount();
                     this.LoadX2X(this.CurrentBillItem, 0);
-                    bool flag24 = GlobalData.SysParainfo.StartLianXinZhiPan == "Y";
-                    if (flag24)
+                    if (GlobalData.SysParainfo.StartLianXinZhiPan == "Y")
                     {
-                        bool flag25 = this.orderedCardRecords != null && this.CurrentBillItem != null;
-                        if (flag25)
+                        if (this.orderedCardRecords != null && this.CurrentBillItem != null)
                         {
                             string goodsCode = this.CurrentBillItem.GoodsCode;
                             string str = "";
@@ -356,8 +319,7 @@ namespace ZalroDex.Ui.Main
                                 // Substring throws. Characters 16 to 21, trimmed, are compared
                                 // with the dish's GoodsCode.
                                 str = text3.Substring(16, 6).Trim();
-                                bool flag26 = str == goodsCode;
-                                if (flag26)
+                                if (str == goodsCode)
                                 {
                                     text2 = text3;
                                     // Only the first matching entry is removed, once per delete.
@@ -367,8 +329,7 @@ namespace ZalroDex.Ui.Main
                             this.orderedCardRecords.Remove(text2);
                         }
                     }
-                    bool flag28 = this.CurrentBillItem != null;
-                    if (flag28)
+                    if (this.CurrentBillItem != null)
                     {
                         this.CurrentBillItem.IsSelected = false;
                     }
@@ -395,8 +356,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void SelectLastBillItem()
         {
-            bool flag29 = this.OrderPanel.Children.Count > 1;
-            if (flag29)
+            if (this.OrderPanel.Children.Count > 1)
             {
                 int num4 = 0;
                 int num5 = this.MBillItemsList.Count - 1;
@@ -404,8 +364,7 @@ namespace ZalroDex.Ui.Main
                 // suit main row. If none is found, index 0 is used.
                 while (num5 >= 0)
                 {
-                    bool flag30 = this.MBillItemsList[num5].SuitGroupID == 0;
-                    if (flag30)
+                    if (this.MBillItemsList[num5].SuitGroupID == 0)
                     {
                         num4 = num5;
                         break;
@@ -429,17 +388,14 @@ namespace ZalroDex.Ui.Main
         public void ShortCutCancelAll()
         {
             LogHelper.NotesToFile("@鼠标隐藏 -操作重单$");
-            bool flag = this.MBillItemsList.Count > 0;
-            if (flag)
+            if (this.MBillItemsList.Count > 0)
             {
                 CMessageBoxResult cmessageBoxResult = CMessageBox.Show(Constants.CancelAllComfirmation, "提示", CMessageBoxButton.YesNO);
-                bool flag2 = cmessageBoxResult == CMessageBoxResult.Yes;
-                if (flag2)
+                if (cmessageBoxResult == CMessageBoxResult.Yes)
                 {
                     // The count is checked again after the dialog, and the panel is reset only if
                     // items remain.
-                    bool flag3 = this.MBillItemsList.Count > 0;
-                    if (flag3)
+                    if (this.MBillItemsList.Count > 0)
                     {
                         this.InitialPanel();
                         this.ShowWelcomeTags(true, 0);
@@ -448,22 +404,19 @@ namespace ZalroDex.Ui.Main
             }
             // The GQ refresh runs even when the user declines or the bill is empty. Table mode
             // always refreshes; other modes refresh only when online.
-            bool flag4 = BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString();
-            if (flag4)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
             else
             {
-                bool isOnLine = this.IsOnLine;
-                if (isOnLine)
+                if (this.IsOnLine)
                 {
                     this.OnlineUpdateGQ();
                 }
             }
             // The string list is emptied on every cancel, whether or not the bill was cleared.
-            bool flag6 = this.orderedCardRecords != null;
-            if (flag6)
+            if (this.orderedCardRecords != null)
             {
                 this.orderedCardRecords.Clear();
             }
@@ -475,21 +428,18 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         public void ClearAll()
         {
-            bool flag = this.MBillItemsList.Count > 0;
-            if (flag)
+            if (this.MBillItemsList.Count > 0)
             {
                 this.InitialPanel();
                 this.ShowWelcomeTags(true, 0);
             }
-            bool flag2 = BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString();
-            if (flag2)
+            if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
             {
                 this.TableUpdateGQ();
             }
             else
             {
-                bool isOnLine = this.IsOnLine;
-                if (isOnLine)
+                if (this.IsOnLine)
                 {
                     this.OnlineUpdateGQ();
                 }
@@ -499,20 +449,17 @@ namespace ZalroDex.Ui.Main
         public void ShortCutSuspend()
         {
             // A bill in refund mode cannot be suspended.
-            bool flag = this.type == tradetype.retreat;
-            if (flag)
+            if (this.type == tradetype.retreat)
             {
                 CMessageBox.Show(Constants.RefundingNotSuspend);
             }
             else
             {
-                bool flag2 = this.MBillItemsList.Count > 0;
-                if (flag2)
+                if (this.MBillItemsList.Count > 0)
                 {
                     // In table mode only the log line is written, and the bill is not suspended
                     // here.
-                    bool flag3 = this.enumPosMainModeType == EnumPosMainModeType.Table;
-                    if (flag3)
+                    if (this.enumPosMainModeType == EnumPosMainModeType.Table)
                     {
                         LogHelper.NotesToFile("@鼠标隐藏 -操作挂单$");
                     }
@@ -538,8 +485,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // With an empty bill the same key recalls a suspended bill, but only if one
                     // exists.
-                    bool flag4 = this.SuspendCount > 0;
-                    if (flag4)
+                    if (this.SuspendCount > 0)
                     {
                         LogHelper.NotesToFile("@鼠标隐藏 -操作取单$");
                         SuspendBill suspendBill = new SuspendBill();
@@ -572,8 +518,7 @@ namespace ZalroDex.Ui.Main
         {
             // Module 100 must be permitted. Otherwise the method does nothing and shows no
             // message.
-            bool flag = !BaseService.CheckModulePermission(100);
-            if (!flag)
+            if (BaseService.CheckModulePermission(100))
             {
                 LogHelper.NotesToFile("@鼠标隐藏 -商品资料$");
                 GlobalData.BaseDataWindow = new BaseData();
@@ -584,8 +529,7 @@ namespace ZalroDex.Ui.Main
                 this.InitProductTypeControls();
                 this.ShowProductType();
                 this.ShowAllProduct();
-                bool isOnLine = this.IsOnLine;
-                if (isOnLine)
+                if (this.IsOnLine)
                 {
                     this.UpdateGQ();
                 }
@@ -595,12 +539,10 @@ namespace ZalroDex.Ui.Main
         public void ShortCutDrawer()
         {
             // Opening the drawer needs PushDrawer permission, or authorization by another user.
-            bool flag = !BaseService.CheckPermission(EnumPermission.PushDrawer);
-            if (flag)
+            if (!BaseService.CheckPermission(EnumPermission.PushDrawer))
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
-                bool flag2 = BaseService.UserAuth(EnumPermission.PushDrawer) == null;
-                if (flag2)
+                if (BaseService.UserAuth(EnumPermission.PushDrawer) == null)
                 {
                     return;
                 }
@@ -611,12 +553,10 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutVIP()
         {
-            bool flag = !BaseService.CheckPermission(EnumPermission.MemberMgmt);
-            if (flag)
+            if (!BaseService.CheckPermission(EnumPermission.MemberMgmt))
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
-                bool flag2 = BaseService.UserAuth(EnumPermission.MemberMgmt) == null;
-                if (flag2)
+                if (BaseService.UserAuth(EnumPermission.MemberMgmt) == null)
                 {
                     return;
                 }
@@ -634,8 +574,7 @@ namespace ZalroDex.Ui.Main
         {
             // No other user can authorize here. Without HandOverMgmt permission only the warning
             // is shown.
-            bool flag = !BaseService.CheckPermission(EnumPermission.HandOverMgmt);
-            if (flag)
+            if (!BaseService.CheckPermission(EnumPermission.HandOverMgmt))
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
             }
@@ -649,12 +588,10 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutReport()
         {
-            bool flag = !BaseService.CheckPermission(EnumPermission.ReportCenter);
-            if (flag)
+            if (!BaseService.CheckPermission(EnumPermission.ReportCenter))
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
-                bool flag2 = BaseService.UserAuth(EnumPermission.ReportCenter) == null;
-                if (flag2)
+                if (BaseService.UserAuth(EnumPermission.ReportCenter) == null)
                 {
                     return;
                 }
@@ -675,8 +612,7 @@ namespace ZalroDex.Ui.Main
         {
             // No other user can authorize here. Without the Setting permission only the warning is
             // shown.
-            bool flag = !BaseService.CheckPermission(EnumPermission.Setting);
-            if (flag)
+            if (!BaseService.CheckPermission(EnumPermission.Setting))
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);
             }
@@ -692,15 +628,13 @@ namespace ZalroDex.Ui.Main
         {
             // The online check comes before the permission check, so offline terminals never ask
             // about permission.
-            bool flag = !this.IsOnLine;
-            if (flag)
+            if (!this.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
             }
             else
             {
-                bool flag2 = !BaseService.CheckPermission(EnumPermission.StockMgmt);
-                if (flag2)
+                if (!BaseService.CheckPermission(EnumPermission.StockMgmt))
                 {
                     CMessageBox.Show(Constants.ModulePermitWarning);
                 }
@@ -715,15 +649,13 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutPromotionMgmt()
         {
-            bool flag = !this.IsOnLine;
-            if (flag)
+            if (!this.IsOnLine)
             {
                 CMessageBox.Show(Constants.OfflineExecutionWaning);
             }
             else
             {
-                bool flag2 = !BaseService.CheckPermission(EnumPermission.PromotionMgmt);
-                if (flag2)
+                if (!BaseService.CheckPermission(EnumPermission.PromotionMgmt))
                 {
                     CMessageBox.Show(Constants.ModulePermitWarning);
                 }

@@ -50,19 +50,19 @@ namespace ZalroDex.Ui.Main
             {
                 foreach (UserControl userControl in this.ShowPanel.Children)
                 {
-                    bool flag6;
+                    bool isWarnedProductTile;
                     // The tag is checked first because only tiles tagged "商品" hold a productInfo
                     // in Content. The cast below would throw on any other tile.
                     if (userControl.Tag.ToString() == "商品")
                     {
                         List<ProductWarnInfo> getProductWarnData = this.GetProductWarnData;
-                        flag6 = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0);
+                        isWarnedProductTile = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0);
                     }
                     else
                     {
-                        flag6 = false;
+                        isWarnedProductTile = false;
                     }
-                    if (flag6)
+                    if (isWarnedProductTile)
                     {
                         List<ProductWarnInfo> getProductWarnData2 = this.GetProductWarnData;
                         // The first warning entry for this dish always has productid ==
@@ -211,8 +211,8 @@ namespace ZalroDex.Ui.Main
                         // quantities go straight on.
                         if (this.CurrentBillItem.GoodsNum == 1m)
                         {
-                            string text = "@您确定要删除菜品 " + this.CurrentBillItem.GoodsName + " 吗?";
-                            CMessageBoxResult cmessageBoxResult = CMessageBox.Show(text, "提示", CMessageBoxButton.YesNO);
+                            string confirmText = "@您确定要删除菜品 " + this.CurrentBillItem.GoodsName + " 吗?";
+                            CMessageBoxResult cmessageBoxResult = CMessageBox.Show(confirmText, "提示", CMessageBoxButton.YesNO);
                             if (cmessageBoxResult != CMessageBoxResult.Yes)
                             {
                                 return;
@@ -264,8 +264,8 @@ namespace ZalroDex.Ui.Main
                     {
                         // SuitID and TempID are copied before the main row is removed, because the
                         // detail rows are found by these values afterwards.
-                        long num = this.CurrentBillItem.SuitID;
-                        long num2 = this.CurrentBillItem.TempID;
+                        long suitID = this.CurrentBillItem.SuitID;
+                        long suitTempID = this.CurrentBillItem.TempID;
                         this.MBT = 0;
                         this.removedSuitQty = this.CurrentBillItem.GoodsNum;
                         // The suit's main row is removed first. Its detail rows are the ones with
@@ -273,12 +273,12 @@ namespace ZalroDex.Ui.Main
                         this.RemoveBillItems(this.MBillItemsList.IndexOf(this.CurrentBillItem), 0, 0m, true);
                         if (this.MBillItemsList.Count<billItemInfo>() > 0)
                         {
-                            int num3 = this.MBillItemsList.Count<billItemInfo>();
+                            int itemCount = this.MBillItemsList.Count<billItemInfo>();
                             // The loop runs backwards, so removing row i does not shift the
                             // indexes still to be visited.
-                            for (int i = num3 - 1; i >= 0; i--)
+                            for (int i = itemCount - 1; i >= 0; i--)
                             {
-                                if (this.MBillItemsList[i].SuitID == num && this.MBillItemsList[i].TempID == num2 && this.MBillItemsList[i].SuitGroupID > 0)
+                                if (this.MBillItemsList[i].SuitID == suitID && this.MBillItemsList[i].TempID == suitTempID && this.MBillItemsList[i].SuitGroupID > 0)
                                 {
                                     this.RemoveBillItems(i, this.MBT, 0m, true);
                                 }
@@ -311,22 +311,22 @@ namespace ZalroDex.Ui.Main
                         if (this.orderedCardRecords != null && this.CurrentBillItem != null)
                         {
                             string goodsCode = this.CurrentBillItem.GoodsCode;
-                            string str = "";
-                            string text2 = "";
-                            foreach (string text3 in this.orderedCardRecords)
+                            string recordCode = "";
+                            string matchedRecord = "";
+                            foreach (string record in this.orderedCardRecords)
                             {
                                 // Each stored string must be at least 22 characters long, or
                                 // Substring throws. Characters 16 to 21, trimmed, are compared
                                 // with the dish's GoodsCode.
-                                str = text3.Substring(16, 6).Trim();
-                                if (str == goodsCode)
+                                recordCode = record.Substring(16, 6).Trim();
+                                if (recordCode == goodsCode)
                                 {
-                                    text2 = text3;
+                                    matchedRecord = record;
                                     // Only the first matching entry is removed, once per delete.
                                     break;
                                 }
                             }
-                            this.orderedCardRecords.Remove(text2);
+                            this.orderedCardRecords.Remove(matchedRecord);
                         }
                     }
                     if (this.CurrentBillItem != null)
@@ -358,23 +358,23 @@ namespace ZalroDex.Ui.Main
         {
             if (this.OrderPanel.Children.Count > 1)
             {
-                int num4 = 0;
-                int num5 = this.MBillItemsList.Count - 1;
+                int lastRowIndex = 0;
+                int index = this.MBillItemsList.Count - 1;
                 // Suit detail rows (SuitGroupID > 0) are skipped, so focus lands on a dish or a
                 // suit main row. If none is found, index 0 is used.
-                while (num5 >= 0)
+                while (index >= 0)
                 {
-                    if (this.MBillItemsList[num5].SuitGroupID == 0)
+                    if (this.MBillItemsList[index].SuitGroupID == 0)
                     {
-                        num4 = num5;
+                        lastRowIndex = index;
                         break;
                     }
-                    num5--;
+                    index--;
                 }
-                this.OrderPanel.Children[num4 + 1].Focus();
-                UserControl userControl = this.OrderPanel.Children[num4 + 1] as UserControl;
-                billItemInfo billItemInfo2 = (billItemInfo)userControl.Content;
-                this.CurrentBillItem = billItemInfo2;
+                this.OrderPanel.Children[lastRowIndex + 1].Focus();
+                UserControl userControl = this.OrderPanel.Children[lastRowIndex + 1] as UserControl;
+                billItemInfo lastBillItem = (billItemInfo)userControl.Content;
+                this.CurrentBillItem = lastBillItem;
                 this.CurrentBillItem.IsSelected = true;
             }
             else

@@ -166,23 +166,23 @@ namespace ZalroDex.Ui.Main
 
             CalculateTotalAmount();
             //根据ID去更新账单中的商品
-            var ie = MBillItemsList.FirstOrDefault(m => m.ID == items.ID && m.TempID == items.TempID);
-            if (ie != null)
+            var existingItem = MBillItemsList.FirstOrDefault(m => m.ID == items.ID && m.TempID == items.TempID);
+            if (existingItem != null)
             {
                 #region 自动定位账单中的商品
                 // This scrolls in proportion to the line's one-based Index. Example: Index 6 in a
                 // 10-line bill scrolls to 50% of the extent height.
-                double per = (ie.Index - 1) / (double)MBillItemsList.Count;
+                double per = (existingItem.Index - 1) / (double)MBillItemsList.Count;
 
                 double v1 = OrderScroller.VerticalOffset; // 获取垂直偏移量  
-                double v = OrderScroller.ExtentHeight; // 获取高度 
+                double extentHeight = OrderScroller.ExtentHeight; // 获取高度 
                 //自动定位账单中的商品 
-                OrderScroller.ScrollToVerticalOffset(v * per);
+                OrderScroller.ScrollToVerticalOffset(extentHeight * per);
 
                 #endregion 自动定位账单中的商品
                 //修改了叫起厨房商品的份数
-                ie.CallDishFlag = items.CallDishFlag;
-                ie.HangDishFlag = items.HangDishFlag;
+                existingItem.CallDishFlag = items.CallDishFlag;
+                existingItem.HangDishFlag = items.HangDishFlag;
             }
             if (CurrentBillItem != null)
             {
@@ -591,9 +591,9 @@ namespace ZalroDex.Ui.Main
             //垂直方向：VerticalOffset 对应 ScrollableHeight
             //水平方向：HorizontalOffset 对应 ScrollableWidth
             double v1 = OrderScroller.VerticalOffset; // 获取垂直偏移量  
-            double v = OrderScroller.ExtentHeight; // 获取高度 
+            double extentHeight = OrderScroller.ExtentHeight; // 获取高度 
             //自动定位账单中的最后一个商品 
-            OrderScroller.ScrollToVerticalOffset(v);
+            OrderScroller.ScrollToVerticalOffset(extentHeight);
 
             #endregion 自动定位账单中的商品
             InputProductCode = "";

@@ -100,7 +100,7 @@ namespace ZalroDex.Ui.Main
         }
 
         //效期、数量选择
-        private void SettleGQZT(bool a = false)
+        private void SettleGQZT(bool skipStockRemove = false)
         {
             decimal OldNum = CurrentBillItem.GoodsNum;
             FileHelper.NotesToFile("快捷键-改价");
@@ -120,13 +120,13 @@ namespace ZalroDex.Ui.Main
                 settle.CurrentBillItem = CurrentBillItem;
                 settle.IsGQ = true;
             }
-            bool? bb = settle.ShowDialog();
-            if (bb == true)
+            bool? dialogResult = settle.ShowDialog();
+            if (dialogResult == true)
             {
                 CurrentBillItem.changeQtyFlag = 1;
                 // After a confirmed change the difference from the old quantity is passed on, e.g.
-                // 3 to 5 passes +2. The flag a skips this, and a zero quantity never passes it.
-                if (CurrentBillItem.GoodsNum > 0 && !a)
+                // 3 to 5 passes +2. The flag skipStockRemove skips this, and a zero quantity never passes it.
+                if (CurrentBillItem.GoodsNum > 0 && !skipStockRemove)
                 {
                     leftOqtyRemove(CurrentBillItem, CurrentBillItem.GoodsNum - OldNum, true);
                 }

@@ -307,18 +307,18 @@ namespace ZalroDex.Ui.Main
 
         public string GetRemarkWords(ZalroDex.Entity.billItemInfo item)
         {
-            string rw = "";
+            string remarkMark = "";
             // The checks run from lowest to highest priority and each match overwrites the last,
             // so only one mark is shown. Call dish beats hold, which beats edit quantity, then
             // hurry, then gift, then discount. Discount only counts when strictly between 0 and
             // 100, so 0 and 100 show no mark.
-            if (item.Discount > 0 && item.Discount < 100) rw = "Ⅾ";
-            if (item.PresentFlag == 1) rw = "Ⅽ";
-            if (item.HurryFlag == 1) rw = "Ⅿ";
-            if (item.EditNumFlag == 1) rw = "Ⅰ";
-            if (item.HangDishFlag == 1) rw = "Ⅹ";
-            if (item.CallDishFlag == 1) rw = "召";
-            return rw;
+            if (item.Discount > 0 && item.Discount < 100) remarkMark = "Ⅾ";
+            if (item.PresentFlag == 1) remarkMark = "Ⅽ";
+            if (item.HurryFlag == 1) remarkMark = "Ⅿ";
+            if (item.EditNumFlag == 1) remarkMark = "Ⅰ";
+            if (item.HangDishFlag == 1) remarkMark = "Ⅹ";
+            if (item.CallDishFlag == 1) remarkMark = "召";
+            return remarkMark;
         }
 
         public void ShortCutPresent()
@@ -703,20 +703,20 @@ namespace ZalroDex.Ui.Main
                 if (memo.ID > 0)
                 {
                     // 判断CurrentBillItem 备注集合中是否存在当前备注，存在就删除，不存在就加进去
-                    var dd = CurrentBillItem.SaleMemoList.FirstOrDefault(m => m.MemoID == memo.ID);
-                    if (dd != null)
+                    var saleMemo = CurrentBillItem.SaleMemoList.FirstOrDefault(m => m.MemoID == memo.ID);
+                    if (saleMemo != null)
                     {
-                        CurrentBillItem.SaleMemoList.Remove(dd);
+                        CurrentBillItem.SaleMemoList.Remove(saleMemo);
                     }
                     else
                     {
-                        dd = new saleMemoInfo();
-                        dd.MemoID = memo.ID;
-                        dd.MemoName = memo.Name;
-                        dd.IType = memo.IType;
-                        dd.Price = memo.Price;
+                        saleMemo = new saleMemoInfo();
+                        saleMemo.MemoID = memo.ID;
+                        saleMemo.MemoName = memo.Name;
+                        saleMemo.IType = memo.IType;
+                        saleMemo.Price = memo.Price;
 
-                        CurrentBillItem.SaleMemoList.Add(dd);
+                        CurrentBillItem.SaleMemoList.Add(saleMemo);
                     }
                     CurrentBillItem.MemoDesc = BaseService.GetMemoDesc(CurrentBillItem.SaleMemoList); ;
 

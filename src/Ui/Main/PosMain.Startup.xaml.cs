@@ -373,13 +373,13 @@ namespace ZalroDex.Ui.Main
                                 }
                             }
                         }
-                        decimal d1 = detailList.Sum(m => m.RRAmt);
-                        decimal d2 = recepaylist.Sum(m => m.PayAmt) ?? 0;
+                        decimal detailTotal = detailList.Sum(m => m.RRAmt);
+                        decimal payTotal = recepaylist.Sum(m => m.PayAmt) ?? 0;
                         // A receipt is printed if it was never flagged (prnreceiptflag 0), or if
                         // its total matches both the detail sum and the payment sum. For example,
                         // with RRAmt 50, detail RRAmt 30 + 20 and payments 40 + 10, it prints. It
                         // also needs at least one detail row and one payment row.
-                        if ((master.prnreceiptflag == 0 || (master.RRAmt == d1 && master.RRAmt == d2))
+                        if ((master.prnreceiptflag == 0 || (master.RRAmt == detailTotal && master.RRAmt == payTotal))
                             && detailList.Count > 0 && recepaylist.Count > 0)//打印
                         {
                             // Takeout bills (BillType 2) are printed here only when the QR-code

@@ -104,7 +104,7 @@ namespace ZalroDex.Ui.Main
             long specId = item.SpecID;
             if (productId == 0)
                 return;
-            decimal gn = 0;
+            decimal totalGoodsNum = 0;
             foreach (billItemInfo cartItem in MBillItemsList)
             {
                 // Gift lines, discounted lines and special-price lines do not count toward the
@@ -112,13 +112,13 @@ namespace ZalroDex.Ui.Main
                 if (cartItem.PresentFlag == 1 || cartItem.Discount != 100 || cartItem.SpecpriceFlag == 1)
                     continue;
                 // Promotional lines are excluded so that the lines this method adds never feed
-                // back into gn.
+                // back into totalGoodsNum.
                 if (cartItem.ID == productId && cartItem.SpecID == specId && (cartItem.PromFlag != 1))
                 {
-                    gn += cartItem.GoodsNum;
+                    totalGoodsNum += cartItem.GoodsNum;
                 }
             }
-            prodPromotionMasterInfo promaster = PromotionService.CheckX2X(productId, (int)specId, gn);
+            prodPromotionMasterInfo promaster = PromotionService.CheckX2X(productId, (int)specId, totalGoodsNum);
             if (promaster == null)
             {
                 //移除优惠的时候
@@ -190,9 +190,9 @@ namespace ZalroDex.Ui.Main
                 {
                     if (promaster.Type == 1) //赠送商品
                     {
-                        // Integer truncation means only complete sets earn gifts. For example, gn
+                        // Integer truncation means only complete sets earn gifts. For example, totalGoodsNum
                         // 5 with Qty 2 gives 2.
-                        int multiple = (int)(gn / promaster.Qty);
+                        int multiple = (int)(totalGoodsNum / promaster.Qty);
                         detailList = PromotionService.GetPromDetailList(promaster.ID);
                         foreach (var d in detailList)
                         {
@@ -203,7 +203,7 @@ namespace ZalroDex.Ui.Main
                             // Target is the per-set gift quantity times the number of complete
                             // sets, minus what the cart already holds for that product and spec
                             // outside gift lines. Existing promotional lines for this product count
-                            // toward the detail of the same product and spec. For example, Qty 3 and gn 7 give multiple
+                            // toward the detail of the same product and spec. For example, Qty 3 and totalGoodsNum 7 give multiple
                             // 2; with detail Qty 1 and one such item already in the cart, qty is
                             // 1.
                             var qty = d.Qty * multiple - MBillItemsList.ToList().FindAll(es => {
@@ -296,10 +296,10 @@ namespace ZalroDex.Ui.Main
                         f.PromFlag != 1 && f.Discount == 100 && f.PresentFlag != 1 && f.SpecpriceFlag != 1 &&
                         ("," + promaster.ProdIDs + ",").Contains("," + f.TypeID + ",")).GroupBy(p => p.TypeID).Select(f => f.First()).ToList();
                     decimal count = AmountGroup.Sum(f => f.GoodsAmount);
-                    // The number of extra sets is the set count of gn minus the set count already
+                    // The number of extra sets is the set count of totalGoodsNum minus the set count already
                     // covered by the grouped amount. A positive value adds promotional lines, a
                     // negative value removes them, and zero changes nothing.
-                    int multiple = (int)(gn / promaster.Qty) - (int)(count / promaster.Qty);
+                    int multiple = (int)(totalGoodsNum / promaster.Qty) - (int)(count / promaster.Qty);
                     if (multiple != 0)
                     {
                         string timeFlag;

@@ -280,9 +280,9 @@ namespace ZalroDex.Ui.Main
         {
             return tradeType;
         }
-        private void SetTradeType(ZalroDex.Service.tradetype a)
+        private void SetTradeType(ZalroDex.Service.tradetype value)
         {
-            tradeType = a;
+            tradeType = value;
         }
         /// <summary>
         /// Setting this property updates tradeType and notifies bindings. Assigning the field
@@ -304,9 +304,9 @@ namespace ZalroDex.Ui.Main
         {
             return tradeType1;
         }
-        private void SetTradeType1(ZalroDex.Service.tradetype a)
+        private void SetTradeType1(ZalroDex.Service.tradetype value)
         {
-            tradeType1 = a;
+            tradeType1 = value;
         }
         /// <summary>
         /// Works like the type property, but backed by the separate field tradeType1.
@@ -691,7 +691,7 @@ namespace ZalroDex.Ui.Main
         /// One-shot start-up step for the external meal-order program. It is deferred to a timer
         /// tick because the window handle does not exist until the window has been shown.
         /// </summary>
-        private void MealOrderTimer_Tick(object a, System.EventArgs c)
+        private void MealOrderTimer_Tick(object sender, System.EventArgs e)
         {
             // Stopped first so the hook is added and the external program is started only once. A
             // second tick would add a duplicate hook and launch the program again.
@@ -702,10 +702,10 @@ namespace ZalroDex.Ui.Main
             // WindowInteropHelper.Handle is IntPtr.Zero until the window's HWND has been created.
             // FromHwnd would then return null and AddHook would throw.
             winHandle = new System.Windows.Interop.WindowInteropHelper(this).Handle;
-            System.Windows.Interop.HwndSource d = System.Windows.Interop.HwndSource.FromHwnd(winHandle);
+            System.Windows.Interop.HwndSource hwndSource = System.Windows.Interop.HwndSource.FromHwnd(winHandle);
             // Window messages from other processes, such as WM_COPYDATA or WMA_InterPro, reach
             // WpfHandleWinowMsg only through this hook.
-            d.AddHook(new System.Windows.Interop.HwndSourceHook(WpfHandleWinowMsg));
+            hwndSource.AddHook(new System.Windows.Interop.HwndSourceHook(WpfHandleWinowMsg));
             // The handle is passed as decimal text so the external program can address its
             // messages back to this window.
             ZalroDex.Service.BaseService.StartOrEndMealOrderExe(true, winHandle.ToString());
@@ -716,7 +716,7 @@ namespace ZalroDex.Ui.Main
         /// The handler may run on the socket thread rather than the UI thread, so anything it
         /// reaches in the UI has to be marshalled through the Dispatcher.
         /// </summary>
-        private void SocketHelper_MyEvent(object a, MyEventArgs c)
+        private void SocketHelper_MyEvent(object sender, MyEventArgs e)
         {
             ZalroDex.Service.SocketPrintService.SocketPrint(socketHelper);
         }

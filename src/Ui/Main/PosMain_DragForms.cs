@@ -340,19 +340,19 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 桌台退菜
         /// </summary>
-        /// <param name="a"></param>
-        private void UpdateRemoveBillItems(int a)
+        /// <param name="index"></param>
+        private void UpdateRemoveBillItems(int index)
         {
             LogHelper.NotesToFile("桌台退菜删除OrderPanel菜品");
-            // OrderPanel.Children is offset by one from MBillItemsList, so row a of the list is
-            // child a + 1; removing the control first keeps both indices aligned before the list
+            // OrderPanel.Children is offset by one from MBillItemsList, so row index of the list is
+            // child index + 1; removing the control first keeps both indices aligned before the list
             // shrinks.
-            OrderPanel.Children.RemoveAt(a + 1);
-            MBillItemsList.Remove(MBillItemsList[a]);
+            OrderPanel.Children.RemoveAt(index + 1);
+            MBillItemsList.Remove(MBillItemsList[index]);
 
             if (GlobalData.SysParainfo.OtherScreen == "1" && GlobalData.TWD != null)
             {
-                GlobalData.TWD.RemoveBillItems(a);
+                GlobalData.TWD.RemoveBillItems(index);
             }
         }
         #endregion 

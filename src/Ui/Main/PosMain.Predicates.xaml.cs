@@ -59,7 +59,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        private bool SearchViewEqution1(billItemInfo a) => a.ID == CurrentBillItem.ID && a.SpecID == CurrentBillItem.SpecID;
+        private bool IsSameProductAndSpecAsCurrentItem(billItemInfo a) => a.ID == CurrentBillItem.ID && a.SpecID == CurrentBillItem.SpecID;
         /// <summary>
         /// 获取编辑区商品
         /// </summary>

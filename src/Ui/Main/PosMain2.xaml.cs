@@ -390,7 +390,7 @@ namespace ZalroDex.Ui.Main
                             // the quantities of the remaining set components are recalculated.
                             if ((decimal)MBT != removedSuitQty)
                             {
-                                billItemInfo BItem = MBillItemsList.FirstOrDefault(SearchViewEqution1);
+                                billItemInfo BItem = MBillItemsList.FirstOrDefault(IsSameProductAndSpecAsCurrentItem);
                                 if (BItem != null)
                                 {
                                     this.CalcSuitDetailGoodsNums(BItem, 0, 0);

@@ -303,13 +303,13 @@ namespace ZalroDex.Ui.Main
             {
                 PageUp_MouseLeftButtonUp_1(null, null);
             }
-            else if (e.Key == Key.Add)//issue
+            else if (e.Key == Key.Add)
             {
                 FileHelper.NotesToFile("PosMain->TxtBarCode_KeyUp->Key.Add");
                 TxtBarCode.Text = "";
                 ShortCutNumAdd();
             }
-            else if (e.Key == Key.Subtract) //issue
+            else if (e.Key == Key.Subtract)
             {
                 TxtBarCode.Text = "";
                 ShortCutNumDec();

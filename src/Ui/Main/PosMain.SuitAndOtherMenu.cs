@@ -127,7 +127,7 @@ namespace ZalroDex.Ui.Main
                             {
                                 if (MBillItemsList[i].SuitID == suitID && MBillItemsList[i].TempID == tempID)
                                 {
-                                    #region 1.7.3.6 核心套餐（点选零数量时，删除相同的套餐核心商品）
+                                    #region 核心套餐（点选零数量时，删除相同的套餐核心商品）
                                     var suitProductList = new List<suitProductInfo>();
                                     DbService.GetSuitProductInfo(MBillItemsList[i].SuitID, suitProductList);
                                     // Core dishes of the set, those with IsSelect "2", are removed
@@ -414,7 +414,7 @@ namespace ZalroDex.Ui.Main
         #region 弹出菜单事件
 
         /// <summary>
-        /// 1.7.3.2 新建会员（新建会员功能）
+        /// 新建会员（新建会员功能）
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -436,7 +436,7 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// 1.7.3.3 会员储值（弹出充值界面）
+        /// 会员储值（弹出充值界面）
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -459,7 +459,7 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// 1.7.3.4 会员查询（会员查询）
+        /// 会员查询（会员查询）
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -476,7 +476,7 @@ namespace ZalroDex.Ui.Main
 
 
         /// <summary>
-        /// 1.7.3.5 销售查询（弹出销售查询页面）
+        /// 销售查询（弹出销售查询页面）
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -492,8 +492,8 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// 1.7.3.7 交接班（弹出交接班页面）
-        /// 1.7.3.11 销售笔数（弹出【交接班小计】页面）
+        /// 交接班（弹出交接班页面）
+        /// 销售笔数（弹出【交接班小计】页面）
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -508,7 +508,7 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// 2.1.3 退货操作 （快捷键退货转换）
+        /// 退货操作 （快捷键退货转换）
         /// </summary>
         public void ShortCutRefund()
         {
@@ -527,7 +527,7 @@ namespace ZalroDex.Ui.Main
             {
                 return;
             }
-            #region 2.1.3.1 2.1.3.3 逻辑  (点击退货按钮时，退货｜正销售
+            #region 逻辑  (点击退货按钮时，退货｜正销售
             // Switching between sale and refund is allowed only on an empty bill, so lines already
             // entered never change direction.
             if (MBillItemsList.Count > 0)

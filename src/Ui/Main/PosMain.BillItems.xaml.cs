@@ -258,10 +258,10 @@ namespace ZalroDex.Ui.Main
                                 //规格录入
                                 GlobalData.specSelect = new SpecSelect(items);
 
-                                var er = GlobalData.specSelect.ShowDialog();
+                                var specDialogResult = GlobalData.specSelect.ShowDialog();
                                 // Cancelling the spec dialog abandons the whole add, so nothing is
                                 // put on the bill.
-                                if (er == false)
+                                if (specDialogResult == false)
                                 {
                                     CurGQFlag = 0;
                                     return;
@@ -337,8 +337,8 @@ namespace ZalroDex.Ui.Main
                                 //规格录入
                                 GlobalData.specSelect = new SpecSelect(items);
 
-                                var er = GlobalData.specSelect.ShowDialog();
-                                if (er == false)
+                                var specDialogResult = GlobalData.specSelect.ShowDialog();
+                                if (specDialogResult == false)
                                 {
                                     CurGQFlag = 0;
                                     return;
@@ -396,8 +396,8 @@ namespace ZalroDex.Ui.Main
                 if (items.CurFlag == 1)
                 {
                     Settle settle = new Settle(EnumSettle.CurProductPrice, "时价菜-", items);
-                    var dr = settle.ShowDialog();
-                    if (dr == false)
+                    var dialogResult = settle.ShowDialog();
+                    if (dialogResult == false)
                     {
                         return;
                     }
@@ -418,8 +418,8 @@ namespace ZalroDex.Ui.Main
                     if (GlobalData.SysParainfo.DigitalScalePort.ToLower() == "usb")
                     {
                         Settle settle1 = new Settle(EnumSettle.EditNumFlag, "计重类商品-", items);
-                        var dr = settle1.ShowDialog();
-                        if (dr == false)
+                        var dialogResult = settle1.ShowDialog();
+                        if (dialogResult == false)
                         {
                             return;
                         }
@@ -445,8 +445,8 @@ namespace ZalroDex.Ui.Main
                         {
                             //实时显示重量
                             GlobalData.elecShow = new ElecShow(items);
-                            var dr = GlobalData.elecShow.ShowDialog();
-                            if (dr == false)
+                            var dialogResult = GlobalData.elecShow.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 ElectronicService.closePort();
                                 return;
@@ -478,8 +478,8 @@ namespace ZalroDex.Ui.Main
                         {
                             //商品备注
                             GlobalData.memoWindow = new Memo(EnumWindowMemo.ProductMemo, items);
-                            var dr = GlobalData.memoWindow.ShowDialog();
-                            if (dr == false)
+                            var dialogResult = GlobalData.memoWindow.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 if (GlobalData.SysParainfo.MustSelectProductMemoFlag == "1")
                                 {

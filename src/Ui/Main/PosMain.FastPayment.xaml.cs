@@ -358,13 +358,13 @@ namespace ZalroDex.Ui.Main
         //打印日志下钻查看
         private void DataGridPrinter_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            printInfo pinfo = DataGridPrinter.SelectedItem as printInfo;
-            if (pinfo == null)
+            printInfo selectedPrinter = DataGridPrinter.SelectedItem as printInfo;
+            if (selectedPrinter == null)
             {
                 return;
             }
             // Every row selection opens a modal log window for that printer.
-            main.PRintlogQuery = new PrintLogQuery(pinfo);
+            main.PRintlogQuery = new PrintLogQuery(selectedPrinter);
             main.PRintlogQuery.ShowDialog();
 
         }

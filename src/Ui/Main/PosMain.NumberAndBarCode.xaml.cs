@@ -459,8 +459,8 @@ namespace ZalroDex.Ui.Main
                         }
                         else if (GlobalData.SysParainfo.IsFSCheckout == "1")
                         {
-                            bool res = BaseService.CheckPermission(EnumPermission.Pay);
-                            if (!res)
+                            bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+                            if (!hasPayPermission)
                             {
                                 CMessageBox.Show(Constants.ModulePermitWarning);
                                 if (BaseService.UserAuth(EnumPermission.Pay) == null)

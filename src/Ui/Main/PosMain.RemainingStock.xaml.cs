@@ -38,17 +38,17 @@ namespace ZalroDex.Ui.Main
                 // entry. In that case the product tile's leftOqty is not changed here, though the
                 // sold count still is.
                 bool MoreGq = false;
-                List<productSpecInfo> aa = new List<productSpecInfo>();
+                List<productSpecInfo> specList = new List<productSpecInfo>();
                 // Specifications are looked up for CurrentBillItem, not for bm, so MoreGq depends
                 // on whatever item is current when this runs.
-                DbService.GetProductSpecListWithName(CurrentBillItem.ID, aa);
+                DbService.GetProductSpecListWithName(CurrentBillItem.ID, specList);
                 // When MoreSpecRateGuQing is 1, MoreGq stays false, so the tile is updated even if
                 // the product has specification entries.
                 if (GlobalData.SysParainfo.MoreSpecRateGuQing != "1")
                 {
-                    if (aa.Count() > 0)
+                    if (specList.Count() > 0)
                     {
-                        foreach (var p in aa)
+                        foreach (var p in specList)
                         {
                             if (GetProductWarnData.Where(x => x.specid == p.ID).Count() > 0)
                             {
@@ -282,12 +282,12 @@ namespace ZalroDex.Ui.Main
             if (GetProductWarnData.Count > 0)
             {
                 bool MoreGq = false;
-                List<productSpecInfo> aa = new List<productSpecInfo>();
+                List<productSpecInfo> specList = new List<productSpecInfo>();
                 // This also reads specifications from CurrentBillItem rather than bm.
-                DbService.GetProductSpecListWithName(CurrentBillItem.ID, aa);
-                if (aa.Count() > 0)
+                DbService.GetProductSpecListWithName(CurrentBillItem.ID, specList);
+                if (specList.Count() > 0)
                 {
-                    foreach (var p in aa)
+                    foreach (var p in specList)
                     {
                         if (GetProductWarnData.Where(x => x.specid == p.ID).Count() > 0)
                         {

@@ -90,7 +90,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        printInfo g = new printInfo();
+                        printInfo receiptPrinter = new printInfo();
 
                         #region 前台小票打印
 
@@ -114,9 +114,9 @@ namespace ZalroDex.Ui.Main
                                 }
 
                                 List<PrnTicketInfo> lstPrintLine = new List<PrnTicketInfo>();
-                                g.sPrinterName = AppContext.CurrentSession.SysParainfo.ReceiptPrinterName;
+                                receiptPrinter.sPrinterName = AppContext.CurrentSession.SysParainfo.ReceiptPrinterName;
                                 printSendInfo printSendInfoInfo = new printSendInfo();
-                                printSendInfoInfo.Printer = g;
+                                printSendInfoInfo.Printer = receiptPrinter;
                                 // The slip defaults to 32 columns, and ReceiptLength falls back to
                                 // 32 when it is null, non-numeric or out of int range. With "48"
                                 // each row gets 40 columns for the name and 8 right-aligned

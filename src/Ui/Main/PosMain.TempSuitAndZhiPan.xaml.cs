@@ -168,9 +168,9 @@ namespace ZalroDex.Ui.Main
             SelectSuitBillItem = null;
             CalculateTotalAmount();
 
-            double all = OrderScroller.VerticalOffset;
-            double all2 = OrderScroller.ExtentHeight;
-            OrderScroller.ScrollToVerticalOffset(all2);
+            double verticalOffset = OrderScroller.VerticalOffset;
+            double extentHeight = OrderScroller.ExtentHeight;
+            OrderScroller.ScrollToVerticalOffset(extentHeight);
 
             InputProductCode = "";
             // The flag marks an empty bill, which makes the next card add refresh sold-out data

@@ -452,12 +452,12 @@ namespace ZalroDex.Ui.Main
             MBillItemsList.Add(item);
             CalculateTotalAmount();
 
-            UserControl b = new UserControl();
-            b.Content = item;
-            b.ContentTemplate = (DataTemplate)FindResource("ProductInOrder");
-            b.MouseLeftButtonUp += itemOrderUserControl_MouseLeftButtonUp;
-            b.MouseDoubleClick += itemOrderUserControl_MouseLeftButtonUp;
-            OrderPanel.Children.Add(b);
+            UserControl billItemControl = new UserControl();
+            billItemControl.Content = item;
+            billItemControl.ContentTemplate = (DataTemplate)FindResource("ProductInOrder");
+            billItemControl.MouseLeftButtonUp += itemOrderUserControl_MouseLeftButtonUp;
+            billItemControl.MouseDoubleClick += itemOrderUserControl_MouseLeftButtonUp;
+            OrderPanel.Children.Add(billItemControl);
 
             // The customer display receives the line only in combined-screen mode, and only when a
             // second screen exists.

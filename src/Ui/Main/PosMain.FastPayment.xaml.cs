@@ -531,7 +531,7 @@ namespace ZalroDex.Ui.Main
                 // The table is locked only when it has an open sale (SaleID > 0).
                 if (tableInfo!=null&&tableInfo.SaleID > 0)
                 {
-                    TableService.lockTable((long)tableInfo.SaleID);
+                    TableService.lockTable(tableInfo.SaleID);
                 }
                 TableUpdateGQ();
             }

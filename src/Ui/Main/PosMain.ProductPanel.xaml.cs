@@ -277,12 +277,12 @@ namespace ZalroDex.Ui.Main
             // Each tile width is the panel width divided by the configured tiles per row. For
             // example, 800/5 gives 160. The tile height is worked out the same way from the row
             // count.
-            double itemWidth = (double)((aWidth - 0) / rowGoodCount); //含单边border边框之后的宽度
+            double itemWidth = (aWidth - 0) / rowGoodCount; //含单边border边框之后的宽度
             ShowPanel.ItemWidth = (aWidth) / rowGoodCount;
 
             double aHeight = productAreaHeight;
             int rowGoodRowCount = int.Parse(GlobalData.SysParainfo.ShowGoodsRowCount);
-            double itemHeight = (double)((aHeight - 0) / rowGoodRowCount); //含单边border边框之后的高度
+            double itemHeight = (aHeight - 0) / rowGoodRowCount; //含单边border边框之后的高度
             ShowPanel.ItemHeight = (aHeight) / rowGoodRowCount;
 
 

@@ -286,7 +286,7 @@ namespace ZalroDex.Ui.Main
                         }
                         // When MBT and removedSuitQty differ after the removals, the detail quantities
                         // of the first remaining suit main item are recalculated.
-                        if ((decimal)this.MBT != this.removedSuitQty)
+                        if (this.MBT != this.removedSuitQty)
                         {
                             billItemInfo billItemInfo = this.MBillItemsList.FirstOrDefault(new Func<billItemInfo, bool>(this.IsCurrentTempSuitItem));
                             if (billItemInfo != null)

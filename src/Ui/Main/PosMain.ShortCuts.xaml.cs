@@ -55,8 +55,7 @@ namespace ZalroDex.Ui.Main
                     // in Content. The cast below would throw on any other tile.
                     if (userControl.Tag.ToString() == "商品")
                     {
-                        List<ProductWarnInfo> getProductWarnData = this.GetProductWarnData;
-                        isWarnedProductTile = (getProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0);
+                        isWarnedProductTile = (this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).Count<ProductWarnInfo>() > 0);
                     }
                     else
                     {
@@ -64,11 +63,10 @@ namespace ZalroDex.Ui.Main
                     }
                     if (isWarnedProductTile)
                     {
-                        List<ProductWarnInfo> getProductWarnData2 = this.GetProductWarnData;
                         // The first warning entry for this dish always has productid ==
                         // bm.GoodsID. So this test matches the tile whose product ID equals the
                         // dish's GoodsID.
-                        if (getProductWarnData2.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID)
+                        if (this.GetProductWarnData.Where((ProductWarnInfo lc) => lc.productid == bm.ID).First<ProductWarnInfo>().productid == ((productInfo)userControl.Content).ID)
                         {
                             if (t == 0m)
                             {
@@ -373,8 +371,7 @@ namespace ZalroDex.Ui.Main
                 }
                 this.OrderPanel.Children[lastRowIndex + 1].Focus();
                 UserControl userControl = this.OrderPanel.Children[lastRowIndex + 1] as UserControl;
-                billItemInfo lastBillItem = (billItemInfo)userControl.Content;
-                this.CurrentBillItem = lastBillItem;
+                this.CurrentBillItem = (billItemInfo)userControl.Content;
                 this.CurrentBillItem.IsSelected = true;
             }
             else

@@ -165,10 +165,10 @@ namespace ZalroDex.Ui.Main
                     CMessageBox.Show(Constants.MemberInfoNullTips);
                     return;
                 }
-                decimal decTm = TotalAmount;
+                decimal billTotal = TotalAmount;
                 // The balance must cover the whole bill, because a card payment is always for the
                 // exact total.
-                if (memberInfo.NowMoney < decTm)
+                if (memberInfo.NowMoney < billTotal)
                 {
                     CMessageBox.Show(Constants.MemberAmountNotEnoughPay);
                     return;
@@ -181,7 +181,7 @@ namespace ZalroDex.Ui.Main
                     // The prompt is skipped only for cards marked password-free, with a positive
                     // limit and a total within it. For example, with a limit of 100, a bill of 80
                     // skips the prompt, while a bill of 120 asks for the password.
-                    if (memberInfo.isnullpassword == 1 && decTm <= memberInfo.nosecretamt && memberInfo.nosecretamt > 0)
+                    if (memberInfo.isnullpassword == 1 && billTotal <= memberInfo.nosecretamt && memberInfo.nosecretamt > 0)
                     {
 
                     }
@@ -197,7 +197,7 @@ namespace ZalroDex.Ui.Main
                 #endregion
                 #region 提交支付
                 paywayInfo payWayInfo = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                AddPayment(payWayInfo, decTm, memberInfo);
+                AddPayment(payWayInfo, billTotal, memberInfo);
 
                 #endregion
             }

@@ -404,8 +404,8 @@ namespace ZalroDex.Ui.Main
                         if (CurrentProduct.SuitFlag == 1)
                         {
                             GlobalData.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);
-                            var bb = GlobalData.SuitChooseProduct.ShowDialog();
-                            if (bb == false)
+                            var dialogResult = GlobalData.SuitChooseProduct.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 return;
                             }
@@ -516,8 +516,8 @@ namespace ZalroDex.Ui.Main
                             window.productInfo = newProd;
                             window.FDID = GlobalData.SysParainfo.FDID;
                             window.ZDID = GlobalData.SysParainfo.ZDID;
-                            var bb = window.ShowDialog();
-                            if (bb == true)
+                            var dialogResult = window.ShowDialog();
+                            if (dialogResult == true)
                             {
                                 //匹配的商品录入成功，加入购物车
                                 itemInfo = new billItemInfo(newProd);

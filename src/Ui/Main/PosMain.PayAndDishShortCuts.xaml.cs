@@ -53,8 +53,8 @@ namespace ZalroDex.Ui.Main
         {
             // When the user lacks the permission, a warning is shown and another user may
             // authorise. A null result from UserAuth means no authorisation, and the action stops.
-            bool bFirstPayment = BaseService.CheckPermission(EnumPermission.Pay);
-            if (!bFirstPayment)
+            bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+            if (!hasPayPermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -88,8 +88,8 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutToGo()
         {
-            bool bFirstToGo = BaseService.CheckPermission(EnumPermission.ToGoOper);
-            if (!bFirstToGo)
+            bool hasToGoPermission = BaseService.CheckPermission(EnumPermission.ToGoOper);
+            if (!hasToGoPermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -122,8 +122,8 @@ namespace ZalroDex.Ui.Main
         {
             try
             {
-                bool bFirstPayment = BaseService.CheckPermission(EnumPermission.Pay);
-                if (!bFirstPayment)
+                bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+                if (!hasPayPermission)
                 {
                     ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -324,8 +324,8 @@ namespace ZalroDex.Ui.Main
         public void ShortCutPresent()
         {
 
-            bool bFirstGive = BaseService.CheckPermission(ZalroDex.Service.EnumPermission.Give);
-            if (!bFirstGive)
+            bool hasGivePermission = BaseService.CheckPermission(ZalroDex.Service.EnumPermission.Give);
+            if (!hasGivePermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 

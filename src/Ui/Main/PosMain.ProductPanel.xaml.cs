@@ -370,8 +370,8 @@ namespace ZalroDex.Ui.Main
             if (selectedType.ID == -999999 && CurLinID == TotalPages)
             {
                 UserControl usr = new UserControl();
-                productInfo pro = new productInfo();
-                usr.Content = pro;
+                productInfo placeholderProduct = new productInfo();
+                usr.Content = placeholderProduct;
                 usr.ToolTip = "点击设置热销商品";
                 usr.Tag = "商品";
                 usr.ContentTemplate = (DataTemplate)this.FindResource("商品模块2");
@@ -385,8 +385,8 @@ namespace ZalroDex.Ui.Main
         //设置热销商品
         private void usr_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            ProductHotSetting dl = new ProductHotSetting();
-            bool? result = dl.ShowDialog();
+            ProductHotSetting hotSettingDialog = new ProductHotSetting();
+            bool? result = hotSettingDialog.ShowDialog();
             if (result == true)
             {
                 // The hot-sellers group is reloaded only when the dialog returns true.
@@ -585,9 +585,9 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                List<productSpecInfo> sList = new List<productSpecInfo>();
-                DbService.GetProductSpecList(product.ID, sList);
-                if (sList.Count <= 0 && product.leftOqty <= 0)
+                List<productSpecInfo> specList = new List<productSpecInfo>();
+                DbService.GetProductSpecList(product.ID, specList);
+                if (specList.Count <= 0 && product.leftOqty <= 0)
                 {
                     if (product.IsGQ || (GetProductWarnData != null && GetProductWarnData.Where(g => g.productid == product.ID).Count() > 0))
                     {
@@ -632,8 +632,8 @@ namespace ZalroDex.Ui.Main
             billItemInfo CurBillItem = MBillItemsList.FirstOrDefault(c => c.GoodsCode == BarCode);  //查询购物篮里面是否有当前商品，有则赋值。没有则为null
             // Taps are merged into an existing basket line only when SystemAutoAccumCount is "0".
             // Otherwise every tap adds a new line.
-            bool CurrentNum = (CurBillItem != null && GlobalData.SysParainfo.SystemAutoAccumCount == "0");
-            if (CurrentNum)
+            bool mergeIntoExistingLine = (CurBillItem != null && GlobalData.SysParainfo.SystemAutoAccumCount == "0");
+            if (mergeIntoExistingLine)
             {
                 CurBillItem.GoodsNum++;      //购物篮中已有该商品,数量加1
                 // GoodsNum holds the quantity added by this tap, not the line total, so the sold

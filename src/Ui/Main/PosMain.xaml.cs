@@ -35,14 +35,14 @@ namespace ZalroDex.Ui.Main
             //CMD返回消息
             string m_Wparam = "";
             string m_lParam = "";
-            string result_index = "";
+            string replyText = "";
 
-            string WriteContent = "";
+            string receivedText = "";
             //转换为易理解的消息区域数据
             int wParams = 0;
             int Lparams = 0;
-            List<string> strReadLines = new List<string>();
-            List<string> strWrteToFileLines = new List<string>();
+            List<string> receivedLines = new List<string>();
+            List<string> replyLines = new List<string>();
             {
                 // Only the custom WMA_InterPro message is acted on; every other message falls
                 // through with handled left false, so WPF still processes it normally.
@@ -85,26 +85,26 @@ namespace ZalroDex.Ui.Main
                         }
                         else//下单
                         {
-                            strReadLines = BaseService.MealOrderReadFile(TransForUTF.DecodeString("WwAVFpiTgspYs1nOLY3S3KO4kXq7QHw=")+ Lparams + TransForUTF.DecodeString("IBEH1oCVWUdEDbw0sUcHfXw="));
-                            // A null or empty read leaves WriteContent empty, but processing and
+                            receivedLines = BaseService.MealOrderReadFile(TransForUTF.DecodeString("WwAVFpiTgspYs1nOLY3S3KO4kXq7QHw=")+ Lparams + TransForUTF.DecodeString("IBEH1oCVWUdEDbw0sUcHfXw="));
+                            // A null or empty read leaves receivedText empty, but processing and
                             // saving still run on that same list.
-                            if (strReadLines != null && strReadLines.Count() > 0) //广播收到的相关消息记录
+                            if (receivedLines != null && receivedLines.Count() > 0) //广播收到的相关消息记录
                             {
-                                foreach (var str in strReadLines)
+                                foreach (var str in receivedLines)
                                 {
-                                    WriteContent = WriteContent + str + TransForUTF.DecodeString("LGE=");
+                                    receivedText = receivedText + str + TransForUTF.DecodeString("LGE=");
                                 }
                             }
-                            NotesLogger.NotesToFile(TransForUTF.DecodeString("eYRQZWcK7WGF8l1HiIw4geKLCkXt7MVspODMabGku+YVK0CoutzxI3tfou5r")+ WriteContent);
+                            NotesLogger.NotesToFile(TransForUTF.DecodeString("eYRQZWcK7WGF8l1HiIw4geKLCkXt7MVspODMabGku+YVK0CoutzxI3tfou5r")+ receivedText);
                             // The processed lines are joined with a trailing separator after each
                             // item, so the saved text ends with one separator, or is empty if no
                             // lines come back.
-                            strWrteToFileLines = MealOrderInfoProcess(strReadLines);
-                            foreach (var str in strWrteToFileLines)
+                            replyLines = MealOrderInfoProcess(receivedLines);
+                            foreach (var str in replyLines)
                             {
-                                result_index = result_index + str + TransForUTF.DecodeString("LA==");
+                                replyText = replyText + str + TransForUTF.DecodeString("LA==");
                             }
-                            BaseService.MealOrderSaveFile(PubStaticResource.ConfigBaseDir+ TransForUTF.DecodeString("WwAVFpiTgspYs1nOLY3S3KO4kXq7QHw=")  + Lparams +  TransForUTF.DecodeString("IBEH1oCVWUdEDbw0sUcHfXw="), result_index);
+                            BaseService.MealOrderSaveFile(PubStaticResource.ConfigBaseDir+ TransForUTF.DecodeString("WwAVFpiTgspYs1nOLY3S3KO4kXq7QHw=")  + Lparams +  TransForUTF.DecodeString("IBEH1oCVWUdEDbw0sUcHfXw="), replyText);
                             // The helper gets the same lParam back with wParam 0, so it can match
                             // the reply to its request.
                             SendMessage(mealorderHandle, WMA_InterPro, new IntPtr(0), lParam);

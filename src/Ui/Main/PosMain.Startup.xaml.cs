@@ -169,12 +169,12 @@ namespace ZalroDex.Ui.Main
                 // is enabled.
                 if (TakeOutService.GetTakeOutFlag() == EncoderUtil.Decode("5"))
                 {
-                    Thread TakeOuthread = new Thread(TakeOutOrderLoop);
+                    Thread takeOutThread = new Thread(TakeOutOrderLoop);
                     // These worker threads are STA and background, so they do not keep the process
                     // alive after the window closes.
-                    TakeOuthread.SetApartmentState(ApartmentState.STA);
-                    TakeOuthread.IsBackground = true;
-                    TakeOuthread.Start();
+                    takeOutThread.SetApartmentState(ApartmentState.STA);
+                    takeOutThread.IsBackground = true;
+                    takeOutThread.Start();
                 }
 
                 // The dish-notify worker and its player are created only when the sound file
@@ -212,15 +212,15 @@ namespace ZalroDex.Ui.Main
             }
             if (BaseService.GetPayPluginSetup() == EncoderUtil.Decode("15"))
             {
-                Thread thp = new Thread(RefreshPayPluginSetup);
-                thp.SetApartmentState(ApartmentState.STA);
-                thp.IsBackground = true;
-                thp.Start();
+                Thread payPluginSetupThread = new Thread(RefreshPayPluginSetup);
+                payPluginSetupThread.SetApartmentState(ApartmentState.STA);
+                payPluginSetupThread.IsBackground = true;
+                payPluginSetupThread.Start();
 
-                Thread thp1 = new Thread(KillPayPluginsLoop);
-                thp1.SetApartmentState(ApartmentState.STA);
-                thp1.IsBackground = true;
-                thp1.Start();
+                Thread killPayPluginsThread = new Thread(KillPayPluginsLoop);
+                killPayPluginsThread.SetApartmentState(ApartmentState.STA);
+                killPayPluginsThread.IsBackground = true;
+                killPayPluginsThread.Start();
 
             }
 
@@ -235,10 +235,10 @@ namespace ZalroDex.Ui.Main
                 dispatcherTimer3.Interval = TimeSpan.FromSeconds(0.1);
                 dispatcherTimer3.Start();
             }
-            Thread th1 = new Thread(LogPosLogin);
-            th1.SetApartmentState(ApartmentState.STA);
-            th1.IsBackground = true;
-            th1.Start();
+            Thread loginLogThread = new Thread(LogPosLogin);
+            loginLogThread.SetApartmentState(ApartmentState.STA);
+            loginLogThread.IsBackground = true;
+            loginLogThread.Start();
             // The loading window closes after all setup above. The main window may still be hidden
             // next in favour of the table window.
             if (GlobalData.LoadingWindow != null)

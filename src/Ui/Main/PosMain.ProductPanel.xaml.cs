@@ -136,14 +136,14 @@ namespace ZalroDex.Ui.Main
 
             categoryControls = new List<UserControl>(); ; //商品分类控件列表
             secondRowCategoryControls = new List<UserControl>(); ; //商品分类控件列表
-            UserControl usr1 = new UserControl();
-            typeInfo typeInfo1 = new typeInfo();
-            typeInfo1.Name = "全部商品";
-            typeInfo1.ID = 0;
-            typeInfo1.SPID = GlobalData.SPID;
-            usr1.Content = typeInfo1;
-            usr1.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
-            usr1.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
+            UserControl allProductsTile = new UserControl();
+            typeInfo allProductsType = new typeInfo();
+            allProductsType.Name = "全部商品";
+            allProductsType.ID = 0;
+            allProductsType.SPID = GlobalData.SPID;
+            allProductsTile.Content = allProductsType;
+            allProductsTile.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
+            allProductsTile.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
 
 
             // The first child of sp1 is always kept and only the tiles added later are removed, so
@@ -153,46 +153,46 @@ namespace ZalroDex.Ui.Main
                 //移除以前的商品分类   Remove():移除指定的元素.RemoveAt()移除指定位置的元素.RemoveRange(n开始下标,m数量)移除从第n个位置起的m个元素
                 sp1.Children.RemoveRange(1, sp1.Children.Count - 1);//保留第一个,移除其余
             }
-            sp1.Children.Add(usr1);
+            sp1.Children.Add(allProductsTile);
 
 
             // Each category tile is taken as 90 units high. The division truncates, so 530 gives
             // 5.
             int showRowsCount = (int)(categoryAreaWidth / 90);//商品分类的个数
-            int indx = 1;
-            foreach (typeInfo taif in typeList)
+            int categoryPosition = 1;
+            foreach (typeInfo categoryType in typeList)
             {
-                indx++;
-                UserControl usr = new UserControl();
+                categoryPosition++;
+                UserControl categoryTile = new UserControl();
 
-                taif.ShowWidth = int.Parse(GlobalData.SysParainfo.ProductTypeTemplateWidth);//分类列表宽度
-                usr.Content = taif;
-                usr.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
-                usr.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
+                categoryType.ShowWidth = int.Parse(GlobalData.SysParainfo.ProductTypeTemplateWidth);//分类列表宽度
+                categoryTile.Content = categoryType;
+                categoryTile.ContentTemplate = (DataTemplate)this.FindResource("商品分类模板");
+                categoryTile.PreviewMouseLeftButtonUp += new MouseButtonEventHandler(ProductType_MouseLeftButtonUp);
 
-                // indx is raised before the check, so the first category has value 2. With
+                // categoryPosition is raised before the check, so the first category has value 2. With
                 // categoryAreaWidth 540, showRowsCount is 6 and categories from the fifth onward
                 // go to the second panel. When the two-row mode is off, all categories go to the
                 // first panel.
-                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && indx > showRowsCount)
+                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && categoryPosition > showRowsCount)
                 {
-                    secondRowCategoryControls.Add(usr);
+                    secondRowCategoryControls.Add(categoryTile);
                 }
                 else
                 {
-                    categoryControls.Add(usr);
+                    categoryControls.Add(categoryTile);
                 }
             }
 
             //加入全部商品
-            typeList.Insert(0, typeInfo1);
+            typeList.Insert(0, allProductsType);
         }
 
         //商品分类鼠标左键抬起
         private void ProductType_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            typeInfo tif = (typeInfo)(sender as UserControl).Content;
-            RefreshProductByType(tif);
+            typeInfo productType = (typeInfo)(sender as UserControl).Content;
+            RefreshProductByType(productType);
         }
 
 
@@ -314,11 +314,11 @@ namespace ZalroDex.Ui.Main
             #endregion
 
             #region //根据不同方式显示商品
-            string temp = "商品模块2";   //默认商品模板
+            string templateKey = "商品模块2";   //默认商品模板
 
             if (GlobalData.SysParainfo.PosProductShowMode == "2")
             {
-                temp = "商品模块3";
+                templateKey = "商品模块3";
             }
             #endregion
 
@@ -328,57 +328,57 @@ namespace ZalroDex.Ui.Main
             for (int i = startIndex; i < startIndex + goodscount && i < ShowProducts.Count; i++)
             {
                 ShowProducts[i].ShowFontSize = int.Parse(GlobalData.SysParainfo.WordsModeFontSize);
-                UserControl usr = new UserControl();
-                usr.Content = ShowProducts[i];
-                usr.Tag = "商品";
-                usr.ToolTip = ShowProducts[i].Name;
-                usr.ContentTemplate = (DataTemplate)this.FindResource(temp);
-                usr.Width = itemWidth;
-                usr.Height = itemHeight;
-                usr.MouseLeftButtonUp += new MouseButtonEventHandler(Goods_MouseLeftButtonUp);
-                productControls.Add(usr);
+                UserControl productTile = new UserControl();
+                productTile.Content = ShowProducts[i];
+                productTile.Tag = "商品";
+                productTile.ToolTip = ShowProducts[i].Name;
+                productTile.ContentTemplate = (DataTemplate)this.FindResource(templateKey);
+                productTile.Width = itemWidth;
+                productTile.Height = itemHeight;
+                productTile.MouseLeftButtonUp += new MouseButtonEventHandler(Goods_MouseLeftButtonUp);
+                productControls.Add(productTile);
             }
             #endregion
 
             //产生上一页
             if (CurLinID > 1)
             {
-                UserControl usr1 = new UserControl();
-                usr1.ToolTip = "上一页";
-                usr1.Tag = "翻页上";
-                usr1.ContentTemplate = (DataTemplate)this.FindResource("上一页");
-                usr1.Width = itemWidth;
-                usr1.Height = itemHeight;
-                usr1.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
-                productControls.Add(usr1);
+                UserControl pageUpTile = new UserControl();
+                pageUpTile.ToolTip = "上一页";
+                pageUpTile.Tag = "翻页上";
+                pageUpTile.ContentTemplate = (DataTemplate)this.FindResource("上一页");
+                pageUpTile.Width = itemWidth;
+                pageUpTile.Height = itemHeight;
+                pageUpTile.MouseLeftButtonUp += new MouseButtonEventHandler(PageUp_MouseLeftButtonUp);
+                productControls.Add(pageUpTile);
             }
 
             //产生下一页
             if (CurLinID < TotalPages)
             {
-                UserControl usr2 = new UserControl();
-                usr2.ToolTip = "下一页";
-                usr2.Tag = "翻页下";
-                usr2.ContentTemplate = (DataTemplate)this.FindResource("下一页");
-                usr2.Width = itemWidth;
-                usr2.Height = itemHeight;
-                usr2.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
-                productControls.Add(usr2);
+                UserControl pageDownTile = new UserControl();
+                pageDownTile.ToolTip = "下一页";
+                pageDownTile.Tag = "翻页下";
+                pageDownTile.ContentTemplate = (DataTemplate)this.FindResource("下一页");
+                pageDownTile.Width = itemWidth;
+                pageDownTile.Height = itemHeight;
+                pageDownTile.MouseLeftButtonUp += new MouseButtonEventHandler(PageDown_MouseLeftButtonUp);
+                productControls.Add(pageDownTile);
             }
 
             //设置热销商品
             if (selectedType.ID == -999999 && CurLinID == TotalPages)
             {
-                UserControl usr = new UserControl();
+                UserControl hotSettingTile = new UserControl();
                 productInfo placeholderProduct = new productInfo();
-                usr.Content = placeholderProduct;
-                usr.ToolTip = "点击设置热销商品";
-                usr.Tag = "商品";
-                usr.ContentTemplate = (DataTemplate)this.FindResource("商品模块2");
-                usr.Width = itemWidth;
-                usr.Height = itemHeight;
-                usr.MouseLeftButtonUp += new MouseButtonEventHandler(usr_MouseLeftButtonUp);
-                productControls.Add(usr);
+                hotSettingTile.Content = placeholderProduct;
+                hotSettingTile.ToolTip = "点击设置热销商品";
+                hotSettingTile.Tag = "商品";
+                hotSettingTile.ContentTemplate = (DataTemplate)this.FindResource("商品模块2");
+                hotSettingTile.Width = itemWidth;
+                hotSettingTile.Height = itemHeight;
+                hotSettingTile.MouseLeftButtonUp += new MouseButtonEventHandler(usr_MouseLeftButtonUp);
+                productControls.Add(hotSettingTile);
             }
         }
 

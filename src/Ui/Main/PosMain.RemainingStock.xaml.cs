@@ -31,7 +31,7 @@ namespace ZalroDex.Ui.Main
             // every return path below.
             IsUpdateGQ = false;
             #region 保质提醒
-            bool is_dt = true;
+            bool accepted = true;
             if (GetProductWarnData.Count() > 0)
             {
                 // MoreGq is true when any specification of the current product has its own warning
@@ -83,7 +83,7 @@ namespace ZalroDex.Ui.Main
                                     {
                                         CMessageBox.Show("该商品已达到保质提醒数量！请更换商品！");
                                     }
-                                    is_dt = false;
+                                    accepted = false;
                                     IsUpdateGQ = true;
                                     return false;
 
@@ -97,10 +97,10 @@ namespace ZalroDex.Ui.Main
                                     {
                                         if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                                         {
-                                            productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                            if (aaaeee != null)
+                                            productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                            if (priceSetSpec != null)
                                             {
-                                                ((productInfo)ucProductPanel.Content).leftOqty -= Math.Abs(aaaeee.StockQty);
+                                                ((productInfo)ucProductPanel.Content).leftOqty -= Math.Abs(priceSetSpec.StockQty);
                                             }
                                             else
                                             {
@@ -122,10 +122,10 @@ namespace ZalroDex.Ui.Main
                                     {
                                         if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                                         {
-                                            productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                            if (aaaeee != null)
+                                            productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                            if (priceSetSpec != null)
                                             {
-                                                ((productInfo)ucProductPanel.Content).leftOqty = ((productInfo)ucProductPanel.Content).leftOqty - t * aaaeee.StockQty;
+                                                ((productInfo)ucProductPanel.Content).leftOqty = ((productInfo)ucProductPanel.Content).leftOqty - t * priceSetSpec.StockQty;
                                             }
                                             else
                                             {
@@ -155,7 +155,7 @@ namespace ZalroDex.Ui.Main
                                     {
                                         CMessageBox.Show("该商品已达到保质提醒数量！请更换商品！");
                                     }
-                                    is_dt = false;
+                                    accepted = false;
                                     IsUpdateGQ = true;
                                     return false;
 
@@ -192,12 +192,12 @@ namespace ZalroDex.Ui.Main
                         {
                             if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                             {
-                                productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                if (aaaeee != null)
+                                productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                if (priceSetSpec != null)
                                 {
                                     // Math.Abs applies only to a scan. The quantity-change path
                                     // below multiplies by the signed StockQty.
-                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty += Math.Abs(aaaeee.StockQty);
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty += Math.Abs(priceSetSpec.StockQty);
                                 }
                                 else
                                 {
@@ -214,10 +214,10 @@ namespace ZalroDex.Ui.Main
                         {
                             if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                             {
-                                productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                if (aaaeee != null)
+                                productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                if (priceSetSpec != null)
                                 {
-                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t * aaaeee.StockQty;
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t * priceSetSpec.StockQty;
                                 }
                                 else
                                 {
@@ -260,10 +260,10 @@ namespace ZalroDex.Ui.Main
             }
 
             #endregion
-            // is_dt is only ever set to false just before the early returns, so reaching this
+            // accepted is only ever set to false just before the early returns, so reaching this
             // point always returns true.
             IsUpdateGQ = true;
-            return is_dt;
+            return accepted;
         }
 
         /// <summary>

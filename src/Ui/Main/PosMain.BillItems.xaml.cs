@@ -194,12 +194,12 @@ namespace ZalroDex.Ui.Main
 
 
             #region 规格设置
-            List<productSpecInfo> GetlistpPrducSpec = new List<productSpecInfo>();
-            DbService.GetProductSpecList(items.ID, GetlistpPrducSpec);
+            List<productSpecInfo> productSpecList = new List<productSpecInfo>();
+            DbService.GetProductSpecList(items.ID, productSpecList);
 
             // A product with no specs, or a set meal, needs no spec prompt, so the spec-state flag
             // is set to 1.
-            if (GetlistpPrducSpec.Count == 0 || items.SuitFlag == 1)
+            if (productSpecList.Count == 0 || items.SuitFlag == 1)
             {
                 CurGQFlag = 1;
             }
@@ -247,10 +247,10 @@ namespace ZalroDex.Ui.Main
             {
                 if (items.SqlFlag == 0)
                         {
-                        List<productSpecInfo> GetlistpPrducSpec = new List<productSpecInfo>();
-                        DbService.GetProductSpecList(items.ID, GetlistpPrducSpec);
+                        List<productSpecInfo> productSpecList = new List<productSpecInfo>();
+                        DbService.GetProductSpecList(items.ID, productSpecList);
 
-                        if (GetlistpPrducSpec.Count > 0 && items.SuitFlag != 1)
+                        if (productSpecList.Count > 0 && items.SuitFlag != 1)
                         {
                             #region 更多规格录入
                             if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")

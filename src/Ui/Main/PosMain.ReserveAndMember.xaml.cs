@@ -121,14 +121,14 @@ namespace ZalroDex.Ui.Main
                                 // 32 when it is null, non-numeric or out of int range. With "48"
                                 // each row gets 40 columns for the name and 8 right-aligned
                                 // columns for the quantity.
-                                int ptlen = 32;
+                                int receiptWidth = 32;
                                 try
                                 {
-                                    ptlen = int.Parse(AppContext.CurrentSession.SysParainfo.ReceiptLength);
+                                    receiptWidth = int.Parse(AppContext.CurrentSession.SysParainfo.ReceiptLength);
                                 }
                                 catch
                                 {
-                                    ptlen = 32;
+                                    receiptWidth = 32;
                                 }
                                 //Title
                                 PrnTicketInfo vpiTicket = new PrnTicketInfo();
@@ -141,7 +141,7 @@ namespace ZalroDex.Ui.Main
 
                                 //对齐
                                 vpiTicket = new PrnTicketInfo();
-                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharCenter("预订单", ptlen, "=", 1);
+                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharCenter("预订单", receiptWidth, "=", 1);
                                 vpiTicket.iPrnFontNo = 8;
                                 lstPrintLine.Add(vpiTicket);
 
@@ -174,27 +174,27 @@ namespace ZalroDex.Ui.Main
 
                                 //对齐
                                 vpiTicket = new PrnTicketInfo();
-                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("", ptlen, "-");
+                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("", receiptWidth, "-");
                                 vpiTicket.iPrnFontNo = 8;
                                 lstPrintLine.Add(vpiTicket);
 
                                 vpiTicket = new PrnTicketInfo();
-                                // This header uses the same ptlen - 8 / 8 split as the item rows
+                                // This header uses the same receiptWidth - 8 / 8 split as the item rows
                                 // below, so the columns line up.
-                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("名称", ptlen - 8, "") +
+                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("名称", receiptWidth - 8, "") +
                                                         StringExtensions.SubStringByCharLeft("数量", 8, "");
                                 vpiTicket.iPrnFontNo = 8;
                                 lstPrintLine.Add(vpiTicket);
 
                                 //对齐
                                 vpiTicket = new PrnTicketInfo();
-                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("", ptlen, "-");
+                                vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight("", receiptWidth, "-");
                                 vpiTicket.iPrnFontNo = 8;
                                 lstPrintLine.Add(vpiTicket);
                                 foreach (billItemInfo v in MBillItemsList)
                                 {
                                     vpiTicket = new PrnTicketInfo();
-                                    vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight(v.GoodsName, ptlen - 8, "") +
+                                    vpiTicket.sPrnLineStr = StringExtensions.SubStringByCharRight(v.GoodsName, receiptWidth - 8, "") +
                                                             StringExtensions.SubStringByCharLeft(v.GoodsNum.ToString(), 8,
                                                                 "");
                                     vpiTicket.iPrnFontNo = 8;

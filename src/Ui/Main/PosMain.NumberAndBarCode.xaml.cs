@@ -240,11 +240,11 @@ namespace ZalroDex.Ui.Main
 
         private void PageUp_MouseLeftButtonUp_1(object sender, RoutedEventArgs e)
         {
-            double beforeScrollToHorizontalOffset = OrderScroller.VerticalOffset;
+            double verticalOffset = OrderScroller.VerticalOffset;
             double viewport = OrderScroller.ViewportHeight;
             // One page moves by the visible height; focus goes back to the barcode box so scanning
             // keeps working after a mouse click.
-            OrderScroller.ScrollToVerticalOffset(beforeScrollToHorizontalOffset - viewport);
+            OrderScroller.ScrollToVerticalOffset(verticalOffset - viewport);
             if (!TxtBarCode.IsFocused)
             {
                 TxtBarCodeGetFocus();
@@ -253,9 +253,9 @@ namespace ZalroDex.Ui.Main
 
         private void PageDown_MouseLeftButtonUp_1(object sender, RoutedEventArgs e)
         {
-            double beforeScrollToHorizontalOffset = OrderScroller.VerticalOffset;
+            double verticalOffset = OrderScroller.VerticalOffset;
             double viewport = OrderScroller.ViewportHeight;
-            OrderScroller.ScrollToVerticalOffset(beforeScrollToHorizontalOffset + viewport);
+            OrderScroller.ScrollToVerticalOffset(verticalOffset + viewport);
             if (!TxtBarCode.IsFocused)
             {
                 TxtBarCodeGetFocus();

@@ -309,8 +309,8 @@ namespace ZalroDex.Ui.Main
                 SaleMaster.TableNo = "";
                 if (main.SysParainfo.MustSelectTableNo == "1")
                 {
-                    Settle s = new Settle(EnumSettle.TableNo, "请选择等位号");
-                    s.ShowDialog();
+                    Settle tableNoDialog = new Settle(EnumSettle.TableNo, "请选择等位号");
+                    tableNoDialog.ShowDialog();
                 }
             }
 

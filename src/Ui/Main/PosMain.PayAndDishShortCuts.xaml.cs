@@ -379,18 +379,18 @@ namespace ZalroDex.Ui.Main
                 // cancels the gift.
                 if (GlobalData.SysParainfo.presentflag == "3" && CurrentBillItem.PresentFlag == 0)
                 {
-                    var gReason = ZalroDex.Service.DbService.GetSOReasonList(4);
-                    if (gReason.Count() > 0)
+                    var giftReasons = ZalroDex.Service.DbService.GetSOReasonList(4);
+                    if (giftReasons.Count() > 0)
                     {
-                        SelectSOReason ssr = new SelectSOReason(gReason, "赠送");
-                        if (ssr.ShowDialog() == true)
+                        SelectSOReason reasonDialog = new SelectSOReason(giftReasons, "赠送");
+                        if (reasonDialog.ShowDialog() == true)
                         {
-                            CurrentBillItem.presentreason = ssr.SelectReason;
+                            CurrentBillItem.presentreason = reasonDialog.SelectReason;
                             if (MBillItemsList.Contains(CurrentBillItem))
                             {
                                 // The list entry is found by reference, so this writes to the same
                                 // object as CurrentBillItem.
-                                MBillItemsList.Where(t => t == CurrentBillItem).First().presentreason = ssr.SelectReason;
+                                MBillItemsList.Where(t => t == CurrentBillItem).First().presentreason = reasonDialog.SelectReason;
                             }
                         }
                         else

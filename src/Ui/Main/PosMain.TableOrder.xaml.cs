@@ -397,8 +397,8 @@ namespace ZalroDex.Ui.Main
                         return;//取消授权，返回
                 }
                 NoteUtil.NotesToFile("当前修改" + CurrentBillItem.GoodsName + "价格，当前价格为" + CurrentBillItem.GoodsPrice.ToString());
-                Settle pay = new Settle(EnumSettle.CurProductPrice, Constants.Price, CurrentBillItem);
-                if (pay.ShowDialog() == true)
+                Settle priceDialog = new Settle(EnumSettle.CurProductPrice, Constants.Price, CurrentBillItem);
+                if (priceDialog.ShowDialog() == true)
                 {
                     CurrentBillItem.Caluate();
                     CalculateTotalAmount();

@@ -41,7 +41,7 @@ namespace ZalroDex.Ui.Main
             {
                 TableRefundNums = 0;
                 //部分退菜
-                if (this.flag5)
+                if (this.isReturningBill)
                 {
                     // In this mode the whole remaining quantity is cancelled, e.g. GoodsNum 5 with
                     // SubQty 2 already cancelled gives 3.
@@ -72,7 +72,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        if (MBTS != decimalValue)
+                        if (MBTS != removedSuitQty)
                         {
                             TableRefundNums = MBTS;
                         }
@@ -242,7 +242,7 @@ namespace ZalroDex.Ui.Main
                     // set-meal calculation.
                     if (ZDTC == 0)
                     {
-                        if (this.flag6)
+                        if (this.isDeletingByShortCut)
                         {
                             if (MBTS != 0)
                             {
@@ -329,30 +329,30 @@ namespace ZalroDex.Ui.Main
             // removed outright.
             if (MBillItemsList.Count() > 0)
             {
-                this.flag1 = false;
+                this.isBillEmpty = false;
             }
             else
             {
-                this.flag1 = true;
+                this.isBillEmpty = true;
             }
             this.BtnTableOrder.Content = "取消预约";
         }
         /// <summary>
         /// 桌台退菜
         /// </summary>
-        /// <param name="a"></param>
-        private void UpdateRemoveBillItems(int a)
+        /// <param name="index"></param>
+        private void UpdateRemoveBillItems(int index)
         {
             LogHelper.NotesToFile("桌台退菜删除OrderPanel菜品");
-            // OrderPanel.Children is offset by one from MBillItemsList, so row a of the list is
-            // child a + 1; removing the control first keeps both indices aligned before the list
+            // OrderPanel.Children is offset by one from MBillItemsList, so row index of the list is
+            // child index + 1; removing the control first keeps both indices aligned before the list
             // shrinks.
-            OrderPanel.Children.RemoveAt(a + 1);
-            MBillItemsList.Remove(MBillItemsList[a]);
+            OrderPanel.Children.RemoveAt(index + 1);
+            MBillItemsList.Remove(MBillItemsList[index]);
 
             if (GlobalData.SysParainfo.OtherScreen == "1" && GlobalData.TWD != null)
             {
-                GlobalData.TWD.RemoveBillItems(a);
+                GlobalData.TWD.RemoveBillItems(index);
             }
         }
         #endregion 

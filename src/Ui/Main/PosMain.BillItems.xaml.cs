@@ -166,23 +166,23 @@ namespace ZalroDex.Ui.Main
 
             CalculateTotalAmount();
             //根据ID去更新账单中的商品
-            var ie = MBillItemsList.FirstOrDefault(m => m.ID == items.ID && m.TempID == items.TempID);
-            if (ie != null)
+            var existingItem = MBillItemsList.FirstOrDefault(m => m.ID == items.ID && m.TempID == items.TempID);
+            if (existingItem != null)
             {
                 #region 自动定位账单中的商品
                 // This scrolls in proportion to the line's one-based Index. Example: Index 6 in a
                 // 10-line bill scrolls to 50% of the extent height.
-                double per = (ie.Index - 1) / (double)MBillItemsList.Count;
+                double per = (existingItem.Index - 1) / (double)MBillItemsList.Count;
 
                 double v1 = OrderScroller.VerticalOffset; // 获取垂直偏移量  
-                double v = OrderScroller.ExtentHeight; // 获取高度 
+                double extentHeight = OrderScroller.ExtentHeight; // 获取高度 
                 //自动定位账单中的商品 
-                OrderScroller.ScrollToVerticalOffset(v * per);
+                OrderScroller.ScrollToVerticalOffset(extentHeight * per);
 
                 #endregion 自动定位账单中的商品
                 //修改了叫起厨房商品的份数
-                ie.CallDishFlag = items.CallDishFlag;
-                ie.HangDishFlag = items.HangDishFlag;
+                existingItem.CallDishFlag = items.CallDishFlag;
+                existingItem.HangDishFlag = items.HangDishFlag;
             }
             if (CurrentBillItem != null)
             {
@@ -194,12 +194,12 @@ namespace ZalroDex.Ui.Main
 
 
             #region 规格设置
-            List<productSpecInfo> GetlistpPrducSpec = new List<productSpecInfo>();
-            DbService.GetProductSpecList(items.ID, GetlistpPrducSpec);
+            List<productSpecInfo> productSpecList = new List<productSpecInfo>();
+            DbService.GetProductSpecList(items.ID, productSpecList);
 
             // A product with no specs, or a set meal, needs no spec prompt, so the spec-state flag
             // is set to 1.
-            if (GetlistpPrducSpec.Count == 0 || items.SuitFlag == 1)
+            if (productSpecList.Count == 0 || items.SuitFlag == 1)
             {
                 CurGQFlag = 1;
             }
@@ -247,10 +247,10 @@ namespace ZalroDex.Ui.Main
             {
                 if (items.SqlFlag == 0)
                         {
-                        List<productSpecInfo> GetlistpPrducSpec = new List<productSpecInfo>();
-                        DbService.GetProductSpecList(items.ID, GetlistpPrducSpec);
+                        List<productSpecInfo> productSpecList = new List<productSpecInfo>();
+                        DbService.GetProductSpecList(items.ID, productSpecList);
 
-                        if (GetlistpPrducSpec.Count > 0 && items.SuitFlag != 1)
+                        if (productSpecList.Count > 0 && items.SuitFlag != 1)
                         {
                             #region 更多规格录入
                             if (GlobalData.SysParainfo.MoreSpecRateGuQing == "1")
@@ -258,10 +258,10 @@ namespace ZalroDex.Ui.Main
                                 //规格录入
                                 GlobalData.specSelect = new SpecSelect(items);
 
-                                var er = GlobalData.specSelect.ShowDialog();
+                                var specDialogResult = GlobalData.specSelect.ShowDialog();
                                 // Cancelling the spec dialog abandons the whole add, so nothing is
                                 // put on the bill.
-                                if (er == false)
+                                if (specDialogResult == false)
                                 {
                                     CurGQFlag = 0;
                                     return;
@@ -337,8 +337,8 @@ namespace ZalroDex.Ui.Main
                                 //规格录入
                                 GlobalData.specSelect = new SpecSelect(items);
 
-                                var er = GlobalData.specSelect.ShowDialog();
-                                if (er == false)
+                                var specDialogResult = GlobalData.specSelect.ShowDialog();
+                                if (specDialogResult == false)
                                 {
                                     CurGQFlag = 0;
                                     return;
@@ -396,8 +396,8 @@ namespace ZalroDex.Ui.Main
                 if (items.CurFlag == 1)
                 {
                     Settle settle = new Settle(EnumSettle.CurProductPrice, "时价菜-", items);
-                    var dr = settle.ShowDialog();
-                    if (dr == false)
+                    var dialogResult = settle.ShowDialog();
+                    if (dialogResult == false)
                     {
                         return;
                     }
@@ -418,8 +418,8 @@ namespace ZalroDex.Ui.Main
                     if (GlobalData.SysParainfo.DigitalScalePort.ToLower() == "usb")
                     {
                         Settle settle1 = new Settle(EnumSettle.EditNumFlag, "计重类商品-", items);
-                        var dr = settle1.ShowDialog();
-                        if (dr == false)
+                        var dialogResult = settle1.ShowDialog();
+                        if (dialogResult == false)
                         {
                             return;
                         }
@@ -445,8 +445,8 @@ namespace ZalroDex.Ui.Main
                         {
                             //实时显示重量
                             GlobalData.elecShow = new ElecShow(items);
-                            var dr = GlobalData.elecShow.ShowDialog();
-                            if (dr == false)
+                            var dialogResult = GlobalData.elecShow.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 ElectronicService.closePort();
                                 return;
@@ -478,8 +478,8 @@ namespace ZalroDex.Ui.Main
                         {
                             //商品备注
                             GlobalData.memoWindow = new Memo(EnumWindowMemo.ProductMemo, items);
-                            var dr = GlobalData.memoWindow.ShowDialog();
-                            if (dr == false)
+                            var dialogResult = GlobalData.memoWindow.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 if (GlobalData.SysParainfo.MustSelectProductMemoFlag == "1")
                                 {
@@ -591,9 +591,9 @@ namespace ZalroDex.Ui.Main
             //垂直方向：VerticalOffset 对应 ScrollableHeight
             //水平方向：HorizontalOffset 对应 ScrollableWidth
             double v1 = OrderScroller.VerticalOffset; // 获取垂直偏移量  
-            double v = OrderScroller.ExtentHeight; // 获取高度 
+            double extentHeight = OrderScroller.ExtentHeight; // 获取高度 
             //自动定位账单中的最后一个商品 
-            OrderScroller.ScrollToVerticalOffset(v);
+            OrderScroller.ScrollToVerticalOffset(extentHeight);
 
             #endregion 自动定位账单中的商品
             InputProductCode = "";
@@ -603,11 +603,11 @@ namespace ZalroDex.Ui.Main
             if (MBillItemsList.Count() > 0)
             {
                 //有账单商品
-                flag1 = false;
+                isBillEmpty = false;
             }
             else
             {
-                flag1 = true;
+                isBillEmpty = true;
             }
             #endregion
             #region 自动打开输入商品数量

@@ -31,24 +31,24 @@ namespace ZalroDex.Ui.Main
             // every return path below.
             IsUpdateGQ = false;
             #region 保质提醒
-            bool is_dt = true;
+            bool accepted = true;
             if (GetProductWarnData.Count() > 0)
             {
                 // MoreGq is true when any specification of the current product has its own warning
                 // entry. In that case the product tile's leftOqty is not changed here, though the
                 // sold count still is.
                 bool MoreGq = false;
-                List<productSpecInfo> aa = new List<productSpecInfo>();
+                List<productSpecInfo> specList = new List<productSpecInfo>();
                 // Specifications are looked up for CurrentBillItem, not for bm, so MoreGq depends
                 // on whatever item is current when this runs.
-                DbService.GetProductSpecListWithName(CurrentBillItem.ID, aa);
+                DbService.GetProductSpecListWithName(CurrentBillItem.ID, specList);
                 // When MoreSpecRateGuQing is 1, MoreGq stays false, so the tile is updated even if
                 // the product has specification entries.
                 if (GlobalData.SysParainfo.MoreSpecRateGuQing != "1")
                 {
-                    if (aa.Count() > 0)
+                    if (specList.Count() > 0)
                     {
-                        foreach (var p in aa)
+                        foreach (var p in specList)
                         {
                             if (GetProductWarnData.Where(x => x.specid == p.ID).Count() > 0)
                             {
@@ -83,7 +83,7 @@ namespace ZalroDex.Ui.Main
                                     {
                                         CMessageBox.Show("该商品已达到保质提醒数量！请更换商品！");
                                     }
-                                    is_dt = false;
+                                    accepted = false;
                                     IsUpdateGQ = true;
                                     return false;
 
@@ -97,10 +97,10 @@ namespace ZalroDex.Ui.Main
                                     {
                                         if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                                         {
-                                            productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                            if (aaaeee != null)
+                                            productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                            if (priceSetSpec != null)
                                             {
-                                                ((productInfo)ucProductPanel.Content).leftOqty -= Math.Abs(aaaeee.StockQty);
+                                                ((productInfo)ucProductPanel.Content).leftOqty -= Math.Abs(priceSetSpec.StockQty);
                                             }
                                             else
                                             {
@@ -122,10 +122,10 @@ namespace ZalroDex.Ui.Main
                                     {
                                         if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                                         {
-                                            productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                            if (aaaeee != null)
+                                            productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                            if (priceSetSpec != null)
                                             {
-                                                ((productInfo)ucProductPanel.Content).leftOqty = ((productInfo)ucProductPanel.Content).leftOqty - t * aaaeee.StockQty;
+                                                ((productInfo)ucProductPanel.Content).leftOqty = ((productInfo)ucProductPanel.Content).leftOqty - t * priceSetSpec.StockQty;
                                             }
                                             else
                                             {
@@ -155,7 +155,7 @@ namespace ZalroDex.Ui.Main
                                     {
                                         CMessageBox.Show("该商品已达到保质提醒数量！请更换商品！");
                                     }
-                                    is_dt = false;
+                                    accepted = false;
                                     IsUpdateGQ = true;
                                     return false;
 
@@ -192,12 +192,12 @@ namespace ZalroDex.Ui.Main
                         {
                             if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                             {
-                                productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                if (aaaeee != null)
+                                productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                if (priceSetSpec != null)
                                 {
                                     // Math.Abs applies only to a scan. The quantity-change path
                                     // below multiplies by the signed StockQty.
-                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty += Math.Abs(aaaeee.StockQty);
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty += Math.Abs(priceSetSpec.StockQty);
                                 }
                                 else
                                 {
@@ -214,10 +214,10 @@ namespace ZalroDex.Ui.Main
                         {
                             if (bm.prodSpecList != null && bm.prodSpecList.Count() > 0)
                             {
-                                productSpecInfo aaaeee = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
-                                if (aaaeee != null)
+                                productSpecInfo priceSetSpec = bm.prodSpecList.Where(a => a.IsPriceSet == 1).FirstOrDefault();
+                                if (priceSetSpec != null)
                                 {
-                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t * aaaeee.StockQty;
+                                    GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty = GetProductWarnData.Where(x => x.productid == bm.ID && x.specid == bm.SpecID).First().saleqty + t * priceSetSpec.StockQty;
                                 }
                                 else
                                 {
@@ -260,10 +260,10 @@ namespace ZalroDex.Ui.Main
             }
 
             #endregion
-            // is_dt is only ever set to false just before the early returns, so reaching this
+            // accepted is only ever set to false just before the early returns, so reaching this
             // point always returns true.
             IsUpdateGQ = true;
-            return is_dt;
+            return accepted;
         }
 
         /// <summary>
@@ -282,12 +282,12 @@ namespace ZalroDex.Ui.Main
             if (GetProductWarnData.Count > 0)
             {
                 bool MoreGq = false;
-                List<productSpecInfo> aa = new List<productSpecInfo>();
+                List<productSpecInfo> specList = new List<productSpecInfo>();
                 // This also reads specifications from CurrentBillItem rather than bm.
-                DbService.GetProductSpecListWithName(CurrentBillItem.ID, aa);
-                if (aa.Count() > 0)
+                DbService.GetProductSpecListWithName(CurrentBillItem.ID, specList);
+                if (specList.Count() > 0)
                 {
-                    foreach (var p in aa)
+                    foreach (var p in specList)
                     {
                         if (GetProductWarnData.Where(x => x.specid == p.ID).Count() > 0)
                         {

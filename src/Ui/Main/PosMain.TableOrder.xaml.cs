@@ -116,7 +116,7 @@ namespace ZalroDex.Ui.Main
             //删除内存里面的订单
             delBillItemsList.Clear();
             GlobalShare.tableMain.IsTableUp = false;
-            flag4 = true;
+            cancelledByUser = true;
             TableCancel();
             if (isback)
             {
@@ -134,7 +134,7 @@ namespace ZalroDex.Ui.Main
             }
 
             GlobalShare.tableMain.RefreshDishList();
-            if (!flag4)
+            if (!cancelledByUser)
             {
                 if (MBillItemsList.Count() > 0)
                 {
@@ -154,7 +154,7 @@ namespace ZalroDex.Ui.Main
                 {
                     TableUpdateGQ();
                 }
-                flag4 = false;
+                cancelledByUser = false;
             }
             if (MBillItemsList.Count > 0)
             {
@@ -168,7 +168,7 @@ namespace ZalroDex.Ui.Main
             memberInfo = null;
             SaleMaster.MemberID = 0;
             ReserveMaster = null;
-            flag3 = false;
+            memberChanged = false;
             GlobalShare.tableMain.NoSelectCurrentTable();
             GlobalShare.tableMain.Visibility = Visibility.Visible;
         }
@@ -229,9 +229,9 @@ namespace ZalroDex.Ui.Main
                     }
                 }
                 delBillItemsList.Clear();
-                if (flag3)
+                if (memberChanged)
                 {
-                    flag3 = false;
+                    memberChanged = false;
                     SaveOrderedDetails();
                 }
                 NS_ENT.billItemInfo OrderedGood = this.MBillItemsList.FirstOrDefault(p => p.GoodsNum > decimal.Zero);
@@ -270,9 +270,9 @@ namespace ZalroDex.Ui.Main
                             TableCancel();
                         }
                     }
-                    if (stringList != null)
+                    if (orderedCardRecords != null)
                     {
-                        stringList.Clear();
+                        orderedCardRecords.Clear();
                     }
                     GlobalShare.tableMain.RefreshCT();
                 }
@@ -397,8 +397,8 @@ namespace ZalroDex.Ui.Main
                         return;//取消授权，返回
                 }
                 NoteUtil.NotesToFile("当前修改" + CurrentBillItem.GoodsName + "价格，当前价格为" + CurrentBillItem.GoodsPrice.ToString());
-                Settle pay = new Settle(EnumSettle.CurProductPrice, Constants.Price, CurrentBillItem);
-                if (pay.ShowDialog() == true)
+                Settle priceDialog = new Settle(EnumSettle.CurProductPrice, Constants.Price, CurrentBillItem);
+                if (priceDialog.ShowDialog() == true)
                 {
                     CurrentBillItem.Caluate();
                     CalculateTotalAmount();

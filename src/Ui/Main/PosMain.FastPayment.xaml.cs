@@ -165,10 +165,10 @@ namespace ZalroDex.Ui.Main
                     CMessageBox.Show(Constants.MemberInfoNullTips);
                     return;
                 }
-                decimal decTm = TotalAmount;
+                decimal billTotal = TotalAmount;
                 // The balance must cover the whole bill, because a card payment is always for the
                 // exact total.
-                if (memberInfo.NowMoney < decTm)
+                if (memberInfo.NowMoney < billTotal)
                 {
                     CMessageBox.Show(Constants.MemberAmountNotEnoughPay);
                     return;
@@ -181,7 +181,7 @@ namespace ZalroDex.Ui.Main
                     // The prompt is skipped only for cards marked password-free, with a positive
                     // limit and a total within it. For example, with a limit of 100, a bill of 80
                     // skips the prompt, while a bill of 120 asks for the password.
-                    if (memberInfo.isnullpassword == 1 && decTm <= memberInfo.nosecretamt && memberInfo.nosecretamt > 0)
+                    if (memberInfo.isnullpassword == 1 && billTotal <= memberInfo.nosecretamt && memberInfo.nosecretamt > 0)
                     {
 
                     }
@@ -197,7 +197,7 @@ namespace ZalroDex.Ui.Main
                 #endregion
                 #region 提交支付
                 paywayInfo payWayInfo = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                AddPayment(payWayInfo, decTm, memberInfo);
+                AddPayment(payWayInfo, billTotal, memberInfo);
 
                 #endregion
             }
@@ -301,16 +301,16 @@ namespace ZalroDex.Ui.Main
             // with a blank number and may show the picker.
             if (main.SysParainfo.TableNoAutoGen == "1" && type == tradetype.sale)
             {
-                counter2 = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
-                SaleMaster.TableNo = counter2.ToString();
+                maxTableNo = DbService.GetMaxTableNo(GlobalData.SID, DateTime.Now);
+                SaleMaster.TableNo = maxTableNo.ToString();
             }
             else
             {
                 SaleMaster.TableNo = "";
                 if (main.SysParainfo.MustSelectTableNo == "1")
                 {
-                    Settle s = new Settle(EnumSettle.TableNo, "请选择等位号");
-                    s.ShowDialog();
+                    Settle tableNoDialog = new Settle(EnumSettle.TableNo, "请选择等位号");
+                    tableNoDialog.ShowDialog();
                 }
             }
 
@@ -358,13 +358,13 @@ namespace ZalroDex.Ui.Main
         //打印日志下钻查看
         private void DataGridPrinter_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            printInfo pinfo = DataGridPrinter.SelectedItem as printInfo;
-            if (pinfo == null)
+            printInfo selectedPrinter = DataGridPrinter.SelectedItem as printInfo;
+            if (selectedPrinter == null)
             {
                 return;
             }
             // Every row selection opens a modal log window for that printer.
-            main.PRintlogQuery = new PrintLogQuery(pinfo);
+            main.PRintlogQuery = new PrintLogQuery(selectedPrinter);
             main.PRintlogQuery.ShowDialog();
 
         }
@@ -531,7 +531,7 @@ namespace ZalroDex.Ui.Main
                 // The table is locked only when it has an open sale (SaleID > 0).
                 if (tableInfo!=null&&tableInfo.SaleID > 0)
                 {
-                    TableService.lockTable((long)tableInfo.SaleID);
+                    TableService.lockTable(tableInfo.SaleID);
                 }
                 TableUpdateGQ();
             }

@@ -53,8 +53,8 @@ namespace ZalroDex.Ui.Main
         {
             // When the user lacks the permission, a warning is shown and another user may
             // authorise. A null result from UserAuth means no authorisation, and the action stops.
-            bool bFirstPayment = BaseService.CheckPermission(EnumPermission.Pay);
-            if (!bFirstPayment)
+            bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+            if (!hasPayPermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -65,18 +65,18 @@ namespace ZalroDex.Ui.Main
             }
 
             Log.NotesToFile("收银主页面显示和隐藏收银页面");
-            // The pay panel is toggled. savedValue1 moves by the same 80 in opposite directions, so
+            // The pay panel is toggled. productAreaHeight moves by the same 80 in opposite directions, so
             // repeated toggles return it to its starting value.
             if (gridPay.Visibility == Visibility.Visible)
             {
-                savedValue1 += 80;
+                productAreaHeight += 80;
                 gridPay.Visibility = Visibility.Collapsed;
             }
             else
             {
                 // Payment mode controls are rebuilt only when the panel is being shown.
                 SetFastPayText();
-                savedValue1 -= 80;
+                productAreaHeight -= 80;
                 gridPay.Visibility = Visibility.Visible;
             }
 
@@ -88,8 +88,8 @@ namespace ZalroDex.Ui.Main
 
         public void ShortCutToGo()
         {
-            bool bFirstToGo = BaseService.CheckPermission(EnumPermission.ToGoOper);
-            if (!bFirstToGo)
+            bool hasToGoPermission = BaseService.CheckPermission(EnumPermission.ToGoOper);
+            if (!hasToGoPermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -122,8 +122,8 @@ namespace ZalroDex.Ui.Main
         {
             try
             {
-                bool bFirstPayment = BaseService.CheckPermission(EnumPermission.Pay);
-                if (!bFirstPayment)
+                bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+                if (!hasPayPermission)
                 {
                     ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -307,25 +307,25 @@ namespace ZalroDex.Ui.Main
 
         public string GetRemarkWords(ZalroDex.Entity.billItemInfo item)
         {
-            string rw = "";
+            string remarkMark = "";
             // The checks run from lowest to highest priority and each match overwrites the last,
             // so only one mark is shown. Call dish beats hold, which beats edit quantity, then
             // hurry, then gift, then discount. Discount only counts when strictly between 0 and
             // 100, so 0 and 100 show no mark.
-            if (item.Discount > 0 && item.Discount < 100) rw = "Ⅾ";
-            if (item.PresentFlag == 1) rw = "Ⅽ";
-            if (item.HurryFlag == 1) rw = "Ⅿ";
-            if (item.EditNumFlag == 1) rw = "Ⅰ";
-            if (item.HangDishFlag == 1) rw = "Ⅹ";
-            if (item.CallDishFlag == 1) rw = "召";
-            return rw;
+            if (item.Discount > 0 && item.Discount < 100) remarkMark = "Ⅾ";
+            if (item.PresentFlag == 1) remarkMark = "Ⅽ";
+            if (item.HurryFlag == 1) remarkMark = "Ⅿ";
+            if (item.EditNumFlag == 1) remarkMark = "Ⅰ";
+            if (item.HangDishFlag == 1) remarkMark = "Ⅹ";
+            if (item.CallDishFlag == 1) remarkMark = "召";
+            return remarkMark;
         }
 
         public void ShortCutPresent()
         {
 
-            bool bFirstGive = BaseService.CheckPermission(ZalroDex.Service.EnumPermission.Give);
-            if (!bFirstGive)
+            bool hasGivePermission = BaseService.CheckPermission(ZalroDex.Service.EnumPermission.Give);
+            if (!hasGivePermission)
             {
                 ZalroDex.Controls.CMessageBox.Show(Constants.ModulePermitWarning);
 
@@ -379,18 +379,18 @@ namespace ZalroDex.Ui.Main
                 // cancels the gift.
                 if (GlobalData.SysParainfo.presentflag == "3" && CurrentBillItem.PresentFlag == 0)
                 {
-                    var gReason = ZalroDex.Service.DbService.GetSOReasonList(4);
-                    if (gReason.Count() > 0)
+                    var giftReasons = ZalroDex.Service.DbService.GetSOReasonList(4);
+                    if (giftReasons.Count() > 0)
                     {
-                        SelectSOReason ssr = new SelectSOReason(gReason, "赠送");
-                        if (ssr.ShowDialog() == true)
+                        SelectSOReason reasonDialog = new SelectSOReason(giftReasons, "赠送");
+                        if (reasonDialog.ShowDialog() == true)
                         {
-                            CurrentBillItem.presentreason = ssr.SelectReason;
+                            CurrentBillItem.presentreason = reasonDialog.SelectReason;
                             if (MBillItemsList.Contains(CurrentBillItem))
                             {
                                 // The list entry is found by reference, so this writes to the same
                                 // object as CurrentBillItem.
-                                MBillItemsList.Where(t => t == CurrentBillItem).First().presentreason = ssr.SelectReason;
+                                MBillItemsList.Where(t => t == CurrentBillItem).First().presentreason = reasonDialog.SelectReason;
                             }
                         }
                         else
@@ -703,20 +703,20 @@ namespace ZalroDex.Ui.Main
                 if (memo.ID > 0)
                 {
                     // 判断CurrentBillItem 备注集合中是否存在当前备注，存在就删除，不存在就加进去
-                    var dd = CurrentBillItem.SaleMemoList.FirstOrDefault(m => m.MemoID == memo.ID);
-                    if (dd != null)
+                    var saleMemo = CurrentBillItem.SaleMemoList.FirstOrDefault(m => m.MemoID == memo.ID);
+                    if (saleMemo != null)
                     {
-                        CurrentBillItem.SaleMemoList.Remove(dd);
+                        CurrentBillItem.SaleMemoList.Remove(saleMemo);
                     }
                     else
                     {
-                        dd = new saleMemoInfo();
-                        dd.MemoID = memo.ID;
-                        dd.MemoName = memo.Name;
-                        dd.IType = memo.IType;
-                        dd.Price = memo.Price;
+                        saleMemo = new saleMemoInfo();
+                        saleMemo.MemoID = memo.ID;
+                        saleMemo.MemoName = memo.Name;
+                        saleMemo.IType = memo.IType;
+                        saleMemo.Price = memo.Price;
 
-                        CurrentBillItem.SaleMemoList.Add(dd);
+                        CurrentBillItem.SaleMemoList.Add(saleMemo);
                     }
                     CurrentBillItem.MemoDesc = BaseService.GetMemoDesc(CurrentBillItem.SaleMemoList); ;
 

@@ -100,7 +100,7 @@ namespace ZalroDex.Ui.Main
         }
 
         //效期、数量选择
-        private void SettleGQZT(bool a = false)
+        private void SettleGQZT(bool skipStockRemove = false)
         {
             decimal OldNum = CurrentBillItem.GoodsNum;
             FileHelper.NotesToFile("快捷键-改价");
@@ -120,13 +120,13 @@ namespace ZalroDex.Ui.Main
                 settle.CurrentBillItem = CurrentBillItem;
                 settle.IsGQ = true;
             }
-            bool? bb = settle.ShowDialog();
-            if (bb == true)
+            bool? dialogResult = settle.ShowDialog();
+            if (dialogResult == true)
             {
                 CurrentBillItem.changeQtyFlag = 1;
                 // After a confirmed change the difference from the old quantity is passed on, e.g.
-                // 3 to 5 passes +2. The flag a skips this, and a zero quantity never passes it.
-                if (CurrentBillItem.GoodsNum > 0 && !a)
+                // 3 to 5 passes +2. The flag skipStockRemove skips this, and a zero quantity never passes it.
+                if (CurrentBillItem.GoodsNum > 0 && !skipStockRemove)
                 {
                     leftOqtyRemove(CurrentBillItem, CurrentBillItem.GoodsNum - OldNum, true);
                 }
@@ -240,11 +240,11 @@ namespace ZalroDex.Ui.Main
 
         private void PageUp_MouseLeftButtonUp_1(object sender, RoutedEventArgs e)
         {
-            double beforeScrollToHorizontalOffset = OrderScroller.VerticalOffset;
+            double verticalOffset = OrderScroller.VerticalOffset;
             double viewport = OrderScroller.ViewportHeight;
             // One page moves by the visible height; focus goes back to the barcode box so scanning
             // keeps working after a mouse click.
-            OrderScroller.ScrollToVerticalOffset(beforeScrollToHorizontalOffset - viewport);
+            OrderScroller.ScrollToVerticalOffset(verticalOffset - viewport);
             if (!TxtBarCode.IsFocused)
             {
                 TxtBarCodeGetFocus();
@@ -253,9 +253,9 @@ namespace ZalroDex.Ui.Main
 
         private void PageDown_MouseLeftButtonUp_1(object sender, RoutedEventArgs e)
         {
-            double beforeScrollToHorizontalOffset = OrderScroller.VerticalOffset;
+            double verticalOffset = OrderScroller.VerticalOffset;
             double viewport = OrderScroller.ViewportHeight;
-            OrderScroller.ScrollToVerticalOffset(beforeScrollToHorizontalOffset + viewport);
+            OrderScroller.ScrollToVerticalOffset(verticalOffset + viewport);
             if (!TxtBarCode.IsFocused)
             {
                 TxtBarCodeGetFocus();
@@ -303,13 +303,13 @@ namespace ZalroDex.Ui.Main
             {
                 PageUp_MouseLeftButtonUp_1(null, null);
             }
-            else if (e.Key == Key.Add)//issue
+            else if (e.Key == Key.Add)
             {
                 FileHelper.NotesToFile("PosMain->TxtBarCode_KeyUp->Key.Add");
                 TxtBarCode.Text = "";
                 ShortCutNumAdd();
             }
-            else if (e.Key == Key.Subtract) //issue
+            else if (e.Key == Key.Subtract)
             {
                 TxtBarCode.Text = "";
                 ShortCutNumDec();
@@ -404,8 +404,8 @@ namespace ZalroDex.Ui.Main
                         if (CurrentProduct.SuitFlag == 1)
                         {
                             GlobalData.SuitChooseProduct = new SuitChooseProduct(CurrentProduct);
-                            var bb = GlobalData.SuitChooseProduct.ShowDialog();
-                            if (bb == false)
+                            var dialogResult = GlobalData.SuitChooseProduct.ShowDialog();
+                            if (dialogResult == false)
                             {
                                 return;
                             }
@@ -459,8 +459,8 @@ namespace ZalroDex.Ui.Main
                         }
                         else if (GlobalData.SysParainfo.IsFSCheckout == "1")
                         {
-                            bool res = BaseService.CheckPermission(EnumPermission.Pay);
-                            if (!res)
+                            bool hasPayPermission = BaseService.CheckPermission(EnumPermission.Pay);
+                            if (!hasPayPermission)
                             {
                                 CMessageBox.Show(Constants.ModulePermitWarning);
                                 if (BaseService.UserAuth(EnumPermission.Pay) == null)
@@ -516,8 +516,8 @@ namespace ZalroDex.Ui.Main
                             window.productInfo = newProd;
                             window.FDID = GlobalData.SysParainfo.FDID;
                             window.ZDID = GlobalData.SysParainfo.ZDID;
-                            var bb = window.ShowDialog();
-                            if (bb == true)
+                            var dialogResult = window.ShowDialog();
+                            if (dialogResult == true)
                             {
                                 //匹配的商品录入成功，加入购物车
                                 itemInfo = new billItemInfo(newProd);

@@ -578,7 +578,7 @@ namespace ZalroDex.Ui.Main
     }
 
     /// <summary>
-    /// 预览模板用到的提示文字，与 Setting.6 的同一批字符串
+    /// 预览模板用到的提示文字，与 Setting.SlipPreview 的同一批字符串
     /// </summary>
     internal static class MsgRes
     {

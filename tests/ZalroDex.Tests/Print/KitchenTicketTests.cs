@@ -76,8 +76,8 @@ namespace ZalroDex.Tests.Print
         }
 
         /// <summary>
-        /// A dish type bound to one kitchen printer (Setting.5 ShortcutDetail) and a dish of that type
-        /// bound to another (Setting.9 btnOk_Click) are listed on the settings pages and read, with
+        /// A dish type bound to one kitchen printer (Setting.Printers ShortcutDetail) and a dish of that type
+        /// bound to another (Setting.ProductPicker btnOk_Click) are listed on the settings pages and read, with
         /// what the kitchen queue matches a bill's dishes on, by the queue's reader.
         /// </summary>
         [Fact]

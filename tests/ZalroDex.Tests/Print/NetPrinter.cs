@@ -126,7 +126,7 @@ namespace ZalroDex.Tests.Print
 
         /// <summary>
         /// One item of a user-defined print template, one item per line, saved as the template
-        /// editor saves a ticked item (Setting.8: DeletePrintItemSetInfo, then InsertPrintItemSetInfo).
+        /// editor saves a ticked item (Setting.TemplateFields: DeletePrintItemSetInfo, then InsertPrintItemSetInfo).
         /// </summary>
         public static void AddTemplateItem(string repName, int area, int sortNo, string itemName, int width)
         {

@@ -43,11 +43,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions1;
+                return this.displayTypes;
             }
             set
             {
-                this.stringOptions1 = value;
+                this.displayTypes = value;
                 // This notifies only when the whole collection is replaced. Adding or removing
                 // items in the existing ObservableCollection is reported by the collection itself.
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-2082827164 ^ 1635740240 ^ -492613898));
@@ -58,11 +58,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions2;
+                return this.displayShowAmtTypes;
             }
             set
             {
-                this.stringOptions2 = value;
+                this.displayShowAmtTypes = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(931777023 ^ 932149537));
             }
         }
@@ -71,11 +71,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions3;
+                return this.displayPorts;
             }
             set
             {
-                this.stringOptions3 = value;
+                this.displayPorts = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221343858));
             }
         }
@@ -84,11 +84,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions4;
+                return this.displayBaudRates;
             }
             set
             {
-                this.stringOptions4 = value;
+                this.displayBaudRates = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1476663072 ^ 929248564 ^ -1868665616));
             }
         }
@@ -102,11 +102,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.hardWareList1;
+                return this.printerHardWareList;
             }
             set
             {
-                this.hardWareList1 = value;
+                this.printerHardWareList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-979574087 ^ 979741710));
             }
         }
@@ -119,11 +119,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printList1;
+                return this.printerList;
             }
             set
             {
-                this.printList1 = value;
+                this.printerList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 437944976));
             }
         }
@@ -137,11 +137,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printList2;
+                return this.printerKTDList;
             }
             set
             {
-                this.printList2 = value;
+                this.printerKTDList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-546624155 ^ -546464739));
             }
         }
@@ -150,11 +150,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printList3;
+                return this.printerCDDList;
             }
             set
             {
-                this.printList3 = value;
+                this.printerCDDList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-91352728 + 1410979662) ^ 1319196974));
             }
         }
@@ -163,11 +163,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.hardWareList2;
+                return this.printerTypeList;
             }
             set
             {
-                this.hardWareList2 = value;
+                this.printerTypeList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(272304374 + -1430059478) ^ -1158118180));
             }
         }
@@ -176,11 +176,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printProductList1;
+                return this.printProductList;
             }
             set
             {
-                this.printProductList1 = value;
+                this.printProductList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-275751573 ^ -275321645));
             }
         }
@@ -189,11 +189,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printProductList2;
+                return this.printProductDetailList;
             }
             set
             {
-                this.printProductList2 = value;
+                this.printProductDetailList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1393908339 ^ -342608648 ^ 1199055017));
             }
         }
@@ -215,11 +215,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printProductDetailList;
+                return this.printDishList;
             }
             set
             {
-                this.printProductDetailList = value;
+                this.printDishList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-2059977829 ^ 2060351056));
             }
         }
@@ -234,11 +234,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringList1;
+                return this.wxPayWay;
             }
             set
             {
-                this.stringList1 = value;
+                this.wxPayWay = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-366018527 ^ -366366093));
             }
         }
@@ -251,11 +251,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringList2;
+                return this.selYingYeHour;
             }
             set
             {
-                this.stringList2 = value;
+                this.selYingYeHour = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(572543690 ^ -117857758 ^ -622902642));
             }
         }
@@ -264,11 +264,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions5;
+                return this.digitalScalePorts;
             }
             set
             {
-                this.stringOptions5 = value;
+                this.digitalScalePorts = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297454784));
             }
         }
@@ -277,11 +277,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.hardWareList3;
+                return this.digitalScaleTypes;
             }
             set
             {
-                this.hardWareList3 = value;
+                this.digitalScaleTypes = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(427746888 ^ 427316450));
             }
         }
@@ -290,11 +290,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions6;
+                return this.digitalScaleUnits;
             }
             set
             {
-                this.stringOptions6 = value;
+                this.digitalScaleUnits = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(797571752 ^ 797919352));
             }
         }
@@ -303,11 +303,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions7;
+                return this.digitalScaleModes;
             }
             set
             {
-                this.stringOptions7 = value;
+                this.digitalScaleModes = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1726033777)) ^ 1726455175));
             }
         }
@@ -316,11 +316,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions8;
+                return this.labelPrintModeList;
             }
             set
             {
-                this.stringOptions8 = value;
+                this.labelPrintModeList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-715587513 << 6 ^ 1447469788));
             }
         }
@@ -329,11 +329,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions9;
+                return this.labelPrnNameList;
             }
             set
             {
-                this.stringOptions9 = value;
+                this.labelPrnNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-1437464442 ^ 1437287485));
             }
         }
@@ -342,11 +342,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions10;
+                return this.bqdRepNameList;
             }
             set
             {
-                this.stringOptions10 = value;
+                this.bqdRepNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-1906676256 ^ 1906516343));
             }
         }
@@ -355,11 +355,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions11;
+                return this.cddRepNameList;
             }
             set
             {
-                this.stringOptions11 = value;
+                this.cddRepNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-1798343430 - 553916424) ^ 1942876026));
             }
         }
@@ -368,11 +368,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions12;
+                return this.ktdRepNameList;
             }
             set
             {
-                this.stringOptions12 = value;
+                this.ktdRepNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1791192739 ^ 967898168 ^ -1400187187));
             }
         }
@@ -381,11 +381,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions13;
+                return this.jzdRepNameList;
             }
             set
             {
-                this.stringOptions13 = value;
+                this.jzdRepNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-1798343430 - 553916424) ^ 1942875962));
             }
         }
@@ -394,11 +394,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions14;
+                return this.labelRepNameList;
             }
             set
             {
-                this.stringOptions14 = value;
+                this.labelRepNameList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1357550151 ^ -1357652399));
             }
         }
@@ -407,11 +407,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions15;
+                return this.alignmentList;
             }
             set
             {
-                this.stringOptions15 = value;
+                this.alignmentList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-904818320 ^ -904452740));
             }
         }
@@ -420,11 +420,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions16;
+                return this.overWidthList;
             }
             set
             {
-                this.stringOptions16 = value;
+                this.overWidthList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1393282815)) ^ 1393392335));
             }
         }
@@ -433,11 +433,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions17;
+                return this.repPortTypeList;
             }
             set
             {
-                this.stringOptions17 = value;
+                this.repPortTypeList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-302047094 ^ -1966342204 ^ 1731357466));
             }
         }
@@ -446,11 +446,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.stringOptions18;
+                return this.repBeiShuList;
             }
             set
             {
-                this.stringOptions18 = value;
+                this.repBeiShuList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1257003718 ^ -1095951098 ^ 196611136));
             }
         }
@@ -472,11 +472,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printList4;
+                return this.fdPrinterList;
             }
             set
             {
-                this.printList4 = value;
+                this.fdPrinterList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(349566984 ^ 349392078));
             }
         }
@@ -485,11 +485,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.printList5;
+                return this.zdPrinterList;
             }
             set
             {
-                this.printList5 = value;
+                this.zdPrinterList = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(-1670387989)) ^ 1670819313));
             }
         }
@@ -503,11 +503,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.statusOptions1;
+                return this.leshuaServeTypes;
             }
             set
             {
-                this.statusOptions1 = value;
+                this.leshuaServeTypes = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(568956209 ^ 569319475));
             }
         }
@@ -516,11 +516,11 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return this.statusOptions2;
+                return this.fullDiscountTypes;
             }
             set
             {
-                this.statusOptions2 = value;
+                this.fullDiscountTypes = value;
                 this.NotifyPropertyChanged(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(260099690 ^ 260471628));
             }
         }
@@ -655,7 +655,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return lookupTableA;
+                return posMainBgImageList;
             }
         }
 
@@ -666,7 +666,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return lookupTableB;
+                return prePrintQRCodeType;
             }
         }
 
@@ -677,7 +677,7 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                return lookupTableC;
+                return billnoRuleList;
             }
         }
 
@@ -890,27 +890,27 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        private string textValue1 = "";
+        private string inputProductCode = "";
 
-        private string textValue2 = string.Empty;
+        private string tips = string.Empty;
 
-        private int intValue1 = 1;
+        private int currRepType = 1;
 
-        private string defaultText1 = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-275751573 ^ -275323425);
+        private string pageShowInfo = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-275751573 ^ -275323425);
 
-        private string textValue3 = "";
+        private string selProductInfo = "";
 
-        private int intValue2 = 0;
+        private int currJZDType = 0;
 
-        private int intValue3 = 0;
+        private int currBQDType = 0;
 
-        private int intValue4 = 1;
+        private int currPortType = 1;
 
-        private int intValue5 = 1;
+        private int currBQDPortType = 1;
 
-        private int intValue6 = 1;
+        private int currJZDPortType = 1;
 
-        private string textValue4 = string.Empty;
+        private string localDBTips = string.Empty;
 
         /// <summary>
         /// The version-log and button-text backing fields start as empty or fixed text, never null.

@@ -19,9 +19,9 @@ namespace ZalroDex.Ui.Main
 {
 	public partial class Setting : NewWindow
 	{
-		private static Dictionary<string, string> lookupTableA = new Dictionary<string, string>();
-		private static Dictionary<string, string> lookupTableB = new Dictionary<string, string>();
-		private static Dictionary<string, string> lookupTableC = new Dictionary<string, string>();
+		private static Dictionary<string, string> posMainBgImageList = new Dictionary<string, string>();
+		private static Dictionary<string, string> prePrintQRCodeType = new Dictionary<string, string>();
+		private static Dictionary<string, string> billnoRuleList = new Dictionary<string, string>();
 
 		private bool IsCurrentPrinterProduct(printProductInfo a)
 		{

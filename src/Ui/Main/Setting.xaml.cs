@@ -90,11 +90,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return textValue1;
+				return inputProductCode;
 			}
 			set
 			{
-				textValue1 = value;
+				inputProductCode = value;
 				// Assigning here notifies the screen. Writing the backing field directly bypasses
 				// the notification, and a bound text box keeps showing the old code.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863022304));
@@ -151,11 +151,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return textValue2;
+				return tips;
 			}
 			set
 			{
-				textValue2 = value;
+				tips = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1863142102)) ^ -1863020150));
 			}
 		}
@@ -180,11 +180,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue1;
+				return currRepType;
 			}
 			set
 			{
-				intValue1 = value;
+				currRepType = value;
 				// This is a plain integer with no range check, so the setter accepts any value,
 				// including ones no layout type uses. Callers must keep it within the values the
 				// bound controls expect.
@@ -213,11 +213,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return defaultText1;
+				return pageShowInfo;
 			}
 			set
 			{
-				defaultText1 = value;
+				pageShowInfo = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2034057018 ^ 2033946750));
 			}
 		}
@@ -226,11 +226,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return textValue3;
+				return selProductInfo;
 			}
 			set
 			{
-				textValue3 = value;
+				selProductInfo = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(438055886 ^ 437951662));
 			}
 		}
@@ -239,11 +239,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue2;
+				return currJZDType;
 			}
 			set
 			{
-				intValue2 = value;
+				currJZDType = value;
 				// This is the same unchecked integer pattern as the other type selectors. The
 				// value is stored and announced as given.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1730708764 ^ -2123649635 ^ -431651071));
@@ -254,11 +254,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue3;
+				return currBQDType;
 			}
 			set
 			{
-				intValue3 = value;
+				currBQDType = value;
 				// This is the same unchecked integer pattern as the other type selectors. The
 				// value is stored and announced as given.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1223423606 ^ -1223514605));
@@ -269,11 +269,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue4;
+				return currPortType;
 			}
 			set
 			{
-				intValue4 = value;
+				currPortType = value;
 				// This is the port type for the shared printer settings. It is kept separate from
 				// the label and receipt port types below, so changing one does not change the
 				// others.
@@ -285,11 +285,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue5;
+				return currBQDPortType;
 			}
 			set
 			{
-				intValue5 = value;
+				currBQDPortType = value;
 				// This is the port type for the label printer, kept independent of the other port
 				// types.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(48625501 ^ 48453773));
@@ -300,11 +300,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return intValue6;
+				return currJZDPortType;
 			}
 			set
 			{
-				intValue6 = value;
+				currJZDPortType = value;
 				// This is the port type for the receipt printer, kept independent of the other
 				// port types.
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1755544455 ^ 1755698293));
@@ -366,11 +366,11 @@ namespace ZalroDex.Ui.Main
 		{
 			get
 			{
-				return textValue4;
+				return localDBTips;
 			}
 			set
 			{
-				textValue4 = value;
+				localDBTips = value;
 				NotifyPropertyChanged(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-967877185 ^ 968233556));
 			}
 		}
@@ -403,75 +403,75 @@ namespace ZalroDex.Ui.Main
 
 		private ObservableCollection<string> openCashierBoxCmds;
 
-		private ObservableCollection<string> stringOptions1;
+		private ObservableCollection<string> displayTypes;
 
-		private ObservableCollection<string> stringOptions2;
+		private ObservableCollection<string> displayShowAmtTypes;
 
-		private ObservableCollection<string> stringOptions3;
+		private ObservableCollection<string> displayPorts;
 
-		private ObservableCollection<string> stringOptions4;
+		private ObservableCollection<string> displayBaudRates;
 
-		private ObservableCollection<hardWareInfo> hardWareList1;
+		private ObservableCollection<hardWareInfo> printerHardWareList;
 
-		private ObservableCollection<printInfo> printList1;
+		private ObservableCollection<printInfo> printerList;
 
-		private ObservableCollection<printInfo> printList2;
+		private ObservableCollection<printInfo> printerKTDList;
 
-		private ObservableCollection<printInfo> printList3;
+		private ObservableCollection<printInfo> printerCDDList;
 
-		private ObservableCollection<hardWareInfo> hardWareList2;
+		private ObservableCollection<hardWareInfo> printerTypeList;
 
-		private ObservableCollection<printProductInfo> printProductList1;
+		private ObservableCollection<printProductInfo> printProductList;
 
-		private ObservableCollection<printProductInfo> printProductList2;
+		private ObservableCollection<printProductInfo> printProductDetailList;
 
 		private ObservableCollection<printTableTypeInfo> printTableTypeList;
 
-		private ObservableCollection<printProductDetail> printProductDetailList;
+		private ObservableCollection<printProductDetail> printDishList;
 
-		private List<string> stringList1;
+		private List<string> wxPayWay;
 
-		private List<string> stringList2;
+		private List<string> selYingYeHour;
 
-		private ObservableCollection<string> stringOptions5;
+		private ObservableCollection<string> digitalScalePorts;
 
-		private ObservableCollection<hardWareInfo> hardWareList3;
+		private ObservableCollection<hardWareInfo> digitalScaleTypes;
 
-		private ObservableCollection<string> stringOptions6;
+		private ObservableCollection<string> digitalScaleUnits;
 
-		private ObservableCollection<string> stringOptions7;
+		private ObservableCollection<string> digitalScaleModes;
 
-		private ObservableCollection<string> stringOptions8;
+		private ObservableCollection<string> labelPrintModeList;
 
-		private ObservableCollection<string> stringOptions9;
+		private ObservableCollection<string> labelPrnNameList;
 
-		private ObservableCollection<string> stringOptions10;
+		private ObservableCollection<string> bqdRepNameList;
 
-		private ObservableCollection<string> stringOptions11;
+		private ObservableCollection<string> cddRepNameList;
 
-		private ObservableCollection<string> stringOptions12;
+		private ObservableCollection<string> ktdRepNameList;
 
-		private ObservableCollection<string> stringOptions13;
+		private ObservableCollection<string> jzdRepNameList;
 
-		private ObservableCollection<string> stringOptions14;
+		private ObservableCollection<string> labelRepNameList;
 
-		private ObservableCollection<string> stringOptions15;
+		private ObservableCollection<string> alignmentList;
 
-		private ObservableCollection<string> stringOptions16;
+		private ObservableCollection<string> overWidthList;
 
-		private ObservableCollection<string> stringOptions17;
+		private ObservableCollection<string> repPortTypeList;
 
-		private ObservableCollection<string> stringOptions18;
+		private ObservableCollection<string> repBeiShuList;
 
-		private ObservableCollection<printInfo> printList4;
+		private ObservableCollection<printInfo> fdPrinterList;
 
-		private ObservableCollection<printInfo> printList5;
+		private ObservableCollection<printInfo> zdPrinterList;
 
 		private ObservableCollection<string> prnPageWidthList;
 
-		private ObservableCollection<datagridStatusInfo> statusOptions1;
+		private ObservableCollection<datagridStatusInfo> leshuaServeTypes;
 
-		private ObservableCollection<datagridStatusInfo> statusOptions2;
+		private ObservableCollection<datagridStatusInfo> fullDiscountTypes;
 
 		private ObservableCollection<MealBaseInfo> mealBaseList;
 

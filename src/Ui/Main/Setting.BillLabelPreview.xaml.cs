@@ -49,8 +49,8 @@ namespace ZalroDex.Ui.Main
 
             // Starting pen position on the canvas: 5 px from the left and 30 px from the top. The
             // left position goes back to 5 at each row break.
-            doubleValue7 = 5;
-            doubleValue8 = 30;
+            jzdItemLeft = 5;
+            jzdItemTop = 30;
 
             int valueLength = 0;//长度
             int doCutwrapFlag = 0;
@@ -283,11 +283,11 @@ namespace ZalroDex.Ui.Main
                     tbRPrn.Width = currRepItemWidth;
                     tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    doubleValue9 = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    jzdItemHeight = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     // Keeps the tallest item of the current row so the next row starts below it.
                     // The value is reset to 0 at each row break.
-                    if (doCurrtRepItemHeight <= doubleValue9)
-                        doCurrtRepItemHeight = doubleValue9;
+                    if (doCurrtRepItemHeight <= jzdItemHeight)
+                        doCurrtRepItemHeight = jzdItemHeight;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -310,11 +310,11 @@ namespace ZalroDex.Ui.Main
                     }
                     RepCanvasPreview.Children.Add(tbRPrn);
                     this.RepCanvasPreview.RegisterName("tb" + pi.sMemo, tbRPrn);
-                    Canvas.SetLeft(tbRPrn, doubleValue7);
-                    Canvas.SetTop(tbRPrn, doubleValue8);
-                    // The item currently selected for editing (textValue6) is drawn in red so it
+                    Canvas.SetLeft(tbRPrn, jzdItemLeft);
+                    Canvas.SetTop(tbRPrn, jzdItemTop);
+                    // The item currently selected for editing (selectedItemName) is drawn in red so it
                     // stands out in the preview.
-                    if (pi.sItemName == textValue6)
+                    if (pi.sItemName == selectedItemName)
                     {
                         tbRPrn.Foreground = new SolidColorBrush(Colors.Red);
                     }
@@ -329,11 +329,11 @@ namespace ZalroDex.Ui.Main
                     tbRPrn.MouseLeftButtonDown += CanvasPreviewClicl;
                     // The next item starts right after this one's full field width, not after its
                     // text width.
-                    doubleValue7 += (currRepItemWidth);
+                    jzdItemLeft += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        doubleValue8 += doCurrtRepItemHeight;
-                        doubleValue7 = 5;
+                        jzdItemTop += doCurrtRepItemHeight;
+                        jzdItemLeft = 5;
                         doCurrtRepItemHeight = 0;
                     }
 
@@ -359,8 +359,8 @@ namespace ZalroDex.Ui.Main
             string no2 = MsgRes.XML_PRINT_THREE;
             string no3 = MsgRes.XML_PRINT_FOUR;
 
-            doubleValue10 = 5;
-            doubleValue11 = 30;
+            bqdItemLeft = 5;
+            bqdItemTop = 30;
 
             int valueLength = 0;//长度
             int doCutwrapFlag = 0;
@@ -529,9 +529,9 @@ namespace ZalroDex.Ui.Main
                     tbRPrn.Width = currRepItemWidth;
                     tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    doubleValue12 = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
-                    if (doCurrtRepItemHeight <= doubleValue12)
-                        doCurrtRepItemHeight = doubleValue12;
+                    bqdItemHeight = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    if (doCurrtRepItemHeight <= bqdItemHeight)
+                        doCurrtRepItemHeight = bqdItemHeight;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -549,9 +549,9 @@ namespace ZalroDex.Ui.Main
                     }
                     RepCanvasPreview.Children.Add(tbRPrn);
                     this.RepCanvasPreview.RegisterName("tb" + pi.sMemo, tbRPrn);
-                    Canvas.SetLeft(tbRPrn, doubleValue10);
-                    Canvas.SetTop(tbRPrn, doubleValue11);
-                    if (pi.sItemName == textValue6)
+                    Canvas.SetLeft(tbRPrn, bqdItemLeft);
+                    Canvas.SetTop(tbRPrn, bqdItemTop);
+                    if (pi.sItemName == selectedItemName)
                     {
                         tbRPrn.Foreground = new SolidColorBrush(Colors.Red);
                     }
@@ -562,11 +562,11 @@ namespace ZalroDex.Ui.Main
 
                     tbRPrn.Tag = pi.sMemo;
                     tbRPrn.MouseLeftButtonDown += CanvasPreviewClicl;
-                    doubleValue10 += (currRepItemWidth);
+                    bqdItemLeft += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        doubleValue11 += doCurrtRepItemHeight;
-                        doubleValue10 = 5;
+                        bqdItemTop += doCurrtRepItemHeight;
+                        bqdItemLeft = 5;
                         doCurrtRepItemHeight = 0;
                     }
 

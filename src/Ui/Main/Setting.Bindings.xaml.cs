@@ -939,7 +939,7 @@ namespace ZalroDex.Ui.Main
         private List<versioninfo> formalVersionInfos = new List<versioninfo>();
 
         // The printer list (PanelPrinterSetting) is the kitchen-print view the window opens on.
-        private string textValue5 = "PrintProduct";
+        private string currPrintPage = "PrintProduct";
 
         private int intValue7 = 0;
 
@@ -957,33 +957,33 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private PrnItemSet prnItemSet = new PrnItemSet();
 
-        private double doubleValue1 = 0.0;
+        private double cddItemLeft = 0.0;
 
-        private double doubleValue2 = 0.0;
+        private double cddItemTop = 0.0;
 
-        private double doubleValue3 = 0.0;
+        private double cddItemHeight = 0.0;
 
-        private double doubleValue4 = 0.0;
+        private double ktdItemLeft = 0.0;
 
-        private double doubleValue5 = 0.0;
+        private double ktdItemTop = 0.0;
 
-        private double doubleValue6 = 0.0;
+        private double ktdItemHeight = 0.0;
 
-        private double doubleValue7 = 0.0;
+        private double jzdItemLeft = 0.0;
 
-        private double doubleValue8 = 0.0;
+        private double jzdItemTop = 0.0;
 
-        private double doubleValue9 = 0.0;
+        private double jzdItemHeight = 0.0;
 
-        private double doubleValue10 = 0.0;
+        private double bqdItemLeft = 0.0;
 
-        private double doubleValue11 = 0.0;
+        private double bqdItemTop = 0.0;
 
-        private double doubleValue12 = 0.0;
+        private double bqdItemHeight = 0.0;
 
-        private string textValue6 = "";
+        private string selectedItemName = "";
 
-        private string textValue7 = "";
+        private string selectedItemMemo = "";
 
         private string defaultText2 = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(47748840 ^ 48115206);
 

@@ -389,7 +389,7 @@ namespace ZalroDex.Ui.Main
         private void BtnPrintDish_Click(object sender, RoutedEventArgs e)
         {
             flag1 = true;
-            textValue5 = "PrintDish";
+            currPrintPage = "PrintDish";
             PanelPrinterSetting.Visibility = Visibility.Collapsed;
             PanelPrintProduct.Visibility = Visibility.Collapsed;
             PanelPrintTableType.Visibility = Visibility.Collapsed;

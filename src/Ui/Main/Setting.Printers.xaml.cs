@@ -180,7 +180,7 @@ namespace ZalroDex.Ui.Main
 			flag1 = true;
 			// This value decides which branch ShortCutAdd, ShortCutEdit and ShortCutDel take, so
 			// it must match the strings compared there.
-			textValue5 = "PrintProduct";
+			currPrintPage = "PrintProduct";
 			PanelPrinterSetting.Visibility = Visibility.Visible;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -196,7 +196,7 @@ namespace ZalroDex.Ui.Main
 		private void BtnPrintProductCDD_Click(object sender, RoutedEventArgs e)
 		{
 			flag1 = true;
-			textValue5 = "PrintProductCDD";
+			currPrintPage = "PrintProductCDD";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Visible;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -214,7 +214,7 @@ namespace ZalroDex.Ui.Main
 		private void BtnPrintTableType_Click(object sender, RoutedEventArgs e)
 		{
 			flag1 = true;
-			textValue5 = "PrintTableType";
+			currPrintPage = "PrintTableType";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintTableType.Visibility = Visibility.Visible;
@@ -287,11 +287,11 @@ namespace ZalroDex.Ui.Main
 		/// </summary>
 		public void ShortCutAdd()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				ShortcutPrinter();
 			}
-			else if (textValue5 == "PrintTableType")
+			else if (currPrintPage == "PrintTableType")
 			{
 				ShortcutTableType();
 			}
@@ -379,7 +379,7 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutEdit()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				EditPrinter();
 			}
@@ -429,15 +429,15 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutDel()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				DeletePrinter();
 			}
-			else if (textValue5 == "PrintTableType")
+			else if (currPrintPage == "PrintTableType")
 			{
 				DeletePrintTableType();
 			}
-			else if (textValue5 == "PrintDish")
+			else if (currPrintPage == "PrintDish")
 			{
 				DeletePrintDetailTable();
 			}

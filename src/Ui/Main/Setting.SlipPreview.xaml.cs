@@ -36,8 +36,8 @@ namespace ZalroDex.Ui.Main
 			string format3 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(48625501 ^ 48349221);
 			// Start position of the cursor: 5 pixels from the left, 30 from the top. Every field
 			// is placed at this point and the cursor then moves right by the field width.
-			doubleValue1 = 5;
-			doubleValue2 = 30;
+			cddItemLeft = 5;
+			cddItemTop = 30;
 			int byteLength = 0;
 			int lineCount = 0;
 			double maxLineHeight = 0;
@@ -232,11 +232,11 @@ namespace ZalroDex.Ui.Main
 				tb.Width = itemWidth;
 				tb.Height = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				tb.FontSize = aRepItem.iPrnFontNo.Value;
-				doubleValue3 = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
+				cddItemHeight = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				// The tallest field on the current row sets how far the next row moves down.
-				if (maxLineHeight <= doubleValue3)
+				if (maxLineHeight <= cddItemHeight)
 				{
-					maxLineHeight = doubleValue3;
+					maxLineHeight = cddItemHeight;
 				}
 				if (aRepItem.iSolid == 1)
 				{
@@ -265,11 +265,11 @@ namespace ZalroDex.Ui.Main
 				}
 				RepCanvasPreview.Children.Add(tb);
 				RepCanvasPreview.RegisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1391775453 - 215707134) ^ 1176494073) + aRepItem.sMemo, tb);
-				System.Windows.Controls.Canvas.SetLeft(tb, doubleValue1);
-				System.Windows.Controls.Canvas.SetTop(tb, doubleValue2);
-				// The field whose item name matches textValue6 is drawn in red; all others are
+				System.Windows.Controls.Canvas.SetLeft(tb, cddItemLeft);
+				System.Windows.Controls.Canvas.SetTop(tb, cddItemTop);
+				// The field whose item name matches selectedItemName is drawn in red; all others are
 				// drawn in black.
-				if (aRepItem.sItemName == textValue6)
+				if (aRepItem.sItemName == selectedItemName)
 				{
 					tb.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
 				}
@@ -280,14 +280,14 @@ namespace ZalroDex.Ui.Main
 				// Tag holds sMemo so the click handler can tell which field was selected.
 				tb.Tag = aRepItem.sMemo;
 				tb.MouseLeftButtonDown += new MouseButtonEventHandler(this.CanvasPreviewClicl);
-				doubleValue1 = doubleValue1 + itemWidth;
+				cddItemLeft = cddItemLeft + itemWidth;
 				// iAutoWordrap 1 ends the row after this field: the cursor moves down by the
 				// tallest field on the row, returns to the left margin, and the row height resets.
 				switch (aRepItem.iAutoWordrap)
 				{
 					case 1:
-						doubleValue2 = doubleValue2 + maxLineHeight;
-						doubleValue1 = 5;
+						cddItemTop = cddItemTop + maxLineHeight;
+						cddItemLeft = 5;
 						maxLineHeight = 0;
 						break;
 				}
@@ -309,8 +309,8 @@ namespace ZalroDex.Ui.Main
 			string format1 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1526653169 ^ 1526388649);
 			string format2 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-956426680 ^ -956686048);
 			string format3 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297290044);
-			doubleValue4 = 5;
-			doubleValue5 = 30;
+			ktdItemLeft = 5;
+			ktdItemTop = 30;
 			int byteLength = 0;
 			int lineCount = 0;
 			double maxLineHeight = 0.0;
@@ -482,10 +482,10 @@ namespace ZalroDex.Ui.Main
 				tb.Width = itemWidth;
 				tb.Height = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				tb.FontSize = aRepItem.iPrnFontNo.Value;
-				doubleValue6 = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
-				if (maxLineHeight <= doubleValue6)
+				ktdItemHeight = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
+				if (maxLineHeight <= ktdItemHeight)
 				{
-					maxLineHeight = doubleValue6;
+					maxLineHeight = ktdItemHeight;
 				}
 				if (aRepItem.iSolid == 1)
 				{
@@ -513,10 +513,10 @@ namespace ZalroDex.Ui.Main
 				}
 				RepCanvasPreview.Children.Add(tb);
 				RepCanvasPreview.RegisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-346378035 ^ -346288149) + aRepItem.sMemo, tb);
-				System.Windows.Controls.Canvas.SetLeft(tb, doubleValue4);
-				System.Windows.Controls.Canvas.SetTop(tb, doubleValue5);
+				System.Windows.Controls.Canvas.SetLeft(tb, ktdItemLeft);
+				System.Windows.Controls.Canvas.SetTop(tb, ktdItemTop);
 
-				if (aRepItem.sItemName == textValue6)
+				if (aRepItem.sItemName == selectedItemName)
 				{
 					tb.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
 				}
@@ -526,13 +526,13 @@ namespace ZalroDex.Ui.Main
 				}
 				tb.Tag = aRepItem.sMemo;
 				tb.MouseLeftButtonDown += new MouseButtonEventHandler(this.CanvasPreviewClicl);
-				doubleValue4 = doubleValue4 + itemWidth;
+				ktdItemLeft = ktdItemLeft + itemWidth;
 				// A field with iAutoWordrap 1 ends the row: move down by the tallest field on the
 				// row and go back to x = 5.
 				if (aRepItem.iAutoWordrap == 1)
 				{
-					doubleValue5 = doubleValue5 + maxLineHeight;
-					doubleValue4 = 5;
+					ktdItemTop = ktdItemTop + maxLineHeight;
+					ktdItemLeft = 5;
 					maxLineHeight = 0;
 				}
 			}

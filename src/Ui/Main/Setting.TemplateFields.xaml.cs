@@ -230,8 +230,8 @@ namespace ZalroDex.Ui.Main
                 }
                 // Clears the selected preview item, because the preview is rebuilt at the end of
                 // this handler.
-                textValue6 = "";
-                textValue7 = "";
+                selectedItemName = "";
+                selectedItemMemo = "";
                 // The checkbox Tag is this field's key. It names the preview block, fills sMemo
                 // and selects the rows to delete. ToString throws if a checkbox has no Tag.
                 prnCfg = checkBox.Tag.ToString();

@@ -60,9 +60,9 @@ namespace ZalroDex.Ui.Main
 
                 // The name and memo are kept in fields because the save, move-up and move-down
                 // handlers use them later as the item's key.
-                textValue6 = PrnRepCurrItemInfo.sItemName;
+                selectedItemName = PrnRepCurrItemInfo.sItemName;
                 TxtRepCurrItem.Text = "当前:" + PrnRepCurrItemInfo.sItemName;
-                textValue7 = PrnRepCurrItemInfo.sMemo;
+                selectedItemMemo = PrnRepCurrItemInfo.sMemo;
                 // Custom-print items and items in area 2 share one wording for the display
                 // condition, where all conditions must hold. Other items get the single-condition
                 // wording.
@@ -94,10 +94,10 @@ namespace ZalroDex.Ui.Main
         private void BtnRepSet(object sender, RoutedEventArgs e)
         {
             string repName = "";
-            // textValue7 is cleared after each save, restore and reload, so a length under 2
+            // selectedItemMemo is cleared after each save, restore and reload, so a length under 2
             // means no preview item has been picked since then. This guard assumes the field is
             // never null.
-            if (textValue7.Length < 2)
+            if (selectedItemMemo.Length < 2)
             {
                 CMessageBox.Show("请选择设置项!");
                 return;
@@ -142,18 +142,18 @@ namespace ZalroDex.Ui.Main
 
 
             PrnRepCurrItemInfo.iRepType = CurrRepType;
-            PrnRepCurrItemInfo.sItemName = textValue6;
+            PrnRepCurrItemInfo.sItemName = selectedItemName;
             // For user-defined items the stored value is replaced by the text built in
             // sUserDefStr. That buffer is cleared on both exit paths below, so text left from one
             // item does not carry over to the next save.
-            if (textValue6.Contains("打印自定义") || textValue6.Contains("自定义打印"))
+            if (selectedItemName.Contains("打印自定义") || selectedItemName.Contains("自定义打印"))
             {
                 PrnRepCurrItemInfo.sItemValue = PrnRepCurrItemInfo.sUserDefStr;
             }
             
-            PrnRepCurrItemInfo.sMemo = textValue7;
+            PrnRepCurrItemInfo.sMemo = selectedItemMemo;
             //修改
-            DbService.DeleteItemSetInfoNoSort(repName, textValue7);
+            DbService.DeleteItemSetInfoNoSort(repName, selectedItemMemo);
             // A negative result from RepExist is treated as "template not found". The matching
             // combo is then reset to that type's default template name.
             if (DbService.RepExist(repName, CurrRepType) < 0)
@@ -190,8 +190,8 @@ namespace ZalroDex.Ui.Main
             // type and width taken from the current tab.
             DbService.InsertPrintItemSetInfo(PrnRepCurrItemInfo);
             PrnRepCurrItemInfo.sUserDefStr = "";
-            textValue6 = "";
-            textValue7 = "";
+            selectedItemName = "";
+            selectedItemMemo = "";
             // After saving, the item list for the current type is reloaded from the database and
             // the preview redrawn, so the screen shows the stored state rather than the edited
             // copy.
@@ -310,8 +310,8 @@ namespace ZalroDex.Ui.Main
                 TxtRepCurrItem.Text = "当前:";
             }
 
-            textValue6 = "";
-            textValue7 = "";
+            selectedItemName = "";
+            selectedItemMemo = "";
             RefreshRepNames();
             BtnRepDefault.IsEnabled = true;
         }
@@ -372,7 +372,7 @@ namespace ZalroDex.Ui.Main
         //项目数据上滚
         private void btnUpLevel(object sender, RoutedEventArgs e)
         {
-            if (textValue7.Length < 2)
+            if (selectedItemMemo.Length < 2)
             {
                 CMessageBox.Show("请先选择要上滚的项目!");
                 return;
@@ -405,7 +405,7 @@ namespace ZalroDex.Ui.Main
 
             // The move is made only inside the item's own area. iAreaSort.Value throws if that
             // nullable is empty, which can happen when no item was loaded by a preview click.
-            DbService.PrnItemMoveUp(repName, textValue7, PrnRepCurrItemInfo.iAreaSort.Value);
+            DbService.PrnItemMoveUp(repName, selectedItemMemo, PrnRepCurrItemInfo.iAreaSort.Value);
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);
@@ -438,7 +438,7 @@ namespace ZalroDex.Ui.Main
         //项目数据下滚
         private void btnDownLevel(object sender, RoutedEventArgs e)
         {
-            if (textValue7.Length < 2)
+            if (selectedItemMemo.Length < 2)
             {
                 CMessageBox.Show("请先选择要下滚的项目!");
                 return;
@@ -469,7 +469,7 @@ namespace ZalroDex.Ui.Main
                 repName = ComboBQDRepName.Text;
             }
 
-            DbService.PrnItemMoveDown(repName, textValue7, PrnRepCurrItemInfo.iAreaSort.Value);
+            DbService.PrnItemMoveDown(repName, selectedItemMemo, PrnRepCurrItemInfo.iAreaSort.Value);
             if (CurrRepType == 1)
             {
                 PrnRepService.LoadPrnCDDItem(PrnCDDAllItem, repName);

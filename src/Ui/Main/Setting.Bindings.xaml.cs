@@ -991,12 +991,12 @@ namespace ZalroDex.Ui.Main
 
         private int intValue8 = 0;
 
-        private int intValue9 = 0;
+        private int currPage = 0;
 
-        private int intValue10 = 50;
+        private int pageSize = 50;
 
-        private int intValue11 = 0;
+        private int pageStartIndex = 0;
 
-        private int intValue12 = 0;
+        private int pageCount = 0;
     }
 }

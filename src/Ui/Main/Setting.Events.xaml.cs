@@ -72,8 +72,8 @@ namespace ZalroDex.Ui.Main
             BtnCDDUserDef.Click += ShowCddSetting;
             BtnShortCutAddALLPrintTableType.Click += BtnShortCutAddALLPrintTableType_Click;
             BtnShortCutAddALLPrintProduct.Click += BtnShortCutAddALLPrintProduct_Click;
-            comboCDDPrinter.SelectionChanged += (s, e) => currPrint1 = currPrint2 = comboCDDPrinter.SelectedItem as printInfo; //品类、菜品、餐区打印的当前打印机
-            comboCbPrintType.SelectionChanged += (s, e) => currType1 = comboCbPrintType.SelectedItem as typeInfo; //品类打印的当前品类
+            comboCDDPrinter.SelectionChanged += (s, e) => currProductPrinter = currTableTypePrinter = comboCDDPrinter.SelectedItem as printInfo; //品类、菜品、餐区打印的当前打印机
+            comboCbPrintType.SelectionChanged += (s, e) => currPrintCategory = comboCbPrintType.SelectedItem as typeInfo; //品类打印的当前品类
             tableTypeGrid.SelectionChanged += (s, e) => currTableType = tableTypeGrid.SelectedItem as tableTypeInfo; //餐区打印的当前餐区
             categoriesPrevButton.Click += CategoriesPrev_Click;
             // CategoriesNext_Click serves both category rows, because categoriesNextButton2 is
@@ -170,12 +170,12 @@ namespace ZalroDex.Ui.Main
         //餐区打印、品类打印：全部添加到当前打印机
         private void BtnShortCutAddALLPrintTableType_Click(object sender, RoutedEventArgs e)
         {
-            AddAll(currPrint2, TableTypeList, tableType => { currTableType = tableType; ShortcutTableType(); });
+            AddAll(currTableTypePrinter, TableTypeList, tableType => { currTableType = tableType; ShortcutTableType(); });
         }
 
         private void BtnShortCutAddALLPrintProduct_Click(object sender, RoutedEventArgs e)
         {
-            AddAll(currPrint1, ProductTypeList, type => { currType1 = type; ShortcutDetail(); });
+            AddAll(currProductPrinter, ProductTypeList, type => { currPrintCategory = type; ShortcutDetail(); });
         }
 
         private void AddAll<T>(printInfo printer, IEnumerable<T> items, System.Action<T> add)
@@ -272,14 +272,14 @@ namespace ZalroDex.Ui.Main
             }
             if (BaseService.IsTestVersion)
             {
-                versionInfo1 = version;
+                latestTestVersion = version;
                 TestVerLog = VersionLog(version, false);
                 LastestTestButtonText = "升级到 " + version.vname;
                 LastestTestButtonVisibility = Visibility.Visible;
             }
             else
             {
-                versionInfo2 = version;
+                latestFormalVersion = version;
                 FormalVerLog = VersionLog(version, false);
                 LastestFormalButtonText = "升级到 " + version.vname;
                 LastestFormalButtonVisibility = Visibility.Visible;
@@ -294,19 +294,19 @@ namespace ZalroDex.Ui.Main
         //下载新版本：升级提示，确定后升级
         private void btnDownTestVer_Click(object sender, RoutedEventArgs e)
         {
-            new UpdateMessage(versionInfo1.vname, versionInfo1.updateinfo ?? "", versionInfo1).ShowDialog();
+            new UpdateMessage(latestTestVersion.vname, latestTestVersion.updateinfo ?? "", latestTestVersion).ShowDialog();
         }
 
         private void btnDownFormalVer_Click(object sender, RoutedEventArgs e)
         {
-            new UpdateMessage(versionInfo2.vname, versionInfo2.updateinfo ?? "", versionInfo2).ShowDialog();
+            new UpdateMessage(latestFormalVersion.vname, latestFormalVersion.updateinfo ?? "", latestFormalVersion).ShowDialog();
         }
 
         //更多日志：加上版本说明
         private void btnMoreLog_Click(object sender, RoutedEventArgs e)
         {
-            TestVerLog = VersionLog(versionInfo1, true);
-            FormalVerLog = VersionLog(versionInfo2, true);
+            TestVerLog = VersionLog(latestTestVersion, true);
+            FormalVerLog = VersionLog(latestFormalVersion, true);
         }
 
         //上传厨打设置：打印机与其菜品绑定

@@ -25,12 +25,12 @@ namespace ZalroDex.Ui.Main
 
 		private bool IsCurrentPrinterProduct(printProductInfo a)
 		{
-			return a.PrinterID == currPrint1.ID && a.ProductID == currType1.ID;
+			return a.PrinterID == currProductPrinter.ID && a.ProductID == currPrintCategory.ID;
 		}
 
 		private bool IsCurrentPrinterTableType(printTableTypeInfo a)
 		{
-			return a.PrinterID == currPrint2.ID && a.TableTypeID == currTableType.ID;
+			return a.PrinterID == currTableTypePrinter.ID && a.TableTypeID == currTableType.ID;
 		}
 
 		private void ResetCursor()

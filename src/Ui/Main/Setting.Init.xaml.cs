@@ -147,7 +147,7 @@ namespace ZalroDex.Ui.Main
             GridRepLeft.RowDefinitions[8].Height = new GridLength(Double.Parse("0"), GridUnitType.Pixel);
             // This reads the width before the window has finished its layout pass, and it is read
             // again further down.
-            scrollOffset2 = CategoriesScroller.ActualWidth;
+            categoriesWidth = CategoriesScroller.ActualWidth;
 
             // DataContext must be set before the properties below are assigned, so their bindings
             // resolve against this window.
@@ -399,14 +399,14 @@ namespace ZalroDex.Ui.Main
 
             // In two-row mode the display area loses 65 pixels and the category column gains 130
             // pixels. The next-type button is hidden because the second row takes its place.
-            scrollOffset1 = ShowPanel.ActualHeight;    //显示区默认高度
-            scrollOffset2 = CategoriesScroller.ActualWidth;    //显示列默认宽度
+            showPanelHeight = ShowPanel.ActualHeight;    //显示区默认高度
+            categoriesWidth = CategoriesScroller.ActualWidth;    //显示列默认宽度
             if (GlobalData.SysParainfo.PosMainShow2RowsType == "1") //显示类型设置2行
             {
                 gridCategories2.Visibility = Visibility.Visible;
-                scrollOffset1 -= 65;
+                showPanelHeight -= 65;
                 panelTypeNext.Visibility = Visibility.Collapsed;
-                scrollOffset2 += 130;
+                categoriesWidth += 130;
             }
 
             // Order matters: product types are loaded first, then a grid is built for each menu,

@@ -325,26 +325,26 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutDetail()
 		{
-			if (this.currPrint1 == null)
+			if (this.currProductPrinter == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
 			}
-			if (this.currType1 == null)
+			if (this.currPrintCategory == null)
 			{
 				CMessageBox.Show(Constants.InputTypeFirst);
 				return;
 			}
 			// A binding is added only when none exists for the selected category. A duplicate is
 			// skipped without a message.
-			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductID == currType1.ID);
+			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductID == currPrintCategory.ID);
 			if (pInfo == null)
 			{
 				pInfo = new printProductInfo();
 				pInfo.IType = 1;
 				pInfo.SID = GlobalData.SID;
-				pInfo.PrinterID = currPrint1.ID;
-				pInfo.ProductID = currType1.ID;
+				pInfo.PrinterID = currProductPrinter.ID;
+				pInfo.ProductID = currPrintCategory.ID;
 				DbService.InsertPrintProductInfo(pInfo);
 				LoadPrintProductInfo();
 			}
@@ -352,7 +352,7 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutTableType()
 		{
-			if (this.currPrint2 == null)
+			if (this.currTableTypePrinter == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
@@ -370,7 +370,7 @@ namespace ZalroDex.Ui.Main
 				pInfo = new printTableTypeInfo();
 				pInfo.IType = 1;
 				pInfo.SID = GlobalData.SID;
-				pInfo.PrinterID = currPrint2.ID;
+				pInfo.PrinterID = currTableTypePrinter.ID;
 				pInfo.TableTypeID = currTableType.ID;
 				DbService.InsertPrinttTableTypeInfo(pInfo);
 				LoadPrintTableTypeInfo();

@@ -18,23 +18,23 @@ namespace ZalroDex.Ui.Main
     {
         public void PageDown_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            intValue9++;
-            // Past the last page the counter is pulled back to intValue12, so paging stays within
+            currPage++;
+            // Past the last page the counter is pulled back to pageCount, so paging stays within
             // range and the controls are not rebuilt.
-            if (intValue9 <= intValue12)
+            if (currPage <= pageCount)
             {
-                // The controls are rebuilt before ShowProduct, which only copies controls3 into
+                // The controls are rebuilt before ShowProduct, which only copies productControls into
                 // the panel.
-                InitProductControls(intValue11, intValue10);
+                InitProductControls(pageStartIndex, pageSize);
                 ShowProduct();
             }
             else
             {
-                intValue9 = intValue12;
+                currPage = pageCount;
             }
 
             // The label is refreshed on both paths, so it always shows the clamped page number.
-            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
+            PageShowInfo = "共：" + pageCount + "页 ,当前: " + currPage + "页";
         }
         //商品的点击事件，该事件用于改变商品显示的颜色
         public void Goods_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -51,7 +51,7 @@ namespace ZalroDex.Ui.Main
             }
             // The count is recounted over the whole list on every click, so it stays right after
             // select-all or typed selection.
-            if (currType2 != null)
+            if (currShownType != null)
             {
                 int sel = 0;
                 foreach (var item in productItems)
@@ -61,7 +61,7 @@ namespace ZalroDex.Ui.Main
                         sel++;
                     }
                 }
-                SelProductInfo = currType2.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
+                SelProductInfo = currShownType.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
             }
         }
         public void ShowProduct()
@@ -69,7 +69,7 @@ namespace ZalroDex.Ui.Main
             // The panel is cleared first; adding a control that still sits in the panel would
             // throw.
             ShowPanel.Children.Clear();
-            foreach (UserControl item in controls3)
+            foreach (UserControl item in productControls)
             {
                 ShowPanel.Children.Add(item);
             }
@@ -80,7 +80,7 @@ namespace ZalroDex.Ui.Main
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
             // Without a printer there is no PrinterID to store, so nothing is inserted.
-            if(currPrint1 == null)
+            if(currProductPrinter == null)
             {
                 CMessageBox.Show(Constants.InputPrintFirst);
                 return;
@@ -97,7 +97,7 @@ namespace ZalroDex.Ui.Main
                         ppi = new printProductInfo();
                         ppi.IType = 2;
                         ppi.SID = GlobalData.SID;
-                        ppi.PrinterID = currPrint1.ID;
+                        ppi.PrinterID = currProductPrinter.ID;
                         ppi.ProductID = item.TypeID;
                         ppi.productdetailid = item.ID;
                         DbService.InsertPrintProductInfo(ppi);
@@ -120,11 +120,11 @@ namespace ZalroDex.Ui.Main
                 {
                     item.IsSelected = true;
                 }
-                if (currType2 != null)
+                if (currShownType != null)
                 {
                     // With everything ticked, the selected count equals the total, for example 12
                     // of 12.
-                    SelProductInfo = currType2.Name + "已选择" + productItems.Count + "个,共" + productItems.Count + "个商品";
+                    SelProductInfo = currShownType.Name + "已选择" + productItems.Count + "个,共" + productItems.Count + "个商品";
                 }
             }
             else
@@ -133,9 +133,9 @@ namespace ZalroDex.Ui.Main
                 {
                     item.IsSelected = false;
                 }
-                if (currType2 != null)
+                if (currShownType != null)
                 {
-                    SelProductInfo = currType2.Name + "已选择" + 0 + "个,共" + productItems.Count + "个商品";
+                    SelProductInfo = currShownType.Name + "已选择" + 0 + "个,共" + productItems.Count + "个商品";
                 }
             }
         }
@@ -148,7 +148,7 @@ namespace ZalroDex.Ui.Main
             {
                 var code = InputProductCode.Trim();
                 code = code.ToUpper();
-                if (currType2 != null)
+                if (currShownType != null)
                 {
                     // The code is trimmed and upper-cased before this test, so Spell and Name
                     // match only when stored in that exact form.
@@ -172,11 +172,11 @@ namespace ZalroDex.Ui.Main
                                 sel++;
                             }
                         }
-                        SelProductInfo = currType2.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
+                        SelProductInfo = currShownType.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
                     }
                     else
                     {
-                        CMessageBox.Show(currType2.Name+"没有此商品信息");
+                        CMessageBox.Show(currShownType.Name+"没有此商品信息");
                     }
                 }
                 else
@@ -194,7 +194,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void btnOkAll_Click(object sender, RoutedEventArgs e)
         {
-            if (currPrint1 == null)
+            if (currProductPrinter == null)
             {
                 CMessageBox.Show(Constants.InputPrintFirst);
                 return;
@@ -212,7 +212,7 @@ namespace ZalroDex.Ui.Main
                     ppi = new printProductInfo();
                     ppi.IType = 2;
                     ppi.SID = GlobalData.SID;
-                    ppi.PrinterID = currPrint1.ID;
+                    ppi.PrinterID = currProductPrinter.ID;
                     ppi.ProductID = item.TypeID;
                     ppi.productdetailid = item.ID;
                     DbService.InsertPrintProductInfo(ppi);
@@ -251,9 +251,9 @@ namespace ZalroDex.Ui.Main
         //生成分类按钮；两行显示时，第一行放不下的放到第二行
         public void InitProductTypeControls()
         {
-            controls1 = new List<UserControl>();
-            controls2 = new List<UserControl>();
-            int iCount2Row = (int)(scrollOffset2 / 90);
+            typeControlsRow1 = new List<UserControl>();
+            typeControlsRow2 = new List<UserControl>();
+            int iCount2Row = (int)(categoriesWidth / 90);
             int i = 0;
             foreach (typeInfo p in typeItems)
             {
@@ -264,11 +264,11 @@ namespace ZalroDex.Ui.Main
                 pload.MouseLeftButtonUp += (s, e) => RefreshProductByType(p);
                 if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && i > iCount2Row)
                 {
-                    controls2.Add(pload);
+                    typeControlsRow2.Add(pload);
                 }
                 else
                 {
-                    controls1.Add(pload);
+                    typeControlsRow1.Add(pload);
                 }
             }
         }
@@ -276,12 +276,12 @@ namespace ZalroDex.Ui.Main
         public void ShowProductType()
         {
             CategoriesPanel.Children.Clear();
-            foreach (UserControl item in controls1)
+            foreach (UserControl item in typeControlsRow1)
             {
                 CategoriesPanel.Children.Add(item);
             }
             CategoriesPanel2.Children.Clear();
-            foreach (UserControl item in controls2)
+            foreach (UserControl item in typeControlsRow2)
             {
                 CategoriesPanel2.Children.Add(item);
             }
@@ -290,43 +290,43 @@ namespace ZalroDex.Ui.Main
         //按分类显示商品，ID 为 0 时显示全部商品
         public void RefreshProductByType(typeInfo type)
         {
-            currType2 = type;
+            currShownType = type;
             productItems = type.ID == 0 ? DbService.QueryProducts(GlobalData.SPID, false) : DbService.QueryProducts(GlobalData.SPID, type.ID, type.PID, false);
-            intValue9 = 1;
-            intValue12 = (productItems.Count + intValue10 - 1) / intValue10;
-            InitProductControls(intValue11, intValue10);
+            currPage = 1;
+            pageCount = (productItems.Count + pageSize - 1) / pageSize;
+            InitProductControls(pageStartIndex, pageSize);
             ShowProduct();
-            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
+            PageShowInfo = "共：" + pageCount + "页 ,当前: " + currPage + "页";
         }
 
-        //当前页（intValue9，从 1 起）的商品按钮，每页 goodscount 个
+        //当前页（currPage，从 1 起）的商品按钮，每页 goodscount 个
         public void InitProductControls(int startIndex, int goodscount)
         {
-            controls3 = new List<UserControl>();
-            startIndex = (intValue9 - 1) * goodscount;
+            productControls = new List<UserControl>();
+            startIndex = (currPage - 1) * goodscount;
             foreach (productInfo p in productItems.Skip(startIndex).Take(goodscount))
             {
                 UserControl item = new UserControl();
                 item.Content = p;
                 item.ContentTemplate = (DataTemplate)FindResource("SettingGoodsTemplate");
                 item.MouseLeftButtonUp += Goods_MouseLeftButtonUp;
-                controls3.Add(item);
+                productControls.Add(item);
             }
         }
 
         public void PageUp_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            intValue9--;
-            if (intValue9 > 0)
+            currPage--;
+            if (currPage > 0)
             {
-                InitProductControls(intValue11, intValue10);
+                InitProductControls(pageStartIndex, pageSize);
                 ShowProduct();
             }
             else
             {
-                intValue9 = 1;
+                currPage = 1;
             }
-            PageShowInfo = "共：" + intValue12 + "页 ,当前: " + intValue9 + "页";
+            PageShowInfo = "共：" + pageCount + "页 ,当前: " + currPage + "页";
         }
     }
 }

@@ -491,9 +491,9 @@ namespace ZalroDex.Ui.Main
 
 		private ShortMessage currShortMessage;
 
-		private versioninfo versionInfo1;
+		private versioninfo latestTestVersion;
 
-		private versioninfo versionInfo2;
+		private versioninfo latestFormalVersion;
 
 		/// <summary>
 		/// This worker runs the long tasks of this window off the UI thread. Results must be
@@ -523,33 +523,33 @@ namespace ZalroDex.Ui.Main
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private IList<tableTypeInfo> tableTypeList;
 
-		private printInfo currPrint1;
+		private printInfo currProductPrinter;
 
-		private typeInfo currType1;
+		private typeInfo currPrintCategory;
 
 		private tableTypeInfo currTableType;
 
-		private printInfo currPrint2;
+		private printInfo currTableTypePrinter;
 
 		/// <summary>
-		/// This stores a scroll position so that a panel can be restored after its contents are
-		/// rebuilt.
+		/// The height of the product display area (ShowPanel) as read on load, 65 less in two-row
+		/// mode.
 		/// </summary>
-		private double scrollOffset1;
+		private double showPanelHeight;
 
 		private List<typeInfo> typeItems;
 
-		private List<UserControl> controls1;
+		private List<UserControl> typeControlsRow1;
 
-		private List<UserControl> controls2;
+		private List<UserControl> typeControlsRow2;
 
 		private List<productInfo> productItems;
 
-		private typeInfo currType2;
+		private typeInfo currShownType;
 
-		private List<UserControl> controls3;
+		private List<UserControl> productControls;
 
-		private double scrollOffset2;
+		private double categoriesWidth;
 
 		private double previewItemLeft;
 

@@ -87,7 +87,7 @@ namespace ZalroDex.Ui.Main
 				PrintDocument printDocument = new PrintDocument();
 				this.info.ReceiptPrinterName = printDocument.PrinterSettings.PrinterName;
 			}
-			if (this.stateFlag)
+			if (this.saveShowTypes)
 			{
 				// All show-type rows are removed first. They are written back only when "show all
 				// types" is off, so with it on the table stays empty.

@@ -556,8 +556,8 @@ namespace ZalroDex.Ui.Main
 		private double previewItemTop;
 
 		/// <summary>
-		/// This is a general state flag. Its meaning depends on the methods that set it.
+		/// When set, SaveSetting rewrites the stored show-type rows from ShowTypeList.
 		/// </summary>
-		private bool stateFlag;
+		private bool saveShowTypes;
 	}
 }

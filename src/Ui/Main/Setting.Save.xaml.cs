@@ -113,7 +113,7 @@ namespace ZalroDex.Ui.Main
 			{
 				try
 				{
-					Thread thread = new Thread(delegate()
+					Thread productQueryThread = new Thread(delegate()
 					{
 						try
 						{
@@ -123,16 +123,16 @@ namespace ZalroDex.Ui.Main
 						{
 						}
 					});
-					thread.SetApartmentState(ApartmentState.STA);
-					thread.IsBackground = true;
-					thread.Start();
+					productQueryThread.SetApartmentState(ApartmentState.STA);
+					productQueryThread.IsBackground = true;
+					productQueryThread.Start();
 				}
 				catch
 				{
 				}
 				try
 				{
-					Thread thread2 = new Thread(delegate()
+					Thread comboQueryThread = new Thread(delegate()
 					{
 						try
 						{
@@ -142,9 +142,9 @@ namespace ZalroDex.Ui.Main
 						{
 						}
 					});
-					thread2.SetApartmentState(ApartmentState.STA);
-					thread2.IsBackground = true;
-					thread2.Start();
+					comboQueryThread.SetApartmentState(ApartmentState.STA);
+					comboQueryThread.IsBackground = true;
+					comboQueryThread.Start();
 				}
 				catch
 				{
@@ -178,244 +178,244 @@ namespace ZalroDex.Ui.Main
 					DbService.InsertMealOrderInfo(this.MealOrderInfoList.ToList<MealOrderInfo>());
 					DbService.InsertRecommendedProductInfo(this.RecommendedProductInfoList.ToList<RecommendedProductInfo>());
 					DbService.InsertShortMessage(this.ShortMessageList.ToList<ShortMessage>());
-					string text = "";
+					string mealFileText = "";
 					BaseService.MealOrderSaveFile("MealBaseNo.txt", BaseService.GetLoginStoreName());
 					foreach (MealBaseInfo mealBaseInfo in this.MealBaseInfoList)
 					{
 						// Each MealOrder.txt line is base number (1), blank (1), comno (4), then
 						// CRLF, padded on the right with spaces.
-						text = string.Concat(new string[]
+						mealFileText = string.Concat(new string[]
 						{
-							text,
+							mealFileText,
 							StringExtensions.SubStringByCharRight(mealBaseInfo.mealbaseno, 1, " "),
 							StringExtensions.SubStringByCharRight("", 1, " "),
 							StringExtensions.SubStringByCharRight(mealBaseInfo.comno, 4, " "),
 							"\r\n"
 						});
 					}
-					BaseService.MealOrderSaveFile("MealOrder.txt", text);
-					text = "";
+					BaseService.MealOrderSaveFile("MealOrder.txt", mealFileText);
+					mealFileText = "";
 					foreach (MealOrderInfo mealOrderInfo in this.MealOrderInfoList)
 					{
 						// Each AmountOfPeople.txt line is order number (3), blank (1), base number
 						// (1).
-						text = text + StringExtensions.SubStringByCharRight(mealOrderInfo.mealorderno, 3, " ") + StringExtensions.SubStringByCharRight("", 1, " ") + StringExtensions.SubStringByCharRight(mealOrderInfo.mealbaseno, 1, " ") + "\r\n";
+						mealFileText = mealFileText + StringExtensions.SubStringByCharRight(mealOrderInfo.mealorderno, 3, " ") + StringExtensions.SubStringByCharRight("", 1, " ") + StringExtensions.SubStringByCharRight(mealOrderInfo.mealbaseno, 1, " ") + "\r\n";
 					}
-					BaseService.MealOrderSaveFile("AmountOfPeople.txt", text);
-					string text2 = "";
-					List<productMemoInfo> list = new List<productMemoInfo>();
+					BaseService.MealOrderSaveFile("AmountOfPeople.txt", mealFileText);
+					string exportText = "";
+					List<productMemoInfo> productMemos = new List<productMemoInfo>();
 					List<memoInfo> memolist = DbService.QueryMemoInfo(AppGlobal.StoreID);
-					List<productInfo> list2 = new List<productInfo>();
-					list2 = DbService.QueryProducts(AppGlobal.StoreID, false);
-					Dictionary<string, string> dictionary = new Dictionary<string, string>();
-					if (list2 != null)
+					List<productInfo> products = new List<productInfo>();
+					products = DbService.QueryProducts(AppGlobal.StoreID, false);
+					Dictionary<string, string> productNames = new Dictionary<string, string>();
+					if (products != null)
 					{
-						foreach (productInfo productInfo in list2)
+						foreach (productInfo productInfo in products)
 						{
 							// Dictionary.Add throws on a duplicate product ID, which aborts the
 							// rest of the export into the catch.
-							dictionary.Add(productInfo.ID.ToString(), productInfo.Name);
+							productNames.Add(productInfo.ID.ToString(), productInfo.Name);
 						}
-						Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-						if (dictionary.Count((KeyValuePair<string, string> w) => true) > 0)
+						Dictionary<string, string> productSpells = new Dictionary<string, string>();
+						if (productNames.Count((KeyValuePair<string, string> w) => true) > 0)
 						{
-							dictionary2 = BaseService.GetChineseSpell(dictionary);
+							productSpells = BaseService.GetChineseSpell(productNames);
 						}
 						if (AppGlobal.SysParainfo.StartNewBoLiMealOrder == "1")
 						{
-							foreach (productInfo productInfo2 in list2)
+							foreach (productInfo product in products)
 							{
 								// The memo list is handed to GetProductMemoList for every product,
 								// which supplies that product's memo codes.
-								DbService.GetProductMemoList(productInfo2.ID, list);
-								string text3 = "";
-								if (list != null)
+								DbService.GetProductMemoList(product.ID, productMemos);
+								string memoCodes = "";
+								if (productMemos != null)
 								{
-									using (List<productMemoInfo>.Enumerator enumerator4 = list.GetEnumerator())
+									using (List<productMemoInfo>.Enumerator memoEnumerator = productMemos.GetEnumerator())
 									{
-										while (enumerator4.MoveNext())
+										while (memoEnumerator.MoveNext())
 										{
-											productMemoInfo productMemo = enumerator4.Current;
+											productMemoInfo productMemo = memoEnumerator.Current;
 											// Each memo code that resolves and is not blank adds
 											// three characters, left-padded with "0" (code 7 gives
 											// "007"). The 45-wide field therefore holds up to 15
 											// codes.
 											if (memolist.FirstOrDefault((memoInfo a) => a.ID == productMemo.MemoID) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo b) => b.ID == productMemo.MemoID).mealmemocode))
 											{
-												text3 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo.MemoID).mealmemocode, 3, "0");
+												memoCodes += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo.MemoID).mealmemocode, 3, "0");
 											}
 										}
 									}
 								}
-								string text4 = " ";
+								string nameSpell = " ";
 								// Without a spelling map the spell field becomes a single blank.
 								// With one, a product missing from the map throws
 								// KeyNotFoundException.
-								if (dictionary2 != null && dictionary2.Count((KeyValuePair<string, string> w) => true) > 0)
+								if (productSpells != null && productSpells.Count((KeyValuePair<string, string> w) => true) > 0)
 								{
-									text4 = dictionary2[productInfo2.ID.ToString()];
+									nameSpell = productSpells[product.ID.ToString()];
 								}
 								// Product line layout: code (5, zero-left), type (2), name (20),
 								// price (9, "0.00" right-aligned, so 12.5 gives "    12.50"), unit
 								// twice (4 each), literal "0", memo codes (45), spell (10).
-								text2 = string.Concat(new string[]
+								exportText = string.Concat(new string[]
 								{
-									text2,
-									StringExtensions.SubStringByCharLeft(productInfo2.Code, 5, "0"),
-									StringExtensions.SubStringByCharRight(productInfo2.TypeID.ToString(), 2, " "),
-									StringExtensions.SubStringByCharRight(productInfo2.Name, 20, " "),
-									StringExtensions.SubStringByCharLeft(productInfo2.Price1.ToString("0.00"), 9, " "),
-									StringExtensions.SubStringByCharRight(productInfo2.UnitName, 4, " "),
-									StringExtensions.SubStringByCharRight(productInfo2.UnitName, 4, " "),
+									exportText,
+									StringExtensions.SubStringByCharLeft(product.Code, 5, "0"),
+									StringExtensions.SubStringByCharRight(product.TypeID.ToString(), 2, " "),
+									StringExtensions.SubStringByCharRight(product.Name, 20, " "),
+									StringExtensions.SubStringByCharLeft(product.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(product.UnitName, 4, " "),
+									StringExtensions.SubStringByCharRight(product.UnitName, 4, " "),
 									"0",
-									StringExtensions.SubStringByCharRight(text3, 45, " "),
-									StringExtensions.SubStringByCharRight(text4.ToUpper(), 10, " "),
+									StringExtensions.SubStringByCharRight(memoCodes, 45, " "),
+									StringExtensions.SubStringByCharRight(nameSpell.ToUpper(), 10, " "),
 									"\r\n"
 								});
 							}
 						}
 						else
 						{
-							foreach (productInfo productInfo3 in list2)
+							foreach (productInfo product in products)
 							{
-								DbService.GetProductMemoList(productInfo3.ID, list);
-								string text5 = "";
-								if (list != null)
+								DbService.GetProductMemoList(product.ID, productMemos);
+								string memoCodes = "";
+								if (productMemos != null)
 								{
-									using (List<productMemoInfo>.Enumerator enumerator6 = list.GetEnumerator())
+									using (List<productMemoInfo>.Enumerator memoEnumerator = productMemos.GetEnumerator())
 									{
-										while (enumerator6.MoveNext())
+										while (memoEnumerator.MoveNext())
 										{
-											productMemoInfo productMemo2 = enumerator6.Current;
-											if (memolist.FirstOrDefault((memoInfo a) => a.ID == productMemo2.MemoID) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo2.MemoID).mealmemocode))
+											productMemoInfo productMemo = memoEnumerator.Current;
+											if (memolist.FirstOrDefault((memoInfo a) => a.ID == productMemo.MemoID) != null && !string.IsNullOrWhiteSpace(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo.MemoID).mealmemocode))
 											{
-												text5 += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo2.MemoID).mealmemocode, 3, "0");
+												memoCodes += StringExtensions.SubStringByCharLeft(memolist.FirstOrDefault((memoInfo c) => c.ID == productMemo.MemoID).mealmemocode, 3, "0");
 											}
 										}
 									}
 								}
-								string text6 = " ";
-								if (dictionary2 != null && dictionary2.Count((KeyValuePair<string, string> w) => true) > 0)
+								string nameSpell = " ";
+								if (productSpells != null && productSpells.Count((KeyValuePair<string, string> w) => true) > 0)
 								{
-									text6 = dictionary2[productInfo3.ID.ToString()];
+									nameSpell = productSpells[product.ID.ToString()];
 								}
 								// This branch matches the one above except that the spell field is
 								// padded on the left rather than the right.
-								text2 = string.Concat(new string[]
+								exportText = string.Concat(new string[]
 								{
-									text2,
-									StringExtensions.SubStringByCharLeft(productInfo3.Code, 5, "0"),
-									StringExtensions.SubStringByCharRight(productInfo3.TypeID.ToString(), 2, " "),
-									StringExtensions.SubStringByCharRight(productInfo3.Name, 20, " "),
-									StringExtensions.SubStringByCharLeft(productInfo3.Price1.ToString("0.00"), 9, " "),
-									StringExtensions.SubStringByCharRight(productInfo3.UnitName, 4, " "),
-									StringExtensions.SubStringByCharRight(productInfo3.UnitName, 4, " "),
+									exportText,
+									StringExtensions.SubStringByCharLeft(product.Code, 5, "0"),
+									StringExtensions.SubStringByCharRight(product.TypeID.ToString(), 2, " "),
+									StringExtensions.SubStringByCharRight(product.Name, 20, " "),
+									StringExtensions.SubStringByCharLeft(product.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(product.UnitName, 4, " "),
+									StringExtensions.SubStringByCharRight(product.UnitName, 4, " "),
 									"0",
-									StringExtensions.SubStringByCharRight(text5, 45, " "),
-									StringExtensions.SubStringByCharLeft(text6.ToUpper(), 10, " "),
+									StringExtensions.SubStringByCharRight(memoCodes, 45, " "),
+									StringExtensions.SubStringByCharLeft(nameSpell.ToUpper(), 10, " "),
 									"\r\n"
 								});
 							}
 						}
-						BaseService.MealOrderSaveFile("ProductNo.txt", text2);
+						BaseService.MealOrderSaveFile("ProductNo.txt", exportText);
 					}
-					text2 = "";
+					exportText = "";
 					if (this.ProductTypeList != null)
 					{
 						foreach (typeInfo typeInfo in this.ProductTypeList)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(typeInfo.Code, 2, "0") + StringExtensions.SubStringByCharRight(typeInfo.Name, 10, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(typeInfo.Code, 2, "0") + StringExtensions.SubStringByCharRight(typeInfo.Name, 10, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("ProductType.txt", text2);
+						BaseService.MealOrderSaveFile("ProductType.txt", exportText);
 					}
-					text2 = "";
-					List<suitInfo> list3 = new List<suitInfo>();
-					DbService.GetAllSuitInfo(list3);
-					if (list3 != null)
+					exportText = "";
+					List<suitInfo> suits = new List<suitInfo>();
+					DbService.GetAllSuitInfo(suits);
+					if (suits != null)
 					{
-						foreach (suitInfo suitInfo in list3)
+						foreach (suitInfo suitInfo in suits)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(suitInfo.suitcode, 2, "0") + StringExtensions.SubStringByCharRight(suitInfo.Name, 20, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(suitInfo.suitcode, 2, "0") + StringExtensions.SubStringByCharRight(suitInfo.Name, 20, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("SuitInfo.txt", text2);
+						BaseService.MealOrderSaveFile("SuitInfo.txt", exportText);
 					}
-					text2 = "";
-					List<suitProductInfo> list4 = new List<suitProductInfo>();
-					list4 = DbService.GetAllSuitProdctInfo();
-					if (list4 != null)
+					exportText = "";
+					List<suitProductInfo> suitProducts = new List<suitProductInfo>();
+					suitProducts = DbService.GetAllSuitProdctInfo();
+					if (suitProducts != null)
 					{
-						foreach (suitProductInfo suitProductInfo in list4)
+						foreach (suitProductInfo suitProductInfo in suitProducts)
 						{
 							// Combo items whose product cannot be found are left out of
 							// SuitProductInfo.txt.
-							productInfo productInfo4 = DbService.QueryProducts(suitProductInfo.ProductID);
-							if (productInfo4 != null)
+							productInfo product = DbService.QueryProducts(suitProductInfo.ProductID);
+							if (product != null)
 							{
-								text2 = string.Concat(new string[]
+								exportText = string.Concat(new string[]
 								{
-									text2,
+									exportText,
 									StringExtensions.SubStringByCharLeft(suitProductInfo.SuitID.ToString(), 2, " "),
-									StringExtensions.SubStringByCharLeft(productInfo4.Code, 5, "0"),
+									StringExtensions.SubStringByCharLeft(product.Code, 5, "0"),
 									StringExtensions.SubStringByCharLeft(suitProductInfo.Qty.ToString("0.00"), 9, " "),
 									StringExtensions.SubStringByCharRight(suitProductInfo.Name, 20, " "),
-									StringExtensions.SubStringByCharLeft(productInfo4.Price1.ToString("0.00"), 9, " "),
-									StringExtensions.SubStringByCharRight(productInfo4.UnitName, 4, " "),
+									StringExtensions.SubStringByCharLeft(product.Price1.ToString("0.00"), 9, " "),
+									StringExtensions.SubStringByCharRight(product.UnitName, 4, " "),
 									"0",
 									StringExtensions.SubStringByCharLeft(suitProductInfo.suitgroupno, 2, " "),
 									"\r\n"
 								});
 							}
 						}
-						BaseService.MealOrderSaveFile("SuitProductInfo.txt", text2);
+						BaseService.MealOrderSaveFile("SuitProductInfo.txt", exportText);
 					}
-					text2 = "";
+					exportText = "";
 					if (this.RecommendedProductInfoList != null)
 					{
 						foreach (RecommendedProductInfo recommendedProductInfo in this.RecommendedProductInfoList)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(recommendedProductInfo.recommproductcode.ToString(), 2, " ") + StringExtensions.SubStringByCharRight(recommendedProductInfo.recommproductname, 20, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(recommendedProductInfo.recommproductcode.ToString(), 2, " ") + StringExtensions.SubStringByCharRight(recommendedProductInfo.recommproductname, 20, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("RecommendedProductInfo.txt", text2);
+						BaseService.MealOrderSaveFile("RecommendedProductInfo.txt", exportText);
 					}
-					text2 = "";
+					exportText = "";
 					if (memolist != null)
 					{
 						foreach (memoInfo memoInfo in memolist)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(memoInfo.mealmemocode.ToString(), 3, "0") + StringExtensions.SubStringByCharRight(memoInfo.Name, 16, " ") + StringExtensions.SubStringByCharRight(memoInfo.mealhelpcode, 4, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(memoInfo.mealmemocode.ToString(), 3, "0") + StringExtensions.SubStringByCharRight(memoInfo.Name, 16, " ") + StringExtensions.SubStringByCharRight(memoInfo.mealhelpcode, 4, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("MemoInfo.txt", text2);
+						BaseService.MealOrderSaveFile("MemoInfo.txt", exportText);
 					}
-					text2 = "";
+					exportText = "";
 					ObservableCollection<SOReasonInfo> sOReasonList = DbService.GetSOReasonList(1);
 					if (sOReasonList != null)
 					{
 						foreach (SOReasonInfo soreasonInfo in sOReasonList)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(soreasonInfo.reasoncode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(soreasonInfo.Name, 20, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(soreasonInfo.reasoncode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(soreasonInfo.Name, 20, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("TuiReason.txt", text2);
+						BaseService.MealOrderSaveFile("TuiReason.txt", exportText);
 					}
-					text2 = "";
+					exportText = "";
 					if (this.ShortMessageList != null)
 					{
 						foreach (ShortMessage shortMessage in this.ShortMessageList)
 						{
-							text2 = text2 + StringExtensions.SubStringByCharLeft(shortMessage.messagecode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(shortMessage.messagecontent, 20, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(shortMessage.messagecode.ToString(), 2, "0") + StringExtensions.SubStringByCharRight(shortMessage.messagecontent, 20, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("SHORTMSG.txt", text2);
+						BaseService.MealOrderSaveFile("SHORTMSG.txt", exportText);
 					}
-					text2 = "";
-					List<tableInfo> list5 = DbService.QueryAllTableInfo();
-					if (list5 != null)
+					exportText = "";
+					List<tableInfo> tables = DbService.QueryAllTableInfo();
+					if (tables != null)
 					{
-						foreach (tableInfo tableInfo in list5)
+						foreach (tableInfo tableInfo in tables)
 						{
 							// Table codes are written as 4 digits left-padded with "0", followed
 							// by a name of 10 characters.
-							text2 = text2 + StringExtensions.SubStringByCharLeft(tableInfo.Code.ToString(), 4, "0") + StringExtensions.SubStringByCharRight(tableInfo.Name, 10, " ") + "\r\n";
+							exportText = exportText + StringExtensions.SubStringByCharLeft(tableInfo.Code.ToString(), 4, "0") + StringExtensions.SubStringByCharRight(tableInfo.Name, 10, " ") + "\r\n";
 						}
-						BaseService.MealOrderSaveFile("TabInfo.txt", text2);
+						BaseService.MealOrderSaveFile("TabInfo.txt", exportText);
 					}
 					// The product display is refreshed only after every file has been written. An
 					// exception anywhere above skips this refresh.

@@ -42,10 +42,10 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            string no1 = MsgRes.XML_PRINT_TWO;
-            string no11 = MsgRes.XML_PRINT_STEP;
-            string no2 = MsgRes.XML_PRINT_THREE;
-            string no3 = MsgRes.XML_PRINT_FOUR;
+            string format0 = MsgRes.XML_PRINT_TWO;
+            string format1 = MsgRes.XML_PRINT_STEP;
+            string format2 = MsgRes.XML_PRINT_THREE;
+            string format3 = MsgRes.XML_PRINT_FOUR;
 
             // Starting pen position on the canvas: 5 px from the left and 30 px from the top. The
             // left position goes back to 5 at each row break.
@@ -53,9 +53,9 @@ namespace ZalroDex.Ui.Main
             jzdItemTop = 30;
 
             int valueLength = 0;//长度
-            int doCutwrapFlag = 0;
+            int lineCount = 0;
             double currRepItemWidth = 0;
-            double doCurrtRepItemHeight = 0;
+            double maxLineHeight = 0;
             string doCutValueStr = "";//存储截取后的值
 
             PropertyInfo[] oldInfos = item.GetType().GetProperties();
@@ -169,19 +169,19 @@ namespace ZalroDex.Ui.Main
                         switch (pi.iItemDigits)
                         {
                             case 0:
-                                pi.sItemValue = string.Format(no1, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format0, float.Parse(pi.sItemValue));
                                 break;
                             case 1:
-                                pi.sItemValue = string.Format(no11, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format1, float.Parse(pi.sItemValue));
                                 break;
                             case 2:
-                                pi.sItemValue = string.Format(no2, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format2, float.Parse(pi.sItemValue));
                                 break;
                             case 3:
-                                pi.sItemValue = string.Format(no3, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format3, float.Parse(pi.sItemValue));
                                 break;
                             default:
-                                pi.sItemValue = string.Format(no1, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format0, float.Parse(pi.sItemValue));
                                 break;
                         }
                     }
@@ -229,29 +229,29 @@ namespace ZalroDex.Ui.Main
                         valueLength = 0;
                     }
                     int valueLengthCp = valueLength;
-                    int inputL = (int)pi.iItemWidth;
+                    int itemColumns = (int)pi.iItemWidth;
                     // A positive value means the text is wider than the field. iOverWidth then
                     // picks the handling: 0 cuts the excess off, 1 keeps the part from
                     // SubStringByCharLeft, and 2 wraps.
-                    int xlength1 = valueLengthCp - inputL;//超出长度
+                    int overLength = valueLengthCp - itemColumns;//超出长度
 
                     // An iOverWidth value other than 0, 1 or 2 matches no branch. In that case
-                    // doCutwrapFlag keeps the value from the previous item, so the height follows
+                    // lineCount keeps the value from the previous item, so the height follows
                     // that item.
-                    if (xlength1 > 0)
+                    if (overLength > 0)
                     {
                         if (pi.iOverWidth == 0)
                         {
-                            doCutwrapFlag = 1;
+                            lineCount = 1;
                             doCutValueStr = tbRPrn.Text;
-                            doCutValueStr = LptControl.cutRightSubstring(doCutValueStr, xlength1);//左截取，将xlength1长度去掉，rtnStr是截取后的值
+                            doCutValueStr = LptControl.cutRightSubstring(doCutValueStr, overLength);//左截取，将overLength长度去掉，rtnStr是截取后的值
                             tbRPrn.Text = doCutValueStr;
                         }
                         if (pi.iOverWidth == 1)
                         {
-                            doCutwrapFlag = 1;
+                            lineCount = 1;
                             doCutValueStr = tbRPrn.Text;
-                            doCutValueStr = doCutValueStr.SubStringByCharLeft(((int)pi.iItemWidth), "");//右显示，将从【inputL】开始到末尾，rtnStr是截取后的值
+                            doCutValueStr = doCutValueStr.SubStringByCharLeft(((int)pi.iItemWidth), "");//右显示，将从【itemColumns】开始到末尾，rtnStr是截取后的值
                             tbRPrn.Text = doCutValueStr;
                         }
                         if (pi.iOverWidth == 2)
@@ -264,30 +264,30 @@ namespace ZalroDex.Ui.Main
                             // WPF does the actual wrapping.
                             if ((valueLengthCp % pi.iItemWidth) == 0)
                             {
-                                doCutwrapFlag = valueLengthCp / (int)pi.iItemWidth;
+                                lineCount = valueLengthCp / (int)pi.iItemWidth;
                             }
                             else
                             {
-                                doCutwrapFlag = valueLengthCp / (int)pi.iItemWidth + 1;
+                                lineCount = valueLengthCp / (int)pi.iItemWidth + 1;
                             }
                         }
                     }
                     else
                     {
-                        doCutwrapFlag = 1;
+                        lineCount = 1;
                         doCutValueStr = tbRPrn.Text;//已经被截过
                     }
                     // The width in pixels depends on the column count, the font size and boldness,
                     // so a bold item takes more room for the same number of columns.
                     currRepItemWidth = LptControl.GetWidthPixesByFont((int)pi.iItemWidth,(int)pi.iPrnFontNo, (int)pi.iSolid);
                     tbRPrn.Width = currRepItemWidth;
-                    tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    tbRPrn.Height = LptControl.GetHeightPixesByFont(lineCount, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    jzdItemHeight = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    jzdItemHeight = LptControl.GetHeightPixesByFont(lineCount, (int)pi.iPrnFontNo);
                     // Keeps the tallest item of the current row so the next row starts below it.
                     // The value is reset to 0 at each row break.
-                    if (doCurrtRepItemHeight <= jzdItemHeight)
-                        doCurrtRepItemHeight = jzdItemHeight;
+                    if (maxLineHeight <= jzdItemHeight)
+                        maxLineHeight = jzdItemHeight;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -332,9 +332,9 @@ namespace ZalroDex.Ui.Main
                     jzdItemLeft += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        jzdItemTop += doCurrtRepItemHeight;
+                        jzdItemTop += maxLineHeight;
                         jzdItemLeft = 5;
-                        doCurrtRepItemHeight = 0;
+                        maxLineHeight = 0;
                     }
 
                 }
@@ -354,18 +354,18 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            string no1 = MsgRes.XML_PRINT_TWO;
-            string no11 = MsgRes.XML_PRINT_STEP;
-            string no2 = MsgRes.XML_PRINT_THREE;
-            string no3 = MsgRes.XML_PRINT_FOUR;
+            string format0 = MsgRes.XML_PRINT_TWO;
+            string format1 = MsgRes.XML_PRINT_STEP;
+            string format2 = MsgRes.XML_PRINT_THREE;
+            string format3 = MsgRes.XML_PRINT_FOUR;
 
             bqdItemLeft = 5;
             bqdItemTop = 30;
 
             int valueLength = 0;//长度
-            int doCutwrapFlag = 0;
+            int lineCount = 0;
             double currRepItemWidth = 0;
-            double doCurrtRepItemHeight = 0;
+            double maxLineHeight = 0;
             string doCutValueStr = "";//存储截取后的值
 
             PropertyInfo[] oldInfos = item.GetType().GetProperties();
@@ -434,19 +434,19 @@ namespace ZalroDex.Ui.Main
                         switch (pi.iItemDigits)
                         {
                             case 0:
-                                pi.sItemValue = string.Format(no1, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format0, float.Parse(pi.sItemValue));
                                 break;
                             case 1:
-                                pi.sItemValue = string.Format(no11, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format1, float.Parse(pi.sItemValue));
                                 break;
                             case 2:
-                                pi.sItemValue = string.Format(no2, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format2, float.Parse(pi.sItemValue));
                                 break;
                             case 3:
-                                pi.sItemValue = string.Format(no3, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format3, float.Parse(pi.sItemValue));
                                 break;
                             default:
-                                pi.sItemValue = string.Format(no1, float.Parse(pi.sItemValue));
+                                pi.sItemValue = string.Format(format0, float.Parse(pi.sItemValue));
                                 break;
                         }
                     }
@@ -487,23 +487,23 @@ namespace ZalroDex.Ui.Main
                         valueLength = 0;
                     }
                     int valueLengthCp = valueLength;
-                    int inputL = (int)pi.iItemWidth;
-                    int xlength1 = valueLengthCp - inputL;//超出长度
+                    int itemColumns = (int)pi.iItemWidth;
+                    int overLength = valueLengthCp - itemColumns;//超出长度
 
-                    if (xlength1 > 0)
+                    if (overLength > 0)
                     {
                         if (pi.iOverWidth == 0)
                         {
-                            doCutwrapFlag = 1;
+                            lineCount = 1;
                             doCutValueStr = tbRPrn.Text;
-                            doCutValueStr = LptControl.cutRightSubstring(doCutValueStr, xlength1);//左截取，将xlength1长度去掉，rtnStr是截取后的值
+                            doCutValueStr = LptControl.cutRightSubstring(doCutValueStr, overLength);//左截取，将overLength长度去掉，rtnStr是截取后的值
                             tbRPrn.Text = doCutValueStr;
                         }
                         if (pi.iOverWidth == 1)
                         {
-                            doCutwrapFlag = 1;
+                            lineCount = 1;
                             doCutValueStr = tbRPrn.Text;
-                            doCutValueStr = doCutValueStr.SubStringByCharLeft((int)pi.iItemWidth, "");//右显示，将从【inputL】开始到末尾，rtnStr是截取后的值
+                            doCutValueStr = doCutValueStr.SubStringByCharLeft((int)pi.iItemWidth, "");//右显示，将从【itemColumns】开始到末尾，rtnStr是截取后的值
                             tbRPrn.Text = doCutValueStr;
                         }
                         if (pi.iOverWidth == 2)
@@ -512,26 +512,26 @@ namespace ZalroDex.Ui.Main
                             doCutValueStr = tbRPrn.Text;//已经被截过
                             if ((valueLengthCp % pi.iItemWidth) == 0)
                             {
-                                doCutwrapFlag = valueLengthCp / (int)pi.iItemWidth;
+                                lineCount = valueLengthCp / (int)pi.iItemWidth;
                             }
                             else
                             {
-                                doCutwrapFlag = valueLengthCp / (int)pi.iItemWidth + 1;
+                                lineCount = valueLengthCp / (int)pi.iItemWidth + 1;
                             }
                         }
                     }
                     else
                     {
-                        doCutwrapFlag = 1;
+                        lineCount = 1;
                         doCutValueStr = tbRPrn.Text;//已经被截过
                     }
                     currRepItemWidth = LptControl.GetWidthPixesByFont((int)pi.iItemWidth, (int)pi.iPrnFontNo, (int)pi.iSolid);
                     tbRPrn.Width = currRepItemWidth;
-                    tbRPrn.Height = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
+                    tbRPrn.Height = LptControl.GetHeightPixesByFont(lineCount, (int)pi.iPrnFontNo);
                     tbRPrn.FontSize = (double)pi.iPrnFontNo;
-                    bqdItemHeight = LptControl.GetHeightPixesByFont(doCutwrapFlag, (int)pi.iPrnFontNo);
-                    if (doCurrtRepItemHeight <= bqdItemHeight)
-                        doCurrtRepItemHeight = bqdItemHeight;
+                    bqdItemHeight = LptControl.GetHeightPixesByFont(lineCount, (int)pi.iPrnFontNo);
+                    if (maxLineHeight <= bqdItemHeight)
+                        maxLineHeight = bqdItemHeight;
                     if (pi.iSolid == 1)
                         tbRPrn.FontWeight = FontWeights.UltraBold;
 
@@ -565,9 +565,9 @@ namespace ZalroDex.Ui.Main
                     bqdItemLeft += (currRepItemWidth);
                     if (pi.iAutoWordrap == 1)//换行了，高度重置,宽度重置
                     {
-                        bqdItemTop += doCurrtRepItemHeight;
+                        bqdItemTop += maxLineHeight;
                         bqdItemLeft = 5;
-                        doCurrtRepItemHeight = 0;
+                        maxLineHeight = 0;
                     }
 
                 }

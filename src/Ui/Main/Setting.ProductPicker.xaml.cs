@@ -53,15 +53,15 @@ namespace ZalroDex.Ui.Main
             // select-all or typed selection.
             if (currShownType != null)
             {
-                int sel = 0;
+                int selectedCount = 0;
                 foreach (var item in productItems)
                 {
                     if (item.IsSelected)
                     {
-                        sel++;
+                        selectedCount++;
                     }
                 }
-                SelProductInfo = currShownType.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
+                SelProductInfo = currShownType.Name + "已选择" + selectedCount + "个,共" + productItems.Count + "个商品";
             }
         }
         public void ShowProduct()
@@ -91,16 +91,16 @@ namespace ZalroDex.Ui.Main
                 {
                     // A dish already bound (its productdetailid) is skipped, so re-saving never
                     // adds a duplicate; the other dishes of its type can still be bound.
-                    var ppi = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
-                    if (ppi == null)
+                    var printProduct = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
+                    if (printProduct == null)
                     {
-                        ppi = new printProductInfo();
-                        ppi.IType = 2;
-                        ppi.SID = GlobalData.SID;
-                        ppi.PrinterID = currProductPrinter.ID;
-                        ppi.ProductID = item.TypeID;
-                        ppi.productdetailid = item.ID;
-                        DbService.InsertPrintProductInfo(ppi);
+                        printProduct = new printProductInfo();
+                        printProduct.IType = 2;
+                        printProduct.SID = GlobalData.SID;
+                        printProduct.PrinterID = currProductPrinter.ID;
+                        printProduct.ProductID = item.TypeID;
+                        printProduct.productdetailid = item.ID;
+                        DbService.InsertPrintProductInfo(printProduct);
                     }
                 }
             }
@@ -164,15 +164,15 @@ namespace ZalroDex.Ui.Main
                                 break;
                             }
                         }
-                        int sel = 0;
+                        int selectedCount = 0;
                         foreach (var item in productItems)
                         {
                             if (item.IsSelected)
                             {
-                                sel++;
+                                selectedCount++;
                             }
                         }
-                        SelProductInfo = currShownType.Name + "已选择" + sel + "个,共" + productItems.Count + "个商品";
+                        SelProductInfo = currShownType.Name + "已选择" + selectedCount + "个,共" + productItems.Count + "个商品";
                     }
                     else
                     {
@@ -199,23 +199,23 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.InputPrintFirst);
                 return;
             }
-            List<productInfo> ps = new List<productInfo>();
+            List<productInfo> products = new List<productInfo>();
             // Saves every product returned by the query, not only the current page or the ticked
             // ones.
-            ps = DbService.QueryProducts(GlobalData.SPID, false);//查询所有的商品
-            foreach (productInfo item in ps)
+            products = DbService.QueryProducts(GlobalData.SPID, false);//查询所有的商品
+            foreach (productInfo item in products)
             {
                 // Same check as the selected save: a dish already bound is skipped.
-                var ppi = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
-                if (ppi == null)
+                var printProduct = (from p in PrintProductDetailList.ToList() where p.productdetailid == item.ID select p).FirstOrDefault();
+                if (printProduct == null)
                 {
-                    ppi = new printProductInfo();
-                    ppi.IType = 2;
-                    ppi.SID = GlobalData.SID;
-                    ppi.PrinterID = currProductPrinter.ID;
-                    ppi.ProductID = item.TypeID;
-                    ppi.productdetailid = item.ID;
-                    DbService.InsertPrintProductInfo(ppi);
+                    printProduct = new printProductInfo();
+                    printProduct.IType = 2;
+                    printProduct.SID = GlobalData.SID;
+                    printProduct.PrinterID = currProductPrinter.ID;
+                    printProduct.ProductID = item.TypeID;
+                    printProduct.productdetailid = item.ID;
+                    DbService.InsertPrintProductInfo(printProduct);
                 }
             }
             LoadPrintProductInfo();
@@ -253,22 +253,22 @@ namespace ZalroDex.Ui.Main
         {
             typeControlsRow1 = new List<UserControl>();
             typeControlsRow2 = new List<UserControl>();
-            int iCount2Row = (int)(categoriesWidth / 90);
+            int typesPerRow = (int)(categoriesWidth / 90);
             int i = 0;
             foreach (typeInfo p in typeItems)
             {
                 i++;
-                UserControl pload = new UserControl();
-                pload.Content = p;
-                pload.ContentTemplate = (DataTemplate)FindResource("SettingTypeTemplate");
-                pload.MouseLeftButtonUp += (s, e) => RefreshProductByType(p);
-                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && i > iCount2Row)
+                UserControl typeControl = new UserControl();
+                typeControl.Content = p;
+                typeControl.ContentTemplate = (DataTemplate)FindResource("SettingTypeTemplate");
+                typeControl.MouseLeftButtonUp += (s, e) => RefreshProductByType(p);
+                if (GlobalData.SysParainfo.PosMainShow2RowsType == "1" && i > typesPerRow)
                 {
-                    typeControlsRow2.Add(pload);
+                    typeControlsRow2.Add(typeControl);
                 }
                 else
                 {
-                    typeControlsRow1.Add(pload);
+                    typeControlsRow1.Add(typeControl);
                 }
             }
         }

@@ -29,25 +29,25 @@ namespace ZalroDex.Ui.Main
 			if (info.PrinterPort.ToLower() == "lpt")
 				return;
 
-			string delPortName = GlobalData.SysParainfo.PrinterName;
-			string delPortType = GlobalData.SysParainfo.PrinterPort;
-			string delStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
-			string delEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
-			string delAutoCut = GlobalData.SysParainfo.PrinterAutoCutCmd;
-			string delLength = GlobalData.SysParainfo.ReceiptLength;
+			string savedPrinterName = GlobalData.SysParainfo.PrinterName;
+			string savedPrinterPort = GlobalData.SysParainfo.PrinterPort;
+			string savedStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
+			string savedEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
+			string savedAutoCutCmd = GlobalData.SysParainfo.PrinterAutoCutCmd;
+			string savedReceiptLength = GlobalData.SysParainfo.ReceiptLength;
 
 			GlobalData.SysParainfo.PrinterName = info.PrinterName;
 			GlobalData.SysParainfo.PrinterPort = info.PrinterPort;
 			// The start, end, cut and length commands come from the hardware preset whose Name
 			// matches the receipt type chosen on the form.
-			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
-			GlobalData.SysParainfo.PrinterStartCmd = pre.StartCmd;
-			GlobalData.SysParainfo.PrinterEndCmd = pre.EndCmd;
-			GlobalData.SysParainfo.PrinterAutoCutCmd = pre.CutpageCmd;
-			GlobalData.SysParainfo.ReceiptLength = pre.ReceiptLength;
+			var preset = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
+			GlobalData.SysParainfo.PrinterStartCmd = preset.StartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = preset.EndCmd;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = preset.CutpageCmd;
+			GlobalData.SysParainfo.ReceiptLength = preset.ReceiptLength;
 			// The sample sale is 10 paid in cash at rate 1, for one item priced 10 with quantity
 			// 1. Total, payment and line amount all equal 10, so the printed receipt balances.
-			var reps = new saleMasterInfo()
+			var sale = new saleMasterInfo()
 			{
 				Amt = amt,
 				SID = 56,
@@ -78,11 +78,11 @@ namespace ZalroDex.Ui.Main
 				// receipt is used. Any other name selects the user layout.
 				if (GlobalData.SysParainfo.JZDUserRepName == "[停用]" || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
 				{
-					LptControl.PrintPaymentInfoHandle(reps, details, payments, false, true, false);
+					LptControl.PrintPaymentInfoHandle(sale, details, payments, false, true, false);
 				}
 				else
 				{
-					LptControl.PrintUserJZDHandle(reps, details, payments, false, true, false);
+					LptControl.PrintUserJZDHandle(sale, details, payments, false, true, false);
 				}
 			}
 			catch
@@ -92,12 +92,12 @@ namespace ZalroDex.Ui.Main
 
 			// The restore sits after the try/catch, so the saved settings come back even when
 			// printing throws. Moving it inside the try would leave the test values active.
-			GlobalData.SysParainfo.PrinterName = delPortName;
-			GlobalData.SysParainfo.PrinterPort = delPortType;
-			GlobalData.SysParainfo.PrinterStartCmd = delStartCmd;
-			GlobalData.SysParainfo.PrinterEndCmd = delEndCmd;
-			GlobalData.SysParainfo.PrinterAutoCutCmd = delAutoCut;
-			GlobalData.SysParainfo.ReceiptLength = delLength;
+			GlobalData.SysParainfo.PrinterName = savedPrinterName;
+			GlobalData.SysParainfo.PrinterPort = savedPrinterPort;
+			GlobalData.SysParainfo.PrinterStartCmd = savedStartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = savedEndCmd;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = savedAutoCutCmd;
+			GlobalData.SysParainfo.ReceiptLength = savedReceiptLength;
 		}
 
 		/// <summary>
@@ -111,8 +111,8 @@ namespace ZalroDex.Ui.Main
 
 			// The saved values are read before the permission check. A refused authorization
 			// returns before anything global is changed.
-			string delPortName = GlobalData.SysParainfo.DrawerPort;
-			string delDrawerCommand = GlobalData.SysParainfo.DrawerCommand;
+			string savedDrawerPort = GlobalData.SysParainfo.DrawerPort;
+			string savedDrawerCommand = GlobalData.SysParainfo.DrawerCommand;
 
 			// If the current user lacks the PushDrawer permission, a warning is shown and another
 			// user's authorization is requested. A null result means none was given, and the
@@ -137,8 +137,8 @@ namespace ZalroDex.Ui.Main
 
 			}
 
-			GlobalData.SysParainfo.DrawerPort = delPortName;
-			GlobalData.SysParainfo.DrawerCommand = delDrawerCommand;
+			GlobalData.SysParainfo.DrawerPort = savedDrawerPort;
+			GlobalData.SysParainfo.DrawerCommand = savedDrawerCommand;
 		}
 
 		/// <summary>
@@ -150,10 +150,10 @@ namespace ZalroDex.Ui.Main
 			if (info.DisplayPort.ToLower() == "lpt")
 				return;
 
-			string delPortType = GlobalData.SysParainfo.DisplayType;
-			string delPortName = GlobalData.SysParainfo.DisplayPort;
-			string baudRate = GlobalData.SysParainfo.DisplayBaudRate;
-			string typeDesc = GlobalData.SysParainfo.DisplayShowAmtType;
+			string savedDisplayType = GlobalData.SysParainfo.DisplayType;
+			string savedDisplayPort = GlobalData.SysParainfo.DisplayPort;
+			string savedBaudRate = GlobalData.SysParainfo.DisplayBaudRate;
+			string savedShowAmtType = GlobalData.SysParainfo.DisplayShowAmtType;
 
 			GlobalData.SysParainfo.DisplayType = info.DisplayType;
 			GlobalData.SysParainfo.DisplayPort = info.DisplayPort;
@@ -169,10 +169,10 @@ namespace ZalroDex.Ui.Main
 			}
 			// The restore runs after the try/catch, so it also happens when the display call
 			// throws.
-			GlobalData.SysParainfo.DisplayType = delPortType;
-			GlobalData.SysParainfo.DisplayPort = delPortName;
-			GlobalData.SysParainfo.DisplayBaudRate = baudRate;
-			GlobalData.SysParainfo.DisplayShowAmtType = typeDesc;
+			GlobalData.SysParainfo.DisplayType = savedDisplayType;
+			GlobalData.SysParainfo.DisplayPort = savedDisplayPort;
+			GlobalData.SysParainfo.DisplayBaudRate = savedBaudRate;
+			GlobalData.SysParainfo.DisplayShowAmtType = savedShowAmtType;
 		}
 
 		private void BtnPrintProduct_Click(object sender, RoutedEventArgs e)

@@ -26,10 +26,10 @@ namespace ZalroDex.Ui.Main
             if (originalSource != null)
             {
                 string name = originalSource.Name;
-                string s = "";
+                string widthText = "";
                 // This starting value is overwritten whenever a branch parses, because
-                // int.TryParse sets fontSize to 0 when the text is not a whole number.
-                int fontSize = 0x20;
+                // int.TryParse sets pageWidth to 0 when the text is not a whole number.
+                int pageWidth = 0x20;
                 if (name == "BtnCDDSet")
                 {
                     this.CurrRepType = 1;
@@ -38,13 +38,13 @@ namespace ZalroDex.Ui.Main
                     // only the item list is reloaded and the old preview stays.
                     if (!string.IsNullOrWhiteSpace(this.ComboCDDWidth.Text))
                     {
-                        s = this.ComboCDDWidth.Text;
-                        int.TryParse(s, out fontSize);
+                        widthText = this.ComboCDDWidth.Text;
+                        int.TryParse(widthText, out pageWidth);
                         // Column 2 of the grid and the canvas get the same pixel width, so the
                         // preview column fits the canvas exactly. ClipToBounds hides text that
                         // runs past the paper width.
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:收银签购小票";
@@ -56,10 +56,10 @@ namespace ZalroDex.Ui.Main
                     PrnRepService.LoadPrnKTDItem(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
                     if (!string.IsNullOrWhiteSpace(this.ComboKTDWidth.Text))
                     {
-                        s = this.ComboKTDWidth.Text;
-                        int.TryParse(s, out fontSize);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                        widthText = this.ComboKTDWidth.Text;
+                        int.TryParse(widthText, out pageWidth);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:客退单小票";
@@ -71,10 +71,10 @@ namespace ZalroDex.Ui.Main
                     PrnRepService.LoadPrnJZDItem(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
                     if (!string.IsNullOrWhiteSpace(this.ComboJZDWidth.Text))
                     {
-                        s = this.ComboJZDWidth.Text;
-                        int.TryParse(s, out fontSize);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                        widthText = this.ComboJZDWidth.Text;
+                        int.TryParse(widthText, out pageWidth);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:交易结账单小票";
@@ -90,10 +90,10 @@ namespace ZalroDex.Ui.Main
                     {
                         // Scales the width by 46/80 with integer division. For example, 80 becomes
                         // 46 and 58 becomes 33, because 58 × 46 = 2668 and 2668 / 80 = 33.
-                        s = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
-                        int.TryParse(s, out fontSize);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                        widthText = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
+                        int.TryParse(widthText, out pageWidth);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
                         this.TxtRepCurrItem.Text = "当前项目:标签打印单小票";
@@ -136,15 +136,15 @@ namespace ZalroDex.Ui.Main
             // Assumes the named panel exists. A null result would throw on the next line.
             StackPanel currPanel = VisualHelperTreeExtension.GetChildByName<StackPanel>(this.main, panelName);
             currPanel.Visibility = Visibility.Visible;
-            string s = "";
-            int fontSize = 0x20;
+            string widthText = "";
+            int pageWidth = 0x20;
             PrnRepService.LoadPrnCDDItem(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
             if (!string.IsNullOrWhiteSpace(this.ComboCDDWidth.Text))
             {
-                s = this.ComboCDDWidth.Text;
-                int.TryParse(s, out fontSize);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                widthText = this.ComboCDDWidth.Text;
+                int.TryParse(widthText, out pageWidth);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
             }
@@ -165,15 +165,15 @@ namespace ZalroDex.Ui.Main
             string panelName = "PanelKTDSet";
             StackPanel currPanel = VisualHelperTreeExtension.GetChildByName<StackPanel>(this.main, panelName);
             currPanel.Visibility = Visibility.Visible;
-            string s = "";
-            int fontSize = 0x20;
+            string widthText = "";
+            int pageWidth = 0x20;
             PrnRepService.LoadPrnKTDItem(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
             if (!string.IsNullOrWhiteSpace(this.ComboKTDWidth.Text))
             {
-                s = this.ComboKTDWidth.Text;
-                int.TryParse(s, out fontSize);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                widthText = this.ComboKTDWidth.Text;
+                int.TryParse(widthText, out pageWidth);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
             }
@@ -194,15 +194,15 @@ namespace ZalroDex.Ui.Main
             string panelName = "PanelJZDSet";
             StackPanel currPanel = VisualHelperTreeExtension.GetChildByName<StackPanel>(this.main, panelName);
             currPanel.Visibility = Visibility.Visible;
-            string s = "";
-            int fontSize = 0x20;
+            string widthText = "";
+            int pageWidth = 0x20;
             PrnRepService.LoadPrnJZDItem(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
             if (!string.IsNullOrWhiteSpace(this.ComboJZDWidth.Text))
             {
-                s = this.ComboJZDWidth.Text;
-                int.TryParse(s, out fontSize);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                widthText = this.ComboJZDWidth.Text;
+                int.TryParse(widthText, out pageWidth);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
             }
@@ -227,15 +227,15 @@ namespace ZalroDex.Ui.Main
             string panelName = "PanelBQDSet";
             StackPanel currPanel = VisualHelperTreeExtension.GetChildByName<StackPanel>(this.main, panelName);
             currPanel.Visibility = Visibility.Visible;
-            string s = "";
-            int fontSize = 0x20;
+            string widthText = "";
+            int pageWidth = 0x20;
             PrnRepService.LoadPrnBQDItem(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
             if (!string.IsNullOrWhiteSpace(this.info.RepWidth))
             {
-                s = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
-                int.TryParse(s, out fontSize);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(fontSize, 9, 0), GridUnitType.Pixel);
-                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(fontSize, 9, 0);
+                widthText = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
+                int.TryParse(widthText, out pageWidth);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
             }
@@ -354,9 +354,9 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private int DownloadCoreFile()
         {
-            // Sets the day window. The loop below runs i from 0 to num - 2, so with 10 it copies
+            // Sets the day window. The loop below runs i from 0 to dayWindow - 2, so with 10 it copies
             // today's file and the eight days before it, nine files in all.
-            int num = 10;
+            int dayWindow = 10;
             string dirPath = AppDomain.CurrentDomain.BaseDirectory + "pkgs";
             // Empties the staging folder first so the archive holds only this run's copies. A
             // failed delete is ignored, and CreateDirectory then reuses the existing folder.
@@ -376,7 +376,7 @@ namespace ZalroDex.Ui.Main
             {
                 // Counts back from today by local date, so at any time on 2024-03-05 the first
                 // name built is "2024-03-05.sql".
-                for (int i = 0; i < (num - 1); i++)
+                for (int i = 0; i < (dayWindow - 1); i++)
                 {
                     string fileName = DateTime.Now.AddDays((double) (i * -1)).ToString("yyyy-MM-dd") + ".sql";
                     string destFileName = dirPath + @"\" + fileName;

@@ -148,7 +148,7 @@ namespace ZalroDex.Ui.Main
         //上传日志与数据文件
         private void BtnUpLoadLog_Click(object sender, RoutedEventArgs e)
         {
-            if (DownloadCoreFile() > 0)
+            if (UploadDataFiles() > 0)
             {
                 CMessageBox.Show(Constants.OperSuccess);
             }

@@ -352,7 +352,7 @@ namespace ZalroDex.Ui.Main
         /// BaseService.UpLoadDataBase. Returns 1 only when the archive exists and both uploads
         /// report a positive result; every other outcome returns -1.
         /// </summary>
-        private int DownloadCoreFile()
+        private int UploadDataFiles()
         {
             // Sets the day window. The loop below runs i from 0 to dayWindow - 2, so with 10 it copies
             // today's file and the eight days before it, nine files in all.

@@ -257,10 +257,10 @@ namespace ZalroDex.Ui.Main
 				// Fields are named by a prefix plus sMemo. An existing field with that name is
 				// removed and unregistered first, because RegisterName throws when a name is
 				// already in use, for example when two items share the same sMemo.
-				TextBlock aTextBlk = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1755853253 ^ -1756270307) + aRepItem.sMemo) as TextBlock;
-				if (aTextBlk != null)
+				TextBlock existingText = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1755853253 ^ -1756270307) + aRepItem.sMemo) as TextBlock;
+				if (existingText != null)
 				{
-					RepCanvasPreview.Children.Remove(aTextBlk);
+					RepCanvasPreview.Children.Remove(existingText);
 					RepCanvasPreview.UnregisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362375015) + aRepItem.sMemo);
 				}
 				RepCanvasPreview.Children.Add(tb);
@@ -505,10 +505,10 @@ namespace ZalroDex.Ui.Main
 				}
 				// Remove and unregister any field with the same name before registering the new
 				// one, since a repeated name would make RegisterName throw.
-				TextBlock aTextBlk = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74136167) + aRepItem.sMemo) as TextBlock;
-				if (aTextBlk != null)
+				TextBlock existingText = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74136167) + aRepItem.sMemo) as TextBlock;
+				if (existingText != null)
 				{
-					RepCanvasPreview.Children.Remove(aTextBlk);
+					RepCanvasPreview.Children.Remove(existingText);
 					RepCanvasPreview.UnregisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1899834594)) ^ -1899729864) + aRepItem.sMemo);
 				}
 				RepCanvasPreview.Children.Add(tb);

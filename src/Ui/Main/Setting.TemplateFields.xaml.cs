@@ -1236,15 +1236,15 @@ namespace ZalroDex.Ui.Main
                     }
                     // The lookup must use the same name prefix as the registration, or the block
                     // stays on the canvas.
-                    System.Windows.Controls.TextBlock textBlock4 = RepCanvasPreview.FindName(
+                    System.Windows.Controls.TextBlock existingText = RepCanvasPreview.FindName(
                         StringRes.Table.Get(260099690 ^ 260469068) + prnCfg
                     )
                         as System.Windows.Controls.TextBlock;
                     // The block may not exist, for example if it was never created in this
                     // session. Only a found block is removed and unregistered.
-                    if (textBlock4 != null)
+                    if (existingText != null)
                     {
-                        RepCanvasPreview.Children.Remove(textBlock4);
+                        RepCanvasPreview.Children.Remove(existingText);
                         RepCanvasPreview.UnregisterName(
                             StringRes.Table.Get(1893371979 ^ 1893478253) + prnCfg
                         );

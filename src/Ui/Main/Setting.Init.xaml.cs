@@ -323,19 +323,19 @@ namespace ZalroDex.Ui.Main
 
             SelYingYeHour = new List<string>();
 
-            int i, iYushu;
-            // Builds 48 half-hour slots for business hours, from 00:00 to 23:30. For example, k=3
-            // gives DivRem 1 remainder 1, so "01:30"; k=4 gives "02:00".
-            for (int k = 0; k < 48; k++)
+            int hour, remainder;
+            // Builds 48 half-hour slots for business hours, from 00:00 to 23:30. For example, slot=3
+            // gives DivRem 1 remainder 1, so "01:30"; slot=4 gives "02:00".
+            for (int slot = 0; slot < 48; slot++)
             {
-                i = Math.DivRem(k, 2, out iYushu);
-                if (iYushu == 0)
+                hour = Math.DivRem(slot, 2, out remainder);
+                if (remainder == 0)
                 {
-                    SelYingYeHour.Add(i.ToString("00") + ":00");
+                    SelYingYeHour.Add(hour.ToString("00") + ":00");
                 }
                 else
                 {
-                    SelYingYeHour.Add(i.ToString("00") + ":30");
+                    SelYingYeHour.Add(hour.ToString("00") + ":30");
                 }
             }
             // The end-time type is forced to "2" on every load, whatever GetParaSet read from

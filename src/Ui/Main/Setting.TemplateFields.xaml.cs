@@ -25,7 +25,7 @@ namespace ZalroDex.Ui.Main
             // CurrRepType selects one of four template kinds (1 to 4), each with its own combo
             // boxes. Any other value skips validation and setup, so PrnRepCurrItemInfo keeps
             // whatever the previous call left in it.
-            if ((object)checkBox != null)
+            if (checkBox != null)
             {
                 if (CurrRepType == 1)
                 {
@@ -259,7 +259,7 @@ namespace ZalroDex.Ui.Main
                     // nullable value is null, the product is null and the cast to double throws
                     // InvalidOperationException.
                     textBlockWidth = ZalroDex.Service.LptControl.MillimetersToPixelsWidth(
-                        (double)58
+                        58
                     );
                     textBlock.Width = (double)(
                         textBlockWidth * PrnRepCurrItemInfo.iItemWidth * PrnRepCurrItemInfo.iPrnFontNo / (double)288
@@ -272,7 +272,7 @@ namespace ZalroDex.Ui.Main
                     textBlock.Text = checkBox.CheckedText;
                     // .Value throws InvalidOperationException when no font size is set.
                     textBlock.FontSize =
-                        (double)PrnRepCurrItemInfo.iPrnFontNo.Value;
+                        PrnRepCurrItemInfo.iPrnFontNo.Value;
                     textBlock.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
                     textBlock.TextAlignment = System.Windows.TextAlignment.Left;
 

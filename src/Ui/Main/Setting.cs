@@ -43,7 +43,7 @@ namespace ZalroDex.Ui.Main
                         // Column 2 of the grid and the canvas get the same pixel width, so the
                         // preview column fits the canvas exactly. ClipToBounds hides text that
                         // runs past the paper width.
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
@@ -58,7 +58,7 @@ namespace ZalroDex.Ui.Main
                     {
                         widthText = this.ComboKTDWidth.Text;
                         int.TryParse(widthText, out pageWidth);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
@@ -73,7 +73,7 @@ namespace ZalroDex.Ui.Main
                     {
                         widthText = this.ComboJZDWidth.Text;
                         int.TryParse(widthText, out pageWidth);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
@@ -92,7 +92,7 @@ namespace ZalroDex.Ui.Main
                         // 46 and 58 becomes 33, because 58 × 46 = 2668 and 2668 / 80 = 33.
                         widthText = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
                         int.TryParse(widthText, out pageWidth);
-                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                        this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                         this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                         this.RepCanvasPreview.ClipToBounds = true;
                         this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
@@ -143,7 +143,7 @@ namespace ZalroDex.Ui.Main
             {
                 widthText = this.ComboCDDWidth.Text;
                 int.TryParse(widthText, out pageWidth);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.ShowCDDRepItems(this.PrnCDDAllItem, this.ComboCDDRepName.Text);
@@ -172,7 +172,7 @@ namespace ZalroDex.Ui.Main
             {
                 widthText = this.ComboKTDWidth.Text;
                 int.TryParse(widthText, out pageWidth);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.ShowKTDRepItems(this.PrnKTDAllItem, this.ComboKTDRepName.Text);
@@ -201,7 +201,7 @@ namespace ZalroDex.Ui.Main
             {
                 widthText = this.ComboJZDWidth.Text;
                 int.TryParse(widthText, out pageWidth);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.PrintRepPreview(this.PrnJZDAllItem, this.ComboJZDRepName.Text);
@@ -234,7 +234,7 @@ namespace ZalroDex.Ui.Main
             {
                 widthText = (Convert.ToInt32(this.info.RepWidth) * 0x2e / 80).ToString();
                 int.TryParse(widthText, out pageWidth);
-                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength((double) LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
+                this.GridRepPrnALL.ColumnDefinitions[2].Width = new GridLength(LptControl.GetWidthPixesByFont(pageWidth, 9, 0), GridUnitType.Pixel);
                 this.RepCanvasPreview.Width = LptControl.GetWidthPixesByFont(pageWidth, 9, 0);
                 this.RepCanvasPreview.ClipToBounds = true;
                 this.DbgPrintReportPreviewBQD(this.PrnBQDAllItem, this.ComboBQDRepName.Text);
@@ -378,7 +378,7 @@ namespace ZalroDex.Ui.Main
                 // name built is "2024-03-05.sql".
                 for (int i = 0; i < (dayWindow - 1); i++)
                 {
-                    string fileName = DateTime.Now.AddDays((double) (i * -1)).ToString("yyyy-MM-dd") + ".sql";
+                    string fileName = DateTime.Now.AddDays(i * -1).ToString("yyyy-MM-dd") + ".sql";
                     string destFileName = dirPath + @"\" + fileName;
                     // A day with no file, or any other copy failure, is skipped silently, so the
                     // archive may hold fewer than nine files or none.

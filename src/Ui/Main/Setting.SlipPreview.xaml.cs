@@ -22,14 +22,14 @@ namespace ZalroDex.Ui.Main
 		/// <summary>
 		/// 按条样式修改
 		/// </summary>
-		private void ShowCDDRepItems(PrnCDDItem newItem, string strSysRepFormatContent)
+		private void ShowCDDRepItems(PrnCDDItem newItem, string repName)
 		{
 			// The canvas is emptied before the early returns, so an empty template or one with no
 			// items leaves a blank preview rather than the previous layout.
 			RepCanvasPreview.Children.Clear();
 			// Besides the empty string, one fixed encoded value also counts as "no template" and
 			// stops drawing.
-			if (strSysRepFormatContent == "" || strSysRepFormatContent == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221525918)) return;
+			if (repName == "" || repName == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221525918)) return;
 			string format0 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-473971603 ^ -474221787);
 			string format1 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2136746716 << 3 ^ -85630536);
 			string format2 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~170015733 ^ -170265758);
@@ -49,7 +49,7 @@ namespace ZalroDex.Ui.Main
 			List<PrnItemSet> itemList = null;//声明一个泛型的链表 类型为打印项目设置类
 			// Type 1 selects the outbound slip layout; the label method passes 2 to the same
 			// loader.
-			itemList = PrnRepService.GetRepDBItemSetListOld(strSysRepFormatContent, 1);
+			itemList = PrnRepService.GetRepDBItemSetListOld(repName, 1);
 			if (itemList.Count <= 0) return;
 			int sumWidth = 32;
 			// The first item carries the page width, in characters, for the whole template; the 32
@@ -299,12 +299,12 @@ namespace ZalroDex.Ui.Main
 		/// <summary>
 		/// 标签样式修改
 		/// </summary>
-		private void ShowKTDRepItems(PrnKTDItem newItem, string strKTDRepFormatContent)
+		private void ShowKTDRepItems(PrnKTDItem newItem, string repName)
 		{
 			RepCanvasPreview.Children.Clear();
 			// The label layout follows the same steps as the outbound slip above, using its own
 			// cursor fields and template type 2.
-			if (strKTDRepFormatContent == "" || strKTDRepFormatContent == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(2021651704 - -250700012) ^ -2022530304)) return;
+			if (repName == "" || repName == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(2021651704 - -250700012) ^ -2022530304)) return;
 			string format0 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-515757550 >> 5 ^ -15849960);
 			string format1 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1526653169 ^ 1526388649);
 			string format2 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-956426680 ^ -956686048);
@@ -321,7 +321,7 @@ namespace ZalroDex.Ui.Main
 			PropertyInfo[] properties = newItem.GetType().GetProperties();//用反射获取对象的所有属性
 			List<PrnItemSet> itemList = null;//声明一个泛型的链表 类型为打印项目设置类
 			// Type 2 selects the label layout.
-			itemList = PrnRepService.GetRepDBItemSetListOld(strKTDRepFormatContent, 2);
+			itemList = PrnRepService.GetRepDBItemSetListOld(repName, 2);
 			if (itemList.Count <= 0) return;
 
 			int sumWidth = 32;

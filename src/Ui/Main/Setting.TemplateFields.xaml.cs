@@ -20,7 +20,7 @@ namespace ZalroDex.Ui.Main
             // The handler can receive clicks raised by other elements. The cast then yields null
             // and the whole method does nothing.
             ZalroDex.Controls.UserPrnCheckBox checkBox = e.OriginalSource as ZalroDex.Controls.UserPrnCheckBox;
-            string prnCfg = "";
+            string fieldKey = "";
             string currItemWidth = "";
             // CurrRepType selects one of four template kinds (1 to 4), each with its own combo
             // boxes. Any other value skips validation and setup, so PrnRepCurrItemInfo keeps
@@ -234,7 +234,7 @@ namespace ZalroDex.Ui.Main
                 selectedItemMemo = "";
                 // The checkbox Tag is this field's key. It names the preview block, fills sMemo
                 // and selects the rows to delete. ToString throws if a checkbox has no Tag.
-                prnCfg = checkBox.Tag.ToString();
+                fieldKey = checkBox.Tag.ToString();
                 // One specific width text maps to a fixed total width of 80. Any other text goes
                 // through int.Parse. If CurrRepType was outside 1 to 4, currItemWidth is still
                 // empty and int.Parse throws FormatException.
@@ -282,14 +282,14 @@ namespace ZalroDex.Ui.Main
                     // equal the one passed to RegisterName below.
                     if ((
                         RepCanvasPreview.FindName(
-                            StringRes.Table.Get(unchecked(1005210203 - -1317596438) ^ -1972008873) + prnCfg
+                            StringRes.Table.Get(unchecked(1005210203 - -1317596438) ^ -1972008873) + fieldKey
                         ) as System.Windows.Controls.TextBlock
                     ) == null) {
                         RepCanvasPreview.Children.Add(textBlock);
                         // Registration makes the block findable by name when the field is unticked
                         // later. Removal must unregister this same name.
                         RepCanvasPreview.RegisterName(
-                            StringRes.Table.Get(451824431 ^ 451474441) + prnCfg,
+                            StringRes.Table.Get(451824431 ^ 451474441) + fieldKey,
                             textBlock
                         );
                         // New blocks appear at the current preview insertion point. The final
@@ -299,7 +299,7 @@ namespace ZalroDex.Ui.Main
                             previewItemLeft
                         );
                         System.Windows.Controls.Canvas.SetTop(textBlock, previewItemTop);
-                        textBlock.Tag = prnCfg;
+                        textBlock.Tag = fieldKey;
                         // The click handler is attached only to a newly created block, so an
                         // existing block never gets it twice.
                         textBlock.MouseLeftButtonDown += CanvasPreviewClicl;
@@ -1181,11 +1181,11 @@ namespace ZalroDex.Ui.Main
                     }
                     // sMemo holds the checkbox key, so the stored row can be matched back to its
                     // checkbox.
-                    PrnRepCurrItemInfo.sMemo = prnCfg;
+                    PrnRepCurrItemInfo.sMemo = fieldKey;
                     // Any existing row for this field is deleted before inserting. Re-ticking
                     // therefore replaces the row instead of duplicating it. .Value throws if
                     // iAreaSort was never set.
-                    ZalroDex.Service.DbService.DeletePrintItemSetInfo(PrnRepCurrItemInfo.sRepName, prnCfg, PrnRepCurrItemInfo.iAreaSort.Value);
+                    ZalroDex.Service.DbService.DeletePrintItemSetInfo(PrnRepCurrItemInfo.sRepName, fieldKey, PrnRepCurrItemInfo.iAreaSort.Value);
                     // Each area numbers its items separately. The new item goes after the current
                     // highest number in its area; for example, a maximum of 4 gives 5. Area 3, and
                     // any value other than 1 or 2, uses the end-area maximum.
@@ -1224,20 +1224,20 @@ namespace ZalroDex.Ui.Main
                     PrnRepCurrItemInfo.sItemName = checkBox.Text;
                     ZalroDex.Entity.PrnItemSet storedItem = System.Linq.Enumerable.FirstOrDefault(
                         ZalroDex.Service.PrnRepService.UpLoadPrnRepItemSetList(PrnRepCurrItemInfo.sRepName),
-                        i => i.sMemo == prnCfg
+                        i => i.sMemo == fieldKey
                     );
                     if (storedItem != null)
                     {
                         ZalroDex.Service.DbService.DeletePrintItemSetInfo(
                             PrnRepCurrItemInfo.sRepName,
-                            prnCfg,
+                            fieldKey,
                             storedItem.iAreaSort.GetValueOrDefault()
                         );
                     }
                     // The lookup must use the same name prefix as the registration, or the block
                     // stays on the canvas.
                     System.Windows.Controls.TextBlock existingText = RepCanvasPreview.FindName(
-                        StringRes.Table.Get(260099690 ^ 260469068) + prnCfg
+                        StringRes.Table.Get(260099690 ^ 260469068) + fieldKey
                     )
                         as System.Windows.Controls.TextBlock;
                     // The block may not exist, for example if it was never created in this
@@ -1246,7 +1246,7 @@ namespace ZalroDex.Ui.Main
                     {
                         RepCanvasPreview.Children.Remove(existingText);
                         RepCanvasPreview.UnregisterName(
-                            StringRes.Table.Get(1893371979 ^ 1893478253) + prnCfg
+                            StringRes.Table.Get(1893371979 ^ 1893478253) + fieldKey
                         );
                     }
                 }

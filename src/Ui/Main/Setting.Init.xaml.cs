@@ -147,7 +147,7 @@ namespace ZalroDex.Ui.Main
             GridRepLeft.RowDefinitions[8].Height = new GridLength(Double.Parse("0"), GridUnitType.Pixel);
             // This reads the width before the window has finished its layout pass, and it is read
             // again further down.
-            scrollOffset2 = CategoriesScroller.ActualWidth;
+            categoriesWidth = CategoriesScroller.ActualWidth;
 
             // DataContext must be set before the properties below are assigned, so their bindings
             // resolve against this window.
@@ -323,19 +323,19 @@ namespace ZalroDex.Ui.Main
 
             SelYingYeHour = new List<string>();
 
-            int i, iYushu;
-            // Builds 48 half-hour slots for business hours, from 00:00 to 23:30. For example, k=3
-            // gives DivRem 1 remainder 1, so "01:30"; k=4 gives "02:00".
-            for (int k = 0; k < 48; k++)
+            int hour, remainder;
+            // Builds 48 half-hour slots for business hours, from 00:00 to 23:30. For example, slot=3
+            // gives DivRem 1 remainder 1, so "01:30"; slot=4 gives "02:00".
+            for (int slot = 0; slot < 48; slot++)
             {
-                i = Math.DivRem(k, 2, out iYushu);
-                if (iYushu == 0)
+                hour = Math.DivRem(slot, 2, out remainder);
+                if (remainder == 0)
                 {
-                    SelYingYeHour.Add(i.ToString("00") + ":00");
+                    SelYingYeHour.Add(hour.ToString("00") + ":00");
                 }
                 else
                 {
-                    SelYingYeHour.Add(i.ToString("00") + ":30");
+                    SelYingYeHour.Add(hour.ToString("00") + ":30");
                 }
             }
             // The end-time type is forced to "2" on every load, whatever GetParaSet read from
@@ -399,14 +399,14 @@ namespace ZalroDex.Ui.Main
 
             // In two-row mode the display area loses 65 pixels and the category column gains 130
             // pixels. The next-type button is hidden because the second row takes its place.
-            scrollOffset1 = ShowPanel.ActualHeight;    //显示区默认高度
-            scrollOffset2 = CategoriesScroller.ActualWidth;    //显示列默认宽度
+            showPanelHeight = ShowPanel.ActualHeight;    //显示区默认高度
+            categoriesWidth = CategoriesScroller.ActualWidth;    //显示列默认宽度
             if (GlobalData.SysParainfo.PosMainShow2RowsType == "1") //显示类型设置2行
             {
                 gridCategories2.Visibility = Visibility.Visible;
-                scrollOffset1 -= 65;
+                showPanelHeight -= 65;
                 panelTypeNext.Visibility = Visibility.Collapsed;
-                scrollOffset2 += 130;
+                categoriesWidth += 130;
             }
 
             // Order matters: product types are loaded first, then a grid is built for each menu,

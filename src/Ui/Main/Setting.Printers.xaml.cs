@@ -29,25 +29,25 @@ namespace ZalroDex.Ui.Main
 			if (info.PrinterPort.ToLower() == "lpt")
 				return;
 
-			string delPortName = GlobalData.SysParainfo.PrinterName;
-			string delPortType = GlobalData.SysParainfo.PrinterPort;
-			string delStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
-			string delEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
-			string delAutoCut = GlobalData.SysParainfo.PrinterAutoCutCmd;
-			string delLength = GlobalData.SysParainfo.ReceiptLength;
+			string savedPrinterName = GlobalData.SysParainfo.PrinterName;
+			string savedPrinterPort = GlobalData.SysParainfo.PrinterPort;
+			string savedStartCmd = GlobalData.SysParainfo.PrinterStartCmd;
+			string savedEndCmd = GlobalData.SysParainfo.PrinterEndCmd;
+			string savedAutoCutCmd = GlobalData.SysParainfo.PrinterAutoCutCmd;
+			string savedReceiptLength = GlobalData.SysParainfo.ReceiptLength;
 
 			GlobalData.SysParainfo.PrinterName = info.PrinterName;
 			GlobalData.SysParainfo.PrinterPort = info.PrinterPort;
 			// The start, end, cut and length commands come from the hardware preset whose Name
 			// matches the receipt type chosen on the form.
-			var pre = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
-			GlobalData.SysParainfo.PrinterStartCmd = pre.StartCmd;
-			GlobalData.SysParainfo.PrinterEndCmd = pre.EndCmd;
-			GlobalData.SysParainfo.PrinterAutoCutCmd = pre.CutpageCmd;
-			GlobalData.SysParainfo.ReceiptLength = pre.ReceiptLength;
+			var preset = HWinfoPRT.FirstOrDefault(q => q.Name == info.PrinterName);
+			GlobalData.SysParainfo.PrinterStartCmd = preset.StartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = preset.EndCmd;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = preset.CutpageCmd;
+			GlobalData.SysParainfo.ReceiptLength = preset.ReceiptLength;
 			// The sample sale is 10 paid in cash at rate 1, for one item priced 10 with quantity
 			// 1. Total, payment and line amount all equal 10, so the printed receipt balances.
-			var reps = new saleMasterInfo()
+			var sale = new saleMasterInfo()
 			{
 				Amt = amt,
 				SID = 56,
@@ -78,11 +78,11 @@ namespace ZalroDex.Ui.Main
 				// receipt is used. Any other name selects the user layout.
 				if (GlobalData.SysParainfo.JZDUserRepName == "[停用]" || string.IsNullOrWhiteSpace(GlobalData.SysParainfo.JZDUserRepName))
 				{
-					LptControl.PrintPaymentInfoHandle(reps, details, payments, false, true, false);
+					LptControl.PrintPaymentInfoHandle(sale, details, payments, false, true, false);
 				}
 				else
 				{
-					LptControl.PrintUserJZDHandle(reps, details, payments, false, true, false);
+					LptControl.PrintUserJZDHandle(sale, details, payments, false, true, false);
 				}
 			}
 			catch
@@ -92,12 +92,12 @@ namespace ZalroDex.Ui.Main
 
 			// The restore sits after the try/catch, so the saved settings come back even when
 			// printing throws. Moving it inside the try would leave the test values active.
-			GlobalData.SysParainfo.PrinterName = delPortName;
-			GlobalData.SysParainfo.PrinterPort = delPortType;
-			GlobalData.SysParainfo.PrinterStartCmd = delStartCmd;
-			GlobalData.SysParainfo.PrinterEndCmd = delEndCmd;
-			GlobalData.SysParainfo.PrinterAutoCutCmd = delAutoCut;
-			GlobalData.SysParainfo.ReceiptLength = delLength;
+			GlobalData.SysParainfo.PrinterName = savedPrinterName;
+			GlobalData.SysParainfo.PrinterPort = savedPrinterPort;
+			GlobalData.SysParainfo.PrinterStartCmd = savedStartCmd;
+			GlobalData.SysParainfo.PrinterEndCmd = savedEndCmd;
+			GlobalData.SysParainfo.PrinterAutoCutCmd = savedAutoCutCmd;
+			GlobalData.SysParainfo.ReceiptLength = savedReceiptLength;
 		}
 
 		/// <summary>
@@ -111,8 +111,8 @@ namespace ZalroDex.Ui.Main
 
 			// The saved values are read before the permission check. A refused authorization
 			// returns before anything global is changed.
-			string delPortName = GlobalData.SysParainfo.DrawerPort;
-			string delDrawerCommand = GlobalData.SysParainfo.DrawerCommand;
+			string savedDrawerPort = GlobalData.SysParainfo.DrawerPort;
+			string savedDrawerCommand = GlobalData.SysParainfo.DrawerCommand;
 
 			// If the current user lacks the PushDrawer permission, a warning is shown and another
 			// user's authorization is requested. A null result means none was given, and the
@@ -137,8 +137,8 @@ namespace ZalroDex.Ui.Main
 
 			}
 
-			GlobalData.SysParainfo.DrawerPort = delPortName;
-			GlobalData.SysParainfo.DrawerCommand = delDrawerCommand;
+			GlobalData.SysParainfo.DrawerPort = savedDrawerPort;
+			GlobalData.SysParainfo.DrawerCommand = savedDrawerCommand;
 		}
 
 		/// <summary>
@@ -150,10 +150,10 @@ namespace ZalroDex.Ui.Main
 			if (info.DisplayPort.ToLower() == "lpt")
 				return;
 
-			string delPortType = GlobalData.SysParainfo.DisplayType;
-			string delPortName = GlobalData.SysParainfo.DisplayPort;
-			string baudRate = GlobalData.SysParainfo.DisplayBaudRate;
-			string typeDesc = GlobalData.SysParainfo.DisplayShowAmtType;
+			string savedDisplayType = GlobalData.SysParainfo.DisplayType;
+			string savedDisplayPort = GlobalData.SysParainfo.DisplayPort;
+			string savedBaudRate = GlobalData.SysParainfo.DisplayBaudRate;
+			string savedShowAmtType = GlobalData.SysParainfo.DisplayShowAmtType;
 
 			GlobalData.SysParainfo.DisplayType = info.DisplayType;
 			GlobalData.SysParainfo.DisplayPort = info.DisplayPort;
@@ -169,10 +169,10 @@ namespace ZalroDex.Ui.Main
 			}
 			// The restore runs after the try/catch, so it also happens when the display call
 			// throws.
-			GlobalData.SysParainfo.DisplayType = delPortType;
-			GlobalData.SysParainfo.DisplayPort = delPortName;
-			GlobalData.SysParainfo.DisplayBaudRate = baudRate;
-			GlobalData.SysParainfo.DisplayShowAmtType = typeDesc;
+			GlobalData.SysParainfo.DisplayType = savedDisplayType;
+			GlobalData.SysParainfo.DisplayPort = savedDisplayPort;
+			GlobalData.SysParainfo.DisplayBaudRate = savedBaudRate;
+			GlobalData.SysParainfo.DisplayShowAmtType = savedShowAmtType;
 		}
 
 		private void BtnPrintProduct_Click(object sender, RoutedEventArgs e)
@@ -180,7 +180,7 @@ namespace ZalroDex.Ui.Main
 			flag1 = true;
 			// This value decides which branch ShortCutAdd, ShortCutEdit and ShortCutDel take, so
 			// it must match the strings compared there.
-			textValue5 = "PrintProduct";
+			currPrintPage = "PrintProduct";
 			PanelPrinterSetting.Visibility = Visibility.Visible;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -196,7 +196,7 @@ namespace ZalroDex.Ui.Main
 		private void BtnPrintProductCDD_Click(object sender, RoutedEventArgs e)
 		{
 			flag1 = true;
-			textValue5 = "PrintProductCDD";
+			currPrintPage = "PrintProductCDD";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Visible;
 			PanelPrintPara.Visibility = Visibility.Collapsed;
@@ -214,7 +214,7 @@ namespace ZalroDex.Ui.Main
 		private void BtnPrintTableType_Click(object sender, RoutedEventArgs e)
 		{
 			flag1 = true;
-			textValue5 = "PrintTableType";
+			currPrintPage = "PrintTableType";
 			PanelPrinterSetting.Visibility = Visibility.Collapsed;
 			PanelPrintProduct.Visibility = Visibility.Collapsed;
 			PanelPrintTableType.Visibility = Visibility.Visible;
@@ -287,11 +287,11 @@ namespace ZalroDex.Ui.Main
 		/// </summary>
 		public void ShortCutAdd()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				ShortcutPrinter();
 			}
-			else if (textValue5 == "PrintTableType")
+			else if (currPrintPage == "PrintTableType")
 			{
 				ShortcutTableType();
 			}
@@ -325,26 +325,26 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutDetail()
 		{
-			if (this.currPrint1 == null)
+			if (this.currProductPrinter == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
 			}
-			if (this.currType1 == null)
+			if (this.currPrintCategory == null)
 			{
 				CMessageBox.Show(Constants.InputTypeFirst);
 				return;
 			}
 			// A binding is added only when none exists for the selected category. A duplicate is
 			// skipped without a message.
-			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductID == currType1.ID);
+			var pInfo = PrintProductList.ToList().FirstOrDefault(q => q.ProductID == currPrintCategory.ID);
 			if (pInfo == null)
 			{
 				pInfo = new printProductInfo();
 				pInfo.IType = 1;
 				pInfo.SID = GlobalData.SID;
-				pInfo.PrinterID = currPrint1.ID;
-				pInfo.ProductID = currType1.ID;
+				pInfo.PrinterID = currProductPrinter.ID;
+				pInfo.ProductID = currPrintCategory.ID;
 				DbService.InsertPrintProductInfo(pInfo);
 				LoadPrintProductInfo();
 			}
@@ -352,7 +352,7 @@ namespace ZalroDex.Ui.Main
 
 		private void ShortcutTableType()
 		{
-			if (this.currPrint2 == null)
+			if (this.currTableTypePrinter == null)
 			{
 				CMessageBox.Show(Constants.InputPrintFirst);
 				return;
@@ -370,7 +370,7 @@ namespace ZalroDex.Ui.Main
 				pInfo = new printTableTypeInfo();
 				pInfo.IType = 1;
 				pInfo.SID = GlobalData.SID;
-				pInfo.PrinterID = currPrint2.ID;
+				pInfo.PrinterID = currTableTypePrinter.ID;
 				pInfo.TableTypeID = currTableType.ID;
 				DbService.InsertPrinttTableTypeInfo(pInfo);
 				LoadPrintTableTypeInfo();
@@ -379,7 +379,7 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutEdit()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				EditPrinter();
 			}
@@ -429,15 +429,15 @@ namespace ZalroDex.Ui.Main
 
 		public void ShortCutDel()
 		{
-			if (textValue5 == "PrintProduct")
+			if (currPrintPage == "PrintProduct")
 			{
 				DeletePrinter();
 			}
-			else if (textValue5 == "PrintTableType")
+			else if (currPrintPage == "PrintTableType")
 			{
 				DeletePrintTableType();
 			}
-			else if (textValue5 == "PrintDish")
+			else if (currPrintPage == "PrintDish")
 			{
 				DeletePrintDetailTable();
 			}

@@ -19,18 +19,18 @@ namespace ZalroDex.Ui.Main
 {
 	public partial class Setting : NewWindow
 	{
-		private static Dictionary<string, string> lookupTableA = new Dictionary<string, string>();
-		private static Dictionary<string, string> lookupTableB = new Dictionary<string, string>();
-		private static Dictionary<string, string> lookupTableC = new Dictionary<string, string>();
+		private static Dictionary<string, string> posMainBgImageList = new Dictionary<string, string>();
+		private static Dictionary<string, string> prePrintQRCodeType = new Dictionary<string, string>();
+		private static Dictionary<string, string> billnoRuleList = new Dictionary<string, string>();
 
 		private bool IsCurrentPrinterProduct(printProductInfo a)
 		{
-			return a.PrinterID == currPrint1.ID && a.ProductID == currType1.ID;
+			return a.PrinterID == currProductPrinter.ID && a.ProductID == currPrintCategory.ID;
 		}
 
 		private bool IsCurrentPrinterTableType(printTableTypeInfo a)
 		{
-			return a.PrinterID == currPrint2.ID && a.TableTypeID == currTableType.ID;
+			return a.PrinterID == currTableTypePrinter.ID && a.TableTypeID == currTableType.ID;
 		}
 
 		private void ResetCursor()

@@ -22,22 +22,22 @@ namespace ZalroDex.Ui.Main
 		/// <summary>
 		/// 按条样式修改
 		/// </summary>
-		private void ShowCDDRepItems(PrnCDDItem newItem, string strSysRepFormatContent)
+		private void ShowCDDRepItems(PrnCDDItem newItem, string repName)
 		{
 			// The canvas is emptied before the early returns, so an empty template or one with no
 			// items leaves a blank preview rather than the previous layout.
 			RepCanvasPreview.Children.Clear();
 			// Besides the empty string, one fixed encoded value also counts as "no template" and
 			// stops drawing.
-			if (strSysRepFormatContent == "" || strSysRepFormatContent == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221525918)) return;
+			if (repName == "" || repName == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-221757819 ^ 221525918)) return;
 			string format0 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-473971603 ^ -474221787);
 			string format1 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(2136746716 << 3 ^ -85630536);
 			string format2 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~170015733 ^ -170265758);
 			string format3 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(48625501 ^ 48349221);
 			// Start position of the cursor: 5 pixels from the left, 30 from the top. Every field
 			// is placed at this point and the cursor then moves right by the field width.
-			doubleValue1 = 5;
-			doubleValue2 = 30;
+			cddItemLeft = 5;
+			cddItemTop = 30;
 			int byteLength = 0;
 			int lineCount = 0;
 			double maxLineHeight = 0;
@@ -49,7 +49,7 @@ namespace ZalroDex.Ui.Main
 			List<PrnItemSet> itemList = null;//声明一个泛型的链表 类型为打印项目设置类
 			// Type 1 selects the outbound slip layout; the label method passes 2 to the same
 			// loader.
-			itemList = PrnRepService.GetRepDBItemSetListOld(strSysRepFormatContent, 1);
+			itemList = PrnRepService.GetRepDBItemSetListOld(repName, 1);
 			if (itemList.Count <= 0) return;
 			int sumWidth = 32;
 			// The first item carries the page width, in characters, for the whole template; the 32
@@ -232,11 +232,11 @@ namespace ZalroDex.Ui.Main
 				tb.Width = itemWidth;
 				tb.Height = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				tb.FontSize = aRepItem.iPrnFontNo.Value;
-				doubleValue3 = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
+				cddItemHeight = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				// The tallest field on the current row sets how far the next row moves down.
-				if (maxLineHeight <= doubleValue3)
+				if (maxLineHeight <= cddItemHeight)
 				{
-					maxLineHeight = doubleValue3;
+					maxLineHeight = cddItemHeight;
 				}
 				if (aRepItem.iSolid == 1)
 				{
@@ -257,19 +257,19 @@ namespace ZalroDex.Ui.Main
 				// Fields are named by a prefix plus sMemo. An existing field with that name is
 				// removed and unregistered first, because RegisterName throws when a name is
 				// already in use, for example when two items share the same sMemo.
-				TextBlock aTextBlk = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1755853253 ^ -1756270307) + aRepItem.sMemo) as TextBlock;
-				if (aTextBlk != null)
+				TextBlock existingText = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1755853253 ^ -1756270307) + aRepItem.sMemo) as TextBlock;
+				if (existingText != null)
 				{
-					RepCanvasPreview.Children.Remove(aTextBlk);
+					RepCanvasPreview.Children.Remove(existingText);
 					RepCanvasPreview.UnregisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362375015) + aRepItem.sMemo);
 				}
 				RepCanvasPreview.Children.Add(tb);
 				RepCanvasPreview.RegisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(1391775453 - 215707134) ^ 1176494073) + aRepItem.sMemo, tb);
-				System.Windows.Controls.Canvas.SetLeft(tb, doubleValue1);
-				System.Windows.Controls.Canvas.SetTop(tb, doubleValue2);
-				// The field whose item name matches textValue6 is drawn in red; all others are
+				System.Windows.Controls.Canvas.SetLeft(tb, cddItemLeft);
+				System.Windows.Controls.Canvas.SetTop(tb, cddItemTop);
+				// The field whose item name matches selectedItemName is drawn in red; all others are
 				// drawn in black.
-				if (aRepItem.sItemName == textValue6)
+				if (aRepItem.sItemName == selectedItemName)
 				{
 					tb.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
 				}
@@ -280,14 +280,14 @@ namespace ZalroDex.Ui.Main
 				// Tag holds sMemo so the click handler can tell which field was selected.
 				tb.Tag = aRepItem.sMemo;
 				tb.MouseLeftButtonDown += new MouseButtonEventHandler(this.CanvasPreviewClicl);
-				doubleValue1 = doubleValue1 + itemWidth;
+				cddItemLeft = cddItemLeft + itemWidth;
 				// iAutoWordrap 1 ends the row after this field: the cursor moves down by the
 				// tallest field on the row, returns to the left margin, and the row height resets.
 				switch (aRepItem.iAutoWordrap)
 				{
 					case 1:
-						doubleValue2 = doubleValue2 + maxLineHeight;
-						doubleValue1 = 5;
+						cddItemTop = cddItemTop + maxLineHeight;
+						cddItemLeft = 5;
 						maxLineHeight = 0;
 						break;
 				}
@@ -299,18 +299,18 @@ namespace ZalroDex.Ui.Main
 		/// <summary>
 		/// 标签样式修改
 		/// </summary>
-		private void ShowKTDRepItems(PrnKTDItem newItem, string strKTDRepFormatContent)
+		private void ShowKTDRepItems(PrnKTDItem newItem, string repName)
 		{
 			RepCanvasPreview.Children.Clear();
 			// The label layout follows the same steps as the outbound slip above, using its own
 			// cursor fields and template type 2.
-			if (strKTDRepFormatContent == "" || strKTDRepFormatContent == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(2021651704 - -250700012) ^ -2022530304)) return;
+			if (repName == "" || repName == XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(2021651704 - -250700012) ^ -2022530304)) return;
 			string format0 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-515757550 >> 5 ^ -15849960);
 			string format1 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(1526653169 ^ 1526388649);
 			string format2 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-956426680 ^ -956686048);
 			string format3 = XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(74391441 << 2 ^ 297290044);
-			doubleValue4 = 5;
-			doubleValue5 = 30;
+			ktdItemLeft = 5;
+			ktdItemTop = 30;
 			int byteLength = 0;
 			int lineCount = 0;
 			double maxLineHeight = 0.0;
@@ -321,7 +321,7 @@ namespace ZalroDex.Ui.Main
 			PropertyInfo[] properties = newItem.GetType().GetProperties();//用反射获取对象的所有属性
 			List<PrnItemSet> itemList = null;//声明一个泛型的链表 类型为打印项目设置类
 			// Type 2 selects the label layout.
-			itemList = PrnRepService.GetRepDBItemSetListOld(strKTDRepFormatContent, 2);
+			itemList = PrnRepService.GetRepDBItemSetListOld(repName, 2);
 			if (itemList.Count <= 0) return;
 
 			int sumWidth = 32;
@@ -482,10 +482,10 @@ namespace ZalroDex.Ui.Main
 				tb.Width = itemWidth;
 				tb.Height = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
 				tb.FontSize = aRepItem.iPrnFontNo.Value;
-				doubleValue6 = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
-				if (maxLineHeight <= doubleValue6)
+				ktdItemHeight = LptControl.GetHeightPixesByFont(lineCount, aRepItem.iPrnFontNo.Value);
+				if (maxLineHeight <= ktdItemHeight)
 				{
-					maxLineHeight = doubleValue6;
+					maxLineHeight = ktdItemHeight;
 				}
 				if (aRepItem.iSolid == 1)
 				{
@@ -505,18 +505,18 @@ namespace ZalroDex.Ui.Main
 				}
 				// Remove and unregister any field with the same name before registering the new
 				// one, since a repeated name would make RegisterName throw.
-				TextBlock aTextBlk = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74136167) + aRepItem.sMemo) as TextBlock;
-				if (aTextBlk != null)
+				TextBlock existingText = RepCanvasPreview.FindName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~-74286402 ^ 74136167) + aRepItem.sMemo) as TextBlock;
+				if (existingText != null)
 				{
-					RepCanvasPreview.Children.Remove(aTextBlk);
+					RepCanvasPreview.Children.Remove(existingText);
 					RepCanvasPreview.UnregisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(unchecked(-(1899834594)) ^ -1899729864) + aRepItem.sMemo);
 				}
 				RepCanvasPreview.Children.Add(tb);
 				RepCanvasPreview.RegisterName(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-346378035 ^ -346288149) + aRepItem.sMemo, tb);
-				System.Windows.Controls.Canvas.SetLeft(tb, doubleValue4);
-				System.Windows.Controls.Canvas.SetTop(tb, doubleValue5);
+				System.Windows.Controls.Canvas.SetLeft(tb, ktdItemLeft);
+				System.Windows.Controls.Canvas.SetTop(tb, ktdItemTop);
 
-				if (aRepItem.sItemName == textValue6)
+				if (aRepItem.sItemName == selectedItemName)
 				{
 					tb.Foreground = new SolidColorBrush(System.Windows.Media.Colors.Red);
 				}
@@ -526,13 +526,13 @@ namespace ZalroDex.Ui.Main
 				}
 				tb.Tag = aRepItem.sMemo;
 				tb.MouseLeftButtonDown += new MouseButtonEventHandler(this.CanvasPreviewClicl);
-				doubleValue4 = doubleValue4 + itemWidth;
+				ktdItemLeft = ktdItemLeft + itemWidth;
 				// A field with iAutoWordrap 1 ends the row: move down by the tallest field on the
 				// row and go back to x = 5.
 				if (aRepItem.iAutoWordrap == 1)
 				{
-					doubleValue5 = doubleValue5 + maxLineHeight;
-					doubleValue4 = 5;
+					ktdItemTop = ktdItemTop + maxLineHeight;
+					ktdItemLeft = 5;
 					maxLineHeight = 0;
 				}
 			}

@@ -149,17 +149,17 @@ namespace ZalroDex.Service
             {
                 return -1;
             }
-            List<saleDetailInfo> list = new List<saleDetailInfo>();
+            List<saleDetailInfo> heldDetails = new List<saleDetailInfo>();
             // Held lines are saved first with print flag 0; call-dish lines are then marked
             // CallPrnFlag 1 and saved with the CallDish print flag.
-            list.AddRange(details.FindAll(item => item.HangDishFlag == 1));
-            foreach (var item in list)
+            heldDetails.AddRange(details.FindAll(item => item.HangDishFlag == 1));
+            foreach (var item in heldDetails)
             {
                 UpdateDetail(item, 0);
             }
-            List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
-            details_Print.AddRange(details.FindAll(item => item.CallDishFlag == 1));
-            foreach (var item in details_Print)
+            List<saleDetailInfo> callDishDetails = new List<saleDetailInfo>();
+            callDishDetails.AddRange(details.FindAll(item => item.CallDishFlag == 1));
+            foreach (var item in callDishDetails)
             {
                 if (item.CallDishFlag == 1)
                 {
@@ -173,7 +173,7 @@ namespace ZalroDex.Service
                 // with SubQty 1 prints 2, and a line at 0 or below is left out. The clone keeps
                 // the saved line's quantity unchanged.
                 List<saleDetailInfo> printDetails = new List<saleDetailInfo>();
-                foreach (saleDetailInfo item in details_Print)
+                foreach (saleDetailInfo item in callDishDetails)
                 {
                     saleDetailInfo printDetail = item.DeepClone();
                     printDetail.Qty = printDetail.Qty - printDetail.SubQty;
@@ -212,12 +212,12 @@ namespace ZalroDex.Service
             {
                 return -1;
             }
-            List<saleDetailInfo> listTemp = new List<saleDetailInfo>();
-            listTemp.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
+            List<saleDetailInfo> calledDetails = new List<saleDetailInfo>();
+            calledDetails.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
             // The total of the called lines is worked out once and added to each order in the
             // group. For example, two orders in the group and called lines worth 30 raise each
             // order's RRAmt by 30.
-            decimal tempAmount = listTemp.Sum(item => item.RRAmt);
+            decimal calledAmount = calledDetails.Sum(item => item.RRAmt);
             List<saleMasterInfo> masterList = GetMasterInfoByUnionTable(unionTableID);
             if (masterList.Count <= 0)
             {
@@ -229,20 +229,20 @@ namespace ZalroDex.Service
                 {
                     item.RRAmt = 0;
                 }
-                item.RRAmt = item.RRAmt + tempAmount;
+                item.RRAmt = item.RRAmt + calledAmount;
                 List<saleDetailInfo> detailList = new List<saleDetailInfo>();
-                if (listTemp.Count > 0)
+                if (calledDetails.Count > 0)
                 {
                     //方便函数修改，给变量重新申请内存空间
-                    detailList.AddRange(listTemp);
+                    detailList.AddRange(calledDetails);
                 }
                 List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
-                List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
+                List<saleDetailInfo> heldCallDetails = new List<saleDetailInfo>();
                 // The held lines must be read before ResetHandDishFlag clears them; in the other
                 // order, nothing would be found to print.
                 if (item.HangDishFlag == (int)EnumYesNo.Yes)
                 {
-                    details_Print2 = GetCallDishDetailInfo(item.ID);
+                    heldCallDetails = GetCallDishDetailInfo(item.ID);
                     ResetHandDishFlag(item.ID);
                     item.HangDishFlag = 0;
                 }
@@ -252,7 +252,7 @@ namespace ZalroDex.Service
                 {
                     return -1;
                 }
-                foreach (var entity in details_Print2)
+                foreach (var entity in heldCallDetails)
                 {
                     entity.CallPrnFlag = 1;
                     MealOrderService.UpdateDetail(entity, ((int)BillPrintFlagEnum.CallDish));
@@ -262,12 +262,12 @@ namespace ZalroDex.Service
                 RefreshMasterAmount(item.ID);
                 if (SysCommonData.SysParainfo.CPrintTableOrderPrint == "1")
                 {
-                    if (details_Print2.Count > 0)
+                    if (heldCallDetails.Count > 0)
                     {
                         saleMasterInfo newMaster = item.DeepClone();
                         newMaster.ProdChgFlag = 5;
                         PrintService printService = new PrintService();
-                        printService.SavePrintLogOld(newMaster, details_Print2);
+                        printService.SavePrintLogOld(newMaster, heldCallDetails);
                     }
                 }
             }
@@ -297,11 +297,11 @@ namespace ZalroDex.Service
             {
                 UpdateDetail(details[0], 0);
             }
-            List<saleDetailInfo> list = new List<saleDetailInfo>();
+            List<saleDetailInfo> newDetails = new List<saleDetailInfo>();
             // Held lines are left out of the insert and of memo saving; they are handled only by
             // the held print step below.
-            list.AddRange(details.FindAll(item => item.HangDishFlag != (int)EnumYesNo.Yes));
-            List<saleDetailInfo> list3 = new List<saleDetailInfo>();
+            newDetails.AddRange(details.FindAll(item => item.HangDishFlag != (int)EnumYesNo.Yes));
+            List<saleDetailInfo> jointPrintCandidates = new List<saleDetailInfo>();
             // Lines for the joined-table print job come from one of two rules. If no line has
             // detailstize 1, they are the lines whose CreateTime equals the first line's.
             // Otherwise they are the lines carrying both FDID and ZDID.
@@ -309,14 +309,14 @@ namespace ZalroDex.Service
             saleDetailInfo first = details.FirstOrDefault(item => item.detailstize == 1);
             if (first == null)
             {
-                list3.AddRange(details.FindAll(d => d.CreateTime == firsttime));
+                jointPrintCandidates.AddRange(details.FindAll(d => d.CreateTime == firsttime));
                 DebugHelper.NotesToFile("下单 Function:  d.CreateTime == firsttime");
             }
             else
             {
-                list3.AddRange(details.FindAll(item => item.FDID != null && item.ZDID != null));
+                jointPrintCandidates.AddRange(details.FindAll(item => item.FDID != null && item.ZDID != null));
             }
-            if (InsertDetail(list) < 0)
+            if (InsertDetail(newDetails) < 0)
             {
                 DebugHelper.NotesToFile("下单 Function: InsertDetail -> InsertDetail");
                 return -1;
@@ -325,7 +325,7 @@ namespace ZalroDex.Service
             // Memos are collected only after InsertDetail so that detail.ID holds the ID of the
             // saved line.
             List<saleMemoInfo> memoList = new List<saleMemoInfo>();
-            foreach (var detail in list)
+            foreach (var detail in newDetails)
             {
                 foreach (var memo in detail.SaleMemoList)
                 {
@@ -346,52 +346,52 @@ namespace ZalroDex.Service
             {
                 ResetHandDishFlag(master.ID);
             }
-            List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
-            details_Print.AddRange(list.FindAll(item => item.LabelFlag == (int)EnumYesNo.Yes));
-            if (details_Print.Count > 0)
+            List<saleDetailInfo> labelDetails = new List<saleDetailInfo>();
+            labelDetails.AddRange(newDetails.FindAll(item => item.LabelFlag == (int)EnumYesNo.Yes));
+            if (labelDetails.Count > 0)
             {
-                LptControl.PrintLabelInfo(master, details_Print, false, false, true, false);//标签打印
+                LptControl.PrintLabelInfo(master, labelDetails, false, false, true, false);//标签打印
             }
-            List<saleDetailInfo> details_Print2 = new List<saleDetailInfo>();
+            List<saleDetailInfo> kitchenDetails = new List<saleDetailInfo>();
             // Kitchen lines are taken from all details, held ones included, and are queued with
             // ProdChgFlag 7.
-            details_Print2.AddRange(details.FindAll(item => item.PrintFlag == (int)EnumYesNo.Yes));
-            if (details_Print2.Count > 0)
+            kitchenDetails.AddRange(details.FindAll(item => item.PrintFlag == (int)EnumYesNo.Yes));
+            if (kitchenDetails.Count > 0)
             {
-                foreach (var linshi in details_Print2)
+                foreach (var detail in kitchenDetails)
                 {
-                    UpdateDetail(linshi, 0);
+                    UpdateDetail(detail, 0);
                 }
                 saleMasterInfo newMaster = master.DeepClone();
                 newMaster.ProdChgFlag = 7;
                 PrintService printService = new PrintService();
-                printService.SavePrintLogOld(newMaster, details_Print2);
+                printService.SavePrintLogOld(newMaster, kitchenDetails);
             }
             // Held lines are printed with ProdChgFlag 4 only when held printing is switched on,
             // matching Hang.
             if (SysCommonData.SysParainfo.CPrintTableHangPrint == "1")
             {
-                List<saleDetailInfo> details_Print3 = new List<saleDetailInfo>();
-                details_Print3.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
-                if (details_Print3.Count > 0)
+                List<saleDetailInfo> heldDetails = new List<saleDetailInfo>();
+                heldDetails.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
+                if (heldDetails.Count > 0)
                 {
-                    foreach (var linshi in details_Print3)
+                    foreach (var detail in heldDetails)
                     {
-                        MealOrderService.UpdateDetail(linshi, ((int)BillPrintFlagEnum.HangDish));
+                        MealOrderService.UpdateDetail(detail, ((int)BillPrintFlagEnum.HangDish));
                     }
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 4;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLogOld(newMaster, details_Print3);
+                    printService.SavePrintLogOld(newMaster, heldDetails);
                 }
             }
-            List<saleDetailInfo> callpair = new List<saleDetailInfo>();
-            callpair.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
-            if (callpair.Count > 0)
+            List<saleDetailInfo> callDishDetails = new List<saleDetailInfo>();
+            callDishDetails.AddRange(details.FindAll(item => item.CallDishFlag == (int)EnumYesNo.Yes));
+            if (callDishDetails.Count > 0)
             {
-                foreach (var linshi in callpair)
+                foreach (var detail in callDishDetails)
                 {
-                    MealOrderService.UpdateDetail(linshi, ((int)BillPrintFlagEnum.CallDish));
+                    MealOrderService.UpdateDetail(detail, ((int)BillPrintFlagEnum.CallDish));
                 }
                 // Call-dish lines are always saved with the CallDish print flag, but their slip is
                 // queued only when table order printing is on.
@@ -400,14 +400,14 @@ namespace ZalroDex.Service
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 5;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLogOld(newMaster, callpair);
+                    printService.SavePrintLogOld(newMaster, callDishDetails);
                 }
             }
-            List<saleDetailInfo> cooperetails = new List<saleDetailInfo>();
+            List<saleDetailInfo> jointPrintDetails = new List<saleDetailInfo>();
             // Only the grouped lines marked CDPrintFlag are printed. ProdChgFlag 6 is set when any
             // line is new (CurFlag yes), so a fresh order is told apart in joined-table printing.
-            cooperetails.AddRange(list3.FindAll(item => item.CDPrintFlag == (int)EnumYesNo.Yes));
-            if (cooperetails.Count > 0)
+            jointPrintDetails.AddRange(jointPrintCandidates.FindAll(item => item.CDPrintFlag == (int)EnumYesNo.Yes));
+            if (jointPrintDetails.Count > 0)
             {
                 saleMasterInfo newMaster = master.DeepClone();
                 //判断是否新下单，如是新下单区分联台打印逻辑
@@ -417,18 +417,18 @@ namespace ZalroDex.Service
                     newMaster.ProdChgFlag = 6;
                 }
                 PrintService printService = new PrintService();
-                printService.SavePrintLogOld(newMaster, cooperetails);
+                printService.SavePrintLogOld(newMaster, jointPrintDetails);
             }
-            List<saleDetailInfo> givedetails = new List<saleDetailInfo>();
+            List<saleDetailInfo> packedDetails = new List<saleDetailInfo>();
             // Packed lines are queued with ProdChgFlag 2. Then every bill line that is already
             // stored and has a handed-out quantity has that SubQty written back.
-            givedetails.AddRange(list.FindAll(item => item.PackFlag == 1));
-            if (givedetails.Count > 0)
+            packedDetails.AddRange(newDetails.FindAll(item => item.PackFlag == 1));
+            if (packedDetails.Count > 0)
             {
                 PrintService printService = new PrintService();
                 saleMasterInfo newMaster = master.DeepClone();
                 newMaster.ProdChgFlag = 2;
-                printService.SavePrintLogOld(newMaster, givedetails);
+                printService.SavePrintLogOld(newMaster, packedDetails);
                 //将打包赠送菜式的已出品做更改
                 foreach (var gaveItem in billItemList)
                 {
@@ -483,28 +483,28 @@ namespace ZalroDex.Service
             {
                 return -1;
             }
-            List<saleDetailInfo> list = new List<saleDetailInfo>();
-            list.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
-            foreach (var item in list)
+            List<saleDetailInfo> heldDetails = new List<saleDetailInfo>();
+            heldDetails.AddRange(details.FindAll(item => item.HangDishFlag == (int)EnumYesNo.Yes));
+            foreach (var item in heldDetails)
             {
                 item.HangDishFlag = ((int)EnumYesNo.Yes);
             }
             // Lines are inserted before their memos so that detail.ID can be written onto each
             // memo. The lines are then saved with the HangDish print flag and HangPrnFlag set to
             // 1.
-            if (list.Count > 0)
+            if (heldDetails.Count > 0)
             {
-                if (InsertDetail(list) < 0)
+                if (InsertDetail(heldDetails) < 0)
                 {
                     return -1;
                 }
-                foreach (var item in list)
+                foreach (var item in heldDetails)
                 {
                     item.HangPrnFlag = 1;
                     MealOrderService.UpdateDetail(item, ((int)BillPrintFlagEnum.HangDish));
                 }
                 List<saleMemoInfo> memoList = new List<saleMemoInfo>();
-                foreach (var detail in list)
+                foreach (var detail in heldDetails)
                 {
                     foreach (var memo in detail.SaleMemoList)
                     {
@@ -522,7 +522,7 @@ namespace ZalroDex.Service
                     saleMasterInfo newMaster = master.DeepClone();
                     newMaster.ProdChgFlag = 4;
                     PrintService printService = new PrintService();
-                    printService.SavePrintLogOld(newMaster, list);
+                    printService.SavePrintLogOld(newMaster, heldDetails);
                 }
             }
             return 1;

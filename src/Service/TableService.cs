@@ -43,10 +43,10 @@ namespace ZalroDex.Service
             nextid++;
             // PadLeft only pads and never cuts, so a max ID of 41 gives "0042" and a max of 9999
             // gives the five digits "10000".
-            var nextids = nextid.ToString().PadLeft(4, '0');
+            var counterText = nextid.ToString().PadLeft(4, '0');
             // Bill number is the device code, then the date as yyMMdd, then the counter, for
             // example device code + yyMMdd + "0042".
-            return DeviceCode + System.DateTime.Now.ToString("yyMMdd") + nextids;
+            return DeviceCode + System.DateTime.Now.ToString("yyMMdd") + counterText;
         }
 
         /// <summary>
@@ -56,20 +56,20 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static int GetMaxBillID(int tableid)
         {
-            int sid = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
+            int deviceId = Int32.Parse(BaseService.GetDeviceID(GlobalInfo.SID));
 
             string strSql = " select ID from saleMaster where Sid=" + GlobalInfo.SID.ToString() + " and spid=" + GlobalInfo.SPID.ToString()
                 + " and TableID=" + tableid.ToString() + " and IsDeleted=0";
-            int nextid = 0;
+            int billId = 0;
             try
             {
-                nextid = SqlDbUtils.execSqlInt(strSql);
+                billId = SqlDbUtils.execSqlInt(strSql);
             }
             catch (Exception ex)
             {
                 LogHelper.NotesToFile(ex.Message);
             }
-            return nextid;
+            return billId;
         }
 
         /// <summary>
@@ -84,8 +84,8 @@ namespace ZalroDex.Service
             string strSql = "select count(1) from saleMaster where o_servid>0 and sid=" + Sids + " and spid=" + spids + " and machno='" + deviceCode + "'"
                 + " and wdate>='" + time + "'";
 
-            object cont = SqlDbUtils.ExecuteObject(strSql);
-            if (cont == null || string.IsNullOrWhiteSpace(cont.ToString()))
+            object servedCount = SqlDbUtils.ExecuteObject(strSql);
+            if (servedCount == null || string.IsNullOrWhiteSpace(servedCount.ToString()))
             {
                 // Fills o_servid only on today's rows for this till where it is still 0, so values
                 // already set are kept.
@@ -160,9 +160,9 @@ namespace ZalroDex.Service
                 }
             }
 
-            int no = int.Parse(BaseService.GetLoginUserId());
+            int loginUserId = int.Parse(BaseService.GetLoginUserId());
 
-            tableInfo.OperID = no;
+            tableInfo.OperID = loginUserId;
             // A caller-supplied open time is kept; only the default DateTime.MinValue is replaced.
             if (tableInfo.OpenTime == DateTime.MinValue)
             {
@@ -179,10 +179,10 @@ namespace ZalroDex.Service
             //tableInfo.ActPerson 用于点菜体现消费人数
             if (tableInfo.serveid == 0)
             {
-                var userinfo = DbService.GetUserInfo(GlobalInfo.SID, no);
+                var userinfo = DbService.GetUserInfo(GlobalInfo.SID, loginUserId);
                 if (userinfo != null && userinfo.serveflag == 1)
                 {
-                    tableInfo.serveid = no;
+                    tableInfo.serveid = loginUserId;
                 }
             }
             return 1;
@@ -196,24 +196,24 @@ namespace ZalroDex.Service
         public static int FoundServeId(long SaleID, string BillNo)
         {
             var strSql = string.Format("select serveid from saleMaster where ID={0} and  billno ='{1}'",SaleID, EscapeSqlText(BillNo));
-            var cont = SqlDbUtils.ExecuteObject(strSql);
+            var serveId = SqlDbUtils.ExecuteObject(strSql);
             // A missing row and a blank serveid both give 0.
-            if(cont == null)
+            if(serveId == null)
             {
                 return 0;
             }
-            return string.IsNullOrWhiteSpace(cont.ToString())?0:Convert.ToInt32(cont);
+            return string.IsNullOrWhiteSpace(serveId.ToString())?0:Convert.ToInt32(serveId);
         }
 
         public static int FoundServeIdByNo(string BillNo)
         {
             var strSql = string.Format("select serveid from saleMaster where billno ='{0}'", EscapeSqlText(BillNo));
-            var cont = SqlDbUtils.ExecuteObject(strSql);
-            if (cont == null)
+            var serveId = SqlDbUtils.ExecuteObject(strSql);
+            if (serveId == null)
             {
                 return 0;
             }
-            return string.IsNullOrWhiteSpace(cont.ToString()) ? 0 : Convert.ToInt32(cont);
+            return string.IsNullOrWhiteSpace(serveId.ToString()) ? 0 : Convert.ToInt32(serveId);
         }
 
         /// <summary>
@@ -282,9 +282,9 @@ namespace ZalroDex.Service
         {
             try
             {
-                string strSql222 = string.Format("select count(1) from saleMaster where  spid = {0} and BillNo='{1}'  and  TableID  =    {2}", SPID, EscapeSqlText(BillNo), ID);
-                var mlist = SqlDbUtils.ExecuteList<object>(strSql222);
-                if (SqlDbUtils.ExecuteList<object>(strSql222).Count() > 0)
+                string countSql = string.Format("select count(1) from saleMaster where  spid = {0} and BillNo='{1}'  and  TableID  =    {2}", SPID, EscapeSqlText(BillNo), ID);
+                var mlist = SqlDbUtils.ExecuteList<object>(countSql);
+                if (SqlDbUtils.ExecuteList<object>(countSql).Count() > 0)
                 {
                     // A null order number is stored as an empty string.
                     string strSql = string.Format(@"update saleMaster set ordernumber='{0}' where  spid ={1} and BillNo='{2}'  and  TableID={3}", (ordernumber == null ? "" : EscapeSqlText(ordernumber)),
@@ -404,19 +404,19 @@ namespace ZalroDex.Service
         private static List<saleDetailInfo> ConvertOriginalProducts(List<originalProductInfo> productRows, tableInfo table)
         {
 
-            List<saleDetailInfo> detialList = new List<saleDetailInfo>();
-            List<productInfo> prlist = DbService.QueryProducts(GlobalInfo.SPID, false);
+            List<saleDetailInfo> detailList = new List<saleDetailInfo>();
+            List<productInfo> products = DbService.QueryProducts(GlobalInfo.SPID, false);
             List<specInfo> speclist = new List<specInfo>();
             DbService.GetSpecInfoList(GlobalInfo.SPID, speclist);
-            List<saleMasterInfo> minfo = GetMasterInfoByTable(table.ID);
+            List<saleMasterInfo> masters = GetMasterInfoByTable(table.ID);
             // Without an open master for the table, no details are built and the result is empty.
-            if (minfo.Count > 0)
+            if (masters.Count > 0)
             {
                 foreach (var row in productRows)
                 {
-                    var pr = prlist.FirstOrDefault(p => p.ID == row.ProductID);
+                    var product = products.FirstOrDefault(p => p.ID == row.ProductID);
                     // Default dishes whose product is not in the branch product list are skipped.
-                    if (pr == null)
+                    if (product == null)
                     {
                         continue;
                     }
@@ -428,13 +428,13 @@ namespace ZalroDex.Service
                     {
                         spec = speclist.FirstOrDefault(s => s.ID == row.SpecID);
                     }
-                    var detail = new saleDetailInfo(row, pr, table, spec);
+                    var detail = new saleDetailInfo(row, product, table, spec);
                     // Every detail is tied to the first master returned for the table.
-                    detail.MasterID = minfo[0].ID;
-                    detialList.Add(detail);
+                    detail.MasterID = masters[0].ID;
+                    detailList.Add(detail);
                 }
             }
-            return detialList;
+            return detailList;
         }
 
         /// <summary>

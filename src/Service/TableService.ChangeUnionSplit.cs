@@ -192,31 +192,31 @@ namespace ZalroDex.Service
         public static int RefundProduct(tableInfo tableInfo, saleMasterInfo saleMaster, billItemInfo item)
         {
             saleDetailInfo detailInfo = new saleDetailInfo(item);
-            List<saleDetailInfo> dddd = new List<saleDetailInfo>();
-            dddd.Add(detailInfo);
+            List<saleDetailInfo> refundDetails = new List<saleDetailInfo>();
+            refundDetails.Add(detailInfo);
             // A negative result from InsertDetail aborts before any memo or master update, so
             // nothing else is written.
-            if (InsertDetail(dddd) < 0)
+            if (InsertDetail(refundDetails) < 0)
             {
                 return -1;
             }
             // InsertDetail fills in the new row's ID on the list element. Memos need that ID, so
             // this must come after the insert.
-            item.DetailID = dddd[0].ID;   //记录下退菜单号，方便做修改
+            item.DetailID = refundDetails[0].ID;   //记录下退菜单号，方便做修改
             //退菜赠菜加做法
-            List<saleMemoInfo> memolist = new List<saleMemoInfo>();
-            foreach (saleDetailInfo detail in dddd)
+            List<saleMemoInfo> refundMemos = new List<saleMemoInfo>();
+            foreach (saleDetailInfo detail in refundDetails)
             {
-                // This reads detailInfo.SaleMemoList for every element of dddd. That is correct
+                // This reads detailInfo.SaleMemoList for every element of refundDetails. That is correct
                 // only because the list holds exactly that one detail.
                 foreach (saleMemoInfo memo in detailInfo.SaleMemoList)
                 {
                     memo.MasterID = detail.MasterID;
                     memo.DetailID = detail.ID;
-                    memolist.Add(memo);
+                    refundMemos.Add(memo);
                 }
             }
-            if (InsertMemo(memolist) < 0)
+            if (InsertMemo(refundMemos) < 0)
             {
                 return -1;
             }
@@ -376,8 +376,8 @@ namespace ZalroDex.Service
             {
                 foreach (var detail in details)
                 {
-                    List<saleMemoInfo> listTemp = memoList.FindAll((saleMemoInfo memo) => { return memo.DetailID == detail.ID; });
-                    foreach (var memo in listTemp)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll((saleMemoInfo memo) => { return memo.DetailID == detail.ID; });
+                    foreach (var memo in detailMemos)
                     {
                         detail.SaleMemoList.Add(memo);
                     }

@@ -46,15 +46,15 @@ namespace ZalroDex.Service
             int index = 1;
             //计算菜品排序依据
             //InsertDetail方法中，插入菜品在上一次插入菜品的序号上顺延。原来的修改中菜品排序号总是park上一次的数值；
-            string sql1 = string.Format("Select MAX(Sort) from saleDetail with (nolock) where spid = {0} and sid = {1} and MasterID = {2}",
+            string maxSortSql = string.Format("Select MAX(Sort) from saleDetail with (nolock) where spid = {0} and sid = {1} and MasterID = {2}",
                detailList[0].SPID, detailList[0].SID, detailList[0].MasterID);
             //获取点菜的菜品排序依据
-            int sort = SqlDbUtils.execSqlInt(sql1);
+            int maxSort = SqlDbUtils.execSqlInt(maxSortSql);
             // MAX(Sort) yields no positive value when the bill has no dishes yet, so numbering
             // then starts at 1. Otherwise it continues from the highest stored value; for example,
             // a stored maximum of 7 and three new dishes give sorts 8, 9 and 10.
-            if (sort > 0)
-                index = sort + 1;
+            if (maxSort > 0)
+                index = maxSort + 1;
             //添加菜品
             foreach (var d in detailList)
             {
@@ -241,15 +241,15 @@ namespace ZalroDex.Service
             {
                 foreach (var d in detailList)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(delegate(saleMemoInfo sale)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll(delegate(saleMemoInfo memo)
                     {
-                        return (d.ID == sale.DetailID);
+                        return (d.ID == memo.DetailID);
                     });
-                    foreach (var t in tempList)
+                    foreach (var memo in detailMemos)
                     {
                         // Memos are added to each dish's existing SaleMemoList, so the list must
                         // already exist on every saleDetailInfo.
-                        d.SaleMemoList.Add(t);
+                        d.SaleMemoList.Add(memo);
                     }
                 }
             }
@@ -300,13 +300,13 @@ namespace ZalroDex.Service
             {
                 foreach (var d in detailList)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(delegate(saleMemoInfo sale)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll(delegate(saleMemoInfo memo)
                     {
-                        return (d.ID == sale.DetailID);
+                        return (d.ID == memo.DetailID);
                     });
-                    foreach (var t in tempList)
+                    foreach (var memo in detailMemos)
                     {
-                        d.SaleMemoList.Add(t);
+                        d.SaleMemoList.Add(memo);
                     }
                 }
             }
@@ -350,13 +350,13 @@ namespace ZalroDex.Service
             {
                 foreach (var d in detailList)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(delegate(saleMemoInfo sale)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll(delegate(saleMemoInfo memo)
                     {
-                        return (d.ID == sale.DetailID);
+                        return (d.ID == memo.DetailID);
                     });
-                    foreach (var t in tempList)
+                    foreach (var memo in detailMemos)
                     {
-                        d.SaleMemoList.Add(t);
+                        d.SaleMemoList.Add(memo);
                     }
                 }
             }

@@ -15,55 +15,55 @@ namespace ZalroDex.Service
             // Returns -1 when either list is empty, 1 once every target table has been processed;
             // tables with no open order are skipped silently.
             if (detailList.Count <= 0 || tableList.Count <= 0) return -1;
-            foreach (tableInfo tv in tableList)
+            foreach (tableInfo table in tableList)
             {
-                List<saleMasterInfo> mastertablist = TableService.GetMasterInfoByTable(tv.ID);
-                if (mastertablist.Count <= 0) continue;
-                saleMasterInfo masterinfo = mastertablist[0];
-                decimal dprramt = 0;
-                int dhdflag = 0;
-                List<saleDetailInfo> copydetaillist = new List<saleDetailInfo>();
-                foreach (saleDetailInfo sdv in detailList)
+                List<saleMasterInfo> tableMasters = TableService.GetMasterInfoByTable(table.ID);
+                if (tableMasters.Count <= 0) continue;
+                saleMasterInfo master = tableMasters[0];
+                decimal copiedAmount = 0;
+                int hangDishFlag = 0;
+                List<saleDetailInfo> copiedDetails = new List<saleDetailInfo>();
+                foreach (saleDetailInfo detail in detailList)
                 {
-                    saleDetailInfo inseritem = sdv.DeepClone<saleDetailInfo>();
-                    inseritem.MasterID = masterinfo.ID;
-                    copydetaillist.Add(inseritem);
-                    dprramt += inseritem.RRAmt;
-                    if (sdv.HangDishFlag == 1) dhdflag = 1;
+                    saleDetailInfo copiedDetail = detail.DeepClone<saleDetailInfo>();
+                    copiedDetail.MasterID = master.ID;
+                    copiedDetails.Add(copiedDetail);
+                    copiedAmount += copiedDetail.RRAmt;
+                    if (detail.HangDishFlag == 1) hangDishFlag = 1;
                 }
                 // A failure returns at once, so tables handled earlier keep their copied lines and
                 // updated totals; nothing is rolled back.
-                if (TableService.InsertDetail(copydetaillist) < 0) { return -1; }
-                List<saleMemoInfo> copymemolist = new List<saleMemoInfo>();
+                if (TableService.InsertDetail(copiedDetails) < 0) { return -1; }
+                List<saleMemoInfo> copiedMemos = new List<saleMemoInfo>();
                 // Memos are read after InsertDetail so each one takes the detail ID assigned on
                 // insert.
-                foreach (saleDetailInfo dv in copydetaillist)
+                foreach (saleDetailInfo copiedDetail in copiedDetails)
                 {
-                    foreach (saleMemoInfo mv in dv.SaleMemoList)
+                    foreach (saleMemoInfo memo in copiedDetail.SaleMemoList)
                     {
-                        mv.MasterID = dv.MasterID;
-                        mv.DetailID = dv.ID;
-                        copymemolist.Add(mv);
+                        memo.MasterID = copiedDetail.MasterID;
+                        memo.DetailID = copiedDetail.ID;
+                        copiedMemos.Add(memo);
                     }
                 }
-                if (TableService.InsertMemo(copymemolist) < 0) { return -1; }
+                if (TableService.InsertMemo(copiedMemos) < 0) { return -1; }
                 // A null total is treated as 0. Example: null plus copied lines of 12.5 and 7.5
                 // gives 20.
-                masterinfo.RRAmt = (masterinfo.RRAmt == null ? 0 : masterinfo.RRAmt) + dprramt;
+                master.RRAmt = (master.RRAmt == null ? 0 : master.RRAmt) + copiedAmount;
                 // The hold flag is overwritten, not combined: copying only unheld dishes sets an
                 // already held order back to 0.
-                masterinfo.HangDishFlag = dhdflag;
-                if (TableService.UpdateMaster(masterinfo) < 0) { return -1; }
+                master.HangDishFlag = hangDishFlag;
+                if (TableService.UpdateMaster(master) < 0) { return -1; }
 
                 if (printflag)
                 {
                     // Only copied dishes with PrintFlag 1 are queued, and only for this table's
                     // order.
-                    List<saleDetailInfo> printdetaillist = copydetaillist.FindAll(p => p.PrintFlag == 1);
-                    if (printdetaillist.Count > 0)
+                    List<saleDetailInfo> printDetails = copiedDetails.FindAll(p => p.PrintFlag == 1);
+                    if (printDetails.Count > 0)
                     {
                         PrintService printservice = new PrintService();
-                        printservice.SavePrintLogOld(masterinfo, printdetaillist);
+                        printservice.SavePrintLogOld(master, printDetails);
                     }
                 }
             }

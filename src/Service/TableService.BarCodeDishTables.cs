@@ -19,8 +19,8 @@ namespace ZalroDex.Service
             GenBarCodeDishWorking = true;
             // Only the first entry decides the fast-food branch below; a mixed list whose first
             // order has TableID -1 or -2 sends every order to the fast-food handler.
-            List<barCodeDishMxInfo> barCaodeDishList = ClientSynRequest.GetBarCodeDishMx();
-            if (barCaodeDishList.Count <= 0)
+            List<barCodeDishMxInfo> barCodeDishList = ClientSynRequest.GetBarCodeDishMx();
+            if (barCodeDishList.Count <= 0)
             {
                 GenBarCodeDishWorking = false;
                 return;
@@ -34,16 +34,16 @@ namespace ZalroDex.Service
             }
             // TableID -1 and -2 mark prepaid fast-food orders; they need no table and are handed
             // off whole.
-            bool IsNeedMoney = barCaodeDishList[0].TableID == -1 || barCaodeDishList[0].TableID == -2;
+            bool isFastFoodOrder = barCodeDishList[0].TableID == -1 || barCodeDishList[0].TableID == -2;
             //如果是快餐扫码付，跳转到快餐界面处理
-            if (IsNeedMoney)
+            if (isFastFoodOrder)
             {
                 //语音播报
                 if (_ZalroDexWeb.SysParainfo.AliPayPlayVoiceTwo == "关闭")
                 {
                     PlayVoice.Speak("您的订单已准备");
                 }
-                GenFastFoodByBarCodeDish(barCaodeDishList);
+                GenFastFoodByBarCodeDish(barCodeDishList);
                 GenBarCodeDishWorking = false;
                 return;
             }
@@ -53,13 +53,13 @@ namespace ZalroDex.Service
             // Tables and products are loaded once per batch, so changes made while the loop runs
             // are not seen by later orders.
             List<tableInfo> tableList = DbService.QueryTableInfo(_ZalroDexWeb.SID);
-            List<productInfo> pList = DbService.QueryProducts(_ZalroDexWeb.SPID, false);
+            List<productInfo> products = DbService.QueryProducts(_ZalroDexWeb.SPID, false);
             //绑台台位列表
             List<int> TableIDList = new List<int>();
             // Counts every order, skipped ones included, so it can be compared against the list
             // size to spot the last entry.
             var i = 0; //生成订单的个数（for循环）
-            foreach (barCodeDishMxInfo barCodeDish in barCaodeDishList)
+            foreach (barCodeDishMxInfo barCodeDish in barCodeDishList)
             {
                 i++;
                 if (barCodeDish.DishDetailList.Count <= 0)
@@ -82,10 +82,10 @@ namespace ZalroDex.Service
                     continue;//不显示台位
                 }
 
-                List<saleMasterInfo> lstMaster = GetMasterInfoByBarCodeDish(barCodeDish.ID);
+                List<saleMasterInfo> savedMasters = GetMasterInfoByBarCodeDish(barCodeDish.ID);
                 // An order that already has a saved bill is still added to orderIDs so the push
                 // step acknowledges it again instead of leaving it pending.
-                if (lstMaster.Count > 0)
+                if (savedMasters.Count > 0)
                 {
                     orderIDs = orderIDs + barCodeDish.ID + ",";
                     //已经生成过的
@@ -106,24 +106,24 @@ namespace ZalroDex.Service
                 //在此记录码菜订单
                 barCodeDishMxList.Add(barCodeDish);
 
-                tableInfo tb = tableList.FirstOrDefault(p => p.ID == barCodeDish.TableID);
+                tableInfo table = tableList.FirstOrDefault(p => p.ID == barCodeDish.TableID);
                 saleMasterInfo newMaster = null;
                 int orderType = 0;
-                long MasterID = 0;
+                long openMasterId = 0;
 
               
                 // An open bill on the table means the dishes are added to it; orderType 6 is
                 // copied to ProdChgFlag later.
-                var lstmasterinfo = GetMasterInfoByTable(barCodeDish.TableID);
-                if (lstmasterinfo.Count > 0)
+                var openMasters = GetMasterInfoByTable(barCodeDish.TableID);
+                if (openMasters.Count > 0)
                 {
-                    newMaster = lstmasterinfo[0];
-                    MasterID = newMaster.ID;
+                    newMaster = openMasters[0];
+                    openMasterId = newMaster.ID;
                     orderType = 6;
                     UpdatOrdernumber(barCodeDish.ordernumber, newMaster.SPID, newMaster.BillNo, Convert.ToInt32(newMaster.TableID ?? 0));
 
                     if (string.IsNullOrWhiteSpace(newMaster.TableName))
-                        newMaster.TableName = tb?.Name;
+                        newMaster.TableName = table?.Name;
                     LogHelper.NotesToFile("生成码菜GetMasterInfoByTable：GetMasterInfoByTable(barCodeDish.TableID);账单号："+ newMaster.BillNo+"，台名称："+ newMaster.TableName+ ",ordernumber:"+ newMaster.ordernumber+",应收："+newMaster.RRAmt);
                 }
 
@@ -134,8 +134,8 @@ namespace ZalroDex.Service
                 if (newMaster == null)
                 {
                     //新开台
-                    tableInfo tbTemp;
-                    if (tb == null)
+                    tableInfo tableCopy;
+                    if (table == null)
                     {
                         // The table id is not in the cached list, so the order is skipped without
                         // a bill; it is still in the 30-minute cache.
@@ -143,76 +143,76 @@ namespace ZalroDex.Service
                     }
                     else
                     {
-                        tbTemp = tb.DeepClone();
+                        tableCopy = table.DeepClone();
                     }
-                    tbTemp.Person = barCodeDish.PersonNum;
-                    tbTemp.ActPerson = barCodeDish.PersonNum;
-                    tbTemp.OpenTime = barCodeDish.CreateTime;
+                    tableCopy.Person = barCodeDish.PersonNum;
+                    tableCopy.ActPerson = barCodeDish.PersonNum;
+                    tableCopy.OpenTime = barCodeDish.CreateTime;
                     // operid 0 means no operator came with the order, so the logged-in cashier is
                     // used.
                     if (barCodeDish.operid == 0)
                     {
-                        tbTemp.OperID = int.Parse(BaseService.GetLoginUserId());
-                        tbTemp.OperCode = BaseService.GetLoginUserCode();
+                        tableCopy.OperID = int.Parse(BaseService.GetLoginUserId());
+                        tableCopy.OperCode = BaseService.GetLoginUserCode();
                     }
                     else
                     {
-                        tbTemp.OperID = barCodeDish.operid;
-                        tbTemp.OperCode = barCodeDish.opercode;
+                        tableCopy.OperID = barCodeDish.operid;
+                        tableCopy.OperCode = barCodeDish.opercode;
                     }
-                    tbTemp.BillType = 2;
-                    tbTemp.ordernumber = barCodeDish.ordernumber;
-                    tbTemp.serveid = barCodeDish.serveid;
+                    tableCopy.BillType = 2;
+                    tableCopy.ordernumber = barCodeDish.ordernumber;
+                    tableCopy.serveid = barCodeDish.serveid;
                     
                     // ScanCodeType "否" opens with mode 1 and keeps no earlier dishes; any other
                     // value opens with mode 0 and re-reads dishes already on the reopened bill so
                     // they are printed again with the new ones.
                     if (_ZalroDexWeb.SysParainfo.ScanCodeType == "否")
                     {
-                        if (Founding(tbTemp, 1) > 0)
+                        if (Founding(tableCopy, 1) > 0)
                         {
-                            var lst = GetMasterInfoByTable(barCodeDish.TableID);
-                            if (lst.Count > 0)
+                            var openedMasters = GetMasterInfoByTable(barCodeDish.TableID);
+                            if (openedMasters.Count > 0)
                             {
-                                newMaster = lst[0];
+                                newMaster = openedMasters[0];
 
                             }
                         }
                     }
                     else
                     {
-                        if (Founding(tbTemp, 0) > 0)
+                        if (Founding(tableCopy, 0) > 0)
                         {
-                            var lst1 = GetMasterInfoByTable(barCodeDish.TableID);
-                            if (lst1.Count > 0)
+                            var openedMasters = GetMasterInfoByTable(barCodeDish.TableID);
+                            if (openedMasters.Count > 0)
                             {
-                                newMaster = lst1[0];
+                                newMaster = openedMasters[0];
                                 //如果闭台了，通过台位绑定码菜流程重新开台，必须添加原先的菜品信息
-                                var UsedMemo = GetDetailInfo(newMaster.ID);
-                                if (UsedMemo != null && UsedMemo.Count > 0)
+                                var earlierDetails = GetDetailInfo(newMaster.ID);
+                                if (earlierDetails != null && earlierDetails.Count > 0)
                                 {
                                     // TableTypeID is copied from the table row onto each old dish;
                                     // when the lookup is empty the blank tableInfo leaves TypeID
                                     // at its default.
-                                    var tablelist = DbService.QuerySpecTableInfo(newMaster.TableNo);
-                                    var tableinfo = new tableInfo();
-                                    if (tablelist != null && tablelist.Count > 0)
+                                    var tablesByNo = DbService.QuerySpecTableInfo(newMaster.TableNo);
+                                    var tableRow = new tableInfo();
+                                    if (tablesByNo != null && tablesByNo.Count > 0)
                                     {
-                                        tableinfo = tablelist[0];
-                                        if (tableinfo != null)
+                                        tableRow = tablesByNo[0];
+                                        if (tableRow != null)
                                         {
-                                            LogHelper.NotesToFile("tableinfo.TypeID：" + tableinfo.TypeID);
+                                            LogHelper.NotesToFile("tableinfo.TypeID：" + tableRow.TypeID);
                                         }
                                     }
-                                    foreach (var item in UsedMemo)
+                                    foreach (var item in earlierDetails)
                                     {
                                         LogHelper.NotesToFile(newMaster.TableNo + "添加原菜品" + item.ProductName);
-                                        if (tableinfo != null)
+                                        if (tableRow != null)
                                         {
-                                            item.TableTypeID = tableinfo.TypeID;
+                                            item.TableTypeID = tableRow.TypeID;
                                         }
                                     }
-                                    appDetailList.AddRange(UsedMemo);
+                                    appDetailList.AddRange(earlierDetails);
                                 }
                             }
                         }
@@ -232,15 +232,15 @@ namespace ZalroDex.Service
                 decimal amt = 0, rramt = 0, addAmt = 0, dscAmt = 0;
 
                 List<ProductWarnInfo> listProdweb = new List<ProductWarnInfo>();
-                List<saleDetailInfo> dsc = new List<saleDetailInfo>();//扫码点的菜
+                List<saleDetailInfo> scannedDetails = new List<saleDetailInfo>();//扫码点的菜
 
-                foreach (saleDetailInfo sal in barCodeDish.DishDetailList)
+                foreach (saleDetailInfo orderedDetail in barCodeDish.DishDetailList)
                 {
                     // Works on a deep copy so the fetched order keeps its own values.
-                    var detail = sal.DeepClone();
+                    var detail = orderedDetail.DeepClone();
                     detail.MasterID = newMaster.ID;
                     detail.datatype = 3;//微信点单
-                    productInfo product = pList.FirstOrDefault(p => p.ID == detail.ProductID);
+                    productInfo product = products.FirstOrDefault(p => p.ID == detail.ProductID);
                     if (product != null)
                     {
                         detail.DscFlag = product.DscFlag;
@@ -270,10 +270,10 @@ namespace ZalroDex.Service
                     // Keeps only the first line with each ID, but amounts and stock counts are
                     // still added for every line, so duplicate IDs make the totals bigger than the
                     // saved lines.
-                    var basedetail = dsc.FirstOrDefault(p => p.ID == detail.ID);
-                    if (basedetail == null)
+                    var sameIdDetail = scannedDetails.FirstOrDefault(p => p.ID == detail.ID);
+                    if (sameIdDetail == null)
                     {
-                        dsc.Add(detail);
+                        scannedDetails.Add(detail);
                     }
 
                     amt = amt + detail.Amt;
@@ -282,24 +282,24 @@ namespace ZalroDex.Service
                     dscAmt = dscAmt + detail.DscAmt;
                     if (_ZalroDexWeb.main.GetProductWarnData != null)
                     {
-                        var product4 = _ZalroDexWeb.main.GetProductWarnData.FirstOrDefault(p => p.productid == detail.ProductID);
-                        if (product4 != null)
+                        var warnEntry = _ZalroDexWeb.main.GetProductWarnData.FirstOrDefault(p => p.productid == detail.ProductID);
+                        if (warnEntry != null)
                         {
                             // Changes the shared warning entry in place; the same entry can appear
                             // in listProdweb more than once and is pushed once per appearance.
-                            product4.saleqty += detail.Qty;
-                            listProdweb.Add(product4);
+                            warnEntry.saleqty += detail.Qty;
+                            listProdweb.Add(warnEntry);
                         }
                     }
 
-                    LogHelper.NotesToFile("生成码菜" + barCodeDish.ordernumber + "_" + sal.ProductName + "_" + sal.RRAmt + "_" + amt + "_" + rramt);
+                    LogHelper.NotesToFile("生成码菜" + barCodeDish.ordernumber + "_" + orderedDetail.ProductName + "_" + orderedDetail.RRAmt + "_" + amt + "_" + rramt);
                 }
 
 
 
                 // A failed insert skips the order, but it stays in the 30-minute cache and is not
                 // acknowledged, so it is retried only after that window.
-                if (InsertDetail(dsc) < 0)
+                if (InsertDetail(scannedDetails) < 0)
                 {
                     LogHelper.NotesToFile("生成码菜" + barCodeDish.ordernumber + "_" + "插入明细失败");
                     continue;
@@ -307,39 +307,39 @@ namespace ZalroDex.Service
 
                 // Bill re-read after inserting the lines, so the totals below start from the
                 // stored values.
-                var mterlst = GetMasterInfoByTable(barCodeDish.TableID);
-                if (mterlst.Count > 0)
+                var storedMasters = GetMasterInfoByTable(barCodeDish.TableID);
+                if (storedMasters.Count > 0)
                 {
-                    newMaster = mterlst[0];
-                    MasterID = newMaster.ID;
+                    newMaster = storedMasters[0];
+                    openMasterId = newMaster.ID;
                     //根据实际菜状态累加
                     newMaster.ProdChgFlag = orderType;
-                    newMaster.TableName = tb?.Name;
+                    newMaster.TableName = table?.Name;
                 }
 
                 string remark = string.Empty;
                 string memoList = string.Empty;
                 List<saleMemoInfo> saleComboMemoList = new List<saleMemoInfo>();//特殊做法子表
-                foreach (saleDetailInfo sal in dsc)
+                foreach (saleDetailInfo orderedDetail in scannedDetails)
                 {
-                    foreach (saleMemoInfo memo in sal.SaleMemoList)
+                    foreach (saleMemoInfo memo in orderedDetail.SaleMemoList)
                     {
-                        memo.MasterID = sal.MasterID;
-                        memo.DetailID = sal.ID;
+                        memo.MasterID = orderedDetail.MasterID;
+                        memo.DetailID = orderedDetail.ID;
                         saleComboMemoList.Add(memo);
 
-                        OLpayInfo op = new OLpayInfo();
+                        OLpayInfo olPay = new OLpayInfo();
                         // Every option row takes the first payment's ClientSN as its bill number,
                         // or an empty string when the order is unpaid.
-                        op.BillNo = barCodeDish.DishPayList.Count() > 0 ? barCodeDish.DishPayList.First().ClientSN : "";
-                        op.MasterID = memo.MasterID;
-                        op.DetailID = memo.DetailID;
-                        op.memoName = string.IsNullOrWhiteSpace(memo.MemoName) ? "" : memo.MemoName;
-                        op.Price = memo.Price ?? 0;
-                        op.CDStatue = 1;
-                        op.XPStatue = 1;
-                        op.Qty = memo.Qty;
-                        _ZalroDexWeb.OLpayList.Add(op);//保存上传小票打印机的信息
+                        olPay.BillNo = barCodeDish.DishPayList.Count() > 0 ? barCodeDish.DishPayList.First().ClientSN : "";
+                        olPay.MasterID = memo.MasterID;
+                        olPay.DetailID = memo.DetailID;
+                        olPay.memoName = string.IsNullOrWhiteSpace(memo.MemoName) ? "" : memo.MemoName;
+                        olPay.Price = memo.Price ?? 0;
+                        olPay.CDStatue = 1;
+                        olPay.XPStatue = 1;
+                        olPay.Qty = memo.Qty;
+                        _ZalroDexWeb.OLpayList.Add(olPay);//保存上传小票打印机的信息
 
                     }
                 }
@@ -446,9 +446,9 @@ namespace ZalroDex.Service
                 //更新产品微信售卖量
                 if (listProdweb.Count() > 0)
                 {
-                    foreach (ProductWarnInfo pdt in listProdweb)
+                    foreach (ProductWarnInfo warnEntry in listProdweb)
                     {
-                        TUpdateGQDT(pdt);
+                        TUpdateGQDT(warnEntry);
                     }
                 }
 
@@ -457,7 +457,7 @@ namespace ZalroDex.Service
                 #region 语音播报 微信扫码播报功能
                 if (_ZalroDexWeb.SysParainfo.AliPayPlayVoiceTwo == "关闭")
                 {
-                    PlayVoice.Speak("微信" + tb?.Code + "桌生成新的码菜");
+                    PlayVoice.Speak("微信" + table?.Code + "桌生成新的码菜");
                 }
                 #endregion
 
@@ -468,11 +468,11 @@ namespace ZalroDex.Service
                 {
                     if (appDetailList.Count > 0)
                     {
-                        dsc.AddRange(appDetailList);
+                        scannedDetails.AddRange(appDetailList);
                     }
 
                     PrintService pService = new PrintService();
-                    pService.SavePrintLogOld(newMaster, dsc);
+                    pService.SavePrintLogOld(newMaster, scannedDetails);
                 }
                 #endregion
                 #region APP交易门店扫一扫打印点单小票
@@ -482,7 +482,7 @@ namespace ZalroDex.Service
                     var saleWay = new salePayWayInfo(pay, pay.NetAmount);
                     payList.Add(saleWay);
                 }
-                LptControl.ScanCodePrintLabelInfo(newMaster, dsc, false, false, true, false);
+                LptControl.ScanCodePrintLabelInfo(newMaster, scannedDetails, false, false, true, false);
                 #endregion
                 #region 商米打印机自动打印小票内容
                 //自动打印，参数设置，收银台自动打印小票
@@ -503,7 +503,7 @@ namespace ZalroDex.Service
                         }
                         // Deep copies are passed, so printing cannot change the bill, lines or
                         // payments used below.
-                        LptControl.PrintScanPaymentInfoPushDrawer(newMaster.DeepClone(), dsc.DeepClone(), payList.DeepClone(), false, false, true, false);
+                        LptControl.PrintScanPaymentInfoPushDrawer(newMaster.DeepClone(), scannedDetails.DeepClone(), payList.DeepClone(), false, false, true, false);
                     }
                 }
                 #endregion
@@ -548,15 +548,15 @@ namespace ZalroDex.Service
                         newMaster.ID = saleMasterID;
                     }
                     //生成账单详情
-                    foreach (saleDetailInfo item in dsc)
+                    foreach (saleDetailInfo item in scannedDetails)
                     {
                         item.MasterID = newMaster.ID;
                     }
-                    DbService.InsertSaleDetailInfo(dsc);
-                    LogHelper.NotesToFile("开始保存账单详情，ordernumber：" + barCodeDish.ordernumber + "，BillNo：" + newMaster.BillNo + "，账单详情数量：" + dsc.Count());
+                    DbService.InsertSaleDetailInfo(scannedDetails);
+                    LogHelper.NotesToFile("开始保存账单详情，ordernumber：" + barCodeDish.ordernumber + "，BillNo：" + newMaster.BillNo + "，账单详情数量：" + scannedDetails.Count());
                     //做法子表
                     List<saleMemoInfo> memolist = new List<saleMemoInfo>();
-                    foreach (saleDetailInfo item in dsc)
+                    foreach (saleDetailInfo item in scannedDetails)
                     {
                         foreach (saleMemoInfo memo in item.SaleMemoList)
                         {
@@ -576,20 +576,20 @@ namespace ZalroDex.Service
                     LogHelper.NotesToFile("开始保存账单支付明细表，ordernumber：" + barCodeDish.ordernumber + "，BillNo：" + newMaster.BillNo + "，账单支付明细数量：" + payList.Count());
                     if (_ZalroDexWeb.SysParainfo.TableToBeCleared == "是")
                     {
-                        // MasterID is the open bill's ID taken before this block; the table is
+                        // openMasterId is the open bill's ID taken before this block; the table is
                         // either marked to be cleared or released at once, depending on
                         // TableToBeCleared.
-                        UpdateToBeCleared(MasterID);
+                        UpdateToBeCleared(openMasterId);
                     }
                     else
                     {
-                        //清台 解除副卡冻结金额，关闭MasterID台位
-                        DepositService.ReturnBySettle(MasterID, null);
+                        //清台 解除副卡冻结金额，关闭openMasterId台位
+                        DepositService.ReturnBySettle(openMasterId, null);
                         //删除大台缓存表
                         DbService.DeleteDaTaiTableInfo(newMaster.TableID.Value);
                         DeleteDaTaiTableInfo(newMaster.TableID.Value);
                         //删除账单缓存表(传入账单ID)
-                        DeleteSaleInfo(MasterID);
+                        DeleteSaleInfo(openMasterId);
                         LogHelper.NotesToFile("社保卡绑台已发生消费，释放桌台_" + barCodeDish.ordernumber);
                     }
                     if (newMaster.TableID > 0)
@@ -616,7 +616,7 @@ namespace ZalroDex.Service
                         {
                             _ZalroDexWeb.memberPayInfo = null;
                         }
-                        LptControl.PrintScanPaymentInfoPushDrawer(newMaster.DeepClone(), dsc.DeepClone(), payList.DeepClone(), false, false, true, false);
+                        LptControl.PrintScanPaymentInfoPushDrawer(newMaster.DeepClone(), scannedDetails.DeepClone(), payList.DeepClone(), false, false, true, false);
                     }
                     _ZalroDexWeb.main.type1 = _ZalroDexWeb.main.type;
                     //保存成功后更新账单号
@@ -624,13 +624,13 @@ namespace ZalroDex.Service
                     _ZalroDexWeb.main.RefreshBillNo();
 
                     PrintService printService = new PrintService();
-                    printService.SavePrintLogOld(newMaster, dsc);
+                    printService.SavePrintLogOld(newMaster, scannedDetails);
                 }
                 #endregion
 
                 // Every order except the last prints its table slip here and then waits a second
                 // so slips from one batch do not overlap.
-                if (i != barCaodeDishList.Count)
+                if (i != barCodeDishList.Count)
                 {
                     Thread print = new Thread(() => _ZalroDexWeb.main.ASynPrintBoxItemInfo(barCodeDish.TableID));
                     print.SetApartmentState(ApartmentState.STA);

@@ -94,14 +94,14 @@ namespace ZalroDex.Service
         /// </summary>
         public static void GenFastFoodByBarCodeDish(List<barCodeDishMxInfo> dishList)
         {
-            string orderidstring = "";
+            string orderIds = "";
             List<productInfo> products = DbService.QueryProducts(fncp.SPID, false);
             // 1-based position of the current order, used to tell whether it is the last one in
             // the batch.
-            int ii = 0;
+            int orderIndex = 0;
             foreach (var dish in dishList)
             {
-                ii = ii + 1;
+                orderIndex = orderIndex + 1;
 
                 // Orders with no lines, with any other table id, or with no payments are skipped.
                 // They are not added to the id list either, so their status is not updated.
@@ -124,19 +124,19 @@ namespace ZalroDex.Service
 
                 if (count > 0)
                 {
-                    orderidstring = orderidstring + dish.ID.ToString() + ",";
+                    orderIds = orderIds + dish.ID.ToString() + ",";
                     VmPosOperation.NotesToFile(DateTime.Now.ToString() + "  barcodedish记录生成   " + dish.ID.ToString() + "交易生成");
                     continue;
                 }
                 // Guard kept in memory against generating the same order twice. An entry only
                 // blocks the order for 30 minutes after its CreateTime. After that the order is
                 // processed and added to the list again.
-                var MemDish = barCodeDishMxList.FirstOrDefault(m => m.ID == dish.ID);
-                if (MemDish != null)
+                var cachedDish = barCodeDishMxList.FirstOrDefault(m => m.ID == dish.ID);
+                if (cachedDish != null)
                 {
-                    if ((DateTime.Now - MemDish.CreateTime).TotalMinutes <= 30)//存在 但是已经修改
+                    if ((DateTime.Now - cachedDish.CreateTime).TotalMinutes <= 30)//存在 但是已经修改
                     {
-                        orderidstring = orderidstring + dish.ID.ToString() + ",";
+                        orderIds = orderIds + dish.ID.ToString() + ",";
                         VmPosOperation.NotesToFile(DateTime.Now.ToString() + "  barcodedish记录存在不作处理   " + dish.ID.ToString() + "交易已经生成");
                         continue;
                     }
@@ -144,26 +144,26 @@ namespace ZalroDex.Service
               
                 barCodeDishMxList.Add(dish);
 
-                decimal subtotalAmountR30 = 0;//原单价*数量
-                decimal subtotalAmount = 0;//加价*数量
+                decimal subtotalRRAmt = 0;//原单价*数量
+                decimal subtotalAddAmt = 0;//加价*数量
                 decimal subtotalPresentAmt = 0;
                 decimal subtotalDscAmt = 0;//折扣
                 decimal subtotalOtherAmt = 0;
                 decimal subtotalDecAmt = 0;//抹零
-                decimal subtotalAmountA30 = 0;//实际成交金额=加价的单价*数量*折扣+其他服务费=每项实际支付金额
+                decimal subtotalAmt = 0;//实际成交金额=加价的单价*数量*折扣+其他服务费=每项实际支付金额
 
-                List<ProductWarnInfo> prolist = new List<ProductWarnInfo>();
+                List<ProductWarnInfo> warnEntries = new List<ProductWarnInfo>();
                 List<saleDetailInfo> details = new List<saleDetailInfo>();
-                decimal decamt = 0;
+                decimal bagFee = 0;
                 // For meal type 2, the bag fee is taken off the first line and booked later as its
                 // own packaging line, so the total does not change. Example: first line RRAmt 20,
                 // bag fee 2 gives a line of 18 plus a packaging line of 2. This changes the
                 // order's own first line, before it is cloned.
                 if (dish.mealtype == 2 && dish.bagamttt > 0 && dish.DishDetailList.Count() > 0)
                 {
-                    decamt = (decimal)dish.bagamttt;
-                    dish.DishDetailList[0].RRAmt -= decamt;
-                    dish.DishDetailList[0].AddAmt -= decamt;
+                    bagFee = (decimal)dish.bagamttt;
+                    dish.DishDetailList[0].RRAmt -= bagFee;
+                    dish.DishDetailList[0].AddAmt -= bagFee;
                 }
 
                 foreach (var d in dish.DishDetailList)
@@ -187,19 +187,19 @@ namespace ZalroDex.Service
                     }
                     // Lines with the same ProductName are stored only once, but every line is still
                     // added to the totals below.
-                    var existsSaleDetailInfo = details.FirstOrDefault(m => m.ProductName == detail.ProductName);
-                    if (existsSaleDetailInfo == null)
+                    var sameNameDetail = details.FirstOrDefault(m => m.ProductName == detail.ProductName);
+                    if (sameNameDetail == null)
                     {
                         details.Add(detail);
                     }
-                    subtotalAmountR30 = subtotalAmountR30 + detail.RRAmt;
-                    subtotalAmount = subtotalAmount + detail.AddAmt;
+                    subtotalRRAmt = subtotalRRAmt + detail.RRAmt;
+                    subtotalAddAmt = subtotalAddAmt + detail.AddAmt;
                     subtotalPresentAmt = subtotalPresentAmt + detail.PresentAmt;
                     subtotalDscAmt = subtotalDscAmt + detail.DscAmt;
                     subtotalOtherAmt = subtotalOtherAmt + detail.OtherAmt;
                     // DecAmt must have a value. A null here throws.
                     subtotalDecAmt = subtotalDecAmt + detail.DecAmt.Value;
-                    subtotalAmountA30 = subtotalAmountA30 + detail.Amt;
+                    subtotalAmt = subtotalAmt + detail.Amt;
 
                     if (fncp.main.GetProductWarnData != null)
                     {
@@ -210,7 +210,7 @@ namespace ZalroDex.Service
                             // added to the list once per matching line, so the same entry can
                             // appear more than once.
                             warn.saleqty = warn.saleqty + detail.Qty;
-                            prolist.Add(warn);
+                            warnEntries.Add(warn);
                         }
                     }
 
@@ -251,13 +251,13 @@ namespace ZalroDex.Service
                     master.CreateTime = DateTime.Now;
                     master.PayTime = BaseService.GetNow();
                     master.PayID = fncp.main.loginUserID;
-                    master.RRAmt = subtotalAmountR30;
-                    master.Amt = subtotalAmountA30;
+                    master.RRAmt = subtotalRRAmt;
+                    master.Amt = subtotalAmt;
                     master.PresentAmt = subtotalPresentAmt;
                     master.DscAmt = subtotalDscAmt;
                     master.OtherAmt = subtotalOtherAmt;
                     master.DecAmt = subtotalDecAmt;
-                    master.AddAmt = subtotalAmount;
+                    master.AddAmt = subtotalAddAmt;
                     master.BillType = (int)BillType.Mix;
                     master.TakeOut = (int)TakeOutType.H5Cashier;
                     master.TakeOutOrder = dish.SerialCode.ToString();
@@ -290,29 +290,29 @@ namespace ZalroDex.Service
                     // The packaging line is added after the master totals were taken, so those
                     // totals leave it out until they are recomputed below.
                     saleDetailInfo bagdetail = null;
-                    if (decamt > 0)
+                    if (bagFee > 0)
                     {
-                        productInfo productinfo = new productInfo(0);
-                        productinfo.GoodsName = "打包费";
-                        productinfo.Name = "打包费";
-                        productinfo.Code = Constants.PackageProduct;
-                        productinfo.TM = Constants.PackageProduct;
-                        productinfo.GoodsPrice = decamt;
-                        productinfo.Price1 = decamt;
-                        productinfo.MPrice1 = decamt;
-                        billItemInfo bf = new billItemInfo(productinfo);
-                        bagdetail = new saleDetailInfo(bf);
+                        productInfo bagProduct = new productInfo(0);
+                        bagProduct.GoodsName = "打包费";
+                        bagProduct.Name = "打包费";
+                        bagProduct.Code = Constants.PackageProduct;
+                        bagProduct.TM = Constants.PackageProduct;
+                        bagProduct.GoodsPrice = bagFee;
+                        bagProduct.Price1 = bagFee;
+                        bagProduct.MPrice1 = bagFee;
+                        billItemInfo bagItem = new billItemInfo(bagProduct);
+                        bagdetail = new saleDetailInfo(bagItem);
                         bagdetail.MasterID = master.ID;
                         bagdetail.Qty =1;
-                        bagdetail.Amt = decamt;
-                        bagdetail.RRAmt = decamt;
+                        bagdetail.Amt = bagFee;
+                        bagdetail.RRAmt = bagFee;
                         details.Add(bagdetail);
                     }
                     DbService.InsertSaleDetailInfo(details);
 
                     #region MZ-SaleDetailMemoInfo
                     //复制后用于打印
-                    List<saleDetailInfo> detailss = details.DeepClone();
+                    List<saleDetailInfo> printDetails = details.DeepClone();
                     List<saleMemoInfo> memolist = new List<saleMemoInfo>();
                     foreach (var detail in details)
                     {
@@ -327,25 +327,25 @@ namespace ZalroDex.Service
                     #endregion
 
                     #region togoflowinfo
-                    togoflowInfo ct = new togoflowInfo();
-                    ct.MasterID = master.ID;
+                    togoflowInfo toGoFlow = new togoflowInfo();
+                    toGoFlow.MasterID = master.ID;
                     if (payments.Count > 0)
                     {
-                        ct.Status = (int)ToGoFlag.HadTake; //已取餐
+                        toGoFlow.Status = (int)ToGoFlag.HadTake; //已取餐
                     }
                     else
                     {
-                        ct.Status = (int)ToGoFlag.Booking;  //未取餐
+                        toGoFlow.Status = (int)ToGoFlag.Booking;  //未取餐
                     }
-                    ct.Address = dish.address;
-                    ct.Name = dish.customername;
-                    ct.Mobile = dish.tel;
-                    if (!string.IsNullOrWhiteSpace(ct.Address))
+                    toGoFlow.Address = dish.address;
+                    toGoFlow.Name = dish.customername;
+                    toGoFlow.Mobile = dish.tel;
+                    if (!string.IsNullOrWhiteSpace(toGoFlow.Address))
                     {
                         // The spelling is built only from a non-blank address.
-                        ct.Spell = BaseService.GetChineseSpell(ct.Address);
+                        toGoFlow.Spell = BaseService.GetChineseSpell(toGoFlow.Address);
                     }
-                    DbService.InsertToGoFlow(ct);
+                    DbService.InsertToGoFlow(toGoFlow);
                     #endregion
 
                     #region MP-salePayWayInfo
@@ -359,23 +359,23 @@ namespace ZalroDex.Service
 
                     // Totals are recomputed over all stored lines, now including the packaging
                     // line. Example: line amounts 18 and 10 plus a bag fee of 2 give an Amt of 30.
-                    if (decamt > 0)
+                    if (bagFee > 0)
                     {
-                        decimal Amt = 0;
-                        decimal qty= 0;
+                        decimal totalAmt = 0;
+                        decimal totalRRAmt= 0;
                         foreach (var detail in details)
                         {
-                            Amt = Amt +detail.Amt;//支付总和
-                            qty = qty + detail.RRAmt;
+                            totalAmt = totalAmt +detail.Amt;//支付总和
+                            totalRRAmt = totalRRAmt + detail.RRAmt;
                         }
-                        master.Amt = Amt;
-                        master.RRAmt = qty;
+                        master.Amt = totalAmt;
+                        master.RRAmt = totalRRAmt;
 
                     }
 
                     //支付成功后
                     //主体信息更新
-                    if (decamt > 0)
+                    if (bagFee > 0)
                     {
                         // The flag passed here tells the update whether the totals were recomputed
                         // with a packaging line.
@@ -387,15 +387,15 @@ namespace ZalroDex.Service
                     }  
 
                     //外卖换时间更新
-                    if (BaseService.GetShowTableMode(fncp.SID) == ShowTableMode.GQDishTime.GetHashCode().ToString() && prolist.Count() > 0)
+                    if (BaseService.GetShowTableMode(fncp.SID) == ShowTableMode.GQDishTime.GetHashCode().ToString() && warnEntries.Count() > 0)
                     {
-                        foreach (var p in prolist)
+                        foreach (var p in warnEntries)
                         {
                             TUpdateGQDT(p);
                         }
                     }
                     // Added only after every row for this order has been written.
-                    orderidstring = orderidstring + dish.ID.ToString() + ",";
+                    orderIds = orderIds + dish.ID.ToString() + ",";
 
                     //更新订单号
                     fncp.main.UpdateOrderNo();
@@ -403,7 +403,7 @@ namespace ZalroDex.Service
                     //刷新单据号
                     fncp.main.RefreshBillNo();
 
-                    var ps = new PrintService();
+                    var printService = new PrintService();
 
                     // If the order has no order number, it borrows the one from the first order in
                     // the batch.
@@ -420,7 +420,7 @@ namespace ZalroDex.Service
                     catch
                     {
                     }
-                    ps.SavePrintLogOld(master, details);
+                    printService.SavePrintLogOld(master, details);
                     LptControl.ScanCodePrintLabelInfo(master, details, false, false, true, false);
                     if (dish.memberPayInfo != null)
                     {
@@ -432,12 +432,12 @@ namespace ZalroDex.Service
                     {
                         fncp.memberPayInfo = null;
                     }
-                    LptControl.PrintPaymentInfoPushDrawer(master, detailss, payments, false, false, true, false);
+                    LptControl.PrintPaymentInfoPushDrawer(master, printDetails, payments, false, false, true, false);
 
                     // This runs for every order except the last. It calls the order's
                     // OpenCSwithTime on an STA background thread, then pauses the loop one second
                     // before the next order.
-                    if (!(ii == dishList.Count))
+                    if (!(orderIndex == dishList.Count))
                     {
                         Thread thread = new Thread(dish.OpenCSwithTime);
                         thread.SetApartmentState(ApartmentState.STA);
@@ -466,15 +466,15 @@ namespace ZalroDex.Service
                 }
             }
 
-            if (!string.IsNullOrWhiteSpace(orderidstring))
+            if (!string.IsNullOrWhiteSpace(orderIds))
             {
                 // Trailing comma removed, so "12,15," becomes "12,15".
-                orderidstring = orderidstring.TrimEnd(',');
+                orderIds = orderIds.TrimEnd(',');
                 // The status update runs on a background thread so the caller is not blocked.
                 // Being a background thread, it does not keep the process alive on exit.
                 Thread thread = new Thread(() =>
                 {
-                    ClientSynRequest.BarCodeDishUpdate(orderidstring);
+                    ClientSynRequest.BarCodeDishUpdate(orderIds);
                 });
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.IsBackground = true;

@@ -26,10 +26,10 @@ namespace ZalroDex.Service
         public static void BarCodeTablePay()
         {
             //获取所有桌台码订单
-            List<barCodeTablePayMxInfo> barcodetablepaymxlist = ClientSynRequest.GetTablePayMx();
+            List<barCodeTablePayMxInfo> tablePayList = ClientSynRequest.GetTablePayMx();
             // An empty list skips everything, including the sales screen notification, so
             // TablePayWorking is not touched on that path.
-            if (barcodetablepaymxlist.Count > 0)
+            if (tablePayList.Count > 0)
             {
                 // Flag raised for the whole batch. It is cleared only after the notify thread has
                 // been started, not after that thread finishes.
@@ -38,7 +38,7 @@ namespace ZalroDex.Service
                 // can appear more than once if several payments for it land in one batch.
                 string instorePaySuccessNotesTable = "";
                 //检验订单的合法性，业务逻辑从这里开始
-                foreach (barCodeTablePayMxInfo barCodeTablePayMxInfo in barcodetablepaymxlist)
+                foreach (barCodeTablePayMxInfo barCodeTablePayMxInfo in tablePayList)
                 {
                     //1、默认情况，一个桌子只有一个单据
                     //是否存在同桌子的收银单(正在使用的)
@@ -97,12 +97,12 @@ namespace ZalroDex.Service
                     {
                         // Exactly one open order exists here, because the branch above catches
                         // null, zero and more than one.
-                        saleMasterInfo tmpmaster = saleMasterInfoList[0];
+                        saleMasterInfo tableMaster = saleMasterInfoList[0];
 
                         // Keeps the original open-order ID. Later steps that clear or remove the
-                        // open table data use this ID, while tmpmaster.ID may be replaced once the
+                        // open table data use this ID, while tableMaster.ID may be replaced once the
                         // sale is inserted.
-                        long masterid = tmpmaster.ID;
+                        long masterid = tableMaster.ID;
                         //2、检验订单的合法性，查询判定正在使用的订单明细金额和真正支付的金额
                         List<saleDetailInfo> saleDetailInfoList = GetDetailInfo(masterid);
                         // An order header with no detail lines has nothing to settle, so the
@@ -119,15 +119,15 @@ namespace ZalroDex.Service
                             // the stored master, so the amount comparison below uses what was
                             // actually ordered. For example, lines of 30 and 20 give an RRAmt of
                             // 50.
-                            tmpmaster.RRAmt = saleDetailInfoList.Sum(d => d.RRAmt);
-                            tmpmaster.Amt = saleDetailInfoList.Sum(d => d.Amt);
-                            tmpmaster.PresentAmt = saleDetailInfoList.Sum(d => d.PresentAmt);
-                            tmpmaster.DscAmt = saleDetailInfoList.Sum(d => d.DscAmt);
-                            tmpmaster.OtherAmt = saleDetailInfoList.Sum(d => d.OtherAmt);
-                            tmpmaster.AddAmt = saleDetailInfoList.Sum(d => d.AddAmt);
-                            tmpmaster.DecAmt = saleDetailInfoList.Sum(d => d.DecAmt);
+                            tableMaster.RRAmt = saleDetailInfoList.Sum(d => d.RRAmt);
+                            tableMaster.Amt = saleDetailInfoList.Sum(d => d.Amt);
+                            tableMaster.PresentAmt = saleDetailInfoList.Sum(d => d.PresentAmt);
+                            tableMaster.DscAmt = saleDetailInfoList.Sum(d => d.DscAmt);
+                            tableMaster.OtherAmt = saleDetailInfoList.Sum(d => d.OtherAmt);
+                            tableMaster.AddAmt = saleDetailInfoList.Sum(d => d.AddAmt);
+                            tableMaster.DecAmt = saleDetailInfoList.Sum(d => d.DecAmt);
                             //订单已经不一样（即订单首先已经发生变化）
-                            if (barCodeTablePayMxInfo.BillNo != tmpmaster.BillNo)
+                            if (barCodeTablePayMxInfo.BillNo != tableMaster.BillNo)
                             {
                                 // A different bill number means the table was reopened under a new
                                 // order after the customer started paying, so this payment does
@@ -140,7 +140,7 @@ namespace ZalroDex.Service
                                     "----原订单号：" +
                                     barCodeTablePayMxInfo.BillNo +
                                     "----新订单号：" +
-                                    tmpmaster.BillNo +
+                                    tableMaster.BillNo +
                                     "桌台订单已经发生变化，不能支付";
                                 LogService.NotesToFile(war_billNoNotEquals);
                                 // A mismatched payment is reported only after the same 30-minute
@@ -150,12 +150,12 @@ namespace ZalroDex.Service
                                     instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
                                 }
                             }
-                            else if (barCodeTablePayMxInfo.TotalAmount < tmpmaster.RRAmt)
+                            else if (barCodeTablePayMxInfo.TotalAmount < tableMaster.RRAmt)
                             {
                                 //没有发现异常
                                 //判断订单的当前金额和支付的金额是否正确
                                 //当前情况允许首单收费后加菜等情形的发生								
-                                if (barCodeTablePayMxInfo.BillNo == tmpmaster.BillNo)
+                                if (barCodeTablePayMxInfo.BillNo == tableMaster.BillNo)
                                 {
                                     // When the app payment ID is already recorded, the partial
                                     // first payment was taken before. A second payment must be
@@ -171,7 +171,7 @@ namespace ZalroDex.Service
                                         BaseService.ShowWarningMsg(war_firstpayAdd__billNoEqualsamountIniTialPay);
                                         LogService.NotesToFile(war_firstpayAdd__billNoEqualsamountIniTialPay +
                                                                "----金额：" +
-                                                               tmpmaster.RRAmt +
+                                                               tableMaster.RRAmt +
                                                                "----加菜支持----id相同情形但已经支付了一次，仅允许在Lierda.POSAPP系统进行第二次支付，本次支付不成功！！！");
                                         instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
                                         // continue skips the shared "second payment" warning
@@ -182,7 +182,7 @@ namespace ZalroDex.Service
                                     //小于情形支持加菜模拟
                                     barCodeTablePayMxInfo transactionTmpModel =
                                         barCodeTablePayMxInfo.DeepClone();
-                                    transactionTmpModel.MasterID = tmpmaster.ID;
+                                    transactionTmpModel.MasterID = tableMaster.ID;
                                     List<barCodeTablePayMxInfo> tmpList = new List<barCodeTablePayMxInfo>();
                                     tmpList.Add(transactionTmpModel);
                                     // A result of zero or more counts as stored. A negative result
@@ -199,7 +199,7 @@ namespace ZalroDex.Service
                                         BaseService.ShowWarningMsg(war_addInTheFirstPay);
                                         LogService.NotesToFile(war_addInTheFirstPay +
                                                     "----金额：" +
-                                                    tmpmaster.RRAmt +
+                                                    tableMaster.RRAmt +
                                                     "----加菜支持");
                                         instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
                                         continue;
@@ -218,7 +218,7 @@ namespace ZalroDex.Service
                                 BaseService.ShowWarningMsg(war_addafterThefirstPay);
                                 LogService.NotesToFile(war_addafterThefirstPay +
                                             "----金额：" +
-                                            tmpmaster.RRAmt +
+                                            tableMaster.RRAmt +
                                             "----加菜支持----id已经减小但已经支付了一次，仅允许在Lierda.POSAPP系统进行第二次支付，本次支付不成功！！！");
                             }
                             else
@@ -233,77 +233,77 @@ namespace ZalroDex.Service
                                 }
 
                                 //App 付款表插入数据库
-                                salePayWayInfo m_salePayWayInfo = new salePayWayInfo(barCodeTablePayMxInfo, tmpmaster.RRAmt.Value);
-                                List<salePayWayInfo> mSalePayWayInfos = new List<salePayWayInfo>();
-                                mSalePayWayInfos.Add(m_salePayWayInfo);
+                                salePayWayInfo payWay = new salePayWayInfo(barCodeTablePayMxInfo, tableMaster.RRAmt.Value);
+                                List<salePayWayInfo> payWays = new List<salePayWayInfo>();
+                                payWays.Add(payWay);
 
                                 // The settled sale takes the till's current session, bill number,
                                 // operator and device, replacing the values stored on the open
                                 // order.
-                                tmpmaster.SID = GlobalData.SID;
-                                tmpmaster.SPID = GlobalData.SPID;
-                                tmpmaster.BillNo = GlobalData.main.BillNo;
-                                tmpmaster.PayID = GlobalData.main.loginUserID;
-                                tmpmaster.OperID = GlobalData.main.loginUserID;
-                                tmpmaster.WDate = System.DateTime.Now;
-                                tmpmaster.UPFlag = 0;
-                                tmpmaster.HandOverFlag = 0;
-                                tmpmaster.MachNo = GlobalData.main.devicecode;
-                                tmpmaster.DscID = 0;
-                                tmpmaster.DscOperID = 0;
-                                tmpmaster.Discount = 0;
-                                tmpmaster.Status = 1;
-                                tmpmaster.SaleType = 1;
-                                tmpmaster.CreateTime = System.DateTime.Now;
+                                tableMaster.SID = GlobalData.SID;
+                                tableMaster.SPID = GlobalData.SPID;
+                                tableMaster.BillNo = GlobalData.main.BillNo;
+                                tableMaster.PayID = GlobalData.main.loginUserID;
+                                tableMaster.OperID = GlobalData.main.loginUserID;
+                                tableMaster.WDate = System.DateTime.Now;
+                                tableMaster.UPFlag = 0;
+                                tableMaster.HandOverFlag = 0;
+                                tableMaster.MachNo = GlobalData.main.devicecode;
+                                tableMaster.DscID = 0;
+                                tableMaster.DscOperID = 0;
+                                tableMaster.Discount = 0;
+                                tableMaster.Status = 1;
+                                tableMaster.SaleType = 1;
+                                tableMaster.CreateTime = System.DateTime.Now;
                                 //取修改客户主单的时间
-                                tmpmaster.PayTime = BaseService.GetNow();
-                                tmpmaster.PayID = GlobalData.main.loginUserID;
-                                tmpmaster.prnreceiptflag = -1;
+                                tableMaster.PayTime = BaseService.GetNow();
+                                tableMaster.PayID = GlobalData.main.loginUserID;
+                                tableMaster.prnreceiptflag = -1;
                                 // The master is inserted first because details, memos, payment
                                 // lines and the service charge all need its ID. The loops below
-                                // depend on tmpmaster.ID having been set by this insert.
-                                DbService.InsertSaleMasterInfo(tmpmaster);
+                                // depend on tableMaster.ID having been set by this insert.
+                                DbService.InsertSaleMasterInfo(tableMaster);
                                 foreach (var item in saleDetailInfoList)
                                 {
-                                    item.MasterID = tmpmaster.ID;
+                                    item.MasterID = tableMaster.ID;
                                 }
                                 // Details must be stored before memos so that saleDetailInfo.ID
                                 // holds the new detail ID when it is copied into DetailID.
                                 DbService.InsertSaleDetailInfo(saleDetailInfoList);
 
-                                List<saleMemoInfo> saleMemoInfoList_i1nsert = new List<saleMemoInfo>();
+                                List<saleMemoInfo> memosToInsert = new List<saleMemoInfo>();
                                 foreach (var saleDetailInfo in saleDetailInfoList)
                                 {
                                     foreach (var saleMemoInfo in saleDetailInfo.SaleMemoList)
                                     {
-                                        saleMemoInfo.MasterID = tmpmaster.ID;
+                                        saleMemoInfo.MasterID = tableMaster.ID;
                                         saleMemoInfo.DetailID = saleDetailInfo.ID;
 
-                                        saleMemoInfoList_i1nsert.Add(saleMemoInfo);
+                                        memosToInsert.Add(saleMemoInfo);
                                     }
                                 }
 
-                                DbService.InsertSaleDetailMemoInfo(saleMemoInfoList_i1nsert);
+                                DbService.InsertSaleDetailMemoInfo(memosToInsert);
 
-                                foreach (salePayWayInfo item in mSalePayWayInfos)
+                                foreach (salePayWayInfo item in payWays)
                                 {
-                                    item.MasterID = tmpmaster.ID;
+                                    item.MasterID = tableMaster.ID;
                                 }
-                                DbService.InsertSalePaWayInfo(mSalePayWayInfos);
+                                DbService.InsertSalePaWayInfo(payWays);
 
                                 // The service charge is matched by the table, the key
                                 // GetTableServiceAmt adds it under. It is removed from
                                 // the in-memory list so it cannot be saved twice.
-                                saleServiceAmtInfo serviceAmtInfo = SaleServiceAmtList.FirstOrDefault(c => c.tableid == tmpmaster.TableID);
-                                if (serviceAmtInfo!= null && tmpmaster.TableID > 0)
+                                saleServiceAmtInfo serviceAmtInfo = SaleServiceAmtList.FirstOrDefault(c => c.tableid == tableMaster.TableID);
+                                if (serviceAmtInfo!= null && tableMaster.TableID > 0)
                                 {
-                                    serviceAmtInfo.masterid = tmpmaster.ID;
+                                    serviceAmtInfo.masterid = tableMaster.ID;
                                     DbService.InsertSaleServiceAmtInfo(serviceAmtInfo);
                                     SaleServiceAmtList.Remove(serviceAmtInfo);
-                                    LogService.NotesToFile(GlobalData.main.BillNo + "桌台附加费----Table_No=" + tmpmaster.TableID);
+                                    LogService.NotesToFile(GlobalData.main.BillNo + "桌台附加费----Table_No=" + tableMaster.TableID);
                                 }
 
-                                DbService.UpdateMasterInfoAfterSave(tmpmaster, false);
+                                DbService.UpdateMasterInfoAfterSave(tableMaster, false);
 
                                 // When the parameter is "1", the open order is only marked for
                                 // clearing. Otherwise the table data, deposit and open sale are
@@ -316,8 +316,8 @@ namespace ZalroDex.Service
                                 {
                                     // The paid bill's own table is cleared, not the one open on
                                     // screen.
-                                    DbService.DeleteDaTaiTableInfo(tmpmaster.TableID.Value);
-                                    DeleteDaTaiTableInfo(tmpmaster.TableID.Value);
+                                    DbService.DeleteDaTaiTableInfo(tableMaster.TableID.Value);
+                                    DeleteDaTaiTableInfo(tableMaster.TableID.Value);
                                     //判定该桌是否有寄存
                                     DepositService.ReturnBySettle(masterid, null);
                                     DeleteSaleInfo(masterid);
@@ -329,10 +329,10 @@ namespace ZalroDex.Service
                                 {
                                     try
                                     {
-                                        Thread thread1 = new Thread(new ThreadStart(GetDelPayLFIDByPosnoService.GetDelPayLFIDByPosno));
-                                        thread1.SetApartmentState(ApartmentState.STA);
-                                        thread1.IsBackground = true;
-                                        thread1.Start();   //启动新线程
+                                        Thread refreshThread = new Thread(new ThreadStart(GetDelPayLFIDByPosnoService.GetDelPayLFIDByPosno));
+                                        refreshThread.SetApartmentState(ApartmentState.STA);
+                                        refreshThread.IsBackground = true;
+                                        refreshThread.Start();   //启动新线程
                                     }
                                     catch { }
                                 }
@@ -342,10 +342,10 @@ namespace ZalroDex.Service
                                 instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
                                 if (GlobalData.SysParainfo.QRCodePrintReceipt == "1")
                                 {
-                                    List<salePayWayInfo> salePayWayInfoListtmp = mSalePayWayInfos;
-                                    LptControl.PrintScanPaymentInfoPushDrawer(tmpmaster, saleDetailInfoList, salePayWayInfoListtmp, false, false, true, false);
+                                    List<salePayWayInfo> salePayWayInfoListtmp = payWays;
+                                    LptControl.PrintScanPaymentInfoPushDrawer(tableMaster, saleDetailInfoList, salePayWayInfoListtmp, false, false, true, false);
                                 }
-                                PlayVoice.Speak(tmpmaster.TableNo + "号桌台结账成功啦");
+                                PlayVoice.Speak(tableMaster.TableNo + "号桌台结账成功啦");
                                 if (GlobalData.SysParainfo.QRCodeClearTable == "1")
                                 {
                                     //清空当前桌台
@@ -506,7 +506,7 @@ namespace ZalroDex.Service
         /// </summary>
         public static bool CheckAppPayRecordExists(long apppayid)
         {
-            bool istrue = false;
+            bool exists = false;
             string strSql = @"select count(ID) from barcoderecordinfo where apppayid = " + apppayid.ToString();
             int count = 0;
 
@@ -518,10 +518,10 @@ namespace ZalroDex.Service
 
             if (count > 0)
             {
-                istrue = true;
+                exists = true;
             }
 
-            return istrue;
+            return exists;
         }
     }
 }

@@ -24,11 +24,11 @@ namespace ZalroDex.Service
             // The table name is the string saleset followed directly by the product id, so every
             // product reads its own table.
             string sql = "select EditNumFlag from saleset" + Productid;
-            object obj = null;
+            object storedFlag = null;
             try
             {
                 var conn = DbUtils.getConnection();
-                obj = conn.ExecuteScalar(sql);
+                storedFlag = conn.ExecuteScalar(sql);
             }
             catch { }
             finally
@@ -37,10 +37,10 @@ namespace ZalroDex.Service
                 // false.
                 DbUtils.Close();
             }
-            if (obj != null)
+            if (storedFlag != null)
             {
                 //修改一次过后，就是False，反之就是True
-                if (obj.ToString().Equals("False"))
+                if (storedFlag.ToString().Equals("False"))
                 {
                     EditNum = true;
                 }
@@ -85,12 +85,12 @@ namespace ZalroDex.Service
                         if (currentTable.OpenTime != null && currentTable.OpenTime != DateTime.MinValue)
                         {
                             DateTime nowTime = DateTime.Now;
-                            TimeSpan t = nowTime - (DateTime)currentTable.OpenTime;
-                            int hour = (int)t.TotalHours;
+                            TimeSpan elapsed = nowTime - (DateTime)currentTable.OpenTime;
+                            int hour = (int)elapsed.TotalHours;
                             // Part hours are charged as a full hour only once they pass
                             // overminute. Example: 2h40m with overminute 30 charges 3 hours; 2h20m
                             // charges 2. The product is rounded to whole currency units.
-                            if ((t.TotalHours - hour) * 60 > table.overminute)
+                            if ((elapsed.TotalHours - hour) * 60 > table.overminute)
                             {
                                 hour += 1;
                             }
@@ -135,10 +135,10 @@ namespace ZalroDex.Service
             }
             int exceedminutes = 0;
             DateTime endTime = DateTime.Now;
-            TimeSpan t = endTime - openTime;
+            TimeSpan elapsed = endTime - openTime;
             // Rounds up, so 61 seconds count as 2 minutes. A start time in the future or equal to
             // now charges nothing.
-            int minutes = (int)Math.Ceiling(t.TotalMinutes);
+            int minutes = (int)Math.Ceiling(elapsed.TotalMinutes);
             if (minutes <= 0)
             {
                 return 0;
@@ -146,11 +146,11 @@ namespace ZalroDex.Service
             saleServiceAmt.starttime = openTime;
             saleServiceAmt.endtime = endTime;
             //跨天数
-            DateTime starttime = Convert.ToDateTime(openTime.ToShortDateString());
-            DateTime endtime = Convert.ToDateTime(endTime.ToShortDateString());
+            DateTime openDate = Convert.ToDateTime(openTime.ToShortDateString());
+            DateTime endDate = Convert.ToDateTime(endTime.ToShortDateString());
             // Whole calendar days between the open date and today. Opened 23:00 and checked at
             // 01:00 the next day gives 1, so the loops below look at both days.
-            int days = endtime.Subtract(starttime).Days;
+            int days = endDate.Subtract(openDate).Days;
 
             decimal nightamt = 0;
             // A night window counts as set if either end differs from DateTime.MinValue. Only the
@@ -161,39 +161,39 @@ namespace ZalroDex.Service
                 int nightexceedminutes = 0;
                 for (int i = 0; i <= days; i++)
                 {
-                    DateTime usetime;
-                    DateTime usetime1;
-                    DateTime dstimenow = openTime.AddDays(i);
+                    DateTime overlapStart;
+                    DateTime overlapEnd;
+                    DateTime day = openTime.AddDays(i);
                     // Builds the night window on day i from the time of day only. The window never
-                    // crosses midnight here: if the end is earlier than the start, usetime is
-                    // later than usetime1 and that day is skipped.
-                    DateTime nowtime0 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                    // crosses midnight here: if the end is earlier than the start, overlapStart is
+                    // later than overlapEnd and that day is skipped.
+                    DateTime windowStart = new DateTime(day.Year, day.Month, day.Day,
                         table.nightstarttime.Hour, table.nightstarttime.Minute, table.nightstarttime.Second);
-                    if (openTime < nowtime0)
+                    if (openTime < windowStart)
                     {
-                        usetime = nowtime0;
+                        overlapStart = windowStart;
                     }
                     else
                     {
-                        usetime = openTime;
+                        overlapStart = openTime;
                     }
-                    DateTime nowtime1 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                    DateTime windowEnd = new DateTime(day.Year, day.Month, day.Day,
                         table.nightendtime.Hour, table.nightendtime.Minute, table.nightendtime.Second);
-                    if (nowtime1 < endTime)
+                    if (windowEnd < endTime)
                     {
-                        usetime1 = nowtime1;
+                        overlapEnd = windowEnd;
                     }
                     else
                     {
-                        usetime1 = endTime;
+                        overlapEnd = endTime;
                     }
 
                     // Each day whose window overlaps the stay adds one full nightbaseamt, however
                     // short the overlap. An overlap of zero length still counts once.
-                    if (usetime <= usetime1)
+                    if (overlapStart <= overlapEnd)
                     {
-                        TimeSpan t2 = usetime1 - usetime;
-                        nightexceedminutes += (int)t2.TotalMinutes;
+                        TimeSpan overlap = overlapEnd - overlapStart;
+                        nightexceedminutes += (int)overlap.TotalMinutes;
                         nightamt += table.nightbaseamt;
                     }
                 }
@@ -250,33 +250,33 @@ namespace ZalroDex.Service
                 //跨天
                 for (int i = 0; i <= days; i++)
                 {
-                    DateTime usetime;
-                    DateTime usetime1;
-                    DateTime dstimenow = openTime.AddDays(i);
-                    DateTime nowtime0 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                    DateTime overlapStart;
+                    DateTime overlapEnd;
+                    DateTime day = openTime.AddDays(i);
+                    DateTime windowStart = new DateTime(day.Year, day.Month, day.Day,
                         table.addstarttime.Hour, table.addstarttime.Minute, table.addstarttime.Second);
-                    if (openTime < nowtime0)
+                    if (openTime < windowStart)
                     {
-                        usetime = nowtime0;
+                        overlapStart = windowStart;
                     }
                     else
                     {
-                        usetime = openTime;
+                        overlapStart = openTime;
                     }
-                    DateTime nowtime1 = new DateTime(dstimenow.Year, dstimenow.Month, dstimenow.Day,
+                    DateTime windowEnd = new DateTime(day.Year, day.Month, day.Day,
                         table.addendtime.Hour, table.addendtime.Minute, table.addendtime.Second);
-                    if (nowtime1 < endTime)
+                    if (windowEnd < endTime)
                     {
-                        usetime1 = nowtime1;
+                        overlapEnd = windowEnd;
                     }
                     else
                     {
-                        usetime1 = endTime;
+                        overlapEnd = endTime;
                     }
-                    if (usetime <= usetime1)
+                    if (overlapStart <= overlapEnd)
                     {
-                        TimeSpan t2 = usetime1 - usetime;
-                        addexceedminutes += (int)t2.TotalMinutes;
+                        TimeSpan overlap = overlapEnd - overlapStart;
+                        addexceedminutes += (int)overlap.TotalMinutes;
                     }
                 }
                 if (addexceedminutes > 0)
@@ -330,22 +330,22 @@ namespace ZalroDex.Service
             }
         }
 
-        public static int GetDaTaiTableCount(string TmpTableCode)
+        public static int GetDaTaiTableCount(string tableCode)
         {
-            int iCount = 0;
+            int count = 0;
             if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
             {
-                return iCount;
+                return count;
             }
             try
             {
                 // Counts base tables in the hall (OrgTableID null or 0) whose code has the same
                 // length and starts with the given code. Quotes are doubled because the code is
                 // put straight into the SQL text.
-                string SQL = string.Format("Select COUNT(ID) From tableinfo Where ISNULL(OrgTableID,0)=0 And LEN(Code) = {0} And Code like '{1}%'", TmpTableCode.Length, TmpTableCode.Replace("'", "''"));
+                string SQL = string.Format("Select COUNT(ID) From tableinfo Where ISNULL(OrgTableID,0)=0 And LEN(Code) = {0} And Code like '{1}%'", tableCode.Length, tableCode.Replace("'", "''"));
                 try
                 {
-                    iCount = SqlDbUtils.execSqlInt(SQL);
+                    count = SqlDbUtils.execSqlInt(SQL);
                 }
                 catch (Exception ex)
                 {
@@ -357,10 +357,10 @@ namespace ZalroDex.Service
                 CIniTool.NotesToFile("上传时：" + ex.Message);
                 // Returns -1 only if building the query throws. A failed query is logged and
                 // returns 0.
-                iCount = -1;
+                count = -1;
             }
 
-            return iCount;
+            return count;
         }
 
         /// <summary>
@@ -376,9 +376,9 @@ namespace ZalroDex.Service
         /// <summary>
         /// 更新桌台状态
         /// </summary>
-        /// <param name="TmpTable">桌台信息</param>
-        /// <param name="iCount">第几桌台的参数</param>
-        public static void UpdateDaTaiTableInfo(tableInfo TmpTable, int iCount)
+        /// <param name="table">桌台信息</param>
+        /// <param name="subTableIndex">第几桌台的参数</param>
+        public static void UpdateDaTaiTableInfo(tableInfo table, int subTableIndex)
         {
             //等于后台大厅的，就更新
             if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
@@ -388,54 +388,54 @@ namespace ZalroDex.Service
             try
             {
                 //无论下面是否更新成功，都要清空。
-                TmpTable.SaleID = 0;
+                table.SaleID = 0;
 
-                // Suffixes run from -1 to -6 for iCount 0 to 5. Every larger or negative value
+                // Suffixes run from -1 to -6 for subTableIndex 0 to 5. Every larger or negative value
                 // gets -7. The suffix is added to the current Name and Code, so calling this twice
                 // on one object stacks suffixes.
-                switch (iCount)
+                switch (subTableIndex)
                 {
                     case 0:
-                        TmpTable.Name = TmpTable.Name + "-1";
-                        TmpTable.Code = TmpTable.Code + "-1"; break;
+                        table.Name = table.Name + "-1";
+                        table.Code = table.Code + "-1"; break;
                     case 1:
-                        TmpTable.Name = TmpTable.Name + "-2";
-                        TmpTable.Code = TmpTable.Code + "-2"; break;
+                        table.Name = table.Name + "-2";
+                        table.Code = table.Code + "-2"; break;
                     case 2:
-                        TmpTable.Name = TmpTable.Name + "-3";
-                        TmpTable.Code = TmpTable.Code + "-3"; break;
+                        table.Name = table.Name + "-3";
+                        table.Code = table.Code + "-3"; break;
                     case 3:
-                        TmpTable.Name = TmpTable.Name + "-4";
-                        TmpTable.Code = TmpTable.Code + "-4"; break;
+                        table.Name = table.Name + "-4";
+                        table.Code = table.Code + "-4"; break;
                     case 4:
-                        TmpTable.Name = TmpTable.Name + "-5";
-                        TmpTable.Code = TmpTable.Code + "-5"; break;
+                        table.Name = table.Name + "-5";
+                        table.Code = table.Code + "-5"; break;
                     case 5:
-                        TmpTable.Name = TmpTable.Name + "-6";
-                        TmpTable.Code = TmpTable.Code + "-6"; break;
+                        table.Name = table.Name + "-6";
+                        table.Code = table.Code + "-6"; break;
                     default:
-                        TmpTable.Name = TmpTable.Name + "-7";
-                        TmpTable.Code = TmpTable.Code + "-7"; break;
+                        table.Name = table.Name + "-7";
+                        table.Code = table.Code + "-7"; break;
                 }
-                SqlParameter[] TmpParmsB = new SqlParameter[]
+                SqlParameter[] parms = new SqlParameter[]
                         {
-                            new SqlParameter("@ID", TmpTable.ID),
+                            new SqlParameter("@ID", table.ID),
                             new SqlParameter("@SID", Global.SID),
                             new SqlParameter("@SPID", Global.SPID),
-                            new SqlParameter("@Code", TmpTable.Code),
-                            new SqlParameter("@Name", TmpTable.Name),
-                            new SqlParameter("@TypeID", TmpTable.TypeID),
-                            new SqlParameter("@Person", TmpTable.Person),
-                            new SqlParameter("@StopFlag", TmpTable.StopFlag),
-                            new SqlParameter("@OperID", TmpTable.OperID),
-                            new SqlParameter("@UpdateTime", TmpTable.UpdateTime),
-                            new SqlParameter("@SaleID", TmpTable.SaleID),
-                            new SqlParameter("@Status", TmpTable.Status),//修复桌台状态
-                            new SqlParameter("@OrgTableID", TmpTable.OrgTableID)//后台桌台ID
+                            new SqlParameter("@Code", table.Code),
+                            new SqlParameter("@Name", table.Name),
+                            new SqlParameter("@TypeID", table.TypeID),
+                            new SqlParameter("@Person", table.Person),
+                            new SqlParameter("@StopFlag", table.StopFlag),
+                            new SqlParameter("@OperID", table.OperID),
+                            new SqlParameter("@UpdateTime", table.UpdateTime),
+                            new SqlParameter("@SaleID", table.SaleID),
+                            new SqlParameter("@Status", table.Status),//修复桌台状态
+                            new SqlParameter("@OrgTableID", table.OrgTableID)//后台桌台ID
                         };
                 try
                 {
-                    SqlDbUtils.ExecuteSql(TableService.TmpUpdateCloudTable, TmpParmsB);
+                    SqlDbUtils.ExecuteSql(TableService.TmpUpdateCloudTable, parms);
                 }
                 catch (Exception ex)
                 {
@@ -450,8 +450,8 @@ namespace ZalroDex.Service
         /// <summary>
         /// 删除大厅桌位
         /// </summary>
-        /// <param name="TmpTableID"></param>
-        public static void DeleteDaTaiTableInfo(int TmpTableID)
+        /// <param name="tableId"></param>
+        public static void DeleteDaTaiTableInfo(int tableId)
         {
             //等于后台大厅的，就更新
             if (BaseService.GetShowTableMode(Global.SID) != ((int)ShowTableMode.Sqlite).ToString())
@@ -461,10 +461,10 @@ namespace ZalroDex.Service
             try
             {
                 string TmpSQL = TableService.TmpDeleteTableInfo;
-                SqlParameter[] TmpParmsA = new SqlParameter[]{
-                    new SqlParameter("@TmpTableID", TmpTableID.ToString())
+                SqlParameter[] parms = new SqlParameter[]{
+                    new SqlParameter("@TmpTableID", tableId.ToString())
                 };
-                SqlDbUtils.ExecuteSql(TmpSQL, TmpParmsA);
+                SqlDbUtils.ExecuteSql(TmpSQL, parms);
             }
             catch (Exception ex)
             {
@@ -485,10 +485,10 @@ namespace ZalroDex.Service
             {
                 //从服务器取下最新操作这个主单的机器号，是否为空
                 string sql = "select lockmachno from saleMaster where SID=" + table.SID + " and TableID =" + table.ID + " and IsDeleted=0";
-                object obj = SqlDbUtils.ExecuteObject(sql);
-                if (obj != null)
+                object storedMachNo = SqlDbUtils.ExecuteObject(sql);
+                if (storedMachNo != null)
                 {
-                    lockMachNo = obj.ToString();
+                    lockMachNo = storedMachNo.ToString();
                 }
             }
             if (!string.IsNullOrWhiteSpace(lockMachNo))
@@ -519,10 +519,10 @@ namespace ZalroDex.Service
                       new SqlParameter("@id",masterid)};
             try
             {
-                int i = SqlDbUtils.ExecuteSql(sql, parms);
+                int rows = SqlDbUtils.ExecuteSql(sql, parms);
                 // Zero rows means no master with that id exists. This is logged rather than
                 // raised.
-                if (i == 0)
+                if (rows == 0)
                 {
                     CIniTool.NotesToFile("saleMaster not exist to Unlock,id=" + masterid.ToString());
                 }
@@ -550,43 +550,43 @@ namespace ZalroDex.Service
         /// <summary>
         /// 返回大厅分区下的台位数
         /// </summary>
-        /// <param name="TmpSqlTableList"></param>
+        /// <param name="tables"></param>
         /// <returns></returns>
-        public static int GetDaTaiTableCountNew(List<tableInfo> TmpSqlTableList)
+        public static int GetDaTaiTableCountNew(List<tableInfo> tables)
         {
-            int TmpCodeType = 1;
+            int hallNo = 1;
             // Takes the table with the largest ID. The part above one million is the hall number,
             // 1 to 7.
-            var Tmptable = TmpSqlTableList.OrderBy(m => m.ID).LastOrDefault();
-            if (Tmptable != null)
+            var lastTable = tables.OrderBy(m => m.ID).LastOrDefault();
+            if (lastTable != null)
             {
                 //这个值表示这个大厅的编号 001 002 003
-                TmpCodeType = Tmptable.ID / 1000000;
-                int taleCount = 1;
+                hallNo = lastTable.ID / 1000000;
+                int tries = 1;
                 //此大厅下，有的桌台数
                 do
                 {
-                    taleCount = taleCount + 1;
+                    tries = tries + 1;
                     // Walks the hall numbers after the last one, wrapping from 7 to 1, and stops
                     // at the first id (OrgTableID plus number times one million) that is not in
                     // the list. Runs at most 7 times.
-                    TmpCodeType = TmpCodeType + 1;
-                    if (TmpCodeType > 7)
+                    hallNo = hallNo + 1;
+                    if (hallNo > 7)
                     {
-                        TmpCodeType = 1;
+                        hallNo = 1;
                     }
-                    int TmpID = Tmptable.OrgTableID + TmpCodeType * 1000000;
-                    int iTmp = TmpSqlTableList.Where(m => m.ID == TmpID).Count();
-                    if (iTmp <= 0)
+                    int tableId = lastTable.OrgTableID + hallNo * 1000000;
+                    int matches = tables.Where(m => m.ID == tableId).Count();
+                    if (matches <= 0)
                     {
                         break;
                     }
                 }
-                while (taleCount <= 7);
+                while (tries <= 7);
             }
             // Returns the number before the first free one. If the list is empty the start value 1
             // gives 0.
-            return TmpCodeType - 1;
+            return hallNo - 1;
         }
 
         public static void UpdateToBeCleared(long id)

@@ -130,9 +130,9 @@ namespace ZalroDex.Service
         {
             bool flag = false;
             List<ProductWarnInfo> res = new List<ProductWarnInfo>();
-            List<bool> isok = new List<bool>();
+            List<bool> results = new List<bool>();
 
-            string sql_Insert = string.Empty;
+            string statement = string.Empty;
             foreach (ProductWarnInfo item in Data)
             {
                 // An empty or whitespace IsDel means save mode; any other text deletes every item
@@ -149,7 +149,7 @@ namespace ZalroDex.Service
                         item.updateid = string.IsNullOrWhiteSpace(BaseService.GetLoginUserId()) ? 0 : Convert.ToInt32(BaseService.GetLoginUserId());
                         // Rows are matched on Sid, ProductID and SpecID, so id is only rewritten,
                         // not used to find the row.
-                        sql_Insert = @"Update BWarnAmt Set id=@id,Sid=@Sid,Spid=@Spid,ProductID=@ProductID,SpecID=@SpecID,WarnQty=@WarnQty,SaleQty=@SaleQty,Updateid=@Updateid Where 1=1 and Sid=@Sid And ProductID=@ProductID And SpecID=@SpecID ";
+                        statement = @"Update BWarnAmt Set id=@id,Sid=@Sid,Spid=@Spid,ProductID=@ProductID,SpecID=@SpecID,WarnQty=@WarnQty,SaleQty=@SaleQty,Updateid=@Updateid Where 1=1 and Sid=@Sid And ProductID=@ProductID And SpecID=@SpecID ";
                         SqlParameter[] parameters = {
                                         new SqlParameter("@id",item.id),
                                         new SqlParameter("@Sid",item.sid),
@@ -161,13 +161,13 @@ namespace ZalroDex.Service
                                         new SqlParameter("@Updateid",item.updateid)};
                         try
                         {
-                            SqlDbUtils.ExecuteSql(sql_Insert, parameters);
-                            isok.Add(true);
+                            SqlDbUtils.ExecuteSql(statement, parameters);
+                            results.Add(true);
                         }
                         catch (Exception ex)
                         {
                             LogHelper.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
-                            isok.Add(false);
+                            results.Add(false);
                         }
                     }
                     if (item.IsNew)
@@ -176,7 +176,7 @@ namespace ZalroDex.Service
                         item.updateid = string.IsNullOrWhiteSpace(BaseService.GetLoginUserId()) ? 0 : Convert.ToInt32(BaseService.GetLoginUserId());
                         // The insert adds a row only when none exists for the same Sid, ProductID
                         // and SpecID, so repeated saves of a new item do not duplicate it.
-                        sql_Insert = @"Insert into BWarnAmt ([Sid],[Spid],[ProductID],[SpecID],[WarnQty],[SaleQty],[Updateid]) Select @Sid,@Spid,@ProductID,@SpecID,@WarnQty,@SaleQty,@Updateid Where 1=1 and not Exists(Select 1 From BWarnAmt Where 1=1 and (Sid=@Sid And ProductID=@ProductID And SpecID = @SpecID))";
+                        statement = @"Insert into BWarnAmt ([Sid],[Spid],[ProductID],[SpecID],[WarnQty],[SaleQty],[Updateid]) Select @Sid,@Spid,@ProductID,@SpecID,@WarnQty,@SaleQty,@Updateid Where 1=1 and not Exists(Select 1 From BWarnAmt Where 1=1 and (Sid=@Sid And ProductID=@ProductID And SpecID = @SpecID))";
                         SqlParameter[] parameters = {
                                         new SqlParameter("@Sid",item.sid),
                                         new SqlParameter("@Spid",item.spid),
@@ -190,35 +190,35 @@ namespace ZalroDex.Service
                         {
                             // ExecuteSql's row count is ignored, so an update or insert that
                             // touches no rows still counts as success.
-                            SqlDbUtils.ExecuteSql(sql_Insert, parameters);
-                            isok.Add(true);
+                            SqlDbUtils.ExecuteSql(statement, parameters);
+                            results.Add(true);
                         }
                         catch (Exception ex)
                         {
                             LogHelper.NotesToFile("TReplaceGQData商品限量更新中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
-                            isok.Add(false);
+                            results.Add(false);
                         }
                     }
                 }
                 else
                 {
                     //删除某一条数据
-                    sql_Insert = string.Format(@"Delete BWarnAmt Where 1=1 and Sid={0} and ProductID={1} and SpecID={2}", GlobalData.SID, item.productid, item.specid);
+                    statement = string.Format(@"Delete BWarnAmt Where 1=1 and Sid={0} and ProductID={1} and SpecID={2}", GlobalData.SID, item.productid, item.specid);
                     try
                     {
-                        SqlDbUtils.ExecuteSql(sql_Insert);
-                        isok.Add(true);
+                        SqlDbUtils.ExecuteSql(statement);
+                        results.Add(true);
                     }
                     catch (Exception ex)
                     {
                         LogHelper.NotesToFile("TReplaceGQData商品限量删除中" + "SID:" + GlobalData.SID + "商品:" + item.productid + "规格:" + item.specid + "出现错误:" + ex.Message);
-                        isok.Add(false);
+                        results.Add(false);
                     }
                 }
             }
             // Returns true if any single statement succeeded, even when others failed; an empty
             // Data gives false.
-            if (Enumerable.Count(isok.Where(x => x == true)) > 0)
+            if (Enumerable.Count(results.Where(x => x == true)) > 0)
             {
                 flag = true;
             }
@@ -230,7 +230,7 @@ namespace ZalroDex.Service
         }
 
         //跟新商品限量的进销存数据
-        public static void TUpdateGQDT(ProductWarnInfo u)
+        public static void TUpdateGQDT(ProductWarnInfo warn)
         {
             // Stock is only adjusted in table mode 1 (main machine); any other mode returns
             // without touching PStock.
@@ -238,29 +238,29 @@ namespace ZalroDex.Service
                 return;
             // BalaQty drops by the sum of both quantities, e.g. WarnQty 10 and SaleQty 3 on a
             // balance of 50 leaves 37.
-            string sqlBins = "Update PStock set BalaQty=BalaQty-@Warnqty-@Saleqty Where  Sid=@Sid And ProductID=@ProductID AND SpecID=@SpecID";
+            string stockSql = "Update PStock set BalaQty=BalaQty-@Warnqty-@Saleqty Where  Sid=@Sid And ProductID=@ProductID AND SpecID=@SpecID";
             // Only @Sid, @ProductID, @SpecID, @Warnqty and @Saleqty appear in the statement; the
             // other parameters are bound but unused.
-            SqlParameter[] parameters_Bins = {
-                                        new SqlParameter("@id",u.id),
-                                        new SqlParameter("@Sid",u.sid),
-                                        new SqlParameter("@Spid",u.spid),
-                                        new SqlParameter("@ProductID",u.productid),
-                                        new SqlParameter("@SpecID",u.specid),
-                                        new SqlParameter("@Warnqty",u.warnqty),
-                                        new SqlParameter("@Saleqty",u.saleqty),
-                                        new SqlParameter("@Updateid",u.updateid)};
+            SqlParameter[] parameters = {
+                                        new SqlParameter("@id",warn.id),
+                                        new SqlParameter("@Sid",warn.sid),
+                                        new SqlParameter("@Spid",warn.spid),
+                                        new SqlParameter("@ProductID",warn.productid),
+                                        new SqlParameter("@SpecID",warn.specid),
+                                        new SqlParameter("@Warnqty",warn.warnqty),
+                                        new SqlParameter("@Saleqty",warn.saleqty),
+                                        new SqlParameter("@Updateid",warn.updateid)};
 
             try
             {
-                SqlDbUtils.ExecuteSql(sqlBins, parameters_Bins);
+                SqlDbUtils.ExecuteSql(stockSql, parameters);
                 return;
             }
             catch (Exception ex)
             {
                 // Failures are only logged, so callers get no signal that the stock was left
                 // unchanged.
-                LogHelper.NotesToFile("TUpdateGQDT更新BalaQty中" + "SID:" + GlobalData.SID + "商品:" + u.productid + "规格:" + u.specid + "出现错误:" + ex.Message);
+                LogHelper.NotesToFile("TUpdateGQDT更新BalaQty中" + "SID:" + GlobalData.SID + "商品:" + warn.productid + "规格:" + warn.specid + "出现错误:" + ex.Message);
             }
         }
 
@@ -282,20 +282,20 @@ namespace ZalroDex.Service
         /// </summary>
         public static void deltsaledetailinfo(ObservableCollection<billItemInfo> delBillItemsList)
         {
-            foreach (var rdr in delBillItemsList)
+            foreach (var billItem in delBillItemsList)
             {
                 // Lines are only flagged del=1 rather than removed, matched on shop, detail ID,
                 // MasterID and SpecID.
-                string sqldel = string.Format(@"Update saleDetail Set del=1 Where SID=" + GlobalData.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", rdr.DetailID, rdr.MasterID, rdr.SpecID);
+                string deleteSql = string.Format(@"Update saleDetail Set del=1 Where SID=" + GlobalData.SID.ToString() + " and ID={0} and MasterID={1} and SpecID={2}", billItem.DetailID, billItem.MasterID, billItem.SpecID);
                 try
                 {
-                    SqlDbUtils.ExecuteSql(sqldel);
+                    SqlDbUtils.ExecuteSql(deleteSql);
                 }
                 catch (Exception ex)
                 {
                     // A failed line is logged and the loop moves on, so some lines may be flagged
                     // and others not.
-                    LogHelper.NotesToFile("CDbInfo中deltSaleDetailInfo出现问题 SID为:" + GlobalData.SID.ToString() + " ID为:" + rdr.DetailID.ToString() + "MasterID:" + rdr.MasterID.ToString() + "规格为:" + rdr.SpecID.ToString() + "错误为:" + ex.Message);
+                    LogHelper.NotesToFile("CDbInfo中deltSaleDetailInfo出现问题 SID为:" + GlobalData.SID.ToString() + " ID为:" + billItem.DetailID.ToString() + "MasterID:" + billItem.MasterID.ToString() + "规格为:" + billItem.SpecID.ToString() + "错误为:" + ex.Message);
                 }
             }
         }

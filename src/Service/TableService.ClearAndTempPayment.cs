@@ -51,10 +51,10 @@ namespace ZalroDex.Service
             if (master.TableID > 0)
             {
                 //结账后刷新中控屏信息,开启线程
-                Thread thread6 = new Thread(new ThreadStart(() => RefreshControlScreen(master)));
-                thread6.SetApartmentState(ApartmentState.STA);
-                thread6.IsBackground = true;
-                thread6.Start();
+                Thread refreshThread = new Thread(new ThreadStart(() => RefreshControlScreen(master)));
+                refreshThread.SetApartmentState(ApartmentState.STA);
+                refreshThread.IsBackground = true;
+                refreshThread.Start();
             }
         }
 
@@ -82,7 +82,7 @@ namespace ZalroDex.Service
                 return decimal.Zero;
             }
 
-            decimal d = default(decimal);
+            decimal countedAmt = default(decimal);
             foreach (billItemInfo dataItem in detailList)
             {
                 // Only items with minsaleflag 1 count toward the minimum spend; each one adds its
@@ -92,36 +92,36 @@ namespace ZalroDex.Service
                     continue;
                 }
 
-                d += dataItem.GoodsAmount + dataItem.AddAmt;
+                countedAmt += dataItem.GoodsAmount + dataItem.AddAmt;
             }
 
             // When minsalesamtflag is 1 the service charge counts toward the minimum; a null
             // ServiceAmt adds nothing.
             if (tableInfo.minsalesamtflag == 1)
             {
-                d += (!masterInfo.ServiceAmt.HasValue) ? decimal.Zero : masterInfo.ServiceAmt.Value;
+                countedAmt += (!masterInfo.ServiceAmt.HasValue) ? decimal.Zero : masterInfo.ServiceAmt.Value;
             }
 
-            decimal num = default(decimal);
+            decimal minimumAmt = default(decimal);
             // Only minsalestype 0 (fixed amount) and 1 (per person) set a target; any other type
             // leaves it at zero, so the method returns zero.
             switch (tableInfo.minsalestype)
             {
                 case 0:
-                    num = tableInfo.minsalesamt;
+                    minimumAmt = tableInfo.minsalesamt;
                     break;
                 case 1:
                     // Per-person minimum: the rate is multiplied by the guest count and rounded to
                     // 2 places, e.g. 3 guests at 88.50 gives 265.50.
-                    num = Math.Round(currentTable.Person * tableInfo.minsalesamt, 2);
+                    minimumAmt = Math.Round(currentTable.Person * tableInfo.minsalesamt, 2);
                     break;
             }
 
             // Returns the shortfall only, never a negative figure; e.g. a 500 minimum with 420
             // counted returns 80, and 520 counted returns 0.
-            if (d < num)
+            if (countedAmt < minimumAmt)
             {
-                return num - d;
+                return minimumAmt - countedAmt;
             }
 
             return decimal.Zero;
@@ -159,30 +159,30 @@ namespace ZalroDex.Service
         {
             // Works on a deep copy so the open-time adjustment below does not change the caller's
             // table object.
-            tableInfo tableinfo = table.DeepClone<tableInfo>();
+            tableInfo tableCopy = table.DeepClone<tableInfo>();
             string sql = StringCipher.Decode(730917450 ^ 731310520);
-            tableinfo.OpenTime = SetSqlMinDateTime(tableinfo.OpenTime);
+            tableCopy.OpenTime = SetSqlMinDateTime(tableCopy.OpenTime);
             // An open time that equals the SQL Server minimum date is taken to mean unset and is
             // replaced by the current time.
-            if (tableinfo.OpenTime == Convert.ToDateTime(System.Data.SqlTypes.SqlDateTime.MinValue.ToString()))
+            if (tableCopy.OpenTime == Convert.ToDateTime(System.Data.SqlTypes.SqlDateTime.MinValue.ToString()))
             {
-                tableinfo.OpenTime = DateTime.Now;
+                tableCopy.OpenTime = DateTime.Now;
             }
             SqlParameter[] parameterArray = new SqlParameter[] {
                 new SqlParameter(StringCipher.Decode(846165523 ^ 845979483), SystemInfo.SID),
                 new SqlParameter(StringCipher.Decode(unchecked(1547282068 + -739177282) ^ 808016390), SystemInfo.SPID),
                 new SqlParameter(StringCipher.Decode(-1237288466 ^ -1236931904), GetMaxBillNo()),
-                new SqlParameter(StringCipher.Decode(730917450 ^ 731054898), tableinfo.ID),
-                new SqlParameter(StringCipher.Decode(349566984 ^ 349203272), tableinfo.Code),
-                new SqlParameter(StringCipher.Decode(438055886 ^ 437887130), tableinfo.Person),
-                new SqlParameter(StringCipher.Decode(1927668741 ^ 1927313257), tableinfo.OperCode),
-                new SqlParameter(StringCipher.Decode(677100924 ^ -908260886 ^ -511353330), tableinfo.OpenTime),
-                new SqlParameter(StringCipher.Decode(-205728044 ^ -205961898), tableinfo.BillType),
-                new SqlParameter(StringCipher.Decode(-1465673322 ^ -1465513458), tableinfo.serveid),
-                new SqlParameter(StringCipher.Decode(-334522638 ^ -334887586), tableinfo.ordernumber == null ? "" : tableinfo.ordernumber),
-                new SqlParameter(StringCipher.Decode(-1465673322 ^ -1465880490), tableinfo.OperID)
+                new SqlParameter(StringCipher.Decode(730917450 ^ 731054898), tableCopy.ID),
+                new SqlParameter(StringCipher.Decode(349566984 ^ 349203272), tableCopy.Code),
+                new SqlParameter(StringCipher.Decode(438055886 ^ 437887130), tableCopy.Person),
+                new SqlParameter(StringCipher.Decode(1927668741 ^ 1927313257), tableCopy.OperCode),
+                new SqlParameter(StringCipher.Decode(677100924 ^ -908260886 ^ -511353330), tableCopy.OpenTime),
+                new SqlParameter(StringCipher.Decode(-205728044 ^ -205961898), tableCopy.BillType),
+                new SqlParameter(StringCipher.Decode(-1465673322 ^ -1465513458), tableCopy.serveid),
+                new SqlParameter(StringCipher.Decode(-334522638 ^ -334887586), tableCopy.ordernumber == null ? "" : tableCopy.ordernumber),
+                new SqlParameter(StringCipher.Decode(-1465673322 ^ -1465880490), tableCopy.OperID)
             };
-            int num = 0;
+            int result = 0;
             try
             {
                 // The bill serial is updated only after a row is inserted; with i other than 0 the
@@ -192,10 +192,10 @@ namespace ZalroDex.Service
                     upSqlMasterServeId();
                     if (i == 0)
                     {
-                        LogHelper.NotesToFile(StringCipher.Decode(-1639355269 ^ -1638962777) + tableinfo.TypeID);
-                        GenOriginalProduct(tableinfo);
+                        LogHelper.NotesToFile(StringCipher.Decode(-1639355269 ^ -1638962777) + tableCopy.TypeID);
+                        GenOriginalProduct(tableCopy);
                     }
-                    num = 1;
+                    result = 1;
                 }
                 else
                 {
@@ -210,7 +210,7 @@ namespace ZalroDex.Service
                 // Any database error is logged and the method returns 0 as well.
                 LogHelper.NotesToFile(StringCipher.Decode(821117701 ^ 821511425) + ex.Message);
             }
-            return num;
+            return result;
         }
 
         /// <summary>
@@ -225,8 +225,8 @@ namespace ZalroDex.Service
                 {
                     if (showmsg)
                     {
-                        CMessageBoxResult res = CMessageBox.Show(StringCipher.Decode(730917450 ^ 731018042) + table.Name + StringCipher.Decode(-503318854 ^ -503713552), CMessageBoxButton.YesNO);
-                        if (res != CMessageBoxResult.Yes)
+                        CMessageBoxResult answer = CMessageBox.Show(StringCipher.Decode(730917450 ^ 731018042) + table.Name + StringCipher.Decode(-503318854 ^ -503713552), CMessageBoxButton.YesNO);
+                        if (answer != CMessageBoxResult.Yes)
                         {
                             return -1;
                         }
@@ -355,8 +355,8 @@ namespace ZalroDex.Service
             {
                 foreach (saleDetailInfo detailItem in list)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.DetailID == detailItem.ID);
-                    foreach (saleMemoInfo memoItem in tempList)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll(m => m.DetailID == detailItem.ID);
+                    foreach (saleMemoInfo memoItem in detailMemos)
                     {
                         detailItem.SaleMemoList.Add(memoItem);
                     }
@@ -408,8 +408,8 @@ namespace ZalroDex.Service
             {
                 foreach (saleDetailInfo detailItem in list)
                 {
-                    List<saleMemoInfo> tempList = memoList.FindAll(m => m.DetailID == detailItem.ID);
-                    foreach (saleMemoInfo memoItem in tempList)
+                    List<saleMemoInfo> detailMemos = memoList.FindAll(m => m.DetailID == detailItem.ID);
+                    foreach (saleMemoInfo memoItem in detailMemos)
                     {
                         detailItem.SaleMemoList.Add(memoItem);
                     }

@@ -131,7 +131,7 @@ namespace ZalroDex.Service
             if (list == null || list.Count <= 0)
                 return;
 
-            bool hasorg = false;
+            bool hasOriginal = false;
             List<saleDetailInfo> saleList = GetDetailInfo(table.SaleID);
             if (saleList == null || saleList.Count <= 0)
                 return;
@@ -139,17 +139,17 @@ namespace ZalroDex.Service
             {
                 if(info.OriginalFlag != 1)
                     continue;
-                originalProductInfo orgInfo = list.FirstOrDefault(e => e.ProductID == info.ProductID);
-                if (orgInfo == null)
+                originalProductInfo originalProduct = list.FirstOrDefault(e => e.ProductID == info.ProductID);
+                if (originalProduct == null)
                     continue;
 
-                hasorg = true;
+                hasOriginal = true;
                 info.Qty = person;
-                if (orgInfo.Qty > 1)
-                    info.Qty = info.Qty * orgInfo.Qty;
+                if (originalProduct.Qty > 1)
+                    info.Qty = info.Qty * originalProduct.Qty;
                 info.Amt = BaseService.Round(info.Qty * info.Price, 2);
                 info.RRAmt = info.Amt;
-                if (orgInfo.PresentFlag == 1)
+                if (originalProduct.PresentFlag == 1)
                 {
                     info.PresentFlag = 1;
                     info.PresentAmt = info.Amt;
@@ -164,24 +164,24 @@ namespace ZalroDex.Service
                 }
                 TableService.UpdateDetail(info);
             }
-            if(hasorg)
+            if(hasOriginal)
                 TableService.RefreshMasterAmount(table.SaleID);
         }
 
         /// <summary>
         /// 锁定时更新估清
         /// </summary>
-        /// <param name="substy"></param>
+        /// <param name="subQty"></param>
         /// <param name="id"></param>
         /// <returns></returns>
-        public static int UpdateDetailSubQty(decimal substy, long id)
+        public static int UpdateDetailSubQty(decimal subQty, long id)
         {
             int isSuccess = 0;
             string sql = "update saleDetail set SubQty=SubQty-@SubQty where ID=@ID and SubQty>0";
             SqlParameter[] param =
             {
                 new SqlParameter("@ID", id),
-                new SqlParameter("@SubQty",substy)
+                new SqlParameter("@SubQty",subQty)
             };
             try
             {
@@ -286,10 +286,10 @@ namespace ZalroDex.Service
                     {
                         isSuccess = 1;
                         JArray tableArray = datajson["List"] as JArray;
-                        foreach (var t in tableArray)
+                        foreach (var tableToken in tableArray)
                         {
-                            var tableson = t as JObject;
-                            tableInfo item = new tableInfo(tableson);
+                            var tableJson = tableToken as JObject;
+                            tableInfo item = new tableInfo(tableJson);
                             item.UpdateTime = new DateTime();
                             list.Add(item);
                         }
@@ -404,13 +404,13 @@ namespace ZalroDex.Service
         public static bool CheckTableUsedBySql(int tableid)
         {
             string sql = "SELECT COUNT(1) FROM saleMaster WHERE tableid=" + tableid.ToString();
-            int ret = 0;
+            int usedCount = 0;
             try
             {
-                ret = SqlDbUtils.execSqlInt(sql);
+                usedCount = SqlDbUtils.execSqlInt(sql);
             }
             catch { }
-            if (ret > 0)
+            if (usedCount > 0)
                 return true;
             return false;
         }
@@ -426,12 +426,12 @@ namespace ZalroDex.Service
             {
                 string sql = "select max(cast(code as int)) from tableinfo where typeid != 0 and SID=@SID";
 
-                object obj = null;
+                object maxCode = null;
                 SQLiteConnection connect = DbUtils.getConnection();
-                obj = connect.ExecuteScalar(sql, new { SID = AppGlobal.SID });
-                if (obj != null)
+                maxCode = connect.ExecuteScalar(sql, new { SID = AppGlobal.SID });
+                if (maxCode != null)
                 {
-                    result = (int.Parse(obj.ToString()) + 1).ToString();
+                    result = (int.Parse(maxCode.ToString()) + 1).ToString();
                 }
             }
             catch { }
@@ -472,13 +472,13 @@ namespace ZalroDex.Service
         /// <summary>
         /// 获取参数上传餐桌菜品时收银单
         /// </summary>
-        public static List<saleMasterInfo> GetUpLoadMasterInfo(string tableidlist)
+        public static List<saleMasterInfo> GetUpLoadMasterInfo(string masterIds)
         {
             List<saleMasterInfo> saleMasterInfoList = new List<saleMasterInfo>();
             string sqlSelect = "select * from saleMaster where draworderflag=1 and sendflag=0 and SID=" + AppGlobal.SID.ToString();
-            if (!string.IsNullOrWhiteSpace(tableidlist))
+            if (!string.IsNullOrWhiteSpace(masterIds))
             {
-                sqlSelect = sqlSelect + " and ID in (" + tableidlist.ToString() + ")";
+                sqlSelect = sqlSelect + " and ID in (" + masterIds.ToString() + ")";
             }
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sqlSelect);
         }
@@ -486,17 +486,17 @@ namespace ZalroDex.Service
         /// <summary>
         /// 获取参数上传餐桌菜品时收银细单
         /// </summary>
-        public static List<saleDetailInfo> GetUploadDetailInfo(string tableidlist)
+        public static List<saleDetailInfo> GetUploadDetailInfo(string masterIds)
         {
             List<saleDetailInfo> saleDetailInfoList = new List<saleDetailInfo>();
             string sqlSelect = "";
-            if (string.IsNullOrWhiteSpace(tableidlist))
+            if (string.IsNullOrWhiteSpace(masterIds))
             {
                 sqlSelect = "select * from saleDetail where sendflag=0 and SID=" + AppGlobal.SID.ToString();
             }
             else
             {
-                sqlSelect = "select * from saleDetail where sendflag=0 and SID=" + AppGlobal.SID.ToString() + " and MasterID in (" + tableidlist.ToString() + ") order by ServeNo,SubGroupID";
+                sqlSelect = "select * from saleDetail where sendflag=0 and SID=" + AppGlobal.SID.ToString() + " and MasterID in (" + masterIds.ToString() + ") order by ServeNo,SubGroupID";
             }
             return SqlDbUtils.ExecuteList<saleDetailInfo>(sqlSelect);
         }
@@ -506,32 +506,32 @@ namespace ZalroDex.Service
         /// </summary>
         public static void UpLoadTableDish(bool all, List<int> uploadList)
         {
-            List<saleMasterInfo> saleMList = null;
-            List<saleDetailInfo> saleDList = null;
+            List<saleMasterInfo> masters = null;
+            List<saleDetailInfo> details = null;
             if (all)
             {
-                saleMList = TableService.GetUpLoadMasterInfo("");
-                saleDList = TableService.GetUploadDetailInfo("");
+                masters = TableService.GetUpLoadMasterInfo("");
+                details = TableService.GetUploadDetailInfo("");
             }
             else
             {
-                string tableidlist = "";
+                string masterIds = "";
                 foreach (var id in uploadList)
                 {
-                    tableidlist += id.ToString() + ",";
+                    masterIds += id.ToString() + ",";
                 }
-                if (tableidlist.Length > 0)
+                if (masterIds.Length > 0)
                 {
-                    tableidlist = tableidlist.TrimEnd(new char[] { ',' });
+                    masterIds = masterIds.TrimEnd(new char[] { ',' });
 
-                    saleMList = TableService.GetUpLoadMasterInfo(tableidlist);
-                    saleDList = TableService.GetUploadDetailInfo(tableidlist);
+                    masters = TableService.GetUpLoadMasterInfo(masterIds);
+                    details = TableService.GetUploadDetailInfo(masterIds);
                 }
             }
-            if (saleMList == null || saleDList == null)
+            if (masters == null || details == null)
                 return;
 
-            ClientSynRequest.UploadTableDishInfo(all, saleMList, saleDList);           
+            ClientSynRequest.UploadTableDishInfo(all, masters, details);           
         }
 
         /// <summary>
@@ -542,12 +542,12 @@ namespace ZalroDex.Service
         /// <returns>在SQL Server所支持的范围内的值</returns>
         public static DateTime SetSqlMinDateTime(DateTime? dtCheck)
         {
-            DateTime dt;
+            DateTime sqlMinDate;
             System.Data.SqlTypes.SqlDateTime sqldt = System.Data.SqlTypes.SqlDateTime.MinValue;      //9999 - 12 - 31 23:59:59.997  到 1753 - 1 - 1 00:00:00.000
-            dt = Convert.ToDateTime(sqldt.ToString());                                                      //取1753 - 1 - 1 00:00:00.000
-            if (dtCheck == null || dtCheck == default(DateTime) || dtCheck < dt)
+            sqlMinDate = Convert.ToDateTime(sqldt.ToString());                                                      //取1753 - 1 - 1 00:00:00.000
+            if (dtCheck == null || dtCheck == default(DateTime) || dtCheck < sqlMinDate)
             {
-                return dt;
+                return sqlMinDate;
             }
             return (DateTime)dtCheck;
         }

@@ -25,9 +25,9 @@ namespace ZalroDex.Service
              // ProductID fills {0} and SPID fills {1}, so the order of arguments is reversed from
              // the order in which they appear in the SQL text. The values are formatted straight
              // into the text rather than bound as parameters.
-             string paySql = string.Format("select  pr.PREPNAME,sm.CONTENT from stk_setmeal_master  sm  left JOIN  stk_prepare pr on sm.PREPID!=0 and sm.PREPID=pr.PREPID where sm.SPID={1} and sm.PRODUCTID={0} ", ProductID, SPID);
+             string setMealSql = string.Format("select  pr.PREPNAME,sm.CONTENT from stk_setmeal_master  sm  left JOIN  stk_prepare pr on sm.PREPID!=0 and sm.PREPID=pr.PREPID where sm.SPID={1} and sm.PRODUCTID={0} ", ProductID, SPID);
              var dbConnection = DbUtils.getConnection();
-             data = dbConnection.Query<dynamic>(paySql).Select(bdItem => new { PREPNAME = bdItem.PREPNAME, CONTENT = bdItem.CONTENT }).ToList();
+             data = dbConnection.Query<dynamic>(setMealSql).Select(bdItem => new { PREPNAME = bdItem.PREPNAME, CONTENT = bdItem.CONTENT }).ToList();
              // Query returns a list, so an empty result gives Count 0. That case is turned into
              // null, so callers get null both when no set-meal row exists and when the query
              // throws.
@@ -102,11 +102,11 @@ namespace ZalroDex.Service
           List<saleMemoInfo> list = new List<saleMemoInfo>();
           try
           {
-              string paySql = "select pw.* from sale_memo  pw   where pw.MASTERID=@MASTERID   order by pw.SNO";
+              string memoSql = "select pw.* from sale_memo  pw   where pw.MASTERID=@MASTERID   order by pw.SNO";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<saleMemoInfo>(paySql, new { MASTERID = masterID }))
+              foreach (var memo in dbConnection.Query<saleMemoInfo>(memoSql, new { MASTERID = masterID }))
               {
-                  list.Add(pay);
+                  list.Add(memo);
               }
           }
           catch (Exception ex)
@@ -124,11 +124,11 @@ namespace ZalroDex.Service
           List<togoflowInfo> list = new List<togoflowInfo>();
           try
           {
-              string paySql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID";
+              string flowSql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<togoflowInfo>(paySql, new { MASTERID = masterID }))
+              foreach (var flow in dbConnection.Query<togoflowInfo>(flowSql, new { MASTERID = masterID }))
               {
-                  list.Add(pay);
+                  list.Add(flow);
               }
           }
           catch (Exception ex)
@@ -149,11 +149,11 @@ namespace ZalroDex.Service
               // Rows are ordered by ID descending and the loop stops after the first row, so the
               // row returned is the newest. It returns null if there
               // are no rows or the query fails.
-              string paySql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID desc";
+              string flowSql = "select pw.* from togoflow  pw   where pw.MASTERID=@MASTERID   order by pw.ID desc";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<togoflowInfo>(paySql, new { MASTERID = masterID }))
+              foreach (var flow in dbConnection.Query<togoflowInfo>(flowSql, new { MASTERID = masterID }))
               {
-                  info = pay;
+                  info = flow;
                   break;
               }
           }
@@ -233,9 +233,9 @@ namespace ZalroDex.Service
               // each group.
               detailSql = detailSql + "GROUP BY sd.PRODUCTID,sd.PRODUCTSPECID";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<saleDetailInfo>(detailSql, info))
+              foreach (var detail in dbConnection.Query<saleDetailInfo>(detailSql, info))
               {
-                  list.Add(pay);
+                  list.Add(detail);
               }
               if (list.Count > 0)
               {
@@ -285,9 +285,9 @@ namespace ZalroDex.Service
               }
               detailSql = detailSql + "GROUP BY sd.PRODUCTID,sd.PRODUCTSPECID";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<saleDetailInfo>(detailSql, info))
+              foreach (var detail in dbConnection.Query<saleDetailInfo>(detailSql, info))
               {
-                  list.Add(pay);
+                  list.Add(detail);
               }
               if (list.Count > 0)
               {
@@ -335,9 +335,9 @@ namespace ZalroDex.Service
               // ascending in memory when Type is mapped.
               detailSql = detailSql + "GROUP BY sd.PRODUCTID,sd.PRODUCTSPECID ORDER BY TYPE DESC";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<saleDetailInfo>(detailSql, info))
+              foreach (var detail in dbConnection.Query<saleDetailInfo>(detailSql, info))
               {
-                  list.Add(pay);
+                  list.Add(detail);
               }
               if(list.Count>0)
               {
@@ -380,9 +380,9 @@ namespace ZalroDex.Service
               }
               detailSql = detailSql + " GROUP BY sd.PRODUCTID,sd.PRODUCTSPECID";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<saleDetailInfo>(detailSql, info))
+              foreach (var detail in dbConnection.Query<saleDetailInfo>(detailSql, info))
               {
-                  list.Add(pay);
+                  list.Add(detail);
               }
               if (list.Count > 0)
               {
@@ -437,11 +437,11 @@ namespace ZalroDex.Service
           {
               // STATUS '0' selects pending takeaway records for the shop. The rows are mapped onto
               // userInfo, so only columns whose names match its properties get filled.
-              string paySql = "SELECT * FROM togo_flow_statement where STATUS='0' and SHOPID=@ShopID";
+              string flowSql = "SELECT * FROM togo_flow_statement where STATUS='0' and SHOPID=@ShopID";
               var dbConnection = DbUtils.getConnection();
-              foreach (var pay in dbConnection.Query<userInfo>(paySql,new { ShopID=sid }))
+              foreach (var user in dbConnection.Query<userInfo>(flowSql,new { ShopID=sid }))
               {
-                  toGoUserList.Add(pay);
+                  toGoUserList.Add(user);
               }
           }
           catch (Exception ex)

@@ -198,9 +198,9 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid", new { suitid = productid }))
+                foreach (var suit in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid", new { suitid = productid }))
                 {
-                    suitList.Add(o);
+                    suitList.Add(suit);
 
                 }
             }
@@ -225,9 +225,9 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // The anonymous parameter is not referenced in the SQL. Only the literal -1000
                 // filters rows.
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ID!=-1000;", new { suitid = -1000 }))
+                foreach (var suit in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ID!=-1000;", new { suitid = -1000 }))
                 {
-                    suitList.Add(o);
+                    suitList.Add(suit);
 
                 }
             }
@@ -252,10 +252,10 @@ namespace ZalroDex.Service
                 int i = 1;
                 // iSort is renumbered 1, 2, 3… in stored iSort order, so gaps or duplicates in
                 // the stored iSort do not show up.
-                foreach (var o in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid ORDER BY iSort", new { suitid = productid }))
+                foreach (var suit in conn.Query<suitInfo>("SELECT * FROM suitInfo WHERE ProductID=@suitid ORDER BY iSort", new { suitid = productid }))
                 {
-                    o.iSort = i;
-                    suitList.Add(o);
+                    suit.iSort = i;
+                    suitList.Add(suit);
                     i++;
 
                 }
@@ -278,9 +278,9 @@ namespace ZalroDex.Service
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE MealProductID=@suitid", new { suitid = productid }))
+                foreach (var dish in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE MealProductID=@suitid", new { suitid = productid }))
                 {
-                    suitProdList.Add(o);
+                    suitProdList.Add(dish);
                 }
             }
             catch (Exception ex)
@@ -301,15 +301,15 @@ namespace ZalroDex.Service
         /// </summary>
         public static List<suitProductInfo> GetSuitProdctInfo(int groupID)
         {
-            List<suitProductInfo> suitProdcutList = new List<suitProductInfo>();
+            List<suitProductInfo> suitProducts = new List<suitProductInfo>();
             try
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
+                foreach (var dish in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
                 {
 
-                    suitProdcutList.Add(o);
+                    suitProducts.Add(dish);
                 }
             }
             catch (Exception ex)
@@ -321,7 +321,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return suitProdcutList;
+            return suitProducts;
         }
 
 
@@ -330,16 +330,16 @@ namespace ZalroDex.Service
         /// </summary>
         public static List<suitProductInfo> GetAllSuitProdctInfo()
         {
-            List<suitProductInfo> suitProdcutList = new List<suitProductInfo>();
+            List<suitProductInfo> suitProducts = new List<suitProductInfo>();
             try
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Every group except -1000 is returned, so rows with that group id are left out of
                 // the full list.
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID!=@groupID", new { groupID = -1000 }))
+                foreach (var dish in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID!=@groupID", new { groupID = -1000 }))
                 {
-                    suitProdcutList.Add(o);
+                    suitProducts.Add(dish);
                 }
             }
             catch (Exception ex)
@@ -351,24 +351,24 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return suitProdcutList;
+            return suitProducts;
         }
         /// <summary>
         /// 查询组商品网格集成
         /// </summary>
         public static List<productInfo> QuerySuitProducts(int suitID,long spid)
         {
-            List<productInfo> lst = new List<productInfo>();
+            List<productInfo> products = new List<productInfo>();
             try
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Matches on both product id and suit id, so the result is normally zero or one
                 // row.
-                foreach (var o in conn.Query<productInfo>("SELECT * FROM productInfo WHERE productid=@productid and suitid=@suitid", new { productid = spid, suitid = suitID }))
+                foreach (var product in conn.Query<productInfo>("SELECT * FROM productInfo WHERE productid=@productid and suitid=@suitid", new { productid = spid, suitid = suitID }))
                 {
 
-                    lst.Add(o);
+                    products.Add(product);
                 }
             }
             catch (Exception ex)
@@ -380,19 +380,19 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return lst;
+            return products;
         }
 
-        public static void GetSuitProdctInfo(int groupID, ObservableCollection<suitProductInfo> prodcutList)
+        public static void GetSuitProdctInfo(int groupID, ObservableCollection<suitProductInfo> productList)
         {
-            prodcutList.Clear();
+            productList.Clear();
             try
             {
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
+                foreach (var dish in conn.Query<suitProductInfo>("SELECT * FROM suitDishInfo WHERE SuitID=@groupID", new { groupID = groupID }))
                 {
-                    prodcutList.Add(o);
+                    productList.Add(dish);
                 }
             }
             catch (Exception ex)
@@ -480,11 +480,11 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
+                foreach (var param in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
                 {
                     // Keyid must parse as an int and be unique. A bad or duplicate key throws,
                     // stops the loop and keeps only the entries added so far.
-                    list.Add(int.Parse(o.Keyid), o.Keyvalue);
+                    list.Add(int.Parse(param.Keyid), param.Keyvalue);
 
                 }
             }
@@ -516,9 +516,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var o in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
+                foreach (var param in conn.Query<Sysparms>("SELECT * FROM SYSPARMS WHERE type=@type AND storeid=@storeid AND isServer=1 AND KEYID !='Key'", new { type = Constants.ToGoUser_SET, storeid = sid }))
                 {
-                    list.Add(o);
+                    list.Add(param);
                 }
             }
             catch (Exception ex)

@@ -159,12 +159,12 @@ namespace ZalroDex.Service
                 // through leaves only part of the remarks in place, and nothing reports it to the
                 // caller.
                 conn.Query("delete from productMemoInfo where spid = @spid and productid = @productid", new { spid = spid, productid = productid });
-                foreach (productMemoInfo module in list)
+                foreach (productMemoInfo memo in list)
                 {
                     // The inserted rows take spid and productid from each item, not from the
                     // parameters used for the delete, so the items must carry the same values.
                     conn.Execute("insert into productMemoInfo(id,MemoID,Status,spid,productid) "
-                        + "values (@id,@MemoID,@Status,@spid,@productid)", module);
+                        + "values (@id,@MemoID,@Status,@spid,@productid)", memo);
                 }
             }
             catch (Exception ex)
@@ -195,9 +195,9 @@ namespace ZalroDex.Service
                     sql += " and (xid = @xid or scardno = @scardno or smobile = @smobile)";
                 }
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (memberGiftInfo module in conn.Query<memberGiftInfo>(sql, new { spid = spid, xid = parm, scardno = parm, smobile = parm }))
+                foreach (memberGiftInfo gift in conn.Query<memberGiftInfo>(sql, new { spid = spid, xid = parm, scardno = parm, smobile = parm }))
                 {
-                    memberGiftList.Add(module);
+                    memberGiftList.Add(gift);
                 }
             }
             catch (Exception ex)
@@ -220,9 +220,9 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection();
                 // Only isvalid and isgiftasset change. Errors are logged and not reported to the
                 // caller, and rows already updated stay updated.
-                foreach (memberGiftInfo module in giftList)
+                foreach (memberGiftInfo gift in giftList)
                 {
-                    conn.Execute("update memberGiftInfo set isvalid = @isvalid,isgiftasset = @isgiftasset where id = @id",module);
+                    conn.Execute("update memberGiftInfo set isvalid = @isvalid,isgiftasset = @isgiftasset where id = @id",gift);
                 }
             }
             catch (Exception ex)
@@ -244,9 +244,9 @@ namespace ZalroDex.Service
             {
                 string sql = "select * from memberReChargeScopeInfo where spid = @spid and typeid = @typeid";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (memberReChargeScopeInfo module in conn.Query<memberReChargeScopeInfo>(sql, new { spid = spid,typeid = typeid }))
+                foreach (memberReChargeScopeInfo scope in conn.Query<memberReChargeScopeInfo>(sql, new { spid = spid,typeid = typeid }))
                 {
-                    scopeList.Add(module);
+                    scopeList.Add(scope);
                 }
             }
             catch (Exception ex)
@@ -267,10 +267,10 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach(memberReChargeScopeInfo module in list)
+                foreach(memberReChargeScopeInfo scope in list)
                 {
                     // Each tier is updated by id; spid and typeid are left unchanged.
-                    conn.Execute("update memberReChargeScopeInfo set scopemoney = @scopemoney,scopemoneytype = @scopemoneytype,giftmoney = @giftmoney,giftscoretimes = @giftscoretimes,memo = @memo where id = @id", module);
+                    conn.Execute("update memberReChargeScopeInfo set scopemoney = @scopemoney,scopemoneytype = @scopemoneytype,giftmoney = @giftmoney,giftscoretimes = @giftscoretimes,memo = @memo where id = @id", scope);
                 }
             }
             catch (Exception ex)
@@ -296,12 +296,12 @@ namespace ZalroDex.Service
                 // which lookup produced the member.
                 string sql = "select *,'1' as SelectType from memberInfo where (codeid = @codeid and (mobile = @mobile or cardno = @cardno or barcode = @barcode))";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (memberInfo module in conn.Query<memberInfo>(sql, new { codeid = spid, mobile = code, cardno = code, barcode = code }))
+                foreach (memberInfo member in conn.Query<memberInfo>(sql, new { codeid = spid, mobile = code, cardno = code, barcode = code }))
                 {
                     // Every matching row overwrites info, so when several members match the same
                     // mobile, card number or barcode, the last row returned wins. No match, or any
                     // error, returns null without logging.
-                    info = module;
+                    info = member;
                 }
             }
             catch
@@ -328,9 +328,9 @@ namespace ZalroDex.Service
                 // giving null.
                 string sql = "select * from memberinfo where (codeid = @codeid and id = @id)";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (memberInfo module in conn.Query<memberInfo>(sql, new { codeid = spid, id = id }))
+                foreach (memberInfo member in conn.Query<memberInfo>(sql, new { codeid = spid, id = id }))
                 {
-                    info = module;
+                    info = member;
                 }
             }
             catch
@@ -377,11 +377,11 @@ namespace ZalroDex.Service
                 int i = 1;
                 // Each call rebuilds the list, which is cleared first. On a failed query the list
                 // stays empty and the error is only written to the log file.
-                foreach (togoflowInfo module in conn.Query<togoflowInfo>(sql, new { togouser = "%" + togouser + "%" }))
+                foreach (togoflowInfo flow in conn.Query<togoflowInfo>(sql, new { togouser = "%" + togouser + "%" }))
                 {
                     // Seq numbers rows from 1 in newest-first order, for display only.
-                    module.Seq = i;
-                    masterInfo.Add(module);
+                    flow.Seq = i;
+                    masterInfo.Add(flow);
                     i++;
                 }
             }
@@ -426,62 +426,62 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static DateTime GetHandOverTime(long sid, long operid)
         {
-            DateTime ntime = new DateTime();
+            DateTime startTime = new DateTime();
             try
             {
                 string sql = "select * from handoverMasterInfo where codeid = @codeid and operid = @operid order by id desc";
                 handoverMasterInfo info = null;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, operid = operid }))
+                foreach (handoverMasterInfo handover in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, operid = operid }))
                 {
                     // The rows are ordered by id descending, so the first row is the most recent
                     // handover; its end time becomes the next shift's start.
-                    info = module;
+                    info = handover;
                     break;
                 }
                 if (info != null)
                 {
                     // A stored handover always takes priority, and the sale and log fallbacks are
                     // skipped entirely.
-                    ntime = info.EndTime;
+                    startTime = info.EndTime;
                 }
                 else
                 {
                     sql = "select * from saleMasterInfo where codeid = @codeid and status = 9 and happentimes = 0 and handoverappid = @operid order by id desc";
-                    saleMasterInfo minfo = null;
-                    foreach (saleMasterInfo module in conn.Query<saleMasterInfo>(sql, new { codeid = sid, operid = operid }))
+                    saleMasterInfo lastSettledSale = null;
+                    foreach (saleMasterInfo sale in conn.Query<saleMasterInfo>(sql, new { codeid = sid, operid = operid }))
                     {
-                        minfo = module;
+                        lastSettledSale = sale;
                         break;
                     }
                     systemLogInfo logInfo = null;
                     sql = "select * from systemLogInfo where codeid = @codeid and modeid = @modeid and operid = @operid order by id desc";
-                    foreach (systemLogInfo logModule in conn.Query<systemLogInfo>(sql, new { codeid = sid, modeid = 11, operid = operid }))
+                    foreach (systemLogInfo logEntry in conn.Query<systemLogInfo>(sql, new { codeid = sid, modeid = 11, operid = operid }))
                     {
-                        logInfo = logModule;
+                        logInfo = logEntry;
                         break;
                     }
-                    if (minfo != null)
+                    if (lastSettledSale != null)
                     {
-                        ntime = minfo.CreateTime;
+                        startTime = lastSettledSale.CreateTime;
                     }
                     if (logInfo != null)
                     {
                         // With no handover row, the earlier of the last settled sale (status 9)
                         // and the last log entry for mode 11 wins. A value still at
                         // default(DateTime) means nothing has been found yet.
-                        if (ntime == default(DateTime) ||ntime > logInfo.CreateTime)
+                        if (startTime == default(DateTime) ||startTime > logInfo.CreateTime)
                         {
-                            ntime = logInfo.CreateTime;
+                            startTime = logInfo.CreateTime;
                         }
                     }
                     // If neither source has a row, the start of the current day is used, so the
                     // caller never gets default(DateTime) from this path. After a caught
-                    // exception, though, ntime can still be default.
-                    if (ntime == default(DateTime))
+                    // exception, though, startTime can still be default.
+                    if (startTime == default(DateTime))
                     {
-                        DateTime nowtime = DateTime.Now;
-                        ntime = Convert.ToDateTime(nowtime.ToString("yyyy-MM-dd 00:00:00"));
+                        DateTime now = DateTime.Now;
+                        startTime = Convert.ToDateTime(now.ToString("yyyy-MM-dd 00:00:00"));
                     }
                 }
             }
@@ -493,7 +493,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return ntime;
+            return startTime;
         }
         /// <summary>
         /// 交接表主资料
@@ -515,10 +515,10 @@ namespace ZalroDex.Service
                 sql = sql + " order by Id desc";
                 SQLiteConnection conn = DbUtils.getConnection();
                 int i = 1;
-                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql))
+                foreach (handoverMasterInfo handover in conn.Query<handoverMasterInfo>(sql))
                 {
-                    module.Seq = i;
-                    list.Add(module);
+                    handover.Seq = i;
+                    list.Add(handover);
                     i++;
                 }
             }
@@ -546,9 +546,9 @@ namespace ZalroDex.Service
                 // query.
                 string sql = "select * from handoverMasterInfo where codeid = @codeid and isupload = @isupload";
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (handoverMasterInfo module in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, isupload = upflag }))
+                foreach (handoverMasterInfo handover in conn.Query<handoverMasterInfo>(sql, new { codeid = sid, isupload = upflag }))
                 {
-                    list.Add(module);
+                    list.Add(handover);
                 }
             }
             catch { }
@@ -593,17 +593,17 @@ namespace ZalroDex.Service
             //--------------过滤不要的桌号
             if (!string.IsNullOrWhiteSpace(StaticMessageUtils.SysParainfo.TableNoFilterString.Trim()))
             {
-                string[] list = StaticMessageUtils.SysParainfo.TableNoFilterString.Trim().Split(',');
-                for (int i = 0; i < list.Length; i++)
+                string[] filters = StaticMessageUtils.SysParainfo.TableNoFilterString.Trim().Split(',');
+                for (int i = 0; i < filters.Length; i++)
                 {
-                    string tableno = list[i].Trim();
-                    if (!string.IsNullOrWhiteSpace(tableno))
+                    string filter = filters[i].Trim();
+                    if (!string.IsNullOrWhiteSpace(filter))
                     {
                         // Each filter entry is matched as a substring of the whole number, not as
                         // an equal value: with filter "4", 13 steps to 15, and 39 steps past 40 to
                         // 50. A later entry can push the number back into an earlier entry,
                         // because entries are applied one after another and never rechecked.
-                        while (result.ToString().IndexOf(tableno) >= 0)
+                        while (result.ToString().IndexOf(filter) >= 0)
                         {
                             result++;
                         }

@@ -431,8 +431,8 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
                     // TimeOut is the job's age in whole minutes, always rounded up. A job created
                     // 2 min 5 s ago shows 3, and one created 0.1 s ago shows 1.
                     long ticks = BaseService.GetNow().Ticks - item.CreateTime.Ticks;
-                    TimeSpan ts = new TimeSpan(ticks);
-                    item.TimeOut = Math.Ceiling(ts.TotalMinutes);
+                    TimeSpan age = new TimeSpan(ticks);
+                    item.TimeOut = Math.Ceiling(age.TotalMinutes);
                     list.Add(item);
                 }
             }
@@ -509,20 +509,20 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
                 // that day.
                 string sql = @"Select cast(billno as int) from saleMaster  where sid=" + sid.ToString() + " and  checkdate=@checkdate order by cast(billno as int) desc ";
 
-                object obj = null;
+                object maxBillNo = null;
 
                 var conn = DbUtils.getConnection();
                 // A null checkdate is sent as an empty string, so the query still runs and finds
                 // no rows.
-                obj = conn.ExecuteScalar(sql, new { checkdate = checkdate ?? "" });
+                maxBillNo = conn.ExecuteScalar(sql, new { checkdate = checkdate ?? "" });
 
                 // With no sales on that day the scalar is null and the result stays 0. When there
                 // are sales it is max + 1, e.g. a largest bill number of 41 returns 42. Both cases
                 // come from the same query.
-                if (obj != null)
+                if (maxBillNo != null)
                 {
-                    string daycount = obj.ToString();
-                    result = int.Parse(daycount) + 1;
+                    string maxBillNoText = maxBillNo.ToString();
+                    result = int.Parse(maxBillNoText) + 1;
                 }
             }
             catch (Exception ex)
@@ -673,21 +673,21 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
         /// <returns>新的商品编码</returns>
         public static string GenProductCode()
         {
-            string newid = "";
+            string newCode = "";
 
             try
             {
                 string sql = "Select max(cast(code as int)) from productInfo  where SPID=" + GlobalVariable.SPID.ToString();
 
-                object obj = null;
+                object maxCode = null;
 
                 var conn = DbUtils.getConnection();
-                obj = conn.ExecuteScalar(sql);
+                maxCode = conn.ExecuteScalar(sql);
 
-                if (obj != null)
+                if (maxCode != null)
                 {
-                    long lid = long.Parse(obj.ToString()) + 1;
-                    newid = lid.ToString();
+                    long nextCode = long.Parse(maxCode.ToString()) + 1;
+                    newCode = nextCode.ToString();
                 }
             }
             catch
@@ -699,14 +699,14 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             }
 
             // If the query fails, finds no rows or gives no code, numbering starts at "1".
-            if (string.IsNullOrWhiteSpace(newid))
+            if (string.IsNullOrWhiteSpace(newCode))
             {
-                newid = "1";
+                newCode = "1";
             }
 
             // Codes are left-padded to four digits, e.g. 7 becomes "0007". Values of four digits
             // or more are left unchanged, e.g. 12345 stays "12345".
-            return newid.PadLeft(4, '0');
+            return newCode.PadLeft(4, '0');
         }
 
 
@@ -722,14 +722,14 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             {
                 //获得门店商品介绍表当前商品的介绍明细连续计数器
                 string sql = @"Select IsNull(dscflag,0) From shopProductDescInfo Where Pid=" + productid.ToString();
-                object obj = null;
+                object storedFlag = null;
 
                 var conn = DbUtils.getConnection();
-                obj = conn.ExecuteScalar(sql);
+                storedFlag = conn.ExecuteScalar(sql);
 
-                if (obj != null)
+                if (storedFlag != null)
                 {
-                    int count = int.Parse(obj.ToString());
+                    int count = int.Parse(storedFlag.ToString());
                     result = count;
                 }
             }
@@ -793,16 +793,16 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
             try
             {
                 {
-                    string sql = "Update productInfo Set id =@newid Where spid=@spid and id=@oldid";
+                    string productSql = "Update productInfo Set id =@newid Where spid=@spid and id=@oldid";
 
-                    string sql2 = "Update shopProductDescInfo Set pid=@newid Where spid=@spid and pid=@oldid and sid=@sid";
+                    string descSql = "Update shopProductDescInfo Set pid=@newid Where spid=@spid and pid=@oldid and sid=@sid";
 
                     var conn = DbUtils.getConnection();
                     // The product ID is changed first, then the description rows that point to it.
                     // The two updates are not in one transaction, and errors are silently ignored.
-                    conn.Query(sql, new { newid = newId, oldid = oldId, spid = spid });
+                    conn.Query(productSql, new { newid = newId, oldid = oldId, spid = spid });
 
-                    conn.Query(sql2, new { newid = newId, oldid = oldId, spid = spid, sid = sid });
+                    conn.Query(descSql, new { newid = newId, oldid = oldId, spid = spid, sid = sid });
                 }
             }
             catch

@@ -314,9 +314,9 @@ namespace ZalroDex.Service
                 // The scalar result is parsed into info.ID. A null result leaves ID unchanged. A
                 // result outside the int range makes int.Parse throw, which is caught, so the
                 // method returns -1 even though the insert statement has already run.
-                object contr = connection.ExecuteScalar(sql, info);
-                if (contr != null)
-                    info.ID = int.Parse(contr.ToString());
+                object newId = connection.ExecuteScalar(sql, info);
+                if (newId != null)
+                    info.ID = int.Parse(newId.ToString());
             }
             catch (Exception ex)
             {

@@ -443,12 +443,12 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 {
                     // Payment codes at 19 or below are kept for fixed methods, so a generated code
                     // is never under 20; a max of 5 gives 20, a max of 25 gives 26.
-                    int maxcode = int.Parse(resultObj.ToString()) + 1;
-                    if (maxcode < 20)
+                    int nextCode = int.Parse(resultObj.ToString()) + 1;
+                    if (nextCode < 20)
                     {
-                        maxcode = 20;
+                        nextCode = 20;
                     }
-                    result = maxcode.ToString();
+                    result = nextCode.ToString();
                 }
             }
             catch
@@ -520,12 +520,12 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 String strSql = Constants.BASE_QUERY_SQL + " FROM tableInfo where id = @id";
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                foreach (var tb in conn.Query<tableInfo>(strSql, new
+                foreach (var table in conn.Query<tableInfo>(strSql, new
                 {
                     id = id
                 }))
                 {
-                    info = tb;
+                    info = table;
                     break;
                 }
             }
@@ -562,12 +562,12 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                                     FROM tableInfo Where tmp_table_code = @TmpTableCode and tableInfo.Status in (1,3,4,5,6,7)  and Type <> " + (int)EnumTableStatus.DaTai;
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var tb in conn.Query<tableInfo>(strSql, new
+                foreach (var table in conn.Query<tableInfo>(strSql, new
                 {
                     TmpTableCode = TmpTableCode
                 }))
                 {
-                    result.Add(tb);
+                    result.Add(table);
                 }
             }
             catch (Exception ex)
@@ -602,9 +602,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                                     FROM tableInfo";
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var tb in conn.Query<tableInfo>(strSql))
+                foreach (var table in conn.Query<tableInfo>(strSql))
                 {
-                    result.Add(tb);
+                    result.Add(table);
                 }
 
 
@@ -661,9 +661,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 String strSql = Constants.BASE_QUERY_SQL + " FROM tableTypeInfo where SID = @storeid";
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var ttinfo in conn.Query<tableTypeInfo>(strSql, new { storeid = sid }))
+                foreach (var tableType in conn.Query<tableTypeInfo>(strSql, new { storeid = sid }))
                 {
-                    tabletypeinfo.Add(ttinfo);
+                    tabletypeinfo.Add(tableType);
                 }
             }
             catch (Exception ex)
@@ -699,30 +699,30 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                     tableList.Add(info);
                 }
                 //加载带台
-                List<tableInfo> dataiList = new List<tableInfo>();
-                dataiList = TableService.GetDaTaiTableList();
-                if (dataiList != null)
+                List<tableInfo> daTaiTables = new List<tableInfo>();
+                daTaiTables = TableService.GetDaTaiTableList();
+                if (daTaiTables != null)
                 {
-                    foreach (var dt in dataiList)
+                    foreach (var daTaiTable in daTaiTables)
                     {
                         // These rows come from TableService, not from the query above, which only
                         // reads DaTaiFlag = 0, so the flag is set here to mark them as linked
                         // tables.
-                        dt.DaTaiFlag = 1;
+                        daTaiTable.DaTaiFlag = 1;
                         // A table linked to a base table is placed right after the last row that
                         // shares its tmp_table_code, so linked tables stay grouped behind their
                         // base table. Earlier inserts can move IndexOf, which is why the index is
                         // looked up on every pass.
-                        var wdInfo = tableList.LastOrDefault(p => p.tmp_table_code == dt.tmp_table_code);
-                        if (wdInfo != null)
+                        var lastSameCode = tableList.LastOrDefault(p => p.tmp_table_code == daTaiTable.tmp_table_code);
+                        if (lastSameCode != null)
                         {
-                            tableList.Insert(tableList.IndexOf(wdInfo) + 1, dt);
+                            tableList.Insert(tableList.IndexOf(lastSameCode) + 1, daTaiTable);
                         }
                         else
                         {
                             // A linked table with no matching base table goes to the end of the
                             // list.
-                            tableList.Add(dt);
+                            tableList.Add(daTaiTable);
                         }
                     }
                 }
@@ -790,13 +790,13 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 String strSql = Constants.BASE_QUERY_SQL + " FROM saleDetail where productid = @productid and storeid= @storeid and BillStatus = 0";
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                foreach (var sdInfo in conn.Query<saleDetailInfo>(strSql, new
+                foreach (var row in conn.Query<saleDetailInfo>(strSql, new
                 {
                     storeid = sid,
                     productid = productid
                 }))
                 {
-                    detail = sdInfo;
+                    detail = row;
                     break;
                 }
             }
@@ -828,9 +828,9 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 String strSql = Constants.BASE_QUERY_SQL + " FROM paywayInfo where id = @payid";
 
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (var fee in conn.Query<salePayWayInfo>(strSql, new { payid = payid }))
+                foreach (var payWay in conn.Query<salePayWayInfo>(strSql, new { payid = payid }))
                 {
-                    result = fee;
+                    result = payWay;
                     break;
                 }
             }
@@ -851,7 +851,7 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
 
         public static string GetSuspendBillBillNo()
         {
-            int ChargeFeeSeq = 0;
+            int billSeq = 0;
             try
             {
                 // BillNo is matched on its first 8 characters against today's "yyyyMMdd", the
@@ -865,11 +865,11 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
                 });
                 if (resultObj != null)
                 {
-                    String order_no = resultObj.ToString();
+                    String maxBillNo = resultObj.ToString();
                     // The last 4 characters of the largest held bill number for the day are taken
                     // as its sequence, e.g. "202401150007" gives 7, so the next number ends in
                     // 0008.
-                    ChargeFeeSeq = int.Parse(order_no.Substring(order_no.Length - 4));
+                    billSeq = int.Parse(maxBillNo.Substring(maxBillNo.Length - 4));
                 }
             }
             catch (Exception ex)
@@ -882,11 +882,11 @@ select * from toGoAddress where alias like '%' || @parm || '%' or name like '%' 
             }
             // If the query fails or finds no held bill for the day, the sequence stays 0, so
             // numbering starts again at 0001.
-            ChargeFeeSeq += 1;
+            billSeq += 1;
             // The result is the date as yyyyMMdd plus a 4-digit sequence padded with zeros, e.g.
             // sequence 12 gives "...0012". From 10000 on, PadLeft no longer pads and the number
             // grows to 13 characters.
-            return DateTime.Now.ToString("yyyyMMdd") + ChargeFeeSeq.ToString().PadLeft(4, '0');
+            return DateTime.Now.ToString("yyyyMMdd") + billSeq.ToString().PadLeft(4, '0');
         }
 
 

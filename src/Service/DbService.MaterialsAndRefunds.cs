@@ -141,7 +141,7 @@ namespace ZalroDex.Service
         {
             // Returns an empty list when nothing matches and also on error. Errors are only
             // written to the file log.
-            List<stMaterialInfo> mList = new List<stMaterialInfo>();
+            List<stMaterialInfo> materials = new List<stMaterialInfo>();
             try
             {
                 string cmd = @"SELECT _id,spid,name,barcode,units,stock,reserve,supplier,mtype,remark,typeid,pid,isdefault,status,discount
@@ -151,7 +151,7 @@ namespace ZalroDex.Service
                 SQLiteConnection cnn = DbUtils.getConnection();
                 foreach (stMaterialInfo info in cnn.Query<stMaterialInfo>(cmd))
                 {
-                    mList.Add(info);
+                    materials.Add(info);
                 }
             }
             catch (Exception ex)
@@ -162,7 +162,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return mList;
+            return materials;
         }
 
         public static int UpdateMaterialInfo(stMaterialInfo info)
@@ -241,7 +241,7 @@ namespace ZalroDex.Service
         {
             // Stays null when no row matches or the query fails. If several rows share the name,
             // only the first is returned.
-            stMaterialInfo minfo = null;
+            stMaterialInfo material = null;
             try
             {
                 string cmd = @"SELECT _id,spid,name,barcode,units,stock,reserve,supplier,mtype,remark,typeid,pid,isdefault,status,discount
@@ -251,7 +251,7 @@ namespace ZalroDex.Service
                 SQLiteConnection cnn = DbUtils.getConnection();
                 foreach (stMaterialInfo info in cnn.Query<stMaterialInfo>(cmd, new { ID = spid, Name = name }))
                 {
-                    minfo = info;
+                    material = info;
                     break;
                 }
             }
@@ -263,7 +263,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return minfo;
+            return material;
         }
 
         /// <summary>
@@ -275,8 +275,8 @@ namespace ZalroDex.Service
             // Keys are column names and values are the new integer values; "typeid" selects the
             // products of that type. An empty dictionary does nothing.
             if (dic.Count <= 0) return;
-            string idWhite = "";
-            StringBuilder strCheckID = new StringBuilder();
+            string discountSet = "";
+            StringBuilder setClauses = new StringBuilder();
             foreach (KeyValuePair<string, int> kvp in dic)
             {
                 // The discount entry is appended last and only when it is non-zero, so a discount
@@ -285,24 +285,24 @@ namespace ZalroDex.Service
                 {
                     if (kvp.Value != 0)
                     {
-                        idWhite = ", discount = " + kvp.Value.ToString() + "";
+                        discountSet = ", discount = " + kvp.Value.ToString() + "";
                     }
                 }
                 else if (kvp.Key != "typeid")
                 {
-                    strCheckID.Append(kvp.Key + "=" + kvp.Value.ToString() + ",");
+                    setClauses.Append(kvp.Key + "=" + kvp.Value.ToString() + ",");
                 }
             }
             // If discount and typeid were the only entries, nothing else is set and no statement runs.
-            if (string.IsNullOrWhiteSpace(strCheckID.ToString()))
+            if (string.IsNullOrWhiteSpace(setClauses.ToString()))
             {
                 return;
             }
             // Drops the trailing comma from the last "col=value," pair. For example, {stopflag:1,
             // typeid:5} becomes "update productInfo set stopflag=1 where TypeID = @typeid".
-            int len = strCheckID.ToString().Length;
+            int len = setClauses.ToString().Length;
             string strSql = "update productInfo set " +
-                            strCheckID.ToString().Substring(0, len - 1) + idWhite + " where TypeID = @typeid";
+                            setClauses.ToString().Substring(0, len - 1) + discountSet + " where TypeID = @typeid";
             try
             {
                 SQLiteConnection cnn = DbUtils.getConnection();
@@ -325,7 +325,7 @@ namespace ZalroDex.Service
         /// <returns></returns>
         public static bool CheckRefundBill(string billno)
         {
-            bool bRet = false;
+            bool refunded = false;
             try
             {
                 SQLiteConnection cnn = DbUtils.getConnection();
@@ -338,7 +338,7 @@ namespace ZalroDex.Service
                 object obj = cnn.ExecuteScalar(cmd, new { SpID = GlobalClass.SID, BillNo = billno });
                 if (obj != null)
                 {
-                    bRet = true;
+                    refunded = true;
                 }
             }
             catch (Exception ex)
@@ -349,7 +349,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return bRet;
+            return refunded;
         }
 
         /// <summary>
@@ -422,11 +422,11 @@ namespace ZalroDex.Service
             {
                 // Whitespace and single or double quotes are stripped, so "'12', \"15\"" yields 12
                 // and 15. Empty pieces, as in "1,,2", are skipped.
-                string s = part.Trim().Trim('\'', '"').Trim();
-                if (s.Length == 0) continue;
+                string idText = part.Trim().Trim('\'', '"').Trim();
+                if (idText.Length == 0) continue;
                 // long.Parse throws on any non-numeric piece. The calling method then catches and
                 // logs the error, and no update or read is made.
-                result.Add(long.Parse(s));
+                result.Add(long.Parse(idText));
             }
             return result;
         }
@@ -670,7 +670,7 @@ namespace ZalroDex.Service
         /// <param name="id"></param>
         public static bool CheckSettleRefund(long id)
         {
-            bool bRet = false;
+            bool settled = false;
             try
             {
                 SQLiteConnection cnn = DbUtils.getConnection();
@@ -683,7 +683,7 @@ namespace ZalroDex.Service
                 object obj = cnn.ExecuteScalar(cmd, new { ID = GlobalClass.SID, MasterID = id });
                 if (obj != null)
                 {
-                    bRet = true;
+                    settled = true;
                 }
             }
             catch (Exception ex)
@@ -694,7 +694,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return bRet;
+            return settled;
         }
 
         /// <summary>
@@ -751,19 +751,19 @@ namespace ZalroDex.Service
                 }
 
                 //单品备注
-                List<saleMemoInfo> listMemo = new List<saleMemoInfo>();
+                List<saleMemoInfo> memos = new List<saleMemoInfo>();
                 // Memos are loaded once for the whole sale, keyed by saleid, and shared out below.
                 foreach (saleMemoInfo info in cnn.Query<saleMemoInfo>("Select * from sale_memo where saleid=@MasterID", new { MasterID = masterID }))
                 {
-                    listMemo.Add(info);
+                    memos.Add(info);
                 }
 
                 //加入单品备注的列表
                 foreach (saleDetailInfo info in list)
                 {
                     // A memo belongs to the line whose ID it was saved with (DetailID).
-                    List<saleMemoInfo> listTemp = listMemo.FindAll(m => m.DetailID == info.ID);
-                    foreach (saleMemoInfo memo in listTemp)
+                    List<saleMemoInfo> detailMemos = memos.FindAll(m => m.DetailID == info.ID);
+                    foreach (saleMemoInfo memo in detailMemos)
                     {
                         // This expects SaleMemoList to be non-null on each loaded detail.
                         info.SaleMemoList.Add(memo);

@@ -132,31 +132,31 @@ namespace ZalroDex.Service
         public static void UpdateAllUserRep()
         {
             #region 升商流程数据上传
-            List<PrnItemSet> ListDBItem = new List<PrnItemSet>();
+            List<PrnItemSet> itemSets = new List<PrnItemSet>();
 
-            ObservableCollection<string> tmpCDD = PrnRepService.GetCDDRepName();
-            ObservableCollection<string> tmpKTD = PrnRepService.GetKTDRepName();
-            ObservableCollection<string> tmpJZD = PrnRepService.GetJZDRepName();
-            ObservableCollection<string> tmpBQD = PrnRepService.GetBQDRepName();
-            foreach (string repname in tmpCDD)
+            ObservableCollection<string> cddRepNames = PrnRepService.GetCDDRepName();
+            ObservableCollection<string> ktdRepNames = PrnRepService.GetKTDRepName();
+            ObservableCollection<string> jzdRepNames = PrnRepService.GetJZDRepName();
+            ObservableCollection<string> bqdRepNames = PrnRepService.GetBQDRepName();
+            foreach (string repname in cddRepNames)
             {
-                ListDBItem = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 1);
-                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), ListDBItem);
+                itemSets = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 1);
+                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), itemSets);
             }
-            foreach (string repname in tmpKTD)
+            foreach (string repname in ktdRepNames)
             {
-                ListDBItem = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 2);
-                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), ListDBItem);
+                itemSets = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 2);
+                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), itemSets);
             }
-            foreach (string repname in tmpJZD)
+            foreach (string repname in jzdRepNames)
             {
-                ListDBItem = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 3);
-                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), ListDBItem);
+                itemSets = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 3);
+                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), itemSets);
             }
-            foreach (string repname in tmpBQD)
+            foreach (string repname in bqdRepNames)
             {
-                ListDBItem = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 4);
-                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), ListDBItem);
+                itemSets = PrnRepService.GetRepDBItemSetListOld(repname.ToString(), 4);
+                ClientSynRequest.UploadPrnRepInfo(repname.ToString(), itemSets);
             }
             #endregion
         }
@@ -312,14 +312,14 @@ namespace ZalroDex.Service
         #region 获取服务员权限列表
         public static List<userInfo> GetServeflaglist(long SID)
         {
-            List<userInfo> tmp = new List<userInfo>();
+            List<userInfo> waiters = new List<userInfo>();
             // Leaves out user '000' and keeps only the waiters (serveflag 1).
             string sql = @"SELECT ID, Code , Name, AdminFlag,AppUpdateFlag,SID FROM userInfo WHERE SID = @SID  and Code<>'000' AND serveflag = 1";
             try
             {
-                foreach (var builder in DbUtils.getConnection().Query<userInfo>(sql, new { SID = SID }))
+                foreach (var waiter in DbUtils.getConnection().Query<userInfo>(sql, new { SID = SID }))
                 {
-                    tmp.Add(builder);
+                    waiters.Add(waiter);
                 }
             }
             catch (Exception ex)
@@ -330,7 +330,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return tmp;
+            return waiters;
         }
         #endregion
 
@@ -340,18 +340,18 @@ namespace ZalroDex.Service
         /// </summary>
         public static ObservableCollection<SOReasonInfo> GetSOReasonList(int rtype)
         {
-            ObservableCollection<SOReasonInfo> tmp = new ObservableCollection<SOReasonInfo>();
+            ObservableCollection<SOReasonInfo> reasons = new ObservableCollection<SOReasonInfo>();
             // Rows come back in listSort order. The collection is empty on error, not null.
             string sql = @"SELECT msg,soflag,stype,memo ,rtype FROM cysboSOReason WHERE ISid = @SID  AND rtype=@rtype  ORDER BY  listSort";
             try
             {
-                foreach (var builder in DbUtils.getConnection().Query<SOReasonInfo>(sql, new
+                foreach (var reason in DbUtils.getConnection().Query<SOReasonInfo>(sql, new
                 {
                     SID = GlobalData.SID,
                     rtype = rtype
                 }))
                 {
-                    tmp.Add(builder);
+                    reasons.Add(reason);
                 }
             }
             catch (Exception ex)
@@ -362,7 +362,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return tmp;
+            return reasons;
         }
         #endregion
         #region 更新小票打印状态为异常
@@ -392,7 +392,7 @@ namespace ZalroDex.Service
         public static int UpdateUserPassword(string usercode, string password)
         {
             // Returns 1 even when no row matched. It returns 0 only when an exception is thrown.
-            int iresult = 1;
+            int result = 1;
             try
             {
                 string sql = @"UPDATE userInfo SET Password=@upassword WHERE SID = @SID AND Code=@ucode";
@@ -406,13 +406,13 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 LogUtils.NotesToFile(@"UpdateUserPassword->" + ex.Message);
-                iresult = 0;
+                result = 0;
             }
             finally
             {
                 DbUtils.Close();
             }
-            return iresult;
+            return result;
         }
         #endregion
 
@@ -452,7 +452,7 @@ namespace ZalroDex.Service
         #region 获取餐厅菜类折扣列表
         public static List<typeDscInfo> GetTypeDiscountALL()
         {
-            List<typeDscInfo> giftList = new List<typeDscInfo>();
+            List<typeDscInfo> typeDiscounts = new List<typeDscInfo>();
             string sql = @"SELECT ID, ID AS TypeID, name AS TypeName, discount AS Dsc,0 AS AppUpdateFlag,devid FROM cysboPostype WHERE ISID= " + GlobalData.SID.ToString() + @" AND stype=" + GlobalData.StoreType.ToString();
             try
             {
@@ -467,7 +467,7 @@ namespace ZalroDex.Service
                     {
                         item.AppUpdateFlag = (int)AppUpdateFlag.Update;
                     }
-                    giftList.Add(item);
+                    typeDiscounts.Add(item);
                 }
             }
             catch (Exception ex)
@@ -478,11 +478,11 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return giftList;
+            return typeDiscounts;
         }
         #endregion
         #region 更新餐厅菜类折扣
-        public static void UpdateTypeDiscount(List<typeDscInfo> giftList)
+        public static void UpdateTypeDiscount(List<typeDscInfo> typeDiscounts)
         {
             try
             {
@@ -490,7 +490,7 @@ namespace ZalroDex.Service
                 // back office's row by then. One failure stops the rest of the list, and items
                 // already written stay written.
                 string sql = @"UPDATE cysboPostype SET discount=@Dsc WHERE ID=@TypeID";
-                foreach (var item in giftList)
+                foreach (var item in typeDiscounts)
                 {
                     DbUtils.getConnection().Execute(sql, item);
                 }
@@ -516,20 +516,20 @@ namespace ZalroDex.Service
             // decimal separator other than '.' would change the statement. When several rows
             // match, the newest ID wins.
             string sql = string.Format(@"SELECT id FROM t_sale_master WHERE SPID = @SPID AND BillNo = @BillNo AND RRAmt = {0} AND BillType = {1} ORDER BY ID DESC LIMIT 1", master.RRAmt, master.BillType);
-            int intID = 0;
+            int masterId = 0;
             try
             {
-                object ob = null;
-                ob = DbUtils.getConnection().ExecuteScalar(sql, new { SPID = master.SPID, BillNo = master.BillNo });
-                if (ob != null)
-                { intID = Int32.Parse(ob.ToString()); }
+                object idValue = null;
+                idValue = DbUtils.getConnection().ExecuteScalar(sql, new { SPID = master.SPID, BillNo = master.BillNo });
+                if (idValue != null)
+                { masterId = Int32.Parse(idValue.ToString()); }
             }
             catch
             { }
             // Unlike its siblings, this method never calls DbUtils.Close, and it logs the ID on
             // every call, including 0 when nothing was found.
-            LogUtils.NotesToFile(@"sale master:" + intID.ToString());
-            return intID;
+            LogUtils.NotesToFile(@"sale master:" + masterId.ToString());
+            return masterId;
         }
         #endregion
 
@@ -539,30 +539,30 @@ namespace ZalroDex.Service
         /// </summary>
         public static int GetSaleMasterCountByOrderNumber(string ordernumber)
         {
-            int i = 0;
+            int count = 0;
             try
             {
                 // Counts sale master rows for this store whose SPID equals the given order number.
                 string sql = @"SELECT COUNT(*) FROM t_sale_master WHERE ISID = " + GlobalData.SID.ToString() + @"  AND SPID = @SPID";
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { SPID = ordernumber });
-                if (ob != null) { i = Int32.Parse(ob.ToString()); }
+                if (ob != null) { count = Int32.Parse(ob.ToString()); }
             }
             catch
             {
-                i = 0;
+                count = 0;
             }
             finally
             {
                 DbUtils.Close();
             }
-            return i;
+            return count;
         }
         #endregion
         #region 通过类型获取当天会员充值单数测试用
         public static int GetMemberRechargeCountByType(int typeid)
         {
-            int i = 0;
+            int count = 0;
             try
             {
                 // mkey is matched against the store type, and FLAG against typeid.
@@ -574,7 +574,7 @@ namespace ZalroDex.Service
                     FLAG = typeid
                 });
                 if (ob != null)
-                    i = Int32.Parse(ob.ToString());
+                    count = Int32.Parse(ob.ToString());
             }
             catch (Exception ex)
             {
@@ -584,7 +584,7 @@ namespace ZalroDex.Service
             {
                 DbUtils.Close();
             }
-            return i;
+            return count;
         }
         #endregion
         #region 获取远端收银员ID
@@ -618,18 +618,18 @@ namespace ZalroDex.Service
         }
         #endregion
         #region 插入销售支付方式
-        public static bool InsertSalePaWayInfoList(List<salePayWayInfo> info)
+        public static bool InsertSalePaWayInfoList(List<salePayWayInfo> payWays)
         {
             // An empty list returns false without touching the database.
-            if (info.Count <= 0) return false;
+            if (payWays.Count <= 0) return false;
             try
             {
                 string sql = @"Insert into cysboSalePayWay(SPID, PID, HYKNo, payName, Amt, RRAmt, RRAmt2, Bank, AppCode, MarkNo, salt, OprID, Memo, OrgID, AppID, AppUpdateFlag, AppUpdateTime, BillTime, ComID, classID, PayType, PayCode,TransID,devid) values(@SPID,@PID,@HYKNo,@payName,@Amt,@RRAmt,@RRAmt2,@Bank,@AppCode,@MarkNo,@salt,@OprID,@Memo,@OrgID,@AppID,@AppUpdateFlag,@AppUpdateTime,@BillTime,@ComID,@classID,@PayType,@PayCode,@TransID,@DevID)";
-                foreach (var infos in info)
+                foreach (var payWay in payWays)
                 {
                     // Rows are inserted one by one with no transaction. After a failure the
                     // earlier rows stay, the user is shown a message and the method returns false.
-                    DbUtils.getConnection().Execute(sql, infos);
+                    DbUtils.getConnection().Execute(sql, payWay);
                 }
             }
             catch (Exception ex)
@@ -649,7 +649,7 @@ namespace ZalroDex.Service
         #region 卡/微信退款 根据订单ID获取订单交易记录
         public static int GetSaleMasterCountByOrderID(long orderid)
         {
-            int i = 0;
+            int count = 0;
             try
             {
                 // orderid is a long, so joining it into the SQL text cannot inject anything. The
@@ -659,23 +659,23 @@ namespace ZalroDex.Service
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql);
                 if (ob != null)
-                { i = Int32.Parse(ob.ToString()); }
+                { count = Int32.Parse(ob.ToString()); }
             }
             catch
             {
-                i = 0;
+                count = 0;
             }
             finally
             {
                 DbUtils.Close();
             }
-            return i;
+            return count;
         }
         #endregion
         #region 卡/微信退款 根据订单编号获取订单交易记录与检查订单编号是否存
         public static bool CheckSaleMasterBillNo(string billno)
         {
-            int i = 0;
+            int count = 0;
             try
             {
                 // Returns true when at least one sale in this store has this BillNo.
@@ -683,17 +683,17 @@ namespace ZalroDex.Service
                 object ob = null;
                 ob = DbUtils.getConnection().ExecuteScalar(sql, new { BillNo = billno });
                 if (ob != null)
-                { i = Int32.Parse(ob.ToString()); }
+                { count = Int32.Parse(ob.ToString()); }
             }
             catch
             {
-                i = 0;
+                count = 0;
             }
             finally
             {
                 DbUtils.Close();
             }
-            if (i > 0)
+            if (count > 0)
             {
                 return true;
             }

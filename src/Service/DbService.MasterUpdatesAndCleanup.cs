@@ -246,10 +246,10 @@ namespace ZalroDex.Service
 
                 // The cutoff is midnight at the start of the day saveday days ago. For example,
                 // with saveday 1 on the 10th, rows created before the 9th at 00:00 are removed.
-                DateTime now = DateTime.Now.AddDays(-1 * saveday);
-                DateTime delayTime = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
+                DateTime cutoffDay = DateTime.Now.AddDays(-1 * saveday);
+                DateTime cutoffTime = new DateTime(cutoffDay.Year, cutoffDay.Month, cutoffDay.Day, 0, 0, 0);
 
-                LogHelper.NotesToFile("DeleteDateFlag:" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "删除");
+                LogHelper.NotesToFile("DeleteDateFlag:" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "删除");
 
                 var conn = DbUtils.getConnection();
 
@@ -257,33 +257,33 @@ namespace ZalroDex.Service
                 string sql_master = @"delete from t_sale_master where CreateTime< @save_time and SID = @sid";
                 // Rows are removed only for this SID. Each statement runs in its own step, so an
                 // error partway through leaves the earlier deletes in place.
-                conn.Query(sql_master, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
-                LogHelper.NotesToFile("t_sale_master --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
+                conn.Query(sql_master, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
+                LogHelper.NotesToFile("t_sale_master --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除日销售明细-----
                 string sql_detail = @"delete from t_sale_detail where  DetailID in ( select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_detail, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
-                LogHelper.NotesToFile("t_sale_detail --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
+                conn.Query(sql_detail, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
+                LogHelper.NotesToFile("t_sale_detail --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除日子账单明细-----
                 string sql_pay = @"delete from t_pay_detail where  DetailID in ( select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_pay, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
-                LogHelper.NotesToFile("t_pay_detail --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
+                conn.Query(sql_pay, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
+                LogHelper.NotesToFile("t_pay_detail --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //-----删除子账单-----
                 string sql_detailnum = @"delete from t_pay_detail_num where  DetailID IN (select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
-                conn.Query(sql_detailnum, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = delayTime });
-                LogHelper.NotesToFile("t_pay_detail_num --清除" + delayTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
+                conn.Query(sql_detailnum, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
+                LogHelper.NotesToFile("t_pay_detail_num --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //--清除设置参数中保留天数内删除操作
                 LogHelper.NotesToFile("clearOldSQLiteData-clear 7 days before-OK");
 
                 //-- 1）30天进行一次SQLite执行VACUUMclearOldSQLiteData-vacuum
                 DateTime lastVacuumtime = GetLastDBVACUUMDate();
-                TimeSpan ts2 = DateTime.Now - lastVacuumtime;
+                TimeSpan sinceVacuum = DateTime.Now - lastVacuumtime;
                 // The database is compacted at most once every 30 days. A missing last-run date
                 // depends on what GetLastDBVACUUMDate returns.
-                if (ts2.TotalDays > 30)
+                if (sinceVacuum.TotalDays > 30)
                 {
                     // VACUUM runs through an external command inside an exclusive transaction, so
                     // other writers are blocked while it runs.

@@ -21,27 +21,27 @@ namespace ZalroDex.Service
         /// </summary>
         public static List<tableInfo> QueryTableInfos(string ids)
         {
-            List<tableInfo> tableinfolist = new List<tableInfo>();
+            List<tableInfo> tables = new List<tableInfo>();
             try
             {
                 string sql = string.Format(ResourceUtil.GetItem("AndroidSql", "QueryTableInfos"), ids);
                 var connection = DbUtils.getConnection();
                 var tableInfos = connection.Query<tableInfo>(sql);
-                foreach (var tableitem in tableInfos)
+                foreach (var table in tableInfos)
                 {
-                    tableinfolist.Add(tableitem);
+                    tables.Add(table);
                 }
             }
             catch (Exception ex)
             {
                 LogHelper.NotesToFile("《根据桌台编号获取桌台信息》错误信息为：" + ex.Message);
-                tableinfolist = null;
+                tables = null;
             }
             finally
             {
                 DbUtils.Close();
             }
-            return tableinfolist;
+            return tables;
         }
         /// <summary>
         /// 查询所有分类显示信息
@@ -53,10 +53,10 @@ namespace ZalroDex.Service
             {
                 string sql = ResourceUtil.GetItem("AndroidSql", "GetAppType") + AppConfigSetting.BrandID;
                 var connection = DbUtils.getConnection();
-                var tableInfos = connection.Query<T>(sql);
-                foreach (var tableitem in tableInfos)
+                var rows = connection.Query<T>(sql);
+                foreach (var row in rows)
                 {
-                    typelist.Add(tableitem);
+                    typelist.Add(row);
                 }
             }
             catch (Exception ex)
@@ -285,18 +285,18 @@ namespace ZalroDex.Service
                 {
                     list.Add(item);
                 }
-                List<saleMemoInfo> listmemo = new List<saleMemoInfo>();
+                List<saleMemoInfo> memos = new List<saleMemoInfo>();
                 var saleMemoInfos = connection.Query<saleMemoInfo>(ResourceUtil.GetItem("AndroidSql", "GetAllSaleDetailMemo"), new { masterid = masterID });
                 foreach (var item in saleMemoInfos)
                 {
-                    listmemo.Add(item);
+                    memos.Add(item);
                 }
-                foreach (var tempinfo in list)
+                foreach (var detail in list)
                 {
-                    List<saleMemoInfo> listtempmemo = listmemo.FindAll(c => c.DetailID == tempinfo.ID && c.MasterID == tempinfo.MasterID);
-                    foreach (saleMemoInfo memo in listtempmemo)
+                    List<saleMemoInfo> detailMemos = memos.FindAll(c => c.DetailID == detail.ID && c.MasterID == detail.MasterID);
+                    foreach (saleMemoInfo memo in detailMemos)
                     {
-                        tempinfo.SaleMemoList.Add(memo);
+                        detail.SaleMemoList.Add(memo);
                     }
                 }
             }

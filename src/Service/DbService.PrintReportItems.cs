@@ -182,31 +182,31 @@ namespace ZalroDex.Service
        {
            try
            {
-                   string sSql1 = "select count(*) as count from _prn_user_rep_item_set where org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo";
+                   string sql = "select count(*) as count from _prn_user_rep_item_set where org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo";
 
                    SQLiteConnection conn = DbUtils.getConnection();
                    {
                        // The count is taken before the delete because the later update needs the
                        // number of rows that were removed. If the query returns no value, 10000 is
                        // used instead.
-                       object o = conn.ExecuteScalar(sSql1, new { sRepName = sRepName, sMemo = sMemo });
+                       object countValue = conn.ExecuteScalar(sql, new { sRepName = sRepName, sMemo = sMemo });
                         int count;
-                       if (o != null)
-                           count = int.Parse(o.ToString());
+                       if (countValue != null)
+                           count = int.Parse(countValue.ToString());
                        else
                            count = 10000;
 
-                       sSql1 = "delete from _prn_user_rep_item_set "
+                       sql = "delete from _prn_user_rep_item_set "
                          + " where  org_id= " + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and sMemo=@sMemo";
-                       conn.Query(sSql1, new { sRepName = sRepName, sMemo = sMemo });
+                       conn.Query(sql, new { sRepName = sRepName, sMemo = sMemo });
 
                        // Every remaining row in the same area moves up by the number of rows
                        // counted before the delete, so that area's sort numbers close the gap the
                        // removed items left.
-                       sSql1 = "update _prn_user_rep_item_set "
+                       sql = "update _prn_user_rep_item_set "
                               + "set prn_item_sortno=prn_item_sortno-"+count.ToString()+" "
                               + "where org_id=" + LoginService.SID.ToString() + "  and prn_rep_name=@sRepName and iAreaSort="+iAreaSort.ToString();
-                       conn.Query(sSql1, new { sRepName = sRepName });
+                       conn.Query(sql, new { sRepName = sRepName });
 
                    }
                  
@@ -311,10 +311,10 @@ namespace ZalroDex.Service
            // Each of the three passes below renumbers one area (head, middle, end) on its own, so
            // sort and row numbers start again at 1 for each area. Each pass opens and closes its own
            // connection, so a failure in one group is logged and the later groups still run.
-           List<PrnItemSet> mList = new List<PrnItemSet>();
+           List<PrnItemSet> areaItems = new List<PrnItemSet>();
 
-            int j = 1;
-           string sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='1' order by prn_item_sortno";
+            int row = 1;
+           string selectSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='1' order by prn_item_sortno";
 
            try
            {
@@ -322,25 +322,25 @@ namespace ZalroDex.Service
                {
                    // The rows are buffered into the list before any update runs, so the reader is
                    // finished before the same connection writes to the table.
-                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   foreach (PrnItemSet item in conn.Query<PrnItemSet>(selectSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
                    {
-                       mList.Add(d);
+                       areaItems.Add(item);
                    }
 
                    // The sort number is rewritten as 1, 2, 3 and so on in the current order. For example,
                    // stored sorts of 2, 5 and 9 become 1, 2 and 3, which closes the gaps without
                    // changing the order.
-                   for (int i = 0; i < mList.Count; i++)
+                   for (int i = 0; i < areaItems.Count; i++)
                    {
-                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                       string updateSql = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
                            + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
+                       conn.Query(updateSql, new { iSort = i + 1, iRow = row, iPrintItemSetID = areaItems[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
                       
                        // Only an item with iAutoWordrap set to 1 ends a printed line. The items
                        // after it get the next row number, so several items can share one iRow.
-                       if (mList[i].iAutoWordrap == 1)
+                       if (areaItems[i].iAutoWordrap == 1)
                        {
-                           j++;
+                           row++;
                        }
                    }
                }
@@ -354,29 +354,29 @@ namespace ZalroDex.Service
                DbUtils.Close();
            }
 
-           mList.Clear();
+           areaItems.Clear();
 
-           j = 1;
-           sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='2' order by prn_item_sortno";
+           row = 1;
+           selectSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='2' order by prn_item_sortno";
 
            try
            {
                SQLiteConnection conn = DbUtils.getConnection();
                {
-                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   foreach (PrnItemSet item in conn.Query<PrnItemSet>(selectSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
                    {
-                       mList.Add(d);
+                       areaItems.Add(item);
                    }
 
-                   for (int i = 0; i < mList.Count; i++)
+                   for (int i = 0; i < areaItems.Count; i++)
                    {
-                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                       string updateSql = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
                            + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
+                       conn.Query(updateSql, new { iSort = i + 1, iRow = row, iPrintItemSetID = areaItems[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
 
-                       if (mList[i].iAutoWordrap == 1)
+                       if (areaItems[i].iAutoWordrap == 1)
                        {
-                           j++;
+                           row++;
                        }
                    }
                }
@@ -390,29 +390,29 @@ namespace ZalroDex.Service
                DbUtils.Close();
            }
 
-           mList.Clear();
+           areaItems.Clear();
 
-           j = 1;
-           sSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='3' order by prn_item_sortno";
+           row = 1;
+           selectSql = "select * from _prn_user_rep_item_set where  prn_rep_name=@sRepName and org_id=@iStoreID and prn_report_area_type='3' order by prn_item_sortno";
 
            try
            {
                SQLiteConnection conn = DbUtils.getConnection();
                {
-                   foreach (PrnItemSet d in conn.Query<PrnItemSet>(sSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
+                   foreach (PrnItemSet item in conn.Query<PrnItemSet>(selectSql, new { sRepName = sRepName, iStoreID = LoginService.SID }, buffered: true))
                    {
-                       mList.Add(d);
+                       areaItems.Add(item);
                    }
 
-                   for (int i = 0; i < mList.Count; i++)
+                   for (int i = 0; i < areaItems.Count; i++)
                    {
-                       string sSql1 = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
+                       string updateSql = "update _prn_user_rep_item_set set prn_item_sortno=@iSort,iPrnItemRow=@iRow "
                            + " where iPrintItemSetID=@iPrintItemSetID and org_id=@iStoreID and prn_rep_name=@sRepName";
-                       conn.Query(sSql1, new { iSort = i + 1, iRow = j, iPrintItemSetID = mList[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
+                       conn.Query(updateSql, new { iSort = i + 1, iRow = row, iPrintItemSetID = areaItems[i].iPrintItemSetID, iStoreID = LoginService.SID, sRepName = sRepName });
 
-                       if (mList[i].iAutoWordrap == 1)
+                       if (areaItems[i].iAutoWordrap == 1)
                        {
-                           j++;
+                           row++;
                        }
                    }
                }

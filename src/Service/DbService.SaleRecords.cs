@@ -21,9 +21,9 @@ namespace ZalroDex.Service
             try
             {
                 // Shop and master ID together pick the slip.
-                string hsql = "select * from t_sale_master where shopid=@sid and masterid=@id";
+                string masterSql = "select * from t_sale_master where shopid=@sid and masterid=@id";
                 SQLiteConnection conn = DbUtils.getConnection ();
-                foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(hsql, new { sid = sid, id = id }))
+                foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(masterSql, new { sid = sid, id = id }))
                 {
                     masterInfo = info;
                 }
@@ -52,10 +52,10 @@ namespace ZalroDex.Service
             {
                 // The left join keeps the slip even when no cashier matches it; SyID and Sydy are
                 // then null.
-                string hsql = "SELECT u.ID as SyID, u.UserName as Sydy,a.* FROM t_sale_master a left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where a.shopid=@sid and a.masterid=@id";
+                string masterSql = "SELECT u.ID as SyID, u.UserName as Sydy,a.* FROM t_sale_master a left join t_shopuser u on a.UserID=u.UserID and a.ShopID=u.ShopID where a.shopid=@sid and a.masterid=@id";
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(hsql, new { sid = sid, id = id }))
+                foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(masterSql, new { sid = sid, id = id }))
                 {
                     result = info;
                 }
@@ -334,18 +334,18 @@ namespace ZalroDex.Service
             SaleDetailList.Clear();
             try
             {
-                string hsql = "select * from sale_detail where shopid=@sid and masterid=@masterID";
+                string detailSql = "select * from sale_detail where shopid=@sid and masterid=@masterID";
 
                 SQLiteConnection conn = DbUtils.getConnection();
                 int serial = 1;
-                foreach (saleDetailInfo info in conn.Query<saleDetailInfo>(hsql, new { sid = sid, masterID = masterID }))
+                foreach (saleDetailInfo info in conn.Query<saleDetailInfo>(detailSql, new { sid = sid, masterID = masterID }))
                 {
                     info.Seq = serial;
                     SaleDetailList.Add(info);
                     serial++;
                 }
 
-                string msql = @"select m.* 
+                string memoSql = @"select m.* 
                               ,u1.UserName as verifydy
                               , rr.description as return_reasoname 
                               ,u.EmployeeName as eName
@@ -354,18 +354,18 @@ namespace ZalroDex.Service
                               LEFT JOIN t_returnreason rr on m.sp_reason = rr.reasonid and m.ShopID =rr.ShopID
                               left join t_shopconst t1 on m.ShopID = t1.ShopID and m.itemno = t1.itemno where m.masterid=@masterID; ";
 
-                List<saleMemoInfo> SaleMemoList = new List<saleMemoInfo>();
+                List<saleMemoInfo> memos = new List<saleMemoInfo>();
                 // All memos of the slip are read in one query and shared out in memory, which
                 // avoids one query per line item.
-                foreach (saleMemoInfo info in conn.Query<saleMemoInfo>(msql, new { masterID = masterID }))
+                foreach (saleMemoInfo info in conn.Query<saleMemoInfo>(memoSql, new { masterID = masterID }))
                 {
-                    SaleMemoList.Add(info);
+                    memos.Add(info);
                 }
                 foreach (var item in SaleDetailList)
                 {
                     // A memo belongs to a line when its DetailID equals the line's ID (the checkout
-                    // saves it so). A line with no matching memo keeps an empty SaleMemoList.
-                    var saleMemos = SaleMemoList.FindAll((x) => x.MasterID == item.MasterID && x.DetailID == item.ID);
+                    // saves it so). A line with no matching memo keeps an empty memos.
+                    var saleMemos = memos.FindAll((x) => x.MasterID == item.MasterID && x.DetailID == item.ID);
                     foreach(var memo in saleMemos)
                     {
                         item.SaleMemoList.Add(memo);
@@ -389,10 +389,10 @@ namespace ZalroDex.Service
             try
             {
                 // Unlike the overload above, this one does not filter by shop, and it sets no Seq.
-                string hsql = "select * from sale_detail where masterID=@masterID";
+                string detailSql = "select * from sale_detail where masterID=@masterID";
                 SQLiteConnection conn = DbUtils.getConnection();
 
-                foreach (saleDetailInfo info in conn.Query<saleDetailInfo>(hsql, new { masterID = masterID }))
+                foreach (saleDetailInfo info in conn.Query<saleDetailInfo>(detailSql, new { masterID = masterID }))
                 {
                     // Only the first row that dt returns is used for the service type and amount.
                     // When dt returns null, servetype and serveamt keep their defaults.

@@ -17,9 +17,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (Sysparms i in conn.Query<Sysparms>(EncodedStrings.Get(956755755 ^ 956805229), new { key = key, storeid = storeid }, null, true, null, null))
+                foreach (Sysparms setting in conn.Query<Sysparms>(EncodedStrings.Get(956755755 ^ 956805229), new { key = key, storeid = storeid }, null, true, null, null))
                 {
-                    result = i;
+                    result = setting;
                     break;
                 }
             }
@@ -39,9 +39,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (Sysparms i in conn.Query<Sysparms>(EncodedStrings.Get(-899077481 ^ -899123843), null, null, true, null, null))
+                foreach (Sysparms setting in conn.Query<Sysparms>(EncodedStrings.Get(-899077481 ^ -899123843), null, null, true, null, null))
                 {
-                    list.Add(i.Keyid, i.Keyvalue);
+                    list.Add(setting.Keyid, setting.Keyvalue);
                 }
             }
             catch (Exception ex)
@@ -61,25 +61,25 @@ namespace ZalroDex.Service
             {
                 bool found = false;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (Sysparms i in conn.Query<Sysparms>(EncodedStrings.Get(~-638688398 ^ 638647309), new { type = type, storeid = storeid }, null, true, null, null))
+                foreach (Sysparms setting in conn.Query<Sysparms>(EncodedStrings.Get(~-638688398 ^ 638647309), new { type = type, storeid = storeid }, null, true, null, null))
                 {
                     found = true;
-                    PropertyInfo prop = pinfo.GetType().GetProperty(i.Keyid);
+                    PropertyInfo prop = pinfo.GetType().GetProperty(setting.Keyid);
                     if (prop != null)
                     {
-                        lastEntry = i.Keyid + EncodedStrings.Get(245842632 ^ 245769164) + i.Keyvalue;
-                        prop.SetValue(pinfo, Convert.ChangeType(i.Keyvalue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType), null);
+                        lastEntry = setting.Keyid + EncodedStrings.Get(245842632 ^ 245769164) + setting.Keyvalue;
+                        prop.SetValue(pinfo, Convert.ChangeType(setting.Keyvalue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType), null);
                     }
                 }
                 if (!found)
                 {
-                    foreach (Sysparms i in conn.Query<Sysparms>(EncodedStrings.Get(1788918407 ^ -1239425108 ^ -591526485), new { type = type, storeid = -1 }, null, true, null, null))
+                    foreach (Sysparms setting in conn.Query<Sysparms>(EncodedStrings.Get(1788918407 ^ -1239425108 ^ -591526485), new { type = type, storeid = -1 }, null, true, null, null))
                     {
                         found = true;
-                        PropertyInfo prop = pinfo.GetType().GetProperty(i.Keyid);
+                        PropertyInfo prop = pinfo.GetType().GetProperty(setting.Keyid);
                         if (prop != null)
                         {
-                            prop.SetValue(pinfo, Convert.ChangeType(i.Keyvalue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType), null);
+                            prop.SetValue(pinfo, Convert.ChangeType(setting.Keyvalue, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType), null);
                         }
                     }
                 }
@@ -99,9 +99,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (Sysparms i in parmss)
+                foreach (Sysparms setting in parmss)
                 {
-                    conn.Execute(EncodedStrings.Get(74391441 << 2 ^ 297606918), i, null, null, null);
+                    conn.Execute(EncodedStrings.Get(74391441 << 2 ^ 297606918), setting, null, null, null);
                 }
             }
             catch (Exception ex)
@@ -123,9 +123,9 @@ namespace ZalroDex.Service
                 try
                 {
                     conn.Query(EncodedStrings.Get(260099690 ^ 260156504), new { storeid = storeid, type = type }, null, true, null, null);
-                    foreach (Sysparms i in parmss)
+                    foreach (Sysparms setting in parmss)
                     {
-                        conn.Execute(EncodedStrings.Get(~-221757819 ^ 221683768), i, null, null, null);
+                        conn.Execute(EncodedStrings.Get(~-221757819 ^ 221683768), setting, null, null, null);
                     }
                     transaction.Commit();
                 }
@@ -167,9 +167,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (Sysparms i in parmss)
+                foreach (Sysparms setting in parmss)
                 {
-                    conn.Execute(EncodedStrings.Get(1245345175 << 5 ^ 1196413414), i, null, null, null);
+                    conn.Execute(EncodedStrings.Get(1245345175 << 5 ^ 1196413414), setting, null, null, null);
                 }
             }
             catch (Exception ex)
@@ -188,9 +188,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (typeInfo i in conn.Query<typeInfo>(EncodedStrings.Get(~-1906676256 ^ 1906635211), new { spid = spid }, null, true, null, null))
+                foreach (typeInfo type in conn.Query<typeInfo>(EncodedStrings.Get(~-1906676256 ^ 1906635211), new { spid = spid }, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(type);
                 }
             }
             catch (Exception ex)
@@ -210,9 +210,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (typeInfo i in conn.Query<typeInfo>(EncodedStrings.Get(unchecked(553515579 + 1642175732) ^ -2099317857), new { spid = spid, level = level }, null, true, null, null))
+                foreach (typeInfo type in conn.Query<typeInfo>(EncodedStrings.Get(unchecked(553515579 + 1642175732) ^ -2099317857), new { spid = spid, level = level }, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(type);
                 }
             }
             catch (Exception ex)
@@ -232,9 +232,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (typeInfo i in conn.Query<typeInfo>(EncodedStrings.Get(-1293099474 ^ -1293042790), new { spid = spid, typeid = typeid }, null, true, null, null))
+                foreach (typeInfo type in conn.Query<typeInfo>(EncodedStrings.Get(-1293099474 ^ -1293042790), new { spid = spid, typeid = typeid }, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(type);
                 }
             }
             catch (Exception ex)
@@ -254,9 +254,9 @@ namespace ZalroDex.Service
             try
             {
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (typeInfo i in conn.Query<typeInfo>(EncodedStrings.Get(74391441 << 2 ^ 297605176), new { spid = spid }, null, true, null, null))
+                foreach (typeInfo type in conn.Query<typeInfo>(EncodedStrings.Get(74391441 << 2 ^ 297605176), new { spid = spid }, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(type);
                 }
             }
             catch (Exception ex)
@@ -277,9 +277,9 @@ namespace ZalroDex.Service
             {
                 string sql = EncodedStrings.Get(-1759092418 << 4 ^ 1919384492) + id.ToString();
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    result = i;
+                    result = product;
                     break;
                 }
             }
@@ -303,9 +303,9 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql("");
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(product);
                 }
             }
             catch (Exception ex)
@@ -328,9 +328,9 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql("");
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(product);
                 }
             }
             catch (Exception ex)
@@ -353,9 +353,9 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql("");
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(product);
                 }
             }
             catch (Exception ex)
@@ -378,9 +378,9 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql(sort);
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(product);
                 }
             }
             catch (Exception ex)
@@ -403,14 +403,14 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql("");
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, new
+                foreach (productInfo product in conn.Query<productInfo>(sql, new
                 {
                     typeid = typeid,
                     pid = pid,
                     spid = spid
                 }, null, true, null, null))
                 {
-                    result.Add(i);
+                    result.Add(product);
                 }
             }
             catch (Exception ex)
@@ -448,9 +448,9 @@ namespace ZalroDex.Service
                 string sortSql = ProductService.GetProductSortSql("");
                 sql = sql + sortSql;
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    productList.Add(i);
+                    productList.Add(product);
                 }
                 if (productList.Count <= 0)
                 {
@@ -460,9 +460,9 @@ namespace ZalroDex.Service
                         sql = sql + EncodedStrings.Get(349566984 ^ 349476218) + showTypes + EncodedStrings.Get(unchecked(-(-1447002794)) ^ 1446997604);
                     }
                     sql = sql + sortSql;
-                    foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                    foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                     {
-                        productList.Add(i);
+                        productList.Add(product);
                     }
                 }
             }
@@ -485,9 +485,9 @@ namespace ZalroDex.Service
                 parm = parm.Replace("'", "''");
                 string sql = EncodedStrings.Get(877966167 ^ 878042037) + spid.ToString() + EncodedStrings.Get(1231295656 ^ 616302344 ^ 1842970082) + parm + EncodedStrings.Get(unchecked(-(1899834594)) ^ -1899851274);
                 SQLiteConnection conn = DbUtils.getConnection();
-                foreach (productInfo i in conn.Query<productInfo>(sql, null, null, true, null, null))
+                foreach (productInfo product in conn.Query<productInfo>(sql, null, null, true, null, null))
                 {
-                    productList.Add(i);
+                    productList.Add(product);
                 }
             }
             catch (Exception ex)

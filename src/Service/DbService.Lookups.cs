@@ -434,8 +434,7 @@ namespace ZalroDex.Service
                 });
                 if (result != null)
                 {
-                    int rs = int.Parse(result.ToString());
-                    discount = rs;
+                    discount = int.Parse(result.ToString());
                 }
             }
             catch

@@ -521,8 +521,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
                 // come from the same query.
                 if (maxBillNo != null)
                 {
-                    string maxBillNoText = maxBillNo.ToString();
-                    result = int.Parse(maxBillNoText) + 1;
+                    result = int.Parse(maxBillNo.ToString()) + 1;
                 }
             }
             catch (Exception ex)
@@ -729,8 +728,7 @@ finaltotal,realtotal,actualtotal,discounttotal,itemCount,peoples,noOfDiners, " +
 
                 if (storedFlag != null)
                 {
-                    int count = int.Parse(storedFlag.ToString());
-                    result = count;
+                    result = int.Parse(storedFlag.ToString());
                 }
             }
             catch

@@ -415,8 +415,7 @@ namespace ZalroDex.Service
                 #endregion
                 // A failed update skips payments, printing and the acknowledgement; dish lines
                 // already inserted stay.
-                int a= UpdateMaster(newMaster);
-                if (a < 0)
+                if (UpdateMaster(newMaster) < 0)
                 {
                     LogHelper.NotesToFile("生成码菜" + barCodeDish.ordernumber + "_" + "更新主表失败");
                     continue;

@@ -342,8 +342,7 @@ namespace ZalroDex.Service
                                 instorePaySuccessNotesTable += barCodeTablePayMxInfo.TableID + ",";
                                 if (GlobalData.SysParainfo.QRCodePrintReceipt == "1")
                                 {
-                                    List<salePayWayInfo> salePayWayInfoListtmp = payWays;
-                                    LptControl.PrintScanPaymentInfoPushDrawer(tableMaster, saleDetailInfoList, salePayWayInfoListtmp, false, false, true, false);
+                                    LptControl.PrintScanPaymentInfoPushDrawer(tableMaster, saleDetailInfoList, payWays, false, false, true, false);
                                 }
                                 PlayVoice.Speak(tableMaster.TableNo + "号桌台结账成功啦");
                                 if (GlobalData.SysParainfo.QRCodeClearTable == "1")
@@ -512,7 +511,7 @@ namespace ZalroDex.Service
 
             try
             {
-                count = (int)SqlDbUtils.execSqlInt(strSql);
+                count = SqlDbUtils.execSqlInt(strSql);
             }
             catch { }
 

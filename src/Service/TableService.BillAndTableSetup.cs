@@ -478,7 +478,7 @@ namespace ZalroDex.Service
             string sqlSelect = "select * from saleMaster where draworderflag=1 and sendflag=0 and SID=" + AppGlobal.SID.ToString();
             if (!string.IsNullOrWhiteSpace(masterIds))
             {
-                sqlSelect = sqlSelect + " and ID in (" + masterIds.ToString() + ")";
+                sqlSelect = sqlSelect + " and ID in (" + masterIds + ")";
             }
             return SqlDbUtils.ExecuteList<saleMasterInfo>(sqlSelect);
         }
@@ -496,7 +496,7 @@ namespace ZalroDex.Service
             }
             else
             {
-                sqlSelect = "select * from saleDetail where sendflag=0 and SID=" + AppGlobal.SID.ToString() + " and MasterID in (" + masterIds.ToString() + ") order by ServeNo,SubGroupID";
+                sqlSelect = "select * from saleDetail where sendflag=0 and SID=" + AppGlobal.SID.ToString() + " and MasterID in (" + masterIds + ") order by ServeNo,SubGroupID";
             }
             return SqlDbUtils.ExecuteList<saleDetailInfo>(sqlSelect);
         }

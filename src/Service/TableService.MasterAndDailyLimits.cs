@@ -129,7 +129,6 @@ namespace ZalroDex.Service
         public static bool TReplaceGQData(ObservableCollection<ProductWarnInfo> Data, string IsDel = "")
         {
             bool flag = false;
-            List<ProductWarnInfo> res = new List<ProductWarnInfo>();
             List<bool> results = new List<bool>();
 
             string statement = string.Empty;

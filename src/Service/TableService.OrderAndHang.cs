@@ -236,7 +236,6 @@ namespace ZalroDex.Service
                     //方便函数修改，给变量重新申请内存空间
                     detailList.AddRange(calledDetails);
                 }
-                List<saleDetailInfo> details_Print = new List<saleDetailInfo>();
                 List<saleDetailInfo> heldCallDetails = new List<saleDetailInfo>();
                 // The held lines must be read before ResetHandDishFlag clears them; in the other
                 // order, nothing would be found to print.

@@ -324,7 +324,6 @@ namespace ZalroDex.Service
             }
             else
             {
-                List<tableInfo> TmpSQLTable = new List<tableInfo>();
                 string SQL = "Select * From tableinfo Where LEN(Code)>0 And sid =" + Global.SID.ToString() + " order by Code";
                 return SqlDbUtils.ExecuteList<tableInfo>(SQL);
             }
@@ -460,11 +459,10 @@ namespace ZalroDex.Service
             }
             try
             {
-                string TmpSQL = TableService.TmpDeleteTableInfo;
                 SqlParameter[] parms = new SqlParameter[]{
                     new SqlParameter("@TmpTableID", tableId.ToString())
                 };
-                SqlDbUtils.ExecuteSql(TmpSQL, parms);
+                SqlDbUtils.ExecuteSql(TableService.TmpDeleteTableInfo, parms);
             }
             catch (Exception ex)
             {

@@ -132,7 +132,6 @@ namespace ZalroDex.Service
 
         public static List<saleMasterInfo> GetSqlMasterList()
         {
-            List<saleMasterInfo> list = new List<saleMasterInfo>();
             var sql = @"select * from saleMaster where IsDeleted=0 and sid =" + GlobalInfo.SID.ToString();
             return SqlDbUtils.ExecuteList<Entity.saleMasterInfo>(sql);
         }

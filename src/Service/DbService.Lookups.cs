@@ -273,10 +273,10 @@ namespace ZalroDex.Service
         /// When i is 0 the name comes from SboUser, otherwise from cysboUser. Returns null on
         /// failure or when no row matches.
         /// </summary>
-        public static string GetOperraterName(string code, int i = 0)
+        public static string GetOperraterName(string code, int userTable = 0)
         {
             string sql = string.Empty;
-            if (i == 0)
+            if (userTable == 0)
             {
                 sql = @"Select Uname from SboUser where Ucode=@code";
             }

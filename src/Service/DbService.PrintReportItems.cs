@@ -18,7 +18,7 @@ namespace ZalroDex.Service
        /// </summary>
        public static int HasImportRep()
        {
-           int i = 0;
+           int result = 0;
                     
            try
            {
@@ -35,7 +35,7 @@ namespace ZalroDex.Service
                        // returns 1 only when there are more than 100 rows.
                        if (count > 100)
                        {
-                           i = 1;
+                           result = 1;
                        }
                    }
                     
@@ -50,7 +50,7 @@ namespace ZalroDex.Service
                // released even when the query throws.
                DbUtils.Close();
            }
-           return i;
+           return result;
        }
 
        /// <summary>
@@ -60,7 +60,7 @@ namespace ZalroDex.Service
        /// </summary>
        public static int RepExist(string sRepName,int iTmpRepType)
        {
-           int i = 0;
+           int result = 0;
 
            try
            {
@@ -79,10 +79,10 @@ namespace ZalroDex.Service
                    // real count between 1 and 9999 reports the template as existing.
                    if (count > 0 && count < 10000)
                    {
-                       i = 0;
+                       result = 0;
                    }
                    else
-                       i = -1;
+                       result = -1;
                }
 
            }
@@ -91,13 +91,13 @@ namespace ZalroDex.Service
                Log.NotesToFile("rep Exist:" + ex.Message);
                // Any error also returns -1, so the caller sees a failed check the same way as a
                // missing template.
-               i = -1 ;
+               result = -1 ;
            }
            finally
            {
                DbUtils.Close();
            }
-           return i;
+           return result;
        }
 
        /// <summary>
@@ -274,7 +274,7 @@ namespace ZalroDex.Service
        public static int GetAreaMaxLines(string sRepName, int iTmpAreaSort)
        {
 
-           int i = 0;
+           int result = 0;
 
            try
            {
@@ -285,7 +285,7 @@ namespace ZalroDex.Service
                    // MAX over no rows gives a null value rather than no value. This check only
                    // catches a missing result.
                    if (o != null)
-                        i = int.Parse(o.ToString());
+                        result = int.Parse(o.ToString());
                }
            }
            catch (Exception ex)
@@ -299,7 +299,7 @@ namespace ZalroDex.Service
                DbUtils.Close();
            }
            // Returns 0 when the query fails.
-           return i;
+           return result;
        }
 
 

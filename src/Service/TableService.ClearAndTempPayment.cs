@@ -155,7 +155,7 @@ namespace ZalroDex.Service
             }
         }
 
-        public static int MealOrderFounding(tableInfo table, int i = 0)
+        public static int MealOrderFounding(tableInfo table, int skipOriginalProducts = 0)
         {
             // Works on a deep copy so the open-time adjustment below does not change the caller's
             // table object.
@@ -185,12 +185,12 @@ namespace ZalroDex.Service
             int result = 0;
             try
             {
-                // The bill serial is updated only after a row is inserted; with i other than 0 the
-                // original products are not generated.
+                // The bill serial is updated only after a row is inserted; with skipOriginalProducts
+                // other than 0 the original products are not generated.
                 if (SqlDbUtils.ExecuteSql(sql, parameterArray) > 0)
                 {
                     upSqlMasterServeId();
-                    if (i == 0)
+                    if (skipOriginalProducts == 0)
                     {
                         LogHelper.NotesToFile(StringCipher.Decode(-1639355269 ^ -1638962777) + tableCopy.TypeID);
                         GenOriginalProduct(tableCopy);

@@ -220,7 +220,7 @@ namespace ZalroDex.Service
         /// </summary>
         /// <param name="table"></param>
         /// <returns></returns>
-        public static int Founding(tableInfo table,int i=0)
+        public static int Founding(tableInfo table,int skipOriginalProducts=0)
         {
             // Work on a clone so the caller's table keeps its own OpenTime and other values.
             tableInfo row = table.DeepClone();
@@ -254,8 +254,8 @@ namespace ZalroDex.Service
                 if (SqlDbUtils.ExecuteSql(strSql, parameters) > 0)
                 {
                     upSqlMasterServeId();
-                    // A nonzero i skips adding the table type's default dishes.
-                    if (i == 0)
+                    // A nonzero skipOriginalProducts skips adding the table type's default dishes.
+                    if (skipOriginalProducts == 0)
                     {
                         GenOriginalProduct(row);
                     }

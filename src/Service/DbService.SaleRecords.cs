@@ -364,7 +364,7 @@ namespace ZalroDex.Service
                 foreach (var item in SaleDetailList)
                 {
                     // A memo belongs to a line when its DetailID equals the line's ID (the checkout
-                    // saves it so). A line with no matching memo keeps an empty memos.
+                    // saves it so). A line with no matching memo keeps an empty SaleMemoList.
                     var saleMemos = memos.FindAll((x) => x.MasterID == item.MasterID && x.DetailID == item.ID);
                     foreach(var memo in saleMemos)
                     {

@@ -34,8 +34,8 @@ namespace ZalroDex.Ui.Main
             foreach (var product in AddSuitProductList)
             {
                 var product1 = product;
-                // Components whose product is not found in tbU6vEy72l are skipped.
-                var suitProductInfo = tbU6vEy72l.FirstOrDefault((info) => info.ID == product1.ProductID);
+                // Components whose product is not found in allProducts are skipped.
+                var suitProductInfo = allProducts.FirstOrDefault((info) => info.ID == product1.ProductID);
                 if (suitProductInfo == null)
                 {
                     continue;
@@ -53,7 +53,7 @@ namespace ZalroDex.Ui.Main
                     SpecID = product.SpecID,
                     GoodsPriceOrg = product.PriceADD,
                     GoodsPrice = product.PriceADD,
-                    TempID = hq46QQA79l
+                    TempID = tempID
                 };
             }
 
@@ -73,12 +73,12 @@ namespace ZalroDex.Ui.Main
             // cannot get around it.
             if (listSource.Count() == 1 && TableService.IsEditNumFlag(listSource.First().productid))
             {
-                dPN6CNFfZq = false;
+                isQtyInputEnabled = false;
                 // The placeholder text doubles as the "empty" state. Every branch below compares
                 // against this exact string, so it must match everywhere it is used.
                 TxtGuqingCode.Text = "Shift+Insert 模糊搜索";
                 CMessageBox.Show("该菜品不能进行估清");
-                dPN6CNFfZq = true;
+                isQtyInputEnabled = true;
                 return;
             }
 
@@ -144,9 +144,9 @@ namespace ZalroDex.Ui.Main
                     // it does not trigger the chosen-row check.
                     if (TxtGuqingCode.Text == "Shift+Insert 模糊搜索")
                     {
-                        dPN6CNFfZq = false;
+                        isQtyInputEnabled = false;
                         TxtGuqingCode.Text = "";
-                        dPN6CNFfZq = true;
+                        isQtyInputEnabled = true;
                     }
 
                     scells = TxtGuqingCode.SelectionStart;
@@ -196,9 +196,9 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void TxtGuqingCode_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // dPN6CNFfZq is cleared around every programmatic Text change in this class, so those
+            // isQtyInputEnabled is cleared around every programmatic Text change in this class, so those
             // changes skip the checks below. Only typed or keypad input gets validated here.
-            if (!dPN6CNFfZq)
+            if (!isQtyInputEnabled)
             {
                 return;
             }
@@ -210,9 +210,9 @@ namespace ZalroDex.Ui.Main
             // again on its own change.
             if (result == 0)
             {
-                dPN6CNFfZq = false;
+                isQtyInputEnabled = false;
                 TxtGuqingCode.Text = "";
-                dPN6CNFfZq = true;
+                isQtyInputEnabled = true;
                 CMessageBox.Show("先取消之前的勾选!");
                 e.Handled = true;
             }
@@ -222,9 +222,9 @@ namespace ZalroDex.Ui.Main
             // cannot be marked sold out. The box is reset to the placeholder instead.
             if (listSource.Count() == 1 && TableService.IsEditNumFlag(listSource.First().productid))
             {
-                dPN6CNFfZq = false;
+                isQtyInputEnabled = false;
                 TxtGuqingCode.Text = "Shift+Insert 模糊搜索";
-                dPN6CNFfZq = true;
+                isQtyInputEnabled = true;
                 CMessageBox.Show("该菜品不能进行估清");
                 e.Handled = true;
             }
@@ -240,8 +240,8 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void btnAll_Click(object sender, RoutedEventArgs e)
         {
-            // Nv36JtY5FO is cleared for the bulk operation and set again at the end.
-            Nv36JtY5FO = false;
+            // isListSelectEnabled is cleared for the bulk operation and set again at the end.
+            isListSelectEnabled = false;
             // Sold-out data comes from the main machine when the table mode is Sqlite (1), and
             // otherwise from the sync request.
             string tableMode = BaseService.GetShowTableMode(GlobalData.SID);
@@ -284,9 +284,9 @@ namespace ZalroDex.Ui.Main
                                 InitProductTypeControls();
                                 ShowProductType();
                                 ShowAllProduct();
-                                dPN6CNFfZq = false;
+                                isQtyInputEnabled = false;
                                 TxtGuqingCode.Text = "";
-                                dPN6CNFfZq = true;
+                                isQtyInputEnabled = true;
                             }
                             else
                             {
@@ -315,11 +315,11 @@ namespace ZalroDex.Ui.Main
                             // happens on the UI thread.
                             ShowIntoGQNotesFile();
                         });
-                        // SGG6xqThow is cleared while AllCheck is reset, so the select-all handler
+                        // isAllCheckEnabled is cleared while AllCheck is reset, so the select-all handler
                         // ignores this programmatic change.
-                        SGG6xqThow = false;
+                        isAllCheckEnabled = false;
                         AllCheck.IsChecked = false;
-                        SGG6xqThow = true;
+                        isAllCheckEnabled = true;
                     }
                 }
                 else
@@ -350,9 +350,9 @@ namespace ZalroDex.Ui.Main
                                 InitProductTypeControls();
                                 ShowProductType();
                                 ShowAllProduct();
-                                dPN6CNFfZq = false;
+                                isQtyInputEnabled = false;
                                 TxtGuqingCode.Text = "";
-                                dPN6CNFfZq = true;
+                                isQtyInputEnabled = true;
                             }
                             else
                             {
@@ -375,9 +375,9 @@ namespace ZalroDex.Ui.Main
                         {
                             ShowIntoGQNotesFile();
                         });
-                        SGG6xqThow = false;
+                        isAllCheckEnabled = false;
                         AllCheck.IsChecked = false;
-                        SGG6xqThow = true;
+                        isAllCheckEnabled = true;
                     }
                 }
             }
@@ -385,7 +385,7 @@ namespace ZalroDex.Ui.Main
             {
                 CMessageBox.Show("请先选择菜品!");
             }
-            Nv36JtY5FO = true;
+            isListSelectEnabled = true;
 
             // Whatever the outcome, select-all is offered again and cancel-all is hidden.
             BtnAllChoose.Visibility = Visibility.Visible;

@@ -21,23 +21,23 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void listPanel_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // dPN6CNFfZq stays false for the whole handler and turns true only at the end, so
+            // isQtyInputEnabled stays false for the whole handler and turns true only at the end, so
             // anything triggered by the property changes below sees false.
-            dPN6CNFfZq = false;
-            if (Nv36JtY5FO)
+            isQtyInputEnabled = false;
+            if (isListSelectEnabled)
             {
-                // SGG6xqThow is held false only while AllCheck is unticked, then restored to true.
+                // isAllCheckEnabled is held false only while AllCheck is unticked, then restored to true.
                 // Keep this pair wrapped tightly around the assignment.
-                SGG6xqThow = false;
+                isAllCheckEnabled = false;
                 AllCheck.IsChecked = false;
-                SGG6xqThow = true;
+                isAllCheckEnabled = true;
 
                 if (((ListBox)sender).SelectedItem != null)
                     ((ProductWarnInfo)((ListBox)sender).SelectedItem).Selected = true;
                 if (AllCheck.IsChecked == false)
-                    dPN6CNFfZq = false;
+                    isQtyInputEnabled = false;
             }
-            dPN6CNFfZq = true;
+            isQtyInputEnabled = true;
 
             // Cancel-all is shown whenever at least one entry is selected; otherwise select-all is
             // shown.
@@ -58,20 +58,20 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void Check_Click(object sender, RoutedEventArgs e)
         {
-            dPN6CNFfZq = false;
-            if (Nv36JtY5FO)
+            isQtyInputEnabled = false;
+            if (isListSelectEnabled)
             {
-                if (!O4Y6bT4yCT)
+                if (!isSettingAllCheck)
                 {
-                    SGG6xqThow = false;
+                    isAllCheckEnabled = false;
                     AllCheck.IsChecked = false;
-                    SGG6xqThow = true;
+                    isAllCheckEnabled = true;
                 }
 
                 bool selected;
                 if (((CheckBox)sender).IsChecked == true)
                 {
-                    P8f6q3WixG = false;
+                    isRowCheckEnabled = false;
                     // The Tag must parse as a long, or long.Parse throws.
                     selected = lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
                     if (selected == true)
@@ -83,17 +83,17 @@ namespace ZalroDex.Ui.Main
                         ListSource.Where(p => p.productid.ToString() == ((CheckBox)sender).Tag.ToString()).First().IsWarnChange = true;
                     else
                         ListSource.Where(p => p.specid == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsWarnChange = true;
-                    P8f6q3WixG = true;
+                    isRowCheckEnabled = true;
 
                     if (AllCheck.IsChecked == false)
-                        dPN6CNFfZq = false;
+                        isQtyInputEnabled = false;
                 }
             }
             // Focus returns to the code box with the caret at the end, so the next typed code
             // continues there.
             TxtGuqingCode.Focus();
             TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
-            dPN6CNFfZq = true;
+            isQtyInputEnabled = true;
 
             if (ListSource.Where(p => p.Selected).Count() > 0)
             {
@@ -112,20 +112,20 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void BtnDelete_Click(object sender, RoutedEventArgs e)
         {
-            dPN6CNFfZq = false;
+            isQtyInputEnabled = false;
             //全选取消
-            if (!O4Y6bT4yCT)
+            if (!isSettingAllCheck)
             {
-                SGG6xqThow = false;
+                isAllCheckEnabled = false;
                 AllCheck.IsChecked = false;
-                SGG6xqThow = true;
+                isAllCheckEnabled = true;
             }
 
             bool selected;
             // Only an untick changes data; a tick only resets AllCheck and the search box.
             if (((CheckBox)sender).IsChecked == false)
             {
-                P8f6q3WixG = false;
+                isRowCheckEnabled = false;
                 selected = lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).Count() > 0;
                 if (selected == true)
                     lstSource.Where(p => p.ID == long.Parse(((CheckBox)sender).Tag.ToString())).First().IsSelected = false;
@@ -150,7 +150,7 @@ namespace ZalroDex.Ui.Main
             }
             // The typed code is cleared after every click, ticked or not.
             TxtGuqingCode.Text = null;
-            dPN6CNFfZq = true;
+            isQtyInputEnabled = true;
 
             if (ListSource.Where(p => p.Selected).Count() > 0)
             {
@@ -205,15 +205,15 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void BtnAllCheck_Click(object sender, RoutedEventArgs e)
         {
-            dPN6CNFfZq = false;
-            P8f6q3WixG = false;
-            if (Nv36JtY5FO)
+            isQtyInputEnabled = false;
+            isRowCheckEnabled = false;
+            if (isListSelectEnabled)
             {
-                if (!O4Y6bT4yCT)
+                if (!isSettingAllCheck)
                 {
-                    SGG6xqThow = false;
+                    isAllCheckEnabled = false;
                     AllCheck.IsChecked = false;
-                    SGG6xqThow = true;
+                    isAllCheckEnabled = true;
                 }
 
                 foreach (ProductWarnInfo info in ListSource)
@@ -239,8 +239,8 @@ namespace ZalroDex.Ui.Main
             }
             TxtGuqingCode.Focus();
             TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
-            P8f6q3WixG = true;
-            dPN6CNFfZq = true;
+            isRowCheckEnabled = true;
+            isQtyInputEnabled = true;
 
             // The buttons switch only when the list has entries; an empty list leaves both buttons
             // as they were.
@@ -256,15 +256,15 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void BtnAllCancel_Click(object sender, RoutedEventArgs e)
         {
-            dPN6CNFfZq = false;
-            P8f6q3WixG = false;
-            if (Nv36JtY5FO)
+            isQtyInputEnabled = false;
+            isRowCheckEnabled = false;
+            if (isListSelectEnabled)
             {
-                if (!O4Y6bT4yCT)
+                if (!isSettingAllCheck)
                 {
-                    SGG6xqThow = false;
+                    isAllCheckEnabled = false;
                     AllCheck.IsChecked = false;
-                    SGG6xqThow = true;
+                    isAllCheckEnabled = true;
                 }
 
                 // The loop walks a copy because IsNew entries are removed from ListSource inside
@@ -308,8 +308,8 @@ namespace ZalroDex.Ui.Main
             }
             TxtGuqingCode.Focus();
             TxtGuqingCode.SelectionStart = TxtGuqingCode.Text.Length;
-            P8f6q3WixG = true;
-            dPN6CNFfZq = true;
+            isRowCheckEnabled = true;
+            isQtyInputEnabled = true;
 
             // Select-all is always shown afterwards, since every selected entry has been either
             // unticked or removed.
@@ -322,7 +322,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            dPN6CNFfZq = false;
+            isQtyInputEnabled = false;
             // A Grid with a ToolTip takes the tick path; without one it takes the untick path.
             if ((((Grid)sender).ToolTip != null))
             {
@@ -391,7 +391,7 @@ namespace ZalroDex.Ui.Main
                 }
                 TxtGuqingCode.Text = null;
             }
-            dPN6CNFfZq = true;
+            isQtyInputEnabled = true;
         }
 
         /// <summary>

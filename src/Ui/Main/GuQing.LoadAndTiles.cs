@@ -36,15 +36,15 @@ namespace ZalroDex.Ui.Main
         private bool isLoadWarn = true;             //用于判断是否查询商品预警记录
         private bool isBusy = false;
         private bool isChanged = false;
-        private bool Nv36JtY5FO = true;             //列表选择事件可用
-        private bool SGG6xqThow = true;             //全选框事件可用
-        private bool dPN6CNFfZq = true;             //数量输入事件可用
-        private bool O4Y6bT4yCT = false;            //全选设置中
-        private bool P8f6q3WixG = true;
-        private bool ikv6uimci7 = false;            //当前页商品已全部添加
-        private bool iES6gcWXq5 = true;             //首次加载商品
-        private List<productInfo> tbU6vEy72l = new List<productInfo>(); //所有商品
-        private long hq46QQA79l;
+        private bool isListSelectEnabled = true;             //列表选择事件可用
+        private bool isAllCheckEnabled = true;             //全选框事件可用
+        private bool isQtyInputEnabled = true;             //数量输入事件可用
+        private bool isSettingAllCheck = false;            //全选设置中
+        private bool isRowCheckEnabled = true;
+        private bool isPageProductsAdded = false;            //当前页商品已全部添加
+        private bool isFirstProductLoad = true;             //首次加载商品
+        private List<productInfo> allProducts = new List<productInfo>(); //所有商品
+        private long tempID;
         private string inputProductCode = string.Empty;
         public virtual string InputProductCode
         {

@@ -22,11 +22,11 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void BtnSave_Click(object sender, RoutedEventArgs e)
         {
-            // Nv36JtY5FO stays false for the whole save and is set back to true only at the end,
+            // isListSelectEnabled stays false for the whole save and is set back to true only at the end,
             // after the list has been rebuilt.
-            Nv36JtY5FO = false;
+            isListSelectEnabled = false;
             // When more than one row is selected, staff must confirm that one value applies to all
-            // of them. Answering No leaves the method before any change, and Nv36JtY5FO is not
+            // of them. Answering No leaves the method before any change, and isListSelectEnabled is not
             // restored.
             if(ListSource.Where(x=>x.Selected).Count() > 1)
             {
@@ -49,7 +49,7 @@ namespace ZalroDex.Ui.Main
             savelist = currectList.ToObservableCollection();
 			//根据ListSource包含的信息修改savelist
 
-			if (dPN6CNFfZq)
+			if (isQtyInputEnabled)
             {
                 if (savelist.Where(x => x.Selected).Count() == 1)
                 {
@@ -136,18 +136,18 @@ namespace ZalroDex.Ui.Main
                     }
                 }
 
-                // AllCheck_Click only changes selections while SGG6xqThow is true. It is held
+                // AllCheck_Click only changes selections while isAllCheckEnabled is true. It is held
                 // false while the box is unticked, so resetting it clears no rows.
-                SGG6xqThow = false;
+                isAllCheckEnabled = false;
                 AllCheck.IsChecked = false;
-                SGG6xqThow = true;
+                isAllCheckEnabled = true;
             }
             else
             { 
                 CMessageBox.Show("请选中需要，备货数量进行设置的商品!");
             }
 
-            Nv36JtY5FO = true;
+            isListSelectEnabled = true;
 
             // ListSource may have been replaced by GQInit, so the layout width is applied again
             // and the list is rebound.
@@ -169,11 +169,11 @@ namespace ZalroDex.Ui.Main
             this.ListSource = savelist.ToObservableCollection();
             this.InitProductControls(curPageIndex, PageCount);
             this.ShowProduct();
-            // dPN6CNFfZq is false only while the text box is cleared. The save's edit block runs
+            // isQtyInputEnabled is false only while the text box is cleared. The save's edit block runs
             // only when it is true.
-            dPN6CNFfZq = false;
+            isQtyInputEnabled = false;
             TxtGuqingCode.Text = "";
-            dPN6CNFfZq = true;
+            isQtyInputEnabled = true;
             foreach (ProductWarnInfo p in ListSource)
             {
                 p.Update = false;
@@ -203,13 +203,13 @@ namespace ZalroDex.Ui.Main
         }
 
         /// <summary>
-        /// Ticking or unticking sets every bound row. O4Y6bT4yCT is true only while those rows
+        /// Ticking or unticking sets every bound row. isSettingAllCheck is true only while those rows
         /// change.
         /// </summary>
         private void AllCheck_Click(object sender, RoutedEventArgs e)
         {
-			O4Y6bT4yCT = true;
-			if (this.SGG6xqThow)
+			isSettingAllCheck = true;
+			if (this.isAllCheckEnabled)
 			{
 				if (AllCheck.IsChecked == true)
 				{
@@ -226,7 +226,7 @@ namespace ZalroDex.Ui.Main
 					}
 				}
 			}
-			O4Y6bT4yCT = false;
+			isSettingAllCheck = false;
 			// The button shown depends on whether any row is still selected, not on the tick
 			// state.
 			if (ListSource.Where(x => x.Selected).Count() > 0)
@@ -243,12 +243,12 @@ namespace ZalroDex.Ui.Main
 
 
         /// <summary>
-        /// Each click toggles by ikv6uimci7. The first click adds every product tile shown in
+        /// Each click toggles by isPageProductsAdded. The first click adds every product tile shown in
         /// ShowPanel to the list, and the next click deselects or removes them.
         /// </summary>
         private void ImgProduct_Click(object sender, RoutedEventArgs e)
         {
-            if (!ikv6uimci7)
+            if (!isPageProductsAdded)
             {
                 foreach (UserControl c in ShowPanel.Children)
                 {
@@ -358,7 +358,7 @@ namespace ZalroDex.Ui.Main
 				// added rows are in view.
 				OrderScroller.ScrollToVerticalOffset(height);
 
-				ikv6uimci7 = true;
+				isPageProductsAdded = true;
             }
             else
             {
@@ -436,7 +436,7 @@ namespace ZalroDex.Ui.Main
                 OrderScroller.ScrollToVerticalOffset(height);
 
 
-                ikv6uimci7 = false;
+                isPageProductsAdded = false;
             }
             //将按钮都弄回到默认位置
 

@@ -284,20 +284,20 @@ namespace ZalroDex.Ui.Main
                                     ListSource.Remove(ListSource.Where(Pi => Pi.specid == ps.ID).First());
                                 }
                             }
-                            // Nv36JtY5FO is set false and then true with nothing in between, so
+                            // isListSelectEnabled is set false and then true with nothing in between, so
                             // the list ends with it true either way.
-                            Nv36JtY5FO = false;
+                            isListSelectEnabled = false;
 
-                            Nv36JtY5FO = true;
+                            isListSelectEnabled = true;
                         }
                         else
                         {
                             // Reselecting a spec relies on its entry already being in the list;
                             // First() throws otherwise.
                             ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = true;
-                            Nv36JtY5FO = false;
+                            isListSelectEnabled = false;
                             ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = true;
-                            Nv36JtY5FO = true;
+                            isListSelectEnabled = true;
 
                         }
                     }
@@ -342,18 +342,18 @@ namespace ZalroDex.Ui.Main
         private void pageUp_MouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
             //向上滚动
-            Nv36JtY5FO = false;
-            // SGG6xqThow is cleared while AllCheck is reset, likely so the checkbox handler
+            isListSelectEnabled = false;
+            // isAllCheckEnabled is cleared while AllCheck is reset, likely so the checkbox handler
             // ignores this change; it is set again straight after.
-            SGG6xqThow = false;
+            isAllCheckEnabled = false;
             AllCheck.IsChecked = false;
-            SGG6xqThow = true;
+            isAllCheckEnabled = true;
             double lastoffset = OrderScroller.VerticalOffset;
             double viewheight = OrderScroller.ViewportHeight;
             // Scrolls by one visible height; ScrollViewer clamps offsets outside the content.
             OrderScroller.ScrollToVerticalOffset(lastoffset - viewheight);
 
-            Nv36JtY5FO = true;
+            isListSelectEnabled = true;
         }
 
         /// <summary>
@@ -362,15 +362,15 @@ namespace ZalroDex.Ui.Main
         private void pagedowm_MouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
             //向下滚动
-            Nv36JtY5FO = false;
-            SGG6xqThow = false;
+            isListSelectEnabled = false;
+            isAllCheckEnabled = false;
             AllCheck.IsChecked = false;
-            SGG6xqThow = true;
+            isAllCheckEnabled = true;
             double lastoffset = OrderScroller.VerticalOffset;
             double viewheight = OrderScroller.ViewportHeight;
             OrderScroller.ScrollToVerticalOffset(lastoffset + viewheight);
 
-            Nv36JtY5FO = true;
+            isListSelectEnabled = true;
         }
 
         /// <summary>
@@ -532,21 +532,21 @@ namespace ZalroDex.Ui.Main
             CategoriesInfoTemp.IsSelected = true;
             lstSource = DbService.QueryProducts(CategoriesInfoTemp.SPID, false);
             // GoodsName is filled from Name only on the first load; the flag is then cleared.
-            if (iES6gcWXq5)
+            if (isFirstProductLoad)
             {
                 foreach (var p in lstSource)
                 {
                     p.GoodsName = p.Name;
                 }
-                iES6gcWXq5 = false;
+                isFirstProductLoad = false;
             }
             curPageIndex = 0;
             ProductPageinit();
             InitProductControls(curPageIndex, PageCount);
             ShowProduct();
-            // tbU6vEy72l is refilled with the full product list each time all products are shown.
-            tbU6vEy72l.Clear();
-            tbU6vEy72l.AddRange(lstSource);
+            // allProducts is refilled with the full product list each time all products are shown.
+            allProducts.Clear();
+            allProducts.AddRange(lstSource);
         }
         void ProductPageinit()
         {

@@ -7,10 +7,10 @@ using Aliyun.OSS.Util;
 
 namespace ZalroDex.Service {
     public class AliyunOSSService : NewClass {
-        private static string zcge2d8UFh = "https://oss-cn-shenzhen.aliyuncs.com";
-        private static string jwTeGFgaUu = "YOUR_ACCESS_KEY_ID";
-        private static string GGHeiY3OJY = "YOUR_ACCESS_KEY_SECRET";
-        private static string NyXe7yevsI = "preview-device-image";
+        private static string endpoint = "https://oss-cn-shenzhen.aliyuncs.com";
+        private static string accessKeyId = "YOUR_ACCESS_KEY_ID";
+        private static string accessKeySecret = "YOUR_ACCESS_KEY_SECRET";
+        private static string bucketName = "preview-device-image";
         public static string FOLDER = "pos-set";
 
         /// <param name="filepath">本地文件路径</param>
@@ -19,10 +19,10 @@ namespace ZalroDex.Service {
             // Returns 1 on success and 0 on failure; failures are shown in a message box instead
             // of being thrown.
             int result = 0;
-            var client = new OssClient(zcge2d8UFh, jwTeGFgaUu, GGHeiY3OJY);
+            var client = new OssClient(endpoint, accessKeyId, accessKeySecret);
             try {
                 // Uploads to the fixed bucket under the given key.
-                client.PutObject(NyXe7yevsI, key, filepath);
+                client.PutObject(bucketName, key, filepath);
                 result = 1;
             } catch (Exception e) {
                 CMessageBox.Show("上传图片失败：" + e.Message);
@@ -34,7 +34,7 @@ namespace ZalroDex.Service {
         /// <param name="key">文件名称</param>
         public static int UpLoadFileWithMD5(string filepath, string key) {
             int result = 0;
-            var client = new OssClient(zcge2d8UFh, jwTeGFgaUu, GGHeiY3OJY);
+            var client = new OssClient(endpoint, accessKeyId, accessKeySecret);
             try {
                 // Returns 1 or 0 the same way as UpLoadFile.
                 string md5 = null;
@@ -51,7 +51,7 @@ namespace ZalroDex.Service {
 
                 // With ContentMd5 set, OSS checks the received bytes against the hash and rejects
                 // the upload on mismatch.
-                client.PutObject(NyXe7yevsI, key, filepath, metadata);
+                client.PutObject(bucketName, key, filepath, metadata);
                 result = 1;
             } catch (Exception e) {
                 CMessageBox.Show("上传图片失败：" + e.Message);

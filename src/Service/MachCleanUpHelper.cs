@@ -9,7 +9,7 @@ using System.Data;
 using System.Data.SQLite;
 
 using System.Runtime.CompilerServices;
-namespace Xb22xAAgh4S6Q9KUSeO
+namespace ZalroDex.Service
 {
     /// <summary>
     /// Wipes local database tables on request from a machine record, logs each step to file, and

@@ -22,7 +22,7 @@ namespace ZalroDex.Service
         /// business records only. Any other values run no statements, commit an empty transaction
         /// and send no report.
         /// </summary>
-        public static void CleanUpLocalData(machInfo _maxNO)
+        public static void CleanUpLocalData(machInfo mach)
         {
             // The outer try catches failures outside the inner one, such as opening the
             // connection, starting the transaction, committing, or reporting to the server. Each
@@ -40,7 +40,7 @@ namespace ZalroDex.Service
                     // The master data block is written as pairs: one log line, then one statement.
                     // The log lines go to file immediately, so the log can record steps that a
                     // later rollback undoes.
-                    if (_maxNO.CleanUp_ALL == 1L)
+                    if (mach.CleanUp_ALL == 1L)
                     {
                         // Two log lines come before the first statement: one for the whole cleanup
                         // and one for the first step.
@@ -101,7 +101,7 @@ namespace ZalroDex.Service
                     }
                     // A full cleanup falls through to here as well, so business records are always
                     // cleared together with master data.
-                    if (_maxNO.CleanUp_ALL == 1L || _maxNO.CleanUp_YW == 1L)
+                    if (mach.CleanUp_ALL == 1L || mach.CleanUp_YW == 1L)
                     {
                         LogHelper.NotesToFile(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1237288466 ^ -1237042396));
                         LogHelper.NotesToFile(XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(-1028686033 << 4 ^ 720620386));
@@ -145,11 +145,11 @@ namespace ZalroDex.Service
                 transaction.Commit();
                 // The server is told about the cleanup only after the local commit. If the report
                 // fails, the local data stays deleted.
-                if (_maxNO.CleanUp_ALL == 1L || _maxNO.CleanUp_YW == 1L)
+                if (mach.CleanUp_ALL == 1L || mach.CleanUp_YW == 1L)
                 {
                     // A non-blank return value is treated as a failure text from the server. A
                     // null, empty or whitespace value counts as success and shows nothing.
-                    string value = ClientSynRequest.UpdateMachClearUp(_maxNO);
+                    string value = ClientSynRequest.UpdateMachClearUp(mach);
                     if (!string.IsNullOrWhiteSpace(value))
                     {
                         // The server's text is added to the log line, so the log keeps the reason

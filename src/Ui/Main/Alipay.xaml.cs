@@ -148,8 +148,8 @@ namespace ZalroDex.Ui.Main
 
         private void Confirm(object sender, RoutedEventArgs e)
         {
-            string tmpstr = TxtAliPayNo.Text.Trim();
-            if (gawechatPayNo == tmpstr)
+            string payCode = TxtAliPayNo.Text.Trim();
+            if (gawechatPayNo == payCode)
             {
                 if (!string.IsNullOrWhiteSpace(tmpID))
                 {
@@ -194,9 +194,9 @@ namespace ZalroDex.Ui.Main
                     }
 
                     //1.进行付款
-                    bool hasok = false;
-                    hasok = AliPay_pay(GlobalData.main.BillNo, total);
-                    if (hasok)
+                    bool paid = false;
+                    paid = AliPay_pay(GlobalData.main.BillNo, total);
+                    if (paid)
                     {
                         //更新实收
                         GlobalData.payment.SalePayWay.PayAmt = total;
@@ -209,7 +209,7 @@ namespace ZalroDex.Ui.Main
                         Close();
                     }
                 }
-                gawechatPayNo = tmpstr;
+                gawechatPayNo = payCode;
                 t14count = 0;
             }
         }
@@ -236,10 +236,10 @@ namespace ZalroDex.Ui.Main
                 }
                 TxtAliPayNo.Text = InputCode;
                 string payway = PaymentService.CheckPayWay(InputCode);
-                bool hasok = false;
+                bool paid = false;
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua || BaseService.PaymentPlatform == EnumPaymentPlatform.NorvaNo)
                 {
-                    hasok = AliPay_pay(GlobalData.main.BillNo, total);
+                    paid = AliPay_pay(GlobalData.main.BillNo, total);
                 }
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
                 {
@@ -329,13 +329,13 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            int ok = BaseService.CloseOrder(wxOrderNo, third_order_id);
-            if (ok > 0)
+            int closeResult = BaseService.CloseOrder(wxOrderNo, third_order_id);
+            if (closeResult > 0)
             {
             }
             else
             {
-                if (ok == -4008)
+                if (closeResult == -4008)
                 {
                     LogTextHelper.NotesToFile("退出支付过程中查询到付款成功,进入判断");
                     OnPayOK(wxOrderNo, third_order_id);
@@ -366,7 +366,7 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 decimal ChangeAmt = SurplusAmt - TotalAmount;
-                salePayWayInfo v = new salePayWayInfo
+                salePayWayInfo salePayWay = new salePayWayInfo
                 {
                     PayID = r.ID,
                     PayName = r.Name,
@@ -385,14 +385,14 @@ namespace ZalroDex.Ui.Main
                 GlobalData.payment.SaleMaster.Amt = TotalAmount;
                 if (member != null)
                 {
-                    v.MemberID = member.ID;
-                    v.CardNo = member.CardNo;
-                    v.Voucher = member.CardNo;
+                    salePayWay.MemberID = member.ID;
+                    salePayWay.CardNo = member.CardNo;
+                    salePayWay.Voucher = member.CardNo;
                 }
                 GlobalData.payment.SaleMaster.RRAmt = SurplusAmt;
                 GlobalData.payment.SaleMaster.ChangeAmt = ChangeAmt;
                 GlobalData.payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-                GlobalData.payment.SalePayWayList.Add(v);
+                GlobalData.payment.SalePayWayList.Add(salePayWay);
                 GlobalData.payment.UpdatePaymentDB();
                 PoleDisplayer.Display(ChangeAmt.ToString(), PoleDisplayType.Change);
                 LptControl.PrintPaymentInfoPushDrawer(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(), GlobalData.payment.SalePayWayList.ToList(), false, false, true, false);
@@ -416,10 +416,10 @@ namespace ZalroDex.Ui.Main
 
         private void LeshuaConfirmButton_Click(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
                 PayWayInfo.ShortKey = wxOrderNo;
@@ -429,10 +429,10 @@ namespace ZalroDex.Ui.Main
 
         private void AliYunPayConfirmButton_Click(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
                 PayWayInfo.ShortKey = wxOrderNo;
@@ -445,8 +445,8 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private bool AliPay_pay(string billNo, decimal amount)
         {
-            TimeOutService tos = new TimeOutService(35);
-            bool b = false;
+            TimeOutService timeOut = new TimeOutService(35);
+            bool paid = false;
             long SID = GlobalData.SID;
             string WoSaiTerminalSN = BaseService.GetWoSaiTerminalSN(SID);
             string WoSaiTerminalKey = BaseService.GetWoSaiTerminalKey(SID);
@@ -478,15 +478,15 @@ namespace ZalroDex.Ui.Main
                 return false;
             }
 
-            string tmpstr = TxtAliPayNo.Text.Trim();
+            string payCode = TxtAliPayNo.Text.Trim();
 
-            if (string.IsNullOrWhiteSpace(tmpstr))
+            if (string.IsNullOrWhiteSpace(payCode))
             {
                 Tips = Constants.PayPleaseInput;
                 return false;
             }
 
-            if (tmpstr.Length < 18)
+            if (payCode.Length < 18)
             {
                 Tips = Constants.PaymentPayCodeErrorWarning;
                 return false;
@@ -509,17 +509,17 @@ namespace ZalroDex.Ui.Main
                     return false;
             }
 
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = PaymentService.CheckPayWay(yourcode);
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = PaymentService.CheckPayWay(authCode);
             gawechat = payway;
 
-            PaymentService.PaymentResult ret = PaymentService.ShowQianBaV2_pay(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, "", payway);
+            PaymentService.PaymentResult ret = PaymentService.ShowQianBaV2_pay(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, "", payway);
             Tips = ret.Message;
             //网络问题查下
             if (!ret.Success)
             {
-                b = false;//标识付款是否成功
-                if (tos.isTimeOut() || ret.ErrorCode == "10003")//超时或未知错误
+                paid = false;//标识付款是否成功
+                if (timeOut.isTimeOut() || ret.ErrorCode == "10003")//超时或未知错误
                 {
                     //过程查询
                     PaymentService.PaymentResult resultQuery = PaymentService.ShowQianBav2_query("", billNo, true);
@@ -527,30 +527,30 @@ namespace ZalroDex.Ui.Main
                     {
                         if (resultQuery.OrderStatus == "2")//付款成功
                         {
-                            b = true;
+                            paid = true;
                             ret = resultQuery;
                             Tips = "付款成功";
                         }
                         else if (resultQuery.OrderStatus == "3")//付款失败
                         {
                             //直接关单
-                            PaymentService.PaymentResult resultCancle = PaymentService.ShowQianBav2_cancel(resultQuery.OrderNo, "");
+                            PaymentService.PaymentResult cancelResult = PaymentService.ShowQianBav2_cancel(resultQuery.OrderNo, "");
                         }
                         if (resultQuery.OrderStatus == "1" && ret.ErrorCode == "10003")
                         {
                             //重新支付
-                            string tmpstring = billNo + "-" + DateTime.Now.TimeOfDay.ToString(@"hhmmss");
-                            PaymentService.PaymentResult retRePay = PaymentService.ShowQianBaV2_pay(tmpstring, Convert.ToInt32(amount * 100m).ToString(), yourcode, "", payway);
+                            string rePayBillNo = billNo + "-" + DateTime.Now.TimeOfDay.ToString(@"hhmmss");
+                            PaymentService.PaymentResult retRePay = PaymentService.ShowQianBaV2_pay(rePayBillNo, Convert.ToInt32(amount * 100m).ToString(), authCode, "", payway);
                             if (retRePay.Success)
                             {
                                 ret = retRePay;
-                                b = true;
+                                paid = true;
                             }
                         }
                     }
                 }
 
-                if (!b)//失败时
+                if (!paid)//失败时
                 {
                     if (ret.IsWebException)
                     {
@@ -564,10 +564,10 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                b = true;
+                paid = true;
             }
 
-            if (b)
+            if (paid)
             {
                 switch (payway)
                 {
@@ -610,18 +610,18 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            return b;
+            return paid;
         }
 
         #region leshua
 
         private void LeshuaPay(string billNo, decimal amount)
         {
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = LeshuaService.CheckPayWay(yourcode);
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = LeshuaService.CheckPayWay(authCode);
             gawechat = payway;
 
-            LeshuaService.LeshuaPaymentResult ret = LeshuaService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, payway);
+            LeshuaService.LeshuaPaymentResult ret = LeshuaService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
             if (ret.Success)
             {
@@ -638,8 +638,8 @@ namespace ZalroDex.Ui.Main
                     LoadingWait wait = new LoadingWait("请稍后，正在等待客户确认付款状态", false, true, 60, false);
                     wait.BWAsyn.DoWork += Leshua_DoWork;
                     wait.RunBWAsyn();
-                    bool? dlg = wait.ShowDialog();
-                    if (dlg == true)
+                    bool? waitResult = wait.ShowDialog();
+                    if (waitResult == true)
                     {
                         if (wait.GetResultObject() != null)
                         {
@@ -672,9 +672,9 @@ namespace ZalroDex.Ui.Main
         private void sqbCounterPay(object sender, EventArgs e)
         {
             counter.Stop();
-            bool hasok = false;
-            hasok = AliPay_pay(GlobalData.main.BillNo, total);
-            if (hasok)
+            bool paid = false;
+            paid = AliPay_pay(GlobalData.main.BillNo, total);
+            if (paid)
             {
                 PayWayInfo.Voucher = InputCode;
                 PayWayInfo.wx_trade = wxOrderNo;
@@ -703,22 +703,22 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    LeshuaService.LeshuaPaymentResult quiryresult = LeshuaService.PayQuery(third_order_id);
-                    if (quiryresult.Success)
+                    LeshuaService.LeshuaPaymentResult queryResult = LeshuaService.PayQuery(third_order_id);
+                    if (queryResult.Success)
                     {
-                        if (quiryresult.status != 0)
+                        if (queryResult.status != 0)
                         {
-                            if (quiryresult.status == 8)//付款失败
+                            if (queryResult.status == 8)//付款失败
                             {
                                 e.Cancel = true;
                                 PlayVoice.PlayWavFile(PlayVoice.WeiZhiFuBillStatus.PayFail);
-                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + quiryresult.Message);
-                                Tips = quiryresult.Message;
+                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + queryResult.Message);
+                                Tips = queryResult.Message;
                                 break;
                             }
-                            else if (quiryresult.status == 2)//付款成功
+                            else if (queryResult.status == 2)//付款成功
                             {
-                                e.Result = quiryresult;
+                                e.Result = queryResult;
                                 break;
                             }
                         }
@@ -1027,11 +1027,11 @@ namespace ZalroDex.Ui.Main
 
         private void NorvaNoPay(string billNo, decimal amount)
         {
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = NorvaNoService.CheckPayWay(yourcode);
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = NorvaNoService.CheckPayWay(authCode);
             gawechat = payway;
 
-            NorvaNoService.NorvaNoResult ret = NorvaNoService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, payway);
+            NorvaNoService.NorvaNoResult ret = NorvaNoService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
             if (ret.Success)
             {
@@ -1048,8 +1048,8 @@ namespace ZalroDex.Ui.Main
                     LoadingWait wait = new LoadingWait("请稍后，正在等待客户确认付款状态", false, true, 60, false);
                     wait.BWAsyn.DoWork += NorvaNo_DoWork;
                     wait.RunBWAsyn();
-                    bool? dlg = wait.ShowDialog();
-                    if (dlg == true)
+                    bool? waitResult = wait.ShowDialog();
+                    if (waitResult == true)
                     {
                         if (wait.GetResultObject() != null)
                         {
@@ -1159,22 +1159,22 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    NorvaNoService.NorvaNoResult quiryresult = NorvaNoService.PayQuery(third_order_id);
-                    if (quiryresult.Success)
+                    NorvaNoService.NorvaNoResult queryResult = NorvaNoService.PayQuery(third_order_id);
+                    if (queryResult.Success)
                     {
-                        if (quiryresult.status != 0)
+                        if (queryResult.status != 0)
                         {
-                            if (quiryresult.status == 8)//付款失败
+                            if (queryResult.status == 8)//付款失败
                             {
                                 e.Cancel = true;
                                 PlayVoice.PlayWavFile(PlayVoice.WeiZhiFuBillStatus.PayFail);
-                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + quiryresult.Message);
-                                Tips = quiryresult.Message;
+                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + queryResult.Message);
+                                Tips = queryResult.Message;
                                 break;
                             }
-                            else if (quiryresult.status == 2)//付款成功
+                            else if (queryResult.status == 2)//付款成功
                             {
-                                e.Result = quiryresult;
+                                e.Result = queryResult;
                                 break;
                             }
                         }
@@ -1194,10 +1194,10 @@ namespace ZalroDex.Ui.Main
 
         private void gawzshopPay(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
             }
@@ -1210,9 +1210,9 @@ namespace ZalroDex.Ui.Main
                 Tips = Constants.PaymentHigherZero;
                 return;
             }
-            bool hasok = false;
-            hasok = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
-            if (hasok)
+            bool paid = false;
+            paid = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
+            if (paid)
             {
                 //更新实收
                 paywayInfo payway = PayWayInfo;

@@ -104,10 +104,10 @@ namespace ZalroDex.Ui.Main
         public bool paying = false;
         public int GetPayNoType = 0;
         private DispatcherTimer counter = new DispatcherTimer();
-        private int t14count = 0;
-        private string tmpID = "";
-        private string gawechat = "";
-        private string gawechatPayNo = "";
+        private int queryCount = 0;
+        private string pendingClientSN = "";
+        private string payWayCode = "";
+        private string lastPayCode = "";
         public bool PayOKFlag = false;
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace ZalroDex.Ui.Main
                     LeshuaService.LeshuaPaymentResult paymentResult = new LeshuaService.LeshuaPaymentResult();
                     paymentResult.leshua_order_id = orderNo;
                     paymentResult.third_order_id = clientSN;
-                    paymentResult.payway = gawechat;
+                    paymentResult.payway = payWayCode;
                     Pay(paymentResult);
                     this.Close();
                     break;
@@ -132,7 +132,7 @@ namespace ZalroDex.Ui.Main
                     NorvaNoService.NorvaNoResult norvaNoResult = new NorvaNoService.NorvaNoResult();
                     norvaNoResult.leshua_order_id = orderNo;
                     norvaNoResult.third_order_id = clientSN;
-                    norvaNoResult.payway = gawechat;
+                    norvaNoResult.payway = payWayCode;
                     Pay(norvaNoResult);
                     this.Close();
                     break;
@@ -140,7 +140,7 @@ namespace ZalroDex.Ui.Main
                     PaymentService.PaymentResult paymentResultSqb = new PaymentService.PaymentResult();
                     paymentResultSqb.OrderNo = orderNo;
                     paymentResultSqb.ClientSN = clientSN;
-                    paymentResultSqb.PayWay = gawechat;
+                    paymentResultSqb.PayWay = payWayCode;
                     Pay(paymentResultSqb);
                     break;
             }
@@ -149,9 +149,9 @@ namespace ZalroDex.Ui.Main
         private void Confirm(object sender, RoutedEventArgs e)
         {
             string payCode = TxtAliPayNo.Text.Trim();
-            if (gawechatPayNo == payCode)
+            if (lastPayCode == payCode)
             {
-                if (!string.IsNullOrWhiteSpace(tmpID))
+                if (!string.IsNullOrWhiteSpace(pendingClientSN))
                 {
                     QueryPay(null, null);
                 }
@@ -209,8 +209,8 @@ namespace ZalroDex.Ui.Main
                         Close();
                     }
                 }
-                gawechatPayNo = payCode;
-                t14count = 0;
+                lastPayCode = payCode;
+                queryCount = 0;
             }
         }
 
@@ -272,7 +272,7 @@ namespace ZalroDex.Ui.Main
         private void Close(object sender, RoutedEventArgs e)
         {
             LogTextHelper.NotesToFile("支付窗口关闭");
-            if (string.IsNullOrWhiteSpace(tmpID) && string.IsNullOrWhiteSpace(TxtAliPayNo.Text.Trim()))
+            if (string.IsNullOrWhiteSpace(pendingClientSN) && string.IsNullOrWhiteSpace(TxtAliPayNo.Text.Trim()))
             {
                 Close();
                 LogTextHelper.NotesToFile("没有付款码，支付结束");
@@ -284,12 +284,12 @@ namespace ZalroDex.Ui.Main
                 LogTextHelper.NotesToFile("成功退出支付窗口");
                 return;
             }
-            if (!string.IsNullOrWhiteSpace(tmpID))
+            if (!string.IsNullOrWhiteSpace(pendingClientSN))
             {
                 switch (BaseService.PaymentPlatform)
                 {
                     case EnumPaymentPlatform.LeShua:
-                        LeshuaService.LeshuaPaymentResult paymentResult = LeshuaService.PayQuery(tmpID);
+                        LeshuaService.LeshuaPaymentResult paymentResult = LeshuaService.PayQuery(pendingClientSN);
                         if (paymentResult.Success)
                         {
                             if (paymentResult.status == 2)
@@ -302,7 +302,7 @@ namespace ZalroDex.Ui.Main
                         break;
 
                     case EnumPaymentPlatform.NorvaNo:
-                        NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(tmpID);
+                        NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(pendingClientSN);
                         if (norvaNoResult.Success)
                         {
                             if (norvaNoResult.status == 2)
@@ -315,7 +315,7 @@ namespace ZalroDex.Ui.Main
                         break;
 
                     case EnumPaymentPlatform.ShouQianBa:
-                        PaymentService.PaymentResult result = PaymentService.ShowQianBav2_query("", tmpID, true);
+                        PaymentService.PaymentResult result = PaymentService.ShowQianBav2_query("", pendingClientSN, true);
                         if (result.Success)
                         {
                             if (result.OrderStatus == "2")
@@ -511,7 +511,7 @@ namespace ZalroDex.Ui.Main
 
             string authCode = TxtAliPayNo.Text.Trim();
             string payway = PaymentService.CheckPayWay(authCode);
-            gawechat = payway;
+            payWayCode = payway;
 
             PaymentService.PaymentResult ret = PaymentService.ShowQianBaV2_pay(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, "", payway);
             Tips = ret.Message;
@@ -556,7 +556,7 @@ namespace ZalroDex.Ui.Main
                     {
                         //出现未知错误
                         BtnPayQuery.Visibility = Visibility.Visible;
-                        tmpID = ret.ClientSNCheck;
+                        pendingClientSN = ret.ClientSNCheck;
                         third_order_id = ret.ClientSNCheck;
                         CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                     }
@@ -619,7 +619,7 @@ namespace ZalroDex.Ui.Main
         {
             string authCode = TxtAliPayNo.Text.Trim();
             string payway = LeshuaService.CheckPayWay(authCode);
-            gawechat = payway;
+            payWayCode = payway;
 
             LeshuaService.LeshuaPaymentResult ret = LeshuaService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
@@ -649,7 +649,7 @@ namespace ZalroDex.Ui.Main
                     }
 
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                 }
             }
             else
@@ -659,7 +659,7 @@ namespace ZalroDex.Ui.Main
                 {
                     //出现未知错误
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                     third_order_id = ret.ClientSNCheck;
                     CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                 }
@@ -878,14 +878,14 @@ namespace ZalroDex.Ui.Main
 
         private void QueryPay(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrWhiteSpace(tmpID))
+            if (string.IsNullOrWhiteSpace(pendingClientSN))
             {
-                CMessageBox.Show("操作码是 " + tmpID + " ，无法进行查询");
+                CMessageBox.Show("操作码是 " + pendingClientSN + " ，无法进行查询");
                 return;
             }
             string tips = string.Empty;
-            LogTextHelper.NotesToFile("再付查询过程 " + tmpID + " 开始");
-            if (t14count >= 3)
+            LogTextHelper.NotesToFile("再付查询过程 " + pendingClientSN + " 开始");
+            if (queryCount >= 3)
             {
                 CMessageBoxResult result = CMessageBox.Show("多次查询仍没有付款成功，如果您确认支付已经成功 请点击[是] 按钮继续。否则点击[否]按钮则继续查询，或点击[取消]按钮放弃付款", CMessageBoxButton.YesNoCancel);
                 if (result == CMessageBoxResult.Cancel)
@@ -894,7 +894,7 @@ namespace ZalroDex.Ui.Main
                 }
                 else if (result == CMessageBoxResult.Yes)
                 {
-                    LogTextHelper.NotesToFile("客户端主动选择 付款查询 " + tmpID + " 结束,付款成功");
+                    LogTextHelper.NotesToFile("客户端主动选择 付款查询 " + pendingClientSN + " 结束,付款成功");
                     switch (BaseService.PaymentPlatform)
                     {
                         case EnumPaymentPlatform.LeShua:
@@ -915,7 +915,7 @@ namespace ZalroDex.Ui.Main
 
                         case EnumPaymentPlatform.ShouQianBa:
                             PaymentService.PaymentResult sucResultSqb = new PaymentService.PaymentResult();
-                            sucResultSqb.ClientSN = tmpID;
+                            sucResultSqb.ClientSN = pendingClientSN;
                             sucResultSqb.PayWay = Constants.QJ_PAYWAY_ZFB;
                             Pay(sucResultSqb);
                             break;
@@ -924,11 +924,11 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
             }
-            Tips = "第" + (t14count + 1).ToString() + "次查询中，请稍后";
+            Tips = "第" + (queryCount + 1).ToString() + "次查询中，请稍后";
             switch (BaseService.PaymentPlatform)
             {
                 case EnumPaymentPlatform.LeShua:
-                    LeshuaService.LeshuaPaymentResult result = LeshuaService.PayQuery(tmpID);
+                    LeshuaService.LeshuaPaymentResult result = LeshuaService.PayQuery(pendingClientSN);
                     if (result.Success)
                     {
                         if (result.status == 0)
@@ -936,7 +936,7 @@ namespace ZalroDex.Ui.Main
                             tips = "付款查询，处理中，请稍后重试";
                             Tips = tips;
                             CMessageBox.Show(tips);
-                            t14count++;
+                            queryCount++;
                         }
                         else if (result.status == 8)
                         {
@@ -958,7 +958,7 @@ namespace ZalroDex.Ui.Main
                     break;
 
                 case EnumPaymentPlatform.NorvaNo:
-                    NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(tmpID);
+                    NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(pendingClientSN);
                     if (norvaNoResult.Success)
                     {
                         if (norvaNoResult.status == 0)
@@ -966,7 +966,7 @@ namespace ZalroDex.Ui.Main
                             tips = "付款查询，处理中，请稍后重试";
                             Tips = tips;
                             CMessageBox.Show(tips);
-                            t14count++;
+                            queryCount++;
                         }
                         else if (norvaNoResult.status == 8)
                         {
@@ -988,7 +988,7 @@ namespace ZalroDex.Ui.Main
                     break;
 
                 case EnumPaymentPlatform.ShouQianBa:
-                    PaymentService.PaymentResult paymentResult = PaymentService.ShowQianBav2_query("", tmpID, true);
+                    PaymentService.PaymentResult paymentResult = PaymentService.ShowQianBav2_query("", pendingClientSN, true);
                     if (paymentResult.Success)
                     {
                         if (paymentResult.OrderStatus == "2")
@@ -1004,12 +1004,12 @@ namespace ZalroDex.Ui.Main
                         else if (paymentResult.OrderStatus == "1")
                         {
                             Tips = "查询状态正常，请稍后重试";
-                            t14count++;
+                            queryCount++;
                         }
                         else
                         {
                             Tips = "状态未知";
-                            t14count++;
+                            queryCount++;
                         }
                     }
                     else
@@ -1029,7 +1029,7 @@ namespace ZalroDex.Ui.Main
         {
             string authCode = TxtAliPayNo.Text.Trim();
             string payway = NorvaNoService.CheckPayWay(authCode);
-            gawechat = payway;
+            payWayCode = payway;
 
             NorvaNoService.NorvaNoResult ret = NorvaNoService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
@@ -1059,7 +1059,7 @@ namespace ZalroDex.Ui.Main
                     }
 
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                 }
             }
             else
@@ -1069,7 +1069,7 @@ namespace ZalroDex.Ui.Main
                 {
                     //出现未知错误
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                     third_order_id = ret.ClientSNCheck;
                     CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                 }

@@ -236,7 +236,7 @@ namespace ZalroDex.Ui.Main
         /// gives (1040 - 165) / 35 = 25, minus 1 = 24 rows. Convert.ToInt32 rounds to the nearest
         /// whole number instead of truncating.
         /// </summary>
-        int Num = Convert.ToInt32((System.Windows.SystemParameters.WorkArea.Height - 165) / 35) - 1;
+        int rowsPerPage = Convert.ToInt32((System.Windows.SystemParameters.WorkArea.Height - 165) / 35) - 1;
 
         public ServerSaleQuery()
         {
@@ -317,11 +317,11 @@ namespace ZalroDex.Ui.Main
                 Program.SaleQuery = new SaleQuery();//本地查询
                 Program.SaleQuery.ShowDialog();
             }
-            DateTime mixD = Convert.ToDateTime(queryinfo.MaxDate);
-            DateTime minD = Convert.ToDateTime(queryinfo.MinDate);
+            DateTime maxDate = Convert.ToDateTime(queryinfo.MaxDate);
+            DateTime minDate = Convert.ToDateTime(queryinfo.MinDate);
             // TimeSpan.Days counts whole days only, so a range of 3 days and 23 hours still
             // passes. Example: Monday 00:00 to Thursday 23:00 gives Days = 3.
-            if ((mixD - minD).Days > 3)
+            if ((maxDate - minDate).Days > 3)
             {
                 CMessageBox.Show("云账单的查询时段不能超过三天");
                 return;
@@ -339,7 +339,7 @@ namespace ZalroDex.Ui.Main
             // header totals.
             if (result <= 0)
                 return;
-            ShowPage(Num, 1);
+            ShowPage(rowsPerPage, 1);
             if (SaleMasterList.Count > 0)
                 DataGriSaleMaster.SelectedIndex = 0;
             // .Value assumes every nullable amount sums to a value. Sum over nullable decimals
@@ -373,8 +373,8 @@ namespace ZalroDex.Ui.Main
             {
                 try
                 {
-                    int Seq = 1;
-                    int j = 1;
+                    int payWaySeq = 1;
+                    int detailSeq = 1;
                     saleMasterInfo master = DataGriSaleMaster.SelectedItem as saleMasterInfo;
                     if (master != null)
                     {
@@ -385,8 +385,8 @@ namespace ZalroDex.Ui.Main
                         SaleDetailList = new ObservableCollection<saleDetailInfo>(AllSaleDetailList.ToList().FindAll(c => c.MasterID == master.ID));
                         foreach (saleDetailInfo item in SaleDetailList)
                         {
-                            item.Seq = j;
-                            j++;
+                            item.Seq = detailSeq;
+                            detailSeq++;
                         }
                         foreach (salePayWayInfo item in SalePayWayList)
                         {
@@ -401,8 +401,8 @@ namespace ZalroDex.Ui.Main
                                     item.CardNo = memberInfo.CardNo;
                                 }
                             }
-                            item.Seq = Seq;
-                            Seq++;
+                            item.Seq = payWaySeq;
+                            payWaySeq++;
                         }
 
                         DetailTotalQty = SaleDetailList.Sum(c => c.Qty);
@@ -424,7 +424,7 @@ namespace ZalroDex.Ui.Main
             int CurrentPage = int.Parse(currentPage);
             if (CurrentPage > 1)
             {
-                ShowPage(Num, CurrentPage - 1);
+                ShowPage(rowsPerPage, CurrentPage - 1);
             }
         }
 
@@ -433,32 +433,32 @@ namespace ZalroDex.Ui.Main
             int CurrentPage = int.Parse(currentPage);
             if (CurrentPage < int.Parse(totalPage))
             {
-                ShowPage(Num, CurrentPage + 1);
+                ShowPage(rowsPerPage, CurrentPage + 1);
             }
         }
 
         /// <summary>
-        /// number is the page size and currentSize the 1-based page index. Example: 50 bills at 24
+        /// pageIndex is 1-based. Example: 50 bills at 24
         /// per page gives 3 pages, and page 2 is Take(48).Skip(24), which is bills 25 to 48. With
         /// no bills, totalpage is 0.
         /// </summary>
-        void ShowPage(int number, int currentSize)
+        void ShowPage(int pageSize, int pageIndex)
         {
             int count = SaleMasterList.Count;
             int totalpage = 0;
-            if (count % number == 0)
+            if (count % pageSize == 0)
             {
-                totalpage = count / number;
+                totalpage = count / pageSize;
             }
             else
             {
-                totalpage = count / number + 1;
+                totalpage = count / pageSize + 1;
             }
             // Take and Skip are deferred, so the grid enumerates SaleMasterList as it stands when
             // it binds.
-            DataGriSaleMaster.ItemsSource = SaleMasterList.Take(number * (currentSize)).Skip(number * (currentSize - 1));
+            DataGriSaleMaster.ItemsSource = SaleMasterList.Take(pageSize * (pageIndex)).Skip(pageSize * (pageIndex - 1));
             totalPage = totalpage.ToString();
-            currentPage = currentSize.ToString();
+            currentPage = pageIndex.ToString();
         }
 
         private void BtnReceiptRePrint_Click(object sender, RoutedEventArgs e)
@@ -729,17 +729,17 @@ namespace ZalroDex.Ui.Main
                                         // unique only per second.
                                         string amount = Convert.ToInt32((item.RRAmt * 100)).ToString();
                                         string orderno = DateTime.Now.ToString("yyyyMMddHHmmss");
-                                        PaymentService.PaymentResult result2 = PaymentService.ShowQianBav2_refund(item.wx_trade, orderno, amount);
-                                        if (result2.Success)
+                                        PaymentService.PaymentResult refundResult = PaymentService.ShowQianBav2_refund(item.wx_trade, orderno, amount);
+                                        if (refundResult.Success)
                                         {
                                             // The refund ID is written to the shown pay line.
                                             // BuildSalePayWayJson later copies that line into the
                                             // saved refund bill.
-                                            item.wx_refund = result2.OrderNo;
+                                            item.wx_refund = refundResult.OrderNo;
                                         }
                                         else
                                         {
-                                            CMessageBox.Show("收钱吧退款失败:" + result2.Message);
+                                            CMessageBox.Show("收钱吧退款失败:" + refundResult.Message);
                                             return -1;
                                         }
                                         break;
@@ -756,14 +756,14 @@ namespace ZalroDex.Ui.Main
                                         }
                                         break;
                                     case EnumPaymentPlatform.NorvaNo:
-                                        NorvaNoService.NorvaNoResult byResult = NorvaNoService.Refund(item.wx_client_sn, item.wx_trade);
-                                        if (byResult.Success)
+                                        NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.Refund(item.wx_client_sn, item.wx_trade);
+                                        if (norvaNoResult.Success)
                                         {
-                                            item.wx_refund = byResult.refund_id;
+                                            item.wx_refund = norvaNoResult.refund_id;
                                         }
                                         else
                                         {
-                                            CMessageBox.Show("退款失败:" + byResult.Message);
+                                            CMessageBox.Show("退款失败:" + norvaNoResult.Message);
                                             return -1;
                                         }
                                         break;
@@ -978,8 +978,8 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 Program.SaleRefundWin = new SaleRefund(master, SaleDetailList, SalePayWayList);
-                bool? ret = Program.SaleRefundWin.ShowDialog();
-                if (ret == true)
+                bool? dialogResult = Program.SaleRefundWin.ShowDialog();
+                if (dialogResult == true)
                 {
                     SearchSale();//部分退货完成，刷新界面
                 }
@@ -1125,9 +1125,9 @@ namespace ZalroDex.Ui.Main
                     List<tableInfo> daTaiTable = DbService.QuerySpecTableInfo(master.TableNo);
                     if (daTaiTable != null && daTaiTable.Count > 0)
                     {
-                        int BooknUM = TableService.GetDaTaiTableCount(master.TableNo);
+                        int daTableCount = TableService.GetDaTaiTableCount(master.TableNo);
                         daTaiTable[0].ID = Convert.ToInt32(master.TableID);
-                        TableService.UpdateDaTaiTableInfo(daTaiTable[0], BooknUM);
+                        TableService.UpdateDaTaiTableInfo(daTaiTable[0], daTableCount);
                     }
                 }
                 Log4NetService.NotesToFile("【" + master.BillNo + "】" + "开始执行反结账...");

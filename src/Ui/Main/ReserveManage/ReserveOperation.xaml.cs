@@ -166,14 +166,14 @@ namespace ZalroDex.Ui.Main.ReserveManage
                     Master.tableinfos.Clear();
                 if (Master.detaillist != null && Master.detaillist.Count() > 0)
                 {
-                    foreach (var m in Master.detaillist)
+                    foreach (var detail in Master.detaillist)
                     {
-                        m.spid = GlobalData.SPID;
-                        m.sid = GlobalData.SID;
-                        m.mbillid = "";
-                        m.billno = "";
-                        m.status = 1;
-                        m.createtime = BaseService.GetNow();
+                        detail.spid = GlobalData.SPID;
+                        detail.sid = GlobalData.SID;
+                        detail.mbillid = "";
+                        detail.billno = "";
+                        detail.status = 1;
+                        detail.createtime = BaseService.GetNow();
                     }
                 }
                 Master.payamtText = Master.payamt.ToString("0.00");
@@ -254,9 +254,9 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
             // The area name is copied from the area list. If the id is not found there, the
             // previous name is kept.
-            tableTypeInfo item = TableTypeList.FirstOrDefault(a => a.ID == Master.areaid);
-            if (item != null)
-                Master.areaname = item.Name;
+            tableTypeInfo area = TableTypeList.FirstOrDefault(a => a.ID == Master.areaid);
+            if (area != null)
+                Master.areaname = area.Name;
 
             if (Master.cometime == DateTime.MinValue)
             {
@@ -328,9 +328,9 @@ namespace ZalroDex.Ui.Main.ReserveManage
             // Server id 0 or below means no server is assigned, and the name is left as it is.
             if (Master.serveid > 0)
             {
-                userInfo item1 = UserList.FirstOrDefault(a => a.ID == Master.serveid);
-                if (item1 != null)
-                    Master.servename = item1.Name;
+                userInfo server = UserList.FirstOrDefault(a => a.ID == Master.serveid);
+                if (server != null)
+                    Master.servename = server.Name;
             }
 
             return 1;
@@ -344,12 +344,12 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 return;
 
             //验证桌台是否冲突
-            var result1 = Service.CheckReserveTables(Master);
-            if (!result1.Success)
+            var checkResult = Service.CheckReserveTables(Master);
+            if (!checkResult.Success)
             {
                 // A failed conflict check does not block saving. The user may confirm and book
                 // anyway, and the occupied tables then go to pending-reservation status.
-                if (CMessageBox.Show("是否仍执行预定操作？\r\n " + result1.Message + "\r\n\r\n预定时段的包厢已被占用为待预定状态。", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("是否仍执行预定操作？\r\n " + checkResult.Message + "\r\n\r\n预定时段的包厢已被占用为待预定状态。", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                     return;
             }
             else
@@ -357,15 +357,15 @@ namespace ZalroDex.Ui.Main.ReserveManage
                 // On success, Data holds the tables already reserved in the requested period.
                 // Every chosen table found there needs its own confirmation. Declining any one of
                 // them cancels the save.
-                List<tableInfo> reserveTables = (List<tableInfo>)result1.Data;
+                List<tableInfo> reserveTables = (List<tableInfo>)checkResult.Data;
 
-                List<tableInfo> covertables = DbService.QueryTableInfos(Master.tableid);
+                List<tableInfo> chosenTables = DbService.QueryTableInfos(Master.tableid);
 
-                foreach (var c in covertables)
+                foreach (var table in chosenTables)
                 {
-                    if (reserveTables.Any(a => a.ID == c.ID))
+                    if (reserveTables.Any(a => a.ID == table.ID))
                     {
-                        if (CMessageBox.Show("选择桌台中的" + c.Name + "在预定时段内被占用！改变预定属性包厢将会变为待预定状态，备注信息会感到异常。", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
+                        if (CMessageBox.Show("选择桌台中的" + table.Name + "在预定时段内被占用！改变预定属性包厢将会变为待预定状态，备注信息会感到异常。", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                             return;
                     }
                 }
@@ -445,10 +445,10 @@ namespace ZalroDex.Ui.Main.ReserveManage
 
                 // The chosen tables are joined with commas and the trailing comma is removed. For
                 // example, IDs 3 and 7 give "3,7", with names in the same order.
-                foreach (var v in GlobalData.tableUnionWindow.UnionTableList)
+                foreach (var table in GlobalData.tableUnionWindow.UnionTableList)
                 {
-                    tableid += v.ID.ToString() + ",";
-                    tablename += v.Name.Trim() + ",";
+                    tableid += table.ID.ToString() + ",";
+                    tablename += table.Name.Trim() + ",";
                 }
                 // If the picker returns no tables, the previous selection is kept unchanged.
                 if (!string.IsNullOrWhiteSpace(tableid))

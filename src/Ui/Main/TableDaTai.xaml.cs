@@ -94,17 +94,17 @@ namespace ZalroDex.Ui.Main
             Userlist = DbService.GetServeflaglist(AppParams.SID);
         }
 
-        private void KeyboardInputBtn_Click(object a, RoutedEventArgs c)
+        private void KeyboardInputBtn_Click(object sender, RoutedEventArgs e)
         {
             // One handler on the keypad grid catches every button click there; the button name
             // picks backspace, and any other button inserts its caption at the caret.
-            Button button = c.OriginalSource as Button;
+            Button button = e.OriginalSource as Button;
             if (button != null)
             {
-                string str = button.Name;
-                string str2 = tableInfo.Person.ToString();
+                string buttonName = button.Name;
+                string personText = tableInfo.Person.ToString();
                 int index = input.SelectionStart;
-                if (str == "keyBackspace")
+                if (buttonName == "keyBackspace")
                 {
                     if (!string.IsNullOrEmpty(input.Text))
                     {
@@ -122,12 +122,12 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    string text2 = button.Content.ToString();
+                    string keyText = button.Content.ToString();
                     // The key caption is inserted at the caret, so "00" adds two digits;
                     // afterwards the caret moves to the end, not after the inserted text.
-                    if (input.Text.Length + text2.Length <= 9)
+                    if (input.Text.Length + keyText.Length <= 9)
                     {
-                        string str4 = input.Text.Substring(0, index) + text2 + input.Text.Substring(index);
+                        string str4 = input.Text.Substring(0, index) + keyText + input.Text.Substring(index);
                         input.Text = str4;
                         input.Focus();
                         input.SelectionStart = input.Text.Length;
@@ -135,7 +135,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
         }
-        private void BtnShortCutCancel_Click(object a, RoutedEventArgs c)
+        private void BtnShortCutCancel_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
             Close();
@@ -145,7 +145,7 @@ namespace ZalroDex.Ui.Main
         /// Blank input keeps the Person value already on the table, which is 0 after Founding was
         /// loaded.
         /// </summary>
-        private void BtnShortCutFounding_Click(object a, RoutedEventArgs c)
+        private void BtnShortCutFounding_Click(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
@@ -180,7 +180,7 @@ namespace ZalroDex.Ui.Main
         /// Same opening steps as the plain open button, then the table's bill is loaded into the
         /// main window.
         /// </summary>
-        private void BtnShortCutOrder_Click(object a, RoutedEventArgs c)
+        private void BtnShortCutOrder_Click(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrWhiteSpace(input.Text))
             {
@@ -240,7 +240,7 @@ namespace ZalroDex.Ui.Main
 
             }
         }
-        private void BtnShortCutOK_Click(object a, RoutedEventArgs c)
+        private void BtnShortCutOK_Click(object sender, RoutedEventArgs e)
         {
             int num = 0;
             // Blank input leaves num at 0, which the check below rejects together with negative

@@ -127,8 +127,7 @@ namespace ZalroDex.Ui.Main
                     // afterwards the caret moves to the end, not after the inserted text.
                     if (input.Text.Length + keyText.Length <= 9)
                     {
-                        string str4 = input.Text.Substring(0, index) + keyText + input.Text.Substring(index);
-                        input.Text = str4;
+                        input.Text = input.Text.Substring(0, index) + keyText + input.Text.Substring(index);
                         input.Focus();
                         input.SelectionStart = input.Text.Length;
                     }

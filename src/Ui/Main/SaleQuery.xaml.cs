@@ -311,7 +311,7 @@ namespace ZalroDex.Ui.Main
         /// one. A 1040 px work area gives 840 / 35 = 24, so 23 rows per page. This is the page size
         /// for both the local query and the server-side paging below.
         /// </summary>
-        int Num = Convert.ToInt32((SystemParameters.WorkArea.Height - 200) / 35) - 1;
+        int rowsPerPage = Convert.ToInt32((SystemParameters.WorkArea.Height - 200) / 35) - 1;
         #region 初始化
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -403,26 +403,26 @@ namespace ZalroDex.Ui.Main
                     currentPage = "1";
                 }
 
-                ZalroDex.Entity.queryResultInfo r = ZalroDex.Service.DbService.GetSaleMasterInfoNorvaNoTime(queryinfo, SaleMasterList, pageNum, Num);
-                if (pageNum == 0 && r != null)
+                ZalroDex.Entity.queryResultInfo queryResult = ZalroDex.Service.DbService.GetSaleMasterInfoNorvaNoTime(queryinfo, SaleMasterList, pageNum, rowsPerPage);
+                if (pageNum == 0 && queryResult != null)
                 {
-                    int num = r.Count;
+                    int billCount = queryResult.Count;
 
                     // Ceiling division gives the page count. With 47 bills and 23 rows per page:
                     // 47 / 23 = 2, and the remainder 1 adds a page, so 3 pages. Zero bills gives 0
                     // pages.
-                    int page = num / Num + (num % Num > 0 ? 1 : 0);
+                    int page = billCount / rowsPerPage + (billCount % rowsPerPage > 0 ? 1 : 0);
                     totalPage = page.ToString();
-                    HeaderTotalRRAmt = r.RRAmt;
+                    HeaderTotalRRAmt = queryResult.RRAmt;
                     // The consumption total is built from three parts: goods amount plus added
                     // amount plus service charge.
-                    HeaderTotalAmt = r.Amt + r.AddAmt + r.ServiceAmt;
-                    HeaderTotalDscAmt = r.DscAmt;
-                    HeaderTotalPresentAmt = r.PresentAmt;
-                    HeaderTotalDecAmt = r.DecAmt;
-                    HeaderTotalOtherAmt = r.OtherAmt;
-                    HeaderTotalServiceAmt = r.ServiceAmt;
-                    HeaderTotalMinDiffAmt = r.minsalesdiffamt;
+                    HeaderTotalAmt = queryResult.Amt + queryResult.AddAmt + queryResult.ServiceAmt;
+                    HeaderTotalDscAmt = queryResult.DscAmt;
+                    HeaderTotalPresentAmt = queryResult.PresentAmt;
+                    HeaderTotalDecAmt = queryResult.DecAmt;
+                    HeaderTotalOtherAmt = queryResult.OtherAmt;
+                    HeaderTotalServiceAmt = queryResult.ServiceAmt;
+                    HeaderTotalMinDiffAmt = queryResult.minsalesdiffamt;
                 }
 
                 DataGriSaleMaster.ItemsSource = SaleMasterList;
@@ -462,7 +462,7 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
 
-                UpdatePageServer(Num, 1);
+                UpdatePageServer(rowsPerPage, 1);
 
                 // Server rows carry nullable amounts, so the sums are unwrapped with .Value.
                 HeaderTotalRRAmt = SaleMasterList.Sum(b => b.RRAmt).Value;
@@ -546,12 +546,12 @@ namespace ZalroDex.Ui.Main
 
                             // Server rows have no display sequence, so details and payments are
                             // numbered from 1 here.
-                            int i = 1;
-                            int j = 1;
+                            int payWaySeq = 1;
+                            int detailSeq = 1;
                             foreach (var it in SaleDetailList)
                             {
-                                it.Seq = j;
-                                j++;
+                                it.Seq = detailSeq;
+                                detailSeq++;
                             }
                             foreach (var it in SalePayWayList)
                             {
@@ -563,8 +563,8 @@ namespace ZalroDex.Ui.Main
                                         it.CardNo = member.CardNo;
                                     }
                                 }
-                                it.Seq = i;
-                                i++;
+                                it.Seq = payWaySeq;
+                                payWaySeq++;
                             }
                         }
 
@@ -590,7 +590,7 @@ namespace ZalroDex.Ui.Main
             int page = int.Parse(currentPage);
             if (page > 1)
             {
-                UpdatePageServer(this.Num, page - 1);
+                UpdatePageServer(this.rowsPerPage, page - 1);
             }
         }
 
@@ -599,7 +599,7 @@ namespace ZalroDex.Ui.Main
             int page = int.Parse(currentPage);
             if (page < int.Parse(totalPage))
             {
-                UpdatePageServer(this.Num, page + 1);
+                UpdatePageServer(this.rowsPerPage, page + 1);
             }
         }
 
@@ -607,17 +607,17 @@ namespace ZalroDex.Ui.Main
         /// Local queries are paged by re-running the database query for the page. Server queries
         /// are paged over the list already fetched. nPage is only used for the server case.
         /// </summary>
-        private void UpdatePageServer(int num, int page)
+        private void UpdatePageServer(int pageSize, int page)
         {
             int count = SaleMasterList.Count;
             int nPage = 0;
-            if (count % num == 0)
+            if (count % pageSize == 0)
             {
-                nPage = count / num;
+                nPage = count / pageSize;
             }
             else
             {
-                nPage = count / num + 1;
+                nPage = count / pageSize + 1;
             }
 
             if (!QrySerBill)
@@ -629,7 +629,7 @@ namespace ZalroDex.Ui.Main
                 // Server results are all held in SaleMasterList and paged in memory. Take then
                 // Skip keeps only the rows of the requested page. For page 2 at 23 rows: take the
                 // first 46, skip 23, which shows rows 24 to 46.
-                DataGriSaleMaster.ItemsSource = SaleMasterList.Take(num * page).Skip(num * (page - 1));
+                DataGriSaleMaster.ItemsSource = SaleMasterList.Take(pageSize * page).Skip(pageSize * (page - 1));
                 totalPage = nPage.ToString();
             }
             currentPage = page.ToString();
@@ -770,8 +770,8 @@ namespace ZalroDex.Ui.Main
             var payways = DbService.GetPayWay();
             foreach (var it in SalePayWayList)
             {
-                var payw = payways.FirstOrDefault(c => c.ID == it.PayID);
-                if (payw == null)
+                var payWay = payways.FirstOrDefault(c => c.ID == it.PayID);
+                if (payWay == null)
                 {
                     return;
                 }
@@ -780,7 +780,7 @@ namespace ZalroDex.Ui.Main
                 // Swipe wallet payments that are not yet refunded block the refund when the
                 // platform is LeShua and the T0 mode parameter equals the master key value. Such
                 // bills must be refunded from the retry screen.
-                if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
+                if (payWay.Code == Constants.PAY_WECHAT || payWay.Code == Constants.PAY_ALIPAY)
                 {
                     string sn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
                     string key = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
@@ -893,8 +893,8 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            var r = CMessageBox.Show(Constants.RefundBillConfirmFirst + master.BillNo + Constants.REFUND_QUESTION, this.Title, CMessageBoxButton.YesNO);
-            if (r == ZalroDex.Controls.CMessageBoxResult.Yes)
+            var confirmResult = CMessageBox.Show(Constants.RefundBillConfirmFirst + master.BillNo + Constants.REFUND_QUESTION, this.Title, CMessageBoxButton.YesNO);
+            if (confirmResult == ZalroDex.Controls.CMessageBoxResult.Yes)
             {
                 // When wallet payments would be recorded as cash (OrderReturnAmt 0), the operator
                 // must confirm the warning first.
@@ -903,8 +903,8 @@ namespace ZalroDex.Ui.Main
                     if (GlobalData.SysParainfo.OrderReturnAmt == "0")
                     {
                         var warning = new AlipayReturnWarning(SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).First().PayName);
-                        var ae = warning.ShowDialog();
-                        if (ae == false)
+                        var warningResult = warning.ShowDialog();
+                        if (warningResult == false)
                         {
                             return;
                         }
@@ -918,14 +918,14 @@ namespace ZalroDex.Ui.Main
                 // without one.
                 if (GlobalData.SysParainfo.retireflag == "1")
                 {
-                    var relist = DbService.GetSOReasonList(1);
-                    if (relist.Count() > 0)
+                    var reasons = DbService.GetSOReasonList(1);
+                    if (reasons.Count() > 0)
                     {
-                        var sol = new SelectSOReason(relist, "SaleQueryR");
-                        var kg = sol.ShowDialog();
-                        if (kg == true)
+                        var reasonWindow = new SelectSOReason(reasons, "SaleQueryR");
+                        var reasonResult = reasonWindow.ShowDialog();
+                        if (reasonResult == true)
                         {
-                            RetireReason = sol.SelectReason;
+                            RetireReason = reasonWindow.SelectReason;
                         }
                         else
                         {
@@ -956,7 +956,7 @@ namespace ZalroDex.Ui.Main
                     SaleMasterLoad();
                 }
                 // Only reached after the user confirmed, so the "cancel" prefix never appears.
-                LogHelper.NotesToFile((r == ZalroDex.Controls.CMessageBoxResult.Yes ? "" : "cancel") + master.BillNo + " ended refund server asking");
+                LogHelper.NotesToFile((confirmResult == ZalroDex.Controls.CMessageBoxResult.Yes ? "" : "cancel") + master.BillNo + " ended refund server asking");
             }
         }
 
@@ -973,13 +973,13 @@ namespace ZalroDex.Ui.Main
             var payways = DbService.GetPayWay();
             foreach (var it in SalePayWayList)
             {
-                var payw = payways.FirstOrDefault(c => c.ID == it.PayID);
-                if (payw == null)
+                var payWay = payways.FirstOrDefault(c => c.ID == it.PayID);
+                if (payWay == null)
                 {
                     continue;
                 }
 
-                if (payw.Code == Constants.PAY_MEMBER_CARD)
+                if (payWay.Code == Constants.PAY_MEMBER_CARD)
                 {
                     // Member card balances are restored only when memberRefundFlag is true. The
                     // 反结账 path passes false and leaves this to the server refund.
@@ -1000,7 +1000,7 @@ namespace ZalroDex.Ui.Main
                         it.MemberNowMoney = memberModel.NowMoney;
                     }
                 }
-                else if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
+                else if (payWay.Code == Constants.PAY_WECHAT || payWay.Code == Constants.PAY_ALIPAY)
                 {
                     // With OrderReturnAmt 1, the first WeChat/Alipay line returns success
                     // immediately. Payment lines after it in the list are not reversed here.
@@ -1028,102 +1028,102 @@ namespace ZalroDex.Ui.Main
                                     // The request number is built from today's date with a zeroed
                                     // time part.
                                     string outRequestNo = DateTime.Now.ToString("yyyyMMdd000000");
-                                    var swyR = PaymentService.ShowQianBav2_refund(it.wx_trade, outRequestNo, refundMoney);
-                                    if (swyR.Success)
+                                    var sqbResult = PaymentService.ShowQianBav2_refund(it.wx_trade, outRequestNo, refundMoney);
+                                    if (sqbResult.Success)
                                     {
-                                        it.wx_refund = swyR.OrderNo;
+                                        it.wx_refund = sqbResult.OrderNo;
                                     }
                                     else
                                     {
-                                        CMessageBox.Show("fail,detail:" + swyR.Message);
+                                        CMessageBox.Show("fail,detail:" + sqbResult.Message);
                                         return -1;
                                     }
                                     break;
                                 case EnumPaymentPlatform.LeShua:
-                                    var leshuaR = LeshuaService.Refund(it.wx_client_sn, it.wx_trade, Convert.ToInt32(it.RRAmt * rateofchange).ToString());
-                                    if (leshuaR.Success)
+                                    var leshuaResult = LeshuaService.Refund(it.wx_client_sn, it.wx_trade, Convert.ToInt32(it.RRAmt * rateofchange).ToString());
+                                    if (leshuaResult.Success)
                                     {
-                                        it.wx_refund = leshuaR.refund_id;
+                                        it.wx_refund = leshuaResult.refund_id;
                                     }
                                     else
                                     {
                                         // A non-success response code or result code is a definite
                                         // failure. Otherwise the outcome is unknown, so the refund
                                         // status is queried.
-                                        if (!string.IsNullOrWhiteSpace(leshuaR.RespCode) && !leshuaR.RespCode.Equals(Constants.LESHUA_REPSCODE_SUCCESS))
+                                        if (!string.IsNullOrWhiteSpace(leshuaResult.RespCode) && !leshuaResult.RespCode.Equals(Constants.LESHUA_REPSCODE_SUCCESS))
                                         {
-                                            CMessageBox.Show("leshua，detail:" + leshuaR.Message);
+                                            CMessageBox.Show("leshua，detail:" + leshuaResult.Message);
                                             return -1;
                                         }
-                                        else if (!string.IsNullOrWhiteSpace(leshuaR.ResultCode) && !leshuaR.ResultCode.Equals(Constants.LESHUA_RESULTCODE_SUCCESS))
+                                        else if (!string.IsNullOrWhiteSpace(leshuaResult.ResultCode) && !leshuaResult.ResultCode.Equals(Constants.LESHUA_RESULTCODE_SUCCESS))
                                         {
-                                            CMessageBox.Show("leshua不支持的请求/响应，detail:" + leshuaR.Message);
+                                            CMessageBox.Show("leshua不支持的请求/响应，detail:" + leshuaResult.Message);
                                             return -1;
                                         }
                                         else
                                         {
-                                            leshuaR = LeshuaService.RefundQuery(it.wx_client_sn, it.wx_trade, leshuaR);
-                                            if (leshuaR.Success)
+                                            leshuaResult = LeshuaService.RefundQuery(it.wx_client_sn, it.wx_trade, leshuaResult);
+                                            if (leshuaResult.Success)
                                             {
                                                 // Query status 10, 11 or 0 counts as refunded. Any
                                                 // other status is treated as still pending and fails
                                                 // the refund.
-                                                if (!(leshuaR.status != 11 && leshuaR.status != 10) || leshuaR.status == 0)
+                                                if (!(leshuaResult.status != 11 && leshuaResult.status != 10) || leshuaResult.status == 0)
                                                 {
-                                                    it.wx_refund = leshuaR.refund_id;
+                                                    it.wx_refund = leshuaResult.refund_id;
                                                 }
                                                 else
                                                 {
-                                                    CMessageBox.Show("leshua，请求超时，未接受到银行退款结果，请运营人员查明原因，待条件允许时重新提交退款，detail:" + leshuaR.Message);
+                                                    CMessageBox.Show("leshua，请求超时，未接受到银行退款结果，请运营人员查明原因，待条件允许时重新提交退款，detail:" + leshuaResult.Message);
                                                     return -1;
                                                 }
                                             }
                                             else
                                             {
-                                                CMessageBox.Show("leshua，detail:" + leshuaR.Message);
+                                                CMessageBox.Show("leshua，detail:" + leshuaResult.Message);
                                                 return -1;
                                             }
                                         }
                                     }
                                     break;
                                 case EnumPaymentPlatform.NorvaNo:
-                                    var byR = NorvaNoService.Refund(it.wx_client_sn, it.wx_trade, Convert.ToInt32(it.RRAmt * rateofchange).ToString(), Convert.ToInt32(it.RRAmt * rateofchange).ToString());
-                                    if (byR.Success)
+                                    var norvaNoResult = NorvaNoService.Refund(it.wx_client_sn, it.wx_trade, Convert.ToInt32(it.RRAmt * rateofchange).ToString(), Convert.ToInt32(it.RRAmt * rateofchange).ToString());
+                                    if (norvaNoResult.Success)
                                     {
-                                        it.wx_refund = byR.leshua_order_id;
+                                        it.wx_refund = norvaNoResult.leshua_order_id;
                                     }
                                     else
                                     {
-                                        if (!string.IsNullOrWhiteSpace(byR.RespCode) && !byR.RespCode.Equals(Constants.NORVANO_REPSCODE_SUCCESS))
+                                        if (!string.IsNullOrWhiteSpace(norvaNoResult.RespCode) && !norvaNoResult.RespCode.Equals(Constants.NORVANO_REPSCODE_SUCCESS))
                                         {
-                                            CMessageBox.Show("汇付宝，detail:" + byR.Message);
+                                            CMessageBox.Show("汇付宝，detail:" + norvaNoResult.Message);
                                             return -1;
                                         }
-                                        else if (!string.IsNullOrWhiteSpace(byR.ResultCode) && !byR.ResultCode.Equals(Constants.NORVANO_RESULTCODE_SUCCESS))
+                                        else if (!string.IsNullOrWhiteSpace(norvaNoResult.ResultCode) && !norvaNoResult.ResultCode.Equals(Constants.NORVANO_RESULTCODE_SUCCESS))
                                         {
-                                            CMessageBox.Show("汇付宝退款申请,不支持的请求/响应，detail:" + byR.Message);
+                                            CMessageBox.Show("汇付宝退款申请,不支持的请求/响应，detail:" + norvaNoResult.Message);
                                             return -1;
                                         }
                                         else
                                         {
-                                            byR = NorvaNoService.RefundQuery(it.wx_client_sn, it.wx_trade, byR);
-                                            if (byR.Success)
+                                            norvaNoResult = NorvaNoService.RefundQuery(it.wx_client_sn, it.wx_trade, norvaNoResult);
+                                            if (norvaNoResult.Success)
                                             {
                                                 // Same status rule as LeShua: 10, 11 or 0 is
                                                 // success.
-                                                if (!(byR.status != 11 && byR.status != 10) || byR.status == 0)
+                                                if (!(norvaNoResult.status != 11 && norvaNoResult.status != 10) || norvaNoResult.status == 0)
                                                 {
-                                                    it.wx_refund = byR.leshua_order_id;
+                                                    it.wx_refund = norvaNoResult.leshua_order_id;
                                                 }
                                                 else
                                                 {
-                                                    CMessageBox.Show("汇付宝，退款结果查询，请求超时，未接受到银行退款结果，请运营人员查明原因，待条件允许时重新提交退款，detail:" + byR.Message);
+                                                    CMessageBox.Show("汇付宝，退款结果查询，请求超时，未接受到银行退款结果，请运营人员查明原因，待条件允许时重新提交退款，detail:" + norvaNoResult.Message);
                                                     return -1;
                                                 }
                                             }
                                             else
                                             {
-                                                CMessageBox.Show("汇付宝，退款结果查询，detail:" + byR.Message);
+                                                CMessageBox.Show("汇付宝，退款结果查询，detail:" + norvaNoResult.Message);
                                                 return -1;
                                             }
                                         }
@@ -1143,7 +1143,7 @@ namespace ZalroDex.Ui.Main
                     }
                     #endregion
                 }
-                else if (payw.Code == Constants.PAY_POINT_AMT)//会员积分支付
+                else if (payWay.Code == Constants.PAY_POINT_AMT)//会员积分支付
                 {
                     if (it.MemberID > 0)
                     {
@@ -1164,7 +1164,7 @@ namespace ZalroDex.Ui.Main
                         it.MemberNowMoney = memberModel.NowMoney;
                     }
                 }
-                else if (payw.Code == Constants.PAY_MEMBER_OVER)
+                else if (payWay.Code == Constants.PAY_MEMBER_OVER)
                 {
                     if (it.MemberID > 0)
                     {
@@ -1186,7 +1186,7 @@ namespace ZalroDex.Ui.Main
                         LogHelper.NotesToFile(">RefundPayments>" + memberModel.CardNo + "@" + it.RRAmt);
                     }
                 }
-                else if (payw.Code == Constants.PAY_GIFT)
+                else if (payWay.Code == Constants.PAY_GIFT)
                 {
                     //调用劵服务
                     if (!string.IsNullOrWhiteSpace(it.Voucher))
@@ -1482,14 +1482,14 @@ namespace ZalroDex.Ui.Main
                 RetireReason = "";
                 if (GlobalData.SysParainfo.retireflag == "1")
                 {
-                    var relist = DbService.GetSOReasonList(1);
-                    if (relist.Count() > 0)
+                    var reasons = DbService.GetSOReasonList(1);
+                    if (reasons.Count() > 0)
                     {
-                        var sol = new SelectSOReason(relist, "SaleQueryP");
-                        var kg = sol.ShowDialog();
-                        if (kg == true)
+                        var reasonWindow = new SelectSOReason(reasons, "SaleQueryP");
+                        var reasonResult = reasonWindow.ShowDialog();
+                        if (reasonResult == true)
                         {
-                            RetireReason = sol.SelectReason;
+                            RetireReason = reasonWindow.SelectReason;
                         }
                         else
                         {
@@ -1530,8 +1530,8 @@ namespace ZalroDex.Ui.Main
                 {
                     GlobalData.SaleRefundWin = new SaleRefund(master, SaleDetailList, SalePayWayList);
                 }
-                var rults = GlobalData.SaleRefundWin.ShowDialog();
-                if (rults == true)
+                var dialogResult = GlobalData.SaleRefundWin.ShowDialog();
+                if (dialogResult == true)
                 {
                     SaleMasterLoad();
                 }
@@ -1603,13 +1603,13 @@ namespace ZalroDex.Ui.Main
             var payways = DbService.GetPayWay();
             foreach (var it in SalePayWayList)
             {
-                var payw = payways.FirstOrDefault(c => c.ID == it.PayID);
-                if (payw == null)
+                var payWay = payways.FirstOrDefault(c => c.ID == it.PayID);
+                if (payWay == null)
                 {
                     continue;
                 }
 
-                if (payw.Code == Constants.PAY_WECHAT || payw.Code == Constants.PAY_ALIPAY)
+                if (payWay.Code == Constants.PAY_WECHAT || payWay.Code == Constants.PAY_ALIPAY)
                 {
                     string sn = BaseService.GetWoSaiTerminalSN(GlobalData.SID);
                     string key = BaseService.GetWoSaiTerminalKey(GlobalData.SID);
@@ -1669,24 +1669,24 @@ namespace ZalroDex.Ui.Main
             }
 
             //限制将上班之前的单退掉
-            var payTime = DbService.GetHandOverTime(GlobalData.SID, master.OperID);
-            if (master.PayTime < payTime)
+            var handOverTime = DbService.GetHandOverTime(GlobalData.SID, master.OperID);
+            if (master.PayTime < handOverTime)
             {
                 CMessageBox.Show(Constants.UnableToReturnTableBillNotCurrentLogin);
                 return;
             }
 
             //判断桌台是否还有其他账单
-            var tb = TableService.GetMasterInfoByTable(master.TableID.Value);
+            var openBills = TableService.GetMasterInfoByTable(master.TableID.Value);
             // The table must be free. Any open bill on it blocks reopening.
-            if (tb.Count > 0)
+            if (openBills.Count > 0)
             {
                 CMessageBox.Show(Constants.RefundBillConfirmFirst + master.TableNo + Constants.OTHER_CUSTOMERS_ON_THIS_TABLE);
                 return;
             }
 
-            var is_agree = DbService.CheckSettleRefund(master.ID);
-            if (is_agree == true)
+            var hasRefund = DbService.CheckSettleRefund(master.ID);
+            if (hasRefund == true)
             {
                 CMessageBox.Show(Constants.HANDLE_SETTLE_AGREE_NO_REFUND);
                 return;
@@ -1695,14 +1695,14 @@ namespace ZalroDex.Ui.Main
             string refundReason = "";
             if (GlobalData.SysParainfo.antisetflag == "1")
             {
-                var relist = DbService.GetSOReasonList(5);
-                if (relist.Count() > 0)
+                var reasons = DbService.GetSOReasonList(5);
+                if (reasons.Count() > 0)
                 {
-                    var sol = new SelectSOReason(relist, "SaleQueryI");
-                    var kg = sol.ShowDialog();
-                    if (kg == true)
+                    var reasonWindow = new SelectSOReason(reasons, "SaleQueryI");
+                    var reasonResult = reasonWindow.ShowDialog();
+                    if (reasonResult == true)
                     {
-                        refundReason = sol.SelectReason;
+                        refundReason = reasonWindow.SelectReason;
                     }
                     else
                     {
@@ -1712,8 +1712,8 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            var str = Constants.RefundBillConfirmFirst + master.BillNo + Constants.RefundBillConfirmSecond;
-            var box = CMessageBox.Show(str, this.Title, CMessageBoxButton.YesNO);
+            var confirmText = Constants.RefundBillConfirmFirst + master.BillNo + Constants.RefundBillConfirmSecond;
+            var box = CMessageBox.Show(confirmText, this.Title, CMessageBoxButton.YesNO);
             if (box != ZalroDex.Controls.CMessageBoxResult.Yes)
             {
                 return;
@@ -1727,8 +1727,8 @@ namespace ZalroDex.Ui.Main
                 if (GlobalData.SysParainfo.OrderReturnAmt == "0")
                 {
                     var warning = new AlipayReturnWarning(SalePayWayList.Where(c => !string.IsNullOrWhiteSpace(c.wx_trade)).First().PayName);
-                    var ae = warning.ShowDialog();
-                    if (ae == false)
+                    var warningResult = warning.ShowDialog();
+                    if (warningResult == false)
                     {
                         return;
                     }
@@ -1792,8 +1792,8 @@ namespace ZalroDex.Ui.Main
                         {
                             // A failed refund call may still have taken effect on the server. Its
                             // refund status is checked before giving up.
-                            var result2 = ClientSynRequest.queryBillnoYNRefund(master.BillNo, master.RRAmt.Value);
-                            if (result2 != 1)
+                            var refundStatus = ClientSynRequest.queryBillnoYNRefund(master.BillNo, master.RRAmt.Value);
+                            if (refundStatus != 1)
                             {
                                 return;
                             }
@@ -1980,22 +1980,22 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            List<ProductWarnInfo> li = new List<ProductWarnInfo>();
+            List<ProductWarnInfo> changedWarnings = new List<ProductWarnInfo>();
             foreach (var it in list)
             {
-                var locWL = GlobalData.main.GetProductWarnData.FirstOrDefault(c => c.productid == it.ProductID && c.specid == it.SpecID);
-                if (locWL != null)
+                var warnInfo = GlobalData.main.GetProductWarnData.FirstOrDefault(c => c.productid == it.ProductID && c.specid == it.SpecID);
+                if (warnInfo != null)
                 {
                     // Refund quantities are negative, so Math.Abs is used. Reducing the sold
                     // quantity by 2 releases 2 units of the product warning stock.
-                    locWL.saleqty -= Math.Abs(it.Qty);
-                    li.Add(locWL);
+                    warnInfo.saleqty -= Math.Abs(it.Qty);
+                    changedWarnings.Add(warnInfo);
                 }
             }
 
-            if (li.Count() > 0)
+            if (changedWarnings.Count() > 0)
             {
-                foreach (var it in li)
+                foreach (var it in changedWarnings)
                 {
                     TableService.TUpdateGQDT(it);
                 }

@@ -18,16 +18,16 @@ namespace ZalroDex.Service
 			list.Clear();
 			try
 			{
-				string text = "select * from prodSpecPrice where 1=1 ";
+				string sql = "select * from prodSpecPrice where 1=1 ";
 				// A non-head store sees only rows whose customerID is its own SID. The head store
 				// sees every row.
 				if (Signin.SID != Signin.BDS_SID)
 				{
-					text = text + " and customerID=" + Signin.SID;
+					sql = sql + " and customerID=" + Signin.SID;
 				}
 				if (!string.IsNullOrWhiteSpace(info.Note))
 				{
-					text += " and (prodName like '%'||@Note||'%' or specCode like '%'||@Note||'%' or specName like '%'||@Note||'%' )";
+					sql += " and (prodName like '%'||@Note||'%' or specCode like '%'||@Note||'%' or specName like '%'||@Note||'%' )";
 				}
 				// TypeFlag -1 applies no filter, 2 selects enabled rows and any other value
 				// selects disabled ones. A null EnableFlag counts as enabled in both cases.
@@ -35,21 +35,21 @@ namespace ZalroDex.Service
 				{
 					if (info.TypeFlag == 2)
 					{
-						text += " and ifnull(EnableFlag,1)=1 ";
+						sql += " and ifnull(EnableFlag,1)=1 ";
 					}
 					else
 					{
-						text += " and ifnull(EnableFlag,1)=0 ";
+						sql += " and ifnull(EnableFlag,1)=0 ";
 					}
 				}
-				text += " order by seq";
+				sql += " order by seq";
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
-				foreach (prodSpecPriceInfo item in connection.Query<prodSpecPriceInfo>(text, info, null, true, null, null))
+				int seq = 1;
+				foreach (prodSpecPriceInfo item in connection.Query<prodSpecPriceInfo>(sql, info, null, true, null, null))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -74,12 +74,12 @@ namespace ZalroDex.Service
 			{
 				string sql = "select * from prodSpecPrice where customerid =" + Signin.BDS_SID.ToString() + " and flowno=@flowno order by Note";
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
+				int seq = 1;
 				foreach (prodSpecPriceInfo item in connection.Query<prodSpecPriceInfo>(sql, new { flowno }))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -128,16 +128,16 @@ namespace ZalroDex.Service
 			prodSpecPriceInfo prodSpecPriceInfo = null;
 			// DayOfWeek counts Sunday as 0, so this gives 1 for Sunday through 7 for Saturday,
 			// matched as a digit inside the weeks text.
-			int num = Convert.ToInt32(GetNow().DayOfWeek.ToString("d")) + 1;
+			int weekDay = Convert.ToInt32(GetNow().DayOfWeek.ToString("d")) + 1;
 			try
 			{
 				// Ordered by sequence, then newest operdate, so the lowest sequence wins and ties
 				// go to the most recent entry.
-				string sql = "select * from prodSpecPrice where 1=1 " + " and prodID=" + item.ID.ToString() + " and specID=" + item.SpecID.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and ifnull(EnableFlag,0)=1" + " and (@now>=start_date and @now<=end_date)" + " and weeks like '%'||" + num.ToString() + "||'%'" + " order by sequence,operdate desc limit 1";
+				string sql = "select * from prodSpecPrice where 1=1 " + " and prodID=" + item.ID.ToString() + " and specID=" + item.SpecID.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and ifnull(EnableFlag,0)=1" + " and (@now>=start_date and @now<=end_date)" + " and weeks like '%'||" + weekDay.ToString() + "||'%'" + " order by sequence,operdate desc limit 1";
 				SQLiteConnection connection = DbUtils.getConnection();
-				foreach (prodSpecPriceInfo item2 in connection.Query<prodSpecPriceInfo>(sql, new { now = GetNow() }))
+				foreach (prodSpecPriceInfo row in connection.Query<prodSpecPriceInfo>(sql, new { now = GetNow() }))
 				{
-					prodSpecPriceInfo = item2;
+					prodSpecPriceInfo = row;
 					break;
 				}
 			}
@@ -164,34 +164,34 @@ namespace ZalroDex.Service
 			list.Clear();
 			try
 			{
-				string text = "select * from prodPromotionMaster where 1=1 ";
+				string sql = "select * from prodPromotionMaster where 1=1 ";
 				if (Signin.SID != Signin.BDS_SID)
 				{
-					text = text + " and customerID=" + Signin.SID;
+					sql = sql + " and customerID=" + Signin.SID;
 				}
 				if (!string.IsNullOrWhiteSpace(info.Note))
 				{
-					text += " and (prodName like '%'||@Note||'%' or prodCode like '%'||@Note||'%' or prodNote like '%'||@Note||'%' )";
+					sql += " and (prodName like '%'||@Note||'%' or prodCode like '%'||@Note||'%' or prodNote like '%'||@Note||'%' )";
 				}
 				if (info.TypeFlag != -1)
 				{
 					if (info.TypeFlag == 2)
 					{
-						text += " and ifnull(EnableFlag,1)=1 ";
+						sql += " and ifnull(EnableFlag,1)=1 ";
 					}
 					else
 					{
-						text += " and ifnull(EnableFlag,1)=0 ";
+						sql += " and ifnull(EnableFlag,1)=0 ";
 					}
 				}
-				text += " order by seq";
+				sql += " order by seq";
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
-				foreach (prodPromotionMasterInfo item in connection.Query<prodPromotionMasterInfo>(text, info, null, true, null, null))
+				int seq = 1;
+				foreach (prodPromotionMasterInfo item in connection.Query<prodPromotionMasterInfo>(sql, info, null, true, null, null))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -215,12 +215,12 @@ namespace ZalroDex.Service
 			{
 				string sql = "select * from prodPromotionDetail where masterID=" + masterid;
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
+				int seq = 1;
 				foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -243,12 +243,12 @@ namespace ZalroDex.Service
             {
                 string sql = "select * from prodPromotionDetail where masterID=" + masterid;
                 SQLiteConnection connection = DbUtils.getConnection();
-                int num = 1;
+                int seq = 1;
                 foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
                 {
-                    item.Seq = num;
+                    item.Seq = seq;
                     list.Add(item);
-                    num++;
+                    seq++;
                 }
             }
             catch (Exception ex)
@@ -273,12 +273,12 @@ namespace ZalroDex.Service
 			{
 				string sql = "select * from prodPromotionDetail where ifnull(activeProdID,0)=0 and ifnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
+				int seq = 1;
 				foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -301,12 +301,12 @@ namespace ZalroDex.Service
 			{
 				string sql = "select * from prodPromotionDetail where ifnull(activeProdID,0)=0 and ifnull(activeSpecID,0)=0 and prize >0 and masterid=" + masterid;
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
+				int seq = 1;
 				foreach (prodPromotionDetailInfo item in connection.Query<prodPromotionDetailInfo>(sql))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -438,19 +438,19 @@ namespace ZalroDex.Service
 			list.Clear();
 			try
 			{
-				string text = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString();
+				string sql = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString();
 				if (Signin.SID != Signin.BDS_SID)
 				{
-					text = text + " and SID =" + Signin.SID.ToString();
+					sql = sql + " and SID =" + Signin.SID.ToString();
 				}
-				text += " order by seq";
+				sql += " order by seq";
 				SQLiteConnection connection = DbUtils.getConnection();
-				int num = 1;
-				foreach (fullCutInfo item in connection.Query<fullCutInfo>(text))
+				int seq = 1;
+				foreach (fullCutInfo item in connection.Query<fullCutInfo>(sql))
 				{
-					item.Seq = num;
+					item.Seq = seq;
 					list.Add(item);
-					num++;
+					seq++;
 				}
 			}
 			catch (Exception ex)
@@ -499,15 +499,15 @@ namespace ZalroDex.Service
 			decimal result = default(decimal);
 			// The subtraction is written into the SQL text, so SQLite evaluates it. For example,
 			// 100, 5 and 10 become "(100 - 10 -  5 )", which is checked as 85 against each range.
-			string text = chkAmount.ToString();
-			text = text + " - " + promAmount.ToString() + " - ";
-			text = text + " " + specAmount.ToString() + " ";
+			string netAmountExpr = chkAmount.ToString();
+			netAmountExpr = netAmountExpr + " - " + promAmount.ToString() + " - ";
+			netAmountExpr = netAmountExpr + " " + specAmount.ToString() + " ";
 			try
 			{
 				// Only the first matching row is used: the highest threshold reached.
-				string text2 = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString() + " and SID =" + Signin.SID.ToString() + " and (" + text + ") >= FullAmt order by FullAmt desc";
+				string sql = "select * from fullCutInfo where SPID =" + Signin.BDS_SID.ToString() + " and SID =" + Signin.SID.ToString() + " and (" + netAmountExpr + ") >= FullAmt order by FullAmt desc";
 				SQLiteConnection connection = DbUtils.getConnection();
-				foreach (fullCutInfo item in connection.Query<fullCutInfo>(text2))
+				foreach (fullCutInfo item in connection.Query<fullCutInfo>(sql))
 				{
 					result = item.CutAmt;
 					break;

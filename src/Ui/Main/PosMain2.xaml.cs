@@ -490,8 +490,8 @@ namespace ZalroDex.Ui.Main
             else
             {
                 // Urging reprints the unserved dishes, so the operator must confirm first.
-                CMessageBoxResult FSE7Hzj3DKJ = CMessageBox.Show("催菜会重新打印未上菜的商品，确认进行催菜吗?", Constants.Prompt, CMessageBoxButton.YesNO);
-                if (FSE7Hzj3DKJ != CMessageBoxResult.Yes)
+                CMessageBoxResult confirmResult = CMessageBox.Show("催菜会重新打印未上菜的商品，确认进行催菜吗?", Constants.Prompt, CMessageBoxButton.YesNO);
+                if (confirmResult != CMessageBoxResult.Yes)
                 {
                     return;
                 }

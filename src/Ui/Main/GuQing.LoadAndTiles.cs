@@ -383,7 +383,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 所有商品分类
         /// </summary>
-        private List<typeInfo> jp;
+        private List<typeInfo> productTypes;
         /// <summary>
         /// 初始商品分类信息
         /// </summary>
@@ -393,12 +393,12 @@ namespace ZalroDex.Ui.Main
             // stock-related set is loaded, with querystock set to 1.
             if ("2".Equals(SyncData.SysParainfo.SystemTwoLevelCategories))
             {
-                jp = DbService.QueryProductType(SyncData.Company).ToList();
+                productTypes = DbService.QueryProductType(SyncData.Company).ToList();
             }
             else
             {
                 //querystock是1 
-                jp = DbService.QueryProductType(SyncData.Company, 1);
+                productTypes = DbService.QueryProductType(SyncData.Company, 1);
             }
         }
 
@@ -416,18 +416,18 @@ namespace ZalroDex.Ui.Main
         public void InitProductControls(int startIndex, int goodscount)
         {
             lstProductPage = new List<UserControl>();
-            double buttoncount1 = ShowPanel.ActualWidth;
-            int buttoncount2 = int.Parse(SyncData.SysParainfo.ShowGoodsCount);
+            double panelWidth = ShowPanel.ActualWidth;
+            int columnCount = int.Parse(SyncData.SysParainfo.ShowGoodsCount);
             // Each tile's width and height split the panel evenly by the configured column and row
             // counts. ShowGoodsCount and ShowGoodsRowCount must parse as nonzero integers, or
             // int.Parse throws, or a zero divisor gives infinite sizes.
-            double buttonXWidth = (buttoncount1 - 0) / buttoncount2;
-            ShowPanel.ItemWidth = buttoncount1 / buttoncount2;
+            double buttonXWidth = (panelWidth - 0) / columnCount;
+            ShowPanel.ItemWidth = panelWidth / columnCount;
 
-            int buttoncount3 = int.Parse(SyncData.SysParainfo.ShowGoodsRowCount);
-            double buttonheight = tableHight;
-            double buttonYWidth = (buttonheight - 0) / buttoncount3;
-            ShowPanel.ItemHeight = buttonheight / buttoncount3;
+            int rowCount = int.Parse(SyncData.SysParainfo.ShowGoodsRowCount);
+            double panelHeight = tableHight;
+            double buttonYWidth = (panelHeight - 0) / rowCount;
+            ShowPanel.ItemHeight = panelHeight / rowCount;
 
             // Page 1 has no page-up tile, so it shows PageCount - 1 products and leaves the last
             // slot for page-down. Any other page shows two fewer, for the page-up and page-down

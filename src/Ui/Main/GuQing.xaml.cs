@@ -23,19 +23,19 @@ namespace ZalroDex.Ui.Main
         {
             if (productWarnInfoList.Count() > 0)
             {
-                List<productSpecInfo> psList_ = new List<productSpecInfo>();//根所有商品信息
+                List<productSpecInfo> specList = new List<productSpecInfo>();//根所有商品信息
                 string productNamewithSpec =string.Empty;
 
               
-                ZalroDex.Service.DbService.GetProductSpecList(product.ID, psList_); 
-                DbService.GetProductSpecListWithName(product.ID, psList_);
+                ZalroDex.Service.DbService.GetProductSpecList(product.ID, specList); 
+                DbService.GetProductSpecListWithName(product.ID, specList);
 
                 // More than one shortage record, or a single record tied to a spec, means the
                 // product is tracked per spec; otherwise it is a single-spec item.
                 if (productWarnInfoList.Where(Pi => Pi.productid == product.ID).Count() > 1 || productWarnInfoList.Where(Pi => Pi.productid == product.ID).First().specid != 0)
                 {
 
-                    if (psList_.Count > 0 && product.SuitFlag != 1)//如果是多规格的组合商品
+                    if (specList.Count > 0 && product.SuitFlag != 1)//如果是多规格的组合商品
                     {
                         // Spec rows are added only when none of this product's spec rows is in the
                         // list yet, so calling this again adds no duplicates.
@@ -46,10 +46,10 @@ namespace ZalroDex.Ui.Main
                             {
                                 // A record whose spec is no longer in the spec list keeps its own
                                 // name and price but is still added.
-                                if (psList_.Where(Pi => Pi.ID == pw.specid).Count() > 0)
+                                if (specList.Where(Pi => Pi.ID == pw.specid).Count() > 0)
                                 {
-                                    pw.productName = product.Name + "/" + psList_.Where(Pi => Pi.ID == pw.specid).First().Name;
-                                    pw.Price = psList_.Where(Pi => Pi.ID == pw.specid).First().Price1.ToString();
+                                    pw.productName = product.Name + "/" + specList.Where(Pi => Pi.ID == pw.specid).First().Name;
+                                    pw.Price = specList.Where(Pi => Pi.ID == pw.specid).First().Price1.ToString();
                                 }
                                 ListSource.Add(pw);
                             }
@@ -439,11 +439,11 @@ namespace ZalroDex.Ui.Main
             sp1.Children.Add(guqtype);
             // Each type button is taken as 90 units wide, so this is how many fit in one row of
             // width buttonWidth.
-            int iConut2Row = (int)(buttonWidth / 90);//计算两行情况下，一行显示不下的按钮个数
+            int buttonsPerRow = (int)(buttonWidth / 90);//计算两行情况下，一行显示不下的按钮个数
             int i = 1;
             // i starts at 1 for the "全部缺货" entry, so it counts that button too when compared with
             // one row's capacity.
-            foreach (var p in jp)
+            foreach (var p in productTypes)
             {
                 i++;
                 UserControl pload = new UserControl();
@@ -451,7 +451,7 @@ namespace ZalroDex.Ui.Main
                 pload.ContentTemplate = (DataTemplate)this.FindResource("MainDataTempalte");
                 pload.PreviewMouseLeftButtonUp += UserControl_MouseLeftButtonUp;
                 //两行显示，用于计算一行显示不下的按钮
-                if (CStatic.SysParainfo.PosMainShow2RowsType == "1" && i > iConut2Row)
+                if (CStatic.SysParainfo.PosMainShow2RowsType == "1" && i > buttonsPerRow)
                 {
                     lstCategories3.Add(pload);
                 }
@@ -462,7 +462,7 @@ namespace ZalroDex.Ui.Main
             }
             // The "全部缺货" entry with ID 0 is put first in the type list; ShowAllProduct relies on
             // index 0 being there.
-            jp.Insert(0,guqtinfo);
+            productTypes.Insert(0,guqtinfo);
             #endregion
         }
 
@@ -528,7 +528,7 @@ namespace ZalroDex.Ui.Main
         {
             // Index 0 is the "全部缺货" entry that InitProductTypeControls inserts, so that method
             // must run first.
-            CategoriesInfoTemp = jp[0];
+            CategoriesInfoTemp = productTypes[0];
             CategoriesInfoTemp.IsSelected = true;
             lstSource = DbService.QueryProducts(CategoriesInfoTemp.SPID, false);
             // GoodsName is filled from Name only on the first load; the flag is then cleared.

@@ -194,8 +194,7 @@ namespace ZalroDex.Ui.Main
                     }
 
                     //1.进行付款
-                    bool paid = false;
-                    paid = AliPay_pay(GlobalData.main.BillNo, total);
+                    bool paid = AliPay_pay(GlobalData.main.BillNo, total);
                     if (paid)
                     {
                         //更新实收
@@ -672,8 +671,7 @@ namespace ZalroDex.Ui.Main
         private void sqbCounterPay(object sender, EventArgs e)
         {
             counter.Stop();
-            bool paid = false;
-            paid = AliPay_pay(GlobalData.main.BillNo, total);
+            bool paid = AliPay_pay(GlobalData.main.BillNo, total);
             if (paid)
             {
                 PayWayInfo.Voucher = InputCode;
@@ -1210,8 +1208,7 @@ namespace ZalroDex.Ui.Main
                 Tips = Constants.PaymentHigherZero;
                 return;
             }
-            bool paid = false;
-            paid = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
+            bool paid = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
             if (paid)
             {
                 //更新实收

@@ -104,10 +104,10 @@ namespace ZalroDex.Ui.Main
         public bool paying = false;
         public int GetPayNoType = 0;
         private DispatcherTimer counter = new DispatcherTimer();
-        private int t14count = 0;
-        private string tmpID = "";
-        private string gawechat = "";
-        private string gawechatPayNo = "";
+        private int queryCount = 0;
+        private string pendingClientSN = "";
+        private string payWayCode = "";
+        private string lastPayCode = "";
         public bool PayOKFlag = false;
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace ZalroDex.Ui.Main
                     LeshuaService.LeshuaPaymentResult paymentResult = new LeshuaService.LeshuaPaymentResult();
                     paymentResult.leshua_order_id = orderNo;
                     paymentResult.third_order_id = clientSN;
-                    paymentResult.payway = gawechat;
+                    paymentResult.payway = payWayCode;
                     Pay(paymentResult);
                     this.Close();
                     break;
@@ -132,7 +132,7 @@ namespace ZalroDex.Ui.Main
                     NorvaNoService.NorvaNoResult norvaNoResult = new NorvaNoService.NorvaNoResult();
                     norvaNoResult.leshua_order_id = orderNo;
                     norvaNoResult.third_order_id = clientSN;
-                    norvaNoResult.payway = gawechat;
+                    norvaNoResult.payway = payWayCode;
                     Pay(norvaNoResult);
                     this.Close();
                     break;
@@ -140,7 +140,7 @@ namespace ZalroDex.Ui.Main
                     PaymentService.PaymentResult paymentResultSqb = new PaymentService.PaymentResult();
                     paymentResultSqb.OrderNo = orderNo;
                     paymentResultSqb.ClientSN = clientSN;
-                    paymentResultSqb.PayWay = gawechat;
+                    paymentResultSqb.PayWay = payWayCode;
                     Pay(paymentResultSqb);
                     break;
             }
@@ -148,10 +148,10 @@ namespace ZalroDex.Ui.Main
 
         private void Confirm(object sender, RoutedEventArgs e)
         {
-            string tmpstr = TxtAliPayNo.Text.Trim();
-            if (gawechatPayNo == tmpstr)
+            string payCode = TxtAliPayNo.Text.Trim();
+            if (lastPayCode == payCode)
             {
-                if (!string.IsNullOrWhiteSpace(tmpID))
+                if (!string.IsNullOrWhiteSpace(pendingClientSN))
                 {
                     QueryPay(null, null);
                 }
@@ -194,9 +194,8 @@ namespace ZalroDex.Ui.Main
                     }
 
                     //1.进行付款
-                    bool hasok = false;
-                    hasok = AliPay_pay(GlobalData.main.BillNo, total);
-                    if (hasok)
+                    bool paid = AliPay_pay(GlobalData.main.BillNo, total);
+                    if (paid)
                     {
                         //更新实收
                         GlobalData.payment.SalePayWay.PayAmt = total;
@@ -209,8 +208,8 @@ namespace ZalroDex.Ui.Main
                         Close();
                     }
                 }
-                gawechatPayNo = tmpstr;
-                t14count = 0;
+                lastPayCode = payCode;
+                queryCount = 0;
             }
         }
 
@@ -236,10 +235,10 @@ namespace ZalroDex.Ui.Main
                 }
                 TxtAliPayNo.Text = InputCode;
                 string payway = PaymentService.CheckPayWay(InputCode);
-                bool hasok = false;
+                bool paid = false;
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.LeShua || BaseService.PaymentPlatform == EnumPaymentPlatform.NorvaNo)
                 {
-                    hasok = AliPay_pay(GlobalData.main.BillNo, total);
+                    paid = AliPay_pay(GlobalData.main.BillNo, total);
                 }
                 if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
                 {
@@ -272,7 +271,7 @@ namespace ZalroDex.Ui.Main
         private void Close(object sender, RoutedEventArgs e)
         {
             LogTextHelper.NotesToFile("支付窗口关闭");
-            if (string.IsNullOrWhiteSpace(tmpID) && string.IsNullOrWhiteSpace(TxtAliPayNo.Text.Trim()))
+            if (string.IsNullOrWhiteSpace(pendingClientSN) && string.IsNullOrWhiteSpace(TxtAliPayNo.Text.Trim()))
             {
                 Close();
                 LogTextHelper.NotesToFile("没有付款码，支付结束");
@@ -284,12 +283,12 @@ namespace ZalroDex.Ui.Main
                 LogTextHelper.NotesToFile("成功退出支付窗口");
                 return;
             }
-            if (!string.IsNullOrWhiteSpace(tmpID))
+            if (!string.IsNullOrWhiteSpace(pendingClientSN))
             {
                 switch (BaseService.PaymentPlatform)
                 {
                     case EnumPaymentPlatform.LeShua:
-                        LeshuaService.LeshuaPaymentResult paymentResult = LeshuaService.PayQuery(tmpID);
+                        LeshuaService.LeshuaPaymentResult paymentResult = LeshuaService.PayQuery(pendingClientSN);
                         if (paymentResult.Success)
                         {
                             if (paymentResult.status == 2)
@@ -302,7 +301,7 @@ namespace ZalroDex.Ui.Main
                         break;
 
                     case EnumPaymentPlatform.NorvaNo:
-                        NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(tmpID);
+                        NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(pendingClientSN);
                         if (norvaNoResult.Success)
                         {
                             if (norvaNoResult.status == 2)
@@ -315,7 +314,7 @@ namespace ZalroDex.Ui.Main
                         break;
 
                     case EnumPaymentPlatform.ShouQianBa:
-                        PaymentService.PaymentResult result = PaymentService.ShowQianBav2_query("", tmpID, true);
+                        PaymentService.PaymentResult result = PaymentService.ShowQianBav2_query("", pendingClientSN, true);
                         if (result.Success)
                         {
                             if (result.OrderStatus == "2")
@@ -329,13 +328,13 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            int ok = BaseService.CloseOrder(wxOrderNo, third_order_id);
-            if (ok > 0)
+            int closeResult = BaseService.CloseOrder(wxOrderNo, third_order_id);
+            if (closeResult > 0)
             {
             }
             else
             {
-                if (ok == -4008)
+                if (closeResult == -4008)
                 {
                     LogTextHelper.NotesToFile("退出支付过程中查询到付款成功,进入判断");
                     OnPayOK(wxOrderNo, third_order_id);
@@ -366,7 +365,7 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
                 decimal ChangeAmt = SurplusAmt - TotalAmount;
-                salePayWayInfo v = new salePayWayInfo
+                salePayWayInfo salePayWay = new salePayWayInfo
                 {
                     PayID = r.ID,
                     PayName = r.Name,
@@ -385,14 +384,14 @@ namespace ZalroDex.Ui.Main
                 GlobalData.payment.SaleMaster.Amt = TotalAmount;
                 if (member != null)
                 {
-                    v.MemberID = member.ID;
-                    v.CardNo = member.CardNo;
-                    v.Voucher = member.CardNo;
+                    salePayWay.MemberID = member.ID;
+                    salePayWay.CardNo = member.CardNo;
+                    salePayWay.Voucher = member.CardNo;
                 }
                 GlobalData.payment.SaleMaster.RRAmt = SurplusAmt;
                 GlobalData.payment.SaleMaster.ChangeAmt = ChangeAmt;
                 GlobalData.payment.SalePayWayList = new ObservableCollection<salePayWayInfo>();
-                GlobalData.payment.SalePayWayList.Add(v);
+                GlobalData.payment.SalePayWayList.Add(salePayWay);
                 GlobalData.payment.UpdatePaymentDB();
                 PoleDisplayer.Display(ChangeAmt.ToString(), PoleDisplayType.Change);
                 LptControl.PrintPaymentInfoPushDrawer(GlobalData.main.SaleMaster, GlobalData.payment.SaleDetailList.ToList(), GlobalData.payment.SalePayWayList.ToList(), false, false, true, false);
@@ -416,10 +415,10 @@ namespace ZalroDex.Ui.Main
 
         private void LeshuaConfirmButton_Click(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
                 PayWayInfo.ShortKey = wxOrderNo;
@@ -429,10 +428,10 @@ namespace ZalroDex.Ui.Main
 
         private void AliYunPayConfirmButton_Click(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
                 PayWayInfo.ShortKey = wxOrderNo;
@@ -445,8 +444,8 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private bool AliPay_pay(string billNo, decimal amount)
         {
-            TimeOutService tos = new TimeOutService(35);
-            bool b = false;
+            TimeOutService timeOut = new TimeOutService(35);
+            bool paid = false;
             long SID = GlobalData.SID;
             string WoSaiTerminalSN = BaseService.GetWoSaiTerminalSN(SID);
             string WoSaiTerminalKey = BaseService.GetWoSaiTerminalKey(SID);
@@ -478,15 +477,15 @@ namespace ZalroDex.Ui.Main
                 return false;
             }
 
-            string tmpstr = TxtAliPayNo.Text.Trim();
+            string payCode = TxtAliPayNo.Text.Trim();
 
-            if (string.IsNullOrWhiteSpace(tmpstr))
+            if (string.IsNullOrWhiteSpace(payCode))
             {
                 Tips = Constants.PayPleaseInput;
                 return false;
             }
 
-            if (tmpstr.Length < 18)
+            if (payCode.Length < 18)
             {
                 Tips = Constants.PaymentPayCodeErrorWarning;
                 return false;
@@ -509,17 +508,17 @@ namespace ZalroDex.Ui.Main
                     return false;
             }
 
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = PaymentService.CheckPayWay(yourcode);
-            gawechat = payway;
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = PaymentService.CheckPayWay(authCode);
+            payWayCode = payway;
 
-            PaymentService.PaymentResult ret = PaymentService.ShowQianBaV2_pay(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, "", payway);
+            PaymentService.PaymentResult ret = PaymentService.ShowQianBaV2_pay(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, "", payway);
             Tips = ret.Message;
             //网络问题查下
             if (!ret.Success)
             {
-                b = false;//标识付款是否成功
-                if (tos.isTimeOut() || ret.ErrorCode == "10003")//超时或未知错误
+                paid = false;//标识付款是否成功
+                if (timeOut.isTimeOut() || ret.ErrorCode == "10003")//超时或未知错误
                 {
                     //过程查询
                     PaymentService.PaymentResult resultQuery = PaymentService.ShowQianBav2_query("", billNo, true);
@@ -527,36 +526,36 @@ namespace ZalroDex.Ui.Main
                     {
                         if (resultQuery.OrderStatus == "2")//付款成功
                         {
-                            b = true;
+                            paid = true;
                             ret = resultQuery;
                             Tips = "付款成功";
                         }
                         else if (resultQuery.OrderStatus == "3")//付款失败
                         {
                             //直接关单
-                            PaymentService.PaymentResult resultCancle = PaymentService.ShowQianBav2_cancel(resultQuery.OrderNo, "");
+                            PaymentService.PaymentResult cancelResult = PaymentService.ShowQianBav2_cancel(resultQuery.OrderNo, "");
                         }
                         if (resultQuery.OrderStatus == "1" && ret.ErrorCode == "10003")
                         {
                             //重新支付
-                            string tmpstring = billNo + "-" + DateTime.Now.TimeOfDay.ToString(@"hhmmss");
-                            PaymentService.PaymentResult retRePay = PaymentService.ShowQianBaV2_pay(tmpstring, Convert.ToInt32(amount * 100m).ToString(), yourcode, "", payway);
+                            string rePayBillNo = billNo + "-" + DateTime.Now.TimeOfDay.ToString(@"hhmmss");
+                            PaymentService.PaymentResult retRePay = PaymentService.ShowQianBaV2_pay(rePayBillNo, Convert.ToInt32(amount * 100m).ToString(), authCode, "", payway);
                             if (retRePay.Success)
                             {
                                 ret = retRePay;
-                                b = true;
+                                paid = true;
                             }
                         }
                     }
                 }
 
-                if (!b)//失败时
+                if (!paid)//失败时
                 {
                     if (ret.IsWebException)
                     {
                         //出现未知错误
                         BtnPayQuery.Visibility = Visibility.Visible;
-                        tmpID = ret.ClientSNCheck;
+                        pendingClientSN = ret.ClientSNCheck;
                         third_order_id = ret.ClientSNCheck;
                         CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                     }
@@ -564,10 +563,10 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                b = true;
+                paid = true;
             }
 
-            if (b)
+            if (paid)
             {
                 switch (payway)
                 {
@@ -610,18 +609,18 @@ namespace ZalroDex.Ui.Main
                 }
             }
 
-            return b;
+            return paid;
         }
 
         #region leshua
 
         private void LeshuaPay(string billNo, decimal amount)
         {
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = LeshuaService.CheckPayWay(yourcode);
-            gawechat = payway;
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = LeshuaService.CheckPayWay(authCode);
+            payWayCode = payway;
 
-            LeshuaService.LeshuaPaymentResult ret = LeshuaService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, payway);
+            LeshuaService.LeshuaPaymentResult ret = LeshuaService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
             if (ret.Success)
             {
@@ -638,8 +637,8 @@ namespace ZalroDex.Ui.Main
                     LoadingWait wait = new LoadingWait("请稍后，正在等待客户确认付款状态", false, true, 60, false);
                     wait.BWAsyn.DoWork += Leshua_DoWork;
                     wait.RunBWAsyn();
-                    bool? dlg = wait.ShowDialog();
-                    if (dlg == true)
+                    bool? waitResult = wait.ShowDialog();
+                    if (waitResult == true)
                     {
                         if (wait.GetResultObject() != null)
                         {
@@ -649,7 +648,7 @@ namespace ZalroDex.Ui.Main
                     }
 
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                 }
             }
             else
@@ -659,7 +658,7 @@ namespace ZalroDex.Ui.Main
                 {
                     //出现未知错误
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                     third_order_id = ret.ClientSNCheck;
                     CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                 }
@@ -672,9 +671,8 @@ namespace ZalroDex.Ui.Main
         private void sqbCounterPay(object sender, EventArgs e)
         {
             counter.Stop();
-            bool hasok = false;
-            hasok = AliPay_pay(GlobalData.main.BillNo, total);
-            if (hasok)
+            bool paid = AliPay_pay(GlobalData.main.BillNo, total);
+            if (paid)
             {
                 PayWayInfo.Voucher = InputCode;
                 PayWayInfo.wx_trade = wxOrderNo;
@@ -703,22 +701,22 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    LeshuaService.LeshuaPaymentResult quiryresult = LeshuaService.PayQuery(third_order_id);
-                    if (quiryresult.Success)
+                    LeshuaService.LeshuaPaymentResult queryResult = LeshuaService.PayQuery(third_order_id);
+                    if (queryResult.Success)
                     {
-                        if (quiryresult.status != 0)
+                        if (queryResult.status != 0)
                         {
-                            if (quiryresult.status == 8)//付款失败
+                            if (queryResult.status == 8)//付款失败
                             {
                                 e.Cancel = true;
                                 PlayVoice.PlayWavFile(PlayVoice.WeiZhiFuBillStatus.PayFail);
-                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + quiryresult.Message);
-                                Tips = quiryresult.Message;
+                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + queryResult.Message);
+                                Tips = queryResult.Message;
                                 break;
                             }
-                            else if (quiryresult.status == 2)//付款成功
+                            else if (queryResult.status == 2)//付款成功
                             {
-                                e.Result = quiryresult;
+                                e.Result = queryResult;
                                 break;
                             }
                         }
@@ -878,14 +876,14 @@ namespace ZalroDex.Ui.Main
 
         private void QueryPay(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrWhiteSpace(tmpID))
+            if (string.IsNullOrWhiteSpace(pendingClientSN))
             {
-                CMessageBox.Show("操作码是 " + tmpID + " ，无法进行查询");
+                CMessageBox.Show("操作码是 " + pendingClientSN + " ，无法进行查询");
                 return;
             }
             string tips = string.Empty;
-            LogTextHelper.NotesToFile("再付查询过程 " + tmpID + " 开始");
-            if (t14count >= 3)
+            LogTextHelper.NotesToFile("再付查询过程 " + pendingClientSN + " 开始");
+            if (queryCount >= 3)
             {
                 CMessageBoxResult result = CMessageBox.Show("多次查询仍没有付款成功，如果您确认支付已经成功 请点击[是] 按钮继续。否则点击[否]按钮则继续查询，或点击[取消]按钮放弃付款", CMessageBoxButton.YesNoCancel);
                 if (result == CMessageBoxResult.Cancel)
@@ -894,7 +892,7 @@ namespace ZalroDex.Ui.Main
                 }
                 else if (result == CMessageBoxResult.Yes)
                 {
-                    LogTextHelper.NotesToFile("客户端主动选择 付款查询 " + tmpID + " 结束,付款成功");
+                    LogTextHelper.NotesToFile("客户端主动选择 付款查询 " + pendingClientSN + " 结束,付款成功");
                     switch (BaseService.PaymentPlatform)
                     {
                         case EnumPaymentPlatform.LeShua:
@@ -915,7 +913,7 @@ namespace ZalroDex.Ui.Main
 
                         case EnumPaymentPlatform.ShouQianBa:
                             PaymentService.PaymentResult sucResultSqb = new PaymentService.PaymentResult();
-                            sucResultSqb.ClientSN = tmpID;
+                            sucResultSqb.ClientSN = pendingClientSN;
                             sucResultSqb.PayWay = Constants.QJ_PAYWAY_ZFB;
                             Pay(sucResultSqb);
                             break;
@@ -924,11 +922,11 @@ namespace ZalroDex.Ui.Main
                     return;
                 }
             }
-            Tips = "第" + (t14count + 1).ToString() + "次查询中，请稍后";
+            Tips = "第" + (queryCount + 1).ToString() + "次查询中，请稍后";
             switch (BaseService.PaymentPlatform)
             {
                 case EnumPaymentPlatform.LeShua:
-                    LeshuaService.LeshuaPaymentResult result = LeshuaService.PayQuery(tmpID);
+                    LeshuaService.LeshuaPaymentResult result = LeshuaService.PayQuery(pendingClientSN);
                     if (result.Success)
                     {
                         if (result.status == 0)
@@ -936,7 +934,7 @@ namespace ZalroDex.Ui.Main
                             tips = "付款查询，处理中，请稍后重试";
                             Tips = tips;
                             CMessageBox.Show(tips);
-                            t14count++;
+                            queryCount++;
                         }
                         else if (result.status == 8)
                         {
@@ -958,7 +956,7 @@ namespace ZalroDex.Ui.Main
                     break;
 
                 case EnumPaymentPlatform.NorvaNo:
-                    NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(tmpID);
+                    NorvaNoService.NorvaNoResult norvaNoResult = NorvaNoService.PayQuery(pendingClientSN);
                     if (norvaNoResult.Success)
                     {
                         if (norvaNoResult.status == 0)
@@ -966,7 +964,7 @@ namespace ZalroDex.Ui.Main
                             tips = "付款查询，处理中，请稍后重试";
                             Tips = tips;
                             CMessageBox.Show(tips);
-                            t14count++;
+                            queryCount++;
                         }
                         else if (norvaNoResult.status == 8)
                         {
@@ -988,7 +986,7 @@ namespace ZalroDex.Ui.Main
                     break;
 
                 case EnumPaymentPlatform.ShouQianBa:
-                    PaymentService.PaymentResult paymentResult = PaymentService.ShowQianBav2_query("", tmpID, true);
+                    PaymentService.PaymentResult paymentResult = PaymentService.ShowQianBav2_query("", pendingClientSN, true);
                     if (paymentResult.Success)
                     {
                         if (paymentResult.OrderStatus == "2")
@@ -1004,12 +1002,12 @@ namespace ZalroDex.Ui.Main
                         else if (paymentResult.OrderStatus == "1")
                         {
                             Tips = "查询状态正常，请稍后重试";
-                            t14count++;
+                            queryCount++;
                         }
                         else
                         {
                             Tips = "状态未知";
-                            t14count++;
+                            queryCount++;
                         }
                     }
                     else
@@ -1027,11 +1025,11 @@ namespace ZalroDex.Ui.Main
 
         private void NorvaNoPay(string billNo, decimal amount)
         {
-            string yourcode = TxtAliPayNo.Text.Trim();
-            string payway = NorvaNoService.CheckPayWay(yourcode);
-            gawechat = payway;
+            string authCode = TxtAliPayNo.Text.Trim();
+            string payway = NorvaNoService.CheckPayWay(authCode);
+            payWayCode = payway;
 
-            NorvaNoService.NorvaNoResult ret = NorvaNoService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), yourcode, payway);
+            NorvaNoService.NorvaNoResult ret = NorvaNoService.PayBarcode(billNo, Convert.ToInt32(amount * 100m).ToString(), authCode, payway);
 
             if (ret.Success)
             {
@@ -1048,8 +1046,8 @@ namespace ZalroDex.Ui.Main
                     LoadingWait wait = new LoadingWait("请稍后，正在等待客户确认付款状态", false, true, 60, false);
                     wait.BWAsyn.DoWork += NorvaNo_DoWork;
                     wait.RunBWAsyn();
-                    bool? dlg = wait.ShowDialog();
-                    if (dlg == true)
+                    bool? waitResult = wait.ShowDialog();
+                    if (waitResult == true)
                     {
                         if (wait.GetResultObject() != null)
                         {
@@ -1059,7 +1057,7 @@ namespace ZalroDex.Ui.Main
                     }
 
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                 }
             }
             else
@@ -1069,7 +1067,7 @@ namespace ZalroDex.Ui.Main
                 {
                     //出现未知错误
                     BtnPayQuery.Visibility = Visibility.Visible;
-                    tmpID = ret.ClientSNCheck;
+                    pendingClientSN = ret.ClientSNCheck;
                     third_order_id = ret.ClientSNCheck;
                     CMessageBox.Show("付款可能出现错误，请使用查询功能进入查询");
                 }
@@ -1159,22 +1157,22 @@ namespace ZalroDex.Ui.Main
                 }
                 else
                 {
-                    NorvaNoService.NorvaNoResult quiryresult = NorvaNoService.PayQuery(third_order_id);
-                    if (quiryresult.Success)
+                    NorvaNoService.NorvaNoResult queryResult = NorvaNoService.PayQuery(third_order_id);
+                    if (queryResult.Success)
                     {
-                        if (quiryresult.status != 0)
+                        if (queryResult.status != 0)
                         {
-                            if (quiryresult.status == 8)//付款失败
+                            if (queryResult.status == 8)//付款失败
                             {
                                 e.Cancel = true;
                                 PlayVoice.PlayWavFile(PlayVoice.WeiZhiFuBillStatus.PayFail);
-                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + quiryresult.Message);
-                                Tips = quiryresult.Message;
+                                CMessageBox.Show("确保客户支付成功，否则联系客服。" + queryResult.Message);
+                                Tips = queryResult.Message;
                                 break;
                             }
-                            else if (quiryresult.status == 2)//付款成功
+                            else if (queryResult.status == 2)//付款成功
                             {
-                                e.Result = quiryresult;
+                                e.Result = queryResult;
                                 break;
                             }
                         }
@@ -1194,10 +1192,10 @@ namespace ZalroDex.Ui.Main
 
         private void gawzshopPay(object sender, RoutedEventArgs e)
         {
-            bool hasok = false;
+            bool paid = false;
             string billno = BaseService.GetMemberOperBillNo();
-            hasok = AliPay_pay(billno, total);
-            if (hasok)
+            paid = AliPay_pay(billno, total);
+            if (paid)
             {
                 Close();
             }
@@ -1210,9 +1208,8 @@ namespace ZalroDex.Ui.Main
                 Tips = Constants.PaymentHigherZero;
                 return;
             }
-            bool hasok = false;
-            hasok = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
-            if (hasok)
+            bool paid = AliPay_pay(GlobalData.main.SaleMaster.localbillno, total);
+            if (paid)
             {
                 //更新实收
                 paywayInfo payway = PayWayInfo;

@@ -36,15 +36,15 @@ namespace ZalroDex.Ui.Main
         private bool isLoadWarn = true;             //用于判断是否查询商品预警记录
         private bool isBusy = false;
         private bool isChanged = false;
-        private bool Nv36JtY5FO = true;             //列表选择事件可用
-        private bool SGG6xqThow = true;             //全选框事件可用
-        private bool dPN6CNFfZq = true;             //数量输入事件可用
-        private bool O4Y6bT4yCT = false;            //全选设置中
-        private bool P8f6q3WixG = true;
-        private bool ikv6uimci7 = false;            //当前页商品已全部添加
-        private bool iES6gcWXq5 = true;             //首次加载商品
-        private List<productInfo> tbU6vEy72l = new List<productInfo>(); //所有商品
-        private long hq46QQA79l;
+        private bool isListSelectEnabled = true;             //列表选择事件可用
+        private bool isAllCheckEnabled = true;             //全选框事件可用
+        private bool isQtyInputEnabled = true;             //数量输入事件可用
+        private bool isSettingAllCheck = false;            //全选设置中
+        private bool isRowCheckEnabled = true;
+        private bool isPageProductsAdded = false;            //当前页商品已全部添加
+        private bool isFirstProductLoad = true;             //首次加载商品
+        private List<productInfo> allProducts = new List<productInfo>(); //所有商品
+        private long tempID;
         private string inputProductCode = string.Empty;
         public virtual string InputProductCode
         {
@@ -383,7 +383,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 所有商品分类
         /// </summary>
-        private List<typeInfo> jp;
+        private List<typeInfo> productTypes;
         /// <summary>
         /// 初始商品分类信息
         /// </summary>
@@ -393,12 +393,12 @@ namespace ZalroDex.Ui.Main
             // stock-related set is loaded, with querystock set to 1.
             if ("2".Equals(SyncData.SysParainfo.SystemTwoLevelCategories))
             {
-                jp = DbService.QueryProductType(SyncData.Company).ToList();
+                productTypes = DbService.QueryProductType(SyncData.Company).ToList();
             }
             else
             {
                 //querystock是1 
-                jp = DbService.QueryProductType(SyncData.Company, 1);
+                productTypes = DbService.QueryProductType(SyncData.Company, 1);
             }
         }
 
@@ -416,18 +416,18 @@ namespace ZalroDex.Ui.Main
         public void InitProductControls(int startIndex, int goodscount)
         {
             lstProductPage = new List<UserControl>();
-            double buttoncount1 = ShowPanel.ActualWidth;
-            int buttoncount2 = int.Parse(SyncData.SysParainfo.ShowGoodsCount);
+            double panelWidth = ShowPanel.ActualWidth;
+            int columnCount = int.Parse(SyncData.SysParainfo.ShowGoodsCount);
             // Each tile's width and height split the panel evenly by the configured column and row
             // counts. ShowGoodsCount and ShowGoodsRowCount must parse as nonzero integers, or
             // int.Parse throws, or a zero divisor gives infinite sizes.
-            double buttonXWidth = (buttoncount1 - 0) / buttoncount2;
-            ShowPanel.ItemWidth = buttoncount1 / buttoncount2;
+            double buttonXWidth = (panelWidth - 0) / columnCount;
+            ShowPanel.ItemWidth = panelWidth / columnCount;
 
-            int buttoncount3 = int.Parse(SyncData.SysParainfo.ShowGoodsRowCount);
-            double buttonheight = tableHight;
-            double buttonYWidth = (buttonheight - 0) / buttoncount3;
-            ShowPanel.ItemHeight = buttonheight / buttoncount3;
+            int rowCount = int.Parse(SyncData.SysParainfo.ShowGoodsRowCount);
+            double panelHeight = tableHight;
+            double buttonYWidth = (panelHeight - 0) / rowCount;
+            ShowPanel.ItemHeight = panelHeight / rowCount;
 
             // Page 1 has no page-up tile, so it shows PageCount - 1 products and leaves the last
             // slot for page-down. Any other page shows two fewer, for the page-up and page-down

@@ -2,7 +2,7 @@
 -- bill name through SqlDbUtils (TableService*.cs, DepositService.cs, MealOrderService.cs), and the procedure
 -- Proc_UpdateTableMaster that TableService.UpdateMaster calls. Run it once in an empty database (see README).
 
--- Tables of the hall in table mode 1 (TableService.14: GetDaTaiTableList, UpdateDaTaiTableInfo).
+-- Tables of the hall in table mode 1 (TableService.ServiceAmtAndTableState: GetDaTaiTableList, UpdateDaTaiTableInfo).
 CREATE TABLE tableinfo (
     ID INT PRIMARY KEY, SID BIGINT, SPID BIGINT, Code NVARCHAR(50), Name NVARCHAR(100), TypeID INT, Person INT,
     StopFlag INT, OperID INT, UpdateTime DATETIME, SaleID BIGINT, Status INT, OrgTableID INT);
@@ -59,7 +59,7 @@ CREATE TABLE saleMemo (
     ID INT IDENTITY(1,1) PRIMARY KEY, MasterID BIGINT, DetailID BIGINT, MemoID BIGINT, MemoName NVARCHAR(100), IType INT,
     Price DECIMAL(18,2), Qty DECIMAL(18,3));
 
--- Change of table (TableService.6).
+-- Change of table (TableService.ChangeUnionSplit).
 CREATE TABLE tbl_sale_table_change (SaleID BIGINT, TableID INT, TableCode NVARCHAR(50));
 CREATE TABLE tbl_sale_table_memo (TableID INT, TableCode NVARCHAR(50), MarkData NVARCHAR(200), OpenedTime DATETIME);
 
@@ -71,14 +71,14 @@ CREATE TABLE depositdetail (
     wx_client_sn NVARCHAR(100), remark NVARCHAR(200), status INT, createtime DATETIME, operid INT,
     opername NVARCHAR(50), machno NVARCHAR(50), deductedamt DECIMAL(18,2) DEFAULT 0, upflag INT NOT NULL DEFAULT 0);
 
--- Daily limits of dishes and the stock they draw on, in table mode (TableService.13: TGetProductWarnData,
+-- Daily limits of dishes and the stock they draw on, in table mode (TableService.MasterAndDailyLimits: TGetProductWarnData,
 -- TReplaceGQData, TUpdateGQDT). The save rewrites id, so it is no identity.
 CREATE TABLE BWarnAmt (
     id BIGINT DEFAULT 0, Sid BIGINT, Spid BIGINT, ProductID BIGINT, SpecID BIGINT, WarnQty DECIMAL(18,3),
     SaleQty DECIMAL(18,3), Updateid INT);
 CREATE TABLE PStock (Sid BIGINT, ProductID BIGINT, SpecID BIGINT, BalaQty DECIMAL(18,3) DEFAULT 0);
 
--- Payments made in the app for a table bill (TableService.12: InsertAppPayRecord, GetAppPayRecordInfo; TableService.11:
+-- Payments made in the app for a table bill (TableService.AppPayAndBarCodeFastFood: InsertAppPayRecord, GetAppPayRecordInfo; TableService.BarCodeTablePay:
 -- CheckAppPayRecordExists finds one already taken by its apppayid).
 CREATE TABLE barcoderecordinfo (
     ID BIGINT IDENTITY(1,1) PRIMARY KEY, BizType INT, SID BIGINT, SPID BIGINT, TableID INT, TradeNo NVARCHAR(100),

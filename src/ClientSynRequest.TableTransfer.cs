@@ -47,13 +47,13 @@ public partial class ClientSynRequest : BaseService
                         foreach (var j in jr)
                         {
                             JObject jo = (JObject)j;
-                            var version1 = jo["version"];
-                            if (version1 != null)
+                            var serverVersion = jo["version"];
+                            if (serverVersion != null)
                             {
-                                if (Convert.ToInt32(version1) > Convert.ToInt32(version))
+                                if (Convert.ToInt32(serverVersion) > Convert.ToInt32(version))
                                 {
                                     ver = new versioninfo();
-                                    ver.vcode = Convert.ToInt32(version1);
+                                    ver.vcode = Convert.ToInt32(serverVersion);
                                     // vname and updateaddress are required here, and if either is
                                     // missing the null reference makes the method return null.
                                     // forceupdate, remark and updateinfo are optional.
@@ -271,13 +271,13 @@ public partial class ClientSynRequest : BaseService
             dic.Add("tablename", tablename);
 
             string url = Constants.SERVER_URL + "ashx/DownTables.ashx";
-            string result1 = CyHttpRequest(url, dic);
-            if (!string.IsNullOrWhiteSpace(result1))
+            string response = CyHttpRequest(url, dic);
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
                 if (isSuccess(jb))
                 {
-                    result = result1;
+                    result = response;
                 }
                 else
                 {
@@ -309,13 +309,13 @@ public partial class ClientSynRequest : BaseService
             dic.Add("parm", parm);
 
             string url = Constants.SERVER_URL + "ashx/DownTablesNew.ashx";
-            string result1 = CyHttpRequest(url, dic);
-            if (!string.IsNullOrWhiteSpace(result1))
+            string response = CyHttpRequest(url, dic);
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
                 if (isSuccess(jb))
                 {
-                    result = result1;
+                    result = response;
                 }
                 else
                 {
@@ -352,15 +352,15 @@ public partial class ClientSynRequest : BaseService
             catch
             { }
             LogHelper.NotesToFile("服务器地址：" + urlPath + "  请求下载:" + tablename);
-            string result1 = CyHttpRequest(url, dic);
+            string response = CyHttpRequest(url, dic);
             // The log lines before and after the request show how long the download took.
             LogHelper.NotesToFile("服务器地址：" + urlPath + " " + tablename + "请求数据返回完成");
-            if (!string.IsNullOrWhiteSpace(result1))
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
                 if (isSuccess(jb))
                 {
-                    result = result1;
+                    result = response;
                 }
                 else
                 {
@@ -400,13 +400,13 @@ public partial class ClientSynRequest : BaseService
             dic.Add("pagecount", pagecount.ToString());
 
             string url = Constants.SERVER_URL + "ashx/DownTablesNew.ashx";
-            string result1 = CyHttpRequest(url, dic);
-            if (!string.IsNullOrWhiteSpace(result1))
+            string response = CyHttpRequest(url, dic);
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
                 if (isSuccess(jb))
                 {
-                    result = result1;
+                    result = response;
                 }
                 else
                 {
@@ -439,12 +439,12 @@ public partial class ClientSynRequest : BaseService
         string msg = "";
         try
         {
-            string url = "memberGiftInfo";
+            string tableName = "memberGiftInfo";
             string datajson = JsonConvert.SerializeObject(giftList);
-            string result1 = TableUpdate(url, datajson, 0);
-            if (!string.IsNullOrWhiteSpace(result1))
+            string response = TableUpdate(tableName, datajson, 0);
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
                 JArray jr = (JArray)jb["result"];
 
                 int i = 0;
@@ -494,15 +494,15 @@ public partial class ClientSynRequest : BaseService
         string msg = "";
         try
         {
-            string url = "memberTypeInfo";
+            string tableName = "memberTypeInfo";
             string datajson = JsonConvert.SerializeObject(list);
-            string result1 = TableUpdate(url, datajson, 0);
-            if (string.IsNullOrWhiteSpace(result1))
+            string response = TableUpdate(tableName, datajson, 0);
+            if (string.IsNullOrWhiteSpace(response))
             {
-                return url + Constants.InterfaceNoData;
+                return tableName + Constants.InterfaceNoData;
 
             }
-            JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+            JObject jb = (JObject)JsonConvert.DeserializeObject(response);
 
             JArray jr = (JArray)jb["result"];
             int i = 0;
@@ -546,12 +546,12 @@ public partial class ClientSynRequest : BaseService
         string msg = "";
         try
         {
-            string url = "memberReChargeScopeInfo";
+            string tableName = "memberReChargeScopeInfo";
             string datajson = JsonConvert.SerializeObject(list);
-            string result1 = TableUpdate(url, datajson, 0);
-            if (!string.IsNullOrWhiteSpace(result1))
+            string response = TableUpdate(tableName, datajson, 0);
+            if (!string.IsNullOrWhiteSpace(response))
             {
-                JObject jb = (JObject)JsonConvert.DeserializeObject(result1);
+                JObject jb = (JObject)JsonConvert.DeserializeObject(response);
 
                 JArray jr = (JArray)jb["result"];
 

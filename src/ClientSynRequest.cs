@@ -58,20 +58,20 @@ public partial class ClientSynRequest : BaseService
 
 	private static string HmacMd5Hex(string Key, string Value)
 	{
-		HMACMD5 hMACMD = new HMACMD5(Encoding.UTF8.GetBytes(Key));
-		byte[] array = hMACMD.ComputeHash(Encoding.UTF8.GetBytes(Value));
+		HMACMD5 hmac = new HMACMD5(Encoding.UTF8.GetBytes(Key));
+		byte[] hash = hmac.ComputeHash(Encoding.UTF8.GetBytes(Value));
 		StringBuilder stringBuilder = new StringBuilder();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < hash.Length; i++)
 		{
-			stringBuilder.Append(array[i].ToString("X2"));
+			stringBuilder.Append(hash[i].ToString("X2"));
 		}
-		hMACMD.Clear();
+		hmac.Clear();
 		return stringBuilder.ToString();
 	}
 
 	public static string CyHttpRequest(string url, Dictionary<string, string> dicParam, int timeout = 0)
 	{
-		string text = GetSignKey();
+		string signKey = GetSignKey();
 		// sid, storeid and clerkid are overwritten with the session values, so any caller-supplied
 		// values for these keys are replaced before signing.
 		dicParam["sid"] = PosGlobal.SID.ToString();
@@ -86,50 +86,50 @@ public partial class ClientSynRequest : BaseService
 		}
 		// The log copy is taken before "sign" is added and then masked, so logs never show pwd or
 		// authcode but the real dictionary still carries them for signing and sending.
-		Dictionary<string, string> dictionary = new Dictionary<string, string>(dicParam);
-		MaskLogValue(dictionary, "pwd");
-		MaskLogValue(dictionary, "authcode");
+		Dictionary<string, string> logParams = new Dictionary<string, string>(dicParam);
+		MaskLogValue(logParams, "pwd");
+		MaskLogValue(logParams, "authcode");
 		// The sign string is built from every parameter except "sign" itself, sorted by key and
 		// joined with no separator, e.g. {b:"2", a:"1"} gives "a=1b=2".
-		string key = BuildSignString(dicParam);
-		string value = HmacMd5Hex(text, key);
-		dicParam.Add("sign", value);
+		string signString = BuildSignString(dicParam);
+		string sign = HmacMd5Hex(signKey, signString);
+		dicParam.Add("sign", sign);
 		// Keys and values are read from the same unchanged dictionary, so the two arrays stay
 		// aligned index by index.
 		string[] keys = dicParam.Keys.ToArray();
 		string[] values = dicParam.Values.ToArray();
-		string text2 = "";
+		string logName = "";
 		try
 		{
 			// For a URL without '/', LastIndexOf gives -1 and the whole URL is used as the log
 			// name.
-			text2 = url.Substring(url.LastIndexOf('/') + 1);
+			logName = url.Substring(url.LastIndexOf('/') + 1);
 		}
 		catch
 		{
 		}
-		bool success = false;
+		bool logRequest = false;
 		// Listed endpoints, including the frequent ping, are kept out of the request and response
 		// logs.
 		if (!url.Contains("NO_LOG_URL_1") && !url.Contains("NO_LOG_URL_2") && !url.Contains("NO_LOG_URL_3") && !url.Contains("/ping.aspx") && !url.Contains("NO_LOG_URL_4"))
 		{
-			success = true;
-			LogService.NotesToFile("Request:" + text2 + Environment.NewLine + JsonConvert.SerializeObject(dictionary));
+			logRequest = true;
+			LogService.NotesToFile("Request:" + logName + Environment.NewLine + JsonConvert.SerializeObject(logParams));
 		}
 		InitJsonSettings();
 		// Here 0 means 100; CyHttpRequestLoading passes Constants.HttpTimeOut instead, so the two
 		// entry points differ in default.
 		timeout = ((timeout == 0) ? 100 : timeout);
-		string text3 = Web.Client.HttpHelper.PostForm(url, keys, values, timeout);
-		if (success)
+		string response = Web.Client.HttpHelper.PostForm(url, keys, values, timeout);
+		if (logRequest)
 		{
-			LogService.NotesToFile("Response:" + text2 + Environment.NewLine + text3);
+			LogService.NotesToFile("Response:" + logName + Environment.NewLine + response);
 		}
-		if (string.IsNullOrWhiteSpace(text3))
+		if (string.IsNullOrWhiteSpace(response))
 		{
 			LogService.NotesToFile(url + "返回值为空！");
 		}
-		return text3;
+		return response;
 	}
 
 	/// <summary>
@@ -257,12 +257,12 @@ public partial class ClientSynRequest : BaseService
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			string url = Constants.SERVER_URL + "/ping.aspx";
-			string text = CyHttpRequest(url, dictionary, 0);
-			if (!string.IsNullOrWhiteSpace(text))
+			string response = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(response))
 			{
 				// Reads F_ServerTime only to set BaseService.ServerDateTime; unlike CheckIsOnLine
 				// it acts on no server commands.
-				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(response);
 				if (isSuccess(jObject))
 				{
 					result = true;
@@ -286,22 +286,22 @@ public partial class ClientSynRequest : BaseService
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			string url = Constants.SERVER_URL + "/ping.aspx";
-			string text = CyHttpRequest(url, dictionary, 0);
-			if (!string.IsNullOrWhiteSpace(text))
+			string response = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(response))
 			{
-				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(response);
 				if (isSuccess(jObject))
 				{
 					result = true;
 					BaseService.ServerDateTime = Convert.ToDateTime(jObject["F_ServerTime"].ToString()).ToString("yyyyMMddHHmmssfff");
-					JObject jObject2 = (JObject)jObject["IP"];
-					int num = 0;
-					if (jObject2["NewPrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["NewPrintCmd"].ToString()))
+					JObject commands = (JObject)jObject["IP"];
+					int newPMPrintCmd = 0;
+					if (commands["NewPrintCmd"] != null && !string.IsNullOrWhiteSpace(commands["NewPrintCmd"].ToString()))
 					{
-						int num2 = int.Parse(jObject2["NewPrintCmd"].ToString());
+						int newPrintCmd = int.Parse(commands["NewPrintCmd"].ToString());
 						// Barcode dish generation starts only on the main machine, when no
 						// generation or data exchange is already running.
-						if (num2 > 0 && !TableService.GenBarCodeDishWorking && BaseService.GetMainMachine(PosGlobal.SID) == "1" && !BaseService.IsDataExChangeing)
+						if (newPrintCmd > 0 && !TableService.GenBarCodeDishWorking && BaseService.GetMainMachine(PosGlobal.SID) == "1" && !BaseService.IsDataExChangeing)
 						{
 							Thread genThread = new Thread((ThreadStart)delegate
 							{
@@ -314,15 +314,15 @@ public partial class ClientSynRequest : BaseService
 							genThread.Start();
 						}
 					}
-					num = 0;
-					if (jObject2["NewPMPrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["NewPMPrintCmd"].ToString()))
+					newPMPrintCmd = 0;
+					if (commands["NewPMPrintCmd"] != null && !string.IsNullOrWhiteSpace(commands["NewPMPrintCmd"].ToString()))
 					{
-						num = int.Parse(jObject2["NewPMPrintCmd"].ToString());
+						newPMPrintCmd = int.Parse(commands["NewPMPrintCmd"].ToString());
 					}
 					List<int> tablePrintCmds = new List<int>();
-					if (jObject2["TablePrintCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["TablePrintCmd"].ToString()))
+					if (commands["TablePrintCmd"] != null && !string.IsNullOrWhiteSpace(commands["TablePrintCmd"].ToString()))
 					{
-						JArray jArray = (JArray)jObject2["TablePrintCmd"];
+						JArray jArray = (JArray)commands["TablePrintCmd"];
 						foreach (JToken current in jArray)
 						{
 							tablePrintCmds.Add(Convert.ToInt32(current));
@@ -330,7 +330,7 @@ public partial class ClientSynRequest : BaseService
 					}
 					// Printing runs only in table mode 1 (main machine); a positive NewPMPrintCmd
 					// starts the thread even with no table ids, and then nothing is printed.
-					if ((num > 0 || tablePrintCmds.Count > 0) && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString())
+					if ((newPMPrintCmd > 0 || tablePrintCmds.Count > 0) && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString())
 					{
 						Thread printThread = new Thread((ThreadStart)delegate
 						{
@@ -341,29 +341,29 @@ public partial class ClientSynRequest : BaseService
 									TablePrintServices.DoTablePrint(tableId);
 								}
 							}
-							catch (Exception message)
+							catch (Exception exception)
 							{
-								LogService.NotesToFile(message.Message);
+								LogService.NotesToFile(exception.Message);
 							}
 						});
 						printThread.SetApartmentState(ApartmentState.STA);
 						printThread.IsBackground = true;
 						printThread.Start();
 					}
-					if (jObject2["BarCodeTableCmd"] != null && !string.IsNullOrWhiteSpace(jObject2["BarCodeTableCmd"].ToString()))
+					if (commands["BarCodeTableCmd"] != null && !string.IsNullOrWhiteSpace(commands["BarCodeTableCmd"].ToString()))
 					{
-						int num3 = int.Parse(jObject2["BarCodeTableCmd"].ToString());
-						if (num3 > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "1" && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString() && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
+						int barCodeTableCmd = int.Parse(commands["BarCodeTableCmd"].ToString());
+						if (barCodeTableCmd > 0 && BaseService.GetMainMachine(PosGlobal.SID) == "1" && BaseService.GetShowTableMode(PosGlobal.SID) == ((int)ZalroDex.Service.ShowTableMode.Sqlite).ToString() && !BaseService.IsDataExChangeing && PosGlobal.MainPage != null)
 						{
 							PosGlobal.MainPage.RunBarcodeTablePayBWorker();
 						}
 					}
-					if (jObject2["ClearAllData"] != null && !string.IsNullOrWhiteSpace(jObject2["ClearAllData"].ToString()))
+					if (commands["ClearAllData"] != null && !string.IsNullOrWhiteSpace(commands["ClearAllData"].ToString()))
 					{
-						int num4 = int.Parse(jObject2["ClearAllData"].ToString());
+						int clearAllData = int.Parse(commands["ClearAllData"].ToString());
 						// The static flag makes the clear-all-data restart happen at most once per
 						// process even if later pings still report 1.
-						if (num4 == 1 && !clearAllDataHandled)
+						if (clearAllData == 1 && !clearAllDataHandled)
 						{
 							clearAllDataHandled = true;
 							CMessageBox.Show(Constants.DeleteAllDataReStartWarning);
@@ -403,10 +403,10 @@ public partial class ClientSynRequest : BaseService
 			dictionary.Add("authcode", authcode);
 			dictionary.Add("@code", code);
 			string url = Constants.SERVER_URL + "/checkcashierauth.aspx";
-			string text = CyHttpRequest(url, dictionary, 0);
-			if (!string.IsNullOrWhiteSpace(text))
+			string response = CyHttpRequest(url, dictionary, 0);
+			if (!string.IsNullOrWhiteSpace(response))
 			{
-				JObject jObject = (JObject)JsonConvert.DeserializeObject(text);
+				JObject jObject = (JObject)JsonConvert.DeserializeObject(response);
 				if (!isSuccess(jObject))
 				{
 					CMessageBox.Show(jObject["Message"].ToString());

@@ -547,16 +547,16 @@ using System.Linq;
         public static void UploadProductInfo()
         {
             // An empty result returns before any request is made.
-            List<productInfo> saleMasters = DbService.GetSynProductInfo(GlobalData.SPID);
-            if (!(saleMasters.Count > 0))
+            List<productInfo> products = DbService.GetSynProductInfo(GlobalData.SPID);
+            if (!(products.Count > 0))
                 return;
             try
             {
-                string fields = FtSynVersionColumn.product.ToString();
-                string json = Newtonsoft.Json.JsonConvert.SerializeObject(saleMasters);
+                string tableName = FtSynVersionColumn.product.ToString();
+                string json = Newtonsoft.Json.JsonConvert.SerializeObject(products);
                 // The response is read without an overall success check. A missing "data" makes
                 // jsnResult null, and the foreach then throws into the catch.
-                string result = TableUpdate(fields, json, 0);
+                string result = TableUpdate(tableName, json, 0);
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(result);
@@ -571,20 +571,20 @@ using System.Linq;
                         if (isSuccess(jsonResult))
                         {
                             //服务器商品ID
-                            long serverid = saleMasters[i].ID;
+                            long serverid = products[i].ID;
                             //本地生成的商品ID
                             long localid = long.Parse((jsonResult["newid"]).ToString());
                             // UpdateProductID runs before ID is overwritten, because it needs the
                             // ID the product had before upload together with the new one.
-                            if (saleMasters[i].AppUpdateFlag == 1)
+                            if (products[i].AppUpdateFlag == 1)
                             {
                                 DbService.UpdateProductID(GlobalData.SID, GlobalData.SPID, serverid, localid);
                             }
                             // The product keeps the "newid" from the server, and its flag is reset
                             // to 0 so it is not selected for upload again.
-                            saleMasters[i].ID = localid;
-                            saleMasters[i].AppUpdateFlag = 0;
-                            DbService.UpdateProduct(saleMasters[i]);
+                            products[i].ID = localid;
+                            products[i].AppUpdateFlag = 0;
+                            DbService.UpdateProduct(products[i]);
                         }
                         // The index advances for failed entries too, so positions stay aligned
                         // with the list that was sent.

@@ -18,9 +18,9 @@ public partial class ClientSynRequest : BaseService
         DbService.GetPrintInfoList(GlobalVirableMdl.SID, DbQuery, true);
         try
         {
-            string Urls = "SalePrint?";
+            string tableName = "SalePrint?";
             string JsonStr = JsonConvert.SerializeObject((object)DbQuery);
-            string JsonReturn = TableUpdateNotUseSevID(Urls, JsonStr, true);
+            string JsonReturn = TableUpdateNotUseSevID(tableName, JsonStr, true);
             if (string.IsNullOrWhiteSpace(JsonReturn))
             {
                 return -1;
@@ -47,10 +47,10 @@ public partial class ClientSynRequest : BaseService
         }
         try
         {
-            string Urls = "PrinterSetProduct";
+            string tableName = "PrinterSetProduct";
             string JsonStr = JsonConvert.SerializeObject((object)DbQuery);
             string JsonWhere = "?SID=" + GlobalVirableMdl.SID.ToString();
-            string JsonReturn = TableUpdate(Urls, JsonStr, JsonWhere, 0);
+            string JsonReturn = TableUpdate(tableName, JsonStr, JsonWhere, 0);
             if (string.IsNullOrWhiteSpace(JsonReturn))
             {
                 return -1;
@@ -236,9 +236,9 @@ public partial class ClientSynRequest : BaseService
         List<prodSpecPriceInfo> success = new List<prodSpecPriceInfo>();
         try
         {
-            string Urls = "BranchItemPriceSpec";
+            string tableName = "BranchItemPriceSpec";
             string JsonStr = JsonConvert.SerializeObject((object)list);
-            string JsonReturn = TableUpdate(Urls, JsonStr, 0);
+            string JsonReturn = TableUpdate(tableName, JsonStr, 0);
             if (!string.IsNullOrWhiteSpace(JsonReturn))
             {
                 JObject obj = (JObject)JsonConvert.DeserializeObject(JsonReturn);
@@ -247,9 +247,9 @@ public partial class ClientSynRequest : BaseService
                 // The server's result array is matched to the request list by position, so entry i
                 // answers list[i]; a shorter array leaves the tail unconfirmed, and a longer one
                 // throws on list[i] and lands in the catch.
-                foreach (JToken item2 in arr)
+                foreach (JToken resultRow in arr)
                 {
-                    JObject jobj = (JObject)item2;
+                    JObject jobj = (JObject)resultRow;
                     if (isSuccess(jobj))
                     {
                         list[i].ID = int.Parse(jobj["SpecID"].ToString());
@@ -477,9 +477,9 @@ public partial class ClientSynRequest : BaseService
         List<prodPromotionMasterInfo> success = new List<prodPromotionMasterInfo>();
         try
         {
-            string Urls = "BranchPromMaster";
+            string tableName = "BranchPromMaster";
             string JsonStr = JsonConvert.SerializeObject((object)list);
-            string JsonReturn = TableUpdate(Urls, JsonStr, 0);
+            string JsonReturn = TableUpdate(tableName, JsonStr, 0);
             if (!string.IsNullOrWhiteSpace(JsonReturn))
             {
                 JObject obj = (JObject)JsonConvert.DeserializeObject(JsonReturn);
@@ -487,9 +487,9 @@ public partial class ClientSynRequest : BaseService
                 int i = 0;
                 // Same positional matching as spec prices: each result must line up with list[i],
                 // and its PromotionID becomes the local ID.
-                foreach (JToken item2 in arr)
+                foreach (JToken resultRow in arr)
                 {
-                    JObject jobj = (JObject)item2;
+                    JObject jobj = (JObject)resultRow;
                     if (isSuccess(jobj))
                     {
                         list[i].ID = int.Parse(jobj["PromotionID"].ToString());
@@ -537,20 +537,20 @@ public partial class ClientSynRequest : BaseService
         List<prodPromotionDetailInfo> success = new List<prodPromotionDetailInfo>();
         try
         {
-            string Urls = "BranchPromDetail";
+            string tableName = "BranchPromDetail";
             string JsonStr = JsonConvert.SerializeObject((object)list);
             // The whole batch is filed under the first row's MasterID, so every detail in the list
             // must belong to the same promotion.
             string JsonWhere = "?PromotionID=" + list[0].MasterID.ToString();
-            string JsonReturn = TableUpdate(Urls, JsonStr, JsonWhere, 0);
+            string JsonReturn = TableUpdate(tableName, JsonStr, JsonWhere, 0);
             if (!string.IsNullOrWhiteSpace(JsonReturn))
             {
                 JObject obj = (JObject)JsonConvert.DeserializeObject(JsonReturn);
                 JArray arr = (JArray)obj["data"];
                 int i = 0;
-                foreach (JToken item2 in arr)
+                foreach (JToken resultRow in arr)
                 {
-                    JObject jobj = (JObject)item2;
+                    JObject jobj = (JObject)resultRow;
                     if (isSuccess(jobj))
                     {
                         // Each confirmed row takes the DetailID the server assigned, matched by

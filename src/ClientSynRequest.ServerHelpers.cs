@@ -289,15 +289,15 @@ using System.Text;
             List<DeliverSeatInfo> dsiList = new List<DeliverSeatInfo>();
             try
             {
-                string temp = StaticRes.DeliverSeatInfo;
+                string tableName = StaticRes.DeliverSeatInfo;
                 string updatetime = "";
                 // For an incremental load, only rows changed after the newest local update time
                 // are fetched. An empty update time asks for the whole table.
                 if (increment)
                 {
-                    updatetime = DbService.GetMaxUpdateTime(temp);
+                    updatetime = DbService.GetMaxUpdateTime(tableName);
                 }
-                string responseData = TableDown(temp, updatetime);
+                string responseData = TableDown(tableName, updatetime);
                 if (!String.IsNullOrWhiteSpace(responseData))
                 {
                     JObject json = (JObject)JsonConvert.DeserializeObject(responseData);

@@ -17,26 +17,26 @@ public partial class ClientSynRequest:BaseService
 {
     public static void UpLoadToGoAddressInfo()
     {
-        List<togoaddressInfo> flags = DbService.GetRemark(GlobalInfo.SID, true);
-        if (flags.Count <= 0)
+        List<togoaddressInfo> addresses = DbService.GetRemark(GlobalInfo.SID, true);
+        if (addresses.Count <= 0)
         {
             return;
         }
         try
         {
             string url = "togoaddress/update.do";
-            string flagStr = JsonConvert.SerializeObject(flags);
-            string data = TableUpdate(url, flagStr, 0);
+            string json = JsonConvert.SerializeObject(addresses);
+            string data = TableUpdate(url, json, 0);
             if (!string.IsNullOrWhiteSpace(data))
             {
                 JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
                 if (responseinfo ["rows"] != null && !string.IsNullOrWhiteSpace (responseinfo ["rows"].ToString ())) {
                     JArray objarr = (JArray)responseinfo ["rows"];
                     int i = 0;
-                    foreach (JObject temp in objarr) {
-                        if (isSuccess (temp)) {
-                            flags [i].AppUpdateFlag = 0;
-                            DbService.UpdateRemark (flags [i]);
+                    foreach (JObject row in objarr) {
+                        if (isSuccess (row)) {
+                            addresses [i].AppUpdateFlag = 0;
+                            DbService.UpdateRemark (addresses [i]);
                         }
                         i++;
                     }
@@ -64,14 +64,14 @@ public partial class ClientSynRequest:BaseService
         }
         else
         {
-            List<togoaddressInfo> flags = new List<togoaddressInfo>();
-            flags.Add(info);
+            List<togoaddressInfo> addresses = new List<togoaddressInfo>();
+            addresses.Add(info);
 
             try
             {
                 string url = "togoaddress/save.do";
-                string flagStr = JsonConvert.SerializeObject(flags);
-                string data = TableUpdate(url, flagStr, 0);
+                string json = JsonConvert.SerializeObject(addresses);
+                string data = TableUpdate(url, json, 0);
 
                 if (!string.IsNullOrWhiteSpace(data))
                 {
@@ -80,13 +80,13 @@ public partial class ClientSynRequest:BaseService
                     {
                         JArray objarr = (JArray)responseinfo["rows"];
                         int i = 0;
-                        foreach (JObject temp in objarr)
+                        foreach (JObject row in objarr)
                         {
-                            if (isSuccess(temp))
+                            if (isSuccess(row))
                             {
-                                flags[i].ID = int.Parse(temp["ID"].ToString());
-                                flags[i].AppUpdateFlag = 0;
-                                DbService.UpdateRemark(flags[i]);
+                                addresses[i].ID = int.Parse(row["ID"].ToString());
+                                addresses[i].AppUpdateFlag = 0;
+                                DbService.UpdateRemark(addresses[i]);
                             }
                         }
                     }
@@ -118,23 +118,23 @@ public partial class ClientSynRequest:BaseService
 
     public static void UploadHandOverInfo()
     {
-        List<handoverMasterInfo> flags = DbService.GetHandOverMasterInfo(GlobalInfo.SID, 0);
-        if (flags.Count <= 0)
+        List<handoverMasterInfo> handOvers = DbService.GetHandOverMasterInfo(GlobalInfo.SID, 0);
+        if (handOvers.Count <= 0)
         {
             return;
         }
-        foreach (handoverMasterInfo temp in flags){
-            temp.AppUpdateFlag = 1;
+        foreach (handoverMasterInfo handOver in handOvers){
+            handOver.AppUpdateFlag = 1;
         }
 
         try
         {
-            List<string> upflags = new List<string>();
-            List<string> delflags = new List<string>();
+            List<string> uploadedIds = new List<string>();
+            List<string> failedIds = new List<string>();
 
             string url = "handover/save.do";
-            string flagStr = JsonConvert.SerializeObject(flags);
-            string data = TableUpdate(url, flagStr, 0);
+            string json = JsonConvert.SerializeObject(handOvers);
+            string data = TableUpdate(url, json, 0);
 
             if (!string.IsNullOrWhiteSpace(data))
             {
@@ -142,20 +142,20 @@ public partial class ClientSynRequest:BaseService
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        if (isSuccess(temp))
+                        if (isSuccess(row))
                         {
-                            upflags.Add(temp["ID"].ToString());
+                            uploadedIds.Add(row["ID"].ToString());
                         }else
                         {
-                            delflags.Add(temp["ID"].ToString());
+                            failedIds.Add(row["ID"].ToString());
                         }
                     }
 
-                    if(upflags.Count>0)
+                    if(uploadedIds.Count>0)
                     {
-                        DbService.UpdateHandOverMasterUpFlag(upflags);
+                        DbService.UpdateHandOverMasterUpFlag(uploadedIds);
                     }
                 }
             }
@@ -182,9 +182,9 @@ public partial class ClientSynRequest:BaseService
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        Sysparms s = new Sysparms(temp);
+                        Sysparms s = new Sysparms(row);
                         s.isServer = 1;
                         responseinfos.Add(s);
                     }
@@ -199,23 +199,23 @@ public partial class ClientSynRequest:BaseService
 
     public static void UpdateParameterInfo()
     {
-        List<parameterInfo> flags = new List<parameterInfo>();
-        DbService.GetServerParameter(GlobalInfo.SID,flags);
-        if (flags.Count <= 0)
+        List<parameterInfo> parameters = new List<parameterInfo>();
+        DbService.GetServerParameter(GlobalInfo.SID,parameters);
+        if (parameters.Count <= 0)
         {
             return;
         }
-        foreach (parameterInfo temp in flags) {
-            temp.AppUpdateFlag = 3;
-            temp.UpdateTime = GetNow();
+        foreach (parameterInfo parameter in parameters) {
+            parameter.AppUpdateFlag = 3;
+            parameter.UpdateTime = GetNow();
         }
 
         try
         {
             string url = "parameter/save.do";
-            string flagStr = JsonConvert.SerializeObject(flags);
+            string json = JsonConvert.SerializeObject(parameters);
             string insertpara = Constants.INSERTPARA;
-            string data = TableUpdate(url, flagStr, "", insertpara);
+            string data = TableUpdate(url, json, "", insertpara);
         }
         catch (Exception ex)
         {
@@ -227,14 +227,14 @@ public partial class ClientSynRequest:BaseService
     {
         string remsg = "";
         pay.UpdateTime = GetNow();
-        List<paywayInfo> flags = new List<paywayInfo>();
-        flags.Add(pay);
+        List<paywayInfo> payWays = new List<paywayInfo>();
+        payWays.Add(pay);
 
         try
         {
             string url = "cypayment/save.do";
-            string flagStr = JsonConvert.SerializeObject(flags);
-            string data = TableUpdate(url, flagStr, 0);
+            string json = JsonConvert.SerializeObject(payWays);
+            string data = TableUpdate(url, json, 0);
 
             if (!string.IsNullOrWhiteSpace(data))
             {
@@ -243,16 +243,16 @@ public partial class ClientSynRequest:BaseService
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
                     int i = 0;
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        if (isSuccess(temp))
+                        if (isSuccess(row))
                         {
-                            flags [i].ID = int.Parse (temp ["ID"].ToString ());
-                            flags [i].AppUpdateFlag = 0;
-                            DbService.UpdatePayWayInfo (flags [i]);
+                            payWays [i].ID = int.Parse (row ["ID"].ToString ());
+                            payWays [i].AppUpdateFlag = 0;
+                            DbService.UpdatePayWayInfo (payWays [i]);
                         }else
                         {
-                            remsg += temp["msg"].ToString() + "|";
+                            remsg += row["msg"].ToString() + "|";
                         }
                         i++;
                     }
@@ -327,8 +327,8 @@ public partial class ClientSynRequest:BaseService
         try
         {
             string url = "mach/clearUpMach.do";
-            string flagStr = JsonConvert.SerializeObject(lmach);
-            string data = TableUpdate(url, flagStr, 0);
+            string json = JsonConvert.SerializeObject(lmach);
+            string data = TableUpdate(url, json, 0);
 
             if (!string.IsNullOrWhiteSpace(data))
             {
@@ -336,11 +336,11 @@ public partial class ClientSynRequest:BaseService
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        if (!isSuccess(temp))
+                        if (!isSuccess(row))
                         {
-                            remsg += temp["SymbolCode"].ToString() + "|";
+                            remsg += row["SymbolCode"].ToString() + "|";
                         }
                     }
                 }
@@ -377,9 +377,9 @@ public partial class ClientSynRequest:BaseService
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        tableTypeInfo s = new tableTypeInfo(temp);
+                        tableTypeInfo s = new tableTypeInfo(row);
                         responseinfos.Add(s);
                     }
                 }
@@ -410,9 +410,9 @@ public partial class ClientSynRequest:BaseService
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString()))
                 {
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        tableInfo s = new tableInfo(temp);
+                        tableInfo s = new tableInfo(row);
                         responseinfos.Add(s);
                     }
                 }
@@ -438,9 +438,9 @@ public partial class ClientSynRequest:BaseService
                 JObject responseinfo = (JObject)JsonConvert.DeserializeObject(data);
                 if (responseinfo["rows"] != null && !string.IsNullOrWhiteSpace(responseinfo["rows"].ToString())) { 
                     JArray objarr = (JArray)responseinfo["rows"];
-                    foreach (JObject temp in objarr)
+                    foreach (JObject row in objarr)
                     {
-                        originalProductInfo info = new originalProductInfo(temp);
+                        originalProductInfo info = new originalProductInfo(row);
                         responseinfos.Add(info);
                     }
                 }

@@ -26,9 +26,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(respon);
                     // A missing or blank "rows" value gives an empty list instead of an exception.
                     JArray rows = (jsonRoot["rows"] != null && !string.IsNullOrWhiteSpace(jsonRoot["rows"].ToString())) ? (JArray)jsonRoot["rows"] : new JArray();
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         memberGiftInfo item = new memberGiftInfo(row);
                         list.Add(item);
                     }
@@ -54,9 +54,9 @@ using System.Linq;
                     // Unlike GetMemberGift, a missing "rows" here makes the loop throw, and the
                     // error is only logged, leaving the list empty or partly filled.
                     JArray rows = (JArray)jsonRoot["rows"];
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         // Each row is mapped onto memberReChargeScopeInfo by Json.NET's
                         // property-name matching.
                         memberReChargeScopeInfo item = (memberReChargeScopeInfo)row.ToObject(new memberReChargeScopeInfo().GetType());
@@ -142,9 +142,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             // Server rows are matched to sent items by position, so the reply must
@@ -219,9 +219,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             listsend[i].ID = int.Parse(row["ID"].ToString());
@@ -270,9 +270,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             list[i].ID = int.Parse(row["ID"].ToString());
@@ -332,9 +332,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             listsend[i].ID = int.Parse(row["ID"].ToString());
@@ -391,9 +391,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             // Rows are matched to list items by index: reply row 2 updates
@@ -450,9 +450,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             listsend[i].ID = int.Parse(row["ID"].ToString());
@@ -499,9 +499,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             listsend[i].ID = int.Parse(row["ID"].ToString());
@@ -555,9 +555,9 @@ using System.Linq;
                     JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(result);
                     JArray rows = (JArray)jsonRoot["rows"];
                     int i = 0;
-                    foreach (JToken object2 in rows)
+                    foreach (JToken rowToken in rows)
                     {
-                        JObject row = (JObject)object2;
+                        JObject row = (JObject)rowToken;
                         if (isSuccess(row))
                         {
                             // Rows are matched to list items by index, so the server must answer

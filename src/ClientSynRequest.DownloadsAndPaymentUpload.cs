@@ -37,13 +37,13 @@ using System.Linq;
                     // not an array, the cast below throws and is caught.
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
+                        JArray rows = (JArray)fullJson["data"];
                         // Every element must be a JSON object, or the foreach cast throws and the
                         // remaining rows are skipped.
-                        foreach (JObject jsonObj in fjs)
+                        foreach (JObject jsonObj in rows)
                         {
-                            suitProductInfo memo = new suitProductInfo(jsonObj);
-                            suitProducts.Add(memo);
+                            suitProductInfo suitProduct = new suitProductInfo(jsonObj);
+                            suitProducts.Add(suitProduct);
                         }
                     }
                 }
@@ -80,11 +80,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            userInfo memo = new userInfo(jsonObj);
-                            users.Add(memo);
+                            userInfo user = new userInfo(jsonObj);
+                            users.Add(user);
                         }
                     }
                 }
@@ -118,11 +118,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            memberTypeInfo memo = new memberTypeInfo(jsonObj);
-                            memberTypes.Add(memo);
+                            memberTypeInfo memberType = new memberTypeInfo(jsonObj);
+                            memberTypes.Add(memberType);
                         }
                     }
                 }
@@ -153,11 +153,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            memberInfo memo = new memberInfo(jsonObj);
-                            members.Add(memo);
+                            memberInfo member = new memberInfo(jsonObj);
+                            members.Add(member);
                         }
                     }
                 }
@@ -192,11 +192,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            paywayInfo memo = new paywayInfo(jsonObj);
-                            payways.Add(memo);
+                            paywayInfo payWay = new paywayInfo(jsonObj);
+                            payways.Add(payWay);
                         }
                     }
                 }
@@ -214,7 +214,7 @@ using System.Linq;
         /// <param name="increment"></param>
         public static List<togoaddressInfo> CheckToGoAddressInfo(bool increment)
         {
-            List<togoaddressInfo> paystyle = new List<togoaddressInfo>();
+            List<togoaddressInfo> addresses = new List<togoaddressInfo>();
             try
             {
                 // The same download pattern, for the to-go address table.
@@ -230,11 +230,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            togoaddressInfo memo = new togoaddressInfo(jsonObj);
-                            paystyle.Add(memo);
+                            togoaddressInfo address = new togoaddressInfo(jsonObj);
+                            addresses.Add(address);
                         }
                     }
                 }
@@ -243,7 +243,7 @@ using System.Linq;
             {
                 LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
-            return paystyle;
+            return addresses;
         }
 
         /// <summary>

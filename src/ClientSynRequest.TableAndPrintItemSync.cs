@@ -238,7 +238,7 @@ using System.Linq;
                     if (jo["data"] != null && !string.IsNullOrWhiteSpace(jo["data"].ToString()))
                     {
                         JArray dataarry = (JArray)jo["data"];
-                        int num = 0;
+                        int rowIndex = 0;
                         foreach (JToken item in dataarry)
                         {
                             JObject jData = (JObject)item;
@@ -248,9 +248,9 @@ using System.Linq;
                                 // the server must answer in upload order with one result per row.
                                 // The list holds one row here, so a second result would throw and
                                 // be logged.
-                                list[num].ID = int.Parse(jData["dataid"].ToString());
-                                list[num].AppUpdateFlag = 0;
-                                TableService.UpdateTableInfo(list[num]);
+                                list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                                list[rowIndex].AppUpdateFlag = 0;
+                                TableService.UpdateTableInfo(list[rowIndex]);
                             }
                             else
                             {
@@ -258,7 +258,7 @@ using System.Linq;
                                 // result means every row was accepted.
                                 sResult = sResult + jData["msg"].ToString() + ";";
                             }
-                            num++;
+                            rowIndex++;
                         }
                     }
                 }
@@ -299,7 +299,7 @@ using System.Linq;
                     // Unlike UpdateTable, a missing data field is not guarded. The cast or loop
                     // then throws, and the exception message is returned.
                     JArray dataarry = (JArray)jo["data"];
-                    int num = 0;
+                    int rowIndex = 0;
                     foreach (JToken item in dataarry)
                     {
                         JObject jData = (JObject)item;
@@ -307,15 +307,15 @@ using System.Linq;
                         {
                             // Results are matched by position, as in UpdateTable, so the server
                             // must answer in the order the rows were sent.
-                            list[num].ID = int.Parse(jData["dataid"].ToString());
-                            list[num].AppUpdateFlag = 0;
-                            TableService.UpdateTableTypeInfo(list[num]);
+                            list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                            list[rowIndex].AppUpdateFlag = 0;
+                            TableService.UpdateTableTypeInfo(list[rowIndex]);
                         }
                         else
                         {
                             sResult = sResult + jData["msg"].ToString() + ";";
                         }
-                        num++;
+                        rowIndex++;
                     }
                 }
                 else
@@ -358,7 +358,7 @@ using System.Linq;
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
                     JArray dataarry = (JArray)jo["data"];
-                    int num = 0;
+                    int rowIndex = 0;
                     foreach (JToken item in dataarry)
                     {
                         JObject jData = (JObject)item;
@@ -367,15 +367,15 @@ using System.Linq;
                             // Results are matched to rows by position. Only accepted rows get the
                             // server ID and a cleared AppUpdateFlag, so rejected rows keep their
                             // flag.
-                            list[num].ID = int.Parse(jData["dataid"].ToString());
-                            list[num].AppUpdateFlag = 0;
-                            lsUpdateSucessInfo.Add(list[num]);
+                            list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                            list[rowIndex].AppUpdateFlag = 0;
+                            lsUpdateSucessInfo.Add(list[rowIndex]);
                         }
                         else
                         {
                             sResult = sResult + jData["msg"].ToString() + ";";
                         }
-                        num++;
+                        rowIndex++;
                     }
                     // All accepted rows are saved locally in one call after the loop. An exception
                     // in the loop skips this save, even for rows the server already accepted.

@@ -199,7 +199,7 @@ public partial class ClientSynRequest : BaseService
   /// </summary>
   public static List<object> GetSOReasonInfo(bool increment)
   {
-    List<object> l = new List<object>();
+    List<object> reasons = new List<object>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9206);
@@ -218,7 +218,7 @@ public partial class ClientSynRequest : BaseService
         {
           // The data field is re-serialised and parsed as a plain list, so items arrive as JSON
           // objects rather than entity types.
-          l = JsonConvert.DeserializeObject <List<object>>(result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)].ToString());
+          reasons = JsonConvert.DeserializeObject <List<object>>(result[B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(7136)].ToString());
         }
       }
     }
@@ -226,7 +226,7 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9236) + ex.Message);
     }
-    return  l;
+    return  reasons;
   }
 
 
@@ -236,7 +236,7 @@ public partial class ClientSynRequest : BaseService
   /// </summary>
   public static List<typeInfo> CheckTypeInfo(bool increment)
   {
-    List<typeInfo> l = new List<typeInfo>();
+    List<typeInfo> types = new List<typeInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8674);
@@ -255,7 +255,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             typeInfo info = new typeInfo(jsonObj);
-            l.Add(info);
+            types.Add(info);
           }
         }
       }
@@ -264,14 +264,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9276) + ex.Message);
     }
-    return l;
+    return types;
   }
   /// <summary>
   /// Downloads products, keeping only those whose type is already stored locally.
   /// </summary>
   public static List<productInfo> CheckProductInfo(bool increment)
   {
-    List<productInfo> l = new List<productInfo>();
+    List<productInfo> products = new List<productInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8606);
@@ -302,11 +302,11 @@ public partial class ClientSynRequest : BaseService
                              select p).FirstOrDefault();
              if (typeObject != null)
              {
-              l.Add(info);
+              products.Add(info);
               }
            }
           // Logs the count kept after filtering, which can be lower than the number downloaded.
-          LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9330) +l.Count().ToString());
+          LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9330) +products.Count().ToString());
         }
       }
     }
@@ -314,7 +314,7 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9348) + ex.Message);
     }
-    return l;
+    return products;
   }
 
   /// <summary>
@@ -323,7 +323,7 @@ public partial class ClientSynRequest : BaseService
   /// </summary>
   public static List<memoTypeInfo> CheckMemoTypeInfo(bool increment)
   {
-    List<memoTypeInfo> l = new List<memoTypeInfo>();
+    List<memoTypeInfo> memoTypes = new List<memoTypeInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8936);
@@ -342,7 +342,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             memoTypeInfo info = new memoTypeInfo(jsonObj);
-            l.Add(info);
+            memoTypes.Add(info);
           }
         }
       }
@@ -351,14 +351,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9390) + ex.Message);
     }
-    return l;
+    return memoTypes;
   }
   /// <summary>
   /// Downloads notes, with the same empty-list rule as the other downloads.
   /// </summary>
   public static List<memoInfo> CheckMemoInfo(bool increment)
   {
-    List<memoInfo> l = new List<memoInfo>();
+    List<memoInfo> memos = new List<memoInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8872);
@@ -377,7 +377,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             memoInfo info = new memoInfo(jsonObj);
-            l.Add(info);
+            memos.Add(info);
           }
         }
       }
@@ -386,14 +386,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9434) + ex.Message);
     }
-    return l;
+    return memos;
   }
   /// <summary>
   /// Downloads specifications, with the same empty-list rule as the other downloads.
   /// </summary>
   public static List<specInfo> CheckSpecInfo(bool increment)
   {
-    List<specInfo> l = new List<specInfo>();
+    List<specInfo> specs = new List<specInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8744);
@@ -412,7 +412,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             specInfo info = new specInfo(jsonObj);
-            l.Add(info);
+            specs.Add(info);
           }
         }
       }
@@ -421,14 +421,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9470) + ex.Message);
     }
-    return l;
+    return specs;
   }
   /// <summary>
   /// Downloads product-to-note links.
   /// </summary>
   public static List<productMemoInfo> CheckProductMemoInfo(bool increment)
   {
-    List<productMemoInfo> l = new List<productMemoInfo>();
+    List<productMemoInfo> productMemos = new List<productMemoInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9008);
@@ -447,7 +447,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             productMemoInfo info = new productMemoInfo(jsonObj);
-            l.Add(info);
+            productMemos.Add(info);
           }
         }
       }
@@ -456,14 +456,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9506) + ex.Message);
     }
-    return l;
+    return productMemos;
   }
   /// <summary>
   /// Downloads product-to-specification links.
   /// </summary>
   public static List<productSpecInfo> CheckProductSpecInfo(bool increment)
   {
-    List<productSpecInfo> l = new List<productSpecInfo>();
+    List<productSpecInfo> productSpecs = new List<productSpecInfo>();
     try
     {
       var table = B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(8796);
@@ -482,7 +482,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             productSpecInfo info = new productSpecInfo(jsonObj);
-            l.Add(info);
+            productSpecs.Add(info);
           }
         }
       }
@@ -491,14 +491,14 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9556) + ex.Message);
     }
-    return l;
+    return productSpecs;
   }
   /// <summary>
   /// Downloads set meals from the same table that UpdateSuitInfo uploads to.
   /// </summary>
   public static List<suitInfo> CheckSuitInfo(bool increment)
   {
-    List<suitInfo> l = new List<suitInfo>();
+    List<suitInfo> suits = new List<suitInfo>();
     try
     {
       // The same key names the upload endpoint in UpdateSuitInfo and the download table here.
@@ -518,7 +518,7 @@ public partial class ClientSynRequest : BaseService
           foreach (JObject jsonObj in jarr)
           {
             suitInfo info = new suitInfo(jsonObj);
-            l.Add(info);
+            suits.Add(info);
           }
         }
       }
@@ -527,6 +527,6 @@ public partial class ClientSynRequest : BaseService
     {
       LogHelper.NotesToFile(B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(9606) + ex.Message);
     }
-    return l;
+    return suits;
   }
 }

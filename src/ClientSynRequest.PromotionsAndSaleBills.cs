@@ -104,12 +104,12 @@ public partial class ClientSynRequest : BaseService
         {
             return Constants.NoDataNeedSave;
         }
-        foreach (fullCutInfo r in list)
+        foreach (fullCutInfo fullCut in list)
         {
             // Every row is stamped with the same update time and user before it is serialised. A
             // login id that is not numeric makes int.Parse throw outside the try block.
-            r.UpdateTime = GetNow();
-            r.UpdateID = int.Parse(GetLoginUserId());
+            fullCut.UpdateTime = GetNow();
+            fullCut.UpdateID = int.Parse(GetLoginUserId());
         }
         string returnValue = "";
         List<fullCutInfo> tmpInfoList = new List<fullCutInfo>();
@@ -124,11 +124,11 @@ public partial class ClientSynRequest : BaseService
             if (!String.IsNullOrWhiteSpace(json))
             {
                 JObject jObject = (JObject)JsonConvert.DeserializeObject(json);
-                JArray Arr = (JArray)jObject["results"];
+                JArray results = (JArray)jObject["results"];
                 // The counter moves forward for failed rows too, so the next result still lines up
                 // with its own row in the list.
                 int i = 0;
-                foreach (JObject item in Arr)
+                foreach (JObject item in results)
                 {
 
                     if (isSuccess(item))
@@ -228,13 +228,13 @@ public partial class ClientSynRequest : BaseService
             return;
         }
 
-        foreach (var r in infoList)
+        foreach (var warning in infoList)
         {
-            r.updatetime = GetNow().ToString(Constants.datetimeFormatTrim);
-            r.updateid = int.Parse(GetLoginUserId());
+            warning.updatetime = GetNow().ToString(Constants.datetimeFormatTrim);
+            warning.updateid = int.Parse(GetLoginUserId());
             // Every row is sent with the flag set to 1 and stamped with the current time and user.
             // The flag is not cleared here after a successful upload.
-            r.appupdateflag = 1;
+            warning.appupdateflag = 1;
         }
         string returnValue = "";
         List<fullCutInfo> tmpInfoList = new List<fullCutInfo>();
@@ -244,17 +244,17 @@ public partial class ClientSynRequest : BaseService
             string tableName = @"Product/ProductWarn";
             string jsondata = JsonConvert.SerializeObject(infoList);
             // The request is scoped to this store through the SID condition.
-            string IDS = @"SID=" + MyCommonMethods.SID.ToString();
+            string sidWhere = @"SID=" + MyCommonMethods.SID.ToString();
             bool has_error = false;
             // Per-row errors are gathered and logged as one entry, so a partial failure does not
             // stop the other rows.
-            string json = TableUpdate(tableName, jsondata, IDS,1);
+            string json = TableUpdate(tableName, jsondata, sidWhere,1);
             if (!String.IsNullOrWhiteSpace(json))
             {
                 JObject jObject = (JObject)JsonConvert.DeserializeObject(json);
-                JArray Arr = (JArray)jObject["results"];
+                JArray results = (JArray)jObject["results"];
                 int i = 0;
-                foreach (JObject item in Arr)
+                foreach (JObject item in results)
                 {
                     if (!isSuccess(item))
                     {
@@ -391,37 +391,37 @@ public partial class ClientSynRequest : BaseService
         try
         {
             Dictionary<string, string> parm = new Dictionary<string, string>();
-            Dictionary<string, string> obj = new Dictionary<string, string>();
-            obj.Add("StartDate", sStart);
-            obj.Add("EndDate", sEnd);
+            Dictionary<string, string> filters = new Dictionary<string, string>();
+            filters.Add("StartDate", sStart);
+            filters.Add("EndDate", sEnd);
             // Blank filters are left out of the request entirely, so the server applies no
             // condition for them. Start and end dates are always sent.
             if (!String.IsNullOrWhiteSpace(sBillNo))
             {
-                obj.Add("BillNo", sBillNo);
+                filters.Add("BillNo", sBillNo);
             }
             if (!String.IsNullOrWhiteSpace(sTableNo))
             {
-                obj.Add("TableNo", sTableNo);
+                filters.Add("TableNo", sTableNo);
             }
             if (!String.IsNullOrWhiteSpace(sRefundBillNo))
             {
-                obj.Add("RefundBillno", sRefundBillNo);
+                filters.Add("RefundBillno", sRefundBillNo);
             }
             // A billtype of 0 means "any type", so no BillType key is sent.
             if (billtype != 0)
             {
-                obj.Add("BillType", "" + billtype);
+                filters.Add("BillType", "" + billtype);
             }
             if (!String.IsNullOrWhiteSpace(orderNumber))
             {
-                obj.Add("OrderNumber", orderNumber);
+                filters.Add("OrderNumber", orderNumber);
             }
             if (!String.IsNullOrWhiteSpace(cardno))
             {
-                obj.Add("EquityCardNo", cardno);
+                filters.Add("EquityCardNo", cardno);
             }
-            err = JsonConvert.SerializeObject(obj);
+            err = JsonConvert.SerializeObject(filters);
             parm.Add("gsonparm", err);
             string url = Constants.SERVER_URL + "/salebill/GetSaleBillInfo";
             string json = CyHttpRequest( url, parm,0);
@@ -432,42 +432,42 @@ public partial class ClientSynRequest : BaseService
                 {
                     if (jObject["datas"] != null && !String.IsNullOrWhiteSpace(jObject["datas"].ToString()))
                     {
-                        JArray infoList = (JArray)jObject["datas"];
-                        foreach (JObject item in infoList)
+                        JArray bills = (JArray)jObject["datas"];
+                        foreach (JObject item in bills)
                         {
-                            saleMasterInfo info1 = new saleMasterInfo();
+                            saleMasterInfo master = new saleMasterInfo();
 
-                            info1 = JsonConvert.DeserializeObject<saleMasterInfo>(item.ToString());
+                            master = JsonConvert.DeserializeObject<saleMasterInfo>(item.ToString());
                             // Seq numbers the bills from 1 within this call only. It restarts on
                             // every call even though the collections are appended to.
-                            info1.Seq = seq;
-                            TmpsaleMasterInfoList.Add(info1);
+                            master.Seq = seq;
+                            TmpsaleMasterInfoList.Add(master);
                             seq++;
 
                             ///销售明细
                             if (item["DetailList"] != null && !String.IsNullOrWhiteSpace(item["DetailList"].ToString()))
                             {
-                                JArray DetailListList = (JArray)item["DetailList"];
-                                foreach (JObject detailitem in DetailListList)
+                                JArray details = (JArray)item["DetailList"];
+                                foreach (JObject detailitem in details)
                                 {
-                                    saleDetailInfo info2 = new saleDetailInfo(detailitem);
+                                    saleDetailInfo detail = new saleDetailInfo(detailitem);
                                     // The label flag comes from the local database, not the
                                     // server. A product missing locally gets whatever
                                     // GetDishLabelFlag returns for an unknown id.
-                                    int labelFlag = DbService.GetDishLabelFlag(info2.ProductID);
-                                    info2.LabelFlag = labelFlag;
+                                    int labelFlag = DbService.GetDishLabelFlag(detail.ProductID);
+                                    detail.LabelFlag = labelFlag;
                                     // This copies the server master id onto the detail's
                                     // iSerMasterID.
-                                    info2.iSerMasterID = info2.MasterID;
-                                    TmpsaleDetailInfoList.Add(info2);
+                                    detail.iSerMasterID = detail.MasterID;
+                                    TmpsaleDetailInfoList.Add(detail);
                                 }
                             }
 
                             ///销售系列属性
                             if (item["MemoList"] != null && !String.IsNullOrWhiteSpace(item["MemoList"].ToString()))
                             {
-                                JArray MemoListList = (JArray)item["MemoList"];
-                                foreach (JObject memoitem in MemoListList)
+                                JArray memos = (JArray)item["MemoList"];
+                                foreach (JObject memoitem in memos)
                                 {
                                     saleMemoInfo info = new saleMemoInfo();
                                     info = JsonConvert.DeserializeObject<saleMemoInfo>(memoitem.ToString());
@@ -478,8 +478,8 @@ public partial class ClientSynRequest : BaseService
                             ///销售支付方式
                             if (item["PayList"] != null && !String.IsNullOrWhiteSpace(item["PayList"].ToString()))
                             {
-                                JArray PayListList = (JArray)item["PayList"];
-                                foreach (JObject payitem in PayListList)
+                                JArray payments = (JArray)item["PayList"];
+                                foreach (JObject payitem in payments)
                                 {
                                     salePayWayInfo info = new salePayWayInfo();
                                     info = JsonConvert.DeserializeObject<salePayWayInfo>(payitem.ToString());

@@ -50,71 +50,71 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            foreach (var item in list)
+            foreach (var detail in list)
             {
                 // Refund lines have a negative quantity. They are hidden only when
                 // NotShowRefundItem is on, and they then also stay out of the category totals.
-                if (GlobalData.SysParainfo.NotShowRefundItem == "1" && item.Qty < 0)
+                if (GlobalData.SysParainfo.NotShowRefundItem == "1" && detail.Qty < 0)
                 {
                     continue;
                 }
-                billItemInfo item2 = new billItemInfo();
-                item2.GoodsName = item.ProductName;
-                item2.ID = item.ProductID;
-                item2.GoodsNum = item.Qty;
-                item2.GoodsAmount = item.RRAmt;
-                item2.AddAmt = item.AddAmt;
-                item2.Discount = item.Discount;
-                item2.DscAmt = item.DscAmt;
-                item2.Discount = item.Discount;
-                item2.OtherAmt = item.OtherAmt;
-                item2.SuitFlag = item.SuitFlag;
-                item2.PresentFlag = item.PresentFlag;
-                item2.HurryFlag =item.HurryFlag;
-                item2.HangDishFlag = item.HangDishFlag;
-                item2.CallDishFlag = item.CallDishFlag;
-                item2.HangPrnFlag = item.HangPrnFlag;
-                item2.CallPrnFlag = item.CallPrnFlag;
-                item2.CancelID = item.CancelID;
-                item2.CancelTime = item.CancelTime;
-                item2.CurFlag = item.CurFlag;
-                item2.EditNumFlag = item.EditNumFlag;
-                item2.FavourID = item.FavourID;
-                item2.FavourFlag = item.FavourFlag;
-                item2.SpecpriceFlag = item.SpecpriceFlag;
-                item2.PackFlag = item.PackFlag;
-                item2.PresentAmt = item.PresentAmt;
-                item2.AddAmt = item.AddAmt;
-                item2.PrintFlag = item.PrintFlag;
-                item2.LabelFlag = item.LabelFlag;
-                item2.DscFlag = item.DscFlag;
-                item2.PromFlag = item.PromFlag;
-                item2.GoodsPrice = item.Price;
-                item2.GoodsPriceOrg = item.PriceOrg;
-                item2.SubQty = item.SubQty;
-                item2.TypeID = item.TypeID;
-                item2.datatype = item.datatype;
-                if (item.SaleMemoList != null && item.SaleMemoList.Count > 0)
+                billItemInfo billItem = new billItemInfo();
+                billItem.GoodsName = detail.ProductName;
+                billItem.ID = detail.ProductID;
+                billItem.GoodsNum = detail.Qty;
+                billItem.GoodsAmount = detail.RRAmt;
+                billItem.AddAmt = detail.AddAmt;
+                billItem.Discount = detail.Discount;
+                billItem.DscAmt = detail.DscAmt;
+                billItem.Discount = detail.Discount;
+                billItem.OtherAmt = detail.OtherAmt;
+                billItem.SuitFlag = detail.SuitFlag;
+                billItem.PresentFlag = detail.PresentFlag;
+                billItem.HurryFlag =detail.HurryFlag;
+                billItem.HangDishFlag = detail.HangDishFlag;
+                billItem.CallDishFlag = detail.CallDishFlag;
+                billItem.HangPrnFlag = detail.HangPrnFlag;
+                billItem.CallPrnFlag = detail.CallPrnFlag;
+                billItem.CancelID = detail.CancelID;
+                billItem.CancelTime = detail.CancelTime;
+                billItem.CurFlag = detail.CurFlag;
+                billItem.EditNumFlag = detail.EditNumFlag;
+                billItem.FavourID = detail.FavourID;
+                billItem.FavourFlag = detail.FavourFlag;
+                billItem.SpecpriceFlag = detail.SpecpriceFlag;
+                billItem.PackFlag = detail.PackFlag;
+                billItem.PresentAmt = detail.PresentAmt;
+                billItem.AddAmt = detail.AddAmt;
+                billItem.PrintFlag = detail.PrintFlag;
+                billItem.LabelFlag = detail.LabelFlag;
+                billItem.DscFlag = detail.DscFlag;
+                billItem.PromFlag = detail.PromFlag;
+                billItem.GoodsPrice = detail.Price;
+                billItem.GoodsPriceOrg = detail.PriceOrg;
+                billItem.SubQty = detail.SubQty;
+                billItem.TypeID = detail.TypeID;
+                billItem.datatype = detail.datatype;
+                if (detail.SaleMemoList != null && detail.SaleMemoList.Count > 0)
                 {
-                    item2.SaleMemoList.AddRange(item.SaleMemoList);
+                    billItem.SaleMemoList.AddRange(detail.SaleMemoList);
                 }
                 // Caluate runs after all fields are copied, so it sees the complete line.
-                item2.Caluate();
-                this.MDishItemsList.Add(item2);
+                billItem.Caluate();
+                this.MDishItemsList.Add(billItem);
 
                 // There is one summary row per TypeID. Later items of the same type add their
                 // quantity and amount to the row created by the first item.
-                billItemInfo typeObj = this.MDishItemsTypeList.FirstOrDefault(w => w.TypeID == item.TypeID);
+                billItemInfo typeObj = this.MDishItemsTypeList.FirstOrDefault(w => w.TypeID == detail.TypeID);
                 if (typeObj != null)
                 {
-                    typeObj.GoodsNum += item2.GoodsNum;
-                    typeObj.GoodsAmount += item2.GoodsAmount;
+                    typeObj.GoodsNum += billItem.GoodsNum;
+                    typeObj.GoodsAmount += billItem.GoodsAmount;
                 }
                 else
                 {
                     // The summary row is a deep copy, so adding totals to it never changes the
                     // dish row already placed in MDishItemsList.
-                    typeObj = item2.DeepClone();
+                    typeObj = billItem.DeepClone();
                     // TypeID 0 gets a fixed label. Other types take their category name, or keep
                     // the dish name when no category matches.
                     if (typeObj.TypeID == 0)
@@ -125,7 +125,7 @@ namespace ZalroDex.Ui.Main
                     {
                         if (this.ProductTypeList != null)
                         {
-                            var typeinfo = this.ProductTypeList.FirstOrDefault(w => w.ID == item.TypeID);
+                            var typeinfo = this.ProductTypeList.FirstOrDefault(w => w.ID == detail.TypeID);
                             if (typeinfo != null)
                             {
                                 typeObj.GoodsName = typeinfo.Name;
@@ -243,7 +243,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 餐台拆分事件(按菜品)
         /// </summary>
-        private void Btn_TableSplit_Click(object a, RoutedEventArgs c)
+        private void Btn_TableSplit_Click(object sender, RoutedEventArgs e)
         {
             table_split_bymenu();
         }
@@ -322,7 +322,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 微信桌台扫码点餐事件处理
         /// </summary>
-        private void btn_tableWX_Click(object a, RoutedEventArgs c)
+        private void btn_tableWX_Click(object sender, RoutedEventArgs e)
         {
             // Without the permission, a warning is shown and an authorising user is requested.
             // Work continues only if that request returns a user.
@@ -366,7 +366,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 桌台操作--点餐
         /// </summary>
-        private void Btn_TableFounding_Click(object a, RoutedEventArgs c)
+        private void Btn_TableFounding_Click(object sender, RoutedEventArgs e)
         {
             TableLButtonDown();
             IsCBtableInfocoll();
@@ -415,34 +415,34 @@ namespace ZalroDex.Ui.Main
                 LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + "||开始就餐中...");
                 GlobalData.tableGrid.Visibility = Visibility.Hidden;
                 GlobalData.main.tableInfo = this.CurrentTable;
-                long sid = this.CurrentTable.SaleID;
+                long saleId = this.CurrentTable.SaleID;
                 // A table can show an amount while its SaleID is 0. In that case the sale is
                 // looked up by table ID and the first master found is used.
-                if (this.CurrentTable.Amt != 0 && sid == 0)
+                if (this.CurrentTable.Amt != 0 && saleId == 0)
                 {
                     var masterList = TableService.GetMasterInfoByTable(this.CurrentTable.ID);
                     if (masterList.Count > 0)
                     {
-                        sid = masterList[0].ID;
+                        saleId = masterList[0].ID;
                     }
                 }
-                if (sid > 0)
+                if (saleId > 0)
                 {
-                    var m = TableService.GetMasterInfo(sid);//modify for推桌带会员
-                    if (m != null && m.Count() > 0)
+                    var masters = TableService.GetMasterInfo(saleId);//modify for推桌带会员
+                    if (masters != null && masters.Count() > 0)
                     {
                         // The member on the sale is loaded into the ordering screen, so the member
                         // goes with the bill.
-                        if (m[0].MemberID > 0)
+                        if (masters[0].MemberID > 0)
                         {
-                            GlobalData.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, m[0].MemberID);
+                            GlobalData.main.memberInfo = DbService.GetMemberInfo(GlobalData.StoreID, masters[0].MemberID);
 
-                            GlobalData.main.SaleMaster.MemberID = m[0].MemberID;
+                            GlobalData.main.SaleMaster.MemberID = masters[0].MemberID;
 
                         }
                     }
 
-                    var list = TableService.GetDetailInfo(sid);
+                    var list = TableService.GetDetailInfo(saleId);
                     if (list.Count > 0)
                     {
                         foreach (var item in list)
@@ -487,7 +487,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 桌台操作--开台，含预订处理
         /// </summary>
-        private void Btn_TableReverse_Click(object a, RoutedEventArgs c)
+        private void Btn_TableReverse_Click(object sender, RoutedEventArgs e)
         {
             if (TableCheck() < 0)
             {
@@ -510,15 +510,15 @@ namespace ZalroDex.Ui.Main
                 }
             }
             LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + ",开始预订...");
-            tableInfo Tableinfo = null;
+            tableInfo reservedTable = null;
             var isRefund = false;
             List<t_reserve_detail_Model> reserveDetailList = null;
             if (ZalroDex.Service.TableService.ReverseTableList != null && ZalroDex.Service.TableService.ReverseTableList.Count() > 0)
             {
                 // Only reservations with a bill ID for this exact table count as a prior booking.
-                Tableinfo = TableService.ReverseTableList.FirstOrDefault(w => w.ReverseBillID != null && w.ID == this.CurrentTable.ID);
+                reservedTable = TableService.ReverseTableList.FirstOrDefault(w => w.ReverseBillID != null && w.ID == this.CurrentTable.ID);
             }
-            if (Tableinfo != null)
+            if (reservedTable != null)
             {
                 if (CMessageBox.Show("餐桌" + this.CurrentTable.Name + "已预定，预订电台是？", CMessageBoxButton.YesNO) == CMessageBoxResult.Yes)
                 {
@@ -526,20 +526,20 @@ namespace ZalroDex.Ui.Main
                 }
                 if (isRefund)
                 {
-                    BusinessResult s = reserveService.GetMasterByTable(this.CurrentTable.ID);
-                    if (s.Success)
+                    BusinessResult reserveResult = reserveService.GetMasterByTable(this.CurrentTable.ID);
+                    if (reserveResult.Success)
                     {
-                        if (s.Data != null)
+                        if (reserveResult.Data != null)
                         {
-                            var list = (List<t_reserve_master_Model>)s.Data;
-                            t_reserve_master_Model masterTmp = null;
+                            var list = (List<t_reserve_master_Model>)reserveResult.Data;
+                            t_reserve_master_Model reserveMaster = null;
                             if (list != null && list.Count() > 0)
                             {
                                 // A single reservation is used directly. Several reservations need
                                 // a choice, and cancelling that choice stops the whole opening.
                                 if (list.Count() == 1)
                                 {
-                                    masterTmp = list[0];
+                                    reserveMaster = list[0];
                                 }
                                 else
                                 {
@@ -547,24 +547,24 @@ namespace ZalroDex.Ui.Main
                                     if (select.ShowDialog() == true)
                                     {
                                         if (select.selectMaster != null)
-                                            masterTmp = select.selectMaster;
+                                            reserveMaster = select.selectMaster;
                                     }
                                     else
                                     {
                                         return;
                                     }
                                 }
-                                if (masterTmp != null)
+                                if (reserveMaster != null)
                                 {
-                                    LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + ",预定单号:" + masterTmp.billid);
-                                    this.CurrentTable.ReverseBillID = masterTmp.billid;
+                                    LogHelper.NotesToFile("选择餐台：" + this.CurrentTable.Name + ",预定单号:" + reserveMaster.billid);
+                                    this.CurrentTable.ReverseBillID = reserveMaster.billid;
                                     // The reservation's head count replaces the table's only when
                                     // it is positive.
-                                    this.CurrentTable.Person = masterTmp.personnum > 0 ? masterTmp.personnum : this.CurrentTable.Person;
+                                    this.CurrentTable.Person = reserveMaster.personnum > 0 ? reserveMaster.personnum : this.CurrentTable.Person;
                                     //如果该单已经处理过，那么明细表已有数据，不能在open函数里生成预订消费明细
-                                    if (masterTmp.detaillist != null)
+                                    if (reserveMaster.detaillist != null)
                                     {
-                                        reserveDetailList = masterTmp.detaillist;
+                                        reserveDetailList = reserveMaster.detaillist;
                                     }
                                 }
                             }
@@ -619,7 +619,7 @@ namespace ZalroDex.Ui.Main
             IsCBtableInfocoll();
         }
 
-        private void Btn_TableFoundingPre_Click(object a, RoutedEventArgs c)
+        private void Btn_TableFoundingPre_Click(object sender, RoutedEventArgs e)
         {
             if (!BaseService.CheckPermission(EnumPermission.PrePrint))
             {
@@ -635,15 +635,15 @@ namespace ZalroDex.Ui.Main
             }
             // The checks and the pre-print work on a deep copy, so nothing they change reaches
             // CurrentTable.
-            tableInfo obj = this.CurrentTable.DeepClone();
+            tableInfo tableCopy = this.CurrentTable.DeepClone();
             // Free tables and tables with no dishes are stopped with a tip, so only tables holding
             // items are pre-printed.
-            if (TableService.isFreeTable(obj))
+            if (TableService.isFreeTable(tableCopy))
             {
                 this.Tips = Constants.TablePrePrintWarning;
                 return;
             }
-            else if (TableService.isEmptyTable(obj))
+            else if (TableService.isEmptyTable(tableCopy))
             {
                 LogHelper.NotesToFile("桌台再加检查无菜品信息");
                 this.Tips = Constants.EmptyTableWarning;
@@ -651,7 +651,7 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                ShortCutPrePrint(obj);
+                ShortCutPrePrint(tableCopy);
             }
         }
         #endregion

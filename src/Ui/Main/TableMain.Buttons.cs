@@ -41,9 +41,9 @@ namespace ZalroDex.Ui.Main
 
             // Later steps read the deep clone, so a change to CurrentTable while the payment
             // dialog is open does not alter the values copied into SaleMaster.
-            tableInfo ti = CurrentTable.DeepClone();
+            tableInfo tableCopy = CurrentTable.DeepClone();
 
-            if (TableService.isFreeTable(ti)) { Tips = Constants.TableSettleWarning; return; };
+            if (TableService.isFreeTable(tableCopy)) { Tips = Constants.TableSettleWarning; return; };
 
             // A locked table is only logged and skipped, with no message to the operator.
             if (TableService.isLockTable(CurrentTable))
@@ -58,7 +58,7 @@ namespace ZalroDex.Ui.Main
             if (CurrentTable.tobeclearedflag == 1)
             { return; };
 
-            var unionID = ti.UnionTableID;
+            var unionID = tableCopy.UnionTableID;
             var lockTableList = AllTableList.FindAll(p => p.UnionTableID == unionID);
 
             // Settlement is refused while any dish in MDishItemsList still has the Order food
@@ -69,9 +69,9 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            long saleID = ti.SaleID;
+            long saleID = tableCopy.SaleID;
             if (saleID <= 0) { Tips = "桌台未开台，请换台"; return; };
-            if (ti.ID <= 0) { Tips = "未启用桌台，请换台"; return; };
+            if (tableCopy.ID <= 0) { Tips = "未启用桌台，请换台"; return; };
 
             // The sale is locked only after every early return above, so none of them leaves a
             // lock behind. It is released at the end of the method once the payment dialog closes.
@@ -80,30 +80,30 @@ namespace ZalroDex.Ui.Main
                 TableService.lockTable(saleID);
             }
             Notes notes1 = new Notes();
-            LogHelper.NotesToFile("自动结账,临时处理,桌：" + ti.Name);
-            GlobalData.main.tableInfo = ti.DeepClone(); //设置桌号值
+            LogHelper.NotesToFile("自动结账,临时处理,桌：" + tableCopy.Name);
+            GlobalData.main.tableInfo = tableCopy.DeepClone(); //设置桌号值
             List<saleDetailInfo> details = TableService.GetDetailInfo(saleID); //计算该桌所有菜品的原价、促销、折扣、服务费
             if (details.Count > 0)
             {
                 //给UI设置相应的值
                 try
                 {
-                    foreach (var vada in details)
+                    foreach (var detail in details)
                     {
-                        var abvgfsd = new billItemInfo(vada);
+                        var billItem = new billItemInfo(detail);
 
                         //如果detail已经为临时结账模式，则不加载
-                        if (!string.IsNullOrWhiteSpace(vada.temppaymentid)) { continue; }
+                        if (!string.IsNullOrWhiteSpace(detail.temppaymentid)) { continue; }
 
                         // A SuitGroupID of 0 marks a standalone item. Any other value goes through
                         // the suit path so the item is grouped with its suit.
-                        if (abvgfsd.SuitGroupID == 0)
+                        if (billItem.SuitGroupID == 0)
                         {
-                            GlobalData.main.AddBillItems(abvgfsd);
+                            GlobalData.main.AddBillItems(billItem);
                         }
                         else
                         {
-                            GlobalData.main.AddSuitBillItem(abvgfsd);
+                            GlobalData.main.AddSuitBillItem(billItem);
                         }
                     }
                 }
@@ -119,30 +119,30 @@ namespace ZalroDex.Ui.Main
                 }
                 
 
-                GlobalData.main.SaleMaster.TableID = ti.ID;
-                GlobalData.main.SaleMaster.TableNo = ti.Code;
-                GlobalData.main.SaleMaster.PersonNum = ti.ActPerson;
-                GlobalData.main.SaleMaster.BillType = ti.BillType;
-                GlobalData.main.SaleMaster.serveid = ti.serveid;//2018-10-19 modify增加同桌多开支付时识桌功能,服务员支付后丢失了serveid，导致多次支付时丢失桌身份
+                GlobalData.main.SaleMaster.TableID = tableCopy.ID;
+                GlobalData.main.SaleMaster.TableNo = tableCopy.Code;
+                GlobalData.main.SaleMaster.PersonNum = tableCopy.ActPerson;
+                GlobalData.main.SaleMaster.BillType = tableCopy.BillType;
+                GlobalData.main.SaleMaster.serveid = tableCopy.serveid;//2018-10-19 modify增加同桌多开支付时识桌功能,服务员支付后丢失了serveid，导致多次支付时丢失桌身份
 
                 //获取以前折扣单填写内容
 
-                var ms = TableService.GetMasterInfoByTable(ti.ID);
+                var masters = TableService.GetMasterInfoByTable(tableCopy.ID);
                 // Only the first master record for the table is used to restore the refund bill
                 // number, order number, remark and bill number.
-                if (ms.Count>0)
+                if (masters.Count>0)
                 {
-                    GlobalData.main.SaleMaster.RefundBillNo = ms[0].RefundBillNo;
-                    GlobalData.main.SaleMaster.ordernumber = ms[0].ordernumber;
-                    GlobalData.main.SaleMaster.Remark = ms[0].Remark;
+                    GlobalData.main.SaleMaster.RefundBillNo = masters[0].RefundBillNo;
+                    GlobalData.main.SaleMaster.ordernumber = masters[0].ordernumber;
+                    GlobalData.main.SaleMaster.Remark = masters[0].Remark;
 
-                    GlobalData.main.SaleMaster.localbillno = ms[0].BillNo;
+                    GlobalData.main.SaleMaster.localbillno = masters[0].BillNo;
                     // Only the member ID is restored here. A MemberID of 0 means no member was
                     // saved.
-                    if (ms[0].MemberID != 0)
+                    if (masters[0].MemberID != 0)
                     {
                         //如果以前保存了会员信息则加载
-                        GlobalData.main.memberInfo = new memberInfo() { ID = ms[0].MemberID };
+                        GlobalData.main.memberInfo = new memberInfo() { ID = masters[0].MemberID };
 
                     }
                 }
@@ -254,8 +254,8 @@ namespace ZalroDex.Ui.Main
             }
             // Unlike the other handlers, there is no authorization fallback here. A missing
             // permission only shows the warning.
-            bool d = BaseService.CheckPermission(EnumPermission.MemberIssue);
-            if (d == false)
+            bool hasPermission = BaseService.CheckPermission(EnumPermission.MemberIssue);
+            if (hasPermission == false)
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);//操作员没有该功能操作权限
             }
@@ -282,8 +282,8 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.OpenRechargeFlagWarning);
                 return;
             }
-            bool d = BaseService.CheckPermission(EnumPermission.MemberRecharge);
-            if (d == false)
+            bool hasPermission = BaseService.CheckPermission(EnumPermission.MemberRecharge);
+            if (hasPermission == false)
             {
                 CMessageBox.Show(Constants.ModulePermitWarning);//操作员没有该功能操作权限
             }
@@ -416,8 +416,8 @@ namespace ZalroDex.Ui.Main
             }
             else//并台撤台
             {
-                bool e2 = BaseService.CheckPermission(EnumPermission.ChangeTable);
-                if (e2 == false)
+                bool hasPermission = BaseService.CheckPermission(EnumPermission.ChangeTable);
+                if (hasPermission == false)
                 {
                     CMessageBox.Show(Constants.ModulePermitWarning);//操作员没有该功能操作权限
                     if (BaseService.UserAuth(EnumPermission.ChangeTable) == null) { return; } //没有授权退出操作 

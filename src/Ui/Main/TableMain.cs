@@ -16,29 +16,29 @@ namespace ZalroDex.Ui.Main
     /// </summary>
     public partial class TableMain : NewWindow
     {
-        private void resetTableInfo(tableInfo t)
+        private void resetTableInfo(tableInfo table)
         {
-            t.TableStatus = 0;
-            t.ActPerson = 0;
-            t.OpenTime = default(DateTime);
-            t.OperCode = "";
-            t.BillNo = "";
-            t.Amt = 0;
-            t.SaleID = 0;
-            t.UnionTableID = 0;
-            t.UnionTableNo = "";
-            t.ThirdOrderID = "";
-            t.RefundBillNo = "";
-            t.SaleServiceAmt = 0;
-            t.lockmachno = "";
-            t.tobeclearedflag = 0;
-            t.MemberID = 0;
-            t.reverseCustName = "";
-            t.reverseMobile = "";
-            t.temppaymentflag = 0;
-            t.servicename = "";
-            t.reverseCometime = default(DateTime);
-            t.TableDepositAmount = 0;  
+            table.TableStatus = 0;
+            table.ActPerson = 0;
+            table.OpenTime = default(DateTime);
+            table.OperCode = "";
+            table.BillNo = "";
+            table.Amt = 0;
+            table.SaleID = 0;
+            table.UnionTableID = 0;
+            table.UnionTableNo = "";
+            table.ThirdOrderID = "";
+            table.RefundBillNo = "";
+            table.SaleServiceAmt = 0;
+            table.lockmachno = "";
+            table.tobeclearedflag = 0;
+            table.MemberID = 0;
+            table.reverseCustName = "";
+            table.reverseMobile = "";
+            table.temppaymentflag = 0;
+            table.servicename = "";
+            table.reverseCometime = default(DateTime);
+            table.TableDepositAmount = 0;  
         }
 
 
@@ -145,17 +145,17 @@ namespace ZalroDex.Ui.Main
         //桌台列表类型按钮向左滚动
         private void sp1_leftClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            double tmp = CategoriesScroller.HorizontalOffset;
+            double offset = CategoriesScroller.HorizontalOffset;
             double tmp1 = CategoriesScroller.ContentHorizontalOffset;
-            CategoriesScroller.ScrollToHorizontalOffset(tmp - 100);
+            CategoriesScroller.ScrollToHorizontalOffset(offset - 100);
         }
 
         //桌台列表类型按钮向右滚动
         private void sp1_rightClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            double tmp = CategoriesScroller.HorizontalOffset;
+            double offset = CategoriesScroller.HorizontalOffset;
             double tmp1 = CategoriesScroller.ContentHorizontalOffset;
-            CategoriesScroller.ScrollToHorizontalOffset(tmp + 100);
+            CategoriesScroller.ScrollToHorizontalOffset(offset + 100);
         }
 
         /// <summary>
@@ -175,19 +175,19 @@ namespace ZalroDex.Ui.Main
                 // Sizes the grid from the window when a dimension is unset. It uses 148x128 tiles
                 // and leaves 200 px of height and 400 px of width for the other panels. Example: a
                 // 1024x768 window gives 4 columns and 4 rows.
-                int i = (int)((this.ActualHeight - 200) / (widgetHeight * 1.0));
-                int j = (int)((this.ActualWidth - 400) / (double)widgetWidth);
+                int rows = (int)((this.ActualHeight - 200) / (widgetHeight * 1.0));
+                int columns = (int)((this.ActualWidth - 400) / (double)widgetWidth);
 
-                GlobalVar.SysParainfo.ShowTableCount = j.ToString();
-                GlobalVar.SysParainfo.ShowTableRowCount = i.ToString();
+                GlobalVar.SysParainfo.ShowTableCount = columns.ToString();
+                GlobalVar.SysParainfo.ShowTableRowCount = rows.ToString();
 
 
                 // The derived counts are saved so later starts skip this calculation.
-                Sysparms sysParams1 = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_COUNT, GlobalVar.SysParainfo.ShowTableCount, "int");
-                DbService.InsertSysParams(sysParams1);
+                Sysparms tableCountParam = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_COUNT, GlobalVar.SysParainfo.ShowTableCount, "int");
+                DbService.InsertSysParams(tableCountParam);
 
-                Sysparms sysParams2 = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_ROW_COUNT, GlobalVar.SysParainfo.ShowTableRowCount, "int");
-                DbService.InsertSysParams(sysParams2);
+                Sysparms rowCountParam = new Sysparms(GlobalVar.SID, Constants.SHOW_TABLE_ROW_COUNT, GlobalVar.SysParainfo.ShowTableRowCount, "int");
+                DbService.InsertSysParams(rowCountParam);
             }
 
             // CalculatePageCount recomputes endIndex from columns times rows, so this value is
@@ -253,7 +253,7 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         void TableType_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            tableTypeInfo tmp = (tableTypeInfo)((UserControl)sender).Content;
+            tableTypeInfo tableType = (tableTypeInfo)((UserControl)sender).Content;
 
             // Only one category stays selected. The previous one is cleared before the new one is
             // marked.
@@ -261,12 +261,12 @@ namespace ZalroDex.Ui.Main
             {
                 this.currentTableType.IsSelected = false;
             }
-            tmp.IsSelected = true;
+            tableType.IsSelected = true;
 
-            this.currentTableType = tmp;
+            this.currentTableType = tableType;
 
             // ID 0 shows every table; any other type shows its own tables, as its counts do.
-            if (tmp.ID == 0)
+            if (tableType.ID == 0)
             {
                 this.tableList = this.AllTableList.FindAll(
                     p => p.SPID == p.SPID || p.SPID == 0);
@@ -274,7 +274,7 @@ namespace ZalroDex.Ui.Main
             else
             {
                 this.tableList = this.AllTableList.FindAll(
-                    p => p.TypeID == tmp.ID);
+                    p => p.TypeID == tableType.ID);
             }
 
             this.startIndex = 0;
@@ -329,8 +329,8 @@ namespace ZalroDex.Ui.Main
         /// 初始化桌控件
         /// </summary>
         /// <param name="startIndex">开始</param>
-        /// <param name="goodscount">显示的Table数量</param>
-        public void InitProductControls(int startIndex, int goodscount)
+        /// <param name="tableCount">显示的Table数量</param>
+        public void InitProductControls(int startIndex, int tableCount)
         {
             this.Tips = "";
             this.tableControls = new List<UserControl>();
@@ -340,10 +340,10 @@ namespace ZalroDex.Ui.Main
             // ShowTableCount is the number of columns and ShowTableRowCount is the number of rows.
             // A value of "0" or a non-numeric value here throws, so InitialBasePara must have run
             // first.
-            var itemCount = int.Parse(GlobalVar.SysParainfo.ShowTableCount);
+            var columnCount = int.Parse(GlobalVar.SysParainfo.ShowTableCount);
             //每页几列
-            var itemWidth = (parentWidth - 0) / itemCount;
-            ShowPanel.ItemWidth = parentWidth / itemCount;
+            var itemWidth = (parentWidth - 0) / columnCount;
+            ShowPanel.ItemWidth = parentWidth / columnCount;
             this.tableItemWidth = itemWidth;
 
             var parentHeight = this.ShowPanel.ActualHeight;
@@ -352,16 +352,16 @@ namespace ZalroDex.Ui.Main
             this.ShowPanel.ItemHeight = parentHeight / rowCount;
             this.tableItemHeight = itemHeight;
 
-            // These values replace the goodscount and startIndex arguments, so callers' values are
+            // These values replace the tableCount and startIndex arguments, so callers' values are
             // ignored. They must stay in step with the page formula in CalculatePageCount.
             if (this.currentPageIndex == 1)
             {
                 // One slot is kept free for the page-down control on the first page.
-                goodscount = (this.endIndex - 1);
+                tableCount = (this.endIndex - 1);
             }
             else
             {
-                goodscount = (this.endIndex - 2);
+                tableCount = (this.endIndex - 2);
             }
 
             if (currentPageIndex == 1)
@@ -370,10 +370,10 @@ namespace ZalroDex.Ui.Main
             }
             else
             {
-                // Page 1 holds goodscount + 1 tables, and every later page holds goodscount
+                // Page 1 holds tableCount + 1 tables, and every later page holds tableCount
                 // tables. The start is offset by 1 to match. Example: with 8 slots, page 1 covers
                 // indices 0..6, page 2 covers 7..12 and page 3 covers 13..18.
-                startIndex = (currentPageIndex - 1) * goodscount + 1;
+                startIndex = (currentPageIndex - 1) * tableCount + 1;
             }
 
             bool isShowFoundTimes = false;
@@ -384,7 +384,7 @@ namespace ZalroDex.Ui.Main
             }
 
             //填充当前页面的桌列表
-            for (int i = startIndex; i < startIndex + goodscount && i < this.tableList.Count; i++)
+            for (int i = startIndex; i < startIndex + tableCount && i < this.tableList.Count; i++)
             {
                 this.tableList[i].ShowTableFontSize = int.Parse(GlobalVar.SysParainfo.ShowTableFontSize);
                 this.tableList[i].showfoundtimes = isShowFoundTimes;

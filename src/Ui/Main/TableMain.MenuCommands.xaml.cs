@@ -38,28 +38,28 @@ namespace ZalroDex.Ui.Main
 
             // A null result is treated as an empty list. The first check then marks every filtered
             // table as missing, and the second check is skipped.
-            List<tableInfo> dataotherTable = TableService.GetDaTaiTableList();
-            if (dataotherTable == null)
+            List<tableInfo> daTaiTables = TableService.GetDaTaiTableList();
+            if (daTaiTables == null)
             {
-                dataotherTable = new List<tableInfo>();
+                daTaiTables = new List<tableInfo>();
             }
 
             // Keeps only tables whose lower-cased name does not end in "taian". Both comparisons
             // below match on ID only, never on name.
-            List<tableInfo> daTaiList =
+            List<tableInfo> filteredTables =
                 AllTableList.FindAll(t => !t.Name.ToLower().ToString().EndsWith("taian")).ToList();
 
             //台灾是前台创建的，检查台桌是否有台灾
-            if (daTaiList.Count() > 0)
+            if (filteredTables.Count() > 0)
             {
                 // Walks the filtered list backwards and stops at the first table missing from the
                 // other list. One missing ID is enough to trigger a reload, so order only affects
                 // how soon the loop exits.
-                for (int i = daTaiList.Count - 1; i >= 0; i--)
+                for (int i = filteredTables.Count - 1; i >= 0; i--)
                 {
-                    tableInfo t = daTaiList[i];
-                    tableInfo findorther = dataotherTable.FirstOrDefault(db => db.ID == t.ID);
-                    if (findorther == null)
+                    tableInfo t = filteredTables[i];
+                    tableInfo matchingDaTai = daTaiTables.FirstOrDefault(db => db.ID == t.ID);
+                    if (matchingDaTai == null)
                     {
                         needReQueryTable = true;
                         break;
@@ -68,12 +68,12 @@ namespace ZalroDex.Ui.Main
             }
 
             //台桌是后台调整的，检查台灾是否都创建了对应的台桌
-            if (dataotherTable.Count() > 0)
+            if (daTaiTables.Count() > 0)
             {
-                foreach (tableInfo t in dataotherTable)
+                foreach (tableInfo t in daTaiTables)
                 {
-                    tableInfo t2 = AllTableList.FirstOrDefault(item => item.ID == t.ID);
-                    if (t2 == null)
+                    tableInfo matchingTable = AllTableList.FirstOrDefault(item => item.ID == t.ID);
+                    if (matchingTable == null)
                     {
                         needReQueryTable = true;
                         break;
@@ -135,36 +135,36 @@ namespace ZalroDex.Ui.Main
                 // The selected table is handed over before the items are added, so the
                 // AddBillItems and AddSuitBillItem calls that follow can use it.
                 main.main.tableInfo = CurrentTable;
-                long saleid = CurrentTable.SaleID;
+                long saleId = CurrentTable.SaleID;
 
                 // A non-zero amount with SaleID 0 falls back to the first master record for this
-                // table ID. If there is none, saleid stays 0 and no items are loaded.
-                if (CurrentTable.Amt != 0 && saleid == 0)
+                // table ID. If there is none, saleId stays 0 and no items are loaded.
+                if (CurrentTable.Amt != 0 && saleId == 0)
                 {
                     List<saleMasterInfo> saleMasterInfos = TableService.GetMasterInfoByTable(CurrentTable.ID);
                     if (saleMasterInfos.Count > 0)
                     {
-                        saleid = saleMasterInfos[0].ID;
+                        saleId = saleMasterInfos[0].ID;
                     }
                 }
               
 
-                if (saleid > 0)
+                if (saleId > 0)
                 {
-                    List<saleDetailInfo> saleDetailInfo = TableService.GetDetailInfo(saleid);
-                    if (saleDetailInfo.Count > 0)
+                    List<saleDetailInfo> details = TableService.GetDetailInfo(saleId);
+                    if (details.Count > 0)
                     {
-                        foreach (saleDetailInfo t in saleDetailInfo)
+                        foreach (saleDetailInfo detail in details)
                         {
 
 
-                            billItemInfo billItemInfo = new billItemInfo(t);
+                            billItemInfo billItem = new billItemInfo(detail);
 
                             // Items with SuitGroupID 0 are added singly with quantity 1. Every
                             // other item goes through the suit path.
-                            if (billItemInfo.SuitGroupID == 0)
+                            if (billItem.SuitGroupID == 0)
                             {
-                                main.main.AddBillItems(billItemInfo, 1);
+                                main.main.AddBillItems(billItem, 1);
                             }
                             else
                             {
@@ -173,10 +173,10 @@ namespace ZalroDex.Ui.Main
                                 // all suit items share the same value.
                                 if (TempID != 0)
                                 {
-                                    billItemInfo.TempID = TempID;
+                                    billItem.TempID = TempID;
                                 }
 
-                                main.main.AddSuitBillItem(billItemInfo);
+                                main.main.AddSuitBillItem(billItem);
 
                             }
                         }
@@ -220,8 +220,8 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.ModulePermitWarning);
                 // A null result from UserAuth cancels the action. Any non-null result lets the
                 // user continue without further checks.
-                var t = BaseService.UserAuth(EnumPermission.ReserveMgmt);
-                if (t == null)
+                var authUser = BaseService.UserAuth(EnumPermission.ReserveMgmt);
+                if (authUser == null)
                 {
                     return; 
                 }

@@ -134,10 +134,10 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         /// <param name="master"></param>
         /// <returns></returns>
-        public string GenQrCode(saleMasterInfo master, decimal? YDXPZY = 0)
+        public string GenQrCode(saleMasterInfo master, decimal? amountOverride = 0)
         {
-            int yydizhi = 100;
-            string chuyin = "";
+            int centsPerYuan = 100;
+            string savedQrCodePath = "";
 
             if (BaseService.PaymentPlatform == EnumPaymentPlatform.ShouQianBa)
             {
@@ -155,16 +155,16 @@ namespace ZalroDex.Ui.Main
                     payway = ((int)QianbaPayway.Wechatpay).ToString();
                 // Amount sent to the pre-order in cents, as a string. With no override, a bill
                 // total of 12.34 is sent as "1234". With an override such as 56.70, it is
-                // multiplied by yydizhi (100) and sent as "5670".
-                var PayInfo = PaymentService.ShowQianBa_precreate(master.BillNo, YDXPZY == 0 ? Convert.ToInt32(total * 100).ToString() : Convert.ToInt32(YDXPZY * yydizhi).ToString(), "", payway);
+                // multiplied by centsPerYuan (100) and sent as "5670".
+                var precreateResult = PaymentService.ShowQianBa_precreate(master.BillNo, amountOverride == 0 ? Convert.ToInt32(total * 100).ToString() : Convert.ToInt32(amountOverride * centsPerYuan).ToString(), "", payway);
                 // A failed pre-order is shown to staff and returns the still-empty path.
-                if (!PayInfo.Success)
+                if (!precreateResult.Success)
                 {
-                    CMessageBox.Show("预下单失败: " + PayInfo.Message);
-                    return chuyin;
+                    CMessageBox.Show("预下单失败: " + precreateResult.Message);
+                    return savedQrCodePath;
                 }
 
-                if (!string.IsNullOrWhiteSpace(PayInfo.QrCode))
+                if (!string.IsNullOrWhiteSpace(precreateResult.QrCode))
                 {
                     string baseDir = Directory.GetCurrentDirectory();
                     string path = @"TableMain\qrcode.png";
@@ -172,7 +172,7 @@ namespace ZalroDex.Ui.Main
                     if (System.IO.File.Exists(qrCodePath))
                         System.IO.File.Delete(qrCodePath);
                     Directory.CreateDirectory(Path.GetDirectoryName(qrCodePath));
-                    using (System.Drawing.Bitmap qrImage = BaseService.CreateQRCode(PayInfo.QrCode))
+                    using (System.Drawing.Bitmap qrImage = BaseService.CreateQRCode(precreateResult.QrCode))
                     {
                         qrImage.Save(qrCodePath, ImageFormat.Png);
                     }
@@ -182,13 +182,13 @@ namespace ZalroDex.Ui.Main
                     // only in that case, so a missing file leaves no ThirdOrderID to close later.
                     if (System.IO.File.Exists(qrCodePath))
                     {
-                        chuyin = qrCodePath;
-                        TableService.UpdateThirdOrderID(master.ID, PayInfo.ClientSN);
+                        savedQrCodePath = qrCodePath;
+                        TableService.UpdateThirdOrderID(master.ID, precreateResult.ClientSN);
                     }
                 }
             }
 
-            return chuyin;
+            return savedQrCodePath;
         }
         /// <summary>
         /// 结单
@@ -203,10 +203,10 @@ namespace ZalroDex.Ui.Main
             // outcome, including a failed query, returns 1 without closing anything.
             if (payResult.Success && payResult.status == 0)
             {
-                var PayInfo = LeshuaService.CloseOrder(thirdOrderID);
-                if (!PayInfo.Success)
+                var closeResult = LeshuaService.CloseOrder(thirdOrderID);
+                if (!closeResult.Success)
                 {
-                    LogHelper.NotesToFile("关闭乐刷单失败: " + PayInfo.Message);
+                    LogHelper.NotesToFile("关闭乐刷单失败: " + closeResult.Message);
                     // -1 is returned only when the close call itself fails.
                     result = -1;
                 }
@@ -299,7 +299,7 @@ namespace ZalroDex.Ui.Main
                 LogHelper.NotesToFile("[" + nextTable.Name + "]开始买单.");
 
                 WpfUserCtrl.main.tableInfo = nextTable.DeepClone();
-                bool bopen = false;
+                bool paid = false;
                 //找出桌台关联的serveid
                 WpfUserCtrl.serveid = TableService.FoundServeId(nextTable.SaleID, nextTable.BillNo);
                 //恢复菜品
@@ -379,7 +379,7 @@ namespace ZalroDex.Ui.Main
                         //隐藏点菜明细和翻页按钮
                         CBDishMxInfo.Visibility = Visibility.Collapsed;
                         CBPageUpDown.Visibility = Visibility.Collapsed;
-                        bopen = true;
+                        paid = true;
                     }
                     else
                     {
@@ -408,7 +408,7 @@ namespace ZalroDex.Ui.Main
                 // payment completed.
                 if (unionTables.Count() <= 1) //单桌付款计算清台指定计时
                 {
-                    if (unionTables.Count() > 0 && bopen)
+                    if (unionTables.Count() > 0 && paid)
                         TableService.TableROM(unionTables.First().ID);
                 }
 

@@ -67,10 +67,10 @@ namespace ZalroDex.Ui.Main
             catch
             {
             }
-            var matsters = TableService.GetSqlMasterList();
+            var masters = TableService.GetSqlMasterList();
             // With no open orders at all, every table is counted as free and the other counts are
             // zero.
-            if (matsters == null)
+            if (masters == null)
             {
                 #region 刷新桌台信息
                 foreach (tableInfo table in AllTableList)
@@ -95,7 +95,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // Ids are compared as strings, so TableID and ID match even if their numeric
                     // types differ.
-                    saleMasterInfo master = matsters.FirstOrDefault(m =>
+                    saleMasterInfo master = masters.FirstOrDefault(m =>
                     {
                         return m.TableID.ToString() == table.ID.ToString();
                     });
@@ -262,48 +262,48 @@ namespace ZalroDex.Ui.Main
             }
         }
 
-        void RefreshItemInfo(int itemCount, int pageIndex)
+        void RefreshItemInfo(int pageSize, int pageIndex)
         {
             // The page count is the ceiling of the item count over the page size. For example, 23
-            // items at 10 per page give 3 pages. An itemCount of zero throws
+            // items at 10 per page give 3 pages. A pageSize of zero throws
             // DivideByZeroException.
-            int TotalPageCount = MDishItemsList.Count;
-            int firstPageCount = 0;
-            if (TotalPageCount % itemCount == 0)
+            int itemTotal = MDishItemsList.Count;
+            int pageCount = 0;
+            if (itemTotal % pageSize == 0)
             {
-                firstPageCount = TotalPageCount / itemCount;
+                pageCount = itemTotal / pageSize;
             }
             else
             {
-                firstPageCount = TotalPageCount / itemCount + 1;
+                pageCount = itemTotal / pageSize + 1;
             }
 
             // Page 3 at 10 per page takes the first 30 items and skips 20, leaving items 21 to 23.
             // pageIndex starts at 1.
-            DataGridMxInfo.ItemsSource = MDishItemsList.Take(itemCount * pageIndex).Skip(itemCount * (pageIndex - 1));
-            totalPage = firstPageCount.ToString();
+            DataGridMxInfo.ItemsSource = MDishItemsList.Take(pageSize * pageIndex).Skip(pageSize * (pageIndex - 1));
+            totalPage = pageCount.ToString();
             currentPage = pageIndex.ToString();
         }
         private void TimerRefreshItemInfo(string qrcode, tableInfo table)
         {
-            var rsp = ZalroDex.Service.LeshuaService.PayQuery(qrcode);
+            var queryResult = ZalroDex.Service.LeshuaService.PayQuery(qrcode);
             // Only a successful query with status 2 completes the sale, and other results leave
             // the table untouched.
-            if (rsp.Success && rsp.status == 2)
+            if (queryResult.Success && queryResult.status == 2)
             {
-                leshuaPaymentOk(table, rsp);
+                leshuaPaymentOk(table, queryResult);
             }
         }
 
-        private void leshuaPaymentOk(tableInfo table, ZalroDex.Service.LeshuaService.LeshuaPaymentResult lePaymentResult, PaymentService.PaymentResult r = null)
+        private void leshuaPaymentOk(tableInfo table, ZalroDex.Service.LeshuaService.LeshuaPaymentResult lePaymentResult, PaymentService.PaymentResult paymentResult = null)
         {
             long saleid = table.SaleID;
-            List<saleMasterInfo> mastersaleinfo = ZalroDex.Service.TableService.GetMasterInfo(saleid);
+            List<saleMasterInfo> masters = ZalroDex.Service.TableService.GetMasterInfo(saleid);
             // If the master or detail lines are missing, the method returns without saving,
             // clearing or printing.
-            if (mastersaleinfo.Count <= 0)
+            if (masters.Count <= 0)
                 return;
-            saleMasterInfo masterinfo = mastersaleinfo[0];
+            saleMasterInfo masterinfo = masters[0];
             List<saleDetailInfo> detailinfolist = ZalroDex.Service.TableService.GetDetailInfo(saleid);
             if (detailinfolist.Count <= 0)
             {
@@ -330,13 +330,13 @@ namespace ZalroDex.Ui.Main
                 masterinfo.DecAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().DecAmt;
                 masterinfo.Amt = GlobalData.YDPayment.Where(p => p.RID == 153).First().Amt;
                 masterinfo.RRAmt = GlobalData.YDPayment.Where(p => p.RID == 153).First().RRAmt;
-                var p_use = GlobalData.YDPayment.Where(p => p.RID == 153).First();
-                GlobalData.YDPayment.Remove(p_use);
+                var usedPayment = GlobalData.YDPayment.Where(p => p.RID == 153).First();
+                GlobalData.YDPayment.Remove(usedPayment);
             }
             // The pay way defaults to WeChat and switches to Alipay only for the matching
             // PaymentResult pay way.
             paywayInfo paywayinfo = ZalroDex.Service.DbService.GetPayWay(Constants.PAY_WECHAT);
-            if (r != null && r.PayWay == Brivizo2.Char(-2059977829.ToInt()))
+            if (paymentResult != null && paymentResult.PayWay == Brivizo2.Char(-2059977829.ToInt()))
             {
                 paywayinfo = ZalroDex.Service.DbService.GetPayWay(Constants.PAY_ALIPAY);
             }
@@ -346,15 +346,15 @@ namespace ZalroDex.Ui.Main
             payway.RRAmt = masterinfo.RRAmt;
             // Without a PaymentResult, trade numbers come from the Leshua query result. Otherwise
             // they come from the PaymentResult.
-            if (r == null)
+            if (paymentResult == null)
             {
                 payway.wx_trade = lePaymentResult.leshua_order_id;
                 payway.wx_client_sn = lePaymentResult.third_order_id;
             }
             else
             {
-                payway.wx_trade = r.OrderNo;
-                payway.wx_client_sn = r.ClientSN;
+                payway.wx_trade = paymentResult.OrderNo;
+                payway.wx_client_sn = paymentResult.ClientSN;
             }
             payway.PayID = paywayinfo.ID;
             payway.PayName = paywayinfo.Name;
@@ -438,13 +438,13 @@ namespace ZalroDex.Ui.Main
             {
                 ShowAllTable();
             }));
-            if (r != null && r.PayWay == Brivizo2.Char(-1657744694.ToInt()))
+            if (paymentResult != null && paymentResult.PayWay == Brivizo2.Char(-1657744694.ToInt()))
             {
                 // RRAmt.Value throws if RRAmt is null. Some pay ways announce the amount and table
                 // code, and all others play a generic success sound.
                 PlayVoice.PlaySoundWithMoney(4, masterinfo.RRAmt.Value, table.Code);
             }
-            else if (r != null && r.PayWay == Brivizo2.Char(1536792201.ToInt()))
+            else if (paymentResult != null && paymentResult.PayWay == Brivizo2.Char(1536792201.ToInt()))
             {
                 PlayVoice.PlaySoundWithMoney(3, masterinfo.RRAmt.Value, table.Code);
             }

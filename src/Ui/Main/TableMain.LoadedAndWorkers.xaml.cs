@@ -215,13 +215,13 @@ namespace ZalroDex.Ui.Main
                             string orderNo = item.ThirdOrderID;
                             
                             //如果是有单且支付
-                            PaymentService.PaymentResult br = PaymentService.ShowQianBav2_query("", orderNo, false);
-                            if (br.Success && br.Status == "支付成功")
+                            PaymentService.PaymentResult queryResult = PaymentService.ShowQianBav2_query("", orderNo, false);
+                            if (queryResult.Success && queryResult.Status == "支付成功")
                             {
                                 tableInfo paidTable = item;
                                 this.Dispatcher.BeginInvoke(new Action(delegate
                                                               {
-                                      leshuaPaymentOk(paidTable, null, br);
+                                      leshuaPaymentOk(paidTable, null, queryResult);
                                   }));
                             }
                         }
@@ -323,7 +323,7 @@ namespace ZalroDex.Ui.Main
                     {
                         // Builds a format such as "{0:f2}" when DecimalPoint is 2, so amounts show
                         // that many decimals.
-                        string decimalPoint = "{0:f" + BusiConfig.SysParainfo.DecimalPoint + "}";
+                        string amountFormat = "{0:f" + BusiConfig.SysParainfo.DecimalPoint + "}";
                         currentQuery.SID = BusiConfig.SID;
                         currentQuery.SPID = BusiConfig.SPID;
                         currentQuery.MinDate = DateTime.Now.ToString("yyyy-MM-dd 00:00:00");
@@ -354,11 +354,11 @@ namespace ZalroDex.Ui.Main
                         // The day total is settled plus open. For example, 1200.50 settled and 300
                         // open gives 1500.50.
                         DayAmt = HasSettleAmt + NoSettleAmt;
-                        this.ToDaySumAmt = StringExtensions.SubStringByCharRight("天总计:" + string.Format(decimalPoint, DayAmt), 50);
+                        this.ToDaySumAmt = StringExtensions.SubStringByCharRight("天总计:" + string.Format(amountFormat, DayAmt), 50);
                         this.ToDayHasSettleAmt = StringExtensions.SubStringByCharRight("已结:" + HasCount.ToString(), 30);
-                        this.ToDayHasSettleAmtOne = StringExtensions.SubStringByCharRight("已结金额:" + string.Format(decimalPoint, HasSettleAmt), 20);
+                        this.ToDayHasSettleAmtOne = StringExtensions.SubStringByCharRight("已结金额:" + string.Format(amountFormat, HasSettleAmt), 20);
                         this.ToDayNoSettleAmt = StringExtensions.SubStringByCharRight("未结:" + NoCount.ToString(), 30);
-                        this.ToDayNoSettleAmtOne = StringExtensions.SubStringByCharRight("未结金额:" + string.Format(decimalPoint, NoSettleAmt), 20);
+                        this.ToDayNoSettleAmtOne = StringExtensions.SubStringByCharRight("未结金额:" + string.Format(amountFormat, NoSettleAmt), 20);
                     }
 
                     reserveSyncCount++;

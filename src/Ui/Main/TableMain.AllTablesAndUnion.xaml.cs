@@ -56,12 +56,12 @@ namespace ZalroDex.Ui.Main
             // listed.
             List<tableInfo> list = DataCache.AllTableList.FindAll(c => c.SID == Company.CurrentLogo.SID && (c.TypeID == CurrentTableType.ID || CurrentTableType.ID == 0));
 
-            foreach (tableInfo t in list)
+            foreach (tableInfo table in list)
 
             {
                 UserControl item = new UserControl();
 
-                item.Content = t;
+                item.Content = table;
 
                 item.ContentTemplate = Application.Current.Resources["TableTemplate"] as DataTemplate;
 
@@ -102,31 +102,31 @@ namespace ZalroDex.Ui.Main
                 // use it is 8, and with none in use DefaultIfEmpty gives 0, so it is 1.
                 int UnionTableID = DataCache.AllTableList.Where(a => a.UnionTableID != 0).Select(a => a.UnionTableID).DefaultIfEmpty(0).Max() + 1;
 
-                List<tableInfo> lsTable = DataCache.AllTableList.FindAll(a => a.UnionTableID == UnionTableID && a.ID != CurrentTable.ID);
+                List<tableInfo> unionedTables = DataCache.AllTableList.FindAll(a => a.UnionTableID == UnionTableID && a.ID != CurrentTable.ID);
 
                 // If other tables already carry this group ID, staff must confirm before the
                 // current table joins them.
-                if (lsTable.Count > 0)
+                if (unionedTables.Count > 0)
 
                 {
 
                     int UnionCode = 0;
 
-                    foreach (tableInfo ta in lsTable)
+                    foreach (tableInfo unionedTable in unionedTables)
 
                     {
 
                         // Only the first matching table's UnionCode is read; the break means the
                         // rest are ignored.
-                        UnionCode = BaseService.StrGetNumber(ta.UnionTableNo);
+                        UnionCode = BaseService.StrGetNumber(unionedTable.UnionTableNo);
 
                         break;
 
                     }
 
-                    string choseStr = UnionCode + Constants.TableUnion;
+                    string prompt = UnionCode + Constants.TableUnion;
 
-                    if (CMessageBox.Show(choseStr, Constants.Message, CMessageBoxButton.YesNO)
+                    if (CMessageBox.Show(prompt, Constants.Message, CMessageBoxButton.YesNO)
 
                         == CMessageBoxResult.No)
 
@@ -165,27 +165,27 @@ namespace ZalroDex.Ui.Main
 
                 // The table is already grouped, so its existing group ID is reused rather than a
                 // new one allocated.
-                List<tableInfo> lsTable = DataCache.AllTableList.FindAll(a => a.UnionTableID == CurrentTable.UnionTableID && a.ID != CurrentTable.ID);
+                List<tableInfo> unionedTables = DataCache.AllTableList.FindAll(a => a.UnionTableID == CurrentTable.UnionTableID && a.ID != CurrentTable.ID);
 
-                if (lsTable.Count > 0)
+                if (unionedTables.Count > 0)
 
                 {
 
                     int UnionCode = 0;
 
-                    foreach (tableInfo ta in lsTable)
+                    foreach (tableInfo unionedTable in unionedTables)
 
                     {
 
-                        UnionCode = BaseService.StrGetNumber(ta.UnionTableNo);
+                        UnionCode = BaseService.StrGetNumber(unionedTable.UnionTableNo);
 
                         break;
 
                     }
 
-                    string choseStr = UnionCode + Constants.TableUnion;
+                    string prompt = UnionCode + Constants.TableUnion;
 
-                    if (CMessageBox.Show(choseStr, Constants.Message, CMessageBoxButton.YesNO)
+                    if (CMessageBox.Show(prompt, Constants.Message, CMessageBoxButton.YesNO)
 
                         == CMessageBoxResult.No)
 

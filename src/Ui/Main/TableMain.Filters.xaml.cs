@@ -19,20 +19,20 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 判断是否是当前餐台
         /// </summary>
-        /// <param name="a"></param>
-        private bool IsCurrentFilter(tableInfo a)
+        /// <param name="table"></param>
+        private bool IsCurrentFilter(tableInfo table)
         {
-            return a.ID == CurrentTable.ID;
+            return table.ID == CurrentTable.ID;
         }
 
         /// <summary>
         /// 判断是不是当前房间
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsFilter(tableInfo a)
+        private bool IsFilter(tableInfo table)
         {
-            if (a.TypeID == FilterTable.ID)
+            if (table.TypeID == FilterTable.ID)
             {
                 return true;
             }
@@ -50,44 +50,44 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 判断是不是当前房间和是不是未开台
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsFilterWK(tableInfo a)
+        private bool IsFilterWK(tableInfo table)
         {
             // Status 0 is not opened. Like the other status filters, it only matches tables of the
             // dining area in FilterTable.
-            return a.TableStatus == 0 && a.TypeID == FilterTable.ID;
+            return table.TableStatus == 0 && table.TypeID == FilterTable.ID;
         }
         /// <summary>
         /// 判断是不是当前房间和是不是开台未锁台
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsFilterKT(tableInfo a)
+        private bool IsFilterKT(tableInfo table)
         {
             // Status 1 is opened but not locked.
-            return a.TableStatus == 1 && a.TypeID == FilterTable.ID;
+            return table.TableStatus == 1 && table.TypeID == FilterTable.ID;
         }
         /// <summary>
         /// 判断是不是当前房间和是不是已锁台
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsFilterCT(tableInfo a)
+        private bool IsFilterCT(tableInfo table)
         {
             // Status 4 is locked.
-            return a.TableStatus == 4 && a.TypeID == FilterTable.ID;
+            return table.TableStatus == 4 && table.TypeID == FilterTable.ID;
         }
 
         /// <summary>
         /// 判断是不是当前房间和是不是已预定
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsFilterBK(tableInfo a)
+        private bool IsFilterBK(tableInfo table)
         {
             // Status 3 is reserved.
-            return a.TableStatus == 3 && a.TypeID == FilterTable.ID;
+            return table.TableStatus == 3 && table.TypeID == FilterTable.ID;
         }
 
 
@@ -113,33 +113,33 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// 获取能并台的餐台
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsUnionOrder(tableInfo a)
+        private bool IsUnionOrder(tableInfo table)
         {
             // A table is a merge candidate when its OrgTableID points back to the current table.
-            return a.OrgTableID == CurrentTable.ID;
+            return table.OrgTableID == CurrentTable.ID;
         }
         /// <summary>
         /// 判断是不是当前餐台
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool IsCurrentTable(tableInfo a)
+        private bool IsCurrentTable(tableInfo table)
         {
-            return a.ID == CurrentTable.ID;
+            return table.ID == CurrentTable.ID;
         }
 
         /// <summary>
         /// 判断是不是当前房间和同一门店
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="table"></param>
         /// <returns></returns>
-        private bool ISCurrentTableAndSID(tableInfo a)
+        private bool ISCurrentTableAndSID(tableInfo table)
         {
             // Matches only tables in both the terminal's own store (PosInfo SID) and the current
             // dining area.
-            return a.SID == PosInfo.getObj.SID && a.TypeID == FilterTable.ID;
+            return table.SID == PosInfo.getObj.SID && table.TypeID == FilterTable.ID;
         }
         #endregion
 

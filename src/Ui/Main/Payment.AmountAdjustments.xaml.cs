@@ -120,7 +120,7 @@ namespace ZalroDex.Ui.Main
                 return;
 
             TotalDecAmount = totalcutamount;
-            _intrr = totalcutamount;
+            _fullCutAmount = totalcutamount;
             boolUseFullCut = true;
         }
 

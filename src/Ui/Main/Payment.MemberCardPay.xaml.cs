@@ -117,7 +117,7 @@ namespace ZalroDex.Ui.Main
 
             // This keeps the amount the cashier typed before the member dialog runs, because
             // reading a card may change the amounts.
-            _listStr = TxtNow.Text;//保存当前文本框金额
+            _savedInputAmount = TxtNow.Text;//保存当前文本框金额
 
             bool isShowMemberCardWindow = true;//是否弹出会员读卡窗口
             // If a member is already chosen, the cashier can reuse that member instead of reading
@@ -137,7 +137,7 @@ namespace ZalroDex.Ui.Main
                 bool isChangeTextBoxText = false;//查看是否改新文本框金额
                 // If the box no longer shows the full due amount, the cashier has typed a partial
                 // amount, and that entry is kept after the card is read.
-                if (!SaleMaster.ShowDueinAmt.ToString().Equals(_listStr))
+                if (!SaleMaster.ShowDueinAmt.ToString().Equals(_savedInputAmount))
                 {
                     isChangeTextBoxText = true;
                 }
@@ -153,7 +153,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // If the box was untouched, the due amount is taken again after reading the
                     // card, since member prices may have lowered it.
-                    _listStr = SaleMaster.ShowDueinAmt.ToString();
+                    _savedInputAmount = SaleMaster.ShowDueinAmt.ToString();
                 }
                 GetMemberTotaySaleCount();//获取当天会员卡次数
             }
@@ -165,7 +165,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.MemberInfoNullTips);
                 return;
             }
-            FinalMemberPay(_listStr);
+            FinalMemberPay(_savedInputAmount);
         }
 
         /// <summary>

@@ -41,8 +41,8 @@ namespace ZalroDex.Ui.Main
         private Visibility _payPlugInSetupVisibility = Visibility.Visible;
         private bool IsTextInput;
 
-        private decimal _intrr = decimal.Zero;
-        private string _listStr = "";
+        private decimal _fullCutAmount = decimal.Zero;
+        private string _savedInputAmount = "";
 
         private List<depositDetailInfo> _depositdetail = new List<depositDetailInfo>();
 
@@ -200,15 +200,15 @@ namespace ZalroDex.Ui.Main
             this.TxtFocus();
             if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
-                int? nullable = GlobalData.main.SaleMaster.TableID;
+                int? tableId = GlobalData.main.SaleMaster.TableID;
                 int num = 0;
                 // Requires TableID to be present and greater than zero. A null or zero TableID
                 // leaves the table-specific panels hidden.
-                if (nullable.GetValueOrDefault() > num ? (nullable != null) : false)
+                if (tableId.GetValueOrDefault() > num ? (tableId != null) : false)
                 {
                     this.BtnShortCutSelectTableNo.Visibility = Visibility.Collapsed;
-                    nullable = GlobalData.main.SaleMaster.TableID;
-                    this.SyncPaidMoneyBarCodeTablePayMx(nullable.Value);
+                    tableId = GlobalData.main.SaleMaster.TableID;
+                    this.SyncPaidMoneyBarCodeTablePayMx(tableId.Value);
                     this.panelServiceAmt.Visibility = Visibility.Visible;
                     this.panelMinSaleAmt.Visibility = Visibility.Visible;
                     if (GlobalData.SysParainfo.ScanCodeType == "3")
@@ -276,18 +276,18 @@ namespace ZalroDex.Ui.Main
                 if (GlobalData.main.IsOnLine && (BaseService.GetMemberPayFlag(GlobalData.SID) == "1"))
                 {
                     decimal? amt;
-                    bool flag;
+                    bool offerMemberPay;
                     if ((this.MemberInfo != null) && (this.MemberInfo.NowMoney > decimal.Zero))
                     {
                         amt = this.SaleMaster.DueinAmt;
                         decimal num2 = 0M;
-                        flag = (amt.GetValueOrDefault() > num2) ? (amt != null) : false;
+                        offerMemberPay = (amt.GetValueOrDefault() > num2) ? (amt != null) : false;
                     }
                     else
                     {
-                        flag = false;
+                        offerMemberPay = false;
                     }
-                    if (flag && (CMessageBox.Show(Constants.MESSAGE_CT_1, Constants.MESSAGE_CT_2, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes))
+                    if (offerMemberPay && (CMessageBox.Show(Constants.MESSAGE_CT_1, Constants.MESSAGE_CT_2, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes))
                     {
                         // Passes the current text of the amount box. InitAmount has already run,
                         // so this text is either the due amount or blank, depending on

@@ -18,10 +18,10 @@ namespace ZalroDex.Ui.Main
     public partial class Payment : NewWindow
     {
 
-        /// <param name="a">减小的金额</param>
-        private int wosai_refund(decimal a)
+        /// <param name="reduceAmount">减小的金额</param>
+        private int wosai_refund(decimal reduceAmount)
         {
-            string text = "确认要重新调整订单金额减少" + a.ToString("c2") + "吗?";
+            string text = "确认要重新调整订单金额减少" + reduceAmount.ToString("c2") + "吗?";
             var ret = CMessageBox.Show(text, "确认", CMessageBoxButton.YesNO);
             // -1 means the user cancelled or the refund could not be made.
             if (ret != CMessageBoxResult.Yes) return -1;
@@ -38,30 +38,30 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show("收钱吧场景不匹配");
                 return -1;
             }
-            foreach (var ent in SalePayWayList)
+            foreach (var payItem in SalePayWayList)
             {
                 // Only the first app payment whose remaining amount covers the whole reduction is
                 // refunded; a reduction is never split across several payments.
-                if (ent.AppPayFlag == 1 && ent.RRAmt >= a)
+                if (payItem.AppPayFlag == 1 && payItem.RRAmt >= reduceAmount)
                 {
                     // The amount is sent in cents, so 12.34 becomes "1234".
-                    var amount = Convert.ToInt32(a * 100).ToString();
+                    var amountInCents = Convert.ToInt32(reduceAmount * 100).ToString();
                     var refundno = DateTime.Now.ToString("yyyyMMddHHmmss");
-                    var rltinfo = PaymentService.ShowQianBav2_refund(ent.wx_trade, refundno, amount);
-                    if (rltinfo.Success)
+                    var refundResult = PaymentService.ShowQianBav2_refund(payItem.wx_trade, refundno, amountInCents);
+                    if (refundResult.Success)
                     {
-                        string notestofile = "scan按照左付款金额PayAmt" + ent.PayAmt + "右付款金额RRAmt" + SaleMaster.Amt + "按照左付款金额扣除PayAmt售价Amt" + a + "，发起退款";
-                        FileLogger.NotesToFile(notestofile);
+                        string logText = "scan按照左付款金额PayAmt" + payItem.PayAmt + "右付款金额RRAmt" + SaleMaster.Amt + "按照左付款金额扣除PayAmt售价Amt" + reduceAmount + "，发起退款";
+                        FileLogger.NotesToFile(logText);
                         // After a successful refund the payment row and the order's received
                         // amount both drop by the refunded amount, and nothing is left due.
-                        ent.PayAmt -= a;
-                        ent.RRAmt -= a;
-                        SaleMaster.RRAmt -= a;
+                        payItem.PayAmt -= reduceAmount;
+                        payItem.RRAmt -= reduceAmount;
+                        SaleMaster.RRAmt -= reduceAmount;
                         SaleMaster.DueinAmt = 0;
                         GetPayText();
                         break;
                     }
-                    CMessageBox.Show("退款发生错误：" + rltinfo.Message);
+                    CMessageBox.Show("退款发生错误：" + refundResult.Message);
                     return -1;
                 }
             }
@@ -150,10 +150,10 @@ namespace ZalroDex.Ui.Main
             // stored count.
             Task.Factory.StartNew(delegate
             {
-                var num = ClientSynRequest.GetMemberTodaySaleCount(MemberInfo.ID.ToString());
-                if (num > 0)
+                var todayCount = ClientSynRequest.GetMemberTodaySaleCount(MemberInfo.ID.ToString());
+                if (todayCount > 0)
                 {
-                    MemberInfo.todaysalecount = num;
+                    MemberInfo.todaysalecount = todayCount;
                     MemberInfo.todaysalecountText = MemberInfo.todaysalecountText;
                 }
             });
@@ -176,20 +176,20 @@ namespace ZalroDex.Ui.Main
             
             if (CurrentSession.SysParainfo.DepositBySettle == "1")
             {
-                decimal saveamt1 = (SaleMaster.Amt - SaleMaster.RRAmt).Value;
+                decimal remainingDue = (SaleMaster.Amt - SaleMaster.RRAmt).Value;
                 decimal pPrepayAmt = 0;
-                foreach (var ent in _depositdetail)
+                foreach (var deposit in _depositdetail)
                 {
-                    if (ent.status != 1)//只取状态为结账的预存
+                    if (deposit.status != 1)//只取状态为结账的预存
                         continue;
 
-                    var canDeduct = ent.payamt - ent.deductedamt;
+                    var canDeduct = deposit.payamt - deposit.deductedamt;
                     if (canDeduct <= 0)
                     {
                         continue;
                     }
 
-                    if (saveamt1 <= 0)
+                    if (remainingDue <= 0)
                     {
                         break;
                     }
@@ -198,35 +198,35 @@ namespace ZalroDex.Ui.Main
                     // Each deposit gives the smaller of its unused balance and what is still owed.
                     // With 80 owed and deposits of 50 and 100 unused, the first gives 50 and the
                     // second 30.
-                    if (canDeduct < saveamt1)
+                    if (canDeduct < remainingDue)
                     {
                         deduct = canDeduct;
                     }
                     else
                     {
-                        deduct = saveamt1;
+                        deduct = remainingDue;
                     }
                     var prepayEnt = new salePayWayInfo
                     {
-                        PayID = ent.payid,
-                        PayCode = ent.paycode,
-                        PayName = ent.payname,
+                        PayID = deposit.payid,
+                        PayCode = deposit.paycode,
+                        PayName = deposit.payname,
                         PayAmt = deduct,           //转入金额
                         Rate = rate,
                         RRAmt = deduct,
-                        wx_client_sn = ent.wx_client_sn,
-                        wx_trade = ent.wx_trade,
-                        wx_refund = ent.wx_refund,
+                        wx_client_sn = deposit.wx_client_sn,
+                        wx_trade = deposit.wx_trade,
+                        wx_refund = deposit.wx_refund,
                         Voucher = "Wosai",
                         DepositPayFlag = 1
                     };
                     SalePayWayList.Add(prepayEnt);
 
                     pPrepayAmt += deduct;
-                    saveamt1 -= deduct;
+                    remainingDue -= deduct;
                     // Raising deductedamt shrinks this deposit's unused balance for later
                     // settlements.
-                    ent.deductedamt += deduct;// 扣除已经使用的预存额度
+                    deposit.deductedamt += deduct;// 扣除已经使用的预存额度
                 }
 
                 SaleMaster.RRAmt += pPrepayAmt;

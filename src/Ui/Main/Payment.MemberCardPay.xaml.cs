@@ -222,13 +222,13 @@ namespace ZalroDex.Ui.Main
                 // below instead.
                 if ((canPayMoney < amt) && (canPayMoney > 0))
                 {
-                    var YesNo = false;
+                    var confirmed = false;
                     if (BaseService.GetRechargeFlag(DefaultPopUpWindow.SID) == "1" && BaseService.CheckPermission(EnumPermission.MemberRecharge))
                     {
-                        YesNo = CMessageBox.Show(StringTable.Get(-970110377 ^ -970251259) + MemberInfo.NowMoney.ToString(StringTable.Get(438055886 ^ 438091884)) + StringTable.Get(1670387989 ^ 1670805365), CMessageBoxButton.YesNO) == CMessageBoxResult.Yes;
+                        confirmed = CMessageBox.Show(StringTable.Get(-970110377 ^ -970251259) + MemberInfo.NowMoney.ToString(StringTable.Get(438055886 ^ 438091884)) + StringTable.Get(1670387989 ^ 1670805365), CMessageBoxButton.YesNO) == CMessageBoxResult.Yes;
                     }
 
-                    if (YesNo)
+                    if (confirmed)
                     {
                         DefaultPopUpWindow.memberReCharge = new MemberReCharge(MemberInfo);
                         var dialogResult = DefaultPopUpWindow.memberReCharge.ShowDialog();
@@ -535,8 +535,8 @@ namespace ZalroDex.Ui.Main
 
             // Vouchers can only be redeemed online, so the online check is done only when the bill
             // actually holds a voucher line.
-            var cnt = SalePayWayList.Where(x => x.PayID == FavourablePay.ID).Count();
-            if (cnt <= 0)
+            var favourableCount = SalePayWayList.Where(x => x.PayID == FavourablePay.ID).Count();
+            if (favourableCount <= 0)
             {
                 return 1;
             }
@@ -676,14 +676,14 @@ namespace ZalroDex.Ui.Main
 
             for (int i = 0; i < payAmt.Length; i++)
             {
-                string tg = "";
+                string amountText = "";
                 // Zero or negative totals show as an empty string, so PayText always has exactly
                 // five entries.
                 if (payAmt[i] > 0)
                 {
-                    tg = payAmt[i].ToString(StringTable.Get(-1548958500 ^ -1548803738));
+                    amountText = payAmt[i].ToString(StringTable.Get(-1548958500 ^ -1548803738));
                 }
-                PayText.Add(tg);
+                PayText.Add(amountText);
             }
         }
 

@@ -25,29 +25,29 @@ namespace ZalroDex.Ui.Main
             // Returns without change when no tender list exists; only foreign-rate tenders can
             // leave the paid total off the bill, so all-rate-1 lists are left as they are.
             if (SalePayWayList == null) { return; }
-            int num = SalePayWayList.Where(item => item.Rate != 1).Count();
-            if (num <= 0) { return; }
+            int ratedPayCount = SalePayWayList.Where(item => item.Rate != 1).Count();
+            if (ratedPayCount <= 0) { return; }
             //所以支付金额等于已优惠后的应收金额
             decimal payamt = SalePayWayList.Sum(item => item.PayAmt).Value;
             // The difference row books only the gap, e.g. bill 100.00 paid 99.97 at converted
             // rates gives RRAmt 0.03; a negative gap is booked as a negative row.
             if (payamt != SaleMaster.Amt)
             {
-                paywayInfo dec = DbService.GetPayWay(Constants.PAY_DEC);
+                paywayInfo decPayWay = DbService.GetPayWay(Constants.PAY_DEC);
                 // PayAmt stays 0 so the tendered total is unchanged; only the received amount
                 // RRAmt carries the rate difference.
-                salePayWayInfo sw = new salePayWayInfo()
+                salePayWayInfo decItem = new salePayWayInfo()
                 {
-                    PayID = dec.ID,
-                    PayName = dec.Name,
-                    OpenFlag = dec.OpenFlag,
+                    PayID = decPayWay.ID,
+                    PayName = decPayWay.Name,
+                    OpenFlag = decPayWay.OpenFlag,
                     Face = 0,
-                    PointFlag = dec.PointFlag,
-                    Rate = dec.Rate,
+                    PointFlag = decPayWay.PointFlag,
+                    Rate = decPayWay.Rate,
                     PayAmt = 0,
                     RRAmt = SaleMaster.Amt - payamt
                 };
-                SalePayWayList.Add(sw);
+                SalePayWayList.Add(decItem);
             }
         }
 
@@ -100,12 +100,12 @@ namespace ZalroDex.Ui.Main
             // row of -12.50.
             if (SaleMaster.DueinAmt < 0) 
             {
-                salePayWayInfo sw = new salePayWayInfo();
-                sw.PayID = DbService.GetPayId("Change", main.SID);
-                sw.PayName = "找零";
-                sw.PayAmt = SaleMaster.DueinAmt;
-                sw.RRAmt = SaleMaster.DueinAmt;
-                this.SalePayWayList.Add(sw);
+                salePayWayInfo changeItem = new salePayWayInfo();
+                changeItem.PayID = DbService.GetPayId("Change", main.SID);
+                changeItem.PayName = "找零";
+                changeItem.PayAmt = SaleMaster.DueinAmt;
+                changeItem.RRAmt = SaleMaster.DueinAmt;
+                this.SalePayWayList.Add(changeItem);
                 // Due is reset to zero so the block below writes the bill.
                 SaleMaster.DueinAmt = 0;
             }
@@ -114,10 +114,10 @@ namespace ZalroDex.Ui.Main
             // open.
             if (SaleMaster.DueinAmt == 0)
             {
-                int num = UpdatePaymentDB();
+                int saveResult = UpdatePaymentDB();
                 // A negative result means the insert failed and the dialog stays open without
                 // printing.
-                if (num < 0)
+                if (saveResult < 0)
                 {
                     return;
                 }
@@ -338,11 +338,11 @@ namespace ZalroDex.Ui.Main
             decimal overTotalAmt = 0;
             // Adds up overdraft rows already on this bill for the same member, so repeated
             // overdraft payments cannot pass the limit.
-            foreach (salePayWayInfo pw in SalePayWayList)
+            foreach (salePayWayInfo payItem in SalePayWayList)
             {
-                if (pw.PayID == OverPay.ID && pw.MemberID == MemberInfo.ID)
+                if (payItem.PayID == OverPay.ID && payItem.MemberID == MemberInfo.ID)
                 {
-                    overTotalAmt = overTotalAmt + pw.RRAmt.Value;
+                    overTotalAmt = overTotalAmt + payItem.RRAmt.Value;
                 }
             }
 

@@ -15,7 +15,7 @@ namespace ZalroDex.Ui.Main
         /// <summary> 创建明细Json </summary>
         public void BuildSaleDetailJson()
         {
-            int hg=-1;
+            int refundSign=-1;
             try
             {
                 SaleDetailList.Clear();
@@ -108,7 +108,7 @@ namespace ZalroDex.Ui.Main
                         sdetails.retirereason = item.retirereason;
                     }
 
-                    // On a refund every amount and the quantity are stored negated. hg is -1, so
+                    // On a refund every amount and the quantity are stored negated. refundSign is -1, so
                     // DecAmt is negated like the rest.
                     if (MainInstance.main.type == tradetype.retreat)
                     {
@@ -119,7 +119,7 @@ namespace ZalroDex.Ui.Main
                         sdetails.DscAmt = sdetails.DscAmt * -1;
                         sdetails.PresentAmt = sdetails.PresentAmt * -1;
                         sdetails.OtherAmt = sdetails.OtherAmt * -1;
-                        sdetails.DecAmt = sdetails.DecAmt * hg;
+                        sdetails.DecAmt = sdetails.DecAmt * refundSign;
                     }
 
                     // Memo entries are added to the detail record as the same objects, so the
@@ -161,7 +161,7 @@ namespace ZalroDex.Ui.Main
         /// <summary> 创建付款方式Json </summary>
         public void BuildSalePayWayJson()
         {
-            int hg = -1;
+            int refundSign = -1;
             // Amounts are negated in place for a refund. Calling this twice on the same list would
             // flip them back to positive, so it should run once per save.
             foreach (salePayWayInfo salePayMode in SalePayWayList)
@@ -169,8 +169,8 @@ namespace ZalroDex.Ui.Main
                 salePayMode.MasterID = MainInstance.main.SaleMaster.ID;
                 if (MainInstance.main.type == tradetype.retreat)
                 {
-                    salePayMode.RRAmt = salePayMode.RRAmt * hg;
-                    salePayMode.PayAmt = salePayMode.PayAmt * hg;
+                    salePayMode.RRAmt = salePayMode.RRAmt * refundSign;
+                    salePayMode.PayAmt = salePayMode.PayAmt * refundSign;
                 }
             }
         }

@@ -225,21 +225,21 @@ namespace ZalroDex.Ui.Main
         }
         #endregion
         #region private函数
-        private void AddOtherAmItemToSalePayWayList1(decimal MaxValue)
+        private void AddOtherAmItemToSalePayWayList(decimal MaxValue)
         {
             // Adds one "other amount" payment line equal to the master's OtherAmt; MaxValue is not
             // used. A null OtherAmt compares as not equal to zero, so a line with a null amount is
             // still added.
             if (GlobalData.main.SaleMaster.OtherAmt != 0 && SalePayWayList != null)
             {
-                salePayWayInfo paywayinfo = new salePayWayInfo();
-                paywayinfo.PayID = DbService.GetPayId(PayWayResources.
+                salePayWayInfo otherAmtItem = new salePayWayInfo();
+                otherAmtItem.PayID = DbService.GetPayId(PayWayResources.
                     Instance.OtherAmtPayCode, GlobalData.SID);
-                paywayinfo.PayName = PayWayResources.
+                otherAmtItem.PayName = PayWayResources.
                     Instance.OtherAmtPayName;
-                paywayinfo.PayAmt = GlobalData.main.SaleMaster.OtherAmt;
-                paywayinfo.RRAmt = GlobalData.main.SaleMaster.OtherAmt;
-                SalePayWayList.Add(paywayinfo);
+                otherAmtItem.PayAmt = GlobalData.main.SaleMaster.OtherAmt;
+                otherAmtItem.RRAmt = GlobalData.main.SaleMaster.OtherAmt;
+                SalePayWayList.Add(otherAmtItem);
             }
         }
         private void AddDecItemToSalePayWayList(decimal decMaxValue)
@@ -250,25 +250,25 @@ namespace ZalroDex.Ui.Main
                 GlobalData.main.tableInfo.temppaymentflag == 1 &&
                 SalePayWayList.Any(x => x.WXPartnerID != null))
             {
-                decimal dec = SalePayWayList.
+                decimal prepaidAmt = SalePayWayList.
                     Where(x => x.WXPartnerID != null).Sum(y => y.RRAmt).Value;
-                if (dec != 0)
+                if (prepaidAmt != 0)
                 {
                     // Example: RRAmt 100 with 30 already paid gives RRAmt 70 and DecAmt 30.
-                    GlobalData.main.SaleMaster.RRAmt -= dec;
-                    GlobalData.main.SaleMaster.DecAmt = dec;
+                    GlobalData.main.SaleMaster.RRAmt -= prepaidAmt;
+                    GlobalData.main.SaleMaster.DecAmt = prepaidAmt;
                 }
                 // If the prepaid amount covers the whole write-off, nothing more is deducted and
                 // no write-off line is added.
-                if (dec == decMaxValue)
+                if (prepaidAmt == decMaxValue)
                 {
                     return;
                 }
-                else if (decMaxValue > dec) //分摊
+                else if (decMaxValue > prepaidAmt) //分摊
                 {
                     // Only the part not covered by prepayment is written off. Example: write-off
                     // 50 with 30 prepaid leaves 20 to deduct below.
-                    decMaxValue = decMaxValue - dec;
+                    decMaxValue = decMaxValue - prepaidAmt;
                 }
             }
 
@@ -280,13 +280,13 @@ namespace ZalroDex.Ui.Main
             // A zero write-off changes no payment lines, but the derate reason is still set above.
             if (decMaxValue != 0 && SalePayWayList != null)
             {
-                salePayWayInfo paywayinfo = new salePayWayInfo();
-                paywayinfo.PayID = DbService.GetPayId(PayWayResources.
+                salePayWayInfo decItem = new salePayWayInfo();
+                decItem.PayID = DbService.GetPayId(PayWayResources.
                     Instance.DecAmtPayCode, GlobalData.SID);
-                paywayinfo.PayName = PayWayResources.Instance.DecAmtPayName;
-                paywayinfo.PayAmt = decMaxValue;
-                paywayinfo.RRAmt = decMaxValue;
-                SalePayWayList.Add(paywayinfo);
+                decItem.PayName = PayWayResources.Instance.DecAmtPayName;
+                decItem.PayAmt = decMaxValue;
+                decItem.RRAmt = decMaxValue;
+                SalePayWayList.Add(decItem);
             }
         }
 

@@ -43,7 +43,7 @@ namespace ZalroDex.Ui.Main
 			if (GlobalData.main.SaleMaster.OtherAmt != decimal.Zero)
 			{
 				//清抹零数据
-				AddOtherAmItemToSalePayWayList1(GlobalData.main.SaleMaster.OtherAmt.Value);
+				AddOtherAmItemToSalePayWayList(GlobalData.main.SaleMaster.OtherAmt.Value);
 			}
 			//处理优惠金额
 			if (TotalDecAmount != decimal.Zero)

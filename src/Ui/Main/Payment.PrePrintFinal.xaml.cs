@@ -46,12 +46,12 @@ namespace ZalroDex.Ui.Main
                     // printing; the cast throws if OpenTime is null.
                     sale.CreateTime =
                         (DateTime)GlobalData.BasicHandle.CurrentTable.OpenTime;
-                    decimal ntotalAmt = TableService.
+                    decimal serviceAmt = TableService.
                         GetTableServiceAmt(GlobalData.BasicHandle.CurrentTable.ID,
                             sale, GlobalData.BasicHandle.CurrentTable);
                     // Service amount is recomputed from the table rather than taken from the
                     // stored master, so the bill shows the charge as of now.
-                    sale.ServiceAmt = (decimal?)(ntotalAmt);
+                    sale.ServiceAmt = (decimal?)(serviceAmt);
                 }
             }
             else

@@ -281,7 +281,7 @@ namespace ZalroDex.Ui.Main
 		{
 			// Multiplier for returns. It is a local set on every call, so the sign flip runs once
 			// per call; calling the method twice on the same sale flips the amounts back.
-			int flag = -1;//退货标记，为-1则减去单据中所有金额，每次进来都要初始化成-1，防止前面执行了退货，后面再进不来退货出现错误
+			int refundSign = -1;//退货标记，为-1则减去单据中所有金额，每次进来都要初始化成-1，防止前面执行了退货，后面再进不来退货出现错误
 
 			try
 			{
@@ -326,16 +326,16 @@ namespace ZalroDex.Ui.Main
 				//退货处理
 				if (GlobalData.main.type == tradetype.retreat)
 				{
-					GlobalData.main.SaleMaster.RRAmt = GlobalData.main.SaleMaster.RRAmt * flag;
-					GlobalData.main.SaleMaster.Amt = GlobalData.main.SaleMaster.Amt * flag;
+					GlobalData.main.SaleMaster.RRAmt = GlobalData.main.SaleMaster.RRAmt * refundSign;
+					GlobalData.main.SaleMaster.Amt = GlobalData.main.SaleMaster.Amt * refundSign;
 					// AddAmt and minsalesdiffamt are negated directly, with the same effect as
-					// flag.
+					// refundSign.
 					GlobalData.main.SaleMaster.AddAmt = GlobalData.main.SaleMaster.AddAmt * (-1);
-					GlobalData.main.SaleMaster.DscAmt = GlobalData.main.SaleMaster.DscAmt * flag;
-					GlobalData.main.SaleMaster.PresentAmt = GlobalData.main.SaleMaster.PresentAmt * flag;
-					GlobalData.main.SaleMaster.OtherAmt = GlobalData.main.SaleMaster.OtherAmt * flag;
-					GlobalData.main.SaleMaster.DecAmt = GlobalData.main.SaleMaster.DecAmt * flag;
-					GlobalData.main.SaleMaster.ServiceAmt = GlobalData.main.SaleMaster.ServiceAmt * flag;
+					GlobalData.main.SaleMaster.DscAmt = GlobalData.main.SaleMaster.DscAmt * refundSign;
+					GlobalData.main.SaleMaster.PresentAmt = GlobalData.main.SaleMaster.PresentAmt * refundSign;
+					GlobalData.main.SaleMaster.OtherAmt = GlobalData.main.SaleMaster.OtherAmt * refundSign;
+					GlobalData.main.SaleMaster.DecAmt = GlobalData.main.SaleMaster.DecAmt * refundSign;
+					GlobalData.main.SaleMaster.ServiceAmt = GlobalData.main.SaleMaster.ServiceAmt * refundSign;
 					GlobalData.main.SaleMaster.minsalesdiffamt = GlobalData.main.SaleMaster.minsalesdiffamt * (-1);
 				}
 

@@ -19,7 +19,7 @@ public partial class ClientSynRequest : BaseService
         try
         {
             string tableName = "SalePrint?";
-            string JsonStr = JsonConvert.SerializeObject((object)DbQuery);
+            string JsonStr = JsonConvert.SerializeObject(DbQuery);
             string JsonReturn = TableUpdateNotUseSevID(tableName, JsonStr, true);
             if (string.IsNullOrWhiteSpace(JsonReturn))
             {
@@ -48,7 +48,7 @@ public partial class ClientSynRequest : BaseService
         try
         {
             string tableName = "PrinterSetProduct";
-            string JsonStr = JsonConvert.SerializeObject((object)DbQuery);
+            string JsonStr = JsonConvert.SerializeObject(DbQuery);
             string JsonWhere = "?SID=" + GlobalVirableMdl.SID.ToString();
             string JsonReturn = TableUpdate(tableName, JsonStr, JsonWhere, 0);
             if (string.IsNullOrWhiteSpace(JsonReturn))
@@ -237,7 +237,7 @@ public partial class ClientSynRequest : BaseService
         try
         {
             string tableName = "BranchItemPriceSpec";
-            string JsonStr = JsonConvert.SerializeObject((object)list);
+            string JsonStr = JsonConvert.SerializeObject(list);
             string JsonReturn = TableUpdate(tableName, JsonStr, 0);
             if (!string.IsNullOrWhiteSpace(JsonReturn))
             {
@@ -478,7 +478,7 @@ public partial class ClientSynRequest : BaseService
         try
         {
             string tableName = "BranchPromMaster";
-            string JsonStr = JsonConvert.SerializeObject((object)list);
+            string JsonStr = JsonConvert.SerializeObject(list);
             string JsonReturn = TableUpdate(tableName, JsonStr, 0);
             if (!string.IsNullOrWhiteSpace(JsonReturn))
             {
@@ -538,7 +538,7 @@ public partial class ClientSynRequest : BaseService
         try
         {
             string tableName = "BranchPromDetail";
-            string JsonStr = JsonConvert.SerializeObject((object)list);
+            string JsonStr = JsonConvert.SerializeObject(list);
             // The whole batch is filed under the first row's MasterID, so every detail in the list
             // must belong to the same promotion.
             string JsonWhere = "?PromotionID=" + list[0].MasterID.ToString();

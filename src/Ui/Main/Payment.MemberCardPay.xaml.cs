@@ -491,7 +491,7 @@ namespace ZalroDex.Ui.Main
                     if (DefaultPopUpWindow.main.type == tradetype.retreat)
                     {
                         paywayInfo payWayInfo = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.SPID, (long)item.MemberID);
+                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.SPID, item.MemberID);
                         if (member == null)
                         {
                             CMessageBox.Show(StringTable.Get(~170015733 ^ -170153286));

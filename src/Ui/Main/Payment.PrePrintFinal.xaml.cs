@@ -51,7 +51,7 @@ namespace ZalroDex.Ui.Main
                             sale, GlobalData.BasicHandle.CurrentTable);
                     // Service amount is recomputed from the table rather than taken from the
                     // stored master, so the bill shows the charge as of now.
-                    sale.ServiceAmt = (decimal?)(serviceAmt);
+                    sale.ServiceAmt = serviceAmt;
                 }
             }
             else

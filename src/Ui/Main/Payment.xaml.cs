@@ -269,7 +269,7 @@ namespace ZalroDex.Ui.Main
             }
             if (GlobalData.main.memberInfo != null)
             {
-                this.MemberInfo = DbService.GetMemberInfo(GlobalData.SPID, (long) GlobalData.main.memberInfo.ID);
+                this.MemberInfo = DbService.GetMemberInfo(GlobalData.SPID, GlobalData.main.memberInfo.ID);
                 // Paying from stored balance is offered only when online and the member pay flag
                 // is 1. It is offered only if the balance is positive and something is still due.
                 // A null DueinAmt counts as nothing due.

@@ -176,7 +176,7 @@ namespace ZalroDex.Ui.Main
                 // and leaves 200 px of height and 400 px of width for the other panels. Example: a
                 // 1024x768 window gives 4 columns and 4 rows.
                 int rows = (int)((this.ActualHeight - 200) / (widgetHeight * 1.0));
-                int columns = (int)((this.ActualWidth - 400) / (double)widgetWidth);
+                int columns = (int)((this.ActualWidth - 400) / widgetWidth);
 
                 GlobalVar.SysParainfo.ShowTableCount = columns.ToString();
                 GlobalVar.SysParainfo.ShowTableRowCount = rows.ToString();

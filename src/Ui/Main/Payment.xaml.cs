@@ -201,10 +201,9 @@ namespace ZalroDex.Ui.Main
             if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
                 int? tableId = GlobalData.main.SaleMaster.TableID;
-                int num = 0;
                 // Requires TableID to be present and greater than zero. A null or zero TableID
                 // leaves the table-specific panels hidden.
-                if (tableId.GetValueOrDefault() > num ? (tableId != null) : false)
+                if (tableId.GetValueOrDefault() > 0 ? (tableId != null) : false)
                 {
                     this.BtnShortCutSelectTableNo.Visibility = Visibility.Collapsed;
                     tableId = GlobalData.main.SaleMaster.TableID;
@@ -280,8 +279,7 @@ namespace ZalroDex.Ui.Main
                     if ((this.MemberInfo != null) && (this.MemberInfo.NowMoney > decimal.Zero))
                     {
                         amt = this.SaleMaster.DueinAmt;
-                        decimal num2 = 0M;
-                        offerMemberPay = (amt.GetValueOrDefault() > num2) ? (amt != null) : false;
+                        offerMemberPay = (amt.GetValueOrDefault() > 0M) ? (amt != null) : false;
                     }
                     else
                     {
@@ -361,8 +359,7 @@ namespace ZalroDex.Ui.Main
             // RRAmt of 30 gives 55.
             this.SaleMaster.DueinAmt = this.TotalAmount - this.SaleMaster.RRAmt;
             decimal? dueinAmt = this.SaleMaster.DueinAmt;
-            decimal num = 0M;
-            if (dueinAmt.GetValueOrDefault() > num ? (dueinAmt != null) : false)
+            if (dueinAmt.GetValueOrDefault() > 0M ? (dueinAmt != null) : false)
             {
                 // Prefills the box only when something is still due. A zero, negative or null due
                 // amount leaves the text unchanged.

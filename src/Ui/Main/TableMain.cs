@@ -146,7 +146,6 @@ namespace ZalroDex.Ui.Main
         private void sp1_leftClick(object sender, System.Windows.RoutedEventArgs e)
         {
             double offset = CategoriesScroller.HorizontalOffset;
-            double tmp1 = CategoriesScroller.ContentHorizontalOffset;
             CategoriesScroller.ScrollToHorizontalOffset(offset - 100);
         }
 
@@ -154,7 +153,6 @@ namespace ZalroDex.Ui.Main
         private void sp1_rightClick(object sender, System.Windows.RoutedEventArgs e)
         {
             double offset = CategoriesScroller.HorizontalOffset;
-            double tmp1 = CategoriesScroller.ContentHorizontalOffset;
             CategoriesScroller.ScrollToHorizontalOffset(offset + 100);
         }
 

@@ -92,11 +92,11 @@ using System.Linq;
             try
             {
 
-                string sTables = "tb_material";
-                string sUpdateTimeField = "";
+                string tableName = "tb_material";
+                string updateTime = "";
 
                 // An empty update-time field is passed straight to TableDown.
-                string sResult = TableDown(sTables, sUpdateTimeField);
+                string sResult = TableDown(tableName, updateTime);
 
                 if (!string.IsNullOrWhiteSpace(sResult))
                 {
@@ -228,10 +228,10 @@ using System.Linq;
             list.Add(info);
             try
             {
-                string sTables = "tb_table";
-                string sTable = JsonConvert.SerializeObject(list);
+                string tableName = "tb_table";
+                string tableJson = JsonConvert.SerializeObject(list);
                 // Passes 0 as the final argument, as in the other table edits here.
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
@@ -290,9 +290,9 @@ using System.Linq;
             list.Add(type);
             try
             {
-                string sTables = "tb_table_type";
-                string sTable = JsonConvert.SerializeObject(list);
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string tableName = "tb_table_type";
+                string tableJson = JsonConvert.SerializeObject(list);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
@@ -351,9 +351,9 @@ using System.Linq;
             List<originalProductInfo> lsUpdateSucessInfo = new List<originalProductInfo>();
             try
             {
-                string sTables = "tb_original_product";
-                string sTable = JsonConvert.SerializeObject(list);
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string tableName = "tb_original_product";
+                string tableJson = JsonConvert.SerializeObject(list);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);

@@ -19,7 +19,7 @@ using ZalroDex.Controls;
                 return Constants.NoDataNeedSave;
             }
             List<typeDscInfo> sucesslist = new List<typeDscInfo>();
-            string exp = "";
+            string errorMessages = "";
 
             try
             {
@@ -53,7 +53,7 @@ using ZalroDex.Controls;
                         {
                             // Failure messages are collected one per line, so the caller gets an
                             // empty string only when every row succeeded.
-                            exp += jitem[Constants.APP_DATASET_MSG].ToString() + "\n";
+                            errorMessages += jitem[Constants.APP_DATASET_MSG].ToString() + "\n";
                         }
                         index++;
                     }
@@ -66,18 +66,18 @@ using ZalroDex.Controls;
                 }
                 else
                 {
-                    exp = Constants.Exception_Return_Empty;
+                    errorMessages = Constants.Exception_Return_Empty;
                 }
             }
             catch (Exception ex)
             {
                 // Any parse or network failure is reported through the return value as well as
                 // being logged, so the caller always receives a message string.
-                exp = ex.Message;
+                errorMessages = ex.Message;
                 LogHelper.NotesToFile("Exception UpdateTypeDiscount:" + ex.Message);
             }
 
-            return exp;
+            return errorMessages;
         }
 
         public static void UpdateRegistByInfo()
@@ -87,10 +87,10 @@ using ZalroDex.Controls;
             {
                 Dictionary<string, string> dict = new Dictionary<string, string>();
 
-                string requestjson = CyHttpRequest(url, dict, 15);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                string responseJson = CyHttpRequest(url, dict, 15);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (joresult != null)
                     {
                         BaseService.SetRegistByInfo(joresult);
@@ -163,25 +163,25 @@ using ZalroDex.Controls;
 
                 //获取版本信息
                 string url = Constants.SERVER_URL + Constants.SERVER_API_GET_ALL_VERSION;
-                string requestjson = CyHttpRequest(url, dict, 0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                string responseJson = CyHttpRequest(url, dict, 0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         success = true;
                         // A missing result key is treated as an empty string, so a successful
                         // reply with no versions still counts as success with empty lists.
-                        string enabledresult = joresult[Constants.APP_DATASET_RESULTKEY] == null ? "" : joresult[Constants.APP_DATASET_RESULTKEY].ToString();
-                        if (!string.IsNullOrWhiteSpace(enabledresult))
+                        string enabledJson = joresult[Constants.APP_DATASET_RESULTKEY] == null ? "" : joresult[Constants.APP_DATASET_RESULTKEY].ToString();
+                        if (!string.IsNullOrWhiteSpace(enabledJson))
                         {
-                            enableList = JsonConvert.DeserializeObject<List<versioninfo>>(enabledresult).ToList();
+                            enableList = JsonConvert.DeserializeObject<List<versioninfo>>(enabledJson).ToList();
                         }
 
-                        string versionfresult = joresult[Constants.APP_DATASET_VERSIONKEY] == null ? "" : joresult[Constants.APP_DATASET_VERSIONKEY].ToString();
-                        if (!string.IsNullOrWhiteSpace(versionfresult))
+                        string forcedJson = joresult[Constants.APP_DATASET_VERSIONKEY] == null ? "" : joresult[Constants.APP_DATASET_VERSIONKEY].ToString();
+                        if (!string.IsNullOrWhiteSpace(forcedJson))
                         {
-                            forceList = JsonConvert.DeserializeObject<List<versioninfo>>(versionfresult).ToList();
+                            forceList = JsonConvert.DeserializeObject<List<versioninfo>>(forcedJson).ToList();
                         }
                     }
                 }
@@ -209,10 +209,10 @@ using ZalroDex.Controls;
 
                 //获取版本信息
                 string url = Constants.SERVER_URL + Constants.SERVER_API_GET_VERSION;
-                string requestjson = CyHttpRequest(url, dict,0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                string responseJson = CyHttpRequest(url, dict,0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject) JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject) JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         if (joresult[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace(joresult[Constants.APP_DATASET_RESULTKEY].ToString()))
@@ -260,7 +260,7 @@ using ZalroDex.Controls;
             string url = Constants.SERVER_URL + Constants.SERVER_API_UPDATE_OPERATOR_VER;
             try
             {
-                string requestjson = CyHttpRequest(url, dict,0);
+                string responseJson = CyHttpRequest(url, dict,0);
             }
             catch (Exception ex)
             {
@@ -280,7 +280,7 @@ using ZalroDex.Controls;
                 dict.Add(Constants.APP_DATASET_TABLEID, tableid);
 
                 string url = Constants.SERVER_URL + Constants.SERVER_API_DELETESALETEMP;
-                string requestjson = CyHttpRequest(url, dict,0);
+                string responseJson = CyHttpRequest(url, dict,0);
             }
             catch (Exception ex)
             {
@@ -293,7 +293,7 @@ using ZalroDex.Controls;
         //获取服务器上提交内容的拼音
         public static Dictionary<string, string>  GetServerPYMList(Dictionary<string, string> scontentlist)
         {
-            string requestjson = "";
+            string responseJson = "";
             Dictionary<string, string> result = new Dictionary<string, string>();
             Dictionary<string, string> dict = new Dictionary<string, string>();
             // The whole dictionary is sent as one JSON string under the list key, so a single
@@ -303,25 +303,25 @@ using ZalroDex.Controls;
             string url = Constants.SERVER_URL + Constants.SERVER_API_GETPYMLIST;
             try
             {
-                requestjson = CyHttpRequest(url, dict,0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                responseJson = CyHttpRequest(url, dict,0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         if (joresult[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace(joresult[Constants.APP_DATASET_RESULTKEY].ToString()))
                         {
-                            requestjson = joresult[Constants.APP_DATASET_RESULTKEY].ToString();
+                            responseJson = joresult[Constants.APP_DATASET_RESULTKEY].ToString();
                             // On any failure the empty dictionary is returned, so callers must
                             // handle keys that are missing.
-                            result = JsonConvert.DeserializeObject<Dictionary<string, string>>(requestjson);
+                            result = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseJson);
                         }
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                requestjson = "";
+                responseJson = "";
                 LogHelper.NotesToFile("Exception GetServerPYM:" + ex.Message);
             }
             return result;
@@ -332,32 +332,32 @@ using ZalroDex.Controls;
         {
             // On failure or an unsuccessful reply, the method returns the raw server reply rather
             // than a pinyin code, and an empty string only after an exception.
-            string requestjson = "";
+            string responseJson = "";
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add(Constants.APP_DATASET_SCONTENT, scontent);
 
             string url = Constants.SERVER_URL + Constants.SERVER_API_GETPYM;
             try
             {
-                requestjson = CyHttpRequest(url, dict,0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                responseJson = CyHttpRequest(url, dict,0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         if (joresult[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace(joresult[Constants.APP_DATASET_RESULTKEY].ToString()))
                         {
-                            requestjson = joresult[Constants.APP_DATASET_RESULTKEY].ToString();
+                            responseJson = joresult[Constants.APP_DATASET_RESULTKEY].ToString();
                         }
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                requestjson = "";
+                responseJson = "";
                 LogHelper.NotesToFile("Exception GetServerPYM:" + ex.Message);
             }
-            return requestjson;
+            return responseJson;
         }
 
 
@@ -372,7 +372,7 @@ using ZalroDex.Controls;
                 dict.Add(Constants.APP_DATASET_ADDJUDGE, add ? Constants.APP_TURE_VALUE : Constants.APP_FALSE_VALUE);
 
                 string url = Constants.SERVER_URL + Constants.SERVER_API_UPDATE_SALETEMP_PAYCOUNT;
-                string requestjson = CyHttpRequest(url, dict,0);
+                string responseJson = CyHttpRequest(url, dict,0);
             }
             catch (Exception ex)
             {
@@ -387,7 +387,7 @@ using ZalroDex.Controls;
         public static bool QueryServerDupProductByCode(string code,string name) 
         {
             //根据商品唯一标识符，返回是否有其他商品引用
-            string requestjson = "";
+            string responseJson = "";
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add(Constants.APP_DATASET_CODE, code);
             dict.Add(Constants.APP_DATASET_NAME, name);
@@ -395,10 +395,10 @@ using ZalroDex.Controls;
             string url = Constants.SERVER_URL + Constants.SERVER_API_QUERY_DUP_PRODUCT;
             try
             {
-                requestjson = CyHttpRequest(url, dict,0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                responseJson = CyHttpRequest(url, dict,0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         if (joresult[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace(joresult[Constants.APP_DATASET_RESULTKEY].ToString()))
@@ -410,7 +410,7 @@ using ZalroDex.Controls;
             }
             catch (System.Exception ex)
             {
-                requestjson = "";
+                responseJson = "";
                 LogHelper.NotesToFile("Exception QueryServerDupProductByCode:" + ex.Message);
             }
             return false;
@@ -521,10 +521,10 @@ using ZalroDex.Controls;
             string url = Constants.SERVER_URL + Constants.SERVER_API_QUERY_PRINT_MASTER_BILLNO;
             try
             {
-                string requestjson = CyHttpRequest(url, dict,0);
-                if (!string.IsNullOrWhiteSpace(requestjson))
+                string responseJson = CyHttpRequest(url, dict,0);
+                if (!string.IsNullOrWhiteSpace(responseJson))
                 {
-                    JObject joresult = (JObject)JsonConvert.DeserializeObject(requestjson);
+                    JObject joresult = (JObject)JsonConvert.DeserializeObject(responseJson);
                     if (isSuccess(joresult))
                     {
                         if (joresult[Constants.APP_DATASET_RESULTKEY] != null && !string.IsNullOrWhiteSpace(joresult[Constants.APP_DATASET_RESULTKEY].ToString()))

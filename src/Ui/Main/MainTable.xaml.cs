@@ -538,7 +538,7 @@ namespace ZalroDex.Ui.Main
             int cur = int.Parse(currentPage);
             if (cur > 1)
             {
-                RefreshItemInfo(Num, cur - 1);
+                RefreshItemInfo(dishRowsPerPage, cur - 1);
             }
         }
 
@@ -547,7 +547,7 @@ namespace ZalroDex.Ui.Main
             int cur = int.Parse(currentPage);
             if (cur < int.Parse(totalPage))
             {
-                RefreshItemInfo(Num, cur + 1);
+                RefreshItemInfo(dishRowsPerPage, cur + 1);
             }
         }
         private void btnPrinter_Click(object sender, RoutedEventArgs e)

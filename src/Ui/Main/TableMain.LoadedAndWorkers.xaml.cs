@@ -132,7 +132,7 @@ namespace ZalroDex.Ui.Main
             IsDisCount();
             // Row capacity estimate from the screen work area, 35 pixels per row after 379 pixels
             // of fixed chrome. Line 136 overwrites it once the grid height is known.
-            Num=Convert.ToInt32((SystemParameters.WorkArea.Height - 379) / 35) - 1;
+            dishRowsPerPage=Convert.ToInt32((SystemParameters.WorkArea.Height - 379) / 35) - 1;
             if (BusiConfig.SysParainfo.ShowCountAmt == "启用")
             {
                 isshowCountAmtVisibility = Visibility.Visible;
@@ -142,11 +142,11 @@ namespace ZalroDex.Ui.Main
                 isshowCountAmtVisibility = Visibility.Collapsed;
             }
             // Grid height is the window height less the fixed bands above and below it, 525 pixels
-            // in all. A 1080-pixel window gives a 555-pixel grid and, at 35 pixels per row, Num =
+            // in all. A 1080-pixel window gives a 555-pixel grid and, at 35 pixels per row, dishRowsPerPage =
             // 15.
             this.DataGridMxInfo.Height = this.ActualHeight - 55 - 165-35- 170 - 55 - 45;
             this.DataGridMxTypeInfo.Height = this.DataGridMxInfo.Height;
-            Num =(int)( this.DataGridMxInfo.Height / 35);
+            dishRowsPerPage =(int)( this.DataGridMxInfo.Height / 35);
             BusiConfig.main.MealShowAllProduct();
             ProductTypeList = DbService.QueryProductType(BusiConfig.SPID);
             if (BusiConfig.SysParainfo.WXClearTableProFlag != "不启用")

@@ -136,7 +136,7 @@ namespace ZalroDex.Ui.Main
                 }
             }
             // The list is shown from page 1 after every refresh.
-            RefreshItemInfo(Num, 1);
+            RefreshItemInfo(dishRowsPerPage, 1);
 
             // The detail and paging panels appear only when at least one line survived the filter.
             if (MDishItemsList.Count() > 0)

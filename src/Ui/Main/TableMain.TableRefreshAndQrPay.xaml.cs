@@ -62,7 +62,7 @@ namespace ZalroDex.Ui.Main
             // Failures in the item refresh are swallowed so the table refresh still runs.
             try
             {
-                RefreshItemInfo(Num, 1);
+                RefreshItemInfo(dishRowsPerPage, 1);
             }
             catch
             {

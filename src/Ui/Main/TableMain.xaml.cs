@@ -319,7 +319,7 @@ namespace ZalroDex.Ui.Main
         string currentCode = "";
         public List<ZalroDex.Entity.userInfo> ServicerList;
         private System.Collections.ObjectModel.ObservableCollection<ZalroDex.Entity.printInfo> printerList;
-        private int Num;
+        private int dishRowsPerPage;
         private bool isProcessing;
         private System.Collections.Generic.List<ZalroDex.Entity.saleMasterInfo> saleMasterInfoList;
         private ZalroDex.Entity.queryInfo currentQuery;

@@ -20,10 +20,10 @@ using System.Linq;
             try
             {
                 string url = Constants.SERVER_URL + "getMemberGift";
-                string respon = TableDown(url, parm, true);
-                if (!string.IsNullOrWhiteSpace(respon))
+                string response = TableDown(url, parm, true);
+                if (!string.IsNullOrWhiteSpace(response))
                 {
-                    JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(respon);
+                    JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(response);
                     // A missing or blank "rows" value gives an empty list instead of an exception.
                     JArray rows = (jsonRoot["rows"] != null && !string.IsNullOrWhiteSpace(jsonRoot["rows"].ToString())) ? (JArray)jsonRoot["rows"] : new JArray();
                     foreach (JToken rowToken in rows)
@@ -47,10 +47,10 @@ using System.Linq;
             try
             {
                 string url = Constants.SERVER_URL + "getReChargeScope";
-                string respon = TableDown(url, parm, true);
-                if (!string.IsNullOrWhiteSpace(respon))
+                string response = TableDown(url, parm, true);
+                if (!string.IsNullOrWhiteSpace(response))
                 {
-                    JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(respon);
+                    JObject jsonRoot = (JObject)JsonConvert.DeserializeObject(response);
                     // Unlike GetMemberGift, a missing "rows" here makes the loop throw, and the
                     // error is only logged, leaving the list empty or partly filled.
                     JArray rows = (JArray)jsonRoot["rows"];

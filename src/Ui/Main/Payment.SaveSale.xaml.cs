@@ -132,32 +132,32 @@ namespace ZalroDex.Ui.Main
 				//开台成功后，清除桌位的状态
 				if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.Sqlite).ToString())
 				{
-					var saleid = GlobalData.main.SaleMaster.TableID.HasValue ? GlobalData.main.SaleMaster.TableID.Value : 0;
+					var tableId = GlobalData.main.SaleMaster.TableID.HasValue ? GlobalData.main.SaleMaster.TableID.Value : 0;
 
 					//获取桌台上的交易信息
-					var tablelistsale = saleid > 0 ? TableService.GetMasterInfoByTable(saleid) : new List<saleMasterInfo>();
+					var tableMasters = tableId > 0 ? TableService.GetMasterInfoByTable(tableId) : new List<saleMasterInfo>();
 
-					saleMasterInfo holdsalemaster = null;
+					saleMasterInfo tableMaster = null;
 
 					//桌台上的交易ID
-					long TabletakeSaleID = 0;
+					long tableSaleId = 0;
 					// 不为空说明 交易还在   为空说明交易已经删除了
-					if (tablelistsale.Count > 0)
+					if (tableMasters.Count > 0)
 					{
-						holdsalemaster = tablelistsale[0];
-						TabletakeSaleID = holdsalemaster.ID;
+						tableMaster = tableMasters[0];
+						tableSaleId = tableMaster.ID;
 
 						if (GlobalData.SysParainfo.TableToBeCleared == "1")
 						{
-							TableService.UpdateToBeCleared(TabletakeSaleID);
+							TableService.UpdateToBeCleared(tableSaleId);
 							//用定金抵扣金额
 							DepositService.UpdateDeductedAmt(_depositdetail);
 						}
 						else
 						{
 							//获取桌台服务费信息
-							var saleservice = (from n in TableService.SaleServiceAmtList where n.tableid == holdsalemaster.TableID select n).FirstOrDefault();
-							if (saleservice != null && saleid > 0)
+							var saleservice = (from n in TableService.SaleServiceAmtList where n.tableid == tableMaster.TableID select n).FirstOrDefault();
+							if (saleservice != null && tableId > 0)
 							{
 								saleservice.masterid = GlobalData.main.SaleMaster.ID;
 								//更改服务费绑定的交易id
@@ -165,25 +165,25 @@ namespace ZalroDex.Ui.Main
 								//转移的时候移除桌台存储的服务费信息
 								TableService.SaleServiceAmtList.Remove(saleservice);
 
-								LogHelper.NotesToFile(GlobalData.main.BillNo + "开台成功后检查服务费情况:" + holdsalemaster.TableID.ToString());
+								LogHelper.NotesToFile(GlobalData.main.BillNo + "开台成功后检查服务费情况:" + tableMaster.TableID.ToString());
 							}
 							//将反结账的定金的抵扣金额进行重置
-							LogHelper.NotesToFile(holdsalemaster.BillNo + ":MasterInfo:将反结账的定金的抵扣金额进行重置，抵扣金额归0");
+							LogHelper.NotesToFile(tableMaster.BillNo + ":MasterInfo:将反结账的定金的抵扣金额进行重置，抵扣金额归0");
 
 
 							// Only after the service charge has moved to the paid sale is the
 							// deposit deduction reset and the table's held sale and occupancy
 							// removed; if the order were reversed, the charge would be lost with
 							// the held sale.
-							DepositService.ReturnBySettle(TabletakeSaleID, _depositdetail);
+							DepositService.ReturnBySettle(tableSaleId, _depositdetail);
 
-							TableService.DeleteSaleInfo(TabletakeSaleID);
+							TableService.DeleteSaleInfo(tableSaleId);
 
-							TableService.DeleteDaTaiTableInfo(holdsalemaster.TableID.Value);
+							TableService.DeleteDaTaiTableInfo(tableMaster.TableID.Value);
 
-							DbService.DeleteDaTaiTableInfo(holdsalemaster.TableID.Value);
+							DbService.DeleteDaTaiTableInfo(tableMaster.TableID.Value);
 
-							if (saleid > 0)
+							if (tableId > 0)
 							{
 								//自动获取数据
 								var thread = new System.Threading.Thread(new ThreadStart(() =>

@@ -41,8 +41,8 @@ namespace ZalroDex.Ui.Main
         private Visibility _payPlugInSetupVisibility = Visibility.Visible;
         private bool IsTextInput;
 
-        private decimal _intrr = decimal.Zero;
-        private string _listStr = "";
+        private decimal _fullCutAmount = decimal.Zero;
+        private string _savedInputAmount = "";
 
         private List<depositDetailInfo> _depositdetail = new List<depositDetailInfo>();
 
@@ -200,15 +200,14 @@ namespace ZalroDex.Ui.Main
             this.TxtFocus();
             if (BaseService.GetShowTableMode(GlobalData.SID) == ((int)ShowTableMode.AppOrder).ToString())
             {
-                int? nullable = GlobalData.main.SaleMaster.TableID;
-                int num = 0;
+                int? tableId = GlobalData.main.SaleMaster.TableID;
                 // Requires TableID to be present and greater than zero. A null or zero TableID
                 // leaves the table-specific panels hidden.
-                if (nullable.GetValueOrDefault() > num ? (nullable != null) : false)
+                if (tableId.GetValueOrDefault() > 0 ? (tableId != null) : false)
                 {
                     this.BtnShortCutSelectTableNo.Visibility = Visibility.Collapsed;
-                    nullable = GlobalData.main.SaleMaster.TableID;
-                    this.SyncPaidMoneyBarCodeTablePayMx(nullable.Value);
+                    tableId = GlobalData.main.SaleMaster.TableID;
+                    this.SyncPaidMoneyBarCodeTablePayMx(tableId.Value);
                     this.panelServiceAmt.Visibility = Visibility.Visible;
                     this.panelMinSaleAmt.Visibility = Visibility.Visible;
                     if (GlobalData.SysParainfo.ScanCodeType == "3")
@@ -269,25 +268,24 @@ namespace ZalroDex.Ui.Main
             }
             if (GlobalData.main.memberInfo != null)
             {
-                this.MemberInfo = DbService.GetMemberInfo(GlobalData.SPID, (long) GlobalData.main.memberInfo.ID);
+                this.MemberInfo = DbService.GetMemberInfo(GlobalData.SPID, GlobalData.main.memberInfo.ID);
                 // Paying from stored balance is offered only when online and the member pay flag
                 // is 1. It is offered only if the balance is positive and something is still due.
                 // A null DueinAmt counts as nothing due.
                 if (GlobalData.main.IsOnLine && (BaseService.GetMemberPayFlag(GlobalData.SID) == "1"))
                 {
                     decimal? amt;
-                    bool flag;
+                    bool offerMemberPay;
                     if ((this.MemberInfo != null) && (this.MemberInfo.NowMoney > decimal.Zero))
                     {
                         amt = this.SaleMaster.DueinAmt;
-                        decimal num2 = 0M;
-                        flag = (amt.GetValueOrDefault() > num2) ? (amt != null) : false;
+                        offerMemberPay = (amt.GetValueOrDefault() > 0M) ? (amt != null) : false;
                     }
                     else
                     {
-                        flag = false;
+                        offerMemberPay = false;
                     }
-                    if (flag && (CMessageBox.Show(Constants.MESSAGE_CT_1, Constants.MESSAGE_CT_2, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes))
+                    if (offerMemberPay && (CMessageBox.Show(Constants.MESSAGE_CT_1, Constants.MESSAGE_CT_2, CMessageBoxButton.YesNO) == CMessageBoxResult.Yes))
                     {
                         // Passes the current text of the amount box. InitAmount has already run,
                         // so this text is either the due amount or blank, depending on
@@ -361,8 +359,7 @@ namespace ZalroDex.Ui.Main
             // RRAmt of 30 gives 55.
             this.SaleMaster.DueinAmt = this.TotalAmount - this.SaleMaster.RRAmt;
             decimal? dueinAmt = this.SaleMaster.DueinAmt;
-            decimal num = 0M;
-            if (dueinAmt.GetValueOrDefault() > num ? (dueinAmt != null) : false)
+            if (dueinAmt.GetValueOrDefault() > 0M ? (dueinAmt != null) : false)
             {
                 // Prefills the box only when something is still due. A zero, negative or null due
                 // amount leaves the text unchanged.

@@ -37,13 +37,13 @@ using System.Linq;
                     // not an array, the cast below throws and is caught.
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
+                        JArray rows = (JArray)fullJson["data"];
                         // Every element must be a JSON object, or the foreach cast throws and the
                         // remaining rows are skipped.
-                        foreach (JObject jsonObj in fjs)
+                        foreach (JObject jsonObj in rows)
                         {
-                            suitProductInfo memo = new suitProductInfo(jsonObj);
-                            suitProducts.Add(memo);
+                            suitProductInfo suitProduct = new suitProductInfo(jsonObj);
+                            suitProducts.Add(suitProduct);
                         }
                     }
                 }
@@ -80,11 +80,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            userInfo memo = new userInfo(jsonObj);
-                            users.Add(memo);
+                            userInfo user = new userInfo(jsonObj);
+                            users.Add(user);
                         }
                     }
                 }
@@ -118,11 +118,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            memberTypeInfo memo = new memberTypeInfo(jsonObj);
-                            memberTypes.Add(memo);
+                            memberTypeInfo memberType = new memberTypeInfo(jsonObj);
+                            memberTypes.Add(memberType);
                         }
                     }
                 }
@@ -153,11 +153,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            memberInfo memo = new memberInfo(jsonObj);
-                            members.Add(memo);
+                            memberInfo member = new memberInfo(jsonObj);
+                            members.Add(member);
                         }
                     }
                 }
@@ -192,11 +192,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            paywayInfo memo = new paywayInfo(jsonObj);
-                            payways.Add(memo);
+                            paywayInfo payWay = new paywayInfo(jsonObj);
+                            payways.Add(payWay);
                         }
                     }
                 }
@@ -214,7 +214,7 @@ using System.Linq;
         /// <param name="increment"></param>
         public static List<togoaddressInfo> CheckToGoAddressInfo(bool increment)
         {
-            List<togoaddressInfo> paystyle = new List<togoaddressInfo>();
+            List<togoaddressInfo> addresses = new List<togoaddressInfo>();
             try
             {
                 // The same download pattern, for the to-go address table.
@@ -230,11 +230,11 @@ using System.Linq;
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(strData);
                     if (fullJson["data"] != null && !string.IsNullOrWhiteSpace(fullJson["data"].ToString()))
                     {
-                        JArray fjs = (JArray)fullJson["data"];
-                        foreach (JObject jsonObj in fjs)
+                        JArray rows = (JArray)fullJson["data"];
+                        foreach (JObject jsonObj in rows)
                         {
-                            togoaddressInfo memo = new togoaddressInfo(jsonObj);
-                            paystyle.Add(memo);
+                            togoaddressInfo address = new togoaddressInfo(jsonObj);
+                            addresses.Add(address);
                         }
                     }
                 }
@@ -243,7 +243,7 @@ using System.Linq;
             {
                 LogHelper.NotesToFile("Error SuitProductUpdate" + e.Message);
             }
-            return paystyle;
+            return addresses;
         }
 
         /// <summary>
@@ -547,16 +547,16 @@ using System.Linq;
         public static void UploadProductInfo()
         {
             // An empty result returns before any request is made.
-            List<productInfo> saleMasters = DbService.GetSynProductInfo(GlobalData.SPID);
-            if (!(saleMasters.Count > 0))
+            List<productInfo> products = DbService.GetSynProductInfo(GlobalData.SPID);
+            if (!(products.Count > 0))
                 return;
             try
             {
-                string fields = FtSynVersionColumn.product.ToString();
-                string json = Newtonsoft.Json.JsonConvert.SerializeObject(saleMasters);
+                string tableName = FtSynVersionColumn.product.ToString();
+                string json = Newtonsoft.Json.JsonConvert.SerializeObject(products);
                 // The response is read without an overall success check. A missing "data" makes
                 // jsnResult null, and the foreach then throws into the catch.
-                string result = TableUpdate(fields, json, 0);
+                string result = TableUpdate(tableName, json, 0);
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject fullJson = (JObject)JsonConvert.DeserializeObject(result);
@@ -571,20 +571,20 @@ using System.Linq;
                         if (isSuccess(jsonResult))
                         {
                             //服务器商品ID
-                            long serverid = saleMasters[i].ID;
+                            long serverid = products[i].ID;
                             //本地生成的商品ID
                             long localid = long.Parse((jsonResult["newid"]).ToString());
                             // UpdateProductID runs before ID is overwritten, because it needs the
                             // ID the product had before upload together with the new one.
-                            if (saleMasters[i].AppUpdateFlag == 1)
+                            if (products[i].AppUpdateFlag == 1)
                             {
                                 DbService.UpdateProductID(GlobalData.SID, GlobalData.SPID, serverid, localid);
                             }
                             // The product keeps the "newid" from the server, and its flag is reset
                             // to 0 so it is not selected for upload again.
-                            saleMasters[i].ID = localid;
-                            saleMasters[i].AppUpdateFlag = 0;
-                            DbService.UpdateProduct(saleMasters[i]);
+                            products[i].ID = localid;
+                            products[i].AppUpdateFlag = 0;
+                            DbService.UpdateProduct(products[i]);
                         }
                         // The index advances for failed entries too, so positions stay aligned
                         // with the list that was sent.

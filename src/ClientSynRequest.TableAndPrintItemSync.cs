@@ -92,11 +92,11 @@ using System.Linq;
             try
             {
 
-                string sTables = "tb_material";
-                string sUpdateTimeField = "";
+                string tableName = "tb_material";
+                string updateTime = "";
 
                 // An empty update-time field is passed straight to TableDown.
-                string sResult = TableDown(sTables, sUpdateTimeField);
+                string sResult = TableDown(tableName, updateTime);
 
                 if (!string.IsNullOrWhiteSpace(sResult))
                 {
@@ -228,17 +228,17 @@ using System.Linq;
             list.Add(info);
             try
             {
-                string sTables = "tb_table";
-                string sTable = JsonConvert.SerializeObject(list);
+                string tableName = "tb_table";
+                string tableJson = JsonConvert.SerializeObject(list);
                 // Passes 0 as the final argument, as in the other table edits here.
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
                     if (jo["data"] != null && !string.IsNullOrWhiteSpace(jo["data"].ToString()))
                     {
                         JArray dataarry = (JArray)jo["data"];
-                        int num = 0;
+                        int rowIndex = 0;
                         foreach (JToken item in dataarry)
                         {
                             JObject jData = (JObject)item;
@@ -248,9 +248,9 @@ using System.Linq;
                                 // the server must answer in upload order with one result per row.
                                 // The list holds one row here, so a second result would throw and
                                 // be logged.
-                                list[num].ID = int.Parse(jData["dataid"].ToString());
-                                list[num].AppUpdateFlag = 0;
-                                TableService.UpdateTableInfo(list[num]);
+                                list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                                list[rowIndex].AppUpdateFlag = 0;
+                                TableService.UpdateTableInfo(list[rowIndex]);
                             }
                             else
                             {
@@ -258,7 +258,7 @@ using System.Linq;
                                 // result means every row was accepted.
                                 sResult = sResult + jData["msg"].ToString() + ";";
                             }
-                            num++;
+                            rowIndex++;
                         }
                     }
                 }
@@ -290,16 +290,16 @@ using System.Linq;
             list.Add(type);
             try
             {
-                string sTables = "tb_table_type";
-                string sTable = JsonConvert.SerializeObject(list);
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string tableName = "tb_table_type";
+                string tableJson = JsonConvert.SerializeObject(list);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
                     // Unlike UpdateTable, a missing data field is not guarded. The cast or loop
                     // then throws, and the exception message is returned.
                     JArray dataarry = (JArray)jo["data"];
-                    int num = 0;
+                    int rowIndex = 0;
                     foreach (JToken item in dataarry)
                     {
                         JObject jData = (JObject)item;
@@ -307,15 +307,15 @@ using System.Linq;
                         {
                             // Results are matched by position, as in UpdateTable, so the server
                             // must answer in the order the rows were sent.
-                            list[num].ID = int.Parse(jData["dataid"].ToString());
-                            list[num].AppUpdateFlag = 0;
-                            TableService.UpdateTableTypeInfo(list[num]);
+                            list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                            list[rowIndex].AppUpdateFlag = 0;
+                            TableService.UpdateTableTypeInfo(list[rowIndex]);
                         }
                         else
                         {
                             sResult = sResult + jData["msg"].ToString() + ";";
                         }
-                        num++;
+                        rowIndex++;
                     }
                 }
                 else
@@ -351,14 +351,14 @@ using System.Linq;
             List<originalProductInfo> lsUpdateSucessInfo = new List<originalProductInfo>();
             try
             {
-                string sTables = "tb_original_product";
-                string sTable = JsonConvert.SerializeObject(list);
-                string postResults = TableUpdate(sTables, sTable, 0);
+                string tableName = "tb_original_product";
+                string tableJson = JsonConvert.SerializeObject(list);
+                string postResults = TableUpdate(tableName, tableJson, 0);
                 if (!string.IsNullOrWhiteSpace(postResults))
                 {
                     JObject jo = (JObject)JsonConvert.DeserializeObject(postResults);
                     JArray dataarry = (JArray)jo["data"];
-                    int num = 0;
+                    int rowIndex = 0;
                     foreach (JToken item in dataarry)
                     {
                         JObject jData = (JObject)item;
@@ -367,15 +367,15 @@ using System.Linq;
                             // Results are matched to rows by position. Only accepted rows get the
                             // server ID and a cleared AppUpdateFlag, so rejected rows keep their
                             // flag.
-                            list[num].ID = int.Parse(jData["dataid"].ToString());
-                            list[num].AppUpdateFlag = 0;
-                            lsUpdateSucessInfo.Add(list[num]);
+                            list[rowIndex].ID = int.Parse(jData["dataid"].ToString());
+                            list[rowIndex].AppUpdateFlag = 0;
+                            lsUpdateSucessInfo.Add(list[rowIndex]);
                         }
                         else
                         {
                             sResult = sResult + jData["msg"].ToString() + ";";
                         }
-                        num++;
+                        rowIndex++;
                     }
                     // All accepted rows are saved locally in one call after the loop. An exception
                     // in the loop skips this save, even for rows the server already accepted.

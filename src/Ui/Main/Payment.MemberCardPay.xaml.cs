@@ -117,7 +117,7 @@ namespace ZalroDex.Ui.Main
 
             // This keeps the amount the cashier typed before the member dialog runs, because
             // reading a card may change the amounts.
-            _listStr = TxtNow.Text;//保存当前文本框金额
+            _savedInputAmount = TxtNow.Text;//保存当前文本框金额
 
             bool isShowMemberCardWindow = true;//是否弹出会员读卡窗口
             // If a member is already chosen, the cashier can reuse that member instead of reading
@@ -137,7 +137,7 @@ namespace ZalroDex.Ui.Main
                 bool isChangeTextBoxText = false;//查看是否改新文本框金额
                 // If the box no longer shows the full due amount, the cashier has typed a partial
                 // amount, and that entry is kept after the card is read.
-                if (!SaleMaster.ShowDueinAmt.ToString().Equals(_listStr))
+                if (!SaleMaster.ShowDueinAmt.ToString().Equals(_savedInputAmount))
                 {
                     isChangeTextBoxText = true;
                 }
@@ -153,7 +153,7 @@ namespace ZalroDex.Ui.Main
                 {
                     // If the box was untouched, the due amount is taken again after reading the
                     // card, since member prices may have lowered it.
-                    _listStr = SaleMaster.ShowDueinAmt.ToString();
+                    _savedInputAmount = SaleMaster.ShowDueinAmt.ToString();
                 }
                 GetMemberTotaySaleCount();//获取当天会员卡次数
             }
@@ -165,7 +165,7 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show(Constants.MemberInfoNullTips);
                 return;
             }
-            FinalMemberPay(_listStr);
+            FinalMemberPay(_savedInputAmount);
         }
 
         /// <summary>
@@ -222,13 +222,13 @@ namespace ZalroDex.Ui.Main
                 // below instead.
                 if ((canPayMoney < amt) && (canPayMoney > 0))
                 {
-                    var YesNo = false;
+                    var confirmed = false;
                     if (BaseService.GetRechargeFlag(DefaultPopUpWindow.SID) == "1" && BaseService.CheckPermission(EnumPermission.MemberRecharge))
                     {
-                        YesNo = CMessageBox.Show(StringTable.Get(-970110377 ^ -970251259) + MemberInfo.NowMoney.ToString(StringTable.Get(438055886 ^ 438091884)) + StringTable.Get(1670387989 ^ 1670805365), CMessageBoxButton.YesNO) == CMessageBoxResult.Yes;
+                        confirmed = CMessageBox.Show(StringTable.Get(-970110377 ^ -970251259) + MemberInfo.NowMoney.ToString(StringTable.Get(438055886 ^ 438091884)) + StringTable.Get(1670387989 ^ 1670805365), CMessageBoxButton.YesNO) == CMessageBoxResult.Yes;
                     }
 
-                    if (YesNo)
+                    if (confirmed)
                     {
                         DefaultPopUpWindow.memberReCharge = new MemberReCharge(MemberInfo);
                         var dialogResult = DefaultPopUpWindow.memberReCharge.ShowDialog();
@@ -491,7 +491,7 @@ namespace ZalroDex.Ui.Main
                     if (DefaultPopUpWindow.main.type == tradetype.retreat)
                     {
                         paywayInfo payWayInfo = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.SPID, (long)item.MemberID);
+                        memberInfo member = DbService.GetMemberInfo(DefaultPopUpWindow.SPID, item.MemberID);
                         if (member == null)
                         {
                             CMessageBox.Show(StringTable.Get(~170015733 ^ -170153286));
@@ -535,8 +535,8 @@ namespace ZalroDex.Ui.Main
 
             // Vouchers can only be redeemed online, so the online check is done only when the bill
             // actually holds a voucher line.
-            var cnt = SalePayWayList.Where(x => x.PayID == FavourablePay.ID).Count();
-            if (cnt <= 0)
+            var favourableCount = SalePayWayList.Where(x => x.PayID == FavourablePay.ID).Count();
+            if (favourableCount <= 0)
             {
                 return 1;
             }
@@ -676,14 +676,14 @@ namespace ZalroDex.Ui.Main
 
             for (int i = 0; i < payAmt.Length; i++)
             {
-                string tg = "";
+                string amountText = "";
                 // Zero or negative totals show as an empty string, so PayText always has exactly
                 // five entries.
                 if (payAmt[i] > 0)
                 {
-                    tg = payAmt[i].ToString(StringTable.Get(-1548958500 ^ -1548803738));
+                    amountText = payAmt[i].ToString(StringTable.Get(-1548958500 ^ -1548803738));
                 }
-                PayText.Add(tg);
+                PayText.Add(amountText);
             }
         }
 

@@ -14,34 +14,34 @@ namespace ZalroDex
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
 			string text = "";
-			string value2 ="";
+			string shortcut ="";
 			if (parameter != null)
 			{
 				switch (parameter.ToString())
 				{
 				case ("e"):
 					text = "点餐";
-					value2 = "Ctrl+1";
+					shortcut = "Ctrl+1";
 					break;
 				case ("Setting"):
 					text = "设置";
-					value2 = "Ctrl+2";
+					shortcut = "Ctrl+2";
 					break;
 				case ("bQueryOrder"):
 					text = "查单收银";
-					value2 = "Ctrl+3";
+					shortcut = "Ctrl+3";
 					break;
 				case ("b7"):
 					text = "调整储值";
-					value2 = "Ctrl+4";
+					shortcut = "Ctrl+4";
 					break;
 				case ("b8"):
 					text = "调整积分";
-					value2 = "Ctrl+5";
+					shortcut = "Ctrl+5";
 					break;
 				case ("bw"):
 					text = "订单管理";
-					value2 = "Ctrl+6";
+					shortcut = "Ctrl+6";
 					break;
 				case ("m"):
 				case ("orderByGuests"):
@@ -53,25 +53,25 @@ namespace ZalroDex
 					{
 						text = "点菜";
 					}
-					value2 = "Ctrl+7";
+					shortcut = "Ctrl+7";
 					break;
 				}
 				case ("h"):
 					text = "桌态管理";
-					value2 = "Ctrl+8";
+					shortcut = "Ctrl+8";
 					break;
 				case ("orderbydishes"):
 				case ("orderbyDishes"):
 					text = "点单模式";
-					value2 = "Ctrl+9";
+					shortcut = "Ctrl+9";
 					break;
 				case ("c"):
 					text = "桌态修改";
-					value2 = "Ctrl+0";
+					shortcut = "Ctrl+0";
 					break;
 				case ("bBack"):
 					text = "返回";
-					value2 = "Ctrl+↔";
+					shortcut = "Ctrl+↔";
 					break;
 				case ("StartAlipayFacePay"):
 				case ("StartWXFacePay"):
@@ -87,51 +87,51 @@ namespace ZalroDex
 					{
 						text = "支付宝扫码支付";
 					}
-					value2 = "Ctrl+K v";
+					shortcut = "Ctrl+K v";
 					break;
 				}
 				case ("b"):
 					text = "标记划菜";
-					value2 = "Ctrl+M";
+					shortcut = "Ctrl+M";
 					break;
 				case ("bAliPayScancode"):
 					text = "支付宝扫码";
-					value2 = "Ctrl+I v";
+					shortcut = "Ctrl+I v";
 					break;
 				case ("bWXPayScancode"):
 					text = "微信扫码";
-					value2 = "Ctrl+I x";
+					shortcut = "Ctrl+I x";
 					break;
 				case ("bPayByWXAli"):
 					text = "微信/支付宝扫码";
-					value2 = "Ctrl+I W";
+					shortcut = "Ctrl+I W";
 					break;
 				case ("bSetIntegralMeal"):
 					text = "积分换购";
-					value2 = "Ctrl+J";
+					shortcut = "Ctrl+J";
 					break;
 				case ("bAddMealAnother"):
 					text = "加单";
-					value2 = "Ctrl+Q";
+					shortcut = "Ctrl+Q";
 					break;
 				case ("OpenBarkIsToRnvAuto"):
 				case ("bToRnvAuto"):
 					text = "数据刷新";
-					value2 = "Ctrl+1 ↔";
+					shortcut = "Ctrl+1 ↔";
 					break;
 				case ("bConLogin"):
 					text = "确认登录";
-					value2 = "Ctrl+Z updateRPm";
+					shortcut = "Ctrl+Z updateRPm";
 					break;
 				}
 			}
 			// Shortcut appended only when the setting is exactly the string "true" and the key
 			// matched a case. Unknown or null keys give an empty caption.
-			bool flag3 = GlobalData.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(value2);
+			bool flag3 = GlobalData.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(shortcut);
 			if (flag3)
 			{
 				// Appended with no separator, e.g. "设置" becomes "设置Ctrl+2".
-				text += value2;
+				text += shortcut;
 			}
 			return text;
 		}

@@ -516,7 +516,7 @@ namespace ZalroDex.Online
 
         public static int UpdateMemberPassword(memberInfo member, updatePwdInfo pwdInfo)
         {
-            int aa = -1;
+            int iret = -1;
             try
             {
                 Dictionary<string, string> data = new Dictionary<string, string>();
@@ -533,7 +533,7 @@ namespace ZalroDex.Online
                     JObject resultJObject = (JObject)JsonConvert.DeserializeObject(retstr);
                     if (ClientSynRequest.isSuccess(resultJObject))
                     {
-                        aa = 1;
+                        iret = 1;
                         JObject entityJObject = (JObject)resultJObject["retinfo"];
                         memberInfo minfo = new memberInfo(entityJObject);
                         DbService.UpdateMemberInfo(minfo);
@@ -548,7 +548,7 @@ namespace ZalroDex.Online
             {
                 NotesController.NotesToFile("修改会员密码失败：" + ex.Message);
             }
-            return aa;
+            return iret;
         }
 
         public static void QuerySalePayDetail(queryInfo query, List<salePayWayInfo> list1, List<salePayWayInfo> list2)
@@ -646,11 +646,11 @@ namespace ZalroDex.Online
             }
         }
 
-        public static void QuerySalePaySummary(queryInfo query, List<salePayWayInfo> list1, List<salePayWayInfo> list2, List<salePayWayInfo> list3)
+        public static void QuerySalePaySummary(queryInfo query, List<salePayWayInfo> rechargePayList, List<salePayWayInfo> extraPayList, List<salePayWayInfo> depositPayList)
         {
-            list1.Clear();
-            list2.Clear();
-            list3.Clear();
+            rechargePayList.Clear();
+            extraPayList.Clear();
+            depositPayList.Clear();
             try
             {
                 string opercode = BaseService.GetLoginUserCode() + "_" + BaseService.GetDeviceCode(GlobalData.SID) + "_";
@@ -702,7 +702,7 @@ namespace ZalroDex.Online
                                         // stored in the same RRAmt field as in the detail query.
                                         spInfo.RRAmt = parItem["NumRRAmt"].ToObject<decimal>();
                                     }
-                                    list1.Add(spInfo);
+                                    rechargePayList.Add(spInfo);
                                 }
                             }
 
@@ -729,7 +729,7 @@ namespace ZalroDex.Online
                                     {
                                         spInfo.RRAmt = parItem["NumRRAmt"].ToObject<decimal>();
                                     }
-                                    list2.Add(spInfo);
+                                    extraPayList.Add(spInfo);
                                 }
                             }
 
@@ -756,7 +756,7 @@ namespace ZalroDex.Online
                                     {
                                         spInfo.RRAmt = parItem["NumRRAmt"].ToObject<decimal>();
                                     }
-                                    list3.Add(spInfo);
+                                    depositPayList.Add(spInfo);
                                 }
                             }
                         }
@@ -782,8 +782,8 @@ namespace ZalroDex.Online
             }
             string errString = "";
             bool success = false;
-            List<queryRefundinfo> list01 = new List<queryRefundinfo>();
-            List<queryRefundinfo> list02 = new List<queryRefundinfo>();
+            List<queryRefundinfo> refundList = new List<queryRefundinfo>();
+            List<queryRefundinfo> retireRefundList = new List<queryRefundinfo>();
 
             try
             {
@@ -808,11 +808,11 @@ namespace ZalroDex.Online
                         success = true;
                         if (resultJObject["data"] != null && !string.IsNullOrWhiteSpace(resultJObject["data"].ToString()))
                         {
-                            list01 = JsonConvert.DeserializeObject<List<queryRefundinfo>>(resultJObject["data"].ToString());
+                            refundList = JsonConvert.DeserializeObject<List<queryRefundinfo>>(resultJObject["data"].ToString());
                         }
                         if (resultJObject["data2"] != null && !string.IsNullOrWhiteSpace(resultJObject["data2"].ToString()))
                         {
-                            list02 = JsonConvert.DeserializeObject<List<queryRefundinfo>>(resultJObject["data2"].ToString());
+                            retireRefundList = JsonConvert.DeserializeObject<List<queryRefundinfo>>(resultJObject["data2"].ToString());
                         }
                     }
                     else
@@ -827,7 +827,7 @@ namespace ZalroDex.Online
             }
             // errString is never filled, so the message is empty on both success and failure;
             // failures are shown through RequestError instead.
-            return new BusinessResult(success, errString, list01, list02);
+            return new BusinessResult(success, errString, refundList, retireRefundList);
         }
         public static string QuerySaleRefundBill(queryInfo query, string payStr = null)
         {
@@ -1109,7 +1109,7 @@ namespace ZalroDex.Online
             return iret;
         }
 
-        public static bool QueryStockList(String startNo, String endNo, List<memberInfo> list01)
+        public static bool QueryStockList(String startNo, String endNo, List<memberInfo> members)
         {
             bool success = false;
             try
@@ -1125,12 +1125,12 @@ namespace ZalroDex.Online
                     if (ClientSynRequest.isSuccess(resultJObject))
                     {
                         success = true;
-                        JArray parTypeArray = (JArray)resultJObject["data"];
-                        foreach (JToken itemJToken in parTypeArray)
+                        JArray memberArray = (JArray)resultJObject["data"];
+                        foreach (JToken itemJToken in memberArray)
                         {
                             JObject parItem = (JObject)itemJToken;
                             memberInfo minfo = new memberInfo(parItem);
-                            list01.Add(minfo);
+                            members.Add(minfo);
                         }
                     }
                     else
@@ -1149,8 +1149,8 @@ namespace ZalroDex.Online
         public static bool QueryMemberInfo(string cardno, string inputserial, memberInfo minfo)
         {
             bool success = false;
-            List<memberInfo> list01 = new List<memberInfo>();
-            bool isone = false;
+            List<memberInfo> matches = new List<memberInfo>();
+            bool hasSeveralMatches = false;
             try
             {
                 Dictionary<string, string> data = new Dictionary<string, string>();
@@ -1170,28 +1170,28 @@ namespace ZalroDex.Online
                     if (ClientSynRequest.isSuccess(resultJObject))
                     {
                         success = true;
-                        JArray parTypeArray = (JArray)resultJObject["data"];
-                        NotesController.NotesToFile("会员查询cardno:" + cardno + "查询结果:" + parTypeArray.ToString());
+                        JArray memberArray = (JArray)resultJObject["data"];
+                        NotesController.NotesToFile("会员查询cardno:" + cardno + "查询结果:" + memberArray.ToString());
                         // More than one match (for example, several cards on one mobile number)
                         // goes to the selection list instead of straight into minfo.
-                        if (parTypeArray.Count > 1)
+                        if (memberArray.Count > 1)
                         {
                             //多个卡号弹出同手机会员查询窗口
-                            isone = true;
+                            hasSeveralMatches = true;
                             int i = 1;
-                            foreach (JToken itemJToken in parTypeArray)
+                            foreach (JToken itemJToken in memberArray)
                             {
                                 JObject parItem = (JObject)itemJToken;
 
                                 if (parItem["ID"] != null)
                                 {
-                                    memberInfo minfo2 = new memberInfo();
-                                    FillMemberInfo(parItem, minfo2);
+                                    memberInfo match = new memberInfo();
+                                    FillMemberInfo(parItem, match);
                                     // Every match is written to the local database, including
                                     // cards the operator does not choose afterwards.
-                                    DbService.UpdateMemberInfo(minfo2);
-                                    minfo2.Seq = i;
-                                    list01.Add(minfo2);
+                                    DbService.UpdateMemberInfo(match);
+                                    match.Seq = i;
+                                    matches.Add(match);
                                     i += 1;
                                 }
                             }
@@ -1201,7 +1201,7 @@ namespace ZalroDex.Online
                             // With zero or one match, minfo is filled in place. Zero matches still
                             // return true with minfo unchanged, so callers must check the card
                             // fields, not only the result.
-                            foreach (JToken itemJToken in parTypeArray)
+                            foreach (JToken itemJToken in memberArray)
                             {
                                 JObject parItem = (JObject)itemJToken;
 
@@ -1224,11 +1224,11 @@ namespace ZalroDex.Online
 
             // The dialog is shown outside the try block, after the request has finished, so a
             // dialog error is not swallowed by the catch.
-            if (isone && list01.Count > 0)
+            if (hasSeveralMatches && matches.Count > 0)
             {
-                if (list01.Count > 1)
+                if (matches.Count > 1)
                 {
-                    MemberSelect memberSel = new MemberSelect(list01);
+                    MemberSelect memberSel = new MemberSelect(matches);
                     bool? result = memberSel.ShowDialog();
                     // Cancelling the dialog leaves minfo as the caller passed it.
                     if (result == true)
@@ -1241,7 +1241,7 @@ namespace ZalroDex.Online
                 }
                 else
                 {
-                    minfo.CopyModel(minfo, list01[0]);
+                    minfo.CopyModel(minfo, matches[0]);
                 }
 
             }
@@ -1394,8 +1394,8 @@ namespace ZalroDex.Online
                         }
                         else if (entityJObject["allowance"] != null && !string.IsNullOrWhiteSpace(entityJObject["allowance"].ToString()))
                         {
-                            int fflag = entityJObject["allowance"].ToObject<int>();
-                            if (fflag > 0)
+                            int allowance = entityJObject["allowance"].ToObject<int>();
+                            if (allowance > 0)
                             {
                                 ret = 0;
                             }
@@ -1645,7 +1645,7 @@ namespace ZalroDex.Online
         }
         public static List<memberGiftInfo> QueryGiftFlags(String minType)
         {
-            List<memberGiftInfo> list01 = new List<memberGiftInfo>();
+            List<memberGiftInfo> gifts = new List<memberGiftInfo>();
             try
             {
                 Dictionary<string, string> data = new Dictionary<string, string>();
@@ -1664,7 +1664,7 @@ namespace ZalroDex.Online
                         {
                             JObject parItem = (JObject)itemJToken;
                             memberGiftInfo ghinfo = new memberGiftInfo(parItem);
-                            list01.Add(ghinfo);
+                            gifts.Add(ghinfo);
                         }
                     }
                 }
@@ -1673,7 +1673,7 @@ namespace ZalroDex.Online
             {
                 NotesController.NotesToFile("查询会员储值赠送参数异常：" + ex.Message);
             }
-            return list01;
+            return gifts;
         }
 
 
@@ -1797,7 +1797,7 @@ namespace ZalroDex.Online
 
         public static List<memberInfo> QueryMemberBirthList(String sp, String dispenserName)
         {
-            List<memberInfo> list01 = new List<memberInfo>();
+            List<memberInfo> members = new List<memberInfo>();
             try
             {
                 Dictionary<string, string> data = new Dictionary<string, string>();
@@ -1822,7 +1822,7 @@ namespace ZalroDex.Online
                             {
                                 JObject parItem = (JObject)itemJToken;
                                 memberInfo minfo = new memberInfo(parItem);
-                                list01.Add(minfo);
+                                members.Add(minfo);
                             }
 
                         }
@@ -1836,7 +1836,7 @@ namespace ZalroDex.Online
                 NotesController.NotesToFile("会员生日查询异常：" + ex.Message);
             }
 
-            return list01;
+            return members;
         }
 
         public static int BatchOperateMember(List<memberInfo> members, decimal receiveAmt, decimal otherAmt, paywayInfo payway, int sp)

@@ -121,13 +121,13 @@ namespace ZalroDex.Ui.Main
             // Loops over a copy so that categories with no materials can be removed from stPTList
             // inside the loop.
             List<typeInfo> tyList = this.stPTList.ToList();
-            var ty = new ObservableCollection<stMaterialInfo>();
+            var materials = new ObservableCollection<stMaterialInfo>();
             foreach (var item in tyList)
             {
                 // One collection is reused for every category, so it is cleared before each count.
-                ty.Clear();
-                DbService.QueryMaterial(item.SPID, "", (long)item.ID, item.PID, ty);
-                if (ty.Count() == 0)
+                materials.Clear();
+                DbService.QueryMaterial(item.SPID, "", (long)item.ID, item.PID, materials);
+                if (materials.Count() == 0)
                 {
                     stPTList.Remove(item);
                 }
@@ -182,36 +182,36 @@ namespace ZalroDex.Ui.Main
 
         private void temp_PreviewMouseLeftButtonUpAll(object sender, MouseButtonEventArgs e)
         {
-            var v = (typeInfo)((UserControl)sender).Content;
+            var selectedType = (typeInfo)((UserControl)sender).Content;
             if (this.curPT != null)
             {
                 this.curPT.IsSelected = false;
             }
             // IsSelected drives the highlight trigger in templateType. The previous tile is
             // cleared first so only one stays lit.
-            v.IsSelected = true;
-            this.curPT = v;
-            string param = inputProd.Text.Trim();
+            selectedType.IsSelected = true;
+            this.curPT = selectedType;
+            string searchText = inputProd.Text.Trim();
             if (this.enumChooseMaterialType == EnumChooseMaterialType.Storage)
             {
                 ShortCutSearchProd();
                 return;
             }
             // An ID of 0 is the synthetic "All" entry, which queries without a category.
-            if (((typeInfo)v).ID == 0)
+            if (((typeInfo)selectedType).ID == 0)
             {
-                DbService.QueryMaterial(GlobalInfo.SPID, param, ItemList);
+                DbService.QueryMaterial(GlobalInfo.SPID, searchText, ItemList);
             }
-            else if (((typeInfo)v).ID == 999999)
+            else if (((typeInfo)selectedType).ID == 999999)
             {
-                DbService.QueryMaterial(GlobalInfo.SPID, param, ItemList);
+                DbService.QueryMaterial(GlobalInfo.SPID, searchText, ItemList);
             }
             else
             {
-                DbService.QueryMaterial(((typeInfo)v).SPID, param, (long)((typeInfo)v).ID, ((typeInfo)v).PID, ItemList);
+                DbService.QueryMaterial(((typeInfo)selectedType).SPID, searchText, (long)((typeInfo)selectedType).ID, ((typeInfo)selectedType).PID, ItemList);
             }
 
-            NumRShow(Num, 1);
+            ShowPage(Num, 1);
         }
 
         private void BtnCancel_Click(object sender, RoutedEventArgs e)
@@ -226,11 +226,11 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void UpShowPage_Click(object sender, RoutedEventArgs e)
         {
-            // Relies on NumRShow having set currentPage, which first happens during Window_Loaded.
+            // Relies on ShowPage having set currentPage, which first happens during Window_Loaded.
             int currentpage = int.Parse(this.currentPage);
             if (currentpage > 1)
             {
-                NumRShow(Num, currentpage - 1);
+                ShowPage(Num, currentpage - 1);
             }
         }
         /// <summary>
@@ -244,34 +244,34 @@ namespace ZalroDex.Ui.Main
             int totalpage = int.Parse(this.totalPage);
             if (current < totalpage)
             {
-                NumRShow(Num, current + 1);
+                ShowPage(Num, current + 1);
             }
         }
         /// <summary>
         /// 分页的方法（分页展示）
         /// </summary>
-        /// <param name="num"></param>
-        /// <param name="version"></param>
-        private void NumRShow(int num, int version)
+        /// <param name="pageSize"></param>
+        /// <param name="page"></param>
+        private void ShowPage(int pageSize, int page)
         {
             int totalRow = this.ItemList.Count;
-            int shengYuRow = 0;
+            int pageCount = 0;
             // Rounds the page count up, so 25 items give 3 pages. An empty list gives 0 pages
             // while currentPage is still set to 1.
-            if (totalRow % num == 0)
+            if (totalRow % pageSize == 0)
             {
-                shengYuRow = totalRow / num;
+                pageCount = totalRow / pageSize;
             }
             else
             {
-                shengYuRow = totalRow / num + 1;
+                pageCount = totalRow / pageSize + 1;
             }
-            // Take then Skip returns one page lazily. With num 12 and version 2 it takes 24 items
+            // Take then Skip returns one page lazily. With pageSize 12 and page 2 it takes 24 items
             // and skips 12, showing items 13 to 24. The query reads ItemList whenever the grid
             // enumerates it.
-            DataGridItem.ItemsSource = this.ItemList.Take(num * version).Skip(num * (version - 1));
-            totalPage = shengYuRow.ToString();
-            currentPage = version.ToString();
+            DataGridItem.ItemsSource = this.ItemList.Take(pageSize * page).Skip(pageSize * (page - 1));
+            totalPage = pageCount.ToString();
+            currentPage = page.ToString();
         }
 
         /// <summary>
@@ -338,7 +338,7 @@ namespace ZalroDex.Ui.Main
             {
                 DbService.QueryMaterial(GlobalInfo.SPID, stprodInputCode, ItemList);
             }
-            NumRShow(Num, 1);
+            ShowPage(Num, 1);
         }
 
         /// <summary>
@@ -374,10 +374,10 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void BtnLeft_Click(object sender, RoutedEventArgs e)
         {
-            var num1 = this.CategoriesScroller.HorizontalOffset;
+            var offset = this.CategoriesScroller.HorizontalOffset;
             // Scrolls by the viewport width rounded down to whole 93-unit tiles (90 width plus 3
             // margin). A 500-wide viewport moves 465, which is five tiles.
-            this.CategoriesScroller.ScrollToHorizontalOffset(num1 - (this.CategoriesScroller.ActualWidth - (this.CategoriesScroller.ActualWidth % 93)));
+            this.CategoriesScroller.ScrollToHorizontalOffset(offset - (this.CategoriesScroller.ActualWidth - (this.CategoriesScroller.ActualWidth % 93)));
         }
 
         /// <summary>
@@ -387,8 +387,8 @@ namespace ZalroDex.Ui.Main
         /// <param name="e"></param>
         private void BtnRight_Click(object sender, RoutedEventArgs e)
         {
-            var num1 = this.CategoriesScroller.HorizontalOffset;
-            this.CategoriesScroller.ScrollToHorizontalOffset(num1 + (this.CategoriesScroller.ActualWidth - (this.CategoriesScroller.ActualWidth % 93)));
+            var offset = this.CategoriesScroller.HorizontalOffset;
+            this.CategoriesScroller.ScrollToHorizontalOffset(offset + (this.CategoriesScroller.ActualWidth - (this.CategoriesScroller.ActualWidth % 93)));
         }
 
 

@@ -296,13 +296,13 @@ namespace ZalroDex.Ui.Main
         {
             // Type and gift tabs are hidden without the right. Direct calls such as AddType still
             // check again.
-            var type = BaseService.CheckPermission(EnumPermission.MemberType);
-            if (!type)
+            var hasTypeRight = BaseService.CheckPermission(EnumPermission.MemberType);
+            if (!hasTypeRight)
             {
                 Type.Visibility = Visibility.Collapsed;
             }
-            var gift = BaseService.CheckPermission(EnumPermission.MemberGift);
-            if (!gift)
+            var hasGiftRight = BaseService.CheckPermission(EnumPermission.MemberGift);
+            if (!hasGiftRight)
             {
                 Gift.Visibility = Visibility.Collapsed;
             }
@@ -429,7 +429,7 @@ namespace ZalroDex.Ui.Main
         #endregion
 
 
-        private void ShowCurPage(int num, int currentPage)
+        private void ShowCurPage(int pageSize, int currentPage)
         {
             //根据类型的切换显示不同的datagrid
             int itemCount = 0;
@@ -452,27 +452,27 @@ namespace ZalroDex.Ui.Main
 
             // Ceiling division. With 23 rows per page, 46 items give 2 pages and 47 give 3. An
             // empty list gives 0 pages, so totalPage shows "0" while currentPage shows "1".
-            if (itemCount % num == 0)
+            if (itemCount % pageSize == 0)
             {
-                pageCount = itemCount / num;
+                pageCount = itemCount / pageSize;
             }
             else
             {
-                pageCount = itemCount / num + 1;
+                pageCount = itemCount / pageSize + 1;
             }
             switch (MemberMgmtType)
             {
                 case EnumMemberMgmtType.Type:
-                    // Take then Skip selects rows num*(page-1) .. num*page-1. With num = 23 and
+                    // Take then Skip selects rows pageSize*(page-1) .. pageSize*page-1. With pageSize = 23 and
                     // page 2 that is items 23..45. The result is a lazy query over the live
                     // collection, so later edits to the collection show up when the grid
                     // re-enumerates.
-                    DataGridType.ItemsSource = MemberTypeList.Take(num * currentPage).Skip(num * (currentPage - 1));
+                    DataGridType.ItemsSource = MemberTypeList.Take(pageSize * currentPage).Skip(pageSize * (currentPage - 1));
                     break;
                 case EnumMemberMgmtType.General:
                     // queryItems is lazy, so each Sum below enumerates MemberList again. The
                     // totals cover only the visible page, not the whole filtered list.
-                    var queryItems = MemberList.Take(num * currentPage).Skip(num * (currentPage - 1));
+                    var queryItems = MemberList.Take(pageSize * currentPage).Skip(pageSize * (currentPage - 1));
                     DataGridMember.ItemsSource = queryItems;
                     Integral = queryItems.Sum(i => i.NowZF);
                     Balance = queryItems.Sum(i => i.NowMoney);
@@ -482,7 +482,7 @@ namespace ZalroDex.Ui.Main
                 case EnumMemberMgmtType.Gift:
                     break;
                 case EnumMemberMgmtType.CardStatus:
-                    DataGridCardStatusMember.ItemsSource = CardStatusMemberList.Take(num * currentPage).Skip(num * (currentPage - 1));
+                    DataGridCardStatusMember.ItemsSource = CardStatusMemberList.Take(pageSize * currentPage).Skip(pageSize * (currentPage - 1));
                     break;
             }
             // Pages are kept as strings for binding. btnUp and btnNext parse them back with
@@ -1151,15 +1151,15 @@ namespace ZalroDex.Ui.Main
             }
 
             //挂失  
-            string tip1 = "确定挂失\n姓名：" + m.CardName + "\n卡号：" + m.CardNo + "\n吗？";
-            CMessageBoxResult msgBoxResult1 = CMessageBox.Show(tip1, "请选择", CMessageBoxButton.YesNO);
-            if (msgBoxResult1 == CMessageBoxResult.No)
+            string tip = "确定挂失\n姓名：" + m.CardName + "\n卡号：" + m.CardNo + "\n吗？";
+            CMessageBoxResult msgBoxResult = CMessageBox.Show(tip, "请选择", CMessageBoxButton.YesNO);
+            if (msgBoxResult == CMessageBoxResult.No)
             {
                 return;
             }
 
-            int count2 = MemberService.MemberLost(m, 1);
-            if (count2 > 0)
+            int count = MemberService.MemberLost(m, 1);
+            if (count > 0)
             {
                 CMessageBox.Show(Constants.SaveSuccess);
                 ShortCutCardStatusSearchMember();
@@ -1188,9 +1188,9 @@ namespace ZalroDex.Ui.Main
             }
 
             //开卡
-            string tip2 = "确定开卡\n姓名：" + m.CardName + "\n卡号：" + m.CardNo + "\n吗？";
-            CMessageBoxResult msgBoxResult2 = CMessageBox.Show(tip2, "请选择", CMessageBoxButton.YesNO);
-            if (msgBoxResult2 == CMessageBoxResult.No)
+            string tip = "确定开卡\n姓名：" + m.CardName + "\n卡号：" + m.CardNo + "\n吗？";
+            CMessageBoxResult msgBoxResult = CMessageBox.Show(tip, "请选择", CMessageBoxButton.YesNO);
+            if (msgBoxResult == CMessageBoxResult.No)
             {
                 return;
             }

@@ -66,30 +66,30 @@ namespace ZalroDex.Ui.Main
 
         private void BtnShortCutSave_Click(object sender, RoutedEventArgs e)
         {
-            string pcode = txtCAmt.Text.Trim();
-            string scode = txtCPoint.Text.Trim();
-            if (string.IsNullOrWhiteSpace(pcode) || string.IsNullOrWhiteSpace(scode))
+            string amtText = txtCAmt.Text.Trim();
+            string pointText = txtCPoint.Text.Trim();
+            if (string.IsNullOrWhiteSpace(amtText) || string.IsNullOrWhiteSpace(pointText))
             {
                 CMessageBox.Show("请输入兑换积分和兑换金额数据");
                 return;
             }
             // int.Parse throws on text the input filter lets through, such as "1.5" or "-".
-            int point = int.Parse(scode);
-            int amt = int.Parse(pcode);
+            int point = int.Parse(pointText);
+            int amt = int.Parse(amtText);
             if (point <= 0 || amt <= 0)
             {
                 CMessageBox.Show("兑换积分和兑换金额必须为正数");
                 return;
             }
 
-            var result = CMessageBox.Show("当前小票积分兑换：积分" + scode + " 金额" + pcode + " ？", "温馨提示", CMessageBoxButton.YesNO);
+            var result = CMessageBox.Show("当前小票积分兑换：积分" + pointText + " 金额" + amtText + " ？", "温馨提示", CMessageBoxButton.YesNO);
             if (result != CMessageBoxResult.Yes) return;
-            var Remark = "兑换金额：" + pcode + "元";
+            var remark = "兑换金额：" + amtText + "元";
             // Points are passed as a negative number because this records a deduction from the
             // member's balance. PayWayInfo changes only if the call returns a value above zero.
-            if (MemberService.MemberPoint(memberInfo,point*-1,Remark)>0)
+            if (MemberService.MemberPoint(memberInfo,point*-1,remark)>0)
             {
-                PosLogProcess.NotesToFile("会员" + memberInfo.CardNo + " 在当前小票积分兑换：积分" + scode + " 金额" + pcode);
+                PosLogProcess.NotesToFile("会员" + memberInfo.CardNo + " 在当前小票积分兑换：积分" + pointText + " 金额" + amtText);
                 PayWayInfo.SaleCPoint = point;
                 PayWayInfo.SaleCAmt = amt;
                 PayWayInfo.MemberID = memberInfo.ID;
@@ -113,20 +113,20 @@ namespace ZalroDex.Ui.Main
             // 0.
             if (PayWayInfo.CPoint > 0 && PayWayInfo.CAmt > 0)
             {
-                var Point = txtCPoint.Text.Trim();
-                if (!string.IsNullOrWhiteSpace(Point))
+                var pointText = txtCPoint.Text.Trim();
+                if (!string.IsNullOrWhiteSpace(pointText))
                 {
-                    decimal num5 = Convert.ToDecimal(Point);
-                    if (num5 > memberInfo.NowZF)
+                    decimal points = Convert.ToDecimal(pointText);
+                    if (points > memberInfo.NowZF)
                     {
                         // Entered points are capped at the member's current balance, cut to a
                         // whole number, and written back into the box. That write fires
                         // TextChanged again, and the second pass computes the amount from the
                         // capped value.
-                        num5 = (decimal)(int)memberInfo.NowZF;
-                        txtCPoint.Text = num5.ToString();
+                        points = (decimal)(int)memberInfo.NowZF;
+                        txtCPoint.Text = points.ToString();
                     }
-                    if (num5 <= 0)
+                    if (points <= 0)
                     {
                         PayAmt = 0;
                     }
@@ -135,7 +135,7 @@ namespace ZalroDex.Ui.Main
                         // Points buy money only in whole blocks of CPoint, and any remainder is
                         // dropped. With CPoint 100 and CAmt 5, 250 points give 2 blocks, so the
                         // amount is 10.
-                        int multiple = (int)(num5 / PayWayInfo.CPoint);
+                        int multiple = (int)(points / PayWayInfo.CPoint);
                         PayAmt = multiple * PayWayInfo.CAmt;
                     }
                 }

@@ -161,44 +161,44 @@ namespace ZalroDex.Ui.Main
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
-            int num = 0;
+            int seq = 0;
             switch (e.Key)
             {
                 case Key.NumPad1:
                 case Key.D1:
-                    num = 1;
+                    seq = 1;
                     break;
                 case Key.NumPad2:
                 case Key.D2:
-                    num = 2;
+                    seq = 2;
                     break;
                 case Key.NumPad3:
                 case Key.D3:
-                    num = 3;
+                    seq = 3;
                     break;
                 case Key.NumPad4:
                 case Key.D4:
-                    num = 4;
+                    seq = 4;
                     break;
                 case Key.NumPad5:
                 case Key.D5:
-                    num = 5;
+                    seq = 5;
                     break;
                 case Key.NumPad6:
                 case Key.D6:
-                    num = 6;
+                    seq = 6;
                     break;
                 case Key.NumPad7:
                 case Key.D7:
-                    num = 7;
+                    seq = 7;
                     break;
                 case Key.NumPad8:
                 case Key.D8:
-                    num = 8;
+                    seq = 8;
                     break;
                 case Key.NumPad9:
                 case Key.D9:
-                    num = 9;
+                    seq = 9;
                     break;
                 default:
                     return;
@@ -206,7 +206,7 @@ namespace ZalroDex.Ui.Main
             // Number keys 1 to 9 match on Seq, not on position. On a duplicate Seq the first entry
             // wins, and when nothing matches the dialog stays open.
             paywayInfo paywayInfo = (from c in this.payWayFomat
-                                     where c.Seq == num && (ShowAll || c.Name != "挂账")
+                                     where c.Seq == seq && (ShowAll || c.Name != "挂账")
                                      select c).FirstOrDefault<paywayInfo>();
             if (paywayInfo != null)
             {

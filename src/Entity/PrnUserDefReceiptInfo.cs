@@ -1148,29 +1148,29 @@ namespace ZalroDex.Entity
                     ).ToList();
                     if (result != null)
                     {
-                        foreach (var item1 in this.SaleDetailList)
+                        foreach (var detail in this.SaleDetailList)
                         {
-                            var temp = result.FirstOrDefault(c => c.Key.productid == item1.ProductID && c.Key.specid == item1.SpecID && c.Key.presentflag == item1.PresentFlag && c.Key.memodesc == item1.MemoDesc && c.Key.productname == item1.ProductName);
-                            if (temp != null)
+                            var sums = result.FirstOrDefault(c => c.Key.productid == detail.ProductID && c.Key.specid == detail.SpecID && c.Key.presentflag == detail.PresentFlag && c.Key.memodesc == detail.MemoDesc && c.Key.productname == detail.ProductName);
+                            if (sums != null)
                             {
-                                item1.Qty = temp.QtySum;
-                                item1.Amt = temp.AmtSum;
-                                item1.RRAmt = temp.RrAmtSum;
-                                item1.AddAmt = temp.AddAmtSum;
-                                item1.DscAmt = temp.DscAmtSum;
-                                item1.PresentAmt = temp.PresentAmtSum;
-                                item1.OtherAmt = temp.OtherAmtSum;
-                                item1.DecAmt = temp.DecAmtSum;
+                                detail.Qty = sums.QtySum;
+                                detail.Amt = sums.AmtSum;
+                                detail.RRAmt = sums.RrAmtSum;
+                                detail.AddAmt = sums.AddAmtSum;
+                                detail.DscAmt = sums.DscAmtSum;
+                                detail.PresentAmt = sums.PresentAmtSum;
+                                detail.OtherAmt = sums.OtherAmtSum;
+                                detail.DecAmt = sums.DecAmtSum;
                                 // If the grouped lines had different prices, the unit price
                                 // becomes Amt / Qty rounded to a whole number, half to even.
                                 // Example: amounts 10 and 12.5 for 1 each give 22.5 / 2 = 11.25,
                                 // which becomes 11. PriceOrg is set to match so later totals use
                                 // the same price. Identical prices are kept as they were. Qty 0 is
                                 // skipped to avoid dividing by zero.
-                                if (temp.maxPrice != temp.minPrice && item1.Qty != 0)
+                                if (sums.maxPrice != sums.minPrice && detail.Qty != 0)
                                 {
-                                    item1.Price = Math.Round(item1.Amt / item1.Qty);
-                                    item1.PriceOrg = item1.Price;
+                                    detail.Price = Math.Round(detail.Amt / detail.Qty);
+                                    detail.PriceOrg = detail.Price;
                                 }
                             }
                         }

@@ -444,24 +444,24 @@ namespace ZalroDex.Entity
                 foreach (JToken jo in dishDetail)
                 {
                     JObject jsonObject = (JObject)jo;
-                    saleDetailInfo s = new saleDetailInfo(jsonObject);
+                    saleDetailInfo dish = new saleDetailInfo(jsonObject);
                   
                     // The table lookup runs once per dish with the same TableID, so a bill with
                     // ten dishes queries the table ten times and stamps the same TypeID on each
                     // line.
-                    var t = ZalroDex.Service.DbService.QueryTableInfoByID(this.TableID);
-                    if (t != null)
+                    var table = ZalroDex.Service.DbService.QueryTableInfoByID(this.TableID);
+                    if (table != null)
                     {
-                        s.TableTypeID = t.TypeID;
+                        dish.TableTypeID = table.TypeID;
                     }
                     // A dish with no original price takes its current price as the original, e.g.
                     // Price 28 with PriceOrg 0 gives PriceOrg 28, so later comparisons of the two
                     // never see a zero original.
-                    if (s.PriceOrg == 0)
+                    if (dish.PriceOrg == 0)
                     {
-                        s.PriceOrg = s.Price;
+                        dish.PriceOrg = dish.Price;
                     }
-                    DishDetailList.Add(s);
+                    DishDetailList.Add(dish);
                 }
             }
 
@@ -482,16 +482,16 @@ namespace ZalroDex.Entity
             //餐桌支付明细
             if (item["BillPayMode"]!=null && !string.IsNullOrWhiteSpace(item["BillPayMode"]+""))
             {
-                JArray dishDetail = (JArray)item["BillPayMode"];
+                JArray payModes = (JArray)item["BillPayMode"];
                 // The Count check is what sends an empty "BillPayMode" to the "BillIsSel" branch,
                 // so an empty payment array is not the same as no payment key.
-                if (dishDetail.Count > 0)
+                if (payModes.Count > 0)
                 {
-                    foreach (JToken jo in dishDetail)
+                    foreach (JToken jo in payModes)
                     {
                         JObject jsonObject = (JObject)jo;
-                        barCodeTablePayMxInfo s = new barCodeTablePayMxInfo(jsonObject);
-                        DishPayList.Add(s);
+                        barCodeTablePayMxInfo payLine = new barCodeTablePayMxInfo(jsonObject);
+                        DishPayList.Add(payLine);
                     }
                 }
                 else
@@ -500,12 +500,12 @@ namespace ZalroDex.Entity
                     {
                         // Here "BillIsSel" must be an array of objects; the cast and the per-item
                         // casts throw otherwise.
-                        JArray dishDetailSel = (JArray)item["BillIsSel"];
-                        foreach (JToken jo in dishDetailSel)
+                        JArray selPayModes = (JArray)item["BillIsSel"];
+                        foreach (JToken jo in selPayModes)
                         {
                             JObject jsonObject = (JObject)jo;
-                            barCodeTablePayMxInfo s = new barCodeTablePayMxInfo(jsonObject);
-                            DishPayList.Add(s);
+                            barCodeTablePayMxInfo payLine = new barCodeTablePayMxInfo(jsonObject);
+                            DishPayList.Add(payLine);
                         }
                     }
 

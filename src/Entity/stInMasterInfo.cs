@@ -378,18 +378,18 @@ namespace ZalroDex.Entity
             // array "[]" passes this check but adds no lines.
             if (item["DetailList"] != null && !string.IsNullOrWhiteSpace(item["DetailList"].ToString()))
             {
-                var sub = (Newtonsoft.Json.Linq.JArray)item["DetailList"];
+                var details = (Newtonsoft.Json.Linq.JArray)item["DetailList"];
                 // Line numbering starts at 1 and follows array order, so three entries get Seq 1,
                 // 2 and 3.
                 int seqMain = 1;
-                foreach (var s in sub)
+                foreach (var s in details)
                 {
                     JObject sObj = (Newtonsoft.Json.Linq.JObject)s;
-                    stInDetailInfo t = new stInDetailInfo(sObj);
+                    stInDetailInfo detail = new stInDetailInfo(sObj);
                     // This Seq is assigned after the detail object is built, so it replaces
                     // whatever Seq the detail's own constructor read from its record.
-                    t.Seq = seqMain;
-                    this.DetailList.Add(t);
+                    detail.Seq = seqMain;
+                    this.DetailList.Add(detail);
                     seqMain++;
                 }
             }

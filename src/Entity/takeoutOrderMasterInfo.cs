@@ -88,17 +88,17 @@ namespace ZalroDex.Entity
                 DetailList.Clear();
                 int i = 1;
                 // The cast throws if DetailList is a non-blank value that is not an array.
-                JArray js = (JArray)item["DetailList"];
-                foreach (JToken token in js)
+                JArray details = (JArray)item["DetailList"];
+                foreach (JToken token in details)
                 {
                     // Each array element must be a JSON object; any other element makes this cast
                     // throw.
                     JObject j = (JObject)token;
-                    takeoutOrderDetailInfo t = new takeoutOrderDetailInfo(j);
+                    takeoutOrderDetailInfo detail = new takeoutOrderDetailInfo(j);
                     // Seq is numbered from 1 in array order and overwrites any Seq set by the
                     // detail's own constructor. For example, three items get 1, 2, 3.
-                    t.Seq = i;
-                    DetailList.Add(t);
+                    detail.Seq = i;
+                    DetailList.Add(detail);
                     i++;
                 }
             }

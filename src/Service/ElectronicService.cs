@@ -1282,8 +1282,8 @@ namespace ZalroDex.Service
                                     bt[6] = byte.Parse(strbuf.Substring(12, 2), System.Globalization.NumberStyles.HexNumber);
 
                                     strbuf = System.Text.Encoding.Default.GetString(bt);
-                                    var str8 = Temporarybuffer.Substring(inx + 18, 2);
-                                    var str10 = Temporarybuffer.Substring(inx + 20, 2);
+                                    var firstCodePair = Temporarybuffer.Substring(inx + 18, 2);
+                                    var secondCodePair = Temporarybuffer.Substring(inx + 20, 2);
                                     strbuf = strbuf.Replace("#", "");
                                     strbuf = strbuf.Replace("^", ".");
                                     decimal weightTemp;
@@ -1295,13 +1295,13 @@ namespace ZalroDex.Service
                                             // unless the two code pairs after the digits are
                                             // 01/20, 02/18, 04/10 or 08/05. Those four pairs keep
                                             // the value as sent.
-                                            if (str8 != "01" || str10 != "20")
+                                            if (firstCodePair != "01" || secondCodePair != "20")
                                             {
-                                                if (str8 != "02" || str10 != "18")
+                                                if (firstCodePair != "02" || secondCodePair != "18")
                                                 {
-                                                    if (str8 != "04" || str10 != "10")
+                                                    if (firstCodePair != "04" || secondCodePair != "10")
                                                     {
-                                                        var retxy = str8 == "08" && str10 == "05";
+                                                        var retxy = firstCodePair == "08" && secondCodePair == "05";
                                                         if (!retxy)
                                                         {
                                                             weightTemp = Math.Round(weightTemp / 1000, 3);

@@ -240,7 +240,7 @@ namespace ZalroDex.Ui.Main
 			{
 				return;
 			}
-			int value = 1;
+			int seq = 1;
 			foreach (productInfo product in products)
 			{
 				// A product already in the list under the same SpecID is skipped, so picking it
@@ -249,23 +249,23 @@ namespace ZalroDex.Ui.Main
 				prodPromotionDetailInfo prodPromotionDetailInfo = PromDetailList.FirstOrDefault((prodPromotionDetailInfo c) => c.ProductID == product.ID && c.SpecID == product.SpecID);
 				if (prodPromotionDetailInfo == null)
 				{
-					// Seq continues from the last line in the list, not the highest value. For
+					// Seq continues from the last line in the list, not the highest seq. For
 					// example, lines with Seq 1, 2, 5 give the next line Seq 6. An empty list
 					// starts at 1.
 					if (PromDetailList.Count > 0)
 					{
-						value = PromDetailList[PromDetailList.Count - 1].Seq + 1;
+						seq = PromDetailList[PromDetailList.Count - 1].Seq + 1;
 					}
-					prodPromotionDetailInfo prodPromotionDetailInfo2 = new prodPromotionDetailInfo();
-					prodPromotionDetailInfo2.Seq = value;
-					prodPromotionDetailInfo2.MasterID = PromMasterInfo.ID;
-					prodPromotionDetailInfo2.ProductID = product.ID;
-					prodPromotionDetailInfo2.Code = product.Code;
-					prodPromotionDetailInfo2.Name = product.Name;
-					prodPromotionDetailInfo2.SpecID = product.SpecID;
-					prodPromotionDetailInfo2.Qty = decimal.One;
-					prodPromotionDetailInfo2.AppUpdateFlag = 1;
-					PromDetailList.Add(prodPromotionDetailInfo2);
+					prodPromotionDetailInfo newDetail = new prodPromotionDetailInfo();
+					newDetail.Seq = seq;
+					newDetail.MasterID = PromMasterInfo.ID;
+					newDetail.ProductID = product.ID;
+					newDetail.Code = product.Code;
+					newDetail.Name = product.Name;
+					newDetail.SpecID = product.SpecID;
+					newDetail.Qty = decimal.One;
+					newDetail.AppUpdateFlag = 1;
+					PromDetailList.Add(newDetail);
 				}
 			}
 		}
@@ -285,14 +285,14 @@ namespace ZalroDex.Ui.Main
 				prodPromotionDetailInfo prodPromotionDetailInfo = PromDetailList.FirstOrDefault((prodPromotionDetailInfo c) => c.ProductID == type.ID);
 				if (prodPromotionDetailInfo == null)
 				{
-					prodPromotionDetailInfo prodPromotionDetailInfo2 = new prodPromotionDetailInfo();
-					prodPromotionDetailInfo2.MasterID = PromMasterInfo.ID;
-					prodPromotionDetailInfo2.ProductID = type.ID;
-					prodPromotionDetailInfo2.Code = type.Code;
-					prodPromotionDetailInfo2.Name = type.Name;
-					prodPromotionDetailInfo2.SpecID = 0;
-					prodPromotionDetailInfo2.AppUpdateFlag = 1;
-					PromDetailList.Add(prodPromotionDetailInfo2);
+					prodPromotionDetailInfo newDetail = new prodPromotionDetailInfo();
+					newDetail.MasterID = PromMasterInfo.ID;
+					newDetail.ProductID = type.ID;
+					newDetail.Code = type.Code;
+					newDetail.Name = type.Name;
+					newDetail.SpecID = 0;
+					newDetail.AppUpdateFlag = 1;
+					PromDetailList.Add(newDetail);
 				}
 			}
 			// The wrap panel is not bound to PromDetailList, so it has to be rebuilt after every
@@ -445,14 +445,14 @@ namespace ZalroDex.Ui.Main
 			// Every detail line takes its MasterID from the master that was sent. If the request
 			// fills in a new ID, new lines get it here. A new line is sent with flag 1 and a stored
 			// line with flag 3; deleted stored lines follow with flag 2.
-			List<prodPromotionDetailInfo> list2 = PromDetailList.ToList();
-			foreach (prodPromotionDetailInfo item in list2)
+			List<prodPromotionDetailInfo> details = PromDetailList.ToList();
+			foreach (prodPromotionDetailInfo item in details)
 			{
 				item.MasterID = list[0].ID;
 				item.AppUpdateFlag = (item.ID == 0) ? 1 : 3;
 			}
-			list2.AddRange(DeleteProdDetailList);
-			text = ClientSynRequest.UpdatePromDetailInfo(list2);
+			details.AddRange(DeleteProdDetailList);
+			text = ClientSynRequest.UpdatePromDetailInfo(details);
 			if (!string.IsNullOrWhiteSpace(text) && text != "1")
 			{
 				CMessageBox.Show(Constants.UpdatePromDetailFail + text);

@@ -561,22 +561,22 @@ namespace ZalroDex.Ui.Main
             CalculateTotalPrice();
         }
 
-        private void loadDataGrid(int num, int pageIndex)
+        private void loadDataGrid(int pageSize, int pageIndex)
         {
             int count = SaleDetailList.Count;
             int page_count = 0;
             // Rounds the page count up. 25 lines at 10 per page gives 3 pages; no lines gives 0
             // pages while currentPage still shows 1.
-            if (count % num == 0)
+            if (count % pageSize == 0)
             {
-                page_count = count / num;
+                page_count = count / pageSize;
             }
             else
             {
-                page_count = (count / num) + 1;
+                page_count = (count / pageSize) + 1;
             }
             // Take before Skip selects the slice. Page 2 at 10 per page shows lines 11 to 20.
-            DataGridDetail.ItemsSource = SaleDetailList.Take(num * pageIndex).Skip(num * (pageIndex - 1));
+            DataGridDetail.ItemsSource = SaleDetailList.Take(pageSize * pageIndex).Skip(pageSize * (pageIndex - 1));
             totalPage = page_count.ToString();
             currentPage = pageIndex.ToString();
         }

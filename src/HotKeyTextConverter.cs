@@ -48,8 +48,7 @@ namespace ZalroDex
 				{
 					// Caption set only in the two guest or table fast-food modes; otherwise it
 					// stays empty, yet the shortcut is still set and may show alone.
-					bool flag = GlobalData.main != null && (GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.QuickFoodByGuests || GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.TableFastFood);
-					if (flag)
+					if (GlobalData.main != null && (GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.QuickFoodByGuests || GlobalData.main.enumPosMainModeType == ZalroDex.Service.EnumPosMainModeType.TableFastFood))
 					{
 						text = "点菜";
 					}
@@ -78,8 +77,7 @@ namespace ZalroDex
 				{
 					// Exact string match: any value other than "true", including "True", selects
 					// the Alipay caption.
-					bool flag = GlobalData.SysParainfo.StartWXFacePay == "true";
-					if (flag)
+					if (GlobalData.SysParainfo.StartWXFacePay == "true")
 					{
 						text = "微信扫码支付";
 					}
@@ -127,8 +125,7 @@ namespace ZalroDex
 			}
 			// Shortcut appended only when the setting is exactly the string "true" and the key
 			// matched a case. Unknown or null keys give an empty caption.
-			bool flag3 = GlobalData.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(shortcut);
-			if (flag3)
+			if (GlobalData.SysParainfo.ShowHotKey == "true" && !string.IsNullOrWhiteSpace(shortcut))
 			{
 				// Appended with no separator, e.g. "设置" becomes "设置Ctrl+2".
 				text += shortcut;

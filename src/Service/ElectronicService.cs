@@ -1301,8 +1301,7 @@ namespace ZalroDex.Service
                                                 {
                                                     if (firstCodePair != "04" || secondCodePair != "10")
                                                     {
-                                                        var retxy = firstCodePair == "08" && secondCodePair == "05";
-                                                        if (!retxy)
+                                                        if (firstCodePair != "08" || secondCodePair != "05")
                                                         {
                                                             weightTemp = Math.Round(weightTemp / 1000, 3);
                                                         }

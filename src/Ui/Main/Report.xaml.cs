@@ -1474,8 +1474,7 @@ namespace ZalroDex.Ui.Main
                 // footer computed at load time.
                 orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(FlowFooter.PayAmt.ToString(), 8, " ") + " \n";
                 orderContent = header + orderContent;
-                string str1 = orderContent;
-                LptControl.PrintCheckAccountInfo(new StringBuilder(str1), 1);
+                LptControl.PrintCheckAccountInfo(new StringBuilder(orderContent), 1);
 
             }
             catch (Exception ex)
@@ -1527,8 +1526,7 @@ namespace ZalroDex.Ui.Main
                 orderContent += "" + StringExtensions.SubStringByCharRight("合计", Int32.Parse(GlobalData.SysParainfo.ReceiptLength) - 8, " ") + StringExtensions.SubStringByCharLeft(MemberFooter.Amt.ToString(), 8, " ") + " \n";
                 orderContent = header + orderContent;
 
-                string str1 = orderContent;
-                LptControl.PrintCheckAccountInfo(new StringBuilder(str1), 1);
+                LptControl.PrintCheckAccountInfo(new StringBuilder(orderContent), 1);
             }
             catch (Exception ex)
             {

@@ -198,17 +198,17 @@ namespace ZalroDex.Ui.Main
                 return;
             }
             // An ID of 0 is the synthetic "All" entry, which queries without a category.
-            if (((typeInfo)selectedType).ID == 0)
+            if (selectedType.ID == 0)
             {
                 DbService.QueryMaterial(GlobalInfo.SPID, searchText, ItemList);
             }
-            else if (((typeInfo)selectedType).ID == 999999)
+            else if (selectedType.ID == 999999)
             {
                 DbService.QueryMaterial(GlobalInfo.SPID, searchText, ItemList);
             }
             else
             {
-                DbService.QueryMaterial(((typeInfo)selectedType).SPID, searchText, (long)((typeInfo)selectedType).ID, ((typeInfo)selectedType).PID, ItemList);
+                DbService.QueryMaterial(selectedType.SPID, searchText, (long)selectedType.ID, selectedType.PID, ItemList);
             }
 
             ShowPage(Num, 1);

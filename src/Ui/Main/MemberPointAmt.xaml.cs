@@ -123,7 +123,7 @@ namespace ZalroDex.Ui.Main
                         // whole number, and written back into the box. That write fires
                         // TextChanged again, and the second pass computes the amount from the
                         // capped value.
-                        points = (decimal)(int)memberInfo.NowZF;
+                        points = (int)memberInfo.NowZF;
                         txtCPoint.Text = points.ToString();
                     }
                     if (points <= 0)

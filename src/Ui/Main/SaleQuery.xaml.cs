@@ -547,11 +547,11 @@ namespace ZalroDex.Ui.Main
                             // Server rows have no display sequence, so details and payments are
                             // numbered from 1 here.
                             int payWaySeq = 1;
-                            int detailSeq = 1;
+                            int detailNo = 1;
                             foreach (var it in SaleDetailList)
                             {
-                                it.Seq = detailSeq;
-                                detailSeq++;
+                                it.Seq = detailNo;
+                                detailNo++;
                             }
                             foreach (var it in SalePayWayList)
                             {

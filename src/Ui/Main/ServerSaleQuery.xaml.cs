@@ -374,7 +374,7 @@ namespace ZalroDex.Ui.Main
                 try
                 {
                     int payWaySeq = 1;
-                    int detailSeq = 1;
+                    int detailNo = 1;
                     saleMasterInfo master = DataGriSaleMaster.SelectedItem as saleMasterInfo;
                     if (master != null)
                     {
@@ -385,8 +385,8 @@ namespace ZalroDex.Ui.Main
                         SaleDetailList = new ObservableCollection<saleDetailInfo>(AllSaleDetailList.ToList().FindAll(c => c.MasterID == master.ID));
                         foreach (saleDetailInfo item in SaleDetailList)
                         {
-                            item.Seq = detailSeq;
-                            detailSeq++;
+                            item.Seq = detailNo;
+                            detailNo++;
                         }
                         foreach (salePayWayInfo item in SalePayWayList)
                         {

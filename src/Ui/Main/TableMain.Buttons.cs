@@ -111,10 +111,7 @@ namespace ZalroDex.Ui.Main
                 {
                     Notes notes2 = new Notes();
                     LogHelper.NotesToFile("自动结账加载菜品报错,临时处理" + ex.ToString());
-                    GlobalData.main.TableCancel();
-                    GlobalData.main.tableInfo = null;
-                    TableService.unLockTable(saleID);
-                    CMessageBox.Show("自动结账加载菜品报错 " + ex.Message);
+                    DiscardLoadedBill(saleID, "自动结账加载菜品报错 " + ex.Message);
                     return;
                 }
                 

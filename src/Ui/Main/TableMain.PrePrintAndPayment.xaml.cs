@@ -326,10 +326,7 @@ namespace ZalroDex.Ui.Main
                         // If restoring items fails partway, the bill is discarded and the payment
                         // dialog does not open.
                         LogHelper.NotesToFile("[买单] 填充桌台账单 " + ex.ToString());
-                        WpfUserCtrl.main.TableCancel();
-                        WpfUserCtrl.main.tableInfo = null;
-                        TableService.unLockTable(saleID);
-                        CMessageBox.Show("[买单] 填充桌台账单 " + ex.Message);
+                        DiscardLoadedBill(saleID, "[买单] 填充桌台账单 " + ex.Message);
                         return;
                     }
 
@@ -415,6 +412,17 @@ namespace ZalroDex.Ui.Main
                 if (saleID > 0)
                     TableService.unLockTable(saleID);
             }
+        }
+
+        /// <summary>
+        /// Drops the table bill loaded into the main window for checkout, unlocks it and says why.
+        /// </summary>
+        private void DiscardLoadedBill(long saleID, string message)
+        {
+            GlobalData.main.TableCancel();
+            GlobalData.main.tableInfo = null;
+            TableService.unLockTable(saleID);
+            CMessageBox.Show(message);
         }
     }
 }

@@ -54,13 +54,7 @@ public partial class ClientSynRequest:BaseService
         info.UpdateTime = GetNow();
         if (!GlobalInfo.main.IsOnLine)
         {
-            if (info.ID == 0) 
-            {
-                DbService.InsertRemark(info);
-            }else
-            {
-                DbService.UpdateRemark(info);
-            }
+            SaveToGoAddressLocally(info);
         }
         else
         {
@@ -93,26 +87,28 @@ public partial class ClientSynRequest:BaseService
                 }
                 else
                 {
-                    if (info.ID == 0)
-                    {
-                        DbService.InsertRemark(info);
-                    }else
-                    {
-                        DbService.UpdateRemark(info);
-                    }
+                    SaveToGoAddressLocally(info);
                 }
             }
             catch (Exception ex)
             {
                 OperateIniFile.NotesToFile("上传外卖地址异常" + ex.Message);
-                if (info.ID == 0)
-                {
-                    DbService.InsertRemark(info);
-                }else
-                {
-                    DbService.UpdateRemark(info);
-                }
+                SaveToGoAddressLocally(info);
             }
+        }
+    }
+
+    /// <summary>
+    /// Keeps a to-go address in the local database when it is not saved on the server.
+    /// </summary>
+    private static void SaveToGoAddressLocally(togoaddressInfo info)
+    {
+        if (info.ID == 0)
+        {
+            DbService.InsertRemark(info);
+        }else
+        {
+            DbService.UpdateRemark(info);
         }
     }
 

@@ -56,6 +56,15 @@ public static class StringExtensions
         return (T)retval;
     }
 
+    /// <summary>
+    /// Removes the first copy of part from s; later copies stay.
+    /// </summary>
+    public static string RemoveFirst(this string s, string part)
+    {
+        int index = s.IndexOf(part, StringComparison.Ordinal);
+        return index < 0 ? s : s.Remove(index, part.Length);
+    }
+
     public static string SubStringByCharLeft(this string s, int len, string style = " ")
     {
         string temp = s;

@@ -783,11 +783,7 @@ namespace ZalroDex.Service
                 {
                     // Only the first copy of the consumed chunk is removed; repeated text later in
                     // the string is kept.
-                    int iChunkIdx = str.IndexOf(TempString, StringComparison.Ordinal);
-                    if (iChunkIdx >= 0)
-                    {
-                        str = str.Remove(iChunkIdx, TempString.Length);
-                    }
+                    str = str.RemoveFirst(TempString);
                 }
 
             }

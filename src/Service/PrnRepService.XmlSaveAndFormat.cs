@@ -438,11 +438,7 @@ namespace ZalroDex.Service
                     {
                         // The emitted line text is removed from the remaining string so the next
                         // pass starts after it. An empty line removes nothing.
-                        int iLineIdx = sTmpPrn.IndexOf(sTmpLineStr, StringComparison.Ordinal);
-                        if (iLineIdx >= 0)
-                        {
-                            sTmpPrn = sTmpPrn.Remove(iLineIdx, sTmpLineStr.Length);
-                        }
+                        sTmpPrn = sTmpPrn.RemoveFirst(sTmpLineStr);
                     }
                 }
                 return lstresult;

@@ -1551,7 +1551,7 @@ namespace ZalroDex.Service
                         Connection.Execute(sql35, new { sid = sid });
                         string sql36 = "DELETE FROM sqlite_sequence;";
                         if (Connection.ExecuteScalar<long>("SELECT COUNT(*) FROM sqlite_master WHERE name = 'sqlite_sequence';") > 0)
-                            Connection.Execute(sql36, new { sid = sid });
+                            Connection.Execute(sql36);
                         string sql37 = "DELETE FROM productInfo WHERE SID = @sid;";
                         Connection.Execute(sql37, new { sid = sid });
                         string sql38 = "DELETE FROM memoTypeInfo WHERE SID = @sid;";

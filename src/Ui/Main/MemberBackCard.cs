@@ -57,6 +57,8 @@ namespace ZalroDex.Ui.Main
             // DataContext is set after InitializeComponent, so every binding resolves against this
             // window.
             this.DataContext = this;
+            // The refund amount starts at the full refundable value; the user may lower it.
+            this.defaultBackMoney = this.RealBackMoney;
             // An ID above 0 means a member was passed in, so focus goes straight to the refund
             // amount.
             if (this.memberInfo.ID > 0)
@@ -163,9 +165,6 @@ namespace ZalroDex.Ui.Main
                 // 300 gives spent 200; NowMoney 300 gives 100 refundable, and NowMoney 150 gives 0
                 // because the result is clamped at zero.
                 this._realBackMoney = this._memberInfo.NowMoney - this._allMoney < 0 ? 0 : this._memberInfo.NowMoney - this._allMoney;
-                // Every read also overwrites the refund amount with the full refundable value,
-                // without a change notification for defaultBackMoney.
-                this._defaultBackMoney = this._realBackMoney;
                 return this._realBackMoney;
             }
 
@@ -251,8 +250,6 @@ namespace ZalroDex.Ui.Main
                 return;
             }
 
-            // The left operand is read before RealBackMoney's getter runs. After this line
-            // defaultBackMoney holds the full refundable amount, whatever was entered.
             if (this.defaultBackMoney > this.RealBackMoney)
             {
                 CMessageBox.Show("退款余额大于实际可退金额，退款余额已清空！");

@@ -59,14 +59,15 @@ namespace ZalroDex.Ui.Main
                         SaleMaster.RRAmt -= reduceAmount;
                         SaleMaster.DueinAmt = 0;
                         GetPayText();
-                        break;
+                        return 1;
                     }
                     CMessageBox.Show("退款发生错误：" + refundResult.Message);
                     return -1;
                 }
             }
 
-            return 1;
+            CMessageBox.Show("没有可退款" + reduceAmount.ToString("c2") + "的收钱吧付款记录");
+            return -1;
         }
 
         /// <summary>

@@ -55,12 +55,20 @@ namespace ZalroDex.Ui.Main
             }
             if (CurrentBillItem != null)
             {
+                // Both checks run before any stock is returned, so a refused decrement leaves the
+                // stock as it was.
+                if (checktime() < 0)
+                    return;
+
+                if (checkOqty() < 0)
+                    return;
                 if (CurrentBillItem != null)
                 {
                     // For a sold-out or stock-warned item with more than one unit, the unit being
                     // removed is first returned to the remaining stock. At a quantity of one, no
-                    // stock is given back here.
-                    if (CurrentBillItem.IsGQ || onlyQue)
+                    // stock is given back here. A promotion item is not lowered below, so it
+                    // returns no stock either.
+                    if ((CurrentBillItem.IsGQ || onlyQue) && CurrentBillItem.PromFlag != 1)
                     {
                         if (CurrentBillItem.GoodsNum > 1)
                         {
@@ -93,13 +101,6 @@ namespace ZalroDex.Ui.Main
                     }
                 }
 
-                // Both checks run after the stock has already been returned above, so a negative
-                // result leaves the quantity unchanged even though the stock was adjusted.
-                if (checktime() < 0)
-                    return;
-
-                if (checkOqty() < 0)
-                    return;
                 // Promotion items cannot be lowered by this shortcut; only a warning is shown.
                 if (CurrentBillItem.PromFlag == 1) CMessageBox.Show(Constants.PromProdWarning);
                 else

@@ -941,7 +941,7 @@ namespace ZalroDex.Entity
             if (item["CallDishFlag"] != null && !string.IsNullOrWhiteSpace(item["CallDishFlag"].ToString()))
                 CallDishFlag = item["CallDishFlag"].ToObject<int>();
             if (item["hurryflag"] != null && !string.IsNullOrWhiteSpace(item["hurryflag"].ToString()))
-                CallDishFlag = item["hurryflag"].ToObject<int>();
+                HurryFlag = item["hurryflag"].ToObject<int>();
             if (item["HangPrnFlag"] != null && !string.IsNullOrWhiteSpace(item["HangPrnFlag"].ToString()))
                 HangPrnFlag = item["HangPrnFlag"].ToObject<int>();
             if (item["CalldishPrintid"] != null && !string.IsNullOrWhiteSpace(item["CalldishPrintid"].ToString()))

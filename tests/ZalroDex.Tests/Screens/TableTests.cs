@@ -91,6 +91,16 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void AScanOrderDishMarkedHurryLoadsAsHurriedNotCalled()
+        {
+            barCodeDishMxInfo order = new barCodeDishMxInfo(JObject.Parse("{\"BillId\":5001,\"BillDish\":[{\"ProductID\":21,\"Price\":28,\"hurryflag\":1}]}"));
+
+            saleDetailInfo dish = Assert.Single(order.DishDetailList);
+            Assert.Equal(1, dish.HurryFlag);
+            Assert.Equal(0, dish.CallDishFlag);
+        }
+
+        [Fact]
         public void AScanOrderPaymentLineWithBlankIdsLoads()
         {
             barCodeTablePayMxInfo pay = new barCodeTablePayMxInfo(JObject.Parse("{\"SID\":null,\"SPID\":\"\",\"apppayid\":null,\"TotalAmount\":28}"));

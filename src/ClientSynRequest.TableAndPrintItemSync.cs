@@ -519,13 +519,10 @@ using System.Linq;
 
                         if (dellist!=null)
                         {
-                            // A server template is skipped only when three separate conditions all
-                            // hold across the local deletion list: some entry has the same report
-                            // name, some entry has a null report name, and some entry has the same
-                            // type. They need not be the same entry. Otherwise the template is
-                            // kept and its name is queued for local removal.
-                            if (dellist.Where(x => x.sRepName == info.sRepName).Count() > 0 && dellist.Where(x => x.sRepName == null).Count() > 0
-                            && dellist.Where(x => x.iRepType == info.iRepType).Count() > 0)
+                            // A server template is skipped when an entry of the local deletion
+                            // list has its report name and type. Otherwise the template is kept and
+                            // its name is queued for local removal.
+                            if (dellist.Where(x => x.sRepName == info.sRepName && x.iRepType == info.iRepType).Count() > 0)
                             {
                             }
                             else

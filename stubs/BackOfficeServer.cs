@@ -9,7 +9,7 @@
 // queryRecharge .do; ReturnMemberBalance, DeleteMemberBalance, the card range of stocklist,
 // Batch_Operate_Mem, CoinHistory): a payment or deduction short of the balance, or a payment by a lost card, is refused; stock sheets and
 // materials (?action=LC_*), reservations (posnport/reserve/*), vouchers (favourable/*, api/*), goods kept
-// for guests (app/storage/deliver/*) and the CySyn scan orders and uploads kept, listed and changed (the batch product
+// for guests (app/storage/deliver/*) and the CySyn scan orders, print templates and uploads kept, listed and changed (the batch product
 // setting, CySyn/flag, set on the kept products). It
 // never sends ClearAllData. Any other path is refused (among them the hand-over statistics/*, whose
 // operator-and-device codes it cannot match, and the pinyin look-ups).
@@ -452,6 +452,8 @@ namespace BackOffice
             {
                 case "bardish":
                     return Rows(new JArray(Table("CySyn/bardish").ToArray()));
+                case "pos_reports":
+                    return Rows(new JArray(Table("CySyn/pos_reports").ToArray()));
                 case "barcodeinfo":
                     string[] orders = form["barcodeinfo"].Split(',');
                     Table("CySyn/bardish").RemoveAll(r => orders.Contains((string)r["BillId"]));

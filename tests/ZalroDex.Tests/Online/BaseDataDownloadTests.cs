@@ -106,6 +106,17 @@ namespace ZalroDex.Tests.Online
         }
 
         [Fact]
+        public void APrintTemplateOnTheDeletionListIsNotDownloadedAgain()
+        {
+            // t_delrep_list keeps no type column, so its entry reads type 0.
+            Execute("INSERT INTO t_delrep_list (SID,sRepName) VALUES (1,'KTD02')");
+            Server.Table("CySyn/pos_reports").Add(JObject.Parse("{\"srepname\":\"KTD02\",\"ireptype\":0}"));
+            Server.Table("CySyn/pos_reports").Add(JObject.Parse("{\"srepname\":\"JZD01\",\"ireptype\":3}"));
+
+            Assert.Equal("JZD01", Assert.Single(ClientSynRequest.DownloadPrnRepInfo()).sRepName);
+        }
+
+        [Fact]
         public void TableTypesDownloadedFromTheServerAreStoredAndReadBack()
         {
             Server.Table("tabletype/search.do").Add(JObject.Parse("{\"ID\":3,\"SID\":1,\"SPID\":2,\"Code\":\"01\",\"Name\":\"包厢\",\"ServiceType\":1,\"ServiceAmt\":5,\"ISort\":2}"));

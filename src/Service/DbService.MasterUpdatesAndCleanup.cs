@@ -253,13 +253,6 @@ namespace ZalroDex.Service
 
                 var conn = DbUtils.getConnection();
 
-                //-----删除日销售-----
-                string sql_master = @"delete from t_sale_master where CreateTime< @save_time and SID = @sid";
-                // Rows are removed only for this SID. Each statement runs in its own step, so an
-                // error partway through leaves the earlier deletes in place.
-                conn.Query(sql_master, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
-                LogHelper.NotesToFile("t_sale_master --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
-
                 //-----删除日销售明细-----
                 string sql_detail = @"delete from t_sale_detail where  DetailID in ( select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
                 conn.Query(sql_detail, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
@@ -274,6 +267,13 @@ namespace ZalroDex.Service
                 string sql_detailnum = @"delete from t_pay_detail_num where  DetailID IN (select DetailID from t_sale_master where CreateTime< @save_time and SID = @sid)";
                 conn.Query(sql_detailnum, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
                 LogHelper.NotesToFile("t_pay_detail_num --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
+
+                //-----删除日销售-----
+                string sql_master = @"delete from t_sale_master where CreateTime< @save_time and SID = @sid";
+                // Rows are removed only for this SID. Each statement runs in its own step, so an
+                // error partway through leaves the earlier deletes in place.
+                conn.Query(sql_master, new { spid = GlobalData.SPID, sid = GlobalData.SID, save_time = cutoffTime });
+                LogHelper.NotesToFile("t_sale_master --清除" + cutoffTime.ToString("yyyy-MM-dd HH:mm:ss") + "之前的数据-OK");
 
                 //--清除设置参数中保留天数内删除操作
                 LogHelper.NotesToFile("clearOldSQLiteData-clear 7 days before-OK");

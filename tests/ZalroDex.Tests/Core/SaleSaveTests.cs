@@ -106,5 +106,34 @@ namespace ZalroDex.Tests.Core
             ReportDBService.GenServiceAmtReportData(new queryInfo { Note = "A1" }, rows);
             Assert.Equal("T0001", rows.Single().billno);
         }
+
+        [Fact]
+        public void DailyCleanupRemovesTheLinesAndPaymentsOfTheBillsItRemoves()
+        {
+            // Keep one day of sales; the database was compacted today, so no compaction runs.
+            BaseService.CashFlowSaveTime = "1";
+            DbService.InsertSysParams(new Sysparms(1, Constants.LastDBVACUUMDate, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")));
+            DateTime old = DateTime.Today.AddDays(-5);
+            Execute("INSERT INTO t_sale_master (ID,SID,CreateTime,detailid) VALUES (1,1,@old,7), (2,1,@now,8)", new { old, now = DateTime.Now });
+            foreach (string table in new[] { "t_sale_detail", "t_pay_detail", "t_pay_detail_num" })
+            {
+                Execute("INSERT INTO " + table + " (detailid,sid,createtime) VALUES (7,1,@old), (8,1,@now)", new { old, now = DateTime.Now });
+            }
+
+            try
+            {
+                DbService.DeleteSaleBySaveTime();
+            }
+            finally
+            {
+                BaseService.CashFlowSaveTime = null;
+            }
+
+            Assert.Equal("2", Scalar<string>("SELECT group_concat(ID) FROM t_sale_master"));
+            foreach (string table in new[] { "t_sale_detail", "t_pay_detail", "t_pay_detail_num" })
+            {
+                Assert.Equal("8", Scalar<string>("SELECT group_concat(detailid) FROM " + table));
+            }
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace ZalroDex.Service
                 SQLiteConnection conn = DbUtils.getConnection ();
                 foreach (saleMasterInfo info in conn.Query<saleMasterInfo>(masterSql, new { sid = sid, id = id }))
                 {
-                    masterInfo = info;
+                    masterInfo.CopyModel(masterInfo, info);
                 }
             }
             catch (Exception error)

@@ -36,6 +36,21 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void VoidingAnOrderLoadsItsBillIntoTheGivenMaster()
+        {
+            saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "T0003", ToGoFlag = 1, RRAmt = 28m };
+            DbService.InsertSaleMasterInfo(master);
+            saleMasterInfo loaded = new saleMasterInfo();
+
+            // The void key reads the order's bill into the sale screen's master.
+            DbService.GetSaleMasterInfo(1, master.ID, loaded);
+
+            Assert.Equal(master.ID, loaded.ID);
+            Assert.Equal("T0003", loaded.BillNo);
+            Assert.Equal(28m, loaded.RRAmt);
+        }
+
+        [Fact]
         public void AnOrdersNewestDeliveryRecordIsTheOneRead()
         {
             DbService.InsertToGoFlow(new togoflowInfo { MasterID = 9, Name = "张三", ToGoUser = "李四", Status = 0 });

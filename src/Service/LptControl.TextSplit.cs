@@ -88,13 +88,12 @@ namespace ZalroDex.Service
                         list.Add(chunk.SubStringByCharRight(width, B6YFPfRtS1hAsCAfxAkk.XSaEpiRtULsnce8VTKTU.hheRtKlwyHj(~1362267712 ^ -1362247011)));
                         break;
                 }
-                // Skipping an empty piece avoids string.Replace with an empty old value, which
-                // throws.
+                // An empty piece has nothing to remove, so it is skipped.
                 if (chunk.Length > 0)
                 {
-                    // Removes every occurrence of the piece, not only the leading one, so repeated
-                    // words further on are removed as well.
-                    text = text.Replace(chunk, "");
+                    // Only the leading copy of the piece is removed; repeated words further on
+                    // are kept.
+                    text = text.RemoveFirst(chunk);
                 }
             }
             return list;

@@ -832,7 +832,7 @@ namespace ZalroDex.Service
 
                 if (TempString.Length > 0)
                 {
-                    str = str.Replace(TempString, "");
+                    str = str.RemoveFirst(TempString);
                 }
             }
             return Outputstr;

@@ -62,7 +62,7 @@ namespace ZalroDex.Service
 					prnUserDefInfo = null;
 				}
 
-                byte[] tmpBuff = PrintCDDByNetHandle(tmpPrinterInfo.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
+                byte[] tmpBuff = PrintCDDByNetHandle(tmpPrinterInfo?.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
                 return tmpBuff;
             }
             else
@@ -171,7 +171,7 @@ namespace ZalroDex.Service
 				}
 
                 // The IP comes from the cloned printer info stored above, not from the parameter.
-                byte[] tmpBuff = PrintKTDByNetHandle(prePrinterInfo.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
+                byte[] tmpBuff = PrintKTDByNetHandle(prePrinterInfo?.IP, lstHead, lstMiddle, lstEnd, tmpPrnInfo);
                 return tmpBuff;
             }
             else

@@ -105,6 +105,20 @@ namespace ZalroDex.Tests.Print
         }
 
         /// <summary>
+        /// Without printer info the kitchen and consumption tickets are still built from the template.
+        /// </summary>
+        [Fact]
+        public void TicketIsBuiltWithoutPrinterInfo()
+        {
+            NetPrinter.AddTemplateItem("KTD01", 1, 1, "桌台编号", 32);
+            NetPrinter.AddTemplateItem("CDD01", 1, 1, "TableNo", 32);
+            PrnUserDefInfo ticket = new PrnUserDefInfo { PrnTitle = "厨打单", PrnBillNo = "B20240002", PrnTableNo = "A2", PageCharNum = 32, PrnDetailList = new List<PrnDishDetail>() };
+
+            Assert.True(NetPrinter.IndexOf(LptControl.PrintKTDByNet("KTD01", ticket, null), Encoding.Default.GetBytes("A2")) > 0);
+            Assert.True(NetPrinter.IndexOf(LptControl.PrintCDDByNet("CDD01", ticket, null), Encoding.Default.GetBytes("A2")) > 0);
+        }
+
+        /// <summary>
         /// The template editor's edit of a line-ending item (SettingPrint.BtnRepSet: the item's group
         /// cleared, the edited item added) leaves the item once, with its new width.
         /// </summary>

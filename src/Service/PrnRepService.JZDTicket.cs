@@ -1631,12 +1631,10 @@ namespace ZalroDex.Service
                                 {
                                     int totalQty = 0;
                                     int discount = 0;
-                                    // Only uncategorised rows (typeID 0) decide whether the
-                                    // discount is uniform, using their highest and lowest
-                                    // Discount. The printed figure, however, is the lowest
-                                    // Discount across all rows. With no such rows, both values
-                                    // stay 0 and nothing prints.
-                                    var saleProductDetailList = TmpPrnUserDefReceiptInfo.SaleDetailList.FindAll(x => (int)x.TypeID == 0);
+                                    // All rows decide whether the discount is uniform, using
+                                    // their highest and lowest Discount; the printed figure is
+                                    // that shared Discount.
+                                    var saleProductDetailList = TmpPrnUserDefReceiptInfo.SaleDetailList;
                                     if (saleProductDetailList != null && saleProductDetailList.Count() > 0)
                                     {
                                         totalQty = saleProductDetailList.Max(x => x.Discount);

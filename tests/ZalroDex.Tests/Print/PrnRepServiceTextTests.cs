@@ -78,6 +78,29 @@ namespace ZalroDex.Tests.Print
             Assert.Equal("10", Assert.Single(lines).Trim());
         }
 
+        /// <summary>
+        /// The receipt footer's bill-wide discount of two categorised dishes at the given discounts.
+        /// </summary>
+        private static string BillDiscount(int first, int second)
+        {
+            PrnItemSet item = new PrnItemSet { sItemName = myResourcesService.PrnTickProdTypeTotalQty, sItemValue = "", iItemWidth = 8, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = 0, iItemDigits = 2, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
+            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 20m, RRAmt = 20m };
+            List<saleDetailInfo> details = new List<saleDetailInfo>
+            {
+                new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", TypeID = 1, Discount = first, Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m },
+                new saleDetailInfo { ID = 2, MasterID = 11, ProductName = "B", TypeID = 2, Discount = second, Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m },
+            };
+            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
+            return string.Concat(PrnRepService.MakeTickInfo(null, null, new List<PrnItemSet> { item }, receipt, null, 3, 0, false).Select(l => l.sPrnLineStr)).Trim();
+        }
+
+        [Fact]
+        public void BillDiscountPrintsOnlyWhenAllDishesShareIt()
+        {
+            Assert.Equal("90折", BillDiscount(90, 90));
+            Assert.Equal("", BillDiscount(90, 100));
+        }
+
         [Fact]
         public void QuantityIsFormattedByDigitsSetting()
         {

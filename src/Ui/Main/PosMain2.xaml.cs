@@ -183,9 +183,9 @@ namespace ZalroDex.Ui.Main
 
         private void TableCallDish_Click(object a, RoutedEventArgs c)
         {
-            // Releasing held dishes needs at least one sent line (SqlFlag -1) and no unsent line
+            // Releasing held dishes needs at least one sent line (SqlFlag 1) and no unsent line
             // (SqlFlag 0). Unsent lines must be cancelled separately first.
-            var b = MBillItemsList.FirstOrDefault(x => x.SqlFlag == -1);
+            var b = MBillItemsList.FirstOrDefault(x => x.SqlFlag == 1);
             if(b == null)
             {
                 CMessageBox.Show("没有已发送的商品！不允许进行此操作！");

@@ -456,7 +456,7 @@ namespace ZalroDex.Ui.Main
                     curssoUri = Constants.PosSSOURI_ZX;
                 }
             }
-            curssoUri += "?account=" + BaseService.GetLoginAccount() + "&userno=" + BaseService.GetLoginUserCode() + "&pwd=" + BaseService.GetLoginPW();
+            curssoUri += "?account=" + Uri.EscapeDataString(BaseService.GetLoginAccount() ?? "") + "&userno=" + Uri.EscapeDataString(BaseService.GetLoginUserCode() ?? "") + "&pwd=" + Uri.EscapeDataString(BaseService.GetLoginPW() ?? "");
             try
             {
                 System.Diagnostics.Process.Start(curssoUri);

@@ -433,7 +433,7 @@ namespace ZalroDex.Ui.Main
                 posSSOURI = Constants.PosSSOURI_ZX;
             }
             NoteUtil.NotesToFile("打开总部后台");
-            posSSOURI = posSSOURI + "?UserName=" + BaseService.GetLoginAccount() + "&LoginCode=" + BaseService.GetLoginUserCode() + "&Password=" + BaseService.GetLoginPW();
+            posSSOURI = posSSOURI + "?UserName=" + Uri.EscapeDataString(BaseService.GetLoginAccount() ?? "") + "&LoginCode=" + Uri.EscapeDataString(BaseService.GetLoginUserCode() ?? "") + "&Password=" + Uri.EscapeDataString(BaseService.GetLoginPW() ?? "");
             System.Diagnostics.Process.Start(posSSOURI);
         }
 

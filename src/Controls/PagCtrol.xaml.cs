@@ -167,7 +167,7 @@ namespace ZalroDex.Controls
             if (CurrenPage > 1)
             {
                 Button btn = new Button();
-                btn.Content = "下一页";
+                btn.Content = "上一页";
                 btn.Style = (System.Windows.Style)this.FindResource("RedDisabledButtonStyle");
                 btn.Width = BoxWidth;
                 btn.Height = BoxHeight;
@@ -181,7 +181,7 @@ namespace ZalroDex.Controls
             {
 
                 Button btn = new Button();
-                btn.Content = "上一页";
+                btn.Content = "下一页";
                 btn.Style = (System.Windows.Style)this.FindResource("BlueDisabledButtonStyle");
                 btn.Width = BoxWidth;
                 btn.Height = BoxHeight;

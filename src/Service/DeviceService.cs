@@ -21,17 +21,17 @@ namespace ZalroDex.Service
         }
 
         /// <summary>
-        /// The items come from the serialPortParity_* constants, followed by one empty string, six
+        /// The items are serial baud rates, followed by one empty string, six
         /// entries in all. A binding that selects by index sees the empty string at index 5.
         /// </summary>
         public static ObservableCollection<string> GetBaudRate()
         {
             var items = new ObservableCollection<string>();
-            items.Add(Common.commDefine.serialPortParity_default);
-            items.Add(Common.commDefine.serialPortParity_odd);
-            items.Add(Common.commDefine.serialPortParity_even);
-            items.Add(Common.commDefine.serialPortParity_mark);
-            items.Add(Common.commDefine.serialPortParity_space);
+            items.Add("9600");
+            items.Add("19200");
+            items.Add("38400");
+            items.Add("57600");
+            items.Add("115200");
             // This empty string is a real item in the list, so a selection can come back as "".
             items.Add("");
             return items;

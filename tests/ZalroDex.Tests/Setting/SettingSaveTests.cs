@@ -88,5 +88,13 @@ namespace ZalroDex.Tests.Setting
             Assert.Equal("ABCD", StringExtensions.SubStringByCharRight("ABCDEF", 4, " "));
             Assert.Equal("宫保 ", StringExtensions.SubStringByCharRight("宫保鸡丁", 5, " "));
         }
+
+        [Fact]
+        public void BaudRateChoicesAreBaudRates()
+        {
+            // The card reader and scale rates are read back with int.Parse, so every offered rate is a number.
+            Assert.Contains("9600", DeviceService.GetBaudRate());
+            Assert.All(DeviceService.GetBaudRate().Where(r => r != ""), r => Assert.True(int.TryParse(r, out _), r));
+        }
     }
 }

@@ -30,11 +30,26 @@ namespace ZalroDex.Tests.Print
         /// </summary>
         private static List<string> Receipt(string itemName, string productName, decimal qty, int width, int overWidth, int valueType = 0, int digits = 2, string value = "")
         {
-            PrnItemSet item = new PrnItemSet { sItemName = itemName, sItemValue = value, iItemWidth = width, iOverWidth = overWidth, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = valueType, iItemDigits = digits, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
-            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 10m, RRAmt = 10m };
-            List<saleDetailInfo> details = new List<saleDetailInfo> { new saleDetailInfo { ID = 1, MasterID = 11, ProductName = productName, Qty = qty, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m } };
-            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
+            PrnItemSet item = Item(itemName, width, overWidth, valueType, digits, value);
+            PrnUserDefReceiptInfo receipt = Bill(new saleDetailInfo { ID = 1, MasterID = 11, ProductName = productName, Qty = qty, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m });
             return PrnRepService.MakeTickInfo(null, new List<PrnItemSet> { item }, null, receipt, null, 3, 0, false).Select(l => l.sPrnLineStr).ToList();
+        }
+
+        /// <summary>
+        /// One template item of the given name and width.
+        /// </summary>
+        private static PrnItemSet Item(string itemName, int width, int overWidth, int valueType = 0, int digits = 2, string value = "")
+        {
+            return new PrnItemSet { sItemName = itemName, sItemValue = value, iItemWidth = width, iOverWidth = overWidth, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = valueType, iItemDigits = digits, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
+        }
+
+        /// <summary>
+        /// Bill B20240001 of 10.00 at table A1 with the given dishes and no payments.
+        /// </summary>
+        private static PrnUserDefReceiptInfo Bill(params saleDetailInfo[] details)
+        {
+            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 10m, RRAmt = 10m };
+            return new PrnUserDefReceiptInfo(master, details.ToList(), new List<salePayWayInfo>(), null, null, false);
         }
 
         [Fact]
@@ -70,11 +85,8 @@ namespace ZalroDex.Tests.Print
         [Fact]
         public void LabelPayAmountPrintsTheBillAmount()
         {
-            PrnItemSet item = new PrnItemSet { sItemName = "买单金额", sItemValue = "", iItemWidth = 8, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = 0, iItemDigits = 2, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
-            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 10m, RRAmt = 10m };
-            List<saleDetailInfo> details = new List<saleDetailInfo> { new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m } };
-            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
-            List<string> lines = PrnRepService.MakeTickInfo(new List<PrnItemSet> { item }, null, null, receipt, null, 4, 0, false).Select(l => l.sPrnLineStr).ToList();
+            PrnUserDefReceiptInfo receipt = Bill(new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m });
+            List<string> lines = PrnRepService.MakeTickInfo(new List<PrnItemSet> { Item("买单金额", 8, 1) }, null, null, receipt, null, 4, 0, false).Select(l => l.sPrnLineStr).ToList();
             Assert.Equal("10", Assert.Single(lines).Trim());
         }
 
@@ -83,15 +95,10 @@ namespace ZalroDex.Tests.Print
         /// </summary>
         private static string BillDiscount(int first, int second)
         {
-            PrnItemSet item = new PrnItemSet { sItemName = myResourcesService.PrnTickProdTypeTotalQty, sItemValue = "", iItemWidth = 8, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 1, iItemNamePrnYN = 0, iItemValueType = 0, iItemDigits = 2, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1, iWidthTimes = 1 };
-            saleMasterInfo master = new saleMasterInfo { ID = 11, SID = 1, BillNo = "B20240001", TableNo = "A1", PersonNum = 1, Amt = 20m, RRAmt = 20m };
-            List<saleDetailInfo> details = new List<saleDetailInfo>
-            {
+            PrnUserDefReceiptInfo receipt = Bill(
                 new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", TypeID = 1, Discount = first, Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m },
-                new saleDetailInfo { ID = 2, MasterID = 11, ProductName = "B", TypeID = 2, Discount = second, Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m },
-            };
-            PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(master, details, new List<salePayWayInfo>(), null, null, false);
-            return string.Concat(PrnRepService.MakeTickInfo(null, null, new List<PrnItemSet> { item }, receipt, null, 3, 0, false).Select(l => l.sPrnLineStr)).Trim();
+                new saleDetailInfo { ID = 2, MasterID = 11, ProductName = "B", TypeID = 2, Discount = second, Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m });
+            return string.Concat(PrnRepService.MakeTickInfo(null, null, new List<PrnItemSet> { Item(myResourcesService.PrnTickProdTypeTotalQty, 8, 1) }, receipt, null, 3, 0, false).Select(l => l.sPrnLineStr)).Trim();
         }
 
         [Fact]

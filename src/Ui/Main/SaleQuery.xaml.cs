@@ -1764,43 +1764,42 @@ namespace ZalroDex.Ui.Main
             }
 
             LogHelper.NotesToFile("Refund:" + master.BillNo + ",In agreement with the issue of whole refund, this order return involves alternative refunds, the server runs refund logic in sequence");
-            // false here leaves member card balances to the server refund below.
-            if (RefundPayments(master, false) > 0)
+            var memberPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);//会员
+            var memberPay = SalePayWayList.FirstOrDefault(mem => mem.PayID == memberPayWay.ID); //会员信息
+            bool existsOnServer = false;
+            if (master.UPFlag == 0 && GlobalData.main.IsOnLine)
             {
-                var memberPayWay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);//会员
-                var memberPay = SalePayWayList.FirstOrDefault(mem => mem.PayID == memberPayWay.ID); //会员信息
-                bool existsOnServer = false;
-                if (master.UPFlag == 0 && GlobalData.main.IsOnLine)
+                if (ClientSynRequest.queryMasterByBillno(master.BillNo, master.RRAmt.Value) > 0)
                 {
-                    if (ClientSynRequest.queryMasterByBillno(master.BillNo, master.RRAmt.Value) > 0)
-                    {
-                        existsOnServer = true;
-                    }
+                    existsOnServer = true;
                 }
-                // A server refund is needed when the bill was uploaded, paid by member card, came
-                // from the server, or is found on the server. Such refunds cannot be done offline.
-                if ((!(master.UPFlag <= 0 && memberPay == null) || QrySerBill == true) || existsOnServer == true)
+            }
+            // A server refund is needed when the bill was uploaded, paid by member card, came
+            // from the server, or is found on the server. Such refunds cannot be done offline.
+            if ((!(master.UPFlag <= 0 && memberPay == null) || QrySerBill == true) || existsOnServer == true)
+            {
+                if (GlobalData.main.IsOnLine == false)
                 {
-                    if (GlobalData.main.IsOnLine == false)
+                    CMessageBox.Show(Constants.OfflineExecutionWaning);
+                    return;
+                }
+                else
+                {
+                    if (ClientSynRequest.SaleRefund(master.BillNo, master.RRAmt.Value, refundReason) < 0)
                     {
-                        CMessageBox.Show(Constants.OfflineExecutionWaning);
-                        return;
-                    }
-                    else
-                    {
-                        if (ClientSynRequest.SaleRefund(master.BillNo, master.RRAmt.Value, refundReason) < 0)
+                        // A failed refund call may still have taken effect on the server. Its
+                        // refund status is checked before giving up.
+                        var refundStatus = ClientSynRequest.queryBillnoYNRefund(master.BillNo, master.RRAmt.Value);
+                        if (refundStatus != 1)
                         {
-                            // A failed refund call may still have taken effect on the server. Its
-                            // refund status is checked before giving up.
-                            var refundStatus = ClientSynRequest.queryBillnoYNRefund(master.BillNo, master.RRAmt.Value);
-                            if (refundStatus != 1)
-                            {
-                                return;
-                            }
+                            return;
                         }
                     }
                 }
-
+            }
+            // false here leaves member card balances to the server refund above.
+            if (RefundPayments(master, false) > 0)
+            {
                 if (QrySerBill)
                 {
                     DbService.UpdateMasterRefundByServer(master);

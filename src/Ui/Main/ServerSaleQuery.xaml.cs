@@ -688,7 +688,7 @@ namespace ZalroDex.Ui.Main
                 {
                     case "02":
                         // With handleMember false, member stored value is not returned here.
-                        // BtnRefund_Click then refunds through the server.
+                        // BtnRefund_Click refunds it through the server first.
                         if (item.MemberID > 0 && handleMember)//会员卡
                         {
                             memberInfo memberInfo = DbService.GetMemberInfo(Program.SPID, (long)item.MemberID);
@@ -1131,25 +1131,25 @@ namespace ZalroDex.Ui.Main
                     }
                 }
                 Log4NetService.NotesToFile("【" + master.BillNo + "】" + "开始执行反结账...");
+                paywayInfo MemberPay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
+                salePayWayInfo memberPayWay = SalePayWayList.FirstOrDefault(c => c.PayID == MemberPay.ID);
+                // Bills already uploaded, or paid by member card, must also be refunded on the
+                // server. This requires being online, and the refund stops if the server call
+                // fails.
+                if (master.UPFlag > 0 || memberPayWay != null)
+                {
+                    if (!Program.main.IsOnLine)
+                    {
+                        CMessageBox.Show(Constants.OfflineExecutionWaning);
+                        return;
+                    }
+                    if (ClientSynRequest.SaleRefund(master.BillNo, (decimal)master.RRAmt, "") < 0)
+                    {
+                        return;
+                    }
+                }
                 if (PayWayRefund(master,false) > 0)
                 {
-                    paywayInfo MemberPay = DbService.GetPayWay(Constants.PAY_MEMBER_CARD);
-                    salePayWayInfo memberPayWay = SalePayWayList.FirstOrDefault(c => c.PayID == MemberPay.ID);
-                    // Bills already uploaded, or paid by member card, must also be refunded on the
-                    // server. This requires being online, and the refund stops if the server call
-                    // fails.
-                    if (master.UPFlag > 0 || memberPayWay != null)
-                    {
-                        if (!Program.main.IsOnLine)
-                        {
-                            CMessageBox.Show(Constants.OfflineExecutionWaning);
-                            return;
-                        }
-                        if (ClientSynRequest.SaleRefund(master.BillNo, (decimal)master.RRAmt, "") < 0)
-                        {
-                            return;
-                        }
-                    }
                     // The original is marked refunded before the new open bill is written.
                     DbService.UpdateMasterRefund(master.ID,true);
 

@@ -337,9 +337,11 @@ namespace ZalroDex.Ui.Main
         private void ResetTempPaymentID(barCodeTablePayMxInfo barCodeTablePayMxInfo)
         {
             // The deposit record is deleted before the sale details are detached from it. Both use
-            // the row's own MasterID and temppaymentid.
+            // the row's own MasterID and temppaymentid. The row also leaves the list, so a retry
+            // after a failed batch cannot select and refund it again.
             TableService.DeleteTempPaymentInfo(barCodeTablePayMxInfo.temppaymentid);
             TableService.ResetDetailTempPaymentID(barCodeTablePayMxInfo.MasterID, barCodeTablePayMxInfo.temppaymentid);
+            PayMxInfoList.Remove(barCodeTablePayMxInfo);
         }
         #endregion
         /// <summary>

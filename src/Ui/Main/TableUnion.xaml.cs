@@ -94,12 +94,14 @@ namespace ZalroDex.Ui.Main
                     txtMasterTableTips.Visibility = Visibility.Hidden;
                     borderMasterTable.Visibility = Visibility.Hidden;
                     txtNewTableTips.Text = UITools.GetLocalizedString("USE_TABLE_CHOOSE");
-                    // The reserved tables are loaded after the first SetTableTotal call, so only
-                    // later type switches exclude them.
+                    // The reserved tables are loaded after the first SetTableTotal call, so the
+                    // candidate list is built again here to leave them out.
                     BusinessResult bsResult = orderService.GetReserveTables(true);
                     if (bsResult.Success)
                     {
                         reservedTableList = (List<tableInfo>)bsResult.Data;
+                        SetTableTotal();
+                        ConstructTableList();
                     }
 
                     break;

@@ -199,8 +199,8 @@ namespace ZalroDex.Controls
         {
             // Cancelled is true only if DoWork set e.Cancel; CancelAsync alone only sets
             // CancellationPending. Reading Result throws when DoWork threw, and setting
-            // DialogResult throws unless the window was shown with ShowDialog. The empty catch
-            // lets Close still run.
+            // DialogResult throws unless the window was shown with ShowDialog. The catch shows
+            // the error of a failed run, so it is not taken for a cancel, and lets Close still run.
             if (!e.Cancelled)
             {
                 try
@@ -210,6 +210,7 @@ namespace ZalroDex.Controls
                 }
                 catch
                 {
+                    if (e.Error != null) CMessageBox.Show(e.Error.Message);
                 }
             }
             this.Close();//关闭界面

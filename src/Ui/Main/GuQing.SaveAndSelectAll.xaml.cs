@@ -41,6 +41,14 @@ namespace ZalroDex.Ui.Main
             {
                 this.TxtGuqingCode.Text = "0";
             }
+            // Text that is not a number (letters, or the placeholder) is refused before any row
+            // is changed, so Convert.ToDecimal below always gets a number.
+            if(!decimal.TryParse(this.TxtGuqingCode.Text, out _))
+            {
+                CMessageBox.Show("请输入正确的数量!");
+                isListSelectEnabled = true;
+                return;
+            }
 
             var currectList = ListSource;
             savelist.Clear();
@@ -64,8 +72,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        // Convert.ToDecimal throws a FormatException on text that is not a number,
-                        // for example "abc".
+                        // The text was checked to be a number above.
                         savelist.Where(x => x.Selected).First().warnqty = Convert.ToDecimal(this.TxtGuqingCode.Text);
                     }
                     savelist.Where(x => x.Selected).First().saleqty = 0;

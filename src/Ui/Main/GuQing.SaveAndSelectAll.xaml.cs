@@ -26,12 +26,13 @@ namespace ZalroDex.Ui.Main
             // after the list has been rebuilt.
             isListSelectEnabled = false;
             // When more than one row is selected, staff must confirm that one value applies to all
-            // of them. Answering No leaves the method before any change, and isListSelectEnabled is not
-            // restored.
+            // of them. Answering No leaves the method before any change, with isListSelectEnabled
+            // restored so the selection can be corrected.
             if(ListSource.Where(x=>x.Selected).Count() > 1)
             {
                 if (CMessageBoxResult.No == CMessageBox.Show("如果当前为单个商品编辑还是全选了多个编辑，点击【取消】，如果为多个选中编辑需要统一设置，请点击【确定】", CMessageBoxButton.YesNO))
                 {
+                    isListSelectEnabled = true;
                     return;
                 }
             }

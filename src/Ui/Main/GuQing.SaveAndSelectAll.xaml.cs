@@ -26,12 +26,13 @@ namespace ZalroDex.Ui.Main
             // after the list has been rebuilt.
             isListSelectEnabled = false;
             // When more than one row is selected, staff must confirm that one value applies to all
-            // of them. Answering No leaves the method before any change, and isListSelectEnabled is not
-            // restored.
+            // of them. Answering No leaves the method before any change, with isListSelectEnabled
+            // restored so the selection can be corrected.
             if(ListSource.Where(x=>x.Selected).Count() > 1)
             {
                 if (CMessageBoxResult.No == CMessageBox.Show("如果当前为单个商品编辑还是全选了多个编辑，点击【取消】，如果为多个选中编辑需要统一设置，请点击【确定】", CMessageBoxButton.YesNO))
                 {
+                    isListSelectEnabled = true;
                     return;
                 }
             }
@@ -40,6 +41,14 @@ namespace ZalroDex.Ui.Main
             if(string.IsNullOrWhiteSpace(this.TxtGuqingCode.Text))
             {
                 this.TxtGuqingCode.Text = "0";
+            }
+            // Text that is not a number (letters, or the placeholder) is refused before any row
+            // is changed, so Convert.ToDecimal below always gets a number.
+            if(!decimal.TryParse(this.TxtGuqingCode.Text, out _))
+            {
+                CMessageBox.Show("请输入正确的数量!");
+                isListSelectEnabled = true;
+                return;
             }
 
             var currectList = ListSource;
@@ -64,8 +73,7 @@ namespace ZalroDex.Ui.Main
                     }
                     else
                     {
-                        // Convert.ToDecimal throws a FormatException on text that is not a number,
-                        // for example "abc".
+                        // The text was checked to be a number above.
                         savelist.Where(x => x.Selected).First().warnqty = Convert.ToDecimal(this.TxtGuqingCode.Text);
                     }
                     savelist.Where(x => x.Selected).First().saleqty = 0;

@@ -100,6 +100,7 @@ namespace ZalroDex.Utils
         /// 字典【客户端端口，监听线程】
         /// </summary>
         private Dictionary<string, Thread> dic_ListenSocket = new Dictionary<string, Thread>();
+        private readonly object m_DicLock = new object();
 
         /// <summary>
         /// 监听客户端连接请求
@@ -127,8 +128,11 @@ namespace ZalroDex.Utils
                     th.IsBackground = true;
 
                     //启动线程
-                    dic_ListenSocket.Add(endPoint, th);//启动监听线程
-                    dic_ClientSocket.Add(endPoint, sSocket);//添加客户端连接记录
+                    lock (m_DicLock)
+                    {
+                        dic_ListenSocket.Add(endPoint, th);//启动监听线程
+                        dic_ClientSocket.Add(endPoint, sSocket);//添加客户端连接记录
+                    }
                     th.Start(sSocket);//启动接收客户端信息
                 }
                 catch (Exception err)
@@ -169,9 +173,12 @@ namespace ZalroDex.Utils
                     {
                         isRecive = false;
                         string endPoint = newClient.RemoteEndPoint.ToString();//得到客户端端口
-                        dic_ClientSocket.Remove(endPoint);//删除客户端列表中对应的连接
-                        dic_ListenSocket[endPoint].Abort();//关闭和客户端连接的线程
-                        dic_ListenSocket.Remove(endPoint);//删除客户端的监听端倪
+                        lock (m_DicLock)
+                        {
+                            dic_ClientSocket.Remove(endPoint);//删除客户端列表中对应的连接
+                            dic_ListenSocket[endPoint].Abort();//关闭和客户端连接的线程
+                            dic_ListenSocket.Remove(endPoint);//删除客户端的监听端倪
+                        }
                         SocketInfo = null;
                         newClient = null;
                         return;
@@ -292,7 +299,9 @@ namespace ZalroDex.Utils
         public bool SendData(string _endPoint, byte[] _buf)
         {
             MySession socketInfo = new MySession();
-            if (dic_ClientSocket.TryGetValue(_endPoint, out socketInfo))
+            bool found;
+            lock (m_DicLock) found = dic_ClientSocket.TryGetValue(_endPoint, out socketInfo);
+            if (found)
             {
                 socketInfo.Send(_buf);
                 return true;

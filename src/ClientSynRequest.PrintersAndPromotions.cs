@@ -13,7 +13,7 @@ public partial class ClientSynRequest : BaseService
     public static int UploadPrinterInfo()
     {
         // Uploads every printer record for the current SID in one request, the deleted ones
-        // (Status 0) too; -1 means an empty reply, and 1 is also returned when the call throws.
+        // (Status 0) too; -1 means an empty reply or a call that threw.
         ObservableCollection<printInfo> DbQuery = new ObservableCollection<printInfo>();
         DbService.GetPrintInfoList(GlobalVirableMdl.SID, DbQuery, true);
         try
@@ -28,9 +28,8 @@ public partial class ClientSynRequest : BaseService
         }
         catch
         {
+            return -1;
         }
-        // An exception is swallowed here, so callers cannot tell a thrown request from a
-        // successful one.
         return 1;
     }
 
@@ -58,6 +57,7 @@ public partial class ClientSynRequest : BaseService
         }
         catch
         {
+            return -1;
         }
         return 1;
     }

@@ -402,17 +402,17 @@ namespace ZalroDex.Service
 			return result;
 		}
 		/// <summary>
-		/// Returns the first enabled master with isfullamt 2 for this product variant and store, or
-		/// null if none matches or the query fails.
+		/// Returns the first enabled master with isfullamt 2 for this product variant and store whose
+		/// date window holds now, or null if none matches or the query fails.
 		/// </summary>
 		public static prodPromotionMasterInfo CheckX2X(long producid, int specid, decimal qty)
 		{
 			prodPromotionMasterInfo result = null;
 			try
 			{
-				string sql = "select * from prodPromotionMaster where ifnull(isfullamt,0)=2 and enableFlag=1 and (prodID=" + producid.ToString() + " and specID=" + specid.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and (" + qty.ToString() + " between start_date and end_date))";
+				string sql = "select * from prodPromotionMaster where ifnull(isfullamt,0)=2 and enableFlag=1 and (prodID=" + producid.ToString() + " and specID=" + specid.ToString() + " and customerID=" + Signin.BDS_SID.ToString() + " and SID=" + Signin.SID.ToString() + " and (@now between start_date and end_date))";
 				SQLiteConnection connection = DbUtils.getConnection();
-				foreach (prodPromotionMasterInfo item in connection.Query<prodPromotionMasterInfo>(sql))
+				foreach (prodPromotionMasterInfo item in connection.Query<prodPromotionMasterInfo>(sql, new { now = DateTime.Now }))
 				{
 					result = item;
 					break;

@@ -87,5 +87,21 @@ namespace ZalroDex.Tests.Services
             PromotionService.UpdatePromDetailInfo(lines.GetRange(1, 1));
             Assert.Equal(23, Assert.Single(PromotionService.GetPromDetailList(7)).ProductID);
         }
+
+        [Fact]
+        public void XForTwoXPromotionIsFoundWhileTodayIsInItsDates()
+        {
+            // Two downloaded N-for-X masters: product 21's runs now, product 22's has ended.
+            PromotionService.UpdatePromMasterInfo(new List<prodPromotionMasterInfo>
+            {
+                new prodPromotionMasterInfo { ID = 8, SID = 5, SPID = 2, ProductID = 21, Qty = 2m, Status = 1, StartDate = DateTime.Today.AddDays(-1), EndDate = DateTime.Today.AddDays(1) },
+                new prodPromotionMasterInfo { ID = 9, SID = 5, SPID = 2, ProductID = 22, Qty = 2m, Status = 1, StartDate = DateTime.Today.AddDays(-9), EndDate = DateTime.Today.AddDays(-2) }
+            });
+            // The local save keeps no isfullamt, the mark of an N-for-X master; it is set here.
+            Execute("UPDATE prodPromotionMaster SET isfullamt=2");
+
+            Assert.Equal(8, PromotionService.CheckX2X(21, 0, 3m).ID);
+            Assert.Null(PromotionService.CheckX2X(22, 0, 3m));
+        }
     }
 }

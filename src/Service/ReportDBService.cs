@@ -47,13 +47,13 @@ namespace ZalroDex.Service
                     where = where + " and datetime(I.CreateTime)<=datetime(@MaxDate)";
                     wherex = wherex + " and datetime(I.CreateTime)<=datetime(@MaxDate)";
                 }
-                // A TypeID of 0 or less means all types. 999 is handled apart from a real type ID
-                // and touches only the outer filter.
+                // A TypeID of 0 or less means all types. 999 (bulk) keeps the bills with a weighed
+                // dish (EditNumFlag 1) and touches only the outer filter.
                 if (info.TypeID > 0)
                 {
                     if (info.TypeID == 999)
                     {
-                        where = where + " and Z.IsFlowersFlag=1";
+                        where = where + " and I.ID IN (SELECT Z.MasterID FROM sale_detail Z WHERE Z.EditNumFlag=1)";
                     }
                     else
                     {
@@ -205,7 +205,7 @@ namespace ZalroDex.Service
                 {
                     if (info.TypeID == 999)
                     {
-                        where = where + " and Z.IsFlowersFlag=1";
+                        where = where + " and I.ID IN (SELECT Z.MasterID FROM sale_detail Z WHERE Z.EditNumFlag=1)";
                     }
                     else
                     {

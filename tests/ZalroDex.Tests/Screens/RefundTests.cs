@@ -110,6 +110,29 @@ namespace ZalroDex.Tests.Screens
         }
 
         [Fact]
+        public void BulkEntryOfTheSaleReportKeepsTheBillsWithAWeighedDish()
+        {
+            DateTime paid = new DateTime(2024, 5, 2, 12, 0, 0);
+            saleMasterInfo weighed = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0040", Amt = 18m, RRAmt = 18m, PayTime = paid };
+            DbService.InsertSaleMasterInfo(weighed);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = weighed.ID, ProductID = 103, EditNumFlag = 1, Qty = 1.2m, Amt = 18m, RRAmt = 18m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = weighed.ID, PayID = 1, PayName = "现金", PayAmt = 18m, RRAmt = 18m } });
+            saleMasterInfo plain = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0041", Amt = 10m, RRAmt = 10m, PayTime = paid };
+            DbService.InsertSaleMasterInfo(plain);
+            DbService.InsertSaleDetailInfo(new List<saleDetailInfo> { new saleDetailInfo { SID = 1, SPID = 2, MasterID = plain.ID, ProductID = 101, Qty = 1, Amt = 10m, RRAmt = 10m } });
+            DbService.InsertSalePaWayInfo(new List<salePayWayInfo> { new salePayWayInfo { MasterID = plain.ID, PayID = 1, PayName = "现金", PayAmt = 10m, RRAmt = 10m } });
+            // The report screen's 散装 entry sets TypeID 999.
+            queryInfo query = new queryInfo();
+            query.MinDate = "2024-05-02 00:00:00";
+            query.MaxDate = "2024-05-02 23:59:59";
+            query.TypeID = 999;
+            ObservableCollection<reportSaleInfo> rows = new ObservableCollection<reportSaleInfo>();
+
+            Assert.Equal(18m, ReportDBService.GenSaleReportData(query, rows).RRAmt);
+            Assert.Equal(18m, ReportDBService.GenSaleSummaryReportData(query, rows).RRAmt);
+        }
+
+        [Fact]
         public void PartRefundStoresTheReturnedQuantityOfTheLine()
         {
             saleMasterInfo master = new saleMasterInfo { SID = 1, SPID = 2, BillNo = "B0010", Status = 1, Amt = 30m, RRAmt = 30m };

@@ -164,6 +164,7 @@ namespace ZalroDex.Service
                     bagFee = (decimal)dish.bagamttt;
                     dish.DishDetailList[0].RRAmt -= bagFee;
                     dish.DishDetailList[0].AddAmt -= bagFee;
+                    dish.DishDetailList[0].Amt -= bagFee;
                 }
 
                 foreach (var d in dish.DishDetailList)

@@ -1162,14 +1162,14 @@ namespace ZalroDex.Entity
                                 detail.OtherAmt = sums.OtherAmtSum;
                                 detail.DecAmt = sums.DecAmtSum;
                                 // If the grouped lines had different prices, the unit price
-                                // becomes Amt / Qty rounded to a whole number, half to even.
-                                // Example: amounts 10 and 12.5 for 1 each give 22.5 / 2 = 11.25,
-                                // which becomes 11. PriceOrg is set to match so later totals use
-                                // the same price. Identical prices are kept as they were. Qty 0 is
-                                // skipped to avoid dividing by zero.
+                                // becomes Amt / Qty rounded to cents, half to even.
+                                // Example: amounts 10 and 12.5 for 1 each give 22.5 / 2 = 11.25.
+                                // PriceOrg is set to match so later totals use the same price.
+                                // Identical prices are kept as they were. Qty 0 is skipped to
+                                // avoid dividing by zero.
                                 if (sums.maxPrice != sums.minPrice && detail.Qty != 0)
                                 {
-                                    detail.Price = Math.Round(detail.Amt / detail.Qty);
+                                    detail.Price = Math.Round(detail.Amt / detail.Qty, 2);
                                     detail.PriceOrg = detail.Price;
                                 }
                             }

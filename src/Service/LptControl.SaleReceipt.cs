@@ -480,10 +480,9 @@ namespace ZalroDex.Service
                             // divided by quantity. The quantity check avoids dividing by zero.
                             if (group.MaxPrice != group.MinPrice && item.Qty != decimal.Zero)
                             {
-                                // Math.Round with no digits rounds to a whole number using
-                                // banker's rounding. Example: 10 + 11 over a quantity of 2 is
-                                // 10.5, which becomes 10.
-                                item.Price = Math.Round(item.Amt / item.Qty);
+                                // Rounded to cents using banker's rounding. Example: 10 + 11.25
+                                // over a quantity of 2 is 10.625, which becomes 10.62.
+                                item.Price = Math.Round(item.Amt / item.Qty, 2);
                                 item.PriceOrg = item.Price;
                             }
                         }

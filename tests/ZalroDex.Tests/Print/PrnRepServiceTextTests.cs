@@ -119,6 +119,18 @@ namespace ZalroDex.Tests.Print
             Assert.Equal(new[] { "1.00" }, Receipt("X", "A", 1m, 4, 1, 1, 1));
         }
 
+        [Fact]
+        public void MergedDishAtTwoPricesKeepsItsCents()
+        {
+            // The receipt's merge setting, as stored; the value is a hidden string.
+            GlobalData.SysParainfo.ReceiptNoPrnRet = StringDecoder.Instance.Decode(-1759092418 << 4 ^ 1919289592);
+            PrnUserDefReceiptInfo receipt = Bill(
+                new saleDetailInfo { ID = 1, MasterID = 11, ProductID = 5, ProductName = "A", Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m },
+                new saleDetailInfo { ID = 2, MasterID = 11, ProductID = 5, ProductName = "A", Qty = 1m, Price = 12.5m, PriceOrg = 12.5m, Amt = 12.5m, RRAmt = 12.5m });
+            Assert.Equal(11.25m, Assert.Single(receipt.SaleDetailList).Price);
+            Assert.Equal(22.5m, receipt.OriginalTotalAmt);
+        }
+
         public override void Dispose()
         {
             Thread.CurrentThread.CurrentCulture = culture;

@@ -615,12 +615,11 @@ namespace ZalroDex.Service
                             else
                             {
                                 // With print-by-line memo turned on, each comma-separated spec
-                                // item becomes its own line, indented by three spaces. This reuses
-                                // the pList instance, so the column just added to pListRow is the
-                                // one being cleared and refilled.
+                                // item becomes its own line, indented by three spaces, in a new
+                                // list so the columns already on the row keep their text.
                                 if (Pis.sItemName == "规格" && Login.SysParainfo.CPrintMemoByLine == StringDecoder.Instance.Decode(6936))
                                 {
-                                    pList.Clear();
+                                    pList = new List<string>();
                                     string[] sLst = sItemValue.Split(',');
                                     foreach (var itemSp in sLst)
                                     {

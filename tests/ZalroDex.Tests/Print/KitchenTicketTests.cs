@@ -119,6 +119,28 @@ namespace ZalroDex.Tests.Print
         }
 
         /// <summary>
+        /// A spec printed by line (CPrintMemoByLine, a hidden value) after the dish name on the same
+        /// row leaves the name in its column.
+        /// </summary>
+        [Fact]
+        public void SpecPrintedByLineKeepsTheColumnBeforeIt()
+        {
+            GlobalData.SysParainfo.CPrintMemoByLine = StringDecoder.Instance.Decode(6936);
+            List<PrnItemSet> middle = new List<PrnItemSet>
+            {
+                new PrnItemSet { sItemName = "品名", iItemWidth = 8, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 0, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1 },
+                new PrnItemSet { sItemName = "规格", sItemValue = "a,b", iItemWidth = 4, iSumWidth = 4, iOverWidth = 1, iPrnAlign = 0, iAutoWordrap = 1, iPrnFontNo = 9, iSolid = 0, iHeigtTimes = 1 },
+            };
+            PrnUserDefInfo ticket = new PrnUserDefInfo { PrnTitle = "厨打单", PrnBillNo = "B20240002", PrnTableNo = "A2", PageCharNum = 32 };
+            ticket.PrnDetailList = new List<PrnDishDetail> { new PrnDishDetail { PrnDetailInfo = new printLogInfo { MasterID = 12, DetailID = 5, Qty = 1m, ProductName = "FISH" }, PrnUnit = "份" } };
+
+            List<string> lines = PrnRepService.MakeTickInfo(null, middle, null, null, ticket, 2, 0, false).Select(l => l.sPrnLineStr).ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.Equal("FISH       a", lines[0]);
+            Assert.EndsWith("   b", lines[1]);
+        }
+
+        /// <summary>
         /// The template editor's edit of a line-ending item (SettingPrint.BtnRepSet: the item's group
         /// cleared, the edited item added) leaves the item once, with its new width.
         /// </summary>

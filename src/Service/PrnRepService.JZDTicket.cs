@@ -255,9 +255,7 @@ namespace ZalroDex.Service
                                 prnSet.sItemValue = TmpPrnUserDefReceiptInfo.CreateTime.ToString();
                                 break;
                             case myResourcesService.PrnTickCurDateTime://当前时间
-                                // "hh" is the 12-hour clock with no AM/PM marker, so 14:05 prints
-                                // as 02:05.
-                                prnSet.sItemValue = System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                                prnSet.sItemValue = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                 break;
                             case myResourcesService.PrnTickBillNo:              //单据编号
                                 prnSet.sItemValue = TmpPrnUserDefReceiptInfo.saleMasterInfo.BillNo;

@@ -131,6 +131,17 @@ namespace ZalroDex.Tests.Print
             Assert.Equal(22.5m, receipt.OriginalTotalAmt);
         }
 
+        [Fact]
+        public void CurrentTimeIsPrintedOnTheTwentyFourHourClock()
+        {
+            System.DateTime before = System.DateTime.Now.AddSeconds(-1);
+            PrnUserDefReceiptInfo receipt = Bill(new saleDetailInfo { ID = 1, MasterID = 11, ProductName = "A", Qty = 1m, Price = 10m, PriceOrg = 10m, Amt = 10m, RRAmt = 10m });
+            string line = Assert.Single(PrnRepService.MakeTickInfo(new List<PrnItemSet> { Item(myResourcesService.PrnTickCurDateTime, 19, 1) }, null, null, receipt, null, 3, 0, false)).sPrnLineStr;
+            // Without AM/PM a 12-hour time falls outside the run from 13:00 to 00:59.
+            System.DateTime printed = System.DateTime.ParseExact(line, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            Assert.InRange(printed, before, System.DateTime.Now);
+        }
+
         public override void Dispose()
         {
             Thread.CurrentThread.CurrentCulture = culture;

@@ -193,13 +193,13 @@ namespace ZalroDex.Service
                     // The money text is saved and restored around each copy so the " n/total"
                     // suffix does not accumulate across copies.
                     string savedMoney = labelPriceText;
-                    // Only multi-copy jobs get the serial suffix, e.g. the second of 5 reads "10.0
-                    // 2/5" and the serial line reads "第2/5".
+                    // Only multi-copy jobs get the price suffix, e.g. the second of 5 reads "10.0
+                    // 2/5". The serial line is set for every copy, e.g. "第2/5".
                     if (Copy > 1)
                     {
                         labelPriceText = labelPriceText + " " + labelSerialNo.ToString() + "/" + printCount.ToString();
-                        labelSerialText = "第" + labelSerialNo.ToString() + "/" + printCount.ToString();
                     }
+                    labelSerialText = "第" + labelSerialNo.ToString() + "/" + printCount.ToString();
                     // The serial counter advances for every printed copy, including single copies,
                     // so numbering continues across dishes.
                     labelSerialNo += 1;
@@ -482,8 +482,6 @@ namespace ZalroDex.Service
                 RectangleF rectSec = new Rectangle((int)iLeft, (int)iTop, (int)W, (int)ysJse);
                 if (GlobalData.LabelPrnInfo.RepSerialNoSolid == "Y")
                 {
-                    // labelSerialText is only updated for multi-copy jobs, so single-copy labels show
-                    // whatever serial text was last set.
                     e.Graphics.DrawString(labelSerialText, boldFont, myBrush, rectSec, _StrFormat);
                 }
                 else

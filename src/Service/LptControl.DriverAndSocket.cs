@@ -100,17 +100,19 @@ namespace ZalroDex.Service
             //通过图片参数获取图片对象
             Bitmap data = new Bitmap(image);
             //设置ESC控制代码
-            string command = "1B 2A 00 00 00";
+            string[] command = "1B 2A 00 00 00".Split(' ');
 
             byte[] bCommand = new byte[command.Length];
 
             for (int i = 0; i < command.Length; i++)
             {
-                bCommand[i] = (byte)command[i];
+                bCommand[i] = Convert.ToByte(command[i], 16);
             }
             //设置打印机进入打印图片状态
             SendLptCom(bCommand);
             //初始化为无符号整形
+            // Each column then sends the three bytes of its 24 dots.
+            Array.Resize(ref bCommand, 3);
             bCommand[0] = 0x00;
             bCommand[1] = 0x00;
             bCommand[2] = 0x00;

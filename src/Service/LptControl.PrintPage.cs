@@ -265,18 +265,18 @@ namespace ZalroDex.Service
                     {
                         faultHeadInfoHeight = 16;
                     }
-                    // This works out a line count by integer division of the text length by a
-                    // characters-per-line figure. For example, 40 characters at 13 per line gives
-                    // 3, and any remainder is dropped. Text shorter than one line gives 0, so the
-                    // rectangle has zero height and DrawString with LineLimit may show nothing.
-                    int faultHeadInfoLine = Convert.ToInt32(toGoInfo.Length / faultHeadInfoHeight);  //向下取整
+                    // This works out a line count by dividing the text length by a
+                    // characters-per-line figure, rounded up. For example, 40 characters at 13 per
+                    // line gives 4, so a partial last line and text shorter than one line still
+                    // get a line each.
+                    int faultHeadInfoLine = Convert.ToInt32(Math.Ceiling(toGoInfo.Length / (double)faultHeadInfoHeight));  //向上取整
 
                     // In big-font mode each line is 30 units high. Example: 3 lines reserve 90.
                     int faultHeadInfoLineHeight = 30 * faultHeadInfoLine;       //每行的高度为30
                     // 15 is added before the rectangle, so the block starts one small line lower.
                     // This shifts it and is not part of its height.
                     linesingle += 15;                                           //添加标题行的高度，导致误差
-                    RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);   //打印行数为 faultHeadInfoLineCount-1
+                    RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);   //打印行数为 faultHeadInfoLine
                     c.Graphics.DrawString(toGoInfo, areaFont, brush, recFaultHeadInfo, strFormatLeft);
                     linesingle += faultHeadInfoLineHeight;
                 }
@@ -294,10 +294,10 @@ namespace ZalroDex.Service
                     }
                     // In small-font mode it is 30, 38 or 40 characters per line, depending on
                     // paper size, and each line is 15 units high. Example: 80 characters at 38 per
-                    // line gives 2 lines, which is 30 units.
-                    int faultHeadInfoLine = Convert.ToInt32(toGoInfo.Length / faultHeadInfoHeight);  //向下取整
+                    // line gives 3 lines, which is 45 units.
+                    int faultHeadInfoLine = Convert.ToInt32(Math.Ceiling(toGoInfo.Length / (double)faultHeadInfoHeight));  //向上取整
 
-                    int faultHeadInfoLineHeight = 15 * faultHeadInfoLine;       //打印行数为 faultHeadInfoLineCount-1
+                    int faultHeadInfoLineHeight = 15 * faultHeadInfoLine;       //打印行数为 faultHeadInfoLine
                     linesingle += 15;
                     RectangleF recFaultHeadInfo = new System.Drawing.Rectangle(0, (int)(linesingle + fltTopHeight), faultHeadInfoWidth, faultHeadInfoLineHeight);
                     c.Graphics.DrawString(toGoInfo, goodsFont, brush, recFaultHeadInfo, strFormatLeft);

@@ -465,11 +465,11 @@ namespace ZalroDex.Ui.Main
 
         private void main_bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            // The try wraps the whole loop, so any exception logs once and ends the 10-second
-            // online check for good.
-            try
+            // The try sits inside the loop, so an exception from one run is logged and the
+            // 10-second online check goes on.
+            while (true)
             {
-                while (true)
+                try
                 {
 
                     IsOnLine = ClientSynRequest.CheckIsOnLine();
@@ -485,13 +485,13 @@ namespace ZalroDex.Ui.Main
                         // triggers at most one refresh.
                         PayUpdateGQ = false;
                     }
-
-                    Thread.Sleep(10000);
                 }
-            }
-            catch (Exception ex)
-            {
-                LogUtil.NotesToFile(EncoderUtil.Decode("36") + ex.ToString());
+                catch (Exception ex)
+                {
+                    LogUtil.NotesToFile(EncoderUtil.Decode("36") + ex.ToString());
+                }
+
+                Thread.Sleep(10000);
             }
         }
 

@@ -380,7 +380,7 @@ namespace ZalroDex.Ui.Main
 
                         // With a status "2" warn entry whose remaining quantity is zero or less,
                         // the add is refused and the input cleared. A status "3" entry takes one
-                        // more unit of sale quantity.
+                        // more unit of sale quantity once the suit choice (if any) is confirmed.
                         if (GetProductWarnData != null)
                         {
                             ProductWarnInfo productWarnInfo = GetProductWarnData.FirstOrDefault(o => o.status == "2");
@@ -389,12 +389,6 @@ namespace ZalroDex.Ui.Main
                                 CMessageBox.Show("开启通用批号扣减，所选商品通用批号剩余数量为0");
                                 InputProductCode = string.Empty;
                                 return;
-                            }
-                            if (GetProductWarnData.Where(o => o.status == "3").Count() > 0)
-                            {
-                                ProductWarnInfo p3 = GetProductWarnData.Where(o => o.status == "3").First();
-                                p3.saleqty++;
-                                UpdateGQ();
                             }
                         }
 
@@ -409,6 +403,13 @@ namespace ZalroDex.Ui.Main
                             {
                                 return;
                             }
+                        }
+
+                        if (GetProductWarnData != null && GetProductWarnData.Where(o => o.status == "3").Count() > 0)
+                        {
+                            ProductWarnInfo p3 = GetProductWarnData.Where(o => o.status == "3").First();
+                            p3.saleqty++;
+                            UpdateGQ();
                         }
 
 

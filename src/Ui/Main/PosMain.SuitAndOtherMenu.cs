@@ -348,9 +348,8 @@ namespace ZalroDex.Ui.Main
             if (info.PresentFlag == 1)
                 return;
             // Gifted and promotion items keep their price. So does any item whose ID and ComboId
-            // match a line in the bill, and a non-zero ID item always matches its own line, so
-            // only items with ID 0 go past this check.
-            if (info.ID != 0L && (info.PromFlag == 1 || this.MBillItemsList.ToList().FindAll(bi => bi.ID == info.ID && bi.ComboId == info.ComboId).Count > 0))
+            // match another line in the bill; its own line is not counted.
+            if (info.ID != 0L && (info.PromFlag == 1 || this.MBillItemsList.ToList().FindAll(bi => bi != info && bi.ID == info.ID && bi.ComboId == info.ComboId).Count > 0))
                 return;
             decimal num = info.GoodsNum - info.SubQty;
             // Lines with nothing left after deductions are skipped, except during a member

@@ -302,11 +302,11 @@ namespace ZalroDex.Ui.Main
         /// </summary>
         private void ActionMethodThread()
         {
-            try
+            // Runs for the life of the process. An exception from one pass is logged and the
+            // next pass goes on after the usual one-second sleep.
+            while (true)
             {
-                // Runs until an exception escapes. Any exception ends the loop, is logged once,
-                // and table refresh stops from then on.
-                while (true)
+                try
                 {
                     MealShowTableRefresh();
                     // The counter wraps after 10000 so the modulo tests below keep firing and the
@@ -369,13 +369,13 @@ namespace ZalroDex.Ui.Main
                         reserveSyncCount = 0;
                         RunBWSyncReverseTable();
                     }
-                   
-                    Thread.Sleep(1000);
                 }
-            }
-            catch (Exception ex)
-            {
-                LogHelper.NotesToFile("点餐线程:" + ex.Message);
+                catch (Exception ex)
+                {
+                    LogHelper.NotesToFile("点餐线程:" + ex.Message);
+                }
+
+                Thread.Sleep(1000);
             }
 
         }

@@ -173,7 +173,7 @@ namespace ZalroDex.Ui.Main
 
             //获取押金
             _depositdetail = DepositService.GetDepositList(salemasterid);
-            TotalDepositAmount = _depositdetail.Sum(x => x.deductedamt);
+            TotalDepositAmount = _depositdetail.Where(x => x.status == 1).Sum(x => x.payamt - x.deductedamt);
             
             if (CurrentSession.SysParainfo.DepositBySettle == "1")
             {

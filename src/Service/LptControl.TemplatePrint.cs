@@ -319,7 +319,15 @@ namespace ZalroDex.Service
             //新增外卖二维码过期打印提示、外卖二维码永久有效不打印过期提示
             if (!string.IsNullOrWhiteSpace(qrCodePath) && ticketPreFlag)
             {
-                System.Drawing.Image tmpImg = System.Drawing.Image.FromFile(qrCodePath);
+                System.Drawing.Image tmpImg = null;
+                try
+                {
+                    tmpImg = System.Drawing.Image.FromFile(qrCodePath);
+                }
+                catch (Exception ex)
+                {
+                    TxtFileHelper.NotesToFile("[Exception]" + ex.Message);
+                }
 
                 if (tmpImg != null)
                 {

@@ -78,6 +78,21 @@ namespace ZalroDex.Tests.Print
         }
 
         [Fact]
+        public void PrePrintWithAMissingQrImageStillPrintsTheBill()
+        {
+            saleMasterInfo master = Master();
+            master.QrCodePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-qr-code.png");
+            using (NetPrinter printer = new NetPrinter(9100))
+            {
+                Assert.Equal(0, LptControl.PrintUserJZDHandle(master, TwoLines(), new List<salePayWayInfo>(), false, false, true));
+
+                List<byte[]> sent = printer.WaitFor(3);
+                Assert.Equal(3, sent.Count);
+                Assert.True(NetPrinter.IndexOf(sent[1], Encoding.Default.GetBytes("B20240001")) > 0);
+            }
+        }
+
+        [Fact]
         public void NothingIsSentWhenThePrinterStatusIsNotReady()
         {
             PrnUserDefReceiptInfo receipt = new PrnUserDefReceiptInfo(Master(), TwoLines(), new List<salePayWayInfo>(), null, null, false);

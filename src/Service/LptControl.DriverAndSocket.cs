@@ -272,10 +272,10 @@ namespace ZalroDex.Service
         static string FormatDisplayValue(int iType, string sValue)
         {
             string rtnStr = "";
-            string gQtyDigit = "0.##";
-            string gAmtDigit = "0.##";
-            string gNOPDigit = "0.##";
-            string gWCDigit = "0.##";
+            string gQtyDigit = "{0:0.##}";
+            string gAmtDigit = "{0:0.##}";
+            string gNOPDigit = "{0:0.##}";
+            string gWCDigit = "{0:0.##}";
 
             switch (iType)
             {

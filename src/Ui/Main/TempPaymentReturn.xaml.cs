@@ -139,13 +139,12 @@ namespace ZalroDex.Ui.Main
                 paywayInfo paywayItem = paywayInfoList.FirstOrDefault(c => c.Code == selectItem.PayCode);
                 if (paywayItem == null)
                     continue;
-                // Member-card payments are refunded to the card. The member ID for this branch
-                // comes from the pay way record, not from the row, unlike the points branch below.
+                // Member-card payments are refunded to the card of the member stored on the row.
                 if (paywayItem.Code == "hyk")
                 {
-                    if (paywayItem.MemberID > 0)
+                    if (selectItem.MemberID > 0)
                     {
-                        memberInfo memberInfos = DbService.GetMemberInfo(UserInfo.SPID, (long)paywayItem.MemberID);
+                        memberInfo memberInfos = DbService.GetMemberInfo(UserInfo.SPID, (long)selectItem.MemberID);
                         if (memberInfos == null)
                         {
                             CMessageBox.Show("退款失败，请先下载会员信息！");

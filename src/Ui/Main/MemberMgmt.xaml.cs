@@ -1546,7 +1546,8 @@ namespace ZalroDex.Ui.Main
             }
 
             // The member's RFID is cleared and saved before the read dialog. If the dialog is
-            // cancelled or AppMemberInfo fails, the member stays unbound.
+            // cancelled or the re-bind fails, the old RFID is saved back.
+            string oldRFID = m.rfid;
             m.rfid = "";
             MemberService.EditMember(m);
             Global.memberRead = new MemberRead(EnumWinMemberRead.InputNewMember);
@@ -1558,8 +1559,11 @@ namespace ZalroDex.Ui.Main
                 {
                     CMessageBox.Show(Constants.OperSuccess);
                     ShortCutSearchMember(ReAppNewCardNo);
+                    return;
                 }
             }
+            m.rfid = oldRFID;
+            MemberService.EditMember(m);
         }
 
         private void btnICMore_Click(object sender, RoutedEventArgs e)

@@ -139,7 +139,7 @@ namespace ZalroDex.Ui.Main
             get
             {
                 // Total spending is all money ever added minus the money still held. Each read
-                // stores it in _allMoney for RealBackMoney.
+                // stores it in _allMoney.
                 this._allMoney = this._memberInfo.AllAddMoney - this._memberInfo.AllMoney;
                 return this._allMoney;
             }
@@ -160,11 +160,10 @@ namespace ZalroDex.Ui.Main
         {
             get
             {
-                // Relies on _allMoney as last set by the AllSaleMoney getter, so AllSaleMoney must
-                // be read first or the spent total counts as 0. Example: AllAddMoney 500, AllMoney
-                // 300 gives spent 200; NowMoney 300 gives 100 refundable, and NowMoney 150 gives 0
-                // because the result is clamped at zero.
-                this._realBackMoney = this._memberInfo.NowMoney - this._allMoney < 0 ? 0 : this._memberInfo.NowMoney - this._allMoney;
+                // Reads AllSaleMoney, so the spent total follows the current member. Example:
+                // AllAddMoney 500, AllMoney 300 gives spent 200; NowMoney 300 gives 100 refundable,
+                // and NowMoney 150 gives 0 because the result is clamped at zero.
+                this._realBackMoney = this._memberInfo.NowMoney - this.AllSaleMoney < 0 ? 0 : this._memberInfo.NowMoney - this.AllSaleMoney;
                 return this._realBackMoney;
             }
 
@@ -221,8 +220,11 @@ namespace ZalroDex.Ui.Main
                 tel = StringResource.Get(10046);
             }
 
-            // Fills this.memberInfo in place rather than replacing it.
+            // Fills this.memberInfo in place rather than replacing it, so the derived totals are
+            // announced here.
             var flag = MemberService.GetMemberInfo(cardNo, tel, this.memberInfo);
+            this.NotifyPropertyChanged("AllSaleMoney");
+            this.NotifyPropertyChanged("RealBackMoney");
             if (!flag)
             {
                 // On a failed lookup the card box is cleared, and the amount box is emptied and

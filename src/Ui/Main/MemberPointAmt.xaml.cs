@@ -73,10 +73,10 @@ namespace ZalroDex.Ui.Main
                 CMessageBox.Show("请输入兑换积分和兑换金额数据");
                 return;
             }
-            // int.Parse throws on text the input filter lets through, such as "1.5" or "-".
-            int point = int.Parse(pointText);
-            int amt = int.Parse(amtText);
-            if (point <= 0 || amt <= 0)
+            // Text the input filter lets through but that is no whole number, such as "1.5" or
+            // "-", is refused like a non-positive value.
+            int point, amt;
+            if (!int.TryParse(pointText, out point) || !int.TryParse(amtText, out amt) || point <= 0 || amt <= 0)
             {
                 CMessageBox.Show("兑换积分和兑换金额必须为正数");
                 return;
@@ -114,9 +114,9 @@ namespace ZalroDex.Ui.Main
             if (PayWayInfo.CPoint > 0 && PayWayInfo.CAmt > 0)
             {
                 var pointText = txtCPoint.Text.Trim();
-                if (!string.IsNullOrWhiteSpace(pointText))
+                decimal points;
+                if (!string.IsNullOrWhiteSpace(pointText) && decimal.TryParse(pointText, out points))
                 {
-                    decimal points = Convert.ToDecimal(pointText);
                     if (points > memberInfo.NowZF)
                     {
                         // Entered points are capped at the member's current balance, cut to a

@@ -218,7 +218,8 @@ namespace ZalroDex.Ui.Main
                     if (allMemberListInfo.Where(c => c.CardStatus == 1).Count() > 0)
                     {
                         // If no card has status 1, MemberList is left unchanged, so the list that
-                        // was already shown stays in place instead of becoming empty.
+                        // was already shown stays in place instead of becoming empty. On the first
+                        // load nothing was shown yet, so all members are listed.
                         MemberList = allMemberListInfo.Where(c => c.CardStatus == 1).ToObservableCollection<memberInfo>();
                     }
                 }
@@ -228,7 +229,7 @@ namespace ZalroDex.Ui.Main
                     MemberList = allMemberListInfo.ToObservableCollection<memberInfo>();
                 }
                 // 按会员卡号对会员列表进行排序
-                MemberList = MemberList.OrderBy(c => c.CardNo).ToObservableCollection<memberInfo>();
+                MemberList = (MemberList ?? allMemberListInfo.ToObservableCollection<memberInfo>()).OrderBy(c => c.CardNo).ToObservableCollection<memberInfo>();
                 // 自动选择第一行
                 if (MemberList.Count > 0)
                 {

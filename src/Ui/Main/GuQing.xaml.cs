@@ -113,7 +113,7 @@ namespace ZalroDex.Ui.Main
             {
                 // The spec flags are copied only when the product is already in the list; the
                 // selected state comes from the first entry with this product id, not from each
-                // spec's own entry.
+                // spec's own entry, while each spec takes the shortage record of its own spec.
                 if (ListSource.Where(i => i.productid == product.ID).Count() > 0)
                 {
                     if (ListSource.Where(i => i.productid == product.ID).First().Selected)
@@ -125,11 +125,11 @@ namespace ZalroDex.Ui.Main
                         pc.IsSelected = false;
                     }
 
-                    if (productWarnInfoList.Where(Pi => Pi.productid == product.ID).Count() > 0)
+                    if (productWarnInfoList.Where(Pi => Pi.productid == product.ID && Pi.specid == pc.ID).Count() > 0)
                     {
                         pc.IsGQ = true;
-                        pc.leftOqty = productWarnInfoList.Where(Pi => Pi.productid == product.ID).First().leftOqty;
-                        pc.PWInfo = productWarnInfoList.Where(Pi => Pi.productid == product.ID).First();
+                        pc.leftOqty = productWarnInfoList.Where(Pi => Pi.productid == product.ID && Pi.specid == pc.ID).First().leftOqty;
+                        pc.PWInfo = productWarnInfoList.Where(Pi => Pi.productid == product.ID && Pi.specid == pc.ID).First();
                     }
                 }
             }
@@ -272,10 +272,13 @@ namespace ZalroDex.Ui.Main
                         {
                             if (ps.IsGQ)
                             {
-                                // First() throws if no list entry has this spec id; this branch
-                                // assumes every sold-out spec already has an entry.
-                                ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = false;
-                                ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = false;
+                                // A sold-out spec may have no entry in the list; then there is
+                                // nothing to unselect.
+                                if (ListSource.Where(Pi => Pi.specid == ps.ID).Count() > 0)
+                                {
+                                    ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = false;
+                                    ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = false;
+                                }
                             } 
                             else
                             {

@@ -111,12 +111,11 @@ namespace ZalroDex.Ui.Main
             // 如果已经添加过了 则不再添加
             foreach (productSpecInfo pc in prosList)
             {
-                // The spec flags are copied only when the product is already in the list; the
-                // selected state comes from the first entry with this product id, not from each
-                // spec's own entry, while each spec takes the shortage record of its own spec.
+                // The spec flags are copied only when the product is already in the list; each
+                // spec takes the selected state of its own entry and the shortage record of its own spec.
                 if (ListSource.Where(i => i.productid == product.ID).Count() > 0)
                 {
-                    if (ListSource.Where(i => i.productid == product.ID).First().Selected)
+                    if (ListSource.Where(i => i.productid == product.ID && i.specid == pc.ID && i.Selected).Count() > 0)
                     {
                         pc.IsSelected = true;
                     }
@@ -157,7 +156,7 @@ namespace ZalroDex.Ui.Main
 
                 }
             }
-            if (ListSource.Where(i => (i.productid == product.ID )).Count() == 0) //产品列表里面没有这个商品
+            if (ListSource.Where(i => (i.productid == product.ID && (specid_GQ == 0 || i.specid == specid_GQ))).Count() == 0) //产品列表里面没有这个商品(或没有选中的规格)
             {
                 if (specid_GQ == 0)//单规格商品
                 { 
@@ -295,8 +294,8 @@ namespace ZalroDex.Ui.Main
                         }
                         else
                         {
-                            // Reselecting a spec relies on its entry already being in the list;
-                            // First() throws otherwise.
+                            // A spec is selected here only when it has an entry: a picked spec
+                            // without one went to the branch above that adds it.
                             ListSource.Where(Pi => Pi.specid == ps.ID).First().Selected = true;
                             isListSelectEnabled = false;
                             ListSource.Where(Pi => Pi.specid == ps.ID).First().IsWarnChange = true;

@@ -136,9 +136,10 @@ namespace ZalroDex.Ui.Main
                                     {
                                         prod.IsGQ = true;
                                         // The remaining quantity comes from the product-level
-                                        // rows, those with specid 0. The largest value is
-                                        // taken, as in the per-product case.
-                                        prod.leftOqty = this.GetProductWarnData.Where(a => a.productid == prod.ID && a.specid == 0).OrderByDescending(a => a.leftOqty).First().leftOqty;
+                                        // rows, those with specid 0, or from the spec rows when
+                                        // the product has none. The largest value is taken, as
+                                        // in the per-product case.
+                                        prod.leftOqty = this.GetProductWarnData.Where(a => a.productid == prod.ID).OrderByDescending(a => a.specid == 0).ThenByDescending(a => a.leftOqty).First().leftOqty;
                                     }
                                     prod.prodSpecList = list.ToList();
                                 }

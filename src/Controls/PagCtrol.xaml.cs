@@ -23,22 +23,25 @@ namespace ZalroDex.Controls
         #region Items
 
         /// <summary>
-        /// WPF bindings and XAML set the value through SetValue and skip this setter, so only
-        /// assignment from code reruns paging here. Loaded reruns it as well.
+        /// Code, WPF bindings and XAML all reach the change callback below, which reruns paging
+        /// whenever a different list is set. Loaded reruns it as well.
         /// </summary>
         public List<userInfo> userlist
         {
             get { return (List<userInfo>)GetValue(userlistProperty); }
             set { 
                 SetValue(userlistProperty, value);
-                // 总页数
-                this.InitPageinfo();
-                this.InitControls(this.StartIndex, this.GoodsPageSize);
 
             }
         }
 
-        public static readonly DependencyProperty userlistProperty = DependencyProperty.Register("userlist", typeof(List<userInfo>), typeof(PagCtrol));
+        public static readonly DependencyProperty userlistProperty = DependencyProperty.Register("userlist", typeof(List<userInfo>), typeof(PagCtrol), new PropertyMetadata(null, (d, e) =>
+        {
+            PagCtrol pc = (PagCtrol)d;
+            // 总页数
+            pc.InitPageinfo();
+            pc.InitControls(pc.StartIndex, pc.GoodsPageSize);
+        }));
 
         #endregion
 

@@ -280,13 +280,13 @@ namespace ZalroDex.Ui.Main
                     bFoundTable = true;
                     tables_id = OriginalTable.ID;
                     tables_Code = OriginalTable.Code;
-                    vList = SessionData.tableMain.AllTableList.FindAll(c => c.ID == tables_id);
+                    vList = ObjectCopierExtensions.DeepClone(SessionData.tableMain.AllTableList.FindAll(c => c.ID == tables_id));
                     if (vList.Count > 0)
                     {
-                        // This writes to the shared session entry, not a copy. The table is marked
-                        // as its own merge master (UnionTableID == ID), and the clone added below
-                        // carries the same values. DeleteTable_Click uses that equality to refuse
-                        // removing the master.
+                        // This writes to a copy, not the shared session entry, so a cancelled dialog
+                        // leaves the table out of any merge. The copy is marked as its own merge
+                        // master (UnionTableID == ID), and the clone added below carries the same
+                        // values. DeleteTable_Click uses that equality to refuse removing the master.
                         vList[0].UnionTableID = OriginalTable.ID;
                         vList[0].UnionTableNo = OriginalTable.Code;
                     }

@@ -186,13 +186,8 @@ namespace ZalroDex.Service
                         // that id is not numeric.
                         detail.OperID = int.Parse(BaseService.GetLoginUserId());
                     }
-                    // Lines with the same ProductName are stored only once, but every line is still
-                    // added to the totals below.
-                    var sameNameDetail = details.FirstOrDefault(m => m.ProductName == detail.ProductName);
-                    if (sameNameDetail == null)
-                    {
-                        details.Add(detail);
-                    }
+                    // Every line is stored, as every line is added to the totals below.
+                    details.Add(detail);
                     subtotalRRAmt = subtotalRRAmt + detail.RRAmt;
                     subtotalAddAmt = subtotalAddAmt + detail.AddAmt;
                     subtotalPresentAmt = subtotalPresentAmt + detail.PresentAmt;

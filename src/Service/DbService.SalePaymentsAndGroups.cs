@@ -210,11 +210,11 @@ namespace ZalroDex.Service
           try
           {
               string detailSql = "SELECT CONCAT(sd.PRODUCTID,'-',sd.PRODUCTSPECID) UUID,sd.PRODUCTID,sd.PRODUCTNAME,sd.PRODUCTSPECID,sd.SPECNAME,sd.SALEPRICE,sd.VIPPRICE,sd.PURINPRICE,sum(sd.Qty * 1.0) Qty,sum(sd.Amt * 1.0) Amt,sum(sd.AddAmt * 1.0) AddAmt,sum(sd.RRAmt * 1.0) RRAmt,sd.UNIT,sd.TypeID ";
-              // Suspended-order amount per product, summed as SUBAMT minus ZERAMT over hang orders
-              // with STATUS other than '1' that belong to the same branch, shop, user and
+              // Suspended-order amount per product and spec, summed as SUBAMT minus ZERAMT over hang
+              // orders with STATUS other than '1' that belong to the same branch, shop, user and
               // modifying user as the sale. Here it is not wrapped in IFNULL, so it is NULL when
               // nothing matches, unlike the sibling queries.
-              detailSql = detailSql + ",(select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTID=sd.PRODUCTID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1') ) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
+              detailSql = detailSql + ",(select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTSPECID=sd.PRODUCTSPECID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1') ) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
               detailSql = detailSql + "FROM sale_detail sd join stk_salemaster sm on sd.MASTERID=sm.ID where  ( GoodsType='0' OR GoodsType='2')  AND sm.Status!='2'";
               if (info.UserID > 0)
               {
@@ -264,7 +264,7 @@ namespace ZalroDex.Service
               // IFNULL turns "no suspended orders" into 0, so HANG_SUBAMT maps to a number.
               // PAY_Percent divides by IGNOREPAY, and in SQLite that yields NULL when IGNOREPAY is
               // 0.
-              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTID=sd.PRODUCTID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
+              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTSPECID=sd.PRODUCTSPECID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
               detailSql = detailSql + "FROM sale_detail sd join stk_salemaster sm on sd.MASTERID=sm.ID where sm.Status!='2'";
               if (info.UserID > 0)
               {
@@ -310,7 +310,7 @@ namespace ZalroDex.Service
           try
           {
               string detailSql = "SELECT CONCAT(sd.PRODUCTID,'-',sd.PRODUCTSPECID) UUID,sd.PRODUCTID,sd.PRODUCTNAME,sd.PRODUCTSPECID,sd.SPECNAME,sd.SALEPRICE,sd.VIPPRICE,sd.PURINPRICE,sum(sd.Qty * 1.0) Qty,sum(sd.Amt * 1.0) Amt,sum(sd.AddAmt * 1.0) AddAmt,sum(sd.RRAmt * 1.0) RRAmt,sd.UNIT,sd.TYPE,sd.TypeID ";
-              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTID=sd.PRODUCTID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
+              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTSPECID=sd.PRODUCTSPECID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
               detailSql = detailSql + "FROM sale_detail sd join stk_salemaster sm on sd.MASTERID=sm.ID where sm.Status!='2'";
               if (info.UserID > 0)
               {
@@ -359,7 +359,7 @@ namespace ZalroDex.Service
           try
           {
               string detailSql = "SELECT CONCAT(sd.PRODUCTID,'-',sd.PRODUCTSPECID) UUID,sd.PRODUCTID,sd.PRODUCTNAME,sd.PRODUCTSPECID,sd.SPECNAME,sd.SALEPRICE,sd.VIPPRICE,sd.PURINPRICE,sum(sd.Qty * 1.0) Qty,sum(sd.Amt * 1.0) Amt,sum(sd.AddAmt * 1.0) AddAmt,sum(sd.RRAmt * 1.0) RRAmt,sd.UNIT,sd.TypeID ";
-              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTID=sd.PRODUCTID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
+              detailSql = detailSql + ",IFNULL((select sum(h.SUBAMT-h.ZERAMT) from hang_order_detail h where h.PRODUCTID=sd.PRODUCTID and h.PRODUCTSPECID=sd.PRODUCTSPECID and h.MASTERID IN  (  SELECT ID FROM hang_order  WHERE BRANCHID=sm.BRANCHID and SHOPID=sm.SHOPID and USERID=sm.USERID and MODUSER=sm.MODUSER and STATUS!='1')),0) HANG_SUBAMT,((sm.PAYAMT-sm.FLAGAMT)/sm.IGNOREPAY) PAY_Percent ";//挂单金额
               detailSql = detailSql + "FROM sale_detail sd join stk_salemaster sm on sd.MASTERID=sm.ID where sm.Status!='2'";
               //是否显示上次餐单
               if (!BaseService.GetHandOverPrintALLTypeFlag().Equals(Constants.Normal))

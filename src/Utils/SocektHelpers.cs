@@ -176,7 +176,7 @@ namespace ZalroDex.Utils
                         lock (m_DicLock)
                         {
                             dic_ClientSocket.Remove(endPoint);//删除客户端列表中对应的连接
-                            dic_ListenSocket[endPoint].Abort();//关闭和客户端连接的线程
+                            newClient.Close();//关闭和客户端的连接，本线程随后返回
                             dic_ListenSocket.Remove(endPoint);//删除客户端的监听端倪
                         }
                         SocketInfo = null;

@@ -190,7 +190,7 @@ namespace ZalroDex.Ui.Utils
                         isWork = false;
                         var key = socket.RemoteEndPoint.ToString();
                         this.dic_ClientSocket.Remove(key);
-                        this.dic_TcpThreadList[key].Abort();
+                        socket.Close();
                         this.dic_TcpThreadList.Remove(key);
                         cs = null;
                         socket = null;

@@ -189,5 +189,22 @@ namespace ZalroDex.Tests.Print
             Assert.True(accepted.WaitOne(5000));
             Assert.Equal(job, received);
         }
+
+        [Fact]
+        public void TheLanPrintServerClosesTheConnectionOfAClientThatStopsSending()
+        {
+            SocektHelpers server = new SocektHelpers();
+            int port = Online.BackOfficeTest.FreePort();
+            Assert.True(server.OpenServer(port));
+
+            using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient("127.0.0.1", port))
+            {
+                client.Client.Shutdown(System.Net.Sockets.SocketShutdown.Send);
+                client.Client.ReceiveTimeout = 5000;
+
+                // The server ends its side as well, so the client reads the end of the stream.
+                Assert.Equal(0, client.Client.Receive(new byte[16]));
+            }
+        }
     }
 }

@@ -51,6 +51,7 @@ namespace ZalroDex.Service
             catch (Exception ex)
             {
                 LogHelper.NotesToFile("UpdateToGoFlow" + ex.Message);
+                CMessageBox.Show("更新外卖单失败！");
 
             }
             finally

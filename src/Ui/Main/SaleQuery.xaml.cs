@@ -943,14 +943,15 @@ namespace ZalroDex.Ui.Main
                 if (RefundPayments(master, true) > 0)
                 {
                     //服务器正常返回，系统继续执行
-                    UpdatePaymentDB(master);
+                    bool saved = UpdatePaymentDB(master);
                     ZalroDex.Service.DbService.UpdateMasterRefund(master.ID, false);
 
                     PrintRefundReceipt();
 
                     GlobalData.main.UpdateOrderNo();
                     GlobalData.main.InitData();
-                    CMessageBox.Show(Constants.OperSuccess);
+                    // The payments are already reversed, so a failed save is reported, not retried.
+                    CMessageBox.Show(saved ? Constants.OperSuccess : "退款已完成，但退货记录保存失败！");
                     // The grid rows were negated in place while the records were built, so the
                     // list is reloaded.
                     SaleMasterLoad();
@@ -1204,23 +1205,24 @@ namespace ZalroDex.Ui.Main
             // Lines of pay ways not handled above, such as cash, need no external reversal.
             return 1;
         }
-        public void UpdatePaymentDB(saleMasterInfo master)
+        public bool UpdatePaymentDB(saleMasterInfo master)
         {
             try
             {
                 // Order matters. Detail rows take returnMaster.ID, and memos take the detail IDs.
                 // Both are read after the earlier inserts, which presumably assign the IDs.
+                // The result is false when any of the refund records failed to insert.
                 BuildSaleMasterJson(master);
-                DbService.InsertSaleMasterInfo(returnMaster);
+                bool saved = DbService.InsertSaleMasterInfo(returnMaster);
 
                 BuildSaleDetailJson();
-                DbService.InsertSaleDetailInfo(returnDetailList);
+                saved &= DbService.InsertSaleDetailInfo(returnDetailList);
 
                 BuildSaleDetailMemoJson();
-                DbService.InsertSaleDetailMemoInfo(returnMemoList);
+                saved &= DbService.InsertSaleDetailMemoInfo(returnMemoList);
 
                 BuildSalePayWayJson();
-                DbService.InsertSalePaWayInfo(returnPayWayList);
+                saved &= DbService.InsertSalePaWayInfo(returnPayWayList);
                 //更新桌台已上数量
                 DbService.UpdateSaleDetailSubQty(master);
 
@@ -1241,10 +1243,12 @@ namespace ZalroDex.Ui.Main
                     }
                     catch { }
                 }
+                return saved;
             }
             catch (Exception ex)
             {
                 LogHelper.NotesToFile("Save failed:" + ex.Message);
+                return false;
             }
         }
 

@@ -306,7 +306,7 @@ namespace ZalroDex.Ui.Main
 
             // Writes the negative sale before the original bill is marked refunded and before
             // printing, which reads _SaleData and the lists built here.
-            UpdatePaymentDB(this.SaleMaster);
+            bool saved = UpdatePaymentDB(this.SaleMaster);
 
             //更新原始单据状态
             DbService.UpdateSettleRefund(SaleMaster.ID);
@@ -314,7 +314,8 @@ namespace ZalroDex.Ui.Main
 
             Global.main.UpdateOrderNo();
             Global.main.InitData();
-            CMessageBox.Show(Constants.OperSuccess);
+            // The payments are already reversed, so a failed save is reported, not retried.
+            CMessageBox.Show(saved ? Constants.OperSuccess : "退款已完成，但退货记录保存失败！");
             DialogResult = true;
             this.Close();
         }
@@ -353,25 +354,26 @@ namespace ZalroDex.Ui.Main
             RefundAmt = amt;
         }
 
-        public void UpdatePaymentDB(saleMasterInfo master)
+        public bool UpdatePaymentDB(saleMasterInfo master)
         {
             try
             {
                 // Order matters: the details are built first because the master totals are summed
                 // from them. Detail MasterID and memo IDs can only be filled after the inserts.
+                // The result is false when any of the refund records failed to insert.
                 BuildSaleDetailJson();
 
                 BuildSaleMasterJson(master);
-                DbService.InsertSaleMasterInfo(_SaleData);
+                bool saved = DbService.InsertSaleMasterInfo(_SaleData);
 
                 BuildSaleDetailJson2();
-                DbService.InsertSaleDetailInfo(_SaleDetailList);
+                saved &= DbService.InsertSaleDetailInfo(_SaleDetailList);
 
                 BuildSaleDetailMemoJson();
-                DbService.InsertSaleDetailMemoInfo(_SaleMemoList);
+                saved &= DbService.InsertSaleDetailMemoInfo(_SaleMemoList);
 
                 BuildSalePayWayJson();
-                DbService.InsertSalePaWayInfo(_SalePayWayList);
+                saved &= DbService.InsertSalePaWayInfo(_SalePayWayList);
 
                 // Called after all four inserts, with false as its flag.
                 DbService.UpdateMasterInfoAfterSave(_SaleData, false);
@@ -393,10 +395,12 @@ namespace ZalroDex.Ui.Main
                     catch
                     { }
                 }
+                return saved;
             }
             catch (Exception en)
             {
                 LogHelper.NotesToFile("更新数据: " + en.Message);
+                return false;
             }
         }
 

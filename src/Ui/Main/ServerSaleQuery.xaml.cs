@@ -660,12 +660,13 @@ namespace ZalroDex.Ui.Main
                 {
                     // UpdatePaymentDB negates the detail and pay-way rows of the shown bill in
                     // place, so the printing below uses the negated values.
-                    UpdatePaymentDB(master);
+                    bool saved = UpdatePaymentDB(master);
                     DbService.UpdateMasterRefund(master.ID,false);
                     RefundReceiptCPrint();
                     Program.main.UpdateOrderNo();
                     Program.main.InitData();
-                    CMessageBox.Show(Constants.OperSuccess);
+                    // The payments are already reversed, so a failed save is reported, not retried.
+                    CMessageBox.Show(saved ? Constants.OperSuccess : "退款已完成，但退货记录保存失败！");
                     SearchSale();
                 }
                 Log4NetService.NotesToFile("【" + master.BillNo + "】" + "执行整单退货完毕");
@@ -808,24 +809,25 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// Saves the negative refund bill locally in the order master, details, memos, pay ways,
         /// and then updates SubQty on the original. Each build step reads what the step before it
-        /// produced. Any exception is only logged, so a partial save is possible.
+        /// produced. Any exception is only logged, so a partial save is possible; the result is
+        /// false when a record failed to save.
         /// </summary>
-        public void UpdatePaymentDB(saleMasterInfo master)
+        public bool UpdatePaymentDB(saleMasterInfo master)
         {
             try
             {
                 BuildSaleMasterJson(master);
                 // The master is inserted before the details are built, because the details take
                 // RefundSaleMaster.ID as their MasterID.
-                DbService.InsertSaleMasterInfo(RefundSaleMaster);
+                bool saved = DbService.InsertSaleMasterInfo(RefundSaleMaster);
                 BuildSaleDetailJson();
-                DbService.InsertSaleDetailInfo(RefundSaleDetailList);
+                saved &= DbService.InsertSaleDetailInfo(RefundSaleDetailList);
                 // Memos are built from RefundSaleDetailList, so they must come after
                 // BuildSaleDetailJson.
                 BuildSaleDetailMemoJson();
-                DbService.InsertSaleDetailMemoInfo(RefundSaleMemoList);
+                saved &= DbService.InsertSaleDetailMemoInfo(RefundSaleMemoList);
                 BuildSalePayWayJson();
-                DbService.InsertSalePaWayInfo(RefundSalePayWayList);
+                saved &= DbService.InsertSalePaWayInfo(RefundSalePayWayList);
                 DbService.UpdateSaleDetailSubQty(master);
                 //退货存储完后，启用B线程上传服务器
                 if (Program.main.IsOnLine)
@@ -838,10 +840,12 @@ namespace ZalroDex.Ui.Main
                     {
                     }
                 }
+                return saved;
             }
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("整单退款保存异常:" + ex.Message);
+                return false;
             }
         }
 

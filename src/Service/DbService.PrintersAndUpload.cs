@@ -369,9 +369,9 @@ namespace ZalroDex.Service
                 var conn = DbUtils.getConnection();
 
                 IDbTransaction trans = conn.BeginTransaction();
-                // The inner catch handles insert failures. The outer catch only handles failures
-                // in opening the connection, starting the transaction or UpdatePrintLogSaveOkTime,
-                // and only that path shows a message box.
+                // The inner catch rolls back all jobs when any insert fails and passes the error
+                // on to the outer catch, which also handles failures in opening the connection,
+                // starting the transaction or UpdatePrintLogSaveOkTime, and shows a message box.
                 try
                 {
                     foreach (var item in list)
@@ -385,11 +385,11 @@ namespace ZalroDex.Service
                 {
                     trans.Rollback();
                     LogService.NotesToFile("insert into printLog异常，异常信息：" + ex.Message);
+                    throw;
                 }
 
-                // Runs after the commit or rollback above, so the save time is updated from the
-                // first job even when the inserts were rolled back. Nothing is called for a null
-                // or empty list.
+                // Runs only after the commit above; a rollback skips it. Nothing is called for a
+                // null or empty list.
                 if (list != null && list.Count > 0)
                 {
                     UpdatePrintLogSaveOkTime(list[0]);

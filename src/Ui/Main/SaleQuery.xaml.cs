@@ -297,6 +297,8 @@ namespace ZalroDex.Ui.Main
         private List<saleDetailInfo> returnDetailList;
         private List<saleMemoInfo> returnMemoList;
         private List<salePayWayInfo> returnPayWayList;
+        // Pay lines RefundPayments has already handled, so a retry after a failure does not reverse them again.
+        private readonly HashSet<salePayWayInfo> refundedPayLines = new HashSet<salePayWayInfo>();
 
         #endregion
 
@@ -975,7 +977,7 @@ namespace ZalroDex.Ui.Main
             foreach (var it in SalePayWayList)
             {
                 var payWay = payways.FirstOrDefault(c => c.ID == it.PayID);
-                if (payWay == null)
+                if (payWay == null || refundedPayLines.Contains(it))
                 {
                     continue;
                 }
@@ -1201,6 +1203,7 @@ namespace ZalroDex.Ui.Main
                         LogHelper.NotesToFile("RefundPayments>" + it.Voucher + " successfully refund");
                     }
                 }
+                refundedPayLines.Add(it);
             }
             // Lines of pay ways not handled above, such as cash, need no external reversal.
             return 1;

@@ -230,6 +230,8 @@ namespace ZalroDex.Ui.Main
         private List<saleDetailInfo> RefundSaleDetailList;
         private List<saleMemoInfo> RefundSaleMemoList;
         private List<salePayWayInfo> RefundSalePayWayList;
+        // Pay lines PayWayRefund has already handled, so a retry after a failure does not reverse them again.
+        private readonly HashSet<salePayWayInfo> RefundedPayLines = new HashSet<salePayWayInfo>();
 
         /// <summary>
         /// Rows per master page, from the screen work area at 35 px per row. Example: height 1040
@@ -676,7 +678,7 @@ namespace ZalroDex.Ui.Main
         /// <summary>
         /// Reverses each pay line of the shown bill by its pay-way code. It returns -1 at the first
         /// failure and 1 when every line is handled. Lines reversed before a failure stay reversed,
-        /// because earlier lines are not rolled back.
+        /// because earlier lines are not rolled back, and a retry skips them.
         /// </summary>
         private int PayWayRefund(saleMasterInfo master,bool handleMember)
         {
@@ -684,7 +686,7 @@ namespace ZalroDex.Ui.Main
             foreach (salePayWayInfo item in SalePayWayList)
             {
                 var PayWayInfo = PayWayList.FirstOrDefault(c => c.ID == item.PayID);
-                if (PayWayInfo == null) continue;
+                if (PayWayInfo == null || RefundedPayLines.Contains(item)) continue;
                 switch (PayWayInfo.Code)
                 {
                     case "02":
@@ -802,6 +804,7 @@ namespace ZalroDex.Ui.Main
                         break;
                     default: break;
                 }
+                RefundedPayLines.Add(item);
             }
             return 1;
         }

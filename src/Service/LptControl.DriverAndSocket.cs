@@ -380,9 +380,12 @@ namespace ZalroDex.Service
 
                 printSendInfo sendInfo = new printSendInfo();
 
-                sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
-                sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
-                sendInfo.PrnBillNo = tmpPrnInfo.BillNo;
+                if (tmpPrnInfo != null)
+                {
+                    sendInfo.isNewPrePrint = tmpPrnInfo.isNewPrePrint;
+                    sendInfo.QrCodePath = tmpPrnInfo.QrCodePath;
+                    sendInfo.PrnBillNo = tmpPrnInfo.BillNo;
+                }
 
                 sendInfo.PrnTicketInfoList = PrnRepService.MakeTickInfo(jzdHeadItemSetList, jzdMiddleItemSetList, jzdEndItemSetList, tmpPrnInfo, null, (int)EnumDataSource.RecieptDoc, 0, ticketPreFlag);
 

@@ -105,5 +105,12 @@ namespace ZalroDex.Tests.Print
                 Assert.Equal(NetPrinter.StatusQuery, sent[0]);
             }
         }
+
+        [Fact]
+        public void DriverReceiptWithoutPrintDataReturnsInsteadOfThrowing()
+        {
+            // A null print data is handled by the method (no copy kept), so the call returns 0 and does not throw.
+            Assert.Equal(0, LptControl.PrintJZDByDriver("JZD01", null));
+        }
     }
 }

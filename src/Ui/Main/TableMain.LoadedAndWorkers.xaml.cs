@@ -149,7 +149,7 @@ namespace ZalroDex.Ui.Main
             dishRowsPerPage =(int)( this.DataGridMxInfo.Height / 35);
             BusiConfig.main.MealShowAllProduct();
             ProductTypeList = DbService.QueryProductType(BusiConfig.SPID);
-            if (BusiConfig.SysParainfo.WXClearTableProFlag != "不启用")
+            if (BusiConfig.SysParainfo.WXClearTableProFlag == "不启用")
 			{
 				btnWXClearTable.Visibility = Visibility.Hidden;
 			}
